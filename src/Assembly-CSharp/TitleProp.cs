@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+[XmlRoot("Property")]
+public class TitleProp
+{
+	[XmlAttribute("name")]
+	public string name;
+
+	[XmlAttribute("Value")]
+	public int Value;
+}

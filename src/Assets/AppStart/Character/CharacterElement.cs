@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CharacterElement
+{
+    public string meshName;
+    public string[] bones;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StringHolder : ScriptableObject
+{
+
+    public string[] content;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SubMeshHolder : ScriptableObject
+{
+
+
+
+    public Mesh[] meshs;
+
+}

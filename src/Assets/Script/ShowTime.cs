@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShowTime : UIWindow
+{
+    public override void Show()
+    {
+        base.Show();
+    }
+}

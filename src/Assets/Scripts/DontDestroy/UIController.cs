@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public interface IUIController
+{
+
+    void OnUIEvent(string name, EUIEvent envent);
+    void OnUIDragEvent(string name, Vector2 delta, EUIEvent envent);
+    void OnUIDragEvent(string name, Vector2 delta);
+    void OnPageMoveEnd(int CurrentPage);//页跳转结束
+    void OnEnd(string name);
+    void OnUpdatePage(int index);
+    void OnMessageBox(int index, EBtnType btnType);
+    void OnCheckMessageTips(int type, bool bCheck, EBtnType btnType);
+};
+
+public class UIController : MonoBehaviour, IUIController
+{
+    public virtual void OnUIEvent(string name, EUIEvent envent)
+    {
+    }
+
+    public virtual void OnUIDragEvent(string name, Vector2 delta, EUIEvent envent)
+    {
+    }
+
+    public virtual void OnUIDragEvent(string name, Vector2 Move)
+    {
+    }
+
+    public virtual void OnPageMoveEnd(int CurrentPage)//页跳转结束
+    {
+    }
+
+    public virtual void OnEnd(string name)
+    {
+    }
+
+    public virtual void OnUpdatePage(int index)
+    {
+    }
+
+    public virtual void OnMessageBox(int index, EBtnType btnType)
+    {
+    }
+
+    public virtual void OnCheckMessageTips(int type, bool bCheck, EBtnType btnType)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class UIDeleteDaimon : MonoBehaviour
+{
+	private UIGetDaimon uigetdamon = new UIGetDaimon();
+
+	private void DeleteDaimon()
+	{
+		Object.Destroy(base.gameObject);
+		if (uigetdamon.ObjList.Count != 0)
+		{
+			uigetdamon.ObjList.Remove(uigetdamon.ObjList[0]);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChuanSongConfing : MonoBehaviour
+{
+    public int Tomapid;
+    public int Camp;
+};

@@ -1,0 +1,5 @@
+public class GameNet : BaseNet 
+{
+	public GameNet()	{
+	}
+}

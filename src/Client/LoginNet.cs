@@ -1,0 +1,6 @@
+public class LoginNet : BaseNet {
+
+	 
+	public LoginNet()	{
+	}
+}

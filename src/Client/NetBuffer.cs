@@ -1,0 +1,4 @@
+using System.Net.Sockets;
+
+public class NetBuffer {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DeletEffect : MonoBehaviour {
+	void FinishMove()
+	{
+		GameObject.Destroy(gameObject);
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class UIRideWindow : UIWindow
+{
+    public UIRideWindow()
+    {
+    }
+
+    public virtual void MoveNextEnd()
+    {
+    }
+
+    public virtual void MoveUpEnd()
+    {
+    }
+}
