@@ -181,9 +181,9 @@ public class DeathTip : UIWindow
             }
         }
     }
-    public override LZHOTUPDATE.EUIType GetUIType()
+    public override EUIType GetUIType()
     {
-        return LZHOTUPDATE.EUIType.UIDeathTip;
+        return EUIType.UIDeathTip;
     }
 
     public override void Hide()

@@ -37,7 +37,7 @@ public class Item_Accumulate : UIController {
         sprGrey = objBtn.transform.FindChild("Bg2").gameObject;
     }
 
-    public override void OnUIEvent(string name,LZHOTUPDATE.EUIEvent envent)
+    public override void OnUIEvent(string name,EUIEvent envent)
     {
         switch (name)
         {

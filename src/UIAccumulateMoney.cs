@@ -88,7 +88,7 @@ public class UIAccumulateMoney : UIWindow {
         }
     }
 
-    public override LZHOTUPDATE.EUIType GetUIType()
+    public override EUIType GetUIType()
     {
         return EUIType.UIACCMULATE;
     }

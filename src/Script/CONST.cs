@@ -21,6 +21,9 @@ public class CONST
     public const int MaX_PACKAGEPAGENUM = 16;
 
     public const int MAX_MAIL_TEXTSIZE = 256;
+    public const int MAIL_MAXCONTENT = MAX_MAIL_TEXTSIZE;
+    public const int USERNAMELIMIT = MAX_NAMESIZE;
+    public const int MIL_NOTICE = 256;
     public const int MAX_NUMPASSWORD = 32;
 
     public const int MAX_QUESTNAMESIZE = 64;

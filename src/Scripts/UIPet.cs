@@ -1,3 +1,4 @@
+using Com.Game.UI;
 using Cmd;
 using Proto;
 using System;

@@ -1,3 +1,4 @@
+using Com.Game.UI;
 using Cmd;
 
 public class UIPetAndRide : UIWindow

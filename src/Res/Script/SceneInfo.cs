@@ -11,34 +11,6 @@ public enum NPCStutus : byte {
 };
 
 /// <summary>
-/// 场景出口信息
-/// </summary>
-public struct ScenePortalInfo
-{
-	public ScenePortalInfo(int _id,UnityEngine.Vector3 _pos)
-	{
-		id = _id;
-		pos = _pos;
-	}
-	public int id;
-	public UnityEngine.Vector3 pos;
-}
-
-/// <summary>
-/// 寻路信息
-/// </summary>
-public struct WalkInfo
-{
-	public float posY;
-	public bool walkable
-	{
-		get
-		{
-			return posY != Helper.CAN_NOT_USE_POSY;
-		}
-	}
-}
-/// <summary>
 /// 场景信息
 /// </summary>
 public class SceneInfo {

@@ -93,11 +93,11 @@ public class UIPromote : UIWindow
     {
         return EUIType.UIPROMOTE;
     }
-    public override void OnUIEvent(string name, UIWindow.EUIEvent envent)
+    public override void OnUIEvent(string name, EUIEvent envent)
     {
         switch(envent)
         {
-            case UIWindow.EUIEvent.EUIEvent_OnClick:
+            case EUIEvent.OnClick:
                 {
                     int iPos = 0;
                     if (int.TryParse(name.Replace("Item", string.Empty), out iPos))

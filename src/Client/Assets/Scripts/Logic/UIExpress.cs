@@ -455,9 +455,9 @@ public class UIExpress : UIWindow
         this.uiChoose.SetNum(this.dayNum + UnitySingleton<DataManager>.Instance.GetMyVipExpressNum() - useCount);
     }
 
-    public override void OnMessageBox(int index, UIWindow.EBtnType btnType)
+    public override void OnMessageBox(int index, EBtnType btnType)
     {
-        if (btnType == UIWindow.EBtnType.OK)
+        if (btnType == EBtnType.OK)
         {
             switch ((UIExpress.EMessageBoxType)index)
             {

@@ -82,7 +82,7 @@ public class UIDrugList : UIWindow
         }
     }
 
-    public override void OnMessageBox(int index, UIWindow.EBtnType btnType)
+    public override void OnMessageBox(int index, EBtnType btnType)
     {
         switch (btnType)
         {

@@ -132,7 +132,7 @@ public class UIRoleDaimonInfo : UIWindow
 	}
 	
 	
-	public override void OnUIEvent (string name, UIWindow.EUIEvent envent)
+	public override void OnUIEvent (string name, EUIEvent envent)
 	{
 		switch(envent)
 		{

@@ -168,7 +168,7 @@ public class UISwallowChose : UIWindow
 		}
 	}
 	
-	public override void OnUIEvent (string name, UIWindow.EUIEvent envent)
+	public override void OnUIEvent (string name, EUIEvent envent)
 	{
 		switch(envent)
 		{

@@ -1,0 +1,3 @@
+public enum ESHOW_MATCH_MSG
+{
+}

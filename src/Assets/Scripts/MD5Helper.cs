@@ -1,0 +1,3 @@
+public class MD5Helper
+{
+}

@@ -1,0 +1,3 @@
+public class MSGS2C_BASEMSG
+{
+}

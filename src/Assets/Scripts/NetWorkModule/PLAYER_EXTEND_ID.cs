@@ -1,0 +1,3 @@
+public enum PLAYER_EXTEND_ID
+{
+}

@@ -1,0 +1,3 @@
+public enum HOTKEY_FUNTION_INDEX
+{
+}

@@ -1,0 +1,3 @@
+public enum PLAYER_EXTPOINT_TYPE
+{
+}

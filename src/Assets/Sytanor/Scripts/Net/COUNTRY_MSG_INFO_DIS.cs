@@ -1,0 +1,3 @@
+public enum COUNTRY_MSG_INFO_DIS
+{
+}

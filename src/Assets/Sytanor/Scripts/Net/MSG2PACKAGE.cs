@@ -1,0 +1,3 @@
+public enum MSG2PACKAGE
+{
+}

@@ -1,0 +1,3 @@
+public enum STOC_LEADERWARREGION
+{
+}

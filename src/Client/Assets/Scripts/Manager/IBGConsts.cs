@@ -1,0 +1,6 @@
+namespace Utility
+{
+	public class IBGConsts
+	{
+	}
+}

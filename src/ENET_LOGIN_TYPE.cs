@@ -1,0 +1,3 @@
+public class ENET_LOGIN_TYPE
+{
+}

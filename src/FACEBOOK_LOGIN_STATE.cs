@@ -1,0 +1,3 @@
+public enum FACEBOOK_LOGIN_STATE
+{
+}

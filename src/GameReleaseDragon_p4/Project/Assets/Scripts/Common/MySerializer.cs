@@ -1,0 +1,6 @@
+namespace Mobirum
+{
+	public class MySerializer
+	{
+	}
+}

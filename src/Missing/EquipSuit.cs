@@ -1,0 +1,6 @@
+public class EquipSuit
+{
+	public class SuitItem
+	{
+	}
+}

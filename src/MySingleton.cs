@@ -1,0 +1,3 @@
+public class MySingleton<T> where T : new()
+{
+}

@@ -1,0 +1,3 @@
+public enum OBNENIX_LOGIN_STATE
+{
+}

@@ -1,0 +1,3 @@
+public enum PET_WINDOW_TYPE
+{
+}

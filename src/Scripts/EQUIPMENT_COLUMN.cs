@@ -1,0 +1,3 @@
+public enum EQUIPMENT_COLUMN
+{
+}

@@ -1,0 +1,3 @@
+public enum E_MAILRECORD_DEL_TYPE
+{
+}

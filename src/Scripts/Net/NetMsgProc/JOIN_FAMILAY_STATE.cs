@@ -1,0 +1,3 @@
+public enum JOIN_FAMILAY_STATE
+{
+}

@@ -1,0 +1,3 @@
+public class MSGS2C_FAMILY_SUBMSG
+{
+}

@@ -1,0 +1,3 @@
+public enum SCRIPT_SHOW_TYPE
+{
+}

@@ -1,0 +1,3 @@
+public enum EGOODS_ADDON_PRO
+{
+}

@@ -1,0 +1,3 @@
+public enum ESHAPE_STATE_LIMIT
+{
+}

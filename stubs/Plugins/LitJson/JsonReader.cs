@@ -1,0 +1,8 @@
+// Stand-in for LitJson: a small replacement with the members the game calls.
+using UnityEngine;
+namespace LitJson
+{
+	public class JsonReader
+	{
+	}
+}

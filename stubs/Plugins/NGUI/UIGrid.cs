@@ -1,0 +1,5 @@
+// Stand-in for NGUI (Tasharen Entertainment): a small replacement with the members the game calls.
+using UnityEngine;
+public class UIGrid : MonoBehaviour
+{
+}

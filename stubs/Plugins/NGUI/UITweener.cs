@@ -1,0 +1,11 @@
+// Stand-in for NGUI (Tasharen Entertainment): a small replacement with the members the game calls.
+using UnityEngine;
+public class UITweener : MonoBehaviour
+{
+	public enum Method
+	{
+	}
+	public enum Style
+	{
+	}
+}
