@@ -104,7 +104,7 @@ public class BuriedItem : UIWindow
         base.Show();
     }
 
-    public void SetData(int index, int num, int exp)
+    public void SetData(int index, int num, int exp = 0)
     {
         goodsIndex = index;
         GoodsData tmpData = UnitySingleton<GoodsManager>.Instance.GetGoods(index);

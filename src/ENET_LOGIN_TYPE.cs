@@ -1,3 +1,4 @@
 public class ENET_LOGIN_TYPE
 {
+	public const int NORMAL_LOGIN = 0;
 }

@@ -1,3 +1,4 @@
 public enum FACEBOOK_LOGIN_STATE
 {
+	Succeed = 0,
 }

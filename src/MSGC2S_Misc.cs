@@ -10,7 +10,7 @@ public class MSGC2S_MISC : MSGC2LOGIC
 public class MSGC2S_MISC_CALLUPFAMILYBOSS : MSGC2S_MISC
 {
     [MemberAttribute(0)]
-    public int nBossType;
+    public uint nBossType;
     public MSGC2S_MISC_CALLUPFAMILYBOSS()
         : base(13)
     {

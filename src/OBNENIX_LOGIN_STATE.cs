@@ -1,3 +1,4 @@
 public enum OBNENIX_LOGIN_STATE
 {
+	PopNotice = 0,
 }

@@ -392,7 +392,7 @@ public class UIChat : UIWindow
 				if (UnitySingleton<DataManager>.Instance.GetBlack(CurChosePlayerName) == null)
 				{
 					string info = UnitySingleton<DataManager>.Instance.GetString(100177, CurChosePlayerName);
-					UnitySingleton<UIManager>.Instance.CreateTip(isRightBtn: false, 2, info, this);
+					UnitySingleton<UIManager>.Instance.CreateTip(false, 2, info, this);
 				}
 				else
 				{
@@ -407,7 +407,7 @@ public class UIChat : UIWindow
 				if (UnitySingleton<DataManager>.Instance.GetFoe(CurChosePlayerName) == null)
 				{
 					string info = UnitySingleton<DataManager>.Instance.GetString(110318, CurChosePlayerName);
-					UnitySingleton<UIManager>.Instance.CreateTip(isRightBtn: false, 3, info, this);
+					UnitySingleton<UIManager>.Instance.CreateTip(false, 3, info, this);
 				}
 				else
 				{
@@ -425,7 +425,7 @@ public class UIChat : UIWindow
 				if (UnitySingleton<DataManager>.Instance.GetFriend(CurChosePlayerName) == null)
 				{
 					string info = UnitySingleton<DataManager>.Instance.GetString(100193, CurChosePlayerName);
-					UnitySingleton<UIManager>.Instance.CreateTip(isRightBtn: false, 1, info, this);
+					UnitySingleton<UIManager>.Instance.CreateTip(false, 1, info, this);
 				}
 				else
 				{

@@ -1,3 +1,4 @@
 public enum EPACKAGETYPE
 {
+	EPACKAGETYPE_TIMER = 0,
 }

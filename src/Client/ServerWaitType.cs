@@ -1,3 +1,4 @@
 public enum ServerWaitType
 {
+	STATE_CONNECT = 0,
 }

@@ -67,7 +67,7 @@ public class SoundManager : UnitySingleton<SoundManager> , IManager
     /// </summary>
     /// <param name="soundName"></param>
     /// <param name="bLoop"></param>
-    public bool PlaySound(string soundName, bool bLoop)
+    public bool PlaySound(string soundName, bool bLoop = false)
     {
         return PlaySound(soundName, bLoop, false);
     }
@@ -175,7 +175,7 @@ public class SoundManager : UnitySingleton<SoundManager> , IManager
     /// <summary>
     /// 强制播放  关闭声音后  反正要播的
     /// </summary>
-    public bool PlaySoundForce(string soundName, bool bLoop)
+    public bool PlaySoundForce(string soundName, bool bLoop = false)
     {
         return PlaySound(soundName, bLoop, true);
     }

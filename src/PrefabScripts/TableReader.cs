@@ -93,6 +93,7 @@ namespace Utility
 
 enum uCityJob
 {
+    CITYJOB_NULL = 0,
     CITYJOB_KING = 1,
     CITYJOB_VICEKING,
     CITYJOB_LEADER,

@@ -67,7 +67,7 @@ public class AssetsConfig
     [XmlIgnore]
     public String Location { get { return m_location; } }
 
-    public static AssetsConfig OpenFromFile(string _file_path, bool _force_create_new)
+    public static AssetsConfig OpenFromFile(string _file_path, bool _force_create_new = false)
     {
         AssetsConfig assets_config = null;
         if (!_force_create_new && File.Exists(_file_path))

@@ -1,3 +1,4 @@
 public enum CONST_MOVE
 {
+	MOVE_MOVE = 0,
 }

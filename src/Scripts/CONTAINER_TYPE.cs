@@ -1,3 +1,4 @@
 public enum CONTAINER_TYPE
 {
+	CONTAINER_TYPE_GOODSBOX = 0,
 }

@@ -1,3 +1,5 @@
 public enum EQUIPNEW
 {
+	EQUIPNEW_REPLACE = 0,
+	EQUIPNEW_NULLWEAR = 1,
 }

@@ -1,3 +1,5 @@
 public enum EShakeType
 {
+	SHAKE_Y = 0,
+	SHAKE_X = 1,
 }

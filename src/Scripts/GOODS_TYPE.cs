@@ -1,3 +1,4 @@
 public enum GOODS_TYPE
 {
+	GOODS_TYPE_EQUIPMENT = 0,
 }

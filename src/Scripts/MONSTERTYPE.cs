@@ -1,3 +1,6 @@
 public enum MONSTERTYPE
 {
+	MONSTER_VALUE = 0,
+	NPC_VALUE = 1,
+	GATHER_VALUE = 2,
 }

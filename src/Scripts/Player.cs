@@ -3600,6 +3600,20 @@ public partial class Player : Role
     }
 
     /// <summary>
+    /// 根据指定NPC寻路,并返回目标位置
+    /// </summary>
+    public void FindRole(string oldName, out Vector3 pos)
+    {
+        pos = Vector3.zero;
+        PosItem mInfo = DataManager.Instance.GetMonsterPosInfo(oldName);
+        if (mInfo != null)
+        {
+            pos = new Vector3(mInfo.posx, 1, mInfo.posz);
+        }
+        FindRole(oldName, string.Empty, 0, 0, 0);
+    }
+
+    /// <summary>
     /// 自动找指定地图
     /// </summary>
     /// <param name="mapid"></param>

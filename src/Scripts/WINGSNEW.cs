@@ -1,3 +1,4 @@
 public enum WINGSNEW
 {
+	WINGSNEW_OPEN = 0,
 }

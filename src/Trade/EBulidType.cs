@@ -1,3 +1,4 @@
 public enum EBulidType
 {
+	EBT_TRADEACTIVE = 0,
 }

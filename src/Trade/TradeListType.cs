@@ -1,3 +1,4 @@
 public enum TradeListType
 {
+	TLT_FAMILYAPPLY = 0,
 }

@@ -3,5 +3,9 @@ namespace UnityEngine
 {
 	public class AndroidJavaClass : AndroidJavaObject
 	{
+		public AndroidJavaClass(string className)
+		{
+			m_ClassName = className;
+		}
 	}
 }

@@ -3,5 +3,10 @@ namespace UnityEngine
 {
 	public struct AnimatorStateInfo
 	{
+		internal int mNameHash;
+		internal float mNormalizedTime;
+
+		public int nameHash { get { return mNameHash; } }
+		public float normalizedTime { get { return mNormalizedTime; } }
 	}
 }

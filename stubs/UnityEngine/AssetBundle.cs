@@ -1,7 +1,66 @@
 // Stand-in for the Unity engine (UnityEngine): not the engine itself, only what the game calls.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
-	public class AssetBundle : Object
+	// A bundle read from data/ is plain text: its mainAsset is a TextAsset of that text. A bundle that
+	// data/ does not hold is empty: its assets are blank placeholders (a blank GameObject by default).
+	public sealed class AssetBundle : Object
 	{
+		readonly string m_Text;
+		readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
+		Object m_MainAsset;
+
+		internal AssetBundle(string name, string text)
+		{
+			this.name = name;
+			m_Text = text;
+		}
+
+		public Object mainAsset
+		{
+			get
+			{
+				if (m_MainAsset == null)
+				{
+					if (m_Text != null) { m_MainAsset = new TextAsset(m_Text); m_MainAsset.name = name; }
+					else m_MainAsset = Engine.CreateBlank(typeof(GameObject), name);
+				}
+				return m_MainAsset;
+			}
+		}
+
+		public Object Load(string name)
+		{
+			return Load(name, typeof(Object));
+		}
+
+		public Object Load(string name, Type type)
+		{
+			if (type == null) type = typeof(Object);
+			Object main = mainAsset;
+			if (string.Equals(name, this.name, StringComparison.OrdinalIgnoreCase) && type.IsInstanceOfType(main)) return main;
+			string key = type.FullName + "|" + name;
+			Object o;
+			if (!m_Loaded.TryGetValue(key, out o) || !o)
+			{
+				o = type == typeof(TextAsset) ? new TextAsset() : Engine.CreateBlank(type, name);
+				if (o != null) o.name = name;
+				m_Loaded[key] = o;
+			}
+			return o;
+		}
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects)
+			{
+				foreach (Object o in m_Loaded.Values) if (o != null) o.m_Destroyed = true;
+				if (m_MainAsset != null) m_MainAsset.m_Destroyed = true;
+			}
+			m_Loaded.Clear();
+			m_MainAsset = null;
+		}
 	}
 }

@@ -3,5 +3,9 @@ namespace UnityEngine
 {
 	public enum FullScreenMovieControlMode
 	{
+		Full = 0,
+		Minimal = 1,
+		CancelOnInput = 2,
+		Hidden = 3
 	}
 }

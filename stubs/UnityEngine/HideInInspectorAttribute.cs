@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): not the engine itself, only what the game calls.
 namespace UnityEngine
 {
-	public class HideInInspectorAttribute : System.Attribute
+	[System.AttributeUsage(System.AttributeTargets.Field)]
+	public sealed class HideInInspectorAttribute : System.Attribute
 	{
 	}
 }

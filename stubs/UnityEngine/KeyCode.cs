@@ -3,5 +3,11 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
+		None = 0,
+		Escape = 27,
+		Alpha0 = 48,
+		F1 = 282,
+		F2 = 283,
+		F3 = 284
 	}
 }

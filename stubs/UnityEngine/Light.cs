@@ -3,5 +3,6 @@ namespace UnityEngine
 {
 	public class Light : Behaviour
 	{
+		public LightShadows shadows { get; set; }
 	}
 }

@@ -3,5 +3,7 @@ namespace UnityEngine
 {
 	public class MissingReferenceException : System.Exception
 	{
+		public MissingReferenceException() { }
+		public MissingReferenceException(string message) : base(message) { }
 	}
 }

@@ -3,5 +3,8 @@ namespace UnityEngine
 {
 	public enum NetworkReachability
 	{
+		NotReachable = 0,
+		ReachableViaCarrierDataNetwork = 1,
+		ReachableViaLocalAreaNetwork = 2
 	}
 }

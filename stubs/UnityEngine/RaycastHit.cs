@@ -3,5 +3,8 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
+		public Vector3 point { get; set; }
+		public Collider collider { get; set; }
+		public Transform transform { get; set; }
 	}
 }

@@ -1,7 +1,16 @@
 // Stand-in for the Unity engine (UnityEngine): not the engine itself, only what the game calls.
 namespace UnityEngine
 {
-	public class Shader : Object
+	public sealed class Shader : Object
 	{
+		internal string shaderName;
+
+		// Any shader name is known: nothing is rendered.
+		public static Shader Find(string name)
+		{
+			Shader s = new Shader();
+			s.shaderName = name;
+			return s;
+		}
 	}
 }

@@ -3,5 +3,14 @@ namespace UnityEngine
 {
 	public class SkinnedMeshRenderer : Renderer
 	{
+		Transform[] mBones = new Transform[0];
+
+		public Mesh sharedMesh { get; set; }
+
+		public Transform[] bones
+		{
+			get { return (Transform[])mBones.Clone(); }
+			set { mBones = value == null ? new Transform[0] : (Transform[])value.Clone(); }
+		}
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): not the engine itself, only what the game calls.
 namespace UnityEngine
 {
-	public class SleepTimeout
+	public sealed class SleepTimeout
 	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): not the engine itself, only what the game calls.
 namespace UnityEngine
 {
-	public class Terrain : Behaviour
+	public sealed class Terrain : Behaviour
 	{
+		public TerrainData terrainData { get; set; } = new TerrainData();
 	}
 }

@@ -3,5 +3,10 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
+		internal int mWidth;
+		internal int mHeight;
+
+		public virtual int width { get { return mWidth; } }
+		public virtual int height { get { return mHeight; } }
 	}
 }

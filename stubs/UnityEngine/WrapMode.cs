@@ -3,5 +3,8 @@ namespace UnityEngine
 {
 	public enum WrapMode
 	{
+		Default = 0,
+		Once = 1,
+		Loop = 2
 	}
 }

@@ -7,7 +7,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 	private void OnMonthSignMsg(CmdInfo cmd)
 	{
 		MSGS2C_SIGN mSGS2C_SIGN = MySerializer.Deserialize<MSGS2C_SIGN>(cmd.body);
-		switch (mSGS2C_SIGN.msgtype)
+		switch ((uint)mSGS2C_SIGN.msgtype)
 		{
 		case 3u:
 			{

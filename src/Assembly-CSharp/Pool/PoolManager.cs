@@ -62,7 +62,7 @@ public class PoolManager : UnitySingleton<PoolManager>, IManager
 		return true;
 	}
 
-	public bool CreatePool(string name, string assetsName, AssetType type, int count, bool bDestroyOnLoad)
+	public bool CreatePool(string name, string assetsName, AssetType type, int count, bool bDestroyOnLoad = false)
 	{
 		if (poolList == null)
 		{

@@ -1,3 +1,4 @@
 public enum E_RESULT
 {
+	E_RESULT_OPSUCCEED = 0,
 }

@@ -1,3 +1,4 @@
 public enum HotKeyDefine
 {
+	Wlane = 17,
 }

@@ -1,3 +1,5 @@
 public enum OPEN_FUNCTION
 {
+	PEARL_COMPOSE = 0,
+	PEARL_TRANSFORM = 1,
 }

@@ -1,3 +1,10 @@
-public enum CITYCHARGEMSG
+/// <summary>
+/// 基础消息包中的商店子消息
+/// </summary>
+public enum CITYCHARGEMSG : byte
 {
+    CITYCHARGEMSG_SHOPOPEN = 68,
+    CITYCHARGEMSG_GOODSCANBUYNUM_CHANGE = 101,
+    CITYCHARGEMSG_INCREMENTSHOP_OPEN = 108,
+    CITYCHARGEMSG_SELL = 180,
 }

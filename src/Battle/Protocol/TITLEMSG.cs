@@ -1,3 +1,8 @@
-public enum TITLEMSG
+/// <summary>
+/// 称号消息包的子消息
+/// </summary>
+public enum TITLEMSG : byte
 {
+    TITLEMSG_UPGRADE = 1,
+    TITLEMSG_REWARD = 2,
 }

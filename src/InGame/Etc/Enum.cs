@@ -36,6 +36,9 @@ enum SkillType
 	SKILL_TYPE_PASSIVITY           = 5,
 
 	SKILL_TYPE_SPECIALL            = 100,
+	CommanderSkill                 = 1,	// 宠物主将技能
+	DelegateSkill                  = 2,	// 宠物副将技能
+	ExtraSkill                     = 3,	// 宠物额外技能
 }
 
 public enum SDK_STATE
@@ -135,6 +138,10 @@ public enum S2C_RequestMsg
 public enum SCENETYPE
 {
     EMPTY = 0,
+    EMT_MAIN_SCENE = 0,//主城(非副本)场景
+    ROOM_USAGE_SCENE = 0,
+    GAME_NONE = 0,
+    ROOM_USAGE_NONE = 0,
 
     ROOM_USAGE_FAMILYREGION = 15,//家庭领地
 
@@ -213,6 +220,8 @@ public enum UIAlign
 public enum RoleState
 {
 	STATE_PEACE   = 1,
+	STATE_STAND   = 0,
+	STATE_BATTLE  = 2,
 	STATE_FIGHT   = 2,
 	STATE_GUAGE	  = 3,
 	STATE_HIDE	  = 4,

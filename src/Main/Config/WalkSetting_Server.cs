@@ -1,3 +1,7 @@
+using System.Xml.Serialization;
+
+//服务器场景配置的行走设置
+[XmlRoot("WalkSetting")]
 public class WalkSetting_Server
 {
 }

@@ -1,3 +1,5 @@
-public class MonsterInfo
-{
+/// <summary>
+/// 场景里的怪物
+/// </summary>
+public class MonsterInfo {
 }

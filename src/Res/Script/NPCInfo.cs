@@ -1,3 +1,8 @@
-public class NPCInfo
-{
+using UnityEngine;
+
+/// <summary>
+/// 场景里的NPC
+/// </summary>
+public class NPCInfo {
+	public Vector3 pos;
 }

@@ -1,3 +1,4 @@
 public enum EmailType
 {
+	EmailType_SystemDlg = 0,
 }

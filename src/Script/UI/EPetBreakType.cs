@@ -1,3 +1,5 @@
 public enum EPetBreakType
 {
+	Qualitychange = 0,
+	Starchange = 1,
 }

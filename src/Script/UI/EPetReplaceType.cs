@@ -1,3 +1,4 @@
 public enum EPetReplaceType
 {
+	Show = 0,
 }

@@ -1,3 +1,4 @@
 public enum PetSkillType
 {
+	Headerskill = 0,
 }

@@ -71,6 +71,8 @@ public class CMD {
     public const byte GRAPHICPSW_USERCMD  =  (byte) 82; 
     public const byte EVENTLOG_USERCMD  =  (byte) 83; 
     public const byte RECHARGE_USERCMD  =  (byte) 85; 
+    public const byte CMD_RECHARGE  =  RECHARGE_USERCMD; 
+    public const byte CMD_FEEDBACK  =  PLAYERIDEA_USERCMD; 
     public const byte MAXLIMIT_USERCMD  =  (byte) 86; 
     public const byte STRESSTESTTOOL_USERCMD  =  (byte) 84; 
     public const byte CMD_NULL  =  (byte) 0; 

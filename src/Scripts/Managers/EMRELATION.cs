@@ -1,3 +1,4 @@
 public enum EMRELATION
 {
+	EMRELATION_TRADE = 0,
 }

@@ -1,3 +1,5 @@
 public enum EMTITLE
 {
+	EMTITLE_TITLEUPGRADE = 0,
+	EMTITLE_REWARD = 1,
 }

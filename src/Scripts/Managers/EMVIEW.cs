@@ -1,3 +1,5 @@
 public enum EMVIEW
 {
+	EMVIEW_PLAYTIPS = 0,
+	EMVIEW_PLAYEVENTVIEW = 1,
 }

@@ -1,3 +1,4 @@
 public enum E_MAILRECORD_STATUS
 {
+	EMAILRECORD_READ = 0,
 }

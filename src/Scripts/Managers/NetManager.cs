@@ -7,7 +7,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     public void OnMsgWing(CmdInfo cmd)
     {
         MSGS2C_WINGS msg = MySerializer.Deserialize<MSGS2C_WINGS>(cmd.body);
-        switch (msg.msgtype)
+        switch ((uint)msg.msgtype)
         {
             //经验更新
             case (uint)EMWINGS.EMWINGS_UPGRADE:
@@ -298,7 +298,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     void OnView(CmdInfo cmd)
     {
         MSGS2C_VIEW view = MySerializer.Deserialize<MSGS2C_VIEW>(cmd.body);
-        switch (view.msgtype)
+        switch ((uint)view.msgtype)
         {
             case (uint)EMVIEW.EMVIEW_PLAYTIPS:
                 OnShock(cmd);
@@ -326,7 +326,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     void OnTitle(CmdInfo cmd)
     {
         MSGS2C_TITLE view = MySerializer.Deserialize<MSGS2C_TITLE>(cmd.body);
-        switch (view.msgtype)
+        switch ((uint)view.msgtype)
         {
             case (uint)EMTITLE.EMTITLE_TITLEUPGRADE:
                 OnUpdateTitle(cmd);
@@ -369,7 +369,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     void OnCheckInfo(CmdInfo cmd)
     {
         MSGS2C_TARGET_INFO msg = MySerializer.Deserialize<MSGS2C_TARGET_INFO>(cmd.body);
-        switch (msg.msgtype)
+        switch ((uint)msg.msgtype)
         {
             case (uint)EMTARGETINFO.EMTARGETINFO_OTHERPLAYER:
                 OnOtherPlayerInfo(cmd);
@@ -467,7 +467,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     void OnSocial(CmdInfo cmd)
     {
         MSGS2C_NRELATION msg = MySerializer.Deserialize<MSGS2C_NRELATION>(cmd.body);
-        switch (msg.Param)
+        switch ((uint)msg.Param)
         {
             case (uint)EMNRELATION.EMNRELATION_LIST:
                 OnRelationList(cmd);
@@ -675,7 +675,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 	void OnEmail(CmdInfo cmd)
     {
         MSGS2C_MAILRECORD msg = MySerializer.Deserialize<MSGS2C_MAILRECORD>(cmd.body);
-        switch(msg.Param)
+        switch((uint)msg.Param)
         {
             case (uint)EMMAILRECORD.EMMAILRECORD_LIST:
                 OnEmailList(cmd);

@@ -1,3 +1,4 @@
 public enum SEND_MAILRECORD
 {
+	SENM_MAILRECORD_SUCCES = 0,
 }

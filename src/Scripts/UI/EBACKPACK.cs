@@ -1,3 +1,6 @@
 public enum EBACKPACK
 {
+	BP_OPENUI = 0,
+	BP_DELETEGOODS = 1,
+	BP_CLEARUPPACKET = 2,
 }

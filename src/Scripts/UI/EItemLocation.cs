@@ -1,3 +1,4 @@
 public enum EItemLocation
 {
+	STORAGE_TEMPLE = 0,
 }

@@ -1,3 +1,5 @@
 public enum EMessage
 {
+	PetCanNotFight = 0,
+	ElementAttrActive = 1,
 }

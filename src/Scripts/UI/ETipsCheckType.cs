@@ -1,3 +1,4 @@
 public enum ETipsCheckType
 {
+	PET_REFRESH_ONEONE = 0,
 }

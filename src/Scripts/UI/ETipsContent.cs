@@ -1,3 +1,5 @@
 public enum ETipsContent
 {
+	PETFIGHTINGTYPE = 0,
+	PETTYPE = 1,
 }

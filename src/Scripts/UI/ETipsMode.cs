@@ -1,3 +1,4 @@
 public enum ETipsMode
 {
+	MSG = 0,
 }

@@ -1,3 +1,4 @@
 public class ErrorType
 {
+	public const int Error = 0;
 }

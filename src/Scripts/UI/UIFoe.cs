@@ -263,7 +263,7 @@ public class UIFoe : UIWindow
                     FriendInfo info = UnitySingleton<DataManager>.Instance.GetFoe(CurChosePlayerID);
                     if (info != null && info.bLine == 1)
                     {
-                        if (UnitySingleton<SceneManager>.Instance.CurSceneType != ESceneType.Normal)
+                        if ((ESceneType)UnitySingleton<SceneManager>.Instance.CurSceneType != ESceneType.Normal)
                         {
                             UnitySingleton<UIManager>.Instance.ShowTip(0, Mgr.GetString(115367));
                             BtnList.SetActive(false);

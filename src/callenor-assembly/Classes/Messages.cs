@@ -895,6 +895,7 @@ public class UserVerifyVerCmd : LogonUserCmd
 	public UInt32 reserve;
 	[Member(1)]
 	public UInt32 version;//当前版本
+	public UInt32 dwTimestamp { get { return reserve; } set { reserve = value; } }//时间戳(占用 reserve 字段)
 
 	public UserVerifyVerCmd()
 	{

@@ -2,4 +2,8 @@
 using UnityEngine;
 public class IADDomobUnity
 {
+	// Closes the Domob interstitial ad; no ad is ever shown here.
+	public static void CloseIAD()
+	{
+	}
 }

@@ -2,4 +2,8 @@
 using UnityEngine;
 public class GrowMobileSDK
 {
+	// Reports the app open to the GrowMobile analytics service; there is no such service here.
+	public static void reportOpen()
+	{
+	}
 }

@@ -2,4 +2,5 @@
 using UnityEngine;
 public interface OnCommConsumeListener
 {
+	void onCommConsume(int resCode);
 }

@@ -2,4 +2,5 @@
 using UnityEngine;
 public interface OnCommInitListener
 {
+	void onCommInitialize(int resCode, string applicationId, long transactionId);
 }

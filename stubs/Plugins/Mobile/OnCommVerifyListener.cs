@@ -2,4 +2,5 @@
 using UnityEngine;
 public interface OnCommVerifyListener
 {
+	void onCommVerify(int resCode);
 }

@@ -1452,6 +1452,8 @@ public class DataManager : UnitySingleton<DataManager>, IManager
         return string.Empty;
     }
 
+    public string GetString(int id, params object[] args) { return GetString(id, string.Join(" ", args)); }
+
     public string GetString(int id, string str)
     {
 

@@ -1,3 +1,15 @@
 public enum ItemQuality
 {
+	ITEM_QUALITY_NORMAL = 1,
+	ITEM_QUALITY_GOOD = 2,
+	ITEM_QUALITY_SUPERIOR = 3,
+	ITEM_QUALITY_RARE = 4,
+	ITEM_QUALITY_EPIC = 5,
+	ITEM_QUALITY_LEGEND = 6,
+	ITEM_QUALITY_HEIRLOOM = 7,
+	White = 1,
+	Green = 2,
+	Blue = 3,
+	Purple = 4,
+	Orange = 5,
 }

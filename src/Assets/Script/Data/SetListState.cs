@@ -1,3 +1,4 @@
 public class SetListState
 {
+	public const int kStateCanRecv = 0;
 }

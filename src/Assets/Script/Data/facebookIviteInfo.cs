@@ -1,3 +1,4 @@
+//Facebook邀请时正在确认的好友
 public class facebookIviteInfo
 {
 }

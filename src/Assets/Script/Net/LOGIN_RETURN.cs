@@ -1,3 +1,24 @@
-public enum LOGIN_RETURN
+/// <summary>
+/// 登录服返回的登录失败原因
+/// </summary>
+public enum LOGIN_RETURN : byte
 {
+    LOGIN_RETURN_UNKNOWN = 0,	//未知错误
+    LOGIN_RETURN_VERSIONERROR = 1,	//版本错误
+    LOGIN_RETURN_DB = 3,	//数据库出错
+    LOGIN_RETURN_PASSWORDERROR = 4,	//帐号密码错误
+    LOGIN_RETURN_CHANGEPASSWORD = 5,	//修改密码
+    LOGIN_RETURN_IDINUSE = 6,	//帐号正在被使用
+    LOGIN_RETURN_IDINCLOSE = 7,	//帐号被封
+    LOGIN_RETURN_GATEWAYNOTAVAILABLE = 8,	//网关服务器未开
+    LOGIN_RETURN_USERMAX = 9,	//用户满
+    LOGIN_RETURN_ACCOUNTEXIST = 10,	//帐号已经存在
+    LOGIN_RETURN_CHARNAMEREPEAT = 12,	//角色名重复
+    LOGIN_RETURN_USERDATANOEXIST = 13,	//用户档案不存在
+    LOGIN_RETURN_USERNAMEREPEAT = 14,	//用户名重复
+    LOGIN_RETURN_TIMEOUT = 15,	//连接超时
+    LOGIN_RETURN_LOCK = 18,	//帐号被锁定
+    LOGIN_RETURN_WAITACTIVE = 19,	//帐号待激活
+    LOGIN_RETURN_FORBID_LOGIN = 20,	//禁止登录
+    LOGIN_RETURN_ROLECRATE_CLOSE = 21,	//关闭创建角色
 }

@@ -1,3 +1,4 @@
 public enum LoginStep
 {
+	LOGIN_DONE = 0,
 }

@@ -823,7 +823,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
     public void OnRankList(CmdInfo cmd)
     {
         SendRankListWaiting msg = MySerializer.Deserialize<SendRankListWaiting>(cmd.body);
-        UnitySingleton<UIManager>.Instance.ShowEnqueueNum((int)msg.rank);
+        UnitySingleton<UIManager>.Instance.ShowEnqueueNum((uint)msg.rank);
         UnitySingleton<UIManager>.Instance.ShowServerWait(false);
     }
 

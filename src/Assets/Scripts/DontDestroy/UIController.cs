@@ -15,6 +15,14 @@ public interface IUIController
 
 public class UIController : MonoBehaviour, IUIController
 {
+    //提示框类型: ShowTip 用 SYSTEM_MESSAGE_BOX(即 TIPS_TYPE.ENOTICE_SYSBASE), CreateTip 用 MBT_* 作为回调 OnMessageBox 的 index
+    public class MsgBoxType
+    {
+        public const int SYSTEM_MESSAGE_BOX = 0;
+        public const int MBT_OKCANCEL = 1;
+        public const int MBT_OK = 2;
+    }
+
     public virtual void OnUIEvent(string name, EUIEvent envent)
     {
     }

@@ -1,3 +1,4 @@
 public class EMessageTipType
 {
+	public const int Normal = 0;
 }

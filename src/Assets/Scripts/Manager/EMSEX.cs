@@ -1,3 +1,5 @@
 public enum EMSEX
 {
+	MALE = 1,
+	FEMALE = 2,
 }

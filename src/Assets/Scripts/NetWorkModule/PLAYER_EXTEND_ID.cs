@@ -1,3 +1,5 @@
 public enum PLAYER_EXTEND_ID
 {
+	PEI_PACKET = 0,
+	PEI_QUESTPACKET = 1,
 }

@@ -1,3 +1,5 @@
-public class FlySate
+//飞行精灵的状态
+public enum FlySate
 {
+    FLY_IDLE = 0,
 }

@@ -73,6 +73,10 @@ public enum AssetType : byte
     Map = 15,
     [System.Xml.Serialization.XmlEnumAttribute("99")]
     Model = 99,
+    ASSET_MODLE = 99,
+    Prefab = 99,
+    CHARACTER = 13,
+    Cache = 7,	//延时清理的特效缓存
 };
 
 public enum AssetPath
@@ -130,6 +134,7 @@ public enum ATTACKMODEL
 public enum AUTOSTATE
 {
     AUTO_NULL = 0,	//空状态
+    AUTO_NONE = 0,
     AUTO_FINDWAY,	//寻到怪物地
     AUTO_FIGHT		//打怪
 };

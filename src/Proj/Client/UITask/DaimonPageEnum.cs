@@ -1,3 +1,4 @@
 public enum DaimonPageEnum
 {
+	EM_DAIMON_ENHANCE = 0,
 }

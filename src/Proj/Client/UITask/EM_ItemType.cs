@@ -1,3 +1,4 @@
 public enum EM_ItemType
 {
+	Daimon = 0,
 }

@@ -1,3 +1,4 @@
 public enum MagicDaimonMgr
 {
+	DAIMON_ADD_EXP = 0,
 }

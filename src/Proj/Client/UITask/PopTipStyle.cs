@@ -1,3 +1,4 @@
 public class PopTipStyle
 {
+	public const int Style_1Button = 0;
 }

@@ -1,3 +1,5 @@
 public enum EBoxFunction
 {
+	Trade = 0,
+	TeamInvite = 1,
 }

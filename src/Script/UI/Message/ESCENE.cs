@@ -1,3 +1,4 @@
 public enum ESCENE
 {
+	HOME = 0,	// 数值同 SCENETYPE.EMPTY (主城,非副本)
 }

@@ -47,7 +47,7 @@ public class UIMessageMatchTip : UIWindow
         switch(type)
         {
             case 1:
-                if(UnitySingleton<SceneManager>.Instance.CurSceneType == ESCENE.HOME)
+                if((ESCENE)UnitySingleton<SceneManager>.Instance.CurSceneType == ESCENE.HOME)
                 {
                     MSGS2C_MATCHROOM_INVITE msg = MySerializer.Deserialize<MSGS2C_MATCHROOM_INVITE>(info.body);
                     curShow = MatchMessageType.UIMATCHROOM_INVITE;

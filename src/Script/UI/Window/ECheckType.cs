@@ -1,3 +1,4 @@
 public class ECheckType
 {
+	public const int CENTER_NONE = 0;
 }

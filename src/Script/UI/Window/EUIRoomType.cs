@@ -1,3 +1,4 @@
 public class EUIRoomType
 {
+	public const int UIROOM_ALL = 0;
 }

@@ -1,3 +1,4 @@
 public enum RELATION_TYPE
 {
+	RELATION_STARTING1 = 0,
 }

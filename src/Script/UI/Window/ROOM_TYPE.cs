@@ -1,3 +1,4 @@
 public enum ROOM_TYPE
 {
+	RL_Nightmare = 0,
 }

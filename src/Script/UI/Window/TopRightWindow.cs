@@ -350,7 +350,7 @@ public class UITopRight : UIWindow
         {
             return 0;
         }
-        OnlineReward reward = UnitySingleton<DataManager>.Instance.OnlineReward;
+        OnlineRewardConfing reward = UnitySingleton<DataManager>.Instance.OnlineReward;
         if (UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetIntData("OnlineRewardID") != 5)
         {
             RewardTime = reward.onlinereward[UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetIntData("OnlineRewardID")].Time -

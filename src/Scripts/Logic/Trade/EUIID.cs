@@ -1,3 +1,4 @@
 public enum EUIID
 {
+	TradeWar = 0,
 }

@@ -22,7 +22,7 @@ public class UITradeInfo : UIWindow {
         base.Show();
 		InitCompent();
         int lv = DataManager.Instance.MyTradeInfo.level;
-        labLv.text = UnitySingleton<DataManager>.Instance.GetString((uint)160155 , lv.ToString());
+        labLv.text = UnitySingleton<DataManager>.Instance.GetString(160155 , lv.ToString());
         _showInfo(lv - 1);
     }
 

@@ -1,3 +1,4 @@
 public enum BagType
 {
+	PACKAGE_PART = 0,
 }

@@ -1,3 +1,4 @@
 public enum CampType
 {
+	Camp_None = 0,
 }

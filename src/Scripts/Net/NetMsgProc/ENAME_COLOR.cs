@@ -1,3 +1,4 @@
 public enum ENAME_COLOR
 {
+	NC_ALLY = 0,
 }

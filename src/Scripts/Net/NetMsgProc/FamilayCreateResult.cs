@@ -1,3 +1,4 @@
 public enum FamilayCreateResult
 {
+	FAMILAY_CREATE_RESULT_OK = 0,
 }

@@ -1,3 +1,4 @@
 public enum JOIN_FAMILAY_STATE
 {
+	JFS_OPEN = 0,
 }

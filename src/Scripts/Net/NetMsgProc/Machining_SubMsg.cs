@@ -1,3 +1,8 @@
-public enum Machining_SubMsg
+/// <summary>
+/// 打造消息包的子消息
+/// </summary>
+public enum Machining_SubMsg : byte
 {
+    Machining_INfo = 1,
+    Machnining_Ret = 2,
 }

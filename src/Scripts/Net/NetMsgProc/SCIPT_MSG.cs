@@ -1,3 +1,14 @@
-public enum SCIPT_MSG
+/// <summary>
+/// 脚本消息包的子消息
+/// </summary>
+public enum SCIPT_MSG : byte
 {
+    MSG_SCRIPT_MSGBOX = 1,
+    MSG_SCRIPT_CHANGEPRO = 2,
+    MSG_SCRIPT_PLAYEFFECT = 3,
+    MSG_SCRIPT_MONSTERTALK = 4,
+    MSG_SCRIPT_CHANGECAMP = 5,
+    MSG_SCRIPT_OPEN_INTERFACE = 6,
+    MSG_SCRIPT_ROOMRESULT = 7,
+    MSG_SCRIPT_GETGOODSTIP = 8,
 }

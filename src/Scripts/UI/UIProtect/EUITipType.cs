@@ -1,3 +1,4 @@
 public class EUITipType
 {
+	public const int MSG_BOX = 0;
 }

@@ -142,7 +142,7 @@ public class UIRank : UIWindow
         objRankNormal.SetActive(true);
         
         int nNum = info.num;
-        uiDrag.Init(count: nNum, count_Per_Page: 7, cur_Page: 0);
+        uiDrag.Init(nNum, 7, 0);
         listData.Clear();
         curType = (ERANKLIST)info.nType;
         switch (curType)

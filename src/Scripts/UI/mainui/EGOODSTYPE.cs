@@ -1,3 +1,4 @@
 public enum EGOODSTYPE
 {
+	TYPE_USEGOODS = 0,
 }

@@ -62,7 +62,7 @@ public class ItemLeftTeam : MonoBehaviour
         }
 
         playerName = mem.szName;
-        sprHead.spriteName = MySingleton<Helper>.Instance.GetHeadIcon((int)mem.headid);
+        sprHead.spriteName = MySingleton<Helper>.Instance.GetHeadIcon((byte)mem.headid);
         sliHp.sliderValue =1.0f*mem.wHP / mem.wMaxHp ;
         
     }

@@ -559,7 +559,7 @@ public class UIGoodsComper : UIWindow {
 					//是套装物品.显示套装的属性
 					if (UnitySingleton<DataManager>.Instance.EquipSuitInfo != null && UnitySingleton<DataManager>.Instance.EquipSuitInfo.SuitList.Count > 0)
 					{
-						EquipSuit.SuitItem suititem = UnitySingleton<DataManager>.Instance.EquipSuitInfo.GetSuitItem(suitid);
+						SuitItem suititem = UnitySingleton<DataManager>.Instance.EquipSuitInfo.GetSuitItem(suitid);
 						if (suititem != null)
 						{
 							string text = string.Empty;

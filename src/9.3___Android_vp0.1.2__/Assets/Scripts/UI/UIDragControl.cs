@@ -29,7 +29,7 @@ public class UIDragControl : MonoBehaviour
     Transform GridTrans;
     bool NeedTips;
     bool bInit;
-    public void Init(int count,int perCount,int index) 
+    public void Init(int count,int perCount,int index = 0) 
     {
         InitCom();
 

@@ -1,3 +1,6 @@
 public enum Job
 {
+	QUANSHI = 1,
+	SHASHOU = 2,
+	DAOSHI = 3,
 }

@@ -1,3 +1,4 @@
 public enum LogDisplayLevel
 {
+	Debug = 0,
 }

@@ -1,3 +1,4 @@
 public enum ECheckConType
 {
+	FUNCTION_GEM_UPGRADE = 11,
 }

@@ -1,3 +1,4 @@
 public enum ECommonPackageType
 {
+	COMMON_PACKET_TYPE_PET = 0,
 }

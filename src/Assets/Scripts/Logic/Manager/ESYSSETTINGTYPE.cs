@@ -1,3 +1,4 @@
 public enum ESYSSETTINGTYPE
 {
+	TYPE_ESCAPE = 0,
 }

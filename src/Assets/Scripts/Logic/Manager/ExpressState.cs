@@ -1,3 +1,5 @@
 public enum ExpressState
 {
+	STATE_INFO = 0,
+	STATE_USEGOODS = 1,
 }

@@ -294,7 +294,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 
     void OnRankMessage(CmdInfo info)
     {
-        byte type = info.Param;
+        byte type = (byte)info.Param;
         switch (type)
         {
             case 1: //获取排行榜信息
@@ -323,7 +323,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
 
     void OnFeedBackMsg(CmdInfo info)
     {
-        byte type = info.Param;
+        byte type = (byte)info.Param;
         switch (type)
         {
             case 4:
@@ -358,12 +358,12 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 break;
             case ExpressState.STATE_USEGOODS:
                 {
-                    UnitySingleton<UIManager>.Instance.OnExpress((ExpressState)msg.msgtype, cmd);
+                    UnitySingleton<UIManager>.Instance.OnExpress((byte)msg.msgtype, cmd);
                 }
                 break;
             default:
                 {
-                    UnitySingleton<UIManager>.Instance.OnExpress((ExpressState)msg.msgtype, cmd);
+                    UnitySingleton<UIManager>.Instance.OnExpress((byte)msg.msgtype, cmd);
                 }
                 break;
 
@@ -427,7 +427,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
             return;
         }
         MSGS2C_MATCHROOM msg = MySerializer.Deserialize<MSGS2C_MATCHROOM>(info.body);
-        UnitySingleton<UIManager>.Instance.ShowMatchTip((ESHOW_MATCH_MSG)msg.msgtype, info);
+        UnitySingleton<UIManager>.Instance.ShowMatchTip(msg.msgtype, info);
         switch ((ESHOW_MATCH_MSG)msg.msgtype)
         {
             case ESHOW_MATCH_MSG.SHOW_TEAM_MEMBERS:

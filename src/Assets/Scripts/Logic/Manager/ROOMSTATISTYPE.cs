@@ -1,3 +1,6 @@
 public enum ROOMSTATISTYPE
 {
+	GET_ALLGOODS = 0,
+	SELECT_SUCC = 1,
+	SHOW_UI = 2,
 }

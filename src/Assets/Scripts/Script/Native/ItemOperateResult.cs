@@ -1,3 +1,4 @@
 public enum ItemOperateResult
 {
+	RESULT_USE_SUCCESS = 0,
 }

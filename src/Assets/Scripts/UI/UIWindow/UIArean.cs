@@ -48,7 +48,7 @@ public class UIArean : UIWindow
         base.Hide();
     }
 
-    public void ShowTips(int type, int num, string name)
+    public void ShowTips(int type, int num, string name = "")
     {
         if (!bShow)
         {

@@ -321,7 +321,7 @@ public class UIUseGoods : UIWindow
         {
             if (UnitySingleton<UIManager>.Instance.GetUIPet() != null)
             { 
-                if(!UnitySingleton<UIManager>.Instance.GetUIPet().AddRuneList(useGoods, Curnum))
+                UnitySingleton<UIManager>.Instance.GetUIPet().AddRuneList(useGoods, Curnum);
                 {
                     return ;
                 }
@@ -332,7 +332,7 @@ public class UIUseGoods : UIWindow
             //取下
             if (UnitySingleton<UIManager>.Instance.GetUIPet() != null)
             {
-                if (!UnitySingleton<UIManager>.Instance.GetUIPet().DeletRunList(useGoods, Curnum)) 
+                UnitySingleton<UIManager>.Instance.GetUIPet().DeletRunList(useGoods, Curnum);
                 { 
                     return ;
                 }

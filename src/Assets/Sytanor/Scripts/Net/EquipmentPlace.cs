@@ -1,3 +1,4 @@
 public enum EquipmentPlace
 {
+	WEAR_FASHION = 13,
 }

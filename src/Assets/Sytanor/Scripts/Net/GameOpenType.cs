@@ -1,3 +1,4 @@
 public enum GameOpenType
 {
+	GMTP_MONTH_CHARGE = 0,
 }

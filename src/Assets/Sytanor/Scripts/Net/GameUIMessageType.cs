@@ -1,3 +1,4 @@
 public enum GameUIMessageType
 {
+	GM_NOWAIT = 0,
 }

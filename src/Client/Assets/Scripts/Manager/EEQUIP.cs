@@ -1,3 +1,4 @@
 public enum EEQUIP
 {
+	EEQUIP_WEAPON = 10,
 }

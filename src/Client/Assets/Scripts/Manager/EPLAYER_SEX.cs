@@ -1,3 +1,4 @@
 public enum EPLAYER_SEX
 {
+	EPLAYERSEX_MALE = 1,
 }

@@ -1,3 +1,4 @@
 public enum GUIUITYPE
 {
+	GUIUITYPE_EXPCAREER = 0,
 }

@@ -1,3 +1,4 @@
 public enum TradeJobType
 {
+	TRADEJOB_SOLDIER = 0,
 }

@@ -753,7 +753,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
     }
   }
 
-  public void ShowProgressbar(float showtime, int strid, int times, bool bshowarms) {
+  public void ShowProgressbar(float showtime, int strid, int times, bool bshowarms = false) {
     if (IsMainScene) {
       uiMainController.ShowProgressBar(showtime, strid, times, bshowarms);
     }
@@ -1943,7 +1943,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
   }
 
   //包含按钮 倒计时显示
-  public void ShowMessageBig(int mType, int btnType, string title, string tips, string Sbtn1, string Sbtn2,int time) {
+  public void ShowMessageBig(int mType, int btnType, string title, string tips, string Sbtn1, string Sbtn2,int time = 0) {
     if (IsMainScene) {
       uiMainController.ShowMessageBig(mType, btnType, title, tips, Sbtn1, Sbtn2,time);
     }

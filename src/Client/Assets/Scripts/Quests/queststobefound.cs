@@ -87,7 +87,7 @@ public class NpcQuestInfo
 
     public List<_NpcQuestInfo> npcQusetLists;
 
-    public static NpcQuestInfo SetData(BinarySerializer bin, string npcName, bool bGet)
+    public static NpcQuestInfo SetData(BinarySerializer bin, string npcName, bool bGet = true)
     {
         NpcQuestInfo info = new NpcQuestInfo();
         info.npcQusetLists = new List<_NpcQuestInfo>();

@@ -1,3 +1,7 @@
 public enum ETradeManageUIShowType
 {
+	Member = 0,
+	Log = 1,
+	Audit = 2,
+	Active = 3,
 }

@@ -1,3 +1,4 @@
 public enum GoodsUseAccess
 {
+	USE_FORGETRUNE = 0,
 }

@@ -22,7 +22,7 @@ public class UICampWar : UIWindow
         public void SetInfo(CampPlayer info)
         {
             Obj.SetActive(true);
-            HeadIcon.spriteName = MySingleton<Helper>.Instance.GetHeadIcon((int)info.headid);
+            HeadIcon.spriteName = MySingleton<Helper>.Instance.GetHeadIcon((byte)info.headid);
             NameLabel.text = info.szName;
             KillNumLabel.text = info.kills.ToString();
             DieNumLabel.text = info.dies.ToString();

@@ -356,7 +356,7 @@ public class UIFriend : UIWindow
                     FriendInfo tempInfo = UnitySingleton<DataManager>.Instance.GetFriend(CurChosePlayerID);
                     if (tempInfo != null && tempInfo.bLine == 1)
                     {
-                        ESceneLogicType logicType = UnitySingleton<SceneManager>.Instance.CurSceneType;
+                        ESceneLogicType logicType = (ESceneLogicType)UnitySingleton<SceneManager>.Instance.CurSceneType;
                         if (logicType != ESceneLogicType.Common)
                         {
                             UnitySingleton<UIManager>.Instance.ShowTip(0, UnitySingleton<DataManager>.Instance.GetString(160357));

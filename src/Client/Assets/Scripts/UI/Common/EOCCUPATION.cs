@@ -1,3 +1,8 @@
 public enum EOCCUPATION
 {
+	OC_BERSERKER = 1,
+	OC_ASSASSIN = 2,
+	OC_MAGE = 3,
+	OC_RANGER = 2,
+	EOCC_NUMS = 4,
 }

@@ -23,6 +23,7 @@ public class BaseObject : MonoBehaviour
 		NTYPE_PLAYER = 100,
 		NTYPE_MONSTER = 300,
 		NTYPE_GOODS = 500,
+		NTYPE_ITEM = 500,	//掉落物
 		NTYPE_PET = 600,
 		NTYPE_HORSE = 700,
 		NTYPE_CARRIAGE = 800,

@@ -1,3 +1,6 @@
 public enum PROFESSION
 {
+	ARMOR = 1,
+	HUNTER = 2,
+	MAGIC = 3,
 }

@@ -1,3 +1,5 @@
 public enum SEX
 {
+	MAN = 1,
+	WOMAN = 2,
 }

@@ -1,6 +1,0 @@
-public class EquipSuit
-{
-	public class SuitItem
-	{
-	}
-}

@@ -1,0 +1,142 @@
+// Stand-in for the Unity engine (UnityEngine): the host-facing side of the Unity player.
+//
+// EngineHost - what the host program (the Unity player's part) and the tests use:
+//   Frame(dt)                  run one frame: pending scene loads, UnitySendMessage callbacks, Awake/Start,
+//                              FixedUpdate (fixed steps), Update, Invoke, coroutines, LateUpdate, destroy queue.
+//   Reset()                    destroy every object and clear the engine's state (time, coroutines, invokes,
+//                              loads, Resources cache, PlayerPrefs cache). Settings below are kept.
+//   Roots                      the scene's root GameObjects, in creation order (for `show`).
+//   UnitySendMessage(o, m, a)  Unity's Java bridge: GameObject o gets SendMessage(m, a) at the next frame.
+//   ApplicationPause(bool)     OnApplicationPause/OnApplicationFocus to every script.
+//   QuitRequested              set by Application.Quit().
+//   SceneLoaded                raised when a scene load takes effect (scenes are blank; the host may fill one).
+//   Scenes                     build scene names; the index is Application.loadedLevel.
+// Settings:
+//   StreamingAssetsPath        env GAME_DATA, default: the data/ folder found walking up from AppContext.BaseDirectory.
+//   PersistentDataPath         env GAME_PERSISTENT, default Path.GetTempPath()/sanguo-persistent (created).
+//   HostMap                    host name -> "ip:port" for WWW; env GAME_HOSTS="name=127.0.0.1:8090,other=...".
+//                              WWW contacts only mapped names, localhost and 127.0.0.1.
+//   InternetReachability       Application.internetReachability.
+//   Log                        where Debug.Log* writes (default Console.Error; null = silent); LogReceived sees all.
+// Java classes for AndroidJavaClass/AndroidJavaObject are registered with AndroidJavaStandIn.Register.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class EngineHost
+	{
+		static string s_StreamingAssetsPath;
+		static string s_PersistentDataPath;
+		static Dictionary<string, string> s_HostMap;
+
+		public static void Frame(float deltaTime)
+		{
+			Engine.Frame(deltaTime);
+		}
+
+		public static void Reset()
+		{
+			Engine.Reset();
+			QuitRequested = false;
+		}
+
+		public static GameObject[] Roots
+		{
+			get { return Engine.Roots(); }
+		}
+
+		public static void UnitySendMessage(string objectName, string methodName, string message)
+		{
+			Engine.PostMessage(objectName, methodName, message ?? "");
+		}
+
+		public static void ApplicationPause(bool paused)
+		{
+			Engine.BroadcastAll("OnApplicationPause", paused);
+			Engine.BroadcastAll("OnApplicationFocus", !paused);
+		}
+
+		public static bool QuitRequested { get; internal set; }
+
+		public static event Action<string> SceneLoaded;
+
+		internal static void RaiseSceneLoaded(string name)
+		{
+			Action<string> h = SceneLoaded;
+			if (h != null) h(name);
+		}
+
+		public static readonly List<string> Scenes = new List<string>();
+
+		public static string StreamingAssetsPath
+		{
+			get
+			{
+				if (s_StreamingAssetsPath == null)
+				{
+					string env = Environment.GetEnvironmentVariable("GAME_DATA");
+					if (!string.IsNullOrEmpty(env)) s_StreamingAssetsPath = Path.GetFullPath(env);
+					else
+					{
+						for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+							if (Directory.Exists(Path.Combine(d.FullName, "data"))) { s_StreamingAssetsPath = Path.Combine(d.FullName, "data"); break; }
+						if (s_StreamingAssetsPath == null) s_StreamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "data");
+					}
+				}
+				return s_StreamingAssetsPath;
+			}
+			set { s_StreamingAssetsPath = value; }
+		}
+
+		public static string PersistentDataPath
+		{
+			get
+			{
+				if (s_PersistentDataPath == null)
+				{
+					string env = Environment.GetEnvironmentVariable("GAME_PERSISTENT");
+					s_PersistentDataPath = !string.IsNullOrEmpty(env) ? Path.GetFullPath(env) : Path.Combine(Path.GetTempPath(), "sanguo-persistent");
+				}
+				Directory.CreateDirectory(s_PersistentDataPath);
+				return s_PersistentDataPath;
+			}
+			set { s_PersistentDataPath = value; PlayerPrefs.Reset(); }
+		}
+
+		public static Dictionary<string, string> HostMap
+		{
+			get
+			{
+				if (s_HostMap == null)
+				{
+					s_HostMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+					string env = Environment.GetEnvironmentVariable("GAME_HOSTS");
+					if (!string.IsNullOrEmpty(env))
+						foreach (string pair in env.Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
+						{
+							int eq = pair.IndexOf('=');
+							if (eq > 0) s_HostMap[pair.Substring(0, eq).Trim()] = pair.Substring(eq + 1).Trim();
+						}
+				}
+				return s_HostMap;
+			}
+		}
+
+		public static NetworkReachability InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+		public static TextWriter Log = Console.Error;
+
+		public static event Action<string, string> LogReceived;
+
+		internal static void WriteLog(string kind, string message)
+		{
+			Action<string, string> h = LogReceived;
+			if (h != null) h(kind, message);
+			TextWriter w = Log;
+			if (w == null) return;
+			lock (w) w.WriteLine("[" + kind + "] " + message);
+		}
+	}
+}
