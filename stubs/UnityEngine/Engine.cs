@@ -117,11 +117,12 @@ namespace UnityEngine
 			}
 		}
 
+		// go and its descendants; with activeOnly, descendants switched off themselves (and theirs) are left out
 		static void CollectHierarchy(GameObject go, List<GameObject> into, bool activeOnly)
 		{
-			if (activeOnly && !go.m_ActiveSelf) return;
 			into.Add(go);
-			foreach (Transform child in go.m_Transform.m_Children.ToArray()) CollectHierarchy(child.m_GameObject, into, activeOnly);
+			foreach (Transform child in go.m_Transform.m_Children.ToArray())
+				if (!activeOnly || child.m_GameObject.m_ActiveSelf) CollectHierarchy(child.m_GameObject, into, activeOnly);
 		}
 
 		internal static Object CreateBlank(Type type, string name)

@@ -4,6 +4,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		System.Collections.Generic.Dictionary<string, Color> mColors = new System.Collections.Generic.Dictionary<string, Color>();
+		System.Collections.Generic.Dictionary<string, float> mFloats = new System.Collections.Generic.Dictionary<string, float>();
 
 		internal Material() { }
 
@@ -14,5 +15,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset { get; set; }
 
 		public void SetColor(string propertyName, Color color) { mColors[propertyName] = color; }
+		public void SetFloat(string propertyName, float value) { mFloats[propertyName] = value; }
 	}
 }

@@ -3,13 +3,11 @@ namespace UnityEngine
 {
 	public sealed class Shader : Object
 	{
-		internal string shaderName;
-
 		// Any shader name is known: nothing is rendered.
 		public static Shader Find(string name)
 		{
 			Shader s = new Shader();
-			s.shaderName = name;
+			s.name = name;
 			return s;
 		}
 	}

@@ -1,0 +1,197 @@
+// The start: plays the Unity player's part. It builds the objects that the first scene
+// (GameStartScene) holds, runs the engine stand-in's frames, and carries out the typed
+// commands of the player's finger and eye (see README). The tests drive this same class.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public class GameHost
+{
+	readonly TextWriter output;
+	readonly Stopwatch clock = Stopwatch.StartNew();
+	double lastFrame;
+
+	public GameHost(TextWriter output)
+	{
+		this.output = output;
+	}
+
+	// GameStartScene: GameApp with its child "Manager", SDKManager, AssetUpdate, FileDownloader, UIGameStart
+	public void Start()
+	{
+		EngineHost.Reset();
+		PublisherSdk.Register();
+		GameObject app = new GameObject("GameApp");
+		new GameObject("Manager").transform.parent = app.transform;
+		new GameObject("SDKManager").AddComponent<SDKManager>();
+		new GameObject("AssetUpdate").AddComponent<AssetUpdate>();
+		new GameObject("FileDownloader").AddComponent<FileDownloader>();
+		new GameObject("UIGameStart").AddComponent<UIGameStart>();
+		app.AddComponent<GameApp>();
+		lastFrame = clock.Elapsed.TotalSeconds;
+		Frame();
+	}
+
+	void Frame()
+	{
+		double now = clock.Elapsed.TotalSeconds;
+		EngineHost.Frame((float)Math.Max(now - lastFrame, 0.001));
+		lastFrame = now;
+	}
+
+	// frames run in real time, so that what the network answers arrives as it would on the phone
+	public void Wait(double seconds)
+	{
+		double end = clock.Elapsed.TotalSeconds + seconds;
+		do
+		{
+			Thread.Sleep(10);
+			Frame();
+		} while (clock.Elapsed.TotalSeconds < end && !EngineHost.QuitRequested);
+	}
+
+	// waits until the condition holds (true) or the time is up (false)
+	public bool WaitUntil(Func<bool> condition, double seconds)
+	{
+		double end = clock.Elapsed.TotalSeconds + seconds;
+		while (!condition())
+		{
+			if (clock.Elapsed.TotalSeconds >= end)
+				return false;
+			Wait(0.02);
+		}
+		return true;
+	}
+
+	public static GameObject Find(string path)
+	{
+		string[] parts = path.Trim('/').Split(new char[] { '/' }, 2);
+		foreach (GameObject root in EngineHost.Roots)
+		{
+			if (root != null && root.activeInHierarchy && root.name == parts[0])
+			{
+				if (parts.Length == 1)
+					return root;
+				Transform t = root.transform.Find(parts[1]);
+				if (t != null)
+					return t.gameObject;
+			}
+		}
+		return null;
+	}
+
+	// NGUI's OnClick, as UICamera sends it; a button without its UIEventSend gets it wired to
+	// its nearest UIController first, as the window's prefab holds it
+	public void Click(string path)
+	{
+		GameObject go = Need(path);
+		if (go.GetComponent<UIEventSend>() == null || go.GetComponent<UIEventSend>().uiController == null)
+		{
+			UIController ctrl = null;
+			for (Transform t = go.transform; t != null && ctrl == null; t = t.parent)
+				ctrl = FindController(t.gameObject);
+			UIEventSend send = go.GetComponent<UIEventSend>();
+			send.uiEvent = EUIEvent.OnClick;
+			send.uiController = ctrl;
+		}
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Frame();
+	}
+
+	static UIController FindController(GameObject go)
+	{
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			if (mb is UIController)
+				return (UIController)mb;
+		return null;
+	}
+
+	public void Input(string path, string text)
+	{
+		UIInput input = Need(path).GetComponent<UIInput>();
+		input.text = text;
+		Frame();
+	}
+
+	public void Check(string path)
+	{
+		UICheckbox box = Need(path).GetComponent<UICheckbox>();
+		box.isChecked = !box.isChecked;
+		Frame();
+	}
+
+	GameObject Need(string path)
+	{
+		GameObject go = Find(path);
+		if (go == null)
+			throw new ArgumentException("no active object at " + path);
+		return go;
+	}
+
+	// what the screen would show: the active objects with their labels, inputs, checkboxes, sprites
+	public string Show(string path)
+	{
+		StringBuilder sb = new StringBuilder();
+		if (string.IsNullOrEmpty(path))
+		{
+			foreach (GameObject root in EngineHost.Roots)
+				if (root != null && root.activeInHierarchy)
+					Show(root.transform, "", sb);
+		}
+		else
+		{
+			Show(Need(path).transform, "", sb);
+		}
+		return sb.ToString();
+	}
+
+	static void Show(Transform t, string indent, StringBuilder sb)
+	{
+		if (!t.gameObject.activeInHierarchy)
+			return;
+		sb.Append(indent).Append(t.name);
+		UILabel label = t.GetComponent(typeof(UILabel)) as UILabel;
+		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" label=\"").Append(label.text).Append('"');
+		UIInput input = t.GetComponent(typeof(UIInput)) as UIInput;
+		if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
+		UICheckbox box = t.GetComponent(typeof(UICheckbox)) as UICheckbox;
+		if (box != null) sb.Append(" checkbox=").Append(box.isChecked);
+		UISprite sprite = t.GetComponent(typeof(UISprite)) as UISprite;
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" sprite=").Append(sprite.spriteName);
+		sb.AppendLine();
+		foreach (Transform child in t)
+			Show(child, indent + "  ", sb);
+	}
+
+	// one typed command; false on quit
+	public bool Run(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#"))
+			return true;
+		string[] w = line.Split(new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			switch (w[0])
+			{
+				case "click": Click(w[1]); break;
+				case "input": Input(w[1], w.Length > 2 ? w[2] : ""); break;
+				case "check": Check(w[1]); break;
+				case "show": output.Write(Show(w.Length > 1 ? w[1] : null)); break;
+				case "wait": Wait(double.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "quit": return false;
+				default: output.WriteLine("unknown command: " + w[0]); break;
+			}
+		}
+		catch (Exception e)
+		{
+			output.WriteLine("error: " + e.Message);
+		}
+		return !EngineHost.QuitRequested;
+	}
+}

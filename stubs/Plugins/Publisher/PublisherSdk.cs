@@ -1,0 +1,87 @@
+// Stand-in for the publisher's Android SDK (Java, behind com.unity3d.player.UnityPlayer.currentActivity):
+// sign-in and billing services are not rebuilt. It answers SDKManager's unityToSDK("method@args") calls
+// through UnitySendMessage callbacks the way the SDK does. Billing always answers unpaid: only a test's
+// own call may set Paid. Package version from a setting (GAME_PACKAGE_VERSION, "versionName.versionCode",
+// default 1.0.0.1) that matches the shipped gameconfigure; the sign-in account from GAME_SDK_ACCOUNT
+// ("account|password"), without which sign-in answers an error.
+using System;
+using UnityEngine;
+
+public static class PublisherSdk
+{
+	const string Receiver = "SDKManager";
+
+	public static bool Paid;
+
+	public static void Register()
+	{
+		AndroidJavaStandIn.Register("com.unity3d.player.UnityPlayer", Activity);
+		AndroidJavaStandIn.Register("android.content.Context", Activity);
+		AndroidJavaStandIn.Register("android.content.pm.PackageInfo", Activity);
+	}
+
+	static object Activity(AndroidJavaObject self, string kind, string member, object[] args)
+	{
+		switch (member)
+		{
+			case "currentActivity": return new AndroidJavaObject("com.unity3d.player.UnityPlayer");
+			case "getApplicationContext": return new AndroidJavaObject("android.content.Context");
+			case "getPackageName": return "com.sanguo.client";
+			case "getPackageManager": return new AndroidJavaObject("android.content.Context");
+			case "getPackageInfo": return new AndroidJavaObject("android.content.pm.PackageInfo");
+			case "versionName": return Version().Substring(0, Version().LastIndexOf('.'));
+			case "versionCode": return int.Parse(Version().Substring(Version().LastIndexOf('.') + 1));
+			case "unityToSDK": UnityToSDK((string)args[0]); return null;
+		}
+		return null;
+	}
+
+	static string Version()
+	{
+		string v = Environment.GetEnvironmentVariable("GAME_PACKAGE_VERSION");
+		return string.IsNullOrEmpty(v) ? "1.0.0.1" : v;
+	}
+
+	static void UnityToSDK(string call)
+	{
+		int at = call.IndexOf('@');
+		string method = at < 0 ? call : call.Substring(0, at);
+		switch (method)
+		{
+			case "initSDK":
+				Answer("AndroidCallback_Initiliazed", "1");
+				break;
+			case "QueryChannelStatus":
+				Answer("AndroidCallback_QueryChannelStatus", "{\"1\":\"0\",\"2\":\"0\"}");
+				break;
+			case "isNetworkConnected":
+				Answer("AndroidCallback_NetworkConnected", "1");
+				break;
+			case "login":
+			case "gameLogin":
+				string account = Environment.GetEnvironmentVariable("GAME_SDK_ACCOUNT");
+				if (string.IsNullOrEmpty(account))
+					Answer("AndroidCallback_login_error", "no sign-in service");
+				else
+					Answer("AndroidCallback_login", account);
+				break;
+			case "logout":
+				Answer("AndroidCallback_CloseToLogin", "1");
+				break;
+			case "HasPID":
+				Answer("AndroidCallback_IsHaveUseID", "0");
+				break;
+			case "pay":
+				if (Paid)
+					Answer("Android_pay", "1|0");
+				else
+					Answer("Android_PayonError", "-1");
+				break;
+		}
+	}
+
+	static void Answer(string method, string arg)
+	{
+		EngineHost.UnitySendMessage(Receiver, method, arg);
+	}
+}
