@@ -1,5 +1,3 @@
-using System;
-
 namespace Utility
 {
 	/// <summary>
@@ -15,44 +13,28 @@ namespace Utility
 			return (int)LogDisplayLevel <= level;
 		}
 
-		static string Format(string format, object[] args)
-		{
-			if (format == null)
-				return string.Empty;
-			if (args == null || args.Length == 0)
-				return format;
-			try
-			{
-				return string.Format(format, args);
-			}
-			catch (FormatException)
-			{
-				return format + " " + string.Join(", ", Array.ConvertAll(args, a => a == null ? "null" : a.ToString()));
-			}
-		}
-
 		public static void Debug(string format, params object[] args)
 		{
 			if (CanShow(0))
-				UnityEngine.Debug.Log(Format(format, args));
+				UnityEngine.Debug.Log(global::Log.Format(format, args));
 		}
 
 		public static void Info(string format, params object[] args)
 		{
 			if (CanShow(1))
-				UnityEngine.Debug.Log(Format(format, args));
+				UnityEngine.Debug.Log(global::Log.Format(format, args));
 		}
 
 		public static void Warning(string format, params object[] args)
 		{
 			if (CanShow(2))
-				UnityEngine.Debug.LogWarning(Format(format, args));
+				UnityEngine.Debug.LogWarning(global::Log.Format(format, args));
 		}
 
 		public static void Error(string format, params object[] args)
 		{
 			if (CanShow(3))
-				UnityEngine.Debug.LogError(Format(format, args));
+				UnityEngine.Debug.LogError(global::Log.Format(format, args));
 		}
 	}
 }

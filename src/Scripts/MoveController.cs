@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 角色移动: MoveBy 按方向移动, MoveTo 走向目标点, StopMove 停止; GetRealMove 为本帧实际位移
+/// 角色移动: MoveBy 按方向移动, MoveTo 走向目标点(到达时返回true), StopMove 停止; GetRealMove 为本帧实际位移
 /// </summary>
 public class MoveController : MonoBehaviour
 {
@@ -25,11 +25,15 @@ public class MoveController : MonoBehaviour
         m_dir = dir;
     }
 
-    public void MoveTo(Vector3 target)
+    // 走向目标点, 每帧调用; 已到达时返回true
+    public bool MoveTo(Vector3 target)
     {
         m_target = target;
         m_bMoveTo = true;
         m_dir = Vector3.zero;
+        Vector3 offset = target - (m_role != null ? m_role.transform : transform).position;
+        offset.y = 0f;
+        return offset.magnitude < 0.05f;
     }
 
     public void StopMove()

@@ -8,7 +8,7 @@ public class Log
 {
 	public static eLogLevel LogDisplayLevel = eLogLevel.debug;
 
-	static string Format(string format, object[] args)
+	internal static string Format(string format, object[] args)
 	{
 		if (format == null)
 			return string.Empty;

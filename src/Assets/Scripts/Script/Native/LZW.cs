@@ -84,7 +84,7 @@ public class LZW
             // 展开串(倒序压栈)
             int sp = 0;
             int cur;
-            if (code < next && code != LZW_CLEAR)
+            if (code < next)
             {
                 cur = code;
             }

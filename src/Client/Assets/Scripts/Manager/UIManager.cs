@@ -14,6 +14,8 @@ using Sdo;
 using System;
 
 public class UIManager : UnitySingleton<UIManager>, IManager {
+  public class PopTipType { public const int Tip = (int)TIPS_TYPE.ENOTICE_SYSBASE; }
+  public class Tip { public const int MessageTip = (int)TIPS_TYPE.ENOTICE_SYSBASE; }
   public EUIType CurUIType;
   private bool needShowAction = false;
   private UIWindow sWindow = null;

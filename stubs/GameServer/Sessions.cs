@@ -1,0 +1,593 @@
+// Stand-in for the game's servers: the login server session (version, account login/register, server list, hand-off) and the gateway session (roles, entering the map, timers).
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+
+public class LoginSession
+{
+	readonly Conn conn;
+	Account account;
+	int gameType = (int)EGAMETYPE.Beta;
+	bool verified;
+
+	public LoginSession(Conn c)
+	{
+		conn = c;
+	}
+
+	public void Run()
+	{
+		Program.Log("login", "client connected from " + conn.RemoteIp);
+		byte[] body;
+		while ((body = conn.Read()) != null)
+		{
+			if (body.Length < 2)
+				continue;
+			byte cmd = body[0], param = body[1];
+			Program.Log("login", "<- cmd " + cmd + " param " + param);
+			if (cmd != 104)
+				continue;
+			lock (World.Lock)
+				Handle(param, body);
+		}
+		Program.Log("login", "client closed");
+	}
+
+	void Fail(LOGIN_RETURN code)
+	{
+		ServerReturnLoginFailedCmd f = new ServerReturnLoginFailedCmd();
+		f.byReturnCode = (byte)code;
+		Program.Log("login", "login failed: " + code);
+		conn.Send(f);
+	}
+
+	void Handle(byte param, byte[] body)
+	{
+		switch (param)
+		{
+			case 120:	//UserVerifyVerCmd
+				{
+					UserVerifyVerCmd m = MySerializer.Deserialize<UserVerifyVerCmd>(body);
+					if (m.version != World.VERSION)
+					{
+						Fail(LOGIN_RETURN.LOGIN_RETURN_VERSIONERROR);
+						return;
+					}
+					verified = true;
+					ReturnClientIP ip = new ReturnClientIP();
+					ip.pstrIP = conn.RemoteIp;
+					conn.Send(ip);
+					break;
+				}
+			case 30:	//UserLoginInLoginCmd
+				{
+					UserLoginInLoginCmd m = MySerializer.Deserialize<UserLoginInLoginCmd>(body);
+					Login(World.Text(m.pstrName), World.Text(m.pstrPassword), m.gmaetype);
+					break;
+				}
+			case 39:	//UserLoginBaseInLoginCmd
+				{
+					UserLoginBaseInLoginCmd m = MySerializer.Deserialize<UserLoginBaseInLoginCmd>(body);
+					Login(World.Text(m.pstrName), World.Text(m.pstrPassword), m.gmaetype);
+					break;
+				}
+			case 35:	//stUserQuickLoginInLoginCmd: 以本机 mac 为帐号, 无密码
+				{
+					stUserQuickLoginInLoginCmd m = MySerializer.Deserialize<stUserQuickLoginInLoginCmd>(body);
+					int n = 0;
+					while (n < m.mac.Length && m.mac[n] != 0)
+						n++;
+					string mac = Encoding.ASCII.GetString(m.mac, 0, n).Trim();
+					if (!verified || mac.Length == 0)
+					{
+						Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
+						return;
+					}
+					Account a;
+					if (!World.Accounts.TryGetValue(mac, out a))
+						a = World.NewAccount(mac, string.Empty);
+					else if (!string.IsNullOrEmpty(a.Password))
+					{
+						Fail(LOGIN_RETURN.LOGIN_RETURN_PASSWORDERROR);
+						return;
+					}
+					LoggedIn(a);
+					break;
+				}
+			case 37:	//UserLoginRegisterCmd
+				{
+					UserLoginRegisterCmd m = MySerializer.Deserialize<UserLoginRegisterCmd>(body);
+					string name = World.Text(m.pstrName), pw = World.Text(m.pstrPassword);
+					UserRegisterResultCmd res = new UserRegisterResultCmd();
+					if (World.Accounts.ContainsKey(name))
+						res.result = (int)REGTYPE.EREGISTER_RESULT_REPEAT;
+					else if (name.Length < 4 || name.Length > 14 || pw.Length < 6 || pw.Length > 16)
+						res.result = (int)REGTYPE.EREGISTER_RESULT_FAILD;
+					else
+					{
+						World.NewAccount(name, pw);
+						res.result = (int)REGTYPE.EREGISTER_RESULT_SUCESS;
+					}
+					Program.Log("login", "register '" + name + "': " + (REGTYPE)res.result);
+					conn.Send(res);
+					break;
+				}
+			case 32:	//SelectServerQuestCmd
+				{
+					SelectServerQuestCmd m = MySerializer.Deserialize<SelectServerQuestCmd>(body);
+					if (account == null || m.accid != account.Id)
+					{
+						Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
+						return;
+					}
+					ServerInfo zone = World.FindZone(m.zoneid, m.zoneindex);
+					if (zone == null || zone.state == (int)ESERVERSTATE.ESERVER_CLOSE)
+					{
+						Fail(LOGIN_RETURN.LOGIN_RETURN_GATEWAYNOTAVAILABLE);
+						return;
+					}
+					Ticket t = World.NewTicket(account, zone);
+					ReturnLoginOKCmd ok = new ReturnLoginOKCmd();
+					ok.dwUserID = account.Id;
+					ok.loginTempID = t.LoginTempId;
+					ok.pstrIP = "127.0.0.1";
+					ok.wdPort = (ushort)Program.GatePort;
+					Program.Log("login", account.Name + " -> zone " + zone.zoneid + " (" + zone.szName + ")");
+					conn.Send(ok);
+					break;
+				}
+		}
+	}
+
+	void Login(string name, string password, int gametype)
+	{
+		if (!verified)
+		{
+			Fail(LOGIN_RETURN.LOGIN_RETURN_VERSIONERROR);
+			return;
+		}
+		if (gametype != 0)
+			gameType = gametype;
+		if (name.Length == 0)
+		{
+			Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
+			return;
+		}
+		Account a;
+		if (!World.Accounts.TryGetValue(name, out a))
+		{
+			//新帐号: 首次登录即以此密码建号
+			if (password.Length == 0)
+			{
+				Fail(LOGIN_RETURN.LOGIN_RETURN_PASSWORDERROR);
+				return;
+			}
+			a = World.NewAccount(name, password);
+			Program.Log("login", "new account '" + name + "'");
+		}
+		else if (a.Password != password)
+		{
+			Fail(LOGIN_RETURN.LOGIN_RETURN_PASSWORDERROR);
+			return;
+		}
+		LoggedIn(a);
+	}
+
+	void LoggedIn(Account a)
+	{
+		account = a;
+		Program.Log("login", "account '" + a.Name + "' (accid " + a.Id + ") logged in");
+		LoginReturnServerListCmd list = new LoginReturnServerListCmd();
+		list.accid = a.Id;
+		List<ServerInfo> zones = new List<ServerInfo>();
+		foreach (ServerInfo z in World.Zones)
+		{
+			ServerInfo s = new ServerInfo();
+			s.zoneid = z.zoneid;
+			s.zoneindex = z.zoneindex;
+			s.gametype = gameType;
+			s.state = z.state;
+			s.nettype = z.nettype;
+			List<Role> roles = a.RolesIn(z.zoneid);
+			if (roles.Count > 0)
+			{
+				s.userlevel = (byte)roles[0].Level;
+				s.szUserName = roles[0].Name;
+			}
+			s.szName = z.szName;
+			zones.Add(s);
+		}
+		list.data = zones.ToArray();
+		list.num = list.data.Length;
+		conn.Send(list);
+		//各服的角色信息 (登录界面显示)
+		foreach (ServerInfo s in zones)
+		{
+			if (string.IsNullOrEmpty(s.szUserName))
+				continue;
+			UpdateLoginUserInfo u = new UpdateLoginUserInfo();
+			u.serverid = s.zoneid;
+			u.userlevel = s.userlevel;
+			u.szUserName = s.szUserName;
+			conn.Send(u);
+		}
+	}
+}
+
+public class GateSession
+{
+	public static readonly List<Conn> Live = new List<Conn>();
+	readonly Conn conn;
+	Ticket ticket;
+	Role role;
+	bool verified;
+	bool keyed;
+	LoginGatewayOK pendingKey;
+	Timer clock;
+
+	public GateSession(Conn c)
+	{
+		conn = c;
+		conn.SendMode = Conn.PLAIN;	//网关在发密钥前明文下发, 客户端的包仍用 RC5
+	}
+
+	public void Run()
+	{
+		Program.Log("gate", "client connected from " + conn.RemoteIp);
+		lock (Live)
+			Live.Add(conn);
+		try
+		{
+			byte[] body;
+			while ((body = conn.Read()) != null)
+			{
+				if (body.Length < 2)
+					continue;
+				byte cmd = body[0], param = body[1];
+				if (cmd != 2)
+					Program.Log("gate", "<- cmd " + cmd + " param " + param + (cmd == 21 && body.Length > 14 ? " type " + body[14] : ""));
+				lock (World.Lock)
+					Handle(cmd, param, body);
+			}
+		}
+		finally
+		{
+			if (clock != null)
+				clock.Dispose();
+			lock (Live)
+				Live.Remove(conn);
+			Program.Log("gate", "client closed");
+		}
+	}
+
+	void Fail(LOGIN_RETURN code)
+	{
+		ServerReturnLoginFailedCmd f = new ServerReturnLoginFailedCmd();
+		f.byReturnCode = (byte)code;
+		Program.Log("gate", "login failed: " + code);
+		conn.Send(f);
+	}
+
+	void Handle(byte cmd, byte param, byte[] body)
+	{
+		if (cmd == 104)
+			HandleLogon(param, body);
+		else if (cmd == 24 && keyed)
+			HandleSelect(param, body);
+		else if (cmd == 2 && keyed)
+			HandleTimer(param, body);
+		else if (cmd == CMD.MSG_C2LOGIC && keyed && role != null)
+			HandleLogic(param, body);
+	}
+
+	void HandleLogon(byte param, byte[] body)
+	{
+		switch (param)
+		{
+			case 120:	//UserVerifyVerCmd
+				{
+					UserVerifyVerCmd m = MySerializer.Deserialize<UserVerifyVerCmd>(body);
+					verified = m.version == World.VERSION;
+					if (!verified)
+						Fail(LOGIN_RETURN.LOGIN_RETURN_VERSIONERROR);
+					break;
+				}
+			case 5:	//PasswdLogonUserCmd
+				{
+					PasswdLogonUserCmd m = MySerializer.Deserialize<PasswdLogonUserCmd>(body);
+					Ticket t;
+					if (!verified)
+						return;
+					if (!World.Tickets.TryGetValue(m.loginTempID, out t) || t.Account.Id != m.dwUserID)
+					{
+						Fail(LOGIN_RETURN.LOGIN_RETURN_TIMEOUT);
+						return;
+					}
+					World.Tickets.Remove(m.loginTempID);
+					ticket = t;
+					LoginGatewayOK ok = new LoginGatewayOK();
+					World.Rand.NextBytes(ok.key);
+					ok.keyOffset = (uint)World.Rand.Next(0, 13);
+					ok.msgOffset = (uint)World.Rand.Next(1, 100000);
+					pendingKey = ok;
+					if (t.Zone.state == (int)ESERVERSTATE.ESERVER_FULL)
+						Queue();
+					else
+						HandKey();
+					break;
+				}
+			case 24:	//LoginGatewayOK 客户端回发确认, 之后双向异或
+				{
+					if (pendingKey == null)
+						return;
+					conn.Key = BitConverter.ToUInt32(pendingKey.key, (int)pendingKey.keyOffset);
+					conn.RecvMode = Conn.XOR;
+					conn.SendMode = Conn.XOR;
+					keyed = true;
+					pendingKey = null;
+					Thread.Sleep(100);	//客户端回发后才启用密钥
+					SendRoles();
+					break;
+				}
+		}
+	}
+
+	void HandKey()
+	{
+		conn.SendMode = Conn.PLAIN;
+		conn.Send(pendingKey);
+		conn.RecvMode = Conn.PLAIN;
+	}
+
+	//爆满的服: 排在当前在线的等待者之后, 每 2 秒前进一位
+	void Queue()
+	{
+		int ahead = 3;
+		conn.SendMode = Conn.PLAIN;
+		new Thread(() =>
+		{
+			for (int rank = ahead; rank > 0 && !conn.Closed; rank--)
+			{
+				SendRankListWaiting w = new SendRankListWaiting();
+				w.rank = (uint)rank;
+				conn.Send(w);
+				Thread.Sleep(2000);
+			}
+			lock (World.Lock)
+			{
+				if (!conn.Closed)
+					HandKey();
+			}
+		}) { IsBackground = true }.Start();
+	}
+
+	List<Role> Roles
+	{
+		get { return ticket.Account.RolesIn(ticket.Zone.zoneid); }
+	}
+
+	void SendRoles()
+	{
+		UserInfoUserCmd u = new UserInfoUserCmd();
+		List<Role> roles = Roles;
+		for (int i = 0; i < roles.Count && i < World.MAX_ROLES; i++)
+		{
+			Role r = roles[i];
+			SelectUserInfo s = u.charInfo[i];
+			s.CharID = r.Id;
+			s.CharName = r.Name;
+			s.Level = r.Level;
+			s.Occupation = r.Occupation;
+			s.Gender = r.Gender;
+			s.nHead = r.Head;
+			s.nStature = r.Stature;
+			s.nConstellation = r.Constellation;
+		}
+		Program.Log("gate", ticket.Account.Name + " zone " + ticket.Zone.zoneid + ": " + roles.Count + " role(s)");
+		conn.Send(u);
+	}
+
+	Role FindRole(uint id)
+	{
+		foreach (Role r in Roles)
+			if (r.Id == id)
+				return r;
+		return null;
+	}
+
+	//0 可用, 1 重复, 2 含关键字/不合法
+	int CheckName(string name)
+	{
+		if (name.Length == 0 || Encoding.UTF8.GetByteCount(name) > 24)
+			return 2;
+		foreach (char ch in name)
+			if (char.IsWhiteSpace(ch) || char.IsControl(ch) || "<>'\"\\/%&".IndexOf(ch) >= 0)
+				return 2;
+		if (World.NameTaken(ticket.Zone.zoneid, name))
+			return 1;
+		return 0;
+	}
+
+	void HandleSelect(byte param, byte[] body)
+	{
+		switch (param)
+		{
+			case 6:	//CheckNameSelectUserCmd: 原样返回并填 err_code
+				{
+					CheckNameSelectUserCmd m = MySerializer.Deserialize<CheckNameSelectUserCmd>(body);
+					m.name = World.Text(m.name);
+					m.err_code = CheckName(m.name);
+					if (m.err_code == 0 && Roles.Count >= World.MAX_ROLES)
+						m.err_code = 10;
+					Program.Log("gate", "check name '" + m.name + "': " + m.err_code);
+					conn.Send(m);
+					break;
+				}
+			case 2:	//CreateSelectUserCmd
+				{
+					CreateSelectUserCmd m = MySerializer.Deserialize<CreateSelectUserCmd>(body);
+					string name = World.Text(m.szRoleName);
+					int err = CheckName(name);
+					if (err == 0 && Roles.Count >= World.MAX_ROLES)
+						err = 10;
+					if (err != 0)
+					{
+						CheckNameSelectUserCmd c = new CheckNameSelectUserCmd();
+						c.name = name;
+						c.err_code = err;
+						conn.Send(c);
+						return;
+					}
+					Role r = new Role();
+					r.Id = World.NewRoleId();
+					r.Name = name;
+					r.Gender = (byte)m.nSex;
+					r.Occupation = (byte)m.nOccupation;
+					r.Country = m.btCountry;
+					r.Head = m.nHead;
+					r.Stature = m.nStature;
+					r.Constellation = m.nConstellation;
+					r.MapId = World.StartMap;
+					Roles.Add(r);
+					Program.Log("gate", "created role " + r.Id + " '" + name + "' occupation " + r.Occupation + " sex " + r.Gender);
+					SendRoles();
+					break;
+				}
+			case 4:	//stLabelDeleteCharSelectUserCmd
+				{
+					stLabelDeleteCharSelectUserCmd m = MySerializer.Deserialize<stLabelDeleteCharSelectUserCmd>(body);
+					Role r = FindRole(m.charid);
+					if (r != null)
+					{
+						Roles.Remove(r);
+						Program.Log("gate", "deleted role " + r.Id + " '" + r.Name + "'");
+					}
+					SendRoles();
+					break;
+				}
+			case 22:	//SelectChangeName: 强制改名后的新名字
+				{
+					SelectChangeName m = MySerializer.Deserialize<SelectChangeName>(body);
+					Role r = FindRole(m.id);
+					string name = World.Text(m.name);
+					if (r == null)
+						return;
+					if (CheckName(name) != 0)
+					{
+						SelectChangeName again = new SelectChangeName();
+						again.id = r.Id;
+						again.name = r.Name;
+						conn.Send(again);
+						return;
+					}
+					r.Name = name;
+					r.NeedRename = false;
+					SendRoles();
+					break;
+				}
+			case 3:	//LoginSelectUserCmd
+				{
+					LoginSelectUserCmd m = MySerializer.Deserialize<LoginSelectUserCmd>(body);
+					Role r = FindRole(m.charNo);
+					if (r == null)
+					{
+						Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
+						return;
+					}
+					if (r.NeedRename)
+					{
+						SelectChangeName ask = new SelectChangeName();
+						ask.id = r.Id;
+						ask.name = r.Name;
+						conn.Send(ask);
+						return;
+					}
+					EnterWorld(r);
+					break;
+				}
+		}
+	}
+
+	void EnterWorld(Role r)
+	{
+		bool first = role == null;
+		role = r;
+		Program.Log("gate", "role " + r.Id + " '" + r.Name + "' enters map " + r.MapId);
+		SendGameTime();
+		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+		enter.nMapID = r.MapId;
+		enter.nMapResID = r.MapId;
+		enter.nRegionID = r.MapId;
+		enter.nRegionResID = r.MapId;
+		enter.nMaxLevelControl = 200;
+		enter.fX = r.X;
+		enter.fZ = r.Z;
+		enter.usage = 0;
+		enter.occupationcountry = r.Country;
+		enter.loginType = first ? 1 : 0;
+		conn.Send(enter);
+		MSGS2C_PLAYERDATAANSWER data = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
+		data.dwCharID = r.Id;
+		data.data = Blob.PlayerData(r);
+		data.num = data.data.Length;
+		conn.Send(data);
+		if (clock == null)
+			clock = new Timer(_ => { lock (World.Lock) { if (!conn.Closed) SendGameTime(); } }, null, 60000, 60000);
+	}
+
+	void SendGameTime()
+	{
+		GameTimeTimerUserCmd t = new GameTimeTimerUserCmd();
+		t.qwGameTime = (ulong)World.NowMs();
+		t.qwUTCGameTime = (ulong)World.NowMs();
+		conn.Send(t);
+	}
+
+	void HandleTimer(byte param, byte[] body)
+	{
+		switch (param)
+		{
+			case 4:	//stPingTimeTimerUserCmd: 原样带回客户端的时间
+				{
+					stPingTimeTimerUserCmd m = MySerializer.Deserialize<stPingTimeTimerUserCmd>(body);
+					stPingTimeTimerUserCmd p = new stPingTimeTimerUserCmd();
+					p.dwTime = m.dwTime;
+					conn.Send(p);
+					break;
+				}
+			case 3:	//UserGameTimeTimerUserCmd: 客户端报时, 偏差大则校正
+				{
+					UserGameTimeTimerUserCmd m = MySerializer.Deserialize<UserGameTimeTimerUserCmd>(body);
+					if (Math.Abs((long)m.qwGameTime - World.NowMs()) > 5000)
+						SendGameTime();
+					break;
+				}
+		}
+	}
+
+	void HandleLogic(byte package, byte[] body)
+	{
+		if (package != CMD.MSG_C2LOGIC_BASEMSG || body.Length < 15)
+			return;
+		MSGC2S_BASEMSG m = MySerializer.Deserialize<MSGC2S_BASEMSG>(body);
+		switch (m.byType)
+		{
+			case (byte)stMessageGameServerToClient.REQ_ROLEQUEST_NPCLIST:
+				{
+					//本图没有带任务的 NPC: 个数 0
+					MSGS2C_NPCLISTANSWER a = new MSGS2C_NPCLISTANSWER();
+					a.data = Blob.Lzw(new Blob().Int(0).ToArray());
+					a.num = a.data.Length;
+					conn.Send(a);
+					break;
+				}
+			case (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT:
+				{
+					//资源加载完: 同步一次时间与主角的位置
+					SendGameTime();
+					break;
+				}
+		}
+	}
+}

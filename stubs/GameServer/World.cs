@@ -1,0 +1,252 @@
+// Stand-in for the game's servers: the in-memory state (accounts, zones, roles, login tickets) the login server and gateway answer from.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+public class Role
+{
+	public uint Id;
+	public string Name;
+	public int Level = 1;
+	public ulong Exp;
+	public byte Occupation;
+	public byte Gender;
+	public byte Head;
+	public byte Stature;
+	public byte Constellation;
+	public byte Country;
+	public int MapId;
+	public float X = 50f, Z = 50f, Dir;
+	public uint Hp = 200, Mp = 100, MaxHp = 200, MaxMp = 100;
+	public int Money = 1000, Gem = 0, LifeExp = 0, Strength = 100;
+	public bool NeedRename;
+}
+
+public class Account
+{
+	public uint Id;
+	public string Name;
+	public string Password;
+	public readonly Dictionary<int, List<Role>> Roles = new Dictionary<int, List<Role>>();
+
+	public List<Role> RolesIn(int zone)
+	{
+		List<Role> list;
+		if (!Roles.TryGetValue(zone, out list))
+			Roles[zone] = list = new List<Role>();
+		return list;
+	}
+}
+
+public class Ticket
+{
+	public uint LoginTempId;
+	public Account Account;
+	public ServerInfo Zone;
+}
+
+public static class World
+{
+	public const uint VERSION = 20141022;
+	public const int MAX_ROLES = 3;
+
+	public static readonly object Lock = new object();
+	public static readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+	public static readonly Dictionary<uint, Ticket> Tickets = new Dictionary<uint, Ticket>();
+	public static readonly List<ServerInfo> Zones = new List<ServerInfo>();
+	public static readonly Random Rand = new Random();
+	public static int StartMap = 1;
+	static uint nextAccount = 1001;
+	static uint nextRole = 10001;
+
+	static World()
+	{
+		string map = Environment.GetEnvironmentVariable("GAME_START_MAP");
+		if (!string.IsNullOrEmpty(map))
+			StartMap = int.Parse(map);
+		//区组 1: 四个服 (正常 / 新服推荐 / 维护 / 爆满排队)
+		AddZone(1, 1, "1区 洛阳", (int)ESERVERSTATE.ESERVER_GOOD);
+		AddZone(2, 1, "2区 长安", (int)ESERVERSTATE.ESERVER_IDLE);
+		AddZone(3, 1, "3区 许昌", (int)ESERVERSTATE.ESERVER_CLOSE);
+		AddZone(4, 1, "4区 建业", (int)ESERVERSTATE.ESERVER_FULL);
+	}
+
+	static void AddZone(int zoneid, int zoneindex, string name, int state)
+	{
+		ServerInfo s = new ServerInfo();
+		s.zoneid = zoneid;
+		s.zoneindex = zoneindex;
+		s.gametype = (int)EGAMETYPE.Beta;
+		s.state = state;
+		s.szName = name;
+		Zones.Add(s);
+	}
+
+	public static ServerInfo FindZone(int zoneid, int zoneindex)
+	{
+		foreach (ServerInfo s in Zones)
+			if (s.zoneid == zoneid && s.zoneindex == zoneindex)
+				return s;
+		return null;
+	}
+
+	public static Account FindAccount(uint id)
+	{
+		foreach (Account a in Accounts.Values)
+			if (a.Id == id)
+				return a;
+		return null;
+	}
+
+	public static Account NewAccount(string name, string password)
+	{
+		Account a = new Account();
+		a.Id = nextAccount++;
+		a.Name = name;
+		a.Password = password;
+		Accounts[name] = a;
+		return a;
+	}
+
+	public static uint NewRoleId()
+	{
+		return nextRole++;
+	}
+
+	/// <summary>角色名在该区是否已被占用</summary>
+	public static bool NameTaken(int zone, string name)
+	{
+		foreach (Account a in Accounts.Values)
+			foreach (Role r in a.RolesIn(zone))
+				if (string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase))
+					return true;
+		return false;
+	}
+
+	public static Ticket NewTicket(Account a, ServerInfo zone)
+	{
+		Ticket t = new Ticket();
+		do
+			t.LoginTempId = (uint)Rand.Next(1, int.MaxValue);
+		while (Tickets.ContainsKey(t.LoginTempId));
+		t.Account = a;
+		t.Zone = zone;
+		Tickets[t.LoginTempId] = t;
+		return t;
+	}
+
+	public static string Text(string s)
+	{
+		if (s == null)
+			return string.Empty;
+		int z = s.IndexOf('\0');
+		return (z >= 0 ? s.Substring(0, z) : s).Trim();
+	}
+
+	public static long NowMs()
+	{
+		return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+	}
+}
+
+/// <summary>
+/// 玩家数据块: BinarySerializer 的布局 (小端, 字符串 = 4字节字节数 + CONST.MyEncoding), 由 SerializeBinaryHeader 包起, 再 LZW 压缩.
+/// </summary>
+public class Blob
+{
+	readonly MemoryStream ms = new MemoryStream();
+	readonly BinaryWriter w;
+
+	public Blob()
+	{
+		w = new BinaryWriter(ms);
+	}
+
+	public Blob Int(int v) { w.Write(v); return this; }
+	public Blob UInt(uint v) { w.Write(v); return this; }
+	public Blob Short(short v) { w.Write(v); return this; }
+	public Blob Byte(byte v) { w.Write(v); return this; }
+	public Blob ULong(ulong v) { w.Write(v); return this; }
+	public Blob Float(float v) { w.Write(v); return this; }
+	public Blob Bytes(byte[] b) { w.Write(b); return this; }
+
+	public Blob Str(string s)
+	{
+		byte[] b = CONST.MyEncoding.GetBytes(s ?? string.Empty);
+		w.Write(b.Length);
+		w.Write(b);
+		return this;
+	}
+
+	public byte[] ToArray()
+	{
+		w.Flush();
+		return ms.ToArray();
+	}
+
+	public static byte[] Lzw(byte[] raw)
+	{
+		return new LZW().lzw_encode(raw, (uint)raw.Length);
+	}
+
+	/// <summary>各段 (type, size, data) 依次排列, 外加 SerializeBinaryHeader(version, size, data) 与 LZW</summary>
+	public static byte[] PlayerData(Role r)
+	{
+		Blob all = new Blob();
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_BATTLEPROPERTY, BattleProperty(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_ARRAYPROPERT, ArrayProperty(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_PACKET, new Blob().Int(48).Int(0).Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, new Blob().Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, new Blob().Int(0).ToArray());
+		byte[] members = all.ToArray();
+		byte[] header = new Blob().UInt(1).UInt((uint)members.Length).Bytes(members).ToArray();
+		return Lzw(header);
+	}
+
+	static void Section(Blob all, ECBINARYDATAWITHCLIENT type, byte[] data)
+	{
+		all.UInt((uint)type).UInt((uint)data.Length).Bytes(data);
+	}
+
+	// Player.SetBaseInfo
+	static byte[] BaseProperty(Role r)
+	{
+		Blob b = new Blob();
+		b.Int(100).UInt(r.Id).Int(r.Occupation * 10 + r.Gender).Str(r.Name);
+		b.Int(r.MapId).Int(r.MapId).Float(r.X).Float(r.Z).Float(r.Dir).Int(0).Float(5f);
+		b.Short(0).Short(0).Byte((byte)r.Level).ULong(r.Exp).Byte(r.Occupation).Byte(r.Gender);
+		b.UInt(r.Hp).UInt(r.Mp).Byte(r.Country);
+		for (int i = 0; i < 32; i++)
+			b.UInt(0);
+		b.UInt(r.MaxHp).UInt(r.MaxMp).Byte(0).Byte(r.Head).Byte(r.Stature).Byte(r.Constellation);
+		b.Int(0).Byte(0).Int(0).Int(r.Level * 100);
+		return b.ToArray();
+	}
+
+	// Player.SetFightBaseInfo
+	static byte[] BattleProperty(Role r)
+	{
+		Blob b = new Blob();
+		b.UInt(r.MaxHp).UInt(r.MaxMp);
+		int atk = 10 + r.Level * 2;
+		b.Int(atk).Int(atk + 5).Int(atk).Int(atk + 5).Int(5 + r.Level).Int(5 + r.Level).Int(50).Int(20).Int(10).Int(10);
+		for (int i = 0; i < 7; i++)
+			b.Float(0f);
+		return b.ToArray();
+	}
+
+	// Player.DeserializePlayerArrayproperty
+	static byte[] ArrayProperty(Role r)
+	{
+		Blob b = new Blob();
+		b.Int(r.Money).Int(r.LifeExp).Int(0).Int(r.Gem);
+		for (int i = 0; i < 8; i++)
+			b.Int(0);
+		b.Int(r.Strength);
+		for (int i = 0; i < 5; i++)
+			b.Int(0);
+		return b.ToArray();
+	}
+}
