@@ -10,6 +10,9 @@ using UnityEngine;
 
 public class GameHost
 {
+	// the CDN that the shipped gameconfigure names, mapped to the server stand-in on this machine
+	public const string CdnHost = "update.gamecdn.example";
+
 	readonly TextWriter output;
 	readonly Stopwatch clock = Stopwatch.StartNew();
 	double lastFrame;
@@ -23,6 +26,8 @@ public class GameHost
 	public void Start()
 	{
 		EngineHost.Reset();
+		if (!EngineHost.HostMap.ContainsKey(CdnHost))
+			EngineHost.HostMap[CdnHost] = "127.0.0.1:8090";
 		PublisherSdk.Register();
 		GameObject app = new GameObject("GameApp");
 		new GameObject("Manager").transform.parent = app.transform;
@@ -155,14 +160,15 @@ public class GameHost
 		if (!t.gameObject.activeInHierarchy)
 			return;
 		sb.Append(indent).Append(t.name);
-		UILabel label = t.GetComponent(typeof(UILabel)) as UILabel;
-		if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" label=\"").Append(label.text).Append('"');
-		UIInput input = t.GetComponent(typeof(UIInput)) as UIInput;
-		if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
-		UICheckbox box = t.GetComponent(typeof(UICheckbox)) as UICheckbox;
-		if (box != null) sb.Append(" checkbox=").Append(box.isChecked);
-		UISprite sprite = t.GetComponent(typeof(UISprite)) as UISprite;
-		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" sprite=").Append(sprite.spriteName);
+		// GetComponents: looking must not add what the object lacks
+		foreach (UILabel label in t.GetComponents<UILabel>())
+			if (!string.IsNullOrEmpty(label.text)) sb.Append(" label=\"").Append(label.text).Append('"');
+		foreach (UIInput input in t.GetComponents<UIInput>())
+			sb.Append(" input=\"").Append(input.text).Append('"');
+		foreach (UICheckbox box in t.GetComponents<UICheckbox>())
+			sb.Append(" checkbox=").Append(box.isChecked);
+		foreach (UISprite sprite in t.GetComponents<UISprite>())
+			if (!string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" sprite=").Append(sprite.spriteName);
 		sb.AppendLine();
 		foreach (Transform child in t)
 			Show(child, indent + "  ", sb);
