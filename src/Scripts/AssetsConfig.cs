@@ -18,7 +18,7 @@ public class AssetsConfig
     [XmlElement("Asset")]
     public List<AssetsData> AssetsList = new List<AssetsData>();
     [XmlAttribute("BundleVersion")]
-    public String BundleVersionStr { get; private set; }
+    public String BundleVersionStr { get; set; }
     [XmlAttribute("MainOBBVersion")]
     public Int32 MainObbVersion { get; set; }
     [XmlAttribute("PatchObbVersion")]
@@ -44,7 +44,7 @@ public class AssetsConfig
         }
     }
     [XmlAttribute("AssetsPackageVersion")]
-    public String AssetsPkgVersionStr { get; private set; }
+    public String AssetsPkgVersionStr { get; set; }
     [XmlIgnore]
     public DragonVersion AssetsPackageVersion
     {
@@ -236,7 +236,7 @@ public class AssetsData
         set;
     }
     [XmlAttribute("Version")]
-    public String VersionStr { get; private set; }
+    public String VersionStr { get; set; }
     [XmlIgnore]
     public DragonVersion Version
     {
@@ -267,13 +267,13 @@ public class AssetsData
         get;
         set;
     }
-    [XmlAttribute("Type", typeof(AssetType))]
+    [XmlAttribute("Type")]
     public AssetType Type
     {
         get;
         set;
     }
-    [XmlAttribute("Pos", typeof(AssetPath))]
+    [XmlAttribute("Pos")]
     public AssetPath AssetPath
     {
         get;

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// A bundle read from data/ is plain text: its mainAsset is a TextAsset of that text. A bundle that
+	// A bundle read from data/ is plain text: its mainAsset is a TextAsset of that text, or the
+	// ScriptableObject that the text holds as XML. A bundle that
 	// data/ does not hold is empty: its assets are blank placeholders (a blank GameObject by default).
 	public sealed class AssetBundle : Object
 	{
@@ -24,11 +25,28 @@ namespace UnityEngine
 			{
 				if (m_MainAsset == null)
 				{
-					if (m_Text != null) { m_MainAsset = new TextAsset(m_Text); m_MainAsset.name = name; }
+					if (m_Text != null) { m_MainAsset = ReadScriptableObject(m_Text) ?? new TextAsset(m_Text); m_MainAsset.name = name; }
 					else m_MainAsset = Engine.CreateBlank(typeof(GameObject), name);
 				}
 				return m_MainAsset;
 			}
+		}
+
+		// a ScriptableObject asset (StringHolder ...) is shipped as XML whose root element names its class
+		static Object ReadScriptableObject(string text)
+		{
+			string t = text.TrimStart('\uFEFF', ' ', '\r', '\n', '\t');
+			if (!t.StartsWith("<")) return null;
+			string root;
+			try { root = System.Xml.Linq.XDocument.Parse(t).Root.Name.LocalName; }
+			catch (System.Xml.XmlException) { return null; }
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type type = a.GetType(root, false);
+				if (type != null && typeof(ScriptableObject).IsAssignableFrom(type))
+					return (Object)new System.Xml.Serialization.XmlSerializer(type).Deserialize(new System.IO.StringReader(t));
+			}
+			return null;
 		}
 
 		public Object Load(string name)
