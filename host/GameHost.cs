@@ -4,6 +4,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -32,12 +33,26 @@ public class GameHost
 		GameObject app = new GameObject("GameApp");
 		new GameObject("Manager").transform.parent = app.transform;
 		new GameObject("SDKManager").AddComponent<SDKManager>();
-		new GameObject("AssetUpdate").AddComponent<AssetUpdate>();
+		WireSceneFields(new GameObject("AssetUpdate").AddComponent<AssetUpdate>());
 		new GameObject("FileDownloader").AddComponent<FileDownloader>();
 		new GameObject("UIGameStart").AddComponent<UIGameStart>();
 		app.AddComponent<GameApp>();
 		lastFrame = clock.Elapsed.TotalSeconds;
 		Frame();
+	}
+
+	// the scene holds the objects its scripts' [SerializeField] references point at: blank ones here
+	static void WireSceneFields(MonoBehaviour script)
+	{
+		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+		{
+			if (f.GetValue(script) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), false)))
+				continue;
+			if (f.FieldType == typeof(GameObject))
+				f.SetValue(script, script.transform.Find(f.Name).gameObject);
+			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+				f.SetValue(script, script.transform.Find(f.Name).gameObject.AddComponent(f.FieldType));
+		}
 	}
 
 	void Frame()

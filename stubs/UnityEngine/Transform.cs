@@ -65,8 +65,11 @@ namespace UnityEngine
 
 		public int childCount { get { return m_Children.Count; } }
 
+		// a blank placeholder lacks the children its prefab held: the missing ones are created, as Find does
 		public Transform GetChild(int index)
 		{
+			while (index >= m_Children.Count && index >= 0)
+				new GameObject("Child" + m_Children.Count).transform.parent = this;
 			return m_Children[index];
 		}
 
