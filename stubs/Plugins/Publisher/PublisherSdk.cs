@@ -13,6 +13,9 @@ public static class PublisherSdk
 
 	public static bool Paid;
 
+	// the account the player signs in with at the SDK's own sign-in screen ("account|password")
+	public static string Account = Environment.GetEnvironmentVariable("GAME_SDK_ACCOUNT");
+
 	public static void Register()
 	{
 		AndroidJavaStandIn.Register("com.unity3d.player.UnityPlayer", Activity);
@@ -59,11 +62,10 @@ public static class PublisherSdk
 				break;
 			case "login":
 			case "gameLogin":
-				string account = Environment.GetEnvironmentVariable("GAME_SDK_ACCOUNT");
-				if (string.IsNullOrEmpty(account))
+				if (string.IsNullOrEmpty(Account))
 					Answer("AndroidCallback_login_error", "no sign-in service");
 				else
-					Answer("AndroidCallback_login", account);
+					Answer("AndroidCallback_login", Account);
 				break;
 			case "logout":
 				Answer("AndroidCallback_CloseToLogin", "1");
