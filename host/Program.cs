@@ -1,7 +1,7 @@
 // The start: `dotnet run --project host < session.txt` plays a session of typed commands.
 using System;
 
-public static class Program
+public static class HostProgram
 {
 	public static void Main()
 	{

@@ -17,6 +17,14 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
+		Start(args);
+		ReadCommands();
+		return 0;
+	}
+
+	// the listeners start and run in the background (the tests start the server this way)
+	public static void Start(string[] args)
+	{
 		LoginPort = Setting(args, "--login-port", "GAME_LOGIN_PORT", LoginPort);
 		GatePort = Setting(args, "--gate-port", "GAME_GATE_PORT", GatePort);
 		CdnPort = Setting(args, "--cdn-port", "GAME_CDN_PORT", CdnPort);
@@ -26,25 +34,46 @@ public static class Program
 		CdnDir = Path.GetFullPath(CdnDir);
 
 		Listen(CdnPort, "cdn", ServeHttp);
-		Listen(LoginPort, "login", c => new LoginSession(new Conn(c, "login")).Run());
-		Listen(GatePort, "gateway", c => new GateSession(new Conn(c, "gate")).Run());
+		Listen(LoginPort, "login", c => new SrvLogin(new SrvConn(c, "login")).Run());
+		Listen(GatePort, "gateway", c => new SrvGate(new SrvConn(c, "gate")).Run());
 		Log("server", "CDN http://127.0.0.1:" + CdnPort + "/ from " + CdnDir + "; login 127.0.0.1:" + LoginPort + "; gateway 127.0.0.1:" + GatePort);
-		//标准输入的管理命令: drop = 断开所有网关连接 (看客户端的断线重连)
+	}
+
+	static void ReadCommands()
+	{
+		//标准输入的管理命令: drop = 断开所有网关连接 (看客户端的断线重连); rename NAME = 该角色下次进游戏前须改名
 		string cmd;
 		while ((cmd = Console.ReadLine()) != null)
 		{
-			if (cmd.Trim() == "drop")
+			cmd = cmd.Trim();
+			if (cmd.StartsWith("rename "))
 			{
-				lock (GateSession.Live)
+				string name = cmd.Substring(7).Trim();
+				int n = 0;
+				lock (SrvWorld.Lock)
 				{
-					foreach (Conn c in GateSession.Live)
+					foreach (SrvAccount a in SrvWorld.Accounts.Values)
+						foreach (List<SrvRole> list in a.Roles.Values)
+							foreach (SrvRole r in list)
+								if (r.Name == name)
+								{
+									r.NeedRename = true;
+									n++;
+								}
+				}
+				Log("server", n + " role(s) named '" + name + "' must rename");
+			}
+			else if (cmd == "drop")
+			{
+				lock (SrvGate.Live)
+				{
+					foreach (SrvConn c in SrvGate.Live)
 						c.Close();
-					Log("server", "dropped " + GateSession.Live.Count + " gateway connection(s)");
+					Log("server", "dropped " + SrvGate.Live.Count + " gateway connection(s)");
 				}
 			}
 		}
 		Thread.Sleep(Timeout.Infinite);
-		return 0;
 	}
 
 	static int Setting(string[] args, string flag, string env, int def)
@@ -138,7 +167,7 @@ public static class Program
 /// body padded so header+body is a multiple of 8; whole frame RC5 (zero key) before the gateway key,
 /// then 4-byte XOR with the key handed in LoginGatewayOK.
 /// </summary>
-public class Conn
+public class SrvConn
 {
 	public const int PLAIN = 0, RC5 = 1, XOR = 2;
 	static readonly MyRC5Key zeroKey = MyRC5.RC5_32_set_key(new byte[16]);
@@ -155,7 +184,7 @@ public class Conn
 	public uint Key;
 	public bool Closed;
 
-	public Conn(TcpClient c, string name)
+	public SrvConn(TcpClient c, string name)
 	{
 		client = c;
 		stream = c.GetStream();
