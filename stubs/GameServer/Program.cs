@@ -36,7 +36,7 @@ public static class Program
 		Listen(CdnPort, "cdn", ServeHttp);
 		Listen(LoginPort, "login", c => new SrvLogin(new SrvConn(c, "login")).Run());
 		Listen(GatePort, "gateway", c => new SrvGate(new SrvConn(c, "gate")).Run());
-		Log("server", "CDN http://127.0.0.1:" + CdnPort + "/ from " + CdnDir + "; login 127.0.0.1:" + LoginPort + "; gateway 127.0.0.1:" + GatePort);
+		Log("server", "CDN http://127.0.0.1:" + CdnPort + "/ from " + CdnDir + "; login 127.0.0.1:" + LoginPort + "; gateway 127.0.0.1:" + GatePort + "; start map " + SrvWorld.StartMap);
 	}
 
 	static void ReadCommands()
@@ -85,7 +85,7 @@ public static class Program
 		return string.IsNullOrEmpty(v) ? def : int.Parse(v);
 	}
 
-	static string SourceDir([CallerFilePath] string path = "")
+	public static string SourceDir([CallerFilePath] string path = "")
 	{
 		return Path.GetDirectoryName(path);
 	}

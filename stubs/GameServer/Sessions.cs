@@ -4,14 +4,14 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 
-public class LoginSession
+public class SrvLogin
 {
-	readonly Conn conn;
-	Account account;
+	readonly SrvConn conn;
+	SrvAccount account;
 	int gameType = (int)EGAMETYPE.Beta;
 	bool verified;
 
-	public LoginSession(Conn c)
+	public SrvLogin(SrvConn c)
 	{
 		conn = c;
 	}
@@ -28,7 +28,7 @@ public class LoginSession
 			Program.Log("login", "<- cmd " + cmd + " param " + param);
 			if (cmd != 104)
 				continue;
-			lock (World.Lock)
+			lock (SrvWorld.Lock)
 				Handle(param, body);
 		}
 		Program.Log("login", "client closed");
@@ -49,7 +49,7 @@ public class LoginSession
 			case 120:	//UserVerifyVerCmd
 				{
 					UserVerifyVerCmd m = MySerializer.Deserialize<UserVerifyVerCmd>(body);
-					if (m.version != World.VERSION)
+					if (m.version != SrvWorld.VERSION)
 					{
 						Fail(LOGIN_RETURN.LOGIN_RETURN_VERSIONERROR);
 						return;
@@ -63,13 +63,13 @@ public class LoginSession
 			case 30:	//UserLoginInLoginCmd
 				{
 					UserLoginInLoginCmd m = MySerializer.Deserialize<UserLoginInLoginCmd>(body);
-					Login(World.Text(m.pstrName), World.Text(m.pstrPassword), m.gmaetype);
+					Login(SrvWorld.Text(m.pstrName), SrvWorld.Text(m.pstrPassword), m.gmaetype);
 					break;
 				}
 			case 39:	//UserLoginBaseInLoginCmd
 				{
 					UserLoginBaseInLoginCmd m = MySerializer.Deserialize<UserLoginBaseInLoginCmd>(body);
-					Login(World.Text(m.pstrName), World.Text(m.pstrPassword), m.gmaetype);
+					Login(SrvWorld.Text(m.pstrName), SrvWorld.Text(m.pstrPassword), m.gmaetype);
 					break;
 				}
 			case 35:	//stUserQuickLoginInLoginCmd: 以本机 mac 为帐号, 无密码
@@ -84,9 +84,9 @@ public class LoginSession
 						Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
 						return;
 					}
-					Account a;
-					if (!World.Accounts.TryGetValue(mac, out a))
-						a = World.NewAccount(mac, string.Empty);
+					SrvAccount a;
+					if (!SrvWorld.Accounts.TryGetValue(mac, out a))
+						a = SrvWorld.NewAccount(mac, string.Empty);
 					else if (!string.IsNullOrEmpty(a.Password))
 					{
 						Fail(LOGIN_RETURN.LOGIN_RETURN_PASSWORDERROR);
@@ -98,15 +98,15 @@ public class LoginSession
 			case 37:	//UserLoginRegisterCmd
 				{
 					UserLoginRegisterCmd m = MySerializer.Deserialize<UserLoginRegisterCmd>(body);
-					string name = World.Text(m.pstrName), pw = World.Text(m.pstrPassword);
+					string name = SrvWorld.Text(m.pstrName), pw = SrvWorld.Text(m.pstrPassword);
 					UserRegisterResultCmd res = new UserRegisterResultCmd();
-					if (World.Accounts.ContainsKey(name))
+					if (SrvWorld.Accounts.ContainsKey(name))
 						res.result = (int)REGTYPE.EREGISTER_RESULT_REPEAT;
 					else if (name.Length < 4 || name.Length > 14 || pw.Length < 6 || pw.Length > 16)
 						res.result = (int)REGTYPE.EREGISTER_RESULT_FAILD;
 					else
 					{
-						World.NewAccount(name, pw);
+						SrvWorld.NewAccount(name, pw);
 						res.result = (int)REGTYPE.EREGISTER_RESULT_SUCESS;
 					}
 					Program.Log("login", "register '" + name + "': " + (REGTYPE)res.result);
@@ -121,13 +121,13 @@ public class LoginSession
 						Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
 						return;
 					}
-					ServerInfo zone = World.FindZone(m.zoneid, m.zoneindex);
+					ServerInfo zone = SrvWorld.FindZone(m.zoneid, m.zoneindex);
 					if (zone == null || zone.state == (int)ESERVERSTATE.ESERVER_CLOSE)
 					{
 						Fail(LOGIN_RETURN.LOGIN_RETURN_GATEWAYNOTAVAILABLE);
 						return;
 					}
-					Ticket t = World.NewTicket(account, zone);
+					SrvTicket t = SrvWorld.NewTicket(account, zone);
 					ReturnLoginOKCmd ok = new ReturnLoginOKCmd();
 					ok.dwUserID = account.Id;
 					ok.loginTempID = t.LoginTempId;
@@ -154,8 +154,8 @@ public class LoginSession
 			Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
 			return;
 		}
-		Account a;
-		if (!World.Accounts.TryGetValue(name, out a))
+		SrvAccount a;
+		if (!SrvWorld.Accounts.TryGetValue(name, out a))
 		{
 			//新帐号: 首次登录即以此密码建号
 			if (password.Length == 0)
@@ -163,7 +163,7 @@ public class LoginSession
 				Fail(LOGIN_RETURN.LOGIN_RETURN_PASSWORDERROR);
 				return;
 			}
-			a = World.NewAccount(name, password);
+			a = SrvWorld.NewAccount(name, password);
 			Program.Log("login", "new account '" + name + "'");
 		}
 		else if (a.Password != password)
@@ -174,14 +174,14 @@ public class LoginSession
 		LoggedIn(a);
 	}
 
-	void LoggedIn(Account a)
+	void LoggedIn(SrvAccount a)
 	{
 		account = a;
 		Program.Log("login", "account '" + a.Name + "' (accid " + a.Id + ") logged in");
 		LoginReturnServerListCmd list = new LoginReturnServerListCmd();
 		list.accid = a.Id;
 		List<ServerInfo> zones = new List<ServerInfo>();
-		foreach (ServerInfo z in World.Zones)
+		foreach (ServerInfo z in SrvWorld.Zones)
 		{
 			ServerInfo s = new ServerInfo();
 			s.zoneid = z.zoneid;
@@ -189,7 +189,7 @@ public class LoginSession
 			s.gametype = gameType;
 			s.state = z.state;
 			s.nettype = z.nettype;
-			List<Role> roles = a.RolesIn(z.zoneid);
+			List<SrvRole> roles = a.RolesIn(z.zoneid);
 			if (roles.Count > 0)
 			{
 				s.userlevel = (byte)roles[0].Level;
@@ -215,21 +215,21 @@ public class LoginSession
 	}
 }
 
-public class GateSession
+public class SrvGate
 {
-	public static readonly List<Conn> Live = new List<Conn>();
-	readonly Conn conn;
-	Ticket ticket;
-	Role role;
+	public static readonly List<SrvConn> Live = new List<SrvConn>();
+	readonly SrvConn conn;
+	SrvTicket ticket;
+	SrvRole role;
 	bool verified;
 	bool keyed;
 	LoginGatewayOK pendingKey;
 	Timer clock;
 
-	public GateSession(Conn c)
+	public SrvGate(SrvConn c)
 	{
 		conn = c;
-		conn.SendMode = Conn.PLAIN;	//网关在发密钥前明文下发, 客户端的包仍用 RC5
+		conn.SendMode = SrvConn.PLAIN;	//网关在发密钥前明文下发, 客户端的包仍用 RC5
 	}
 
 	public void Run()
@@ -247,7 +247,7 @@ public class GateSession
 				byte cmd = body[0], param = body[1];
 				if (cmd != 2)
 					Program.Log("gate", "<- cmd " + cmd + " param " + param + (cmd == 21 && body.Length > 14 ? " type " + body[14] : ""));
-				lock (World.Lock)
+				lock (SrvWorld.Lock)
 					Handle(cmd, param, body);
 			}
 		}
@@ -288,7 +288,7 @@ public class GateSession
 			case 120:	//UserVerifyVerCmd
 				{
 					UserVerifyVerCmd m = MySerializer.Deserialize<UserVerifyVerCmd>(body);
-					verified = m.version == World.VERSION;
+					verified = m.version == SrvWorld.VERSION;
 					if (!verified)
 						Fail(LOGIN_RETURN.LOGIN_RETURN_VERSIONERROR);
 					break;
@@ -296,20 +296,20 @@ public class GateSession
 			case 5:	//PasswdLogonUserCmd
 				{
 					PasswdLogonUserCmd m = MySerializer.Deserialize<PasswdLogonUserCmd>(body);
-					Ticket t;
+					SrvTicket t;
 					if (!verified)
 						return;
-					if (!World.Tickets.TryGetValue(m.loginTempID, out t) || t.Account.Id != m.dwUserID)
+					if (!SrvWorld.Tickets.TryGetValue(m.loginTempID, out t) || t.Owner.Id != m.dwUserID)
 					{
 						Fail(LOGIN_RETURN.LOGIN_RETURN_TIMEOUT);
 						return;
 					}
-					World.Tickets.Remove(m.loginTempID);
+					SrvWorld.Tickets.Remove(m.loginTempID);
 					ticket = t;
 					LoginGatewayOK ok = new LoginGatewayOK();
-					World.Rand.NextBytes(ok.key);
-					ok.keyOffset = (uint)World.Rand.Next(0, 13);
-					ok.msgOffset = (uint)World.Rand.Next(1, 100000);
+					SrvWorld.Rand.NextBytes(ok.key);
+					ok.keyOffset = (uint)SrvWorld.Rand.Next(0, 13);
+					ok.msgOffset = (uint)SrvWorld.Rand.Next(1, 100000);
 					pendingKey = ok;
 					if (t.Zone.state == (int)ESERVERSTATE.ESERVER_FULL)
 						Queue();
@@ -322,8 +322,8 @@ public class GateSession
 					if (pendingKey == null)
 						return;
 					conn.Key = BitConverter.ToUInt32(pendingKey.key, (int)pendingKey.keyOffset);
-					conn.RecvMode = Conn.XOR;
-					conn.SendMode = Conn.XOR;
+					conn.RecvMode = SrvConn.XOR;
+					conn.SendMode = SrvConn.XOR;
 					keyed = true;
 					pendingKey = null;
 					Thread.Sleep(100);	//客户端回发后才启用密钥
@@ -335,16 +335,16 @@ public class GateSession
 
 	void HandKey()
 	{
-		conn.SendMode = Conn.PLAIN;
+		conn.SendMode = SrvConn.PLAIN;
 		conn.Send(pendingKey);
-		conn.RecvMode = Conn.PLAIN;
+		conn.RecvMode = SrvConn.PLAIN;
 	}
 
 	//爆满的服: 排在当前在线的等待者之后, 每 2 秒前进一位
 	void Queue()
 	{
 		int ahead = 3;
-		conn.SendMode = Conn.PLAIN;
+		conn.SendMode = SrvConn.PLAIN;
 		new Thread(() =>
 		{
 			for (int rank = ahead; rank > 0 && !conn.Closed; rank--)
@@ -354,7 +354,7 @@ public class GateSession
 				conn.Send(w);
 				Thread.Sleep(2000);
 			}
-			lock (World.Lock)
+			lock (SrvWorld.Lock)
 			{
 				if (!conn.Closed)
 					HandKey();
@@ -362,18 +362,18 @@ public class GateSession
 		}) { IsBackground = true }.Start();
 	}
 
-	List<Role> Roles
+	List<SrvRole> Roles
 	{
-		get { return ticket.Account.RolesIn(ticket.Zone.zoneid); }
+		get { return ticket.Owner.RolesIn(ticket.Zone.zoneid); }
 	}
 
 	void SendRoles()
 	{
 		UserInfoUserCmd u = new UserInfoUserCmd();
-		List<Role> roles = Roles;
-		for (int i = 0; i < roles.Count && i < World.MAX_ROLES; i++)
+		List<SrvRole> roles = Roles;
+		for (int i = 0; i < roles.Count && i < SrvWorld.MAX_ROLES; i++)
 		{
-			Role r = roles[i];
+			SrvRole r = roles[i];
 			SelectUserInfo s = u.charInfo[i];
 			s.CharID = r.Id;
 			s.CharName = r.Name;
@@ -384,13 +384,13 @@ public class GateSession
 			s.nStature = r.Stature;
 			s.nConstellation = r.Constellation;
 		}
-		Program.Log("gate", ticket.Account.Name + " zone " + ticket.Zone.zoneid + ": " + roles.Count + " role(s)");
+		Program.Log("gate", ticket.Owner.Name + " zone " + ticket.Zone.zoneid + ": " + roles.Count + " role(s)");
 		conn.Send(u);
 	}
 
-	Role FindRole(uint id)
+	SrvRole FindRole(uint id)
 	{
-		foreach (Role r in Roles)
+		foreach (SrvRole r in Roles)
 			if (r.Id == id)
 				return r;
 		return null;
@@ -404,7 +404,7 @@ public class GateSession
 		foreach (char ch in name)
 			if (char.IsWhiteSpace(ch) || char.IsControl(ch) || "<>'\"\\/%&".IndexOf(ch) >= 0)
 				return 2;
-		if (World.NameTaken(ticket.Zone.zoneid, name))
+		if (SrvWorld.NameTaken(ticket.Zone.zoneid, name))
 			return 1;
 		return 0;
 	}
@@ -416,9 +416,9 @@ public class GateSession
 			case 6:	//CheckNameSelectUserCmd: 原样返回并填 err_code
 				{
 					CheckNameSelectUserCmd m = MySerializer.Deserialize<CheckNameSelectUserCmd>(body);
-					m.name = World.Text(m.name);
+					m.name = SrvWorld.Text(m.name);
 					m.err_code = CheckName(m.name);
-					if (m.err_code == 0 && Roles.Count >= World.MAX_ROLES)
+					if (m.err_code == 0 && Roles.Count >= SrvWorld.MAX_ROLES)
 						m.err_code = 10;
 					Program.Log("gate", "check name '" + m.name + "': " + m.err_code);
 					conn.Send(m);
@@ -427,9 +427,9 @@ public class GateSession
 			case 2:	//CreateSelectUserCmd
 				{
 					CreateSelectUserCmd m = MySerializer.Deserialize<CreateSelectUserCmd>(body);
-					string name = World.Text(m.szRoleName);
+					string name = SrvWorld.Text(m.szRoleName);
 					int err = CheckName(name);
-					if (err == 0 && Roles.Count >= World.MAX_ROLES)
+					if (err == 0 && Roles.Count >= SrvWorld.MAX_ROLES)
 						err = 10;
 					if (err != 0)
 					{
@@ -439,8 +439,8 @@ public class GateSession
 						conn.Send(c);
 						return;
 					}
-					Role r = new Role();
-					r.Id = World.NewRoleId();
+					SrvRole r = new SrvRole();
+					r.Id = SrvWorld.NewRoleId();
 					r.Name = name;
 					r.Gender = (byte)m.nSex;
 					r.Occupation = (byte)m.nOccupation;
@@ -448,7 +448,7 @@ public class GateSession
 					r.Head = m.nHead;
 					r.Stature = m.nStature;
 					r.Constellation = m.nConstellation;
-					r.MapId = World.StartMap;
+					r.MapId = SrvWorld.StartMap;
 					Roles.Add(r);
 					Program.Log("gate", "created role " + r.Id + " '" + name + "' occupation " + r.Occupation + " sex " + r.Gender);
 					SendRoles();
@@ -457,7 +457,7 @@ public class GateSession
 			case 4:	//stLabelDeleteCharSelectUserCmd
 				{
 					stLabelDeleteCharSelectUserCmd m = MySerializer.Deserialize<stLabelDeleteCharSelectUserCmd>(body);
-					Role r = FindRole(m.charid);
+					SrvRole r = FindRole(m.charid);
 					if (r != null)
 					{
 						Roles.Remove(r);
@@ -469,8 +469,8 @@ public class GateSession
 			case 22:	//SelectChangeName: 强制改名后的新名字
 				{
 					SelectChangeName m = MySerializer.Deserialize<SelectChangeName>(body);
-					Role r = FindRole(m.id);
-					string name = World.Text(m.name);
+					SrvRole r = FindRole(m.id);
+					string name = SrvWorld.Text(m.name);
 					if (r == null)
 						return;
 					if (CheckName(name) != 0)
@@ -489,7 +489,7 @@ public class GateSession
 			case 3:	//LoginSelectUserCmd
 				{
 					LoginSelectUserCmd m = MySerializer.Deserialize<LoginSelectUserCmd>(body);
-					Role r = FindRole(m.charNo);
+					SrvRole r = FindRole(m.charNo);
 					if (r == null)
 					{
 						Fail(LOGIN_RETURN.LOGIN_RETURN_USERDATANOEXIST);
@@ -509,12 +509,18 @@ public class GateSession
 		}
 	}
 
-	void EnterWorld(Role r)
+	void EnterWorld(SrvRole r)
 	{
 		bool first = role == null;
 		role = r;
 		Program.Log("gate", "role " + r.Id + " '" + r.Name + "' enters map " + r.MapId);
 		SendGameTime();
+		//先发主角数据 (进图时 UIManager.OnLoginGame 就要用主角), 再进图
+		MSGS2C_PLAYERDATAANSWER data = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
+		data.dwCharID = r.Id;
+		data.data = SrvBlob.PlayerData(r);
+		data.num = data.data.Length;
+		conn.Send(data);
 		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
 		enter.nMapID = r.MapId;
 		enter.nMapResID = r.MapId;
@@ -527,20 +533,15 @@ public class GateSession
 		enter.occupationcountry = r.Country;
 		enter.loginType = first ? 1 : 0;
 		conn.Send(enter);
-		MSGS2C_PLAYERDATAANSWER data = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);
-		data.dwCharID = r.Id;
-		data.data = Blob.PlayerData(r);
-		data.num = data.data.Length;
-		conn.Send(data);
 		if (clock == null)
-			clock = new Timer(_ => { lock (World.Lock) { if (!conn.Closed) SendGameTime(); } }, null, 60000, 60000);
+			clock = new Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed) SendGameTime(); } }, null, 60000, 60000);
 	}
 
 	void SendGameTime()
 	{
 		GameTimeTimerUserCmd t = new GameTimeTimerUserCmd();
-		t.qwGameTime = (ulong)World.NowMs();
-		t.qwUTCGameTime = (ulong)World.NowMs();
+		t.qwGameTime = (ulong)SrvWorld.NowMs();
+		t.qwUTCGameTime = (ulong)SrvWorld.NowMs();
 		conn.Send(t);
 	}
 
@@ -559,7 +560,7 @@ public class GateSession
 			case 3:	//UserGameTimeTimerUserCmd: 客户端报时, 偏差大则校正
 				{
 					UserGameTimeTimerUserCmd m = MySerializer.Deserialize<UserGameTimeTimerUserCmd>(body);
-					if (Math.Abs((long)m.qwGameTime - World.NowMs()) > 5000)
+					if (Math.Abs((long)m.qwGameTime - SrvWorld.NowMs()) > 5000)
 						SendGameTime();
 					break;
 				}
@@ -577,7 +578,7 @@ public class GateSession
 				{
 					//本图没有带任务的 NPC: 个数 0
 					MSGS2C_NPCLISTANSWER a = new MSGS2C_NPCLISTANSWER();
-					a.data = Blob.Lzw(new Blob().Int(0).ToArray());
+					a.data = SrvBlob.Lzw(new SrvBlob().Int(0).ToArray());
 					a.num = a.data.Length;
 					conn.Send(a);
 					break;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-public class Role
+public class SrvRole
 {
 	public uint Id;
 	public string Name;
@@ -17,59 +17,83 @@ public class Role
 	public byte Constellation;
 	public byte Country;
 	public int MapId;
-	public float X = 50f, Z = 50f, Dir;
+	public float X = 5f, Z = 5f, Dir;
 	public uint Hp = 200, Mp = 100, MaxHp = 200, MaxMp = 100;
 	public int Money = 1000, Gem = 0, LifeExp = 0, Strength = 100;
 	public bool NeedRename;
 }
 
-public class Account
+public class SrvAccount
 {
 	public uint Id;
 	public string Name;
 	public string Password;
-	public readonly Dictionary<int, List<Role>> Roles = new Dictionary<int, List<Role>>();
+	public readonly Dictionary<int, List<SrvRole>> Roles = new Dictionary<int, List<SrvRole>>();
 
-	public List<Role> RolesIn(int zone)
+	public List<SrvRole> RolesIn(int zone)
 	{
-		List<Role> list;
+		List<SrvRole> list;
 		if (!Roles.TryGetValue(zone, out list))
-			Roles[zone] = list = new List<Role>();
+			Roles[zone] = list = new List<SrvRole>();
 		return list;
 	}
 }
 
-public class Ticket
+public class SrvTicket
 {
 	public uint LoginTempId;
-	public Account Account;
+	public SrvAccount Owner;
 	public ServerInfo Zone;
 }
 
-public static class World
+public static class SrvWorld
 {
 	public const uint VERSION = 20141022;
 	public const int MAX_ROLES = 3;
 
 	public static readonly object Lock = new object();
-	public static readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
-	public static readonly Dictionary<uint, Ticket> Tickets = new Dictionary<uint, Ticket>();
+	public static readonly Dictionary<string, SrvAccount> Accounts = new Dictionary<string, SrvAccount>();
+	public static readonly Dictionary<uint, SrvTicket> Tickets = new Dictionary<uint, SrvTicket>();
 	public static readonly List<ServerInfo> Zones = new List<ServerInfo>();
 	public static readonly Random Rand = new Random();
-	public static int StartMap = 1;
+	public static int StartMap = 101;
 	static uint nextAccount = 1001;
 	static uint nextRole = 10001;
 
-	static World()
+	static SrvWorld()
 	{
+		//出生地图: GAME_START_MAP, 否则客户端地图表 (data/Android/xml_other_mapconfig) 里进入等级最低的图
 		string map = Environment.GetEnvironmentVariable("GAME_START_MAP");
 		if (!string.IsNullOrEmpty(map))
 			StartMap = int.Parse(map);
+		else
+			StartMap = FirstMap(StartMap);
 		//区组 1: 四个服 (正常 / 新服推荐 / 维护 / 爆满排队)
 		AddZone(1, 1, "1区 洛阳", (int)ESERVERSTATE.ESERVER_GOOD);
 		AddZone(2, 1, "2区 长安", (int)ESERVERSTATE.ESERVER_IDLE);
 		AddZone(3, 1, "3区 许昌", (int)ESERVERSTATE.ESERVER_CLOSE);
 		AddZone(4, 1, "4区 建业", (int)ESERVERSTATE.ESERVER_FULL);
+	}
+
+	static int FirstMap(int def)
+	{
+		string data = Environment.GetEnvironmentVariable("GAME_DATA");
+		if (string.IsNullOrEmpty(data))
+			data = Path.Combine(Program.SourceDir(), "..", "..", "data");
+		string file = Path.Combine(data, "Android", "xml_other_mapconfig.unity3d");
+		if (!File.Exists(file))
+			return def;
+		int best = def, bestLevel = int.MaxValue;
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(file), "<MAP_ITEM[^>]*\\bMAPID=\"(\\d+)\"[^>]*\\bMapEnterLevel=\"(\\d+)\""))
+		{
+			int level = int.Parse(m.Groups[2].Value);
+			if (level < bestLevel)
+			{
+				bestLevel = level;
+				best = int.Parse(m.Groups[1].Value);
+			}
+		}
+		return best;
 	}
 
 	static void AddZone(int zoneid, int zoneindex, string name, int state)
@@ -91,17 +115,17 @@ public static class World
 		return null;
 	}
 
-	public static Account FindAccount(uint id)
+	public static SrvAccount FindAccount(uint id)
 	{
-		foreach (Account a in Accounts.Values)
+		foreach (SrvAccount a in Accounts.Values)
 			if (a.Id == id)
 				return a;
 		return null;
 	}
 
-	public static Account NewAccount(string name, string password)
+	public static SrvAccount NewAccount(string name, string password)
 	{
-		Account a = new Account();
+		SrvAccount a = new SrvAccount();
 		a.Id = nextAccount++;
 		a.Name = name;
 		a.Password = password;
@@ -117,20 +141,20 @@ public static class World
 	/// <summary>角色名在该区是否已被占用</summary>
 	public static bool NameTaken(int zone, string name)
 	{
-		foreach (Account a in Accounts.Values)
-			foreach (Role r in a.RolesIn(zone))
+		foreach (SrvAccount a in Accounts.Values)
+			foreach (SrvRole r in a.RolesIn(zone))
 				if (string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase))
 					return true;
 		return false;
 	}
 
-	public static Ticket NewTicket(Account a, ServerInfo zone)
+	public static SrvTicket NewTicket(SrvAccount a, ServerInfo zone)
 	{
-		Ticket t = new Ticket();
+		SrvTicket t = new SrvTicket();
 		do
 			t.LoginTempId = (uint)Rand.Next(1, int.MaxValue);
 		while (Tickets.ContainsKey(t.LoginTempId));
-		t.Account = a;
+		t.Owner = a;
 		t.Zone = zone;
 		Tickets[t.LoginTempId] = t;
 		return t;
@@ -153,25 +177,25 @@ public static class World
 /// <summary>
 /// 玩家数据块: BinarySerializer 的布局 (小端, 字符串 = 4字节字节数 + CONST.MyEncoding), 由 SerializeBinaryHeader 包起, 再 LZW 压缩.
 /// </summary>
-public class Blob
+public class SrvBlob
 {
 	readonly MemoryStream ms = new MemoryStream();
 	readonly BinaryWriter w;
 
-	public Blob()
+	public SrvBlob()
 	{
 		w = new BinaryWriter(ms);
 	}
 
-	public Blob Int(int v) { w.Write(v); return this; }
-	public Blob UInt(uint v) { w.Write(v); return this; }
-	public Blob Short(short v) { w.Write(v); return this; }
-	public Blob Byte(byte v) { w.Write(v); return this; }
-	public Blob ULong(ulong v) { w.Write(v); return this; }
-	public Blob Float(float v) { w.Write(v); return this; }
-	public Blob Bytes(byte[] b) { w.Write(b); return this; }
+	public SrvBlob Int(int v) { w.Write(v); return this; }
+	public SrvBlob UInt(uint v) { w.Write(v); return this; }
+	public SrvBlob Short(short v) { w.Write(v); return this; }
+	public SrvBlob Byte(byte v) { w.Write(v); return this; }
+	public SrvBlob ULong(ulong v) { w.Write(v); return this; }
+	public SrvBlob Float(float v) { w.Write(v); return this; }
+	public SrvBlob Bytes(byte[] b) { w.Write(b); return this; }
 
-	public Blob Str(string s)
+	public SrvBlob Str(string s)
 	{
 		byte[] b = CONST.MyEncoding.GetBytes(s ?? string.Empty);
 		w.Write(b.Length);
@@ -191,30 +215,30 @@ public class Blob
 	}
 
 	/// <summary>各段 (type, size, data) 依次排列, 外加 SerializeBinaryHeader(version, size, data) 与 LZW</summary>
-	public static byte[] PlayerData(Role r)
+	public static byte[] PlayerData(SrvRole r)
 	{
-		Blob all = new Blob();
+		SrvBlob all = new SrvBlob();
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_BATTLEPROPERTY, BattleProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_ARRAYPROPERT, ArrayProperty(r));
-		Section(all, ECBINARYDATAWITHCLIENT.ECB_PACKET, new Blob().Int(48).Int(0).Int(0).ToArray());
-		Section(all, ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, new Blob().Int(0).ToArray());
-		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, new Blob().Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_PACKET, new SrvBlob().Int(48).Int(0).Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, new SrvBlob().Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, new SrvBlob().Int(0).ToArray());
 		byte[] members = all.ToArray();
-		byte[] header = new Blob().UInt(1).UInt((uint)members.Length).Bytes(members).ToArray();
+		byte[] header = new SrvBlob().UInt(1).UInt((uint)members.Length).Bytes(members).ToArray();
 		return Lzw(header);
 	}
 
-	static void Section(Blob all, ECBINARYDATAWITHCLIENT type, byte[] data)
+	static void Section(SrvBlob all, ECBINARYDATAWITHCLIENT type, byte[] data)
 	{
 		all.UInt((uint)type).UInt((uint)data.Length).Bytes(data);
 	}
 
 	// Player.SetBaseInfo
-	static byte[] BaseProperty(Role r)
+	static byte[] BaseProperty(SrvRole r)
 	{
-		Blob b = new Blob();
-		b.Int(100).UInt(r.Id).Int(r.Occupation * 10 + r.Gender).Str(r.Name);
+		SrvBlob b = new SrvBlob();
+		b.Int(100).UInt(r.Id).Int(0).Str(r.Name);	//模型 0: 按职业性别的本体模型
 		b.Int(r.MapId).Int(r.MapId).Float(r.X).Float(r.Z).Float(r.Dir).Int(0).Float(5f);
 		b.Short(0).Short(0).Byte((byte)r.Level).ULong(r.Exp).Byte(r.Occupation).Byte(r.Gender);
 		b.UInt(r.Hp).UInt(r.Mp).Byte(r.Country);
@@ -226,9 +250,9 @@ public class Blob
 	}
 
 	// Player.SetFightBaseInfo
-	static byte[] BattleProperty(Role r)
+	static byte[] BattleProperty(SrvRole r)
 	{
-		Blob b = new Blob();
+		SrvBlob b = new SrvBlob();
 		b.UInt(r.MaxHp).UInt(r.MaxMp);
 		int atk = 10 + r.Level * 2;
 		b.Int(atk).Int(atk + 5).Int(atk).Int(atk + 5).Int(5 + r.Level).Int(5 + r.Level).Int(50).Int(20).Int(10).Int(10);
@@ -238,9 +262,9 @@ public class Blob
 	}
 
 	// Player.DeserializePlayerArrayproperty
-	static byte[] ArrayProperty(Role r)
+	static byte[] ArrayProperty(SrvRole r)
 	{
-		Blob b = new Blob();
+		SrvBlob b = new SrvBlob();
 		b.Int(r.Money).Int(r.LifeExp).Int(0).Int(r.Gem);
 		for (int i = 0; i < 8; i++)
 			b.Int(0);
