@@ -86,19 +86,25 @@ public class GameHost
 		return true;
 	}
 
+	// the active object at PATH, or null; looking creates nothing (Transform.Find makes placeholders)
 	public static GameObject Find(string path)
 	{
-		string[] parts = path.Trim('/').Split(new char[] { '/' }, 2);
+		string[] parts = path.Trim('/').Split('/');
 		foreach (GameObject root in EngineHost.Roots)
 		{
-			if (root != null && root.activeInHierarchy && root.name == parts[0])
+			if (root == null || !root.activeInHierarchy || root.name != parts[0])
+				continue;
+			Transform t = root.transform;
+			for (int i = 1; i < parts.Length && t != null; i++)
 			{
-				if (parts.Length == 1)
-					return root;
-				Transform t = root.transform.Find(parts[1]);
-				if (t != null)
-					return t.gameObject;
+				Transform next = null;
+				foreach (Transform child in t)
+					if (child.name == parts[i] && child.gameObject.activeInHierarchy)
+						next = child;
+				t = next;
 			}
+			if (t != null)
+				return t.gameObject;
 		}
 		return null;
 	}
