@@ -68,11 +68,11 @@ public static class SrvWorld
 			StartMap = int.Parse(map);
 		else
 			StartMap = FirstMap(StartMap);
-		//区组 1: 四个服 (正常 / 新服推荐 / 维护 / 爆满排队)
+		//大区 1: 正常 / 新服推荐; 大区 2: 维护 / 爆满排队 (客户端在同一大区内随机排列服务器)
 		AddZone(1, 1, "1区 洛阳", (int)ESERVERSTATE.ESERVER_GOOD);
 		AddZone(2, 1, "2区 长安", (int)ESERVERSTATE.ESERVER_IDLE);
-		AddZone(3, 1, "3区 许昌", (int)ESERVERSTATE.ESERVER_CLOSE);
-		AddZone(4, 1, "4区 建业", (int)ESERVERSTATE.ESERVER_FULL);
+		AddZone(3, 2, "3区 许昌", (int)ESERVERSTATE.ESERVER_CLOSE);
+		AddZone(4, 2, "4区 建业", (int)ESERVERSTATE.ESERVER_FULL);
 	}
 
 	static int FirstMap(int def)
