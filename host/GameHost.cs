@@ -151,12 +151,18 @@ public class GameHost
 		Frame();
 	}
 
+	// the object the player acts on: a button or field of a window's prefab that the code never looked
+	// up stands as a blank placeholder under the window (Transform.Find creates it, as the prefab held it)
 	GameObject Need(string path)
 	{
-		GameObject go = Find(path);
-		if (go == null)
-			throw new ArgumentException("no active object at " + path);
-		return go;
+		string[] parts = path.Trim('/').Split('/');
+		for (int n = parts.Length; n > 0; n--)
+		{
+			GameObject found = Find(string.Join("/", parts, 0, n));
+			if (found != null)
+				return n == parts.Length ? found : found.transform.Find(string.Join("/", parts, n, parts.Length - n)).gameObject;
+		}
+		throw new ArgumentException("no active object at " + path);
 	}
 
 	// what the screen would show: the active objects with their labels, inputs, checkboxes, sprites

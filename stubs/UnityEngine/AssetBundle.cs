@@ -32,7 +32,8 @@ namespace UnityEngine
 			}
 		}
 
-		// a ScriptableObject asset (StringHolder ...) is shipped as XML whose root element names its class
+		// a ScriptableObject asset (StringHolder ...) is shipped as XML whose root element names its class;
+		// an engine asset whose art is missing (<UnityEngine.Texture2D />) is a blank one of that class
 		static Object ReadScriptableObject(string text)
 		{
 			string t = text.TrimStart('\uFEFF', ' ', '\r', '\n', '\t');
@@ -45,6 +46,8 @@ namespace UnityEngine
 				Type type = a.GetType(root, false);
 				if (type != null && typeof(ScriptableObject).IsAssignableFrom(type))
 					return (Object)new System.Xml.Serialization.XmlSerializer(type).Deserialize(new System.IO.StringReader(t));
+				if (type != null && typeof(Object).IsAssignableFrom(type) && a == typeof(Object).Assembly)
+					return Engine.CreateBlank(type, root);
 			}
 			return null;
 		}

@@ -138,7 +138,20 @@ namespace UnityEngine
 			try { o = (Object)Activator.CreateInstance(type, true); }
 			catch (MissingMethodException) { o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type); }
 			o.name = name;
+			if (o is ScriptableObject) EmptySerializedFields(o);
 			return o;
+		}
+
+		// Unity's serializer never leaves a serialized array, list or string of an asset null
+		static void EmptySerializedFields(object o)
+		{
+			foreach (System.Reflection.FieldInfo f in o.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			{
+				if (f.GetValue(o) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), false))) continue;
+				if (f.FieldType.IsArray) f.SetValue(o, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType == typeof(string)) f.SetValue(o, "");
+				else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(f.FieldType));
+			}
 		}
 
 		// ---------------- life cycle ----------------
