@@ -30,6 +30,8 @@ public class GameHost
 		if (!EngineHost.HostMap.ContainsKey(CdnHost))
 			EngineHost.HostMap[CdnHost] = "127.0.0.1:8090";
 		PublisherSdk.Register();
+		// the game's prefabs hold their windows hidden until UIWindow.Show
+		EngineHost.PrefabSavedInactive = type => typeof(UIWindow).IsAssignableFrom(type);
 		GameObject app = new GameObject("GameApp");
 		new GameObject("Manager").transform.parent = app.transform;
 		new GameObject("SDKManager").AddComponent<SDKManager>();

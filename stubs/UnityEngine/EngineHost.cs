@@ -11,6 +11,8 @@
 //   QuitRequested              set by Application.Quit().
 //   SceneLoaded                raised when a scene load takes effect (scenes are blank; the host may fill one).
 //   Scenes                     build scene names; the index is Application.loadedLevel.
+//   PrefabSavedInactive        which scripts' objects a prefab saves inactive (a blank placeholder that gets
+//                              such a script through GetComponent starts inactive, as the prefab held it).
 // Settings:
 //   StreamingAssetsPath        env GAME_DATA, default: the data/ folder found walking up from AppContext.BaseDirectory.
 //   PersistentDataPath         env GAME_PERSISTENT, default Path.GetTempPath()/sanguo-persistent (created).
@@ -69,6 +71,9 @@ namespace UnityEngine
 		}
 
 		public static readonly List<string> Scenes = new List<string>();
+
+		// which scripts' objects a prefab holds inactive until the game shows them (blank placeholders follow it)
+		public static Func<Type, bool> PrefabSavedInactive;
 
 		public static string StreamingAssetsPath
 		{

@@ -109,7 +109,12 @@ namespace UnityEngine
 			Component c = FindComponent(type);
 			if (c == null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
 				&& type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour))
+			{
+				// a blank placeholder takes the state its prefab would have saved this script's object in
+				if (m_Components.Count == 1 && transform.parent != null && EngineHost.PrefabSavedInactive != null && EngineHost.PrefabSavedInactive(type))
+					SetActive(false);
 				c = AddComponent(type);
+			}
 			return c;
 		}
 
