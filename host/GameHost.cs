@@ -30,12 +30,11 @@ public class GameHost
 		if (!EngineHost.HostMap.ContainsKey(CdnHost))
 			EngineHost.HostMap[CdnHost] = "127.0.0.1:8090";
 		PublisherSdk.Register();
-		// the game's prefabs hold their windows hidden until UIWindow.Show
-		EngineHost.PrefabSavedInactive = type => typeof(UIWindow).IsAssignableFrom(type);
+		EngineHost.PrefabSavedInactive = HiddenUntilShown;
 		GameObject app = new GameObject("GameApp");
 		new GameObject("Manager").transform.parent = app.transform;
 		new GameObject("SDKManager").AddComponent<SDKManager>();
-		WireSceneFields(new GameObject("AssetUpdate").AddComponent<AssetUpdate>());
+		EngineHost.FillPrefabReferences(new GameObject("AssetUpdate").AddComponent<AssetUpdate>());
 		new GameObject("FileDownloader").AddComponent<FileDownloader>();
 		new GameObject("UIGameStart").AddComponent<UIGameStart>();
 		app.AddComponent<GameApp>();
@@ -43,18 +42,17 @@ public class GameHost
 		Frame();
 	}
 
-	// the scene holds the objects its scripts' [SerializeField] references point at: blank ones here
-	static void WireSceneFields(MonoBehaviour script)
+	// the game's prefabs hold a window hidden until UIWindow.Show sets it up, unless it sets itself up
+	// on Awake or Start (those are live from the start)
+	static bool HiddenUntilShown(Type type)
 	{
-		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-		{
-			if (f.GetValue(script) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), false)))
-				continue;
-			if (f.FieldType == typeof(GameObject))
-				f.SetValue(script, script.transform.Find(f.Name).gameObject);
-			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
-				f.SetValue(script, script.transform.Find(f.Name).gameObject.AddComponent(f.FieldType));
-		}
+		if (!typeof(UIWindow).IsAssignableFrom(type))
+			return false;
+		for (Type t = type; t != typeof(UIWindow); t = t.BaseType)
+			if (t.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
+				|| t.GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
+				return false;
+		return true;
 	}
 
 	void Frame()

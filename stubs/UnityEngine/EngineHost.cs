@@ -11,6 +11,7 @@
 //   QuitRequested              set by Application.Quit().
 //   SceneLoaded                raised when a scene load takes effect (scenes are blank; the host may fill one).
 //   Scenes                     build scene names; the index is Application.loadedLevel.
+//   FillPrefabReferences(s)    blank objects for the serialized references of a script on a placeholder.
 //   PrefabSavedInactive        which scripts' objects a prefab saves inactive (a blank placeholder that gets
 //                              such a script through GetComponent starts inactive, as the prefab held it).
 // Settings:
@@ -71,6 +72,22 @@ namespace UnityEngine
 		}
 
 		public static readonly List<string> Scenes = new List<string>();
+
+		// A prefab or scene holds the objects its scripts' serialized references point at: a script on a
+		// blank placeholder gets blank ones, children named after the fields, for its engine and widget
+		// references (GameObject, Transform, and components from outside the script's own assembly).
+		public static void FillPrefabReferences(MonoBehaviour script)
+		{
+			foreach (System.Reflection.FieldInfo f in script.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+			{
+				if ((!f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), false)) || f.IsNotSerialized || f.GetValue(script) as Object != null)
+					continue;
+				if (f.FieldType == typeof(GameObject))
+					f.SetValue(script, script.transform.Find(f.Name).gameObject);
+				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType.Assembly != script.GetType().Assembly)
+					f.SetValue(script, script.transform.Find(f.Name).gameObject.GetComponent(f.FieldType));
+			}
+		}
 
 		// which scripts' objects a prefab holds inactive until the game shows them (blank placeholders follow it)
 		public static Func<Type, bool> PrefabSavedInactive;

@@ -111,9 +111,12 @@ namespace UnityEngine
 				&& type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour))
 			{
 				// a blank placeholder takes the state its prefab would have saved this script's object in
-				if (m_Components.Count == 1 && transform.parent != null && EngineHost.PrefabSavedInactive != null && EngineHost.PrefabSavedInactive(type))
+				bool blank = m_Components.Count == 1;
+				if (blank && transform.parent != null && EngineHost.PrefabSavedInactive != null && EngineHost.PrefabSavedInactive(type))
 					SetActive(false);
 				c = AddComponent(type);
+				if (blank && c is MonoBehaviour)
+					EngineHost.FillPrefabReferences((MonoBehaviour)c);
 			}
 			return c;
 		}

@@ -39,7 +39,8 @@ public class AccountRoleJobTests : IDisposable
 	}
 
 	// boots, signs in through the SDK and picks the server from the login server's list
-	void SignInAndEnterServer(string who)
+	// ... and waits for the role screen: the creation screen, or the list showing the role
+	void SignInAndEnterServer(string who, string role = null)
 	{
 		host = new GameHost(output);
 		host.Start();
@@ -56,7 +57,10 @@ public class AccountRoleJobTests : IDisposable
 		});
 		host.Run("click " + row);
 		host.Run("click " + LoginPanel + "/ServerUI/Btn_EnterServer");
-		Until(() => GameHost.Find(LoginPanel + "/CreatRoleUI") != null || GameHost.Find(LoginPanel + "/EnterGameUI") != null);
+		if (role == null)
+			Until(() => Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == Server);
+		else
+			Until(() => Label(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name") == role);
 	}
 
 	void CreateRole(string name)
@@ -71,7 +75,7 @@ public class AccountRoleJobTests : IDisposable
 	public void B7_ChooseServerOpensItsRoleScreen()
 	{
 		SignInAndEnterServer(account);
-		Assert.Equal(Server, Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server"));
+		Assert.NotNull(GameHost.Find(LoginPanel + "/CreatRoleUI/Bottom/Input_Name"));
 	}
 
 	// B11 and B14: a new role is created and enters the world; the HUD shows it
@@ -107,8 +111,7 @@ public class AccountRoleJobTests : IDisposable
 		Until(() => Label(Hud + "/Label_Name") == account);
 		EngineHost.Reset();
 
-		SignInAndEnterServer(account);
-		Assert.Equal(account, Label(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name"));
+		SignInAndEnterServer(account, account);
 		host.Run("click " + LoginPanel + "/EnterGameUI/Right/Role00");
 		host.Run("click " + LoginPanel + "/Btn_DeltRole");
 		host.Run("click UIRoot/Child0/MessageTip(Clone)/btn_OK");
@@ -124,8 +127,22 @@ public class AccountRoleJobTests : IDisposable
 		Until(() => Label(Hud + "/Label_Name") == account);
 		EngineHost.Reset();
 
-		SignInAndEnterServer(account);
+		SignInAndEnterServer(account, account);
 		host.Run("click " + LoginPanel + "/Btn_EnterGame");
 		Until(() => Label(Hud + "/Label_Name") == account);
+	}
+
+	// A6: from the world, the system settings' return-to-login, confirmed, brings back the login screen
+	[Fact]
+	public void A6_ReturnToLoginFromTheWorld()
+	{
+		SignInAndEnterServer(account);
+		CreateRole(account);
+		Until(() => Label(Hud + "/Label_Name") == account);
+		host.Run("click UIRoot/Camera/Anchor/Panel/Anchor(TopRight)/Function/Btn_Setting");
+		host.Run("click UIRoot/Camera/Anchor/Panel/Anchor(Center)/UISystemSetting/BtnToLogin");
+		host.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Until(() => GameHost.Find(LoginPanel + "/Login/Center/btn_FacebookLogin") != null);
+		Assert.Null(GameHost.Find(Hud));
 	}
 }

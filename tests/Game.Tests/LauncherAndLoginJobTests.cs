@@ -64,4 +64,20 @@ public class LauncherAndLoginJobTests : IDisposable
 		Assert.DoesNotContain("区", host.Show(LoginPanel + "/ServerUI"));
 		Assert.NotNull(GameHost.Find(LoginPanel + "/Login/Center/btn_GoogleLogin"));
 	}
+
+	// A4: the network-state watch tells the player when the network is gone
+	[Fact]
+	public void A4_LostNetworkIsShown()
+	{
+		BootToLogin();
+		EngineHost.InternetReachability = NetworkReachability.NotReachable;
+		try
+		{
+			Assert.True(host.WaitUntil(() => host.Show("UIRoot").Contains("The network is not available."), 10), output.ToString());
+		}
+		finally
+		{
+			EngineHost.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		}
+	}
 }
