@@ -31,6 +31,11 @@ public class GameHost
 			EngineHost.HostMap[CdnHost] = "127.0.0.1:8090";
 		PublisherSdk.Register();
 		EngineHost.PrefabSavedInactive = HiddenUntilShown;
+		EngineHost.PlaceholderScriptAdded = script =>
+		{
+			if (script.GetType().Assembly == typeof(GameApp).Assembly)
+				EngineHost.FillPrefabReferences(script);
+		};
 		GameObject app = new GameObject("GameApp");
 		new GameObject("Manager").transform.parent = app.transform;
 		new GameObject("SDKManager").AddComponent<SDKManager>();

@@ -11,7 +11,8 @@
 //   QuitRequested              set by Application.Quit().
 //   SceneLoaded                raised when a scene load takes effect (scenes are blank; the host may fill one).
 //   Scenes                     build scene names; the index is Application.loadedLevel.
-//   FillPrefabReferences(s)    blank objects for the serialized references of a script on a placeholder.
+//   FillPrefabReferences(s)    blank objects for a script's serialized engine and widget references.
+//   PlaceholderScriptAdded     called when GetComponent adds a script to a blank placeholder.
 //   PrefabSavedInactive        which scripts' objects a prefab saves inactive (a blank placeholder that gets
 //                              such a script through GetComponent starts inactive, as the prefab held it).
 // Settings:
@@ -73,9 +74,9 @@ namespace UnityEngine
 
 		public static readonly List<string> Scenes = new List<string>();
 
-		// A prefab or scene holds the objects its scripts' serialized references point at: a script on a
-		// blank placeholder gets blank ones, children named after the fields, for its engine and widget
-		// references (GameObject, Transform, and components from outside the script's own assembly).
+		// A prefab or scene holds the objects its scripts' serialized references point at: blank ones here,
+		// children named after the fields, for its engine and widget references (GameObject, Transform, and
+		// components from outside the script's own assembly).
 		public static void FillPrefabReferences(MonoBehaviour script)
 		{
 			foreach (System.Reflection.FieldInfo f in script.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
@@ -88,6 +89,9 @@ namespace UnityEngine
 					f.SetValue(script, script.transform.Find(f.Name).gameObject.GetComponent(f.FieldType));
 			}
 		}
+
+		// called when GetComponent adds a script to a blank placeholder, as the prefab would have held it
+		public static Action<MonoBehaviour> PlaceholderScriptAdded;
 
 		// which scripts' objects a prefab holds inactive until the game shows them (blank placeholders follow it)
 		public static Func<Type, bool> PrefabSavedInactive;

@@ -115,8 +115,8 @@ namespace UnityEngine
 				if (blank && transform.parent != null && EngineHost.PrefabSavedInactive != null && EngineHost.PrefabSavedInactive(type))
 					SetActive(false);
 				c = AddComponent(type);
-				if (blank && c is MonoBehaviour)
-					EngineHost.FillPrefabReferences((MonoBehaviour)c);
+				if (blank && c is MonoBehaviour && EngineHost.PlaceholderScriptAdded != null)
+					EngineHost.PlaceholderScriptAdded((MonoBehaviour)c);
 			}
 			return c;
 		}
