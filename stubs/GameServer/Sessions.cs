@@ -215,7 +215,7 @@ public class SrvLogin
 	}
 }
 
-public class SrvGate
+public partial class SrvGate
 {
 	public static readonly List<SrvConn> Live = new List<SrvConn>();
 	readonly SrvConn conn;
@@ -567,9 +567,28 @@ public class SrvGate
 		}
 	}
 
+	// the answers of each area of jobs stand in a file of their own (Area*.cs), as a part of this class
+	partial void AreaC(byte package, byte[] body, ref bool handled);
+	partial void AreaDE(byte package, byte[] body, ref bool handled);
+	partial void AreaFG(byte package, byte[] body, ref bool handled);
+	partial void AreaHI(byte package, byte[] body, ref bool handled);
+	partial void AreaJK(byte package, byte[] body, ref bool handled);
+	partial void AreaLM(byte package, byte[] body, ref bool handled);
+	partial void AreaNO(byte package, byte[] body, ref bool handled);
+	partial void AreaPQR(byte package, byte[] body, ref bool handled);
+
 	void HandleLogic(byte package, byte[] body)
 	{
-		if (package != CMD.MSG_C2LOGIC_BASEMSG || body.Length < 15)
+		bool handled = false;
+		AreaC(package, body, ref handled);
+		AreaDE(package, body, ref handled);
+		AreaFG(package, body, ref handled);
+		AreaHI(package, body, ref handled);
+		AreaJK(package, body, ref handled);
+		AreaLM(package, body, ref handled);
+		AreaNO(package, body, ref handled);
+		AreaPQR(package, body, ref handled);
+		if (handled || package != CMD.MSG_C2LOGIC_BASEMSG || body.Length < 15)
 			return;
 		MSGC2S_BASEMSG m = MySerializer.Deserialize<MSGC2S_BASEMSG>(body);
 		switch (m.byType)

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// A player's session through the host's typed commands: boot, sign in, pick the server, make a role,
+// enter the world. The job tests of every area start from here.
+public class PlayerSession : IDisposable
+{
+	public const string LoginPanel = "UIRoot/Camera/Anchor/Panel/LoginPanel";
+	public const string Ui = "UIRoot/Camera/Anchor/Panel";
+	public const string Hud = Ui + "/Anchor(TopLeft)/HeadUI";
+	public const string Server = "1区 洛阳";
+
+	public readonly StringWriter Output = new StringWriter();
+	public GameHost Host;
+	public readonly string Account = "a" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	public PlayerSession()
+	{
+		GameServerFixture.Start();
+		EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "sanguo-tests-" + Guid.NewGuid().ToString("N"));
+	}
+
+	public void Dispose()
+	{
+		PublisherSdk.Account = null;
+		EngineHost.Reset();
+	}
+
+	public static string Label(string path)
+	{
+		GameObject go = GameHost.Find(path);
+		return go == null ? null : go.GetComponent<UILabel>().text;
+	}
+
+	public void Until(Func<bool> condition, double seconds = 30)
+	{
+		Assert.True(Host.WaitUntil(condition, seconds), Output.ToString());
+	}
+
+	public void Run(string command)
+	{
+		Host.Run(command);
+	}
+
+	public string Show(string path)
+	{
+		return Host.Show(path);
+	}
+
+	// boots, signs in through the SDK and picks the server from the login server's list, then waits for
+	// the role screen: the creation screen, or the list showing the role
+	public void SignInAndEnterServer(string who, string role = null)
+	{
+		Host = new GameHost(Output);
+		Host.Start();
+		Until(() => GameHost.Find(LoginPanel + "/Login/Center/btn_FacebookLogin") != null, 60);
+		PublisherSdk.Account = who + "|secret1";
+		Run("click " + LoginPanel + "/Login/Center/btn_FacebookLogin");
+		string row = null;
+		Until(() =>
+		{
+			for (int i = 0; i < 4 && row == null; i++)
+				if (Label(LoginPanel + "/ServerUI/Panel_MinServer/Grid/server" + i + "/Label") == Server)
+					row = LoginPanel + "/ServerUI/Panel_MinServer/Grid/server" + i;
+			return row != null;
+		});
+		Run("click " + row);
+		Run("click " + LoginPanel + "/ServerUI/Btn_EnterServer");
+		if (role == null)
+			Until(() => Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == Server);
+		else
+			Until(() => Label(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name") == role);
+	}
+
+	public void CreateRole(string name)
+	{
+		Run("click " + LoginPanel + "/CreatRoleUI/Right/Check_Profession/Btn_Warrior");
+		Run("input " + LoginPanel + "/CreatRoleUI/Bottom/Input_Name " + name);
+		Run("click " + LoginPanel + "/CreatRoleUI/Btn_CreatRole");
+	}
+
+	// a new account with a new warrior, in the world with the HUD up
+	public PlayerSession EnterWorld()
+	{
+		SignInAndEnterServer(Account);
+		CreateRole(Account);
+		Until(() => Label(Hud + "/Label_Name") == Account);
+		return this;
+	}
+}
