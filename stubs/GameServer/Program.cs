@@ -146,6 +146,9 @@ public static class Program
 		{
 			body = File.ReadAllBytes(file);
 			status = "200 OK";
+			//发布的 gameconfigure 指向本机登录服务器实际所在的端口
+			if (Path.GetFileName(file).StartsWith("gameconfigure"))
+				body = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(body).Replace("Port=\"7000\"", "Port=\"" + LoginPort + "\""));
 		}
 		else
 		{
