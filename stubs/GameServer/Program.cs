@@ -49,19 +49,7 @@ public static class Program
 			if (cmd.StartsWith("rename "))
 			{
 				string name = cmd.Substring(7).Trim();
-				int n = 0;
-				lock (SrvWorld.Lock)
-				{
-					foreach (SrvAccount a in SrvWorld.Accounts.Values)
-						foreach (List<SrvRole> list in a.Roles.Values)
-							foreach (SrvRole r in list)
-								if (r.Name == name)
-								{
-									r.NeedRename = true;
-									n++;
-								}
-				}
-				Log("server", n + " role(s) named '" + name + "' must rename");
+				Log("server", RequireRename(name) + " role(s) named '" + name + "' must rename");
 			}
 			else if (cmd == "drop")
 			{
@@ -74,6 +62,24 @@ public static class Program
 			}
 		}
 		Thread.Sleep(Timeout.Infinite);
+	}
+
+	// the roles of that name must take a new name before they next enter the world
+	public static int RequireRename(string name)
+	{
+		int n = 0;
+		lock (SrvWorld.Lock)
+		{
+			foreach (SrvAccount a in SrvWorld.Accounts.Values)
+				foreach (List<SrvRole> list in a.Roles.Values)
+					foreach (SrvRole r in list)
+						if (r.Name == name)
+						{
+							r.NeedRename = true;
+							n++;
+						}
+		}
+		return n;
 	}
 
 	static int Setting(string[] args, string flag, string env, int def)

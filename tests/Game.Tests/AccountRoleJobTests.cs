@@ -97,4 +97,30 @@ public class AccountRoleJobTests : IDisposable
 		p.Until(() => GameHost.Find(LoginPanel + "/Login/Center/btn_FacebookLogin") != null);
 		Assert.Null(GameHost.Find(Hud));
 	}
+
+	// B9: a full server puts the player in its queue, shows the place, then lets the player in
+	[Fact]
+	public void B9_FullServerQueuesThenLetsIn()
+	{
+		p.SignIn(account);
+		p.ChooseServer("4区 建业", 1);
+		p.Until(() => (PlayerSession.Label(LoginPanel + "/ShowEnqueue/LabelNum") ?? "").StartsWith("Your place in the queue: "));
+		p.Until(() => PlayerSession.Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == "4区 建业");
+	}
+
+	// B13: a role the server marks for renaming asks for a new name before it enters; the list then shows it
+	[Fact]
+	public void B13_ForcedRename()
+	{
+		p.EnterWorld();
+		EngineHost.Reset();
+		Assert.Equal(1, Program.RequireRename(account));
+		p.SignInAndEnterServer(account, account);
+		p.Run("click " + LoginPanel + "/Btn_EnterGame");
+		p.Until(() => GameHost.Find(LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Input") != null);
+		string name = "R" + account.Substring(1, 5);	// the form takes 24 bytes of UTF-32: six letters
+		p.Run("input " + LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Input " + name);
+		p.Run("click " + LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Btn_OK");
+		p.Until(() => PlayerSession.Label(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name") == name);
+	}
 }

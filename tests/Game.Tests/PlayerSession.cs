@@ -49,27 +49,41 @@ public class PlayerSession : IDisposable
 		return Host.Show(path);
 	}
 
-	// boots, signs in through the SDK and picks the server from the login server's list, then waits for
-	// the role screen: the creation screen, or the list showing the role
-	public void SignInAndEnterServer(string who, string role = null)
+	// boots and signs in through the SDK; the login server's list is up
+	public void SignIn(string who)
 	{
 		Host = new GameHost(Output);
 		Host.Start();
 		Until(() => GameHost.Find(LoginPanel + "/Login/Center/btn_FacebookLogin") != null, 60);
 		PublisherSdk.Account = who + "|secret1";
 		Run("click " + LoginPanel + "/Login/Center/btn_FacebookLogin");
+		Until(() => GameHost.Find(LoginPanel + "/ServerUI/Panel_MinServer/Grid/server0/Label") != null);
+	}
+
+	// picks the server by its name from the list of a zone group (0: the first) and enters it
+	public void ChooseServer(string server, int group = 0)
+	{
+		if (group != 0)
+			Run("click " + LoginPanel + "/ServerUI/Panel_MaxServer/Gread_Maxserver/BegServer" + group);
 		string row = null;
 		Until(() =>
 		{
 			for (int i = 0; i < 4 && row == null; i++)
-				if (Label(LoginPanel + "/ServerUI/Panel_MinServer/Grid/server" + i + "/Label") == Server)
+				if (Label(LoginPanel + "/ServerUI/Panel_MinServer/Grid/server" + i + "/Label") == server)
 					row = LoginPanel + "/ServerUI/Panel_MinServer/Grid/server" + i;
 			return row != null;
 		});
 		Run("click " + row);
 		Run("click " + LoginPanel + "/ServerUI/Btn_EnterServer");
+	}
+
+	// signs in, enters the server, then waits for the role screen: the creation screen, or the list showing the role
+	public void SignInAndEnterServer(string who, string role = null, string server = Server, int group = 0)
+	{
+		SignIn(who);
+		ChooseServer(server, group);
 		if (role == null)
-			Until(() => Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == Server);
+			Until(() => Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == server);
 		else
 			Until(() => Label(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name") == role);
 	}
