@@ -2,6 +2,7 @@
 // (GameStartScene) holds, runs the engine stand-in's frames, and carries out the typed
 // commands of the player's finger and eye (see README). The tests drive this same class.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -31,6 +32,7 @@ public class GameHost
 			EngineHost.HostMap[CdnHost] = "127.0.0.1:8090";
 		PublisherSdk.Register();
 		EngineHost.PrefabSavedInactive = HiddenUntilShown;
+		EngineHost.ResourceFolders["animationController"] = typeof(RuntimeAnimatorController);
 		EngineHost.PlaceholderScriptAdded = script =>
 		{
 			if (script.GetType().Assembly == typeof(GameApp).Assembly)
@@ -121,9 +123,21 @@ public class GameHost
 		GameObject go = Need(path);
 		if (go.GetComponent<UIEventSend>() == null || go.GetComponent<UIEventSend>().uiController == null)
 		{
-			UIController ctrl = null;
+			// the window whose code takes this button's name: an ancestor, else any shown; else the nearest
+			UIController ctrl = null, nearest = null;
 			for (Transform t = go.transform; t != null && ctrl == null; t = t.parent)
-				ctrl = FindController(t.gameObject);
+			{
+				UIController c = FindController(t.gameObject);
+				if (c != null && nearest == null)
+					nearest = c;
+				if (c != null && Names(c.GetType(), go.name))
+					ctrl = c;
+			}
+			if (ctrl == null)
+				foreach (UIController c in UnityEngine.Object.FindObjectsOfType<UIController>())
+					if (ctrl == null && c.gameObject.activeInHierarchy && Names(c.GetType(), go.name))
+						ctrl = c;
+			ctrl = ctrl ?? nearest;
 			UIEventSend send = go.GetComponent<UIEventSend>();
 			send.uiEvent = EUIEvent.OnClick;
 			send.uiController = ctrl;
@@ -132,6 +146,36 @@ public class GameHost
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Frame();
+	}
+
+	static readonly Dictionary<Type, HashSet<string>> s_names = new Dictionary<Type, HashSet<string>>();
+
+	// the names a window class's own code compares a clicked name with
+	static bool Names(Type type, string name)
+	{
+		HashSet<string> names;
+		if (!s_names.TryGetValue(type, out names))
+		{
+			names = new HashSet<string>();
+			for (Type t = type; t != null && t != typeof(UIController); t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					MethodBody body = m.GetMethodBody();
+					byte[] il = body == null ? null : body.GetILAsByteArray();
+					// ldstr "name" then call string.op_Equality / Equals: a case of the window's switch on button names
+					for (int i = 0; il != null && i + 9 < il.Length; i++)
+						if (il[i] == 0x72 && il[i + 4] == 0x70 && (il[i + 5] == 0x28 || il[i + 5] == 0x6F))
+							try
+							{
+								string called = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 6)).Name;
+								if (called == "op_Equality" || called == "Equals")
+									names.Add(m.Module.ResolveString(BitConverter.ToInt32(il, i + 1)));
+							}
+							catch (ArgumentException) { }
+				}
+			s_names[type] = names;
+		}
+		return names.Contains(name);
 	}
 
 	static UIController FindController(GameObject go)

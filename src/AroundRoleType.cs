@@ -1,6 +1,6 @@
 public enum AroundRoleType
 {
-	PLAYER = 0,
-	MONSTER = 1,
-	GOODS = 2,
+	PLAYER = 100,
+	MONSTER = 300,
+	GOODS = 500,
 }

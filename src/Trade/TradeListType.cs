@@ -1,4 +1,4 @@
 public enum TradeListType
 {
-	TLT_FAMILYAPPLY = 0,
+	TLT_FAMILYAPPLY = 1,
 }

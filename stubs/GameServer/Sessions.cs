@@ -279,6 +279,8 @@ public partial class SrvGate
 			HandleTimer(param, body);
 		else if (cmd == CMD.MSG_C2LOGIC && keyed && role != null)
 			HandleLogic(param, body);
+		else if (cmd == CMD.CMD_FEEDBACK && keyed && role != null)
+			Feedback(body);
 	}
 
 	void HandleLogon(byte param, byte[] body)

@@ -13,6 +13,7 @@
 //   Scenes                     build scene names; the index is Application.loadedLevel.
 //   FillPrefabReferences(s)    blank objects for a script's serialized engine and widget references.
 //   PlaceholderScriptAdded     called when GetComponent adds a script to a blank placeholder.
+//   ResourceFolders            Resources folders of the build whose assets are of one type (blank ones of it).
 //   PrefabSavedInactive        which scripts' objects a prefab saves inactive (a blank placeholder that gets
 //                              such a script through GetComponent starts inactive, as the prefab held it).
 // Settings:
@@ -89,6 +90,9 @@ namespace UnityEngine
 					f.SetValue(script, script.transform.Find(f.Name).gameObject.GetComponent(f.FieldType));
 			}
 		}
+
+		// the player build's Resources folders that hold assets of one type other than GameObject
+		public static readonly Dictionary<string, Type> ResourceFolders = new Dictionary<string, Type>();
 
 		// called when GetComponent adds a script to a blank placeholder, as the prefab would have held it
 		public static Action<MonoBehaviour> PlaceholderScriptAdded;

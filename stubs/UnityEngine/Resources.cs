@@ -22,6 +22,10 @@ namespace UnityEngine
 		{
 			if (path == null) return null;
 			if (systemTypeInstance == null) systemTypeInstance = typeof(Object);
+			// the build's Resources folder of that path holds assets of one type (EngineHost.ResourceFolders)
+			Type folderType;
+			if (systemTypeInstance == typeof(Object) && EngineHost.ResourceFolders.TryGetValue(Path.GetDirectoryName(path) ?? "", out folderType))
+				systemTypeInstance = folderType;
 			string key = systemTypeInstance.FullName + "|" + path;
 			Object o;
 			if (s_Loaded.TryGetValue(key, out o) && o) return o;

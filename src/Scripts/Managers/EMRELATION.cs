@@ -1,4 +1,4 @@
 public enum EMRELATION
 {
-	EMRELATION_TRADE = 0,
+	EMRELATION_TRADE = 9,
 }

@@ -1,4 +1,4 @@
 public enum EItemLocation
 {
-	STORAGE_TEMPLE = 0,
+	STORAGE_TEMPLE = 17,
 }

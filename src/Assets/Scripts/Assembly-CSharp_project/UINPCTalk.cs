@@ -65,6 +65,8 @@ public class UINPCTalk : UIWindow
         for (int i = 0; i < MAX_SELECT; i++)
         {
             btnSelects[i].SetActive(i < num);
+            if (i < num)
+                labSelects[i].text = UnitySingleton<DataManager>.Instance.GetString(info.data[i].name);
         }
     }
 

@@ -1,4 +1,4 @@
 public enum ESYSSETTINGTYPE
 {
-	TYPE_ESCAPE = 0,
+	TYPE_ESCAPE = 1,
 }

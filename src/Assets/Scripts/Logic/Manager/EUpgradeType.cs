@@ -1,6 +1,6 @@
 public enum EUpgradeType
 {
-	EUT_QUERY = 0,
-	EUT_UPDATEGOODSPRO = 1,
-	EUT_RESULT = 2,
+	EUT_QUERY = 1,
+	EUT_UPDATEGOODSPRO = 2,
+	EUT_RESULT = 3,
 }

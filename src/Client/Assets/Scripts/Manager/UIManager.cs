@@ -73,6 +73,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
       switch(key[i]) {
         case EUIType.UINPCTalk: continue;
       }
+      if (!uiList.Contains(key[i])) continue;   //已随前面的窗口一起隐藏
       ((UIWindow)uiList[key[i]]).SetHideState();
       ((UIWindow)uiList[key[i]]).Hide();
     }

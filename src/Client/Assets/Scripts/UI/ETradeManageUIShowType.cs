@@ -1,7 +1,7 @@
 public enum ETradeManageUIShowType
 {
-	Member = 0,
-	Log = 1,
-	Audit = 2,
-	Active = 3,
+	Member = 1,
+	Log = 3,
+	Audit = 4,
+	Active = 2,
 }

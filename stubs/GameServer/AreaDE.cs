@@ -1,0 +1,589 @@
+// Stand-in for the game's servers: the answers to the jobs of areas D (character, info, maps) and E (bag, items, storage, shops).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+
+/// <summary>物品表 (客户端的 data/Android/xml_goods_goods) 里服务器要用的列</summary>
+public class SrvGoodsDef
+{
+	public int Index;
+	public string Name;
+	public int Type;		//1 消耗品, 2 装备
+	public int UseType;
+	public int MaxNum = 1;
+	public int Price;
+	public int EquipType;
+	public int LevelLimit;
+	public int OccLimit;
+	public List<int[]> Addons = new List<int[]>();	//type, value1, value2
+}
+
+/// <summary>背包/仓库里的一件物品</summary>
+public class SrvGoods
+{
+	public uint Id;
+	public SrvGoodsDef Def;
+	public int Pos;
+	public int Amount;
+}
+
+/// <summary>角色的背包、装备、仓库</summary>
+public class SrvBag
+{
+	public int Size = 48;
+	public int DepotSize = 48;
+	public uint NextId = 1;
+	public readonly List<SrvGoods> Items = new List<SrvGoods>();
+	public readonly Dictionary<int, SrvGoods> Equip = new Dictionary<int, SrvGoods>();	//装备位 -> 物品
+	public readonly List<SrvGoods> Depot = new List<SrvGoods>();
+
+	public SrvGoods Find(uint id)
+	{
+		return Items.Find(g => g.Id == id);
+	}
+
+	public int FreePos(List<SrvGoods> list, int size)
+	{
+		for (int p = 0; p < size; p++)
+			if (!list.Exists(g => g.Pos == p))
+				return p;
+		return -1;
+	}
+}
+
+public partial class SrvGate
+{
+	static readonly Dictionary<uint, SrvBag> bags = new Dictionary<uint, SrvBag>();
+	static Dictionary<int, SrvGoodsDef> goodsTable;
+	uint bagSentFor;	//本连接已下发背包的角色
+
+	/// <summary>新角色的起始物品 (按职业的新手武器, 药水)</summary>
+	static readonly string[] StartWeapon = { "sword_novice", "sword_novice", "bow_novice", "staff_novice" };
+
+	static Dictionary<int, SrvGoodsDef> GoodsTable
+	{
+		get
+		{
+			if (goodsTable != null)
+				return goodsTable;
+			goodsTable = new Dictionary<int, SrvGoodsDef>();
+			string data = Environment.GetEnvironmentVariable("GAME_DATA");
+			if (string.IsNullOrEmpty(data))
+				data = Path.Combine(Program.SourceDir(), "..", "..", "data");
+			string file = Path.Combine(data, "Android", "xml_goods_goods.unity3d");
+			if (!File.Exists(file))
+				return goodsTable;
+			foreach (Match m in Regex.Matches(File.ReadAllText(file), "<GoodAttr\\b([^>]*?)(/>|>(.*?)</GoodAttr>)", RegexOptions.Singleline))
+			{
+				SrvGoodsDef d = new SrvGoodsDef();
+				string a = m.Groups[1].Value;
+				d.Index = GoodsAttr(a, "Index");
+				d.Name = Regex.Match(a, "\\bOrigName=\"([^\"]*)\"").Groups[1].Value;
+				d.Type = GoodsAttr(a, "Type");
+				d.UseType = GoodsAttr(a, "UseType");
+				d.MaxNum = Math.Max(1, GoodsAttr(a, "MaxNum"));
+				d.Price = GoodsAttr(a, "price");
+				d.EquipType = GoodsAttr(a, "Equiptype");
+				d.LevelLimit = GoodsAttr(a, "Levellimit");
+				d.OccLimit = GoodsAttr(a, "Occlimit");
+				foreach (Match ad in Regex.Matches(m.Groups[3].Value, "<Addon\\b([^>]*)"))
+					d.Addons.Add(new int[] { GoodsAttr(ad.Groups[1].Value, "type"), GoodsAttr(ad.Groups[1].Value, "Value1"), GoodsAttr(ad.Groups[1].Value, "Value2") });
+				goodsTable[d.Index] = d;
+			}
+			return goodsTable;
+		}
+	}
+
+	static int GoodsAttr(string attrs, string name)
+	{
+		Match m = Regex.Match(attrs, "\\b" + name + "=\"(-?\\d+)\"");
+		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+	}
+
+	static SrvGoodsDef GoodsByName(string name)
+	{
+		foreach (SrvGoodsDef d in GoodsTable.Values)
+			if (d.Name == name)
+				return d;
+		return null;
+	}
+
+	SrvBag DeBag
+	{
+		get
+		{
+			SrvBag b;
+			if (!bags.TryGetValue(role.Id, out b))
+			{
+				bags[role.Id] = b = new SrvBag();
+				string weapon = StartWeapon[role.Occupation < StartWeapon.Length ? role.Occupation : 0];
+				BagGive(b, GoodsByName(weapon), 1, false);
+				BagGive(b, GoodsByName("hp_potion_small"), 5, false);
+				BagGive(b, GoodsByName("mp_potion_small"), 3, false);
+			}
+			return b;
+		}
+	}
+
+	/// <summary>放入背包: 先叠到同类未满的格, 余下占空格; 返回放不下的数量</summary>
+	int BagGive(SrvBag b, SrvGoodsDef def, int amount, bool notify)
+	{
+		if (def == null)
+			return amount;
+		foreach (SrvGoods g in b.Items)
+		{
+			if (amount <= 0)
+				break;
+			if (g.Def != def || g.Amount >= def.MaxNum)
+				continue;
+			int add = Math.Min(amount, def.MaxNum - g.Amount);
+			g.Amount += add;
+			amount -= add;
+			if (notify)
+				SendAmount(1, g);
+		}
+		while (amount > 0)
+		{
+			int pos = b.FreePos(b.Items, b.Size);
+			if (pos < 0)
+				break;
+			SrvGoods g = new SrvGoods();
+			g.Id = b.NextId++;
+			g.Def = def;
+			g.Pos = pos;
+			g.Amount = Math.Min(amount, def.MaxNum);
+			amount -= g.Amount;
+			b.Items.Add(g);
+			if (notify)
+				SendAddGoods(g);
+		}
+		return amount;
+	}
+
+	/// <summary>Goods.SetBaseInfo 的布局</summary>
+	static byte[] GoodsBlob(SrvGoods g)
+	{
+		SrvBlob b = new SrvBlob();
+		b.Int((int)BaseObject.OBJECT_TYPE.NTYPE_GOODS).UInt(g.Id).Int(0).Str(g.Def.Name);
+		b.Int(0).Int(0).Float(0f).Float(0f).Float(0f).Int(g.Pos).Float(0f).Short(0).Short(0);
+		b.UInt((uint)g.Def.Index).Int(g.Amount).ULong(g.Id);
+		b.Int(g.Def.Addons.Count);
+		foreach (int[] a in g.Def.Addons)
+			b.Int(a[0]).Int(a[1]).Int(a[2]);
+		return b.ToArray();
+	}
+
+	void SendAddGoods(SrvGoods g)
+	{
+		MSGS2C_ADDGOOD m = new MSGS2C_ADDGOOD();
+		m.girdIndex = g.Pos;
+		m.data = GoodsBlob(g);
+		m.num = m.data.Length;
+		conn.Send(m);
+	}
+
+	void SendAmount(uint container, SrvGoods g)
+	{
+		MSGS2C_AMOUNTCHANGED m = new MSGS2C_AMOUNTCHANGED();
+		m.nContainerType = container;
+		m.nID = g.Id;
+		m.nAmount = (uint)g.Amount;
+		conn.Send(m);
+	}
+
+	void SendRemove(uint container, SrvGoods g)
+	{
+		MSGS2C_REMOVEGOOD m = new MSGS2C_REMOVEGOOD();
+		m.nContainerType = container;
+		m.nID = g.Id;
+		conn.Send(m);
+	}
+
+	/// <summary>飘字提示: 语言表里的串</summary>
+	void Notify(int stringid)
+	{
+		MSGS2C_STRINGTABLEFORMATNOTIFY m = new MSGS2C_STRINGTABLEFORMATNOTIFY();
+		m.stringid = stringid;
+		m.data = new byte[4];	//参数串为空: 只有结尾的 0 (客户端按 num - 4 取串)
+		m.num = m.data.Length;
+		conn.Send(m);
+	}
+
+	void SendGold()
+	{
+		MSGS2C_SCRIPT_CHANGE_PRO m = new MSGS2C_SCRIPT_CHANGE_PRO();
+		m.nTragType = (int)AroundRoleType.PLAYER;
+		m.nTragetID = (int)role.Id;
+		m.nProType = (int)NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD;
+		m.nProValue = role.Money;
+		conn.Send(m);
+	}
+
+	/// <summary>从背包拿掉 n 个: 数量变化或整格删除</summary>
+	void BagTake(SrvGoods g, int n)
+	{
+		g.Amount -= n;
+		if (g.Amount > 0)
+			SendAmount(1, g);
+		else
+		{
+			DeBag.Items.Remove(g);
+			SendRemove(1, g);
+		}
+	}
+
+	/// <summary>随身商店 (nNpcID 0): 药水与本职业的新手武器, 价格 = 物品表价格 (金钱), 不限量</summary>
+	List<SrvGoodsDef> ShopList(int npc)
+	{
+		List<SrvGoodsDef> list = new List<SrvGoodsDef>();
+		foreach (SrvGoodsDef d in GoodsTable.Values)
+			if (d.Price > 0 && (d.Type != 2 || d.OccLimit == 0 || d.OccLimit == role.Occupation))
+				list.Add(d);
+		list.Sort((a, b) => a.Index.CompareTo(b.Index));
+		return list;
+	}
+
+	void DeBaseMsg(byte type, byte[] body, ref bool handled)
+	{
+		switch (type)
+		{
+			case (byte)stMessageGameServerToClient.REQ_USEGOOD:
+				{
+					MSGC2S_USEGOOD m = MySerializer.Deserialize<MSGC2S_USEGOOD>(body);
+					SrvGoods g = DeBag.Find((uint)m.nGoodID);
+					MSGS2C_PLAYERUSEGOOD r = new MSGS2C_PLAYERUSEGOOD();
+					r.nPlayerID = (int)role.Id;
+					int n = Math.Max(1, m.num);
+					if (g == null || g.Def.Type != 1 || g.Amount < n)
+						r.cResult = 1;
+					else
+					{
+						r.cResult = (byte)ItemOperateResult.RESULT_USE_SUCCESS;
+						r.unGoodIndex = (uint)g.Def.Index;
+						r.qUseTime = (ulong)SrvWorld.NowMs();
+						BagTake(g, n);
+						Program.Log("gate", role.Name + " uses " + n + " " + g.Def.Name + ", " + g.Amount + " left");
+					}
+					conn.Send(r);
+					handled = true;
+					break;
+				}
+			case (byte)stMessageGameServerToClient.REQ_CLEARUPPACKET:
+				{
+					MSGC2S_CLEARUPPACKET m = MySerializer.Deserialize<MSGC2S_CLEARUPPACKET>(body);
+					if (m.nType != 1)
+						break;
+					//按物品类别、编号排, 依次占前面的格
+					SrvBag b = DeBag;
+					b.Items.Sort((x, y) => x.Def.Type != y.Def.Type ? x.Def.Type.CompareTo(y.Def.Type) : x.Def.Index != y.Def.Index ? x.Def.Index.CompareTo(y.Def.Index) : x.Pos.CompareTo(y.Pos));
+					SrvBlob data = new SrvBlob().Int(b.Items.Count);
+					for (int i = 0; i < b.Items.Count; i++)
+					{
+						b.Items[i].Pos = i;
+						data.UInt(b.Items[i].Id).Byte((byte)i);
+					}
+					MSGS2C_CLEARUPPACKET r = new MSGS2C_CLEARUPPACKET();
+					r.type = 1;
+					r.data = data.ToArray();
+					r.num = r.data.Length;
+					conn.Send(r);
+					handled = true;
+					break;
+				}
+			case 28:	//MSGC2S_SHOPOPEN
+				{
+					MSGC2S_SHOPOPEN m = MySerializer.Deserialize<MSGC2S_SHOPOPEN>(body);
+					List<SrvGoodsDef> list = ShopList(m.nNpcID);
+					MSGS2C_SHOPOPEN r = new MSGS2C_SHOPOPEN();
+					r.nNpcID = m.nNpcID;
+					r.data = new ShopGoods[list.Count];
+					for (int i = 0; i < list.Count; i++)
+					{
+						ShopGoods sg = new ShopGoods();
+						sg.posindex = (byte)i;
+						sg.index = (uint)list[i].Index;
+						sg.pricetype = (byte)eGameMoney.GAME_MONEY_CASH;	//金钱 (GOLD 是商会贡献)
+						sg.dwPrice = (uint)list[i].Price;
+						sg.dwNum = -1;
+						r.data[i] = sg;
+					}
+					r.num = list.Count;
+					conn.Send(r);
+					handled = true;
+					break;
+				}
+			case 24:	//MSGC2S_SHOPBUY
+				{
+					MSGC2S_SHOPBUY m = MySerializer.Deserialize<MSGC2S_SHOPBUY>(body);
+					List<SrvGoodsDef> list = ShopList(m.nNpcID);
+					handled = true;
+					if (m.posindex >= list.Count || list[m.posindex].Index != (int)m.dwIdx || m.unAmount == 0)
+						break;
+					SrvGoodsDef d = list[m.posindex];
+					int n = (int)Math.Min(m.unAmount, 999u);
+					long cost = (long)d.Price * n;
+					if (cost > role.Money)
+					{
+						Program.Log("gate", role.Name + " cannot pay " + cost + " for " + d.Name);
+						Notify(NOT_ENOUGH_MONEY);
+						break;
+					}
+					int left = BagGive(DeBag, d, n, true);
+					if (left == n)
+					{
+						Notify(BAG_FULL);
+						break;
+					}
+					role.Money -= (int)(d.Price * (n - left));
+					SendGold();
+					Program.Log("gate", role.Name + " buys " + (n - left) + " " + d.Name + ", gold " + role.Money);
+					break;
+				}
+			case 25:	//MSGC2S_SHOPSELL
+				{
+					MSGC2S_SHOPSELL m = MySerializer.Deserialize<MSGC2S_SHOPSELL>(body);
+					int gain = 0;
+					foreach (uint id in m.GoodsID)
+					{
+						SrvGoods g = id == 0 ? null : DeBag.Find(id);
+						if (g == null)
+							continue;
+						gain += g.Def.Price * g.Amount;
+						BagTake(g, g.Amount);
+					}
+					role.Money += gain;
+					SendGold();
+					MSGS2C_SHOPSELLRET r = new MSGS2C_SHOPSELLRET();
+					r.nState = gain > 0 ? 1 : 0;
+					conn.Send(r);
+					Program.Log("gate", role.Name + " sells for " + gain + ", gold " + role.Money);
+					handled = true;
+					break;
+				}
+		}
+	}
+
+	/// <summary>目标信息包 (64): 战斗力分项 = 角色基础 (等级 x 100) + 身上装备的附加属性值</summary>
+	void DeTargetMsg(byte type, byte[] body, ref bool handled)
+	{
+		if (type != (byte)MSGTARGETINFOTYPE.MSG_GETFIGHTPOWER)
+			return;
+		handled = true;
+		int equip = 0;
+		foreach (SrvGoods g in DeBag.Equip.Values)
+			foreach (int[] a in g.Def.Addons)
+				equip += a[1];
+		MSGS2C_GETFIGHTPOWER r = (MSGS2C_GETFIGHTPOWER)Activator.CreateInstance(typeof(MSGS2C_GETFIGHTPOWER), true);
+		r.nRoleBaseFightPower = role.Level * 100;
+		r.nEquipBaseFightPower = equip;
+		r.nTotalFightPower = r.nRoleBaseFightPower + equip;
+		conn.Send(r);
+	}
+
+	const uint DE_DEPOT = 9;
+	const int NOT_ENOUGH_MONEY = 100960;	//语言表: 金钱不足
+	const int BAG_FULL = 110239;	//语言表: 背包已满	//仓库的容器号
+
+	/// <summary>放入仓库: 先叠同类, 余下占空格; 返回放不下的数量</summary>
+	int DepotStore(SrvBag b, SrvGoodsDef def, int amount)
+	{
+		foreach (SrvGoods g in b.Depot)
+		{
+			if (amount <= 0)
+				break;
+			if (g.Def != def || g.Amount >= def.MaxNum)
+				continue;
+			int add = Math.Min(amount, def.MaxNum - g.Amount);
+			g.Amount += add;
+			amount -= add;
+			SendAmount(DE_DEPOT, g);
+		}
+		while (amount > 0)
+		{
+			int pos = b.FreePos(b.Depot, b.DepotSize);
+			if (pos < 0)
+				break;
+			SrvGoods g = new SrvGoods();
+			g.Id = b.NextId++;
+			g.Def = def;
+			g.Pos = pos;
+			g.Amount = Math.Min(amount, def.MaxNum);
+			amount -= g.Amount;
+			b.Depot.Add(g);
+			MSGS2C_DEPOT_ADDGOOD r = new MSGS2C_DEPOT_ADDGOOD();
+			r.girdIndex = (uint)pos;
+			r.data = GoodsBlob(g);
+			r.num = r.data.Length;
+			conn.Send(r);
+		}
+		return amount;
+	}
+
+	void DeMiscMsg(byte type, byte[] body, ref bool handled)
+	{
+		switch (type)
+		{
+			case 11:	//MSGC2S_MISC_GOODSDROP: 丢弃背包里的物品
+				{
+					MSGC2S_MISC_GOODSDROP m = MySerializer.Deserialize<MSGC2S_MISC_GOODSDROP>(body);
+					handled = true;
+					SrvGoods g = DeBag.Find(m.nGoodsID);
+					if (g == null)
+						break;
+					BagTake(g, g.Amount);
+					Program.Log("gate", role.Name + " destroys " + g.Def.Name);
+					break;
+				}
+		}
+	}
+
+	void DeBackpackMsg(byte type, byte[] body, ref bool handled)
+	{
+		SrvBag b = DeBag;
+		switch (type)
+		{
+			case 1:	//MSGC2S_EQUIP
+				{
+					MSGC2S_EQUIP m = MySerializer.Deserialize<MSGC2S_EQUIP>(body);
+					SrvGoods g = b.Find((uint)m.nGoodID);
+					handled = true;
+					if (g == null || g.Def.Type != 2 || g.Def.EquipType <= 0 || g.Def.LevelLimit > role.Level || (g.Def.OccLimit != 0 && g.Def.OccLimit != role.Occupation))
+						break;
+					int slot = g.Def.EquipType;
+					SrvGoods old;
+					if (b.Equip.TryGetValue(slot, out old))
+					{
+						//身上的先卸回背包 (新装备腾出的格)
+						b.Equip.Remove(slot);
+						MSGS2C_UNEQUIP u = new MSGS2C_UNEQUIP();
+						u.nStatus = 1;
+						u.nID = (int)old.Id;
+						u.nPos = slot;
+						u.nBackPackIndex = -1;
+						conn.Send(u);
+					}
+					b.Items.Remove(g);
+					b.Equip[slot] = g;
+					MSGS2C_EQUIP r = new MSGS2C_EQUIP();
+					r.nStatus = (int)EQUIPNEW.EQUIPNEW_NULLWEAR;
+					r.nEquipID = (int)g.Id;
+					r.nRemoveBackPackPosIndex = g.Pos;
+					r.nEquipPosType = slot;
+					conn.Send(r);
+					if (old != null)
+					{
+						old.Pos = g.Pos;
+						b.Items.Add(old);
+						SendAddGoods(old);
+					}
+					Program.Log("gate", role.Name + " equips " + g.Def.Name + " at " + slot);
+					break;
+				}
+			case 7:	//MSGC2S_OPEN_DEPOT: 仓库的格数与物品
+				{
+					handled = true;
+					SrvBlob data = new SrvBlob().Int(b.DepotSize).Int(0).Int(b.Depot.Count);
+					foreach (SrvGoods g in b.Depot)
+						data.Int(g.Pos).Bytes(GoodsBlob(g));
+					MSGS2C_OPEN_DEPOT r = (MSGS2C_OPEN_DEPOT)Activator.CreateInstance(typeof(MSGS2C_OPEN_DEPOT), true);
+					r.data = data.ToArray();
+					r.num = r.data.Length;
+					conn.Send(r);
+					break;
+				}
+			case 3:	//MSGC2S_DEPOT_IN: 背包 -> 仓库
+				{
+					MSGC2S_DEPOT_IN m = MySerializer.Deserialize<MSGC2S_DEPOT_IN>(body);
+					handled = true;
+					SrvGoods g = b.Find(m.nGoodID);
+					if (g == null || m.nNum <= 0)
+						break;
+					int n = Math.Min(m.nNum, g.Amount);
+					int left = DepotStore(b, g.Def, n);
+					if (n - left > 0)
+						BagTake(g, n - left);
+					Program.Log("gate", role.Name + " deposits " + (n - left) + " " + g.Def.Name);
+					break;
+				}
+			case 4:	//MSGC2S_DEPOT_OUT: 仓库 -> 背包
+				{
+					MSGC2S_DEPOT_OUT m = MySerializer.Deserialize<MSGC2S_DEPOT_OUT>(body);
+					handled = true;
+					SrvGoods g = b.Depot.Find(x => x.Id == m.nGoodID);
+					if (g == null || m.bNum <= 0)
+						break;
+					int n = Math.Min(m.bNum, g.Amount);
+					int moved = n - BagGive(b, g.Def, n, true);
+					if (moved <= 0)
+						break;
+					g.Amount -= moved;
+					if (g.Amount > 0)
+						SendAmount(DE_DEPOT, g);
+					else
+					{
+						b.Depot.Remove(g);
+						SendRemove(DE_DEPOT, g);
+					}
+					Program.Log("gate", role.Name + " withdraws " + moved + " " + g.Def.Name);
+					break;
+				}
+			case 2:	//MSGC2S_UNEQUIP
+				{
+					MSGC2S_UNEQUIP m = MySerializer.Deserialize<MSGC2S_UNEQUIP>(body);
+					handled = true;
+					SrvGoods g;
+					int pos = b.FreePos(b.Items, b.Size);
+					MSGS2C_UNEQUIP r = new MSGS2C_UNEQUIP();
+					r.nID = (int)m.nGoodID;
+					r.nPos = (int)m.nPos;
+					if (!b.Equip.TryGetValue((int)m.nPos, out g) || g.Id != m.nGoodID || pos < 0)
+					{
+						r.nStatus = 0;	//背包满或没有此装备
+						conn.Send(r);
+						break;
+					}
+					b.Equip.Remove((int)m.nPos);
+					g.Pos = pos;
+					b.Items.Add(g);
+					r.nStatus = 1;
+					r.nBackPackIndex = pos;
+					conn.Send(r);
+					Program.Log("gate", role.Name + " unequips " + g.Def.Name + " to " + pos);
+					break;
+				}
+		}
+	}
+
+	partial void AreaDE(byte package, byte[] body, ref bool handled)
+	{
+		//进图后第一条逻辑消息时下发背包 (主角数据里的背包是空的)
+		if (bagSentFor != role.Id)
+		{
+			bagSentFor = role.Id;
+			foreach (SrvGoods g in DeBag.Items)
+				SendAddGoods(g);
+			//身上的装备 (主角数据里也是空的): 先入包再穿上
+			foreach (KeyValuePair<int, SrvGoods> e in DeBag.Equip)
+			{
+				SendAddGoods(e.Value);
+				MSGS2C_EQUIP r = new MSGS2C_EQUIP();
+				r.nStatus = (int)EQUIPNEW.EQUIPNEW_NULLWEAR;
+				r.nEquipID = (int)e.Value.Id;
+				r.nRemoveBackPackPosIndex = e.Value.Pos;
+				r.nEquipPosType = e.Key;
+				conn.Send(r);
+			}
+		}
+		if (handled || body.Length < 15)
+			return;
+		if (package == CMD.MSG_C2LOGIC_BASEMSG)
+			DeBaseMsg(body[14], body, ref handled);
+		else if (package == (byte)stMessageGameServerToClient.MOVE_BACKPACK)
+			DeBackpackMsg(body[14], body, ref handled);
+		else if (package == 64)	//MSGC2S_TARGET_INFO
+			DeTargetMsg(body[14], body, ref handled);
+		else if (package == 77)	//MSGC2S_MISC
+			DeMiscMsg(body[14], body, ref handled);
+	}
+}

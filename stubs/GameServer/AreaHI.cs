@@ -1,0 +1,679 @@
+// Stand-in for the game's servers: the answers to the jobs of areas H and I (quests & NPCs; chat, friends, mail, team).
+using System;
+using System.Collections.Generic;
+
+/// <summary>一个任务 (服务器的任务表): 由哪个 NPC 发放/收取, 前置任务, 目标 (杀怪数), 奖励金钱</summary>
+public class SrvQuestDef
+{
+	public int Group, Id, Npc, Level = 1, Name, Desc, Money;
+	public string Title, Text, Target;
+	public int Need;			// 目标数量, 0 = 接了即可交
+	public int TargetName;		// 目标名 (语言表 id)
+	public int PreGroup, PreId;
+}
+
+public class SrvQuestState
+{
+	public SrvQuestDef Def;
+	public EQuestState State;
+	public int Value;
+	public ulong Start;
+}
+
+public class SrvMail
+{
+	public uint Id;
+	public string From, Title, Text, Time;
+	public int State = 1;		//1 新, 2 已读
+	public long DelTime;
+}
+
+public class SrvRoleHI
+{
+	public readonly List<SrvMail> Mails = new List<SrvMail>();
+	public readonly Dictionary<int, List<uint>> Relations = new Dictionary<int, List<uint>>();	//1 好友, 2 黑名单, 3 仇人
+	public bool ListsSent;
+	public readonly Dictionary<long, SrvQuestState> Quests = new Dictionary<long, SrvQuestState>();
+	public readonly HashSet<long> Done = new HashSet<long>();
+}
+
+public partial class SrvGate
+{
+	public const int NPC_ELDER = 9001;
+	const int NpcNameId = 930001;
+	public static readonly List<SrvQuestDef> QuestTable = new List<SrvQuestDef>
+	{
+		new SrvQuestDef { Group = 1, Id = 1, Npc = NPC_ELDER, Name = 930003, Desc = 930004, Title = "Meet the Elder", Text = "Talk to the village elder", Money = 100 },
+		new SrvQuestDef { Group = 1, Id = 2, Npc = NPC_ELDER, Name = 930005, Desc = 930006, Title = "Clear the Fields", Text = "Drive the bandits out", Target = "bandit", TargetName = 930008, Need = 5, Money = 300, PreGroup = 1, PreId = 1 },
+	};
+	static readonly Dictionary<uint, SrvRoleHI> hiState = new Dictionary<uint, SrvRoleHI>();
+	/// <summary>在线的角色 (本网关连接)</summary>
+	static readonly Dictionary<uint, SrvGate> online = new Dictionary<uint, SrvGate>();
+
+	static SrvGate Online(string name)
+	{
+		foreach (SrvGate g in online.Values)
+			if (!g.conn.Closed && g.role != null && string.Equals(g.role.Name, name, StringComparison.OrdinalIgnoreCase))
+				return g;
+		return null;
+	}
+
+	static List<SrvGate> OnlineIn(int zone)
+	{
+		List<SrvGate> list = new List<SrvGate>();
+		foreach (SrvGate g in online.Values)
+			if (!g.conn.Closed && g.ticket.Zone.zoneid == zone)
+				list.Add(g);
+		return list;
+	}
+
+	SrvRoleHI HI
+	{
+		get
+		{
+			SrvRoleHI s;
+			if (!hiState.TryGetValue(role.Id, out s))
+				hiState[role.Id] = s = new SrvRoleHI();
+			return s;
+		}
+	}
+
+	static long QKey(int group, int id)
+	{
+		return ((long)group << 32) | (uint)id;
+	}
+
+	static SrvQuestDef FindQuest(int group, int id)
+	{
+		foreach (SrvQuestDef d in QuestTable)
+			if (d.Group == group && d.Id == id)
+				return d;
+		return null;
+	}
+
+	partial void AreaHI(byte package, byte[] body, ref bool handled)
+	{
+		if (body.Length < 15)
+			return;
+		byte type = body[14];
+		online[role.Id] = this;
+		if (!HI.ListsSent)
+		{
+			HI.ListsSent = true;
+			for (int t = 1; t <= 3; t++)
+				SendRelationList(t);
+			SendMailList();
+		}
+		if (package == CMD.MSG_C2LOGIC_BASEMSG && type == (byte)stMessageGameServerToClient.MSGC2S_RUNSCRIPT)
+			handled = RunScript(SrvWorld.Text(MySerializer.Deserialize<MSGC2S_RUNSCRIPT>(body).szContent));
+		else if (package == CMD.MSG_C2LOGIC_BASEMSG && type == (byte)stMessageGameServerToClient.REQ_ROLEQUEST_NPCLIST)
+			handled = NpcQuestList();
+		else if (package == CMD.MSG_C2LOGIC_BASEMSG && type == (byte)stMessageGameServerToClient.REQ_CHAT_NEW)
+			handled = Chat(MySerializer.Deserialize<MSGC2S_NEWCHAT>(body));
+		else if (package == CMD.MSG_C2LOGIC_BASEMSG && type == (byte)stMessageGameServerToClient.REQ_TOUCHNPC)
+		{
+			MSGC2S_TOUCHNPC m = MySerializer.Deserialize<MSGC2S_TOUCHNPC>(body);
+			handled = TalkBox((int)m.nNpcID);
+		}
+		else if (package == (byte)stMessageGameServerToClient.MOVE_RELATION)
+			handled = RelationMsg(type, body);
+		else if (package == (byte)stMessageGameServerToClient.MOVE_MAILRECORD)
+			handled = MailMsg(type, body);
+		else if (package == (byte)stMessageGameServerToClient.MOVE_ROLEQUEST)
+			handled = QuestMsg(type, body);
+	}
+
+	// ---------------- H: quests & NPCs ----------------
+
+	public const string NPC_ELDER_NAME = "npc_elder";
+
+	/// <summary>带任务的 NPC 表 (任务标记与可接列表): 各 NPC 的接取/交付任务, 按任务组; 组 id 由 NetManager 与 NpcQuestInfo.SetData 各读一次</summary>
+	bool NpcQuestList()
+	{
+		SrvBlob b = new SrvBlob();
+		b.Int(1).Str(NPC_ELDER_NAME);
+		for (int list = 0; list < 2; list++)	//接取, 交付 (本 NPC 两者相同)
+		{
+			List<int> groups = new List<int>();
+			foreach (SrvQuestDef d in QuestTable)
+				if (d.Npc == NPC_ELDER && !groups.Contains(d.Group))
+					groups.Add(d.Group);
+			b.Int(groups.Count);
+			foreach (int g in groups)
+			{
+				List<SrvQuestDef> qs = QuestTable.FindAll(d => d.Npc == NPC_ELDER && d.Group == g);
+				b.Int(g).Int(g).Int(qs.Count);
+				foreach (SrvQuestDef d in qs)
+				{
+					b.Int(d.Id).Byte((byte)d.Level).Byte((byte)EQuestType.QUESTTYPE_NEW_COMMON).Byte(32).Byte(0).Byte((byte)d.Level).Int(1).Str(d.Name.ToString());
+					if (d.PreGroup != 0)
+						b.Int(1).Int(d.PreGroup).Int(d.PreId);
+					else
+						b.Int(0);
+					b.Int(0);
+				}
+			}
+		}
+		MSGS2C_NPCLISTANSWER a = new MSGS2C_NPCLISTANSWER();
+		a.data = SrvBlob.Lzw(b.ToArray());
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	/// <summary>NPC 的任务选项: 可接的 (前置已完成, 未接未做过) 与本 NPC 的进行中/可交的任务</summary>
+	List<SrvQuestState> NpcOptions(int npc)
+	{
+		SrvRoleHI s = HI;
+		List<SrvQuestState> list = new List<SrvQuestState>();
+		foreach (SrvQuestDef d in QuestTable)
+		{
+			if (d.Npc != npc)
+				continue;
+			SrvQuestState q;
+			if (s.Quests.TryGetValue(QKey(d.Group, d.Id), out q))
+				list.Add(q);
+			else if (!s.Done.Contains(QKey(d.Group, d.Id)) && role.Level >= d.Level
+				&& (d.PreGroup == 0 || s.Done.Contains(QKey(d.PreGroup, d.PreId))))
+				list.Add(new SrvQuestState { Def = d, State = EQuestState.QUEST_STATE_NONE });
+		}
+		return list;
+	}
+
+	bool TalkBox(int npc)
+	{
+		bool known = false;
+		foreach (SrvQuestDef d in QuestTable)
+			known |= d.Npc == npc;
+		if (!known)
+			return false;
+		List<SrvQuestState> opts = NpcOptions(npc);
+		MSGS2C_OPENNEWTALKBOX t = new MSGS2C_OPENNEWTALKBOX();
+		t.nNpcID = npc;
+		t.ucStyle = 2;
+		t.ucNPCtext = NpcNameId;
+		t._talk = opts.Count > 0 ? 930002u : 930007u;
+		t._talkParams = string.Empty;
+		t.data = new NewQuestInfo[opts.Count];
+		for (int i = 0; i < opts.Count; i++)
+		{
+			SrvQuestState q = opts[i];
+			NewQuestInfo n = new NewQuestInfo();
+			n.name = q.Def.Name;
+			n.level = (byte)q.Def.Level;
+			n.type = (byte)EQuestType.QUESTTYPE_NEW_COMMON;
+			n.state = (byte)q.State;
+			n.group = (ushort)q.Def.Group;
+			n._quest = (ushort)q.Def.Id;
+			n.done = (byte)q.Value;
+			n._total = (byte)q.Def.Need;
+			t.data[i] = n;
+		}
+		t.num = t.data.Length;
+		conn.Send(t);
+		return true;
+	}
+
+	MSGS2C_QUESTDETAIL Detail(SrvQuestState q, int npc)
+	{
+		MSGS2C_QUESTDETAIL d = new MSGS2C_QUESTDETAIL();
+		d.groupID = (uint)q.Def.Group;
+		d.questID = (uint)q.Def.Id;
+		d._name = q.Def.Name;
+		d._level = (byte)q.Def.Level;
+		d._type = (byte)EQuestType.QUESTTYPE_NEW_COMMON;
+		d._state = (byte)q.State;
+		d._done = (byte)q.Value;
+		d._total = (byte)q.Def.Need;
+		d._desc = q.Def.Desc;
+		d.npcID = (uint)npc;
+		for (int i = 0; i < d.rewardBasic.Length; i++)
+			d.rewardBasic[i] = new RewardBasic();
+		d.rewardBasic[0]._type = 1;
+		d.rewardBasic[0]._value = q.Def.Money;
+		d.rewards = new RewardInfo[0];
+		return d;
+	}
+
+	/// <summary>Quest.SetData 的布局 (名称/描述为语言表 id 的文字)</summary>
+	static byte[] QuestBlob(SrvQuestState q)
+	{
+		SrvBlob b = new SrvBlob();
+		b.Int(q.Def.Id).Int(q.Def.Level).Int(0).Int(0).Str(q.Def.Name.ToString()).Str(q.Def.Desc.ToString()).Str(NpcNameId.ToString());
+		b.Int((int)EQuestType.QUESTTYPE_NEW_COMMON).Int((int)q.State).Int(q.Def.Level).ULong(q.Start).ULong(0);
+		b.Byte(1).Byte(1);
+		if (q.Def.PreGroup != 0)
+			b.Int(1).Int(q.Def.PreGroup).Int(q.Def.PreId);
+		else
+			b.Int(0);
+		b.Byte(1).Int(0).Int(0).Int(1).Int(1).Int(q.Def.Money);	//奖励: 无物品, 金钱
+		if (q.Def.Need > 0)
+			b.Int(1).Str(q.Def.Target).Str(q.Def.TargetName.ToString()).Int(q.Value).Int(q.Def.Need);
+		else
+			b.Int(0);
+		return b.ToArray();
+	}
+
+	bool QuestMsg(byte type, byte[] body)
+	{
+		SrvRoleHI s = HI;
+		switch (type)
+		{
+			case 6:	//MSGC2S_TALKBOXSELECT: 选项序号从 1 起, para[0] = NPC
+				{
+					MSGC2S_TALKBOXSELECT m = MySerializer.Deserialize<MSGC2S_TALKBOXSELECT>(body);
+					List<SrvQuestState> opts = NpcOptions(m.para[0]);
+					if (m.nSelectRet < 1 || m.nSelectRet > opts.Count)
+						return true;
+					conn.Send(Detail(opts[m.nSelectRet - 1], m.para[0]));
+					return true;
+				}
+			case 1:	//MSGC2S_ACCEPTQUEST
+				{
+					MSGC2S_ACCEPTQUEST m = MySerializer.Deserialize<MSGC2S_ACCEPTQUEST>(body);
+					SrvQuestState q = NpcOptions((int)m.npcID).Find(x => x.Def.Group == m.groupID && x.Def.Id == m.questID);
+					if (q == null || q.State != EQuestState.QUEST_STATE_NONE)
+						return true;
+					bool newGroup = true;
+					foreach (SrvQuestState o in s.Quests.Values)
+						newGroup &= o.Def.Group != q.Def.Group;
+					q.State = q.Def.Need > 0 ? EQuestState.QUEST_STATE_DOING : EQuestState.QUEST_STATE_CANDILIVER;
+					q.Start = (ulong)SrvWorld.NowMs();
+					s.Quests[QKey(q.Def.Group, q.Def.Id)] = q;
+					if (newGroup)
+					{
+						MSGS2C_QUESTADDGROUP g = (MSGS2C_QUESTADDGROUP)Activator.CreateInstance(typeof(MSGS2C_QUESTADDGROUP), true);
+						g.nGroupID = q.Def.Group;
+						g.nSubQuestCount = QuestTable.FindAll(x => x.Group == q.Def.Group).Count;
+						g.startTime = q.Start;
+						g.szGroupName = "group" + q.Def.Group;
+						conn.Send(g);
+					}
+					MSGS2C_QUESTADD a = new MSGS2C_QUESTADD();
+					a.nGroupID = q.Def.Group;
+					a.data = QuestBlob(q);
+					a.num = a.data.Length;
+					conn.Send(a);
+					Program.Log("gate", role.Name + " accepts quest " + q.Def.Group + "/" + q.Def.Id);
+					return true;
+				}
+			case 2:	//MSGC2S_SHELLOUTQUEST
+				{
+					MSGC2S_SHELLOUTQUEST m = MySerializer.Deserialize<MSGC2S_SHELLOUTQUEST>(body);
+					long key = QKey((int)m.groupID, (int)m.questID);
+					SrvQuestState q;
+					if (!s.Quests.TryGetValue(key, out q) || q.State != EQuestState.QUEST_STATE_CANDILIVER || q.Def.Npc != m.npcID)
+						return true;
+					s.Quests.Remove(key);
+					s.Done.Add(key);
+					role.Money += q.Def.Money;
+					MSGS2C_SHELLQUESTOUT o = new MSGS2C_SHELLQUESTOUT();
+					o.nGroupID = q.Def.Group;
+					o.nQuestID = q.Def.Id;
+					conn.Send(o);
+					SendMoneyHI();
+					Program.Log("gate", role.Name + " hands in quest " + q.Def.Group + "/" + q.Def.Id);
+					return true;
+				}
+			case 5:	//MSGC2S_QUESTDISBAND: 放弃
+				{
+					MSGC2S_QUESTDISBAND m = MySerializer.Deserialize<MSGC2S_QUESTDISBAND>(body);
+					long key = QKey(m.nGroupID, m.nQuestID);
+					if (!s.Quests.Remove(key))
+						return true;
+					MSGS2C_QUESTREMOVE r = new MSGS2C_QUESTREMOVE();
+					r.nGroupID = m.nGroupID;
+					r.nQuestID = m.nQuestID;
+					conn.Send(r);
+					return true;
+				}
+			case 3:	//MSGC2S_QUERYQUESTDETAIL: 任务日志里的详情
+				{
+					MSGC2S_QUERYQUESTDETAIL m = MySerializer.Deserialize<MSGC2S_QUERYQUESTDETAIL>(body);
+					SrvQuestState q;
+					if (!s.Quests.TryGetValue(QKey((int)m.groupID, (int)m.questID), out q))
+					{
+						SrvQuestDef d = FindQuest((int)m.groupID, (int)m.questID);
+						if (d == null)
+							return true;
+						q = new SrvQuestState { Def = d, State = EQuestState.QUEST_STATE_NONE };
+					}
+					MSGS2C_QUESTDETAIL_V2 v = new MSGS2C_QUESTDETAIL_V2();
+					v.msgtype = (byte)QUESTMSGTYPE.QUESTMSGTYPE_GETDETAIL;
+					v.groupID = (uint)q.Def.Group;
+					v.questID = (uint)q.Def.Id;
+					v.data = QuestBlob(q);
+					v.num = (uint)v.data.Length;
+					conn.Send(v);
+					return true;
+				}
+		}
+		return false;
+	}
+
+	// ---------------- I: chat ----------------
+
+	MSGS2C_NEWCHAT ChatFrom(int type, string target, byte[] text)
+	{
+		MSGS2C_NEWCHAT c = new MSGS2C_NEWCHAT();
+		c.nType = type;
+		c.nSenderType = 100;
+		c.nSenderID = (int)role.Id;
+		c.nSenderCamp = role.Country;
+		c.strSenderName = role.Name;
+		c.strTargetName = target ?? string.Empty;
+		c.data = text;
+		c.num = text.Length;
+		return c;
+	}
+
+	/// <summary>按频道转发: 私聊给对方并回显给自己, 队伍给队员, 其余频道给本区在线的人</summary>
+	bool Chat(MSGC2S_NEWCHAT m)
+	{
+		int len = m.data == null ? 0 : Math.Min(m.num, m.data.Length);
+		string said = len == 0 ? string.Empty : CONST.MyEncoding.GetString(m.data, 0, len).TrimEnd('\0');
+		if (said.Length == 0)
+			return true;
+		byte[] text = CONST.MyEncoding.GetBytes(said);
+		string target = SrvWorld.Text(m.strTargetNam);
+		switch ((ECHATTYPE)m.nType)
+		{
+			case ECHATTYPE.CHAT_PRIVATE:
+				{
+					SrvGate to = Online(target);
+					if (to == null)
+						return true;
+					MSGS2C_NEWCHAT c = ChatFrom(m.nType, to.role.Name, text);
+					to.conn.Send(c);
+					if (to != this)
+						conn.Send(c);
+					return true;
+				}
+			case ECHATTYPE.CHAT_TEAM:
+				{
+					foreach (SrvGate g in TeamOf(this))
+						g.conn.Send(ChatFrom(m.nType, target, text));
+					return true;
+				}
+			case ECHATTYPE.CHAT_FAMILY:
+				return false;
+			default:
+				foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+					g.conn.Send(ChatFrom(m.nType, target, text));
+				return true;
+		}
+	}
+
+	/// <summary>队伍成员 (在线); 无队伍时为空</summary>
+	static List<SrvGate> TeamOf(SrvGate g)
+	{
+		return new List<SrvGate>();
+	}
+
+	// ---------------- I: friends, blacklist, enemies ----------------
+
+	static SrvRole FindRoleIn(int zone, string name, out SrvAccount owner)
+	{
+		foreach (SrvAccount a in SrvWorld.Accounts.Values)
+			foreach (SrvRole r in a.RolesIn(zone))
+				if (string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase))
+				{
+					owner = a;
+					return r;
+				}
+		owner = null;
+		return null;
+	}
+
+	static SrvRole FindRoleById(uint id, out SrvAccount owner)
+	{
+		foreach (SrvAccount a in SrvWorld.Accounts.Values)
+			foreach (List<SrvRole> list in a.Roles.Values)
+				foreach (SrvRole r in list)
+					if (r.Id == id)
+					{
+						owner = a;
+						return r;
+					}
+		owner = null;
+		return null;
+	}
+
+	List<uint> Relation(int type)
+	{
+		List<uint> l;
+		if (!HI.Relations.TryGetValue(type, out l))
+			HI.Relations[type] = l = new List<uint>();
+		return l;
+	}
+
+	static FriendInfo Info(SrvRole r, SrvAccount owner)
+	{
+		FriendInfo f = new FriendInfo();
+		f.id = r.Id;
+		f.accid = owner == null ? 0 : owner.Id;
+		f.szName = r.Name;
+		f.level = (uint)r.Level;
+		f.occupation = r.Occupation;
+		f.headid = r.Head;
+		f.camp = r.Country;
+		f.mapid = (uint)r.MapId;
+		SrvGate g;
+		f.bLine = (byte)(online.TryGetValue(r.Id, out g) && !g.conn.Closed ? 1 : 0);
+		return f;
+	}
+
+	void SendRelationList(int type)
+	{
+		MSGS2C_NRELATION_LIST l = new MSGS2C_NRELATION_LIST();
+		l.nType = type;
+		List<FriendInfo> infos = new List<FriendInfo>();
+		foreach (uint id in Relation(type))
+		{
+			SrvAccount owner;
+			SrvRole r = FindRoleById(id, out owner);
+			if (r != null)
+				infos.Add(Info(r, owner));
+		}
+		l.data = infos.ToArray();
+		l.num = l.data.Length;
+		conn.Send(l);
+	}
+
+	void RemoveRelation(int type, uint id)
+	{
+		if (!Relation(type).Remove(id))
+			return;
+		MSGS2C_NRELATION_REMOVE rm = new MSGS2C_NRELATION_REMOVE();
+		rm.nType = type;
+		rm.id = id;
+		conn.Send(rm);
+	}
+
+	bool RelationMsg(byte type, byte[] body)
+	{
+		switch (type)
+		{
+			case 1:	//MSGC2S_NRELATION_ADD: 好友/黑名单/仇人, 三者互斥
+				{
+					MSGC2S_NRELATION_ADD m = MySerializer.Deserialize<MSGC2S_NRELATION_ADD>(body);
+					SrvAccount owner;
+					SrvRole r = FindRoleIn(ticket.Zone.zoneid, SrvWorld.Text(m.szName), out owner);
+					Program.Log("gate", role.Name + " adds '" + SrvWorld.Text(m.szName) + "' as relation " + m.nType + (r == null ? ": no such role" : ""));
+					if (m.nType < 1 || m.nType > 3 || r == null || r == role || Relation(m.nType).Contains(r.Id))
+						return true;
+					for (int t = 1; t <= 3; t++)
+						if (t != m.nType)
+							RemoveRelation(t, r.Id);
+					Relation(m.nType).Add(r.Id);
+					MSGS2C_NRELATION_ADD a = new MSGS2C_NRELATION_ADD();
+					a.nType = m.nType;
+					a.data = Info(r, owner);
+					conn.Send(a);
+					SrvGate to;
+					if (m.nType == 1 && online.TryGetValue(r.Id, out to) && !to.conn.Closed)
+					{
+						MSGS2C_NRELATION_BEADDNOTIFY n = new MSGS2C_NRELATION_BEADDNOTIFY();
+						n.nType = 1;
+						n.szName = role.Name;
+						to.conn.Send(n);
+					}
+					return true;
+				}
+			case 2:	//MSGC2S_NRELATION_DEL
+				{
+					MSGC2S_NRELATION_DEL m = MySerializer.Deserialize<MSGC2S_NRELATION_DEL>(body);
+					RemoveRelation(m.nType, m.id);
+					return true;
+				}
+			case 3:	//MSGC2S_NRELATION_CHECK: 名字存在且在线时回名字 (私聊)
+				{
+					MSGC2S_NRELATION_CHECK m = MySerializer.Deserialize<MSGC2S_NRELATION_CHECK>(body);
+					SrvGate to = Online(SrvWorld.Text(m.strname));
+					MSGS2C_NRELATION_CHECK c = new MSGS2C_NRELATION_CHECK();
+					c.strname = to == null ? string.Empty : to.role.Name;
+					conn.Send(c);
+					return true;
+				}
+		}
+		return false;
+	}
+
+	// ---------------- I: mail ----------------
+
+	static uint nextMail = 1;
+
+	static Email ToEmail(SrvMail m)
+	{
+		Email e = new Email();
+		e.mailid = m.Id;
+		e.delTime = (uint)m.DelTime;
+		e.nState = m.State;
+		e.nType = 0;
+		e.szfromName = m.From;
+		e.szsendtime = m.Time;
+		e.sztitle = m.Title;
+		e.fromID = 0;
+		return e;
+	}
+
+	void SendMailList()
+	{
+		MSGS2C_MAILRECORD_LIST l = new MSGS2C_MAILRECORD_LIST();
+		l.emaillist = HI.Mails.ConvertAll(ToEmail).ToArray();
+		l.num = l.emaillist.Length;
+		conn.Send(l);
+	}
+
+	bool MailMsg(byte type, byte[] body)
+	{
+		SrvRoleHI s = HI;
+		switch (type)
+		{
+			case 1:	//MSGC2S_MAILRECORD_SEND: 收件人为本区的角色; 在线则即时到达
+				{
+					MSGC2S_MAILRECORD_SEND m = MySerializer.Deserialize<MSGC2S_MAILRECORD_SEND>(body);
+					SrvAccount owner;
+					SrvRole to = FindRoleIn(ticket.Zone.zoneid, SrvWorld.Text(m.sztoName), out owner);
+					MSGS2C_MAILRECORD_SEND res = new MSGS2C_MAILRECORD_SEND();
+					string title = SrvWorld.Text(m.sztitle), text = SrvWorld.Text(m.sztext);
+					if (to == null || title.Length == 0 || text.Length == 0)
+					{
+						res.nResult = 1;
+						conn.Send(res);
+						return true;
+					}
+					SrvMail mail = new SrvMail();
+					mail.Id = nextMail++;
+					mail.From = role.Name;
+					mail.Title = title;
+					mail.Text = text;
+					mail.Time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
+					mail.DelTime = SrvWorld.NowMs() / 1000 + 30 * 24 * 3600;
+					SrvRoleHI dest;
+					if (!hiState.TryGetValue(to.Id, out dest))
+						hiState[to.Id] = dest = new SrvRoleHI();
+					dest.Mails.Add(mail);
+					conn.Send(res);
+					Program.Log("gate", role.Name + " mails '" + title + "' to " + to.Name);
+					SrvGate g;
+					if (online.TryGetValue(to.Id, out g) && !g.conn.Closed)
+					{
+						MSGS2C_MAILRECORD_ADD a = new MSGS2C_MAILRECORD_ADD();
+						a.data = ToEmail(mail);
+						g.conn.Send(a);
+					}
+					return true;
+				}
+			case 2:	//MSGC2S_MAILRECORD_REQUEST: 内容, 标为已读
+				{
+					MSGC2S_MAILRECORD_REQUEST m = MySerializer.Deserialize<MSGC2S_MAILRECORD_REQUEST>(body);
+					SrvMail mail = s.Mails.Find(x => x.Id == m.mailid);
+					if (mail == null)
+						return true;
+					mail.State = 2;
+					MSGS2C_MAILRECORD_CONTENT c = new MSGS2C_MAILRECORD_CONTENT();
+					c.mailid = mail.Id;
+					c.sztext = mail.Text;
+					c.data = new byte[0];
+					c.num = 0;
+					conn.Send(c);
+					return true;
+				}
+			case 3:	//MSGC2S_MAILRECORD_DELQUEST: 1 全部, 2 已读, 3 单封
+				{
+					MSGC2S_MAILRECORD_DELQUEST m = MySerializer.Deserialize<MSGC2S_MAILRECORD_DELQUEST>(body);
+					if (m.delType == 1)
+						s.Mails.Clear();
+					else if (m.delType == 2)
+						s.Mails.RemoveAll(x => x.State == 2);
+					else if (m.delType == 3)
+					{
+						if (s.Mails.RemoveAll(x => x.Id == m.mailid) == 0)
+							return true;
+					}
+					else
+						return true;
+					MSGS2C_MAILRECORD_DEL d = new MSGS2C_MAILRECORD_DEL();
+					d.delType = m.delType;
+					d.mailid = m.mailid;
+					conn.Send(d);
+					return true;
+				}
+		}
+		return false;
+	}
+
+	// ---------------- I5: GM console (chat "//command args") ----------------
+
+	void SendMoneyHI()
+	{
+		MSGS2C_SCRIPT_CHANGE_PRO gold = new MSGS2C_SCRIPT_CHANGE_PRO();
+		gold.nTragType = (int)AroundRoleType.PLAYER;
+		gold.nTragetID = (int)role.Id;
+		gold.nProType = (int)NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD;
+		gold.nProValue = role.Money;
+		conn.Send(gold);
+	}
+
+	/// <summary>GM 脚本: addmoney N; 结果以系统频道消息回给 GM</summary>
+	bool RunScript(string line)
+	{
+		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string result;
+		int n;
+		if (w.Length == 2 && w[0].Equals("addmoney", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n))
+		{
+			role.Money = Math.Max(0, role.Money + n);
+			SendMoneyHI();
+			result = "money " + role.Money;
+		}
+		else
+			result = "unknown command: " + line;
+		Program.Log("gate", role.Name + " runs script '" + line + "': " + result);
+		MSGS2C_NEWCHAT c = ChatFrom((int)ECHATTYPE.CHAT_SYSTEM, role.Name, CONST.MyEncoding.GetBytes(result));
+		c.strSenderName = string.Empty;
+		conn.Send(c);
+		return true;
+	}
+}

@@ -1,0 +1,619 @@
+// Stand-in for the game's servers: the answers to the jobs of areas J (trade union / family) and K (union war, union boss).
+using System;
+using System.Collections.Generic;
+
+public class SrvFamilyMember
+{
+	public uint RoleId;
+	public byte Job;	//0 成员, 1 副手, 2 会长 (FAMILYJOB)
+	public uint Contribute;
+}
+
+public class SrvFamily
+{
+	public uint Id;
+	public int Zone;
+	public string Name;
+	public int Level = 1;
+	public uint Money;
+	public uint Credit;
+	public string Notice = string.Empty;
+	public readonly List<SrvFamilyMember> Members = new List<SrvFamilyMember>();
+	public readonly List<uint> Applicants = new List<uint>();
+	public readonly List<stFCLog> Log = new List<stFCLog>();
+
+	public int MaxCount { get { return 10 + Level * 5; } }
+	public int MaxCredit { get { return Level * 1000; } }
+
+	public SrvFamilyMember Member(uint roleId)
+	{
+		foreach (SrvFamilyMember m in Members)
+			if (m.RoleId == roleId)
+				return m;
+		return null;
+	}
+
+	public SrvFamilyMember Leader
+	{
+		get
+		{
+			foreach (SrvFamilyMember m in Members)
+				if (m.Job == 2)
+					return m;
+			return null;
+		}
+	}
+}
+
+public partial class SrvGate
+{
+	public const int FAMILY_CREATE_GOLD = 500;
+	const byte JOB_MASS = 0, JOB_ADJUTANT = 1, JOB_SHAIKH = 2;
+
+	static readonly List<SrvFamily> families = new List<SrvFamily>();
+	static readonly Dictionary<uint, SrvConn> familyOnline = new Dictionary<uint, SrvConn>();
+	//邀请: 被邀请者 -> (军团, 邀请者); 不在线则在其下次进入时送达
+	static readonly Dictionary<uint, KeyValuePair<uint, uint>> familyInvites = new Dictionary<uint, KeyValuePair<uint, uint>>();
+	static uint nextFamily = 1;
+
+	static T NewMsg<T>()
+	{
+		return (T)Activator.CreateInstance(typeof(T), true);
+	}
+
+	static SrvFamily FamilyOf(uint roleId)
+	{
+		foreach (SrvFamily f in families)
+			if (f.Member(roleId) != null)
+				return f;
+		return null;
+	}
+
+	static SrvFamily FamilyById(uint id)
+	{
+		foreach (SrvFamily f in families)
+			if (f.Id == id)
+				return f;
+		return null;
+	}
+
+	static SrvRole RoleById(uint id)
+	{
+		foreach (SrvAccount a in SrvWorld.Accounts.Values)
+			foreach (List<SrvRole> list in a.Roles.Values)
+				foreach (SrvRole r in list)
+					if (r.Id == id)
+						return r;
+		return null;
+	}
+
+	SrvRole RoleByName(string name)
+	{
+		foreach (SrvAccount a in SrvWorld.Accounts.Values)
+			foreach (SrvRole r in a.RolesIn(ticket.Zone.zoneid))
+				if (string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase))
+					return r;
+		return null;
+	}
+
+	static SrvConn OnlineConn(uint roleId)
+	{
+		SrvConn c;
+		if (familyOnline.TryGetValue(roleId, out c) && !c.Closed)
+			return c;
+		return null;
+	}
+
+	static void SendTo(uint roleId, object msg)
+	{
+		SrvConn c = OnlineConn(roleId);
+		if (c != null)
+			c.Send(msg);
+	}
+
+	static void SendToFamily(SrvFamily f, object msg)
+	{
+		foreach (SrvFamilyMember m in f.Members)
+			SendTo(m.RoleId, msg);
+	}
+
+	static uint FightPower(SrvRole r)
+	{
+		return (uint)(r.Level * 100);
+	}
+
+	static TradeMemberInfo MemberInfo(SrvFamily f, SrvFamilyMember m)
+	{
+		SrvRole r = RoleById(m.RoleId);
+		TradeMemberInfo i = new TradeMemberInfo();
+		i.charid = m.RoleId;
+		i.level = r == null ? 1 : r.Level;
+		i.uFamilyContribute = m.Contribute;
+		i.nFightPower = r == null ? 0 : FightPower(r);
+		i.nRank = (uint)(f.Members.IndexOf(m) + 1);
+		i.byOnline = (byte)(OnlineConn(m.RoleId) != null ? 1 : 0);
+		i.Occupation = r == null ? (byte)0 : r.Occupation;
+		i.szAlias = string.Empty;
+		i.byJob = m.Job;
+		i.szCharName = r == null ? string.Empty : r.Name;
+		return i;
+	}
+
+	//排名: 按等级、声望、建立先后
+	static int FamilyRank(SrvFamily f)
+	{
+		List<SrvFamily> all = new List<SrvFamily>(families);
+		all.Sort((a, b) => a.Level != b.Level ? b.Level.CompareTo(a.Level) : a.Credit != b.Credit ? b.Credit.CompareTo(a.Credit) : a.Id.CompareTo(b.Id));
+		return all.IndexOf(f) + 1;
+	}
+
+	static MSGS2C_FAMILY_REFRESHFAMILYINFO FamilyInfo(SrvFamily f, uint forRole)
+	{
+		MSGS2C_FAMILY_REFRESHFAMILYINFO i = new MSGS2C_FAMILY_REFRESHFAMILYINFO();
+		SrvFamilyMember me = f.Member(forRole);
+		SrvFamilyMember leader = f.Leader;
+		SrvRole lr = leader == null ? null : RoleById(leader.RoleId);
+		i.money = f.Money;
+		i.credit = f.Credit;
+		i.contribute = me == null ? 0 : me.Contribute;
+		i.leaderid = leader == null ? 0 : leader.RoleId;
+		i.level = f.Level;
+		i.maxCount = f.MaxCount;
+		i.maxCredit = f.MaxCredit;
+		i.rank = FamilyRank(f);
+		i.unFamilyID = f.Id;
+		i.szLeaderName = lr == null ? string.Empty : lr.Name;
+		i.familyName = f.Name;
+		i.szFamilyNotice = f.Notice;
+		return i;
+	}
+
+	static MSGS2C_RELTAION_SYNC RelationSync(uint roleId, SrvFamily f)
+	{
+		MSGS2C_RELTAION_SYNC s = NewMsg<MSGS2C_RELTAION_SYNC>();
+		SrvFamilyMember m = f == null ? null : f.Member(roleId);
+		s.id = roleId;
+		s.familyID = m == null ? 0 : f.Id;
+		s.familylevel = m == null ? 0 : (uint)f.Level;
+		s.szFamilyName = m == null ? string.Empty : f.Name;
+		s.szFamilyJob = m == null ? (byte)0 : m.Job;
+		s.szFamilyAlias = string.Empty;
+		s.CityJob = 0;
+		return s;
+	}
+
+	static MSGS2C_FAMILY_REFRESHFAMILYMEMBERINFO MemberUpdate(SrvFamily f, SrvFamilyMember m)
+	{
+		MSGS2C_FAMILY_REFRESHFAMILYMEMBERINFO u = NewMsg<MSGS2C_FAMILY_REFRESHFAMILYMEMBERINFO>();
+		u.Info = MemberInfo(f, m);
+		return u;
+	}
+
+	//成员的全部军团信息: 关系同步, 成员表, 军团信息
+	static void SendFamilyState(uint roleId, SrvFamily f)
+	{
+		SrvConn c = OnlineConn(roleId);
+		if (c == null)
+			return;
+		c.Send(RelationSync(roleId, f));
+		MSGS2C_FAMILY_ADDFAMILYMEMBERLIST list = new MSGS2C_FAMILY_ADDFAMILYMEMBERLIST();
+		List<TradeMemberInfo> infos = new List<TradeMemberInfo>();
+		foreach (SrvFamilyMember m in f.Members)
+			infos.Add(MemberInfo(f, m));
+		list.Info = infos.ToArray();
+		list.num = list.Info.Length;
+		c.Send(list);
+		c.Send(FamilyInfo(f, roleId));
+	}
+
+	static void AddLog(SrvFamily f, string name, uint credit)
+	{
+		stFCLog l = new stFCLog();
+		l.time = (uint)(SrvWorld.NowMs() / 1000);
+		l.szRoleName = name;
+		l.credit = credit;
+		f.Log.Add(l);
+		if (f.Log.Count > 50)
+			f.Log.RemoveAt(0);
+	}
+
+	//加入军团: 离开其它军团的申请列表, 通知在线成员
+	void JoinFamily(SrvFamily f, SrvRole r)
+	{
+		foreach (SrvFamily other in families)
+			other.Applicants.Remove(r.Id);
+		SrvFamilyMember m = new SrvFamilyMember();
+		m.RoleId = r.Id;
+		m.Job = JOB_MASS;
+		f.Members.Add(m);
+		AddLog(f, r.Name, 0);
+		Program.Log("gate", r.Name + " joins union '" + f.Name + "'");
+		foreach (SrvFamilyMember o in f.Members)
+		{
+			if (o == m)
+				continue;
+			SendTo(o.RoleId, MemberUpdate(f, m));
+			SendTo(o.RoleId, FamilyInfo(f, o.RoleId));
+		}
+		SendFamilyState(r.Id, f);
+	}
+
+	void RemoveMember(SrvFamily f, SrvFamilyMember m)
+	{
+		MSGS2C_FAMILY_REMOVEMEMBER rm = NewMsg<MSGS2C_FAMILY_REMOVEMEMBER>();
+		rm.playerid = m.RoleId;
+		SendToFamily(f, rm);
+		f.Members.Remove(m);
+		SendTo(m.RoleId, RelationSync(m.RoleId, null));
+		foreach (SrvFamilyMember o in f.Members)
+			SendTo(o.RoleId, FamilyInfo(f, o.RoleId));
+	}
+
+	void Dissolve(SrvFamily f)
+	{
+		MSGS2C_FAMILY d = new MSGS2C_FAMILY(MSGS2C_FAMILY_SUBMSG.eMsgDissolveFamily);
+		foreach (SrvFamilyMember m in f.Members)
+		{
+			SendTo(m.RoleId, d);
+			SendTo(m.RoleId, RelationSync(m.RoleId, null));
+		}
+		families.Remove(f);
+		Program.Log("gate", "union '" + f.Name + "' dissolved");
+	}
+
+	//进入世界后的第一条逻辑消息: 送上军团信息与离线时收到的邀请
+	void FamilyGreet()
+	{
+		SrvConn was;
+		if (familyOnline.TryGetValue(role.Id, out was) && was == conn)
+			return;
+		familyOnline[role.Id] = conn;
+		SrvFamily f = FamilyOf(role.Id);
+		if (f != null)
+		{
+			SendFamilyState(role.Id, f);
+			SrvFamilyMember me = f.Member(role.Id);
+			if (me.Job != JOB_MASS && f.Applicants.Count > 0)
+				conn.Send(ApplyList(f));
+			return;
+		}
+		KeyValuePair<uint, uint> inv;
+		if (familyInvites.TryGetValue(role.Id, out inv))
+			SendInvite(inv.Key, inv.Value);
+	}
+
+	void SendInvite(uint familyId, uint inviterId)
+	{
+		SrvFamily f = FamilyById(familyId);
+		SrvRole inviter = RoleById(inviterId);
+		if (f == null || inviter == null)
+		{
+			familyInvites.Remove(role.Id);
+			return;
+		}
+		MSGS2C_FAMILY_INVITE2JOINFAMILY i = NewMsg<MSGS2C_FAMILY_INVITE2JOINFAMILY>();
+		i.familyid = (int)f.Id;
+		i.inviterid = (int)inviterId;
+		i.familyRank = FamilyRank(f);
+		i.familyLevel = f.Level;
+		i.familyname = f.Name;
+		i.invitername = inviter.Name;
+		SendTo(role.Id, i);
+	}
+
+	static AuditTradePlayer Applicant(SrvRole r)
+	{
+		AuditTradePlayer a = new AuditTradePlayer();
+		a.level = r.Level;
+		a.nFightPower = FightPower(r);
+		a.nRank = 0;
+		a.szApplyerName = r.Name;
+		return a;
+	}
+
+	static MSGS2C_FAMILY_ADDFAMILYAPPLYLIST ApplyList(SrvFamily f)
+	{
+		MSGS2C_FAMILY_ADDFAMILYAPPLYLIST l = new MSGS2C_FAMILY_ADDFAMILYAPPLYLIST();
+		List<AuditTradePlayer> list = new List<AuditTradePlayer>();
+		foreach (uint id in f.Applicants)
+		{
+			SrvRole r = RoleById(id);
+			if (r != null)
+				list.Add(Applicant(r));
+		}
+		l.data = list.ToArray();
+		l.num = l.data.Length;
+		return l;
+	}
+
+	void FamilyTip(string text)
+	{
+		Program.Log("gate", role.Name + ": " + text);
+	}
+
+	partial void AreaJK(byte package, byte[] body, ref bool handled)
+	{
+		FamilyGreet();
+		if (package != (byte)stMessageGameServerToClient.MOVE_FAMILY || body.Length < 15)
+			return;
+		handled = true;
+		MSGC2S_FAMILY head = MySerializer.Deserialize<MSGC2S_FAMILY>(body);
+		SrvFamily mine = FamilyOf(role.Id);
+		SrvFamilyMember me = mine == null ? null : mine.Member(role.Id);
+		switch (head.msgsubtype)
+		{
+			case 1:	//MSGC2S_FAMILY_CREATE_QUERY: 建军团的花费
+				{
+					if (mine != null)
+						return;
+					MSGS2C_FAMILY_CREATEFAMILYQUERY q = new MSGS2C_FAMILY_CREATEFAMILYQUERY();
+					q.gold = FAMILY_CREATE_GOLD;
+					conn.Send(q);
+					break;
+				}
+			case 2:	//MSGC2S_FAMILY_CREATE
+				{
+					MSGC2S_FAMILY_CREATE m = MySerializer.Deserialize<MSGC2S_FAMILY_CREATE>(body);
+					string name = SrvWorld.Text(m.szFamilyName);
+					MSGS2C_FAMILY_CREATEFAMILYRESULT res = new MSGS2C_FAMILY_CREATEFAMILYRESULT();
+					bool taken = false;
+					foreach (SrvFamily f in families)
+						if (string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase))
+							taken = true;
+					if (mine != null)
+						res.byErrorCode = 1;
+					else if (name.Length == 0 || CONST.MyEncoding.GetByteCount(name) > 24)
+						res.byErrorCode = 2;
+					else if (taken)
+						res.byErrorCode = 3;
+					else if (role.Money < FAMILY_CREATE_GOLD)
+						res.byErrorCode = 4;
+					if (res.byErrorCode != 0)
+					{
+						FamilyTip("union '" + name + "' not created: " + res.byErrorCode);
+						conn.Send(res);
+						return;
+					}
+					role.Money -= FAMILY_CREATE_GOLD;
+					SrvFamily nf = new SrvFamily();
+					nf.Id = nextFamily++;
+					nf.Zone = ticket.Zone.zoneid;
+					nf.Name = name;
+					SrvFamilyMember leader = new SrvFamilyMember();
+					leader.RoleId = role.Id;
+					leader.Job = JOB_SHAIKH;
+					nf.Members.Add(leader);
+					AddLog(nf, role.Name, 0);
+					families.Add(nf);
+					foreach (SrvFamily f in families)
+						f.Applicants.Remove(role.Id);
+					Program.Log("gate", role.Name + " creates union " + nf.Id + " '" + name + "'");
+					conn.Send(RelationSync(role.Id, nf));
+					conn.Send(res);
+					SendFamilyState(role.Id, nf);
+					break;
+				}
+			case 19:	//MSGC2S_QUESTJOINLIST: 本区的军团列表
+				{
+					MSGS2C_FAMILY_ADDFAMILYLIST l = NewMsg<MSGS2C_FAMILY_ADDFAMILYLIST>();
+					List<TradeInfo> list = new List<TradeInfo>();
+					foreach (SrvFamily f in families)
+					{
+						if (f.Zone != ticket.Zone.zoneid)
+							continue;
+						TradeInfo t = new TradeInfo();
+						t.familyid = f.Id;
+						t.familylevel = f.Level;
+						t.rank = FamilyRank(f);
+						t.familyName = f.Name;
+						t.number = (uint)f.Members.Count;
+						t.maxnumber = (uint)f.MaxCount;
+						t.camp = 0;
+						t.IsApplay = f.Applicants.Contains(role.Id) ? 1 : 0;
+						list.Add(t);
+					}
+					l.trades = list.ToArray();
+					l.num = l.trades.Length;
+					conn.Send(l);
+					break;
+				}
+			case 24:	//MSGC2S_QUESTFAMILYINFO
+				{
+					MSGC2S_QUESTFAMILYINFO m = MySerializer.Deserialize<MSGC2S_QUESTFAMILYINFO>(body);
+					SrvFamily f = FamilyById(m.familyid);
+					if (f == null)
+						return;
+					MSGS2C_FAMILY_REFRESHFAMILYINFO full = FamilyInfo(f, 0);
+					MSGS2C_FAMILY_QUESTFAMILYINFO i = new MSGS2C_FAMILY_QUESTFAMILYINFO();
+					i.level = f.Level;
+					i.count = f.Members.Count;
+					i.maxCount = f.MaxCount;
+					i.unFamilyID = f.Id;
+					i.credit = (int)f.Credit;
+					i.maxCredit = f.MaxCredit;
+					i.szLeaderName = full.szLeaderName;
+					i.familyName = f.Name;
+					i.szFamilyNotice = f.Notice;
+					conn.Send(i);
+					break;
+				}
+			case 12:	//MSGC2S_FAMILY_JOIN: 申请加入
+				{
+					MSGC2S_FAMILY_JOIN m = MySerializer.Deserialize<MSGC2S_FAMILY_JOIN>(body);
+					SrvFamily f = FamilyById(m.familyID);
+					if (f == null || mine != null)
+						return;
+					if (f.Members.Count >= f.MaxCount)
+					{
+						FamilyTip("union '" + f.Name + "' is full");
+						return;
+					}
+					if (!f.Applicants.Contains(role.Id))
+					{
+						f.Applicants.Add(role.Id);
+						MSGS2C_FAMILY_ADD_JOINLIST add = new MSGS2C_FAMILY_ADD_JOINLIST();
+						add.audit = Applicant(role);
+						foreach (SrvFamilyMember o in f.Members)
+							if (o.Job != JOB_MASS)
+								SendTo(o.RoleId, add);
+					}
+					Program.Log("gate", role.Name + " applies to union '" + f.Name + "'");
+					MSGS2C_FAMILY_JOIN_RET r = new MSGS2C_FAMILY_JOIN_RET();
+					r.nState = 1;
+					r.familyID = f.Id;
+					conn.Send(r);
+					break;
+				}
+			case 22:	//MSGC2S_QUESTAPPLYLIST: 申请者列表 (会长, 副手)
+				{
+					if (me == null || me.Job == JOB_MASS)
+						return;
+					conn.Send(ApplyList(mine));
+					break;
+				}
+			case 13:	//MSGC2S_FAMILY_JOINANSWER: 审核申请
+				{
+					MSGC2S_FAMILY_JOINANSWER m = MySerializer.Deserialize<MSGC2S_FAMILY_JOINANSWER>(body);
+					if (me == null || me.Job == JOB_MASS)
+						return;
+					SrvRole who = RoleByName(SrvWorld.Text(m.szName));
+					if (who == null || !mine.Applicants.Remove(who.Id))
+						return;
+					MSGS2C_FAMILY_REMOVE_JOINLIST rm = new MSGS2C_FAMILY_REMOVE_JOINLIST();
+					rm.szName = who.Name;
+					foreach (SrvFamilyMember o in mine.Members)
+						if (o.Job != JOB_MASS)
+							SendTo(o.RoleId, rm);
+					if (m.ucAgreed == 0)
+					{
+						MSGS2C_FAMILY_JOIN_RET r = new MSGS2C_FAMILY_JOIN_RET();
+						r.nState = 2;
+						r.familyID = mine.Id;
+						SendTo(who.Id, r);
+						break;
+					}
+					if (FamilyOf(who.Id) != null || mine.Members.Count >= mine.MaxCount)
+						return;
+					JoinFamily(mine, who);
+					break;
+				}
+			case 9:	//MSGC2S_FAMILY_NOTICE: 改公告 (会长, 副手)
+				{
+					MSGC2S_FAMILY_NOTICE m = MySerializer.Deserialize<MSGC2S_FAMILY_NOTICE>(body);
+					string text = SrvWorld.Text(m.data);
+					if (me == null || me.Job == JOB_MASS || CONST.MyEncoding.GetByteCount(text) > 240)
+						return;
+					mine.Notice = text;
+					foreach (SrvFamilyMember o in mine.Members)
+						SendTo(o.RoleId, FamilyInfo(mine, o.RoleId));
+					break;
+				}
+			case 23:	//MSGC2S_FCLOGQUEST: 贡献记录, 第一条为自己的
+				{
+					if (mine == null)
+						return;
+					MSGS2C_FAMILY_CONTRIBUTELOG l = new MSGS2C_FAMILY_CONTRIBUTELOG();
+					List<stFCLog> list = new List<stFCLog>();
+					stFCLog own = new stFCLog();
+					own.time = (uint)(SrvWorld.NowMs() / 1000);
+					own.szRoleName = role.Name;
+					own.credit = me.Contribute;
+					list.Add(own);
+					list.AddRange(mine.Log);
+					l.data = list.ToArray();
+					l.num = l.data.Length;
+					conn.Send(l);
+					break;
+				}
+			case 25:	//MSGC2S_QUESTFAMILYRECOMMENDLIST: 可邀请的 (本区未入军团的) 角色
+				{
+					if (me == null || me.Job == JOB_MASS)
+						return;
+					MSGS2C_FAMILY_RECOMMENDLIST l = new MSGS2C_FAMILY_RECOMMENDLIST();
+					List<TradeInviteInfo> list = new List<TradeInviteInfo>();
+					foreach (SrvAccount a in SrvWorld.Accounts.Values)
+						foreach (SrvRole r in a.RolesIn(ticket.Zone.zoneid))
+						{
+							if (list.Count >= 20 || r.Id == role.Id || FamilyOf(r.Id) != null)
+								continue;
+							TradeInviteInfo t = new TradeInviteInfo();
+							t.charid = r.Id;
+							t.level = (uint)r.Level;
+							t.nFightPower = FightPower(r);
+							t.nRank = 0;
+							t.szCharName = r.Name;
+							list.Add(t);
+						}
+					l.info = list.ToArray();
+					l.num = l.info.Length;
+					conn.Send(l);
+					break;
+				}
+			case 3:	//MSGC2S_FAMILY_INVITE: 邀请 (会长, 副手)
+				{
+					MSGC2S_FAMILY_INVITE m = MySerializer.Deserialize<MSGC2S_FAMILY_INVITE>(body);
+					SrvRole who = RoleByName(SrvWorld.Text(m.szName));
+					if (me == null || me.Job == JOB_MASS || who == null || FamilyOf(who.Id) != null)
+						return;
+					familyInvites[who.Id] = new KeyValuePair<uint, uint>(mine.Id, role.Id);
+					Program.Log("gate", role.Name + " invites " + who.Name + " to union '" + mine.Name + "'");
+					SrvRole self = role;
+					role = who;
+					SendInvite(mine.Id, self.Id);
+					role = self;
+					break;
+				}
+			case 4:	//MSGC2S_FAMILY_ANSWER: 回答邀请
+				{
+					MSGC2S_FAMILY_ANSWER m = MySerializer.Deserialize<MSGC2S_FAMILY_ANSWER>(body);
+					KeyValuePair<uint, uint> inv;
+					if (!familyInvites.TryGetValue(role.Id, out inv) || inv.Key != (uint)m.familyid)
+						return;
+					familyInvites.Remove(role.Id);
+					SrvFamily f = FamilyById(inv.Key);
+					if (m.ucAgreed == 0 || f == null || mine != null || f.Members.Count >= f.MaxCount)
+						return;
+					JoinFamily(f, role);
+					break;
+				}
+			case 5:	//MSGC2S_FAMILY_LEAVE: 成员退出, 会长退出即解散
+				{
+					if (me == null)
+						return;
+					if (me.Job == JOB_SHAIKH)
+						Dissolve(mine);
+					else
+						RemoveMember(mine, me);
+					break;
+				}
+			case 6:	//MSGC2S_FAMILY_KICKMEMBER
+				{
+					MSGC2S_FAMILY_KICKMEMBER m = MySerializer.Deserialize<MSGC2S_FAMILY_KICKMEMBER>(body);
+					SrvFamilyMember who = mine == null ? null : mine.Member(m.playerid);
+					if (me == null || who == null || who == me || me.Job <= who.Job)
+						return;
+					RemoveMember(mine, who);
+					break;
+				}
+			case 7:	//MSGC2S_FAMILY_DEPUTE: 任免 (nPost 0 成员, 1 副手, 2 让位)
+				{
+					MSGC2S_FAMILY_DEPUTE m = MySerializer.Deserialize<MSGC2S_FAMILY_DEPUTE>(body);
+					SrvFamilyMember who = mine == null ? null : mine.Member(m.playerid);
+					if (me == null || me.Job != JOB_SHAIKH || who == null || who == me || m.nPost < 0 || m.nPost > 2)
+						return;
+					who.Job = (byte)m.nPost;
+					if (m.nPost == JOB_SHAIKH)
+						me.Job = JOB_MASS;
+					foreach (SrvFamilyMember changed in new SrvFamilyMember[] { who, me })
+					{
+						SendToFamily(mine, MemberUpdate(mine, changed));
+						SendTo(changed.RoleId, RelationSync(changed.RoleId, mine));
+					}
+					break;
+				}
+			default:
+				handled = false;
+				break;
+		}
+	}
+}

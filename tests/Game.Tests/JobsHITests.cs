@@ -1,0 +1,267 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs of areas H (quests & NPCs) and I (chat, friends, mail, team), run from the world the way a player runs them.
+[Collection("engine")]
+public class JobsHITests : IDisposable
+{
+	const string Ui = PlayerSession.Ui;
+	const string Talk = Ui + "/Anchor(Left)/UI_07TaskNPC";
+	const string Menu = Ui + "/Anchor(Center)/UIMainMenu";
+	const string Log = Menu + "/UI_08TaskLog";
+	const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+	const string Social = Menu + "/UI_04Social";
+	const string Friends = Social + "/UIFrend";
+	const string Mail = Ui + "/Anchor(Center)/UIEmail";
+	const string Track = Ui + "/Anchor(Left)/UITaskAndTeam/UIS/Panel/Grid";
+
+	readonly PlayerSession p = new PlayerSession();
+
+	public void Dispose()
+	{
+		p.Dispose();
+	}
+
+	static bool Active(string path)
+	{
+		GameObject go = GameHost.Find(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	// the tap on the NPC in the world: what Player/UIManager do when the player touches it
+	void TouchElder()
+	{
+		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.NPC_ELDER);
+	}
+
+	// the head portrait opens the main menu: its prefab wires the click to the HUD root (UIMainController),
+	// past the UITopLeft window it sits in
+	void OpenMainMenu()
+	{
+		ClickHud(PlayerSession.Hud);
+	}
+
+	// a HUD button whose prefab sends its click to the HUD root (UIMainController)
+	void ClickHud(string path)
+	{
+		int cut = path.LastIndexOf('/');
+		UIEventSend send = GameHost.Find(path.Substring(0, cut)).transform.Find(path.Substring(cut + 1)).GetComponent<UIEventSend>();
+		send.uiController = GameHost.Find("UIRoot").GetComponent<UIMainController>();
+		send.uiEvent = EUIEvent.OnClick;
+		p.Run("click " + path);
+	}
+
+	// picks the NPC's first option and accepts or hands in the quest it leads to
+	void TalkAnd(string button)
+	{
+		TouchElder();
+		p.Until(() => Active(Talk + "/First/Select_0"));
+		p.Run("click " + Talk + "/First/Select_0");
+		p.Until(() => Active(Talk + "/Second/" + button));
+		p.Run("click " + Talk + "/Second/" + button);
+	}
+
+	// H1 and H2: talking to the NPC lists its quest; the detail page accepts it, and the quest is in the
+	// player's list; talking again, the quest can be handed in, and the next quest of the chain is offered
+	[Fact]
+	public void H1_H2_TalkToNpcAcceptAndHandInQuest()
+	{
+		p.EnterWorld();
+		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
+		TouchElder();
+		p.Until(() => Active(Talk + "/First/Select_0"));
+		Assert.Equal("Elder Wang", PlayerSession.Label(Talk + "/Label_NpcName"));
+		Assert.Equal("Meet the Elder", PlayerSession.Label(Talk + "/First/Select_0/Label"));
+		Assert.False(Active(Talk + "/First/Select_1"));
+
+		p.Run("click " + Talk + "/First/Select_0");
+		p.Until(() => Active(Talk + "/Second/Btn_Accept"));
+		Assert.Equal("Talk to the village elder", PlayerSession.Label(Talk + "/Second/Label_QuestDesc"));
+		Assert.False(Active(Talk + "/Second/Btn_Submit"));
+
+		p.Run("click " + Talk + "/Second/Btn_Accept");
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(1, 1) != null);
+				p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
+
+		TouchElder();
+		p.Until(() => Active(Talk + "/First/Select_0"));
+		p.Run("click " + Talk + "/First/Select_0");
+		p.Until(() => Active(Talk + "/Second/Btn_Submit"));
+		Assert.False(Active(Talk + "/Second/Btn_Accept"));
+		p.Run("click " + Talk + "/Second/Btn_Submit");
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(1, 1) == null);
+		Assert.Equal(1, UnitySingleton<QuestManager>.Instance.GetQuestLog(1, 1).nAlreadyDoneTimes);
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 100);	// the reward
+		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
+
+		TouchElder();
+		p.Until(() => Active(Talk + "/First/Select_0") && PlayerSession.Label(Talk + "/First/Select_0/Label") == "Clear the Fields");
+	}
+
+	// H3 and H5: the quest log lists the quest in progress with its state; giving it up removes it
+	[Fact]
+	public void H3_H5_QuestLogAndGiveUp()
+	{
+		p.EnterWorld();
+		TalkAnd("Btn_Accept");
+		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
+		TalkAnd("Btn_Submit");
+		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
+		TalkAnd("Btn_Accept");
+		p.Until(() => Active(Track + "/QuestTrackItem_00_1_2_0"));
+
+		OpenMainMenu();
+		p.Until(() => Active(Menu));
+		p.Run("click " + Menu + "/CheckButtons/Check_Task");
+		string item = Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestListItem_1_2";
+		p.Until(() => Active(item));
+		Assert.Equal("Clear the Fields(In progress)", PlayerSession.Label(item + "/Label_DescState"));
+		Assert.Equal("Bandit(0 / 5 )", PlayerSession.Label(Log + "/QuestDetail/QuestTarget/Label_Target"));
+
+		p.Run("click " + Log + "/QuestDetail/Btn_GiveUp");
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(2, 1) == null);
+
+		// given up, the elder offers it again
+		TouchElder();
+		p.Until(() => Active(Talk + "/First/Select_0"));
+		Assert.Equal("Clear the Fields", PlayerSession.Label(Talk + "/First/Select_0/Label"));
+		p.Run("click " + Talk + "/First/Select_0");
+		p.Until(() => Active(Talk + "/Second/Btn_Accept"));
+	}
+
+	// I1: the world channel shown in the "all" tab, a message sent on it comes back from the server into the chat list
+	[Fact]
+	public void I1_ChatOnWorldChannel()
+	{
+		p.EnterWorld();
+		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => Active(Chat + "/Input"));
+		p.Run("click " + Chat + "/Btn_Choose");
+		p.Until(() => Active(Chat + "/ChooseList"));
+		p.Run("check " + Chat + "/ChooseList/CH_World");
+		p.Run("click " + Chat + "/ChooseList/ChooseOK");
+		p.Run("input " + Chat + "/Input hello world");
+		p.Run("click " + Chat + "/Btn_SendMess");
+		string said = "[FF7D00][World][-] " + p.Account + ": [FF7D00]hello world[-]";
+		p.Until(() => PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") == said);
+		Assert.Equal(said, PlayerSession.Label(Ui + "/Anchor(Bottom)/Chat/Tabel/Chat1/Data"));
+		Assert.Equal("", GameHost.Find(Chat + "/Input").GetComponent<UIInput>().text);
+	}
+
+	// another player's role, made by its own session, offline afterwards; a short name, as the 32-byte name
+	// fields of the relation/mail/team messages hold 8 characters
+	static string OtherRole()
+	{
+		using (PlayerSession q = new PlayerSession())
+		{
+			string name = "f" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			q.SignInAndEnterServer(q.Account);
+			q.CreateRole(name);
+			q.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == name);
+			return name;
+		}
+	}
+
+	// I6: the friend list: a player added by name appears in the list with level and the count
+	[Fact]
+	public void I6_I9_AddFriendByNameThenBlacklist()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Until(() => Active(Menu));
+		p.Run("click " + Menu + "/CheckButtons/Check_Social");
+		p.Until(() => Active(Social));
+		p.Run("click " + Social + "/CheckBox_Social/Btn_Friend");
+		p.Until(() => Active(Friends + "/NameInput"));
+		p.Run("input " + Friends + "/NameInput " + other);
+		p.Run("click " + Friends + "/Btn_Add");
+		p.Until(() => Active("UIRoot/Camera/MessageTip(Clone)/btn_OK"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/NameLbabel") == other);
+		Assert.Equal("LV.1", PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/LevelLbabel"));
+		Assert.Equal("1/50", PlayerSession.Label(Friends + "/NumLabel"));
+
+		// I6 and I9: the friend's menu moves them to the blacklist (after the confirm): gone from the friends, listed there
+		p.Run("click " + Friends + "/FrendPanel/Grid/Frend_Item00");
+		p.Until(() => Active(Friends + "/BtnList"));
+		p.Run("click " + Friends + "/BtnList/Btn_Black");
+		p.Until(() => Active("UIRoot/Camera/MessageTip(Clone)/btn_OK"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => PlayerSession.Label(Friends + "/NumLabel") == "0/50");
+		p.Run("click " + Social + "/CheckBox_Social/Btn_BlackList");
+		p.Until(() => PlayerSession.Label(Social + "/UIBlack/BlackPanel/Grid/Frend_Item00/NameLbabel") == other);
+	}
+
+	// I13 and I12: a mail written to a role (here the player's own) is sent; it arrives in the inbox, and
+	// opening it shows sender, title and text; deleted, it is gone
+	[Fact]
+	public void I12_I13_WriteSendAndReadMail()
+	{
+		string me = "m" + Guid.NewGuid().ToString("N").Substring(0, 6);
+		p.SignInAndEnterServer(p.Account);
+		p.CreateRole(me);
+		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == me);
+
+		GameHost.Find(Ui + "/Anchor(TopRight)").transform.Find("Btn_Email");
+		p.Run("click " + Ui + "/Anchor(TopRight)/Btn_Email");
+		p.Until(() => Active(Mail + "/ReadCheck"));
+		p.Run("click " + Mail + "/WriteCheck");
+		p.Until(() => Active(Mail + "/WriteEmail/NameInput"));
+		p.Run("input " + Mail + "/WriteEmail/NameInput " + me);
+		p.Run("input " + Mail + "/WriteEmail/TitelInput Hello");
+		p.Run("input " + Mail + "/WriteEmail/DescInput See you at dawn");
+		p.Run("click " + Mail + "/WriteEmail/Btn_Send");
+		p.Until(() => GameHost.Find(Mail + "/WriteEmail/TitelInput").GetComponent<UIInput>().text == "");
+
+		p.Run("click " + Mail + "/ReadCheck");
+		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/DescLabel") == "See you at dawn");
+		Assert.Equal("Hello", PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/TitelLable"));
+		Assert.Equal(me, PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/NameLable"));
+		Assert.Equal("Hello", PlayerSession.Label(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00/DescLabel"));
+		Assert.Equal("1", PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel"));
+
+		// I12: deleting the open mail (after the confirm) empties the inbox
+		p.Run("click " + Mail + "/ReadEmailInfo/ReadInfo/Btn_DeleteOne");
+		p.Run("click " + Mail + "/Tips/Btn_OK");
+		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel") == "0");
+		Assert.False(Active(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00"));
+	}
+
+	// H3 and H6: the NPC quest list (asked on entering the map) fills the "can accept" tab of the quest log;
+	// a quest there shows its details from the server
+	[Fact]
+	public void H3_H6_AvailableQuestsAndTheirDetail()
+	{
+		p.EnterWorld();
+		p.Until(() => UnitySingleton<QuestManager>.Instance.npcList.ContainsKey(SrvGate.NPC_ELDER_NAME));
+		Assert.Equal(QuestManager.NPC_QUEST_ACCEPT, UnitySingleton<QuestManager>.Instance.GetNPCQuestShow(SrvGate.NPC_ELDER_NAME));
+		OpenMainMenu();
+		p.Until(() => Active(Menu));
+		p.Run("click " + Menu + "/CheckButtons/Check_Task");
+		p.Until(() => Active(Log + "/QuestList/Chose/Check_Accept"));
+		p.Run("click " + Log + "/QuestList/Chose/Check_NoAccept");
+		string item = Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestReciveListItem_1_1";
+		p.Until(() => Active(item));
+		Assert.Equal("Meet the Elder[ff0000](Not accepted)[-]", PlayerSession.Label(item + "/Label_DescState"));
+		Assert.False(Active(Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestReciveListItem_1_2"));
+		p.Run("click " + item);
+		p.Until(() => PlayerSession.Label(Log + "/QuestDetail/QuestDesc/Label_Desc") == "Talk to the village elder");
+	}
+
+	// I5: a "//" line in the chat runs a GM script on the server: the money changes, the result comes back in the chat
+	[Fact]
+	public void I5_GmCommandThroughChat()
+	{
+		p.EnterWorld();
+		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
+		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => Active(Chat + "/Input"));
+		p.Run("input " + Chat + "/Input //addmoney 500");
+		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 500);
+		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").EndsWith("[System][-] money " + (money + 500)));
+	}
+}

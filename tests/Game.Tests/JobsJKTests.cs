@@ -1,0 +1,208 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Jobs of areas J (trade union) and K (union war, union boss), run the way a player runs them.
+[Collection("engine")]
+public class JobsJKTests : IDisposable
+{
+	const string Ui = PlayerSession.Ui;
+	const string Hud = PlayerSession.Hud;
+	const string Menu = Ui + "/Anchor(Center)/UIMainMenu";
+	const string Trade = Menu + "/UI_TradeUnion";
+	const string List = Trade + "/GoTrade";
+	const string Manage = Trade + "/TradeManager";
+	const string Detail = Manage + "/TradeMember/ManagerDetail";
+	const string Tip = "UIRoot/Camera/MessageTip(Clone)";
+
+	readonly PlayerSession p = new PlayerSession();
+
+	public void Dispose()
+	{
+		p.Dispose();
+	}
+
+	static string Label(string path)
+	{
+		return PlayerSession.Label(path);
+	}
+
+	static bool Active(string path)
+	{
+		GameObject go = GameHost.Find(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	// the HUD's head opens the main menu
+	void OpenTrade()
+	{
+		p.Run("click " + Hud);
+		p.Until(() => Active(Menu));
+		p.Run("click " + Menu + "/CheckButtons/Check_Trade");
+	}
+
+	// opens the union window, asks to found a union and founds it under the name
+	void CreateUnion(string name)
+	{
+		OpenTrade();
+		p.Until(() => Active(List));
+		p.Run("click " + List + "/Btn_01");
+		p.Until(() => Active(List + "/CreateTrade") && Label(List + "/CreateTrade/Label_Money") == SrvGate.FAMILY_CREATE_GOLD.ToString());
+		p.Run("input " + List + "/CreateTrade/Input_TradeName " + name);
+		p.Run("click " + List + "/CreateTrade/Btn_Create");
+		p.Until(() => Active(Manage) && Label(Detail + "/Label_Name") == name);
+	}
+
+	// a union name of its own (the name box takes at most 24 bytes of the game's 4-byte encoding: 6 letters)
+	string UnionName()
+	{
+		return "U" + p.Account.Substring(1, 5);
+	}
+
+	string MemberRow(string name)
+	{
+		GameObject grid = GameHost.Find(Manage + "/TradeMember/MemberPanel/Grid");
+		if (grid == null)
+			return null;
+		for (int i = 0; i < grid.transform.childCount; i++)
+		{
+			Transform row = grid.transform.GetChild(i);
+			if (row.gameObject.activeSelf && row.name.StartsWith("Member_") && Label(Manage + "/TradeMember/MemberPanel/Grid/" + row.name + "/Label_Name") == name)
+				return Manage + "/TradeMember/MemberPanel/Grid/" + row.name;
+		}
+		return null;
+	}
+
+	// J2 and J4: a role without a union sees the union list, founds a union for its price, and then sees
+	// the union's overview with itself as the only member
+	[Fact]
+	public void J2_J4_CreateUnionShowsItsOverview()
+	{
+		p.EnterWorld();
+		string union = UnionName();
+		OpenTrade();
+		p.Until(() => Active(List));
+		p.Run("click " + List + "/Btn_01");
+		p.Until(() => Active(List + "/CreateTrade") && Label(List + "/CreateTrade/Label_Money") == SrvGate.FAMILY_CREATE_GOLD.ToString());
+		p.Run("input " + List + "/CreateTrade/Input_TradeName " + union);
+		p.Run("click " + List + "/CreateTrade/Btn_Create");
+		p.Until(() => Active(Manage) && Label(Detail + "/Label_Name") == union);
+		p.Until(() => MemberRow(p.Account) != null);
+		Assert.False(Active(List));
+		Assert.Equal("1", Label(Detail + "/Label_Lv"));
+		Assert.Equal("1 / 15", Label(Detail + "/Label_Nums"));
+	}
+
+	// the first row of a grid whose label (under the row) reads the text
+	static string RowWith(string grid, string label, string text)
+	{
+		GameObject g = GameHost.Find(grid);
+		if (g == null)
+			return null;
+		for (int i = 0; i < g.transform.childCount; i++)
+		{
+			Transform row = g.transform.GetChild(i);
+			if (row.gameObject.activeSelf && Label(grid + "/" + row.name + "/" + label) == text)
+				return grid + "/" + row.name;
+		}
+		return null;
+	}
+
+	// signs in again with the account's role and enters the world
+	void ReEnter(string account, string role)
+	{
+		EngineHost.Reset();
+		p.SignInAndEnterServer(account, role);
+		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
+		p.Until(() => Label(Hud + "/Label_Name") == role);
+	}
+
+	// J1, J3 and J5: another role browses the union list, views the union's details and applies; the leader,
+	// back in the world, sees the applicant among the union's applications and accepts: the applicant is a member
+	[Fact]
+	public void J1_J3_J5_BrowseApplyAndAccept()
+	{
+		p.EnterWorld();
+		string leader = p.Account, union = UnionName();
+		CreateUnion(union);
+
+		EngineHost.Reset();
+		//names travel back in 32-byte fields of the 4-byte encoding: 8 letters
+		string applicant = "b" + leader.Substring(1, 7);
+		p.SignInAndEnterServer(leader + "b");
+		p.CreateRole(applicant);
+		p.Until(() => Label(Hud + "/Label_Name") == applicant);
+		OpenTrade();
+		string grid = List + "/TradeListPanel/Grid";
+		p.Until(() => RowWith(grid, "Label_Name", union) != null);
+		string row = RowWith(grid, "Label_Name", union);
+		Assert.Equal("Apply to join", Label(row + "/Label_bApply"));
+		p.Run("click " + row);
+		p.Until(() => Label(List + "/TradeDetail/Label_Name") == union);
+		Assert.Equal(leader, Label(List + "/TradeDetail/Label_Boss"));
+		Assert.Equal("1 / 15", Label(List + "/TradeDetail/Label_PNum"));
+		p.Run("click " + List + "/TradeDetail/Btn_GoIn");
+		p.Until(() => Label(row + "/Label_bApply") == "Applied");
+
+		ReEnter(leader, leader);
+		OpenTrade();
+		p.Until(() => Active(Manage) && Label(Detail + "/Label_Name") == union);
+		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Audit");
+		string audit = Manage + "/TradeAudit/AuditPanel/Grid";
+		p.Until(() => RowWith(audit, "Label_Name", applicant) != null);
+		p.Run("click " + RowWith(audit, "Label_Name", applicant) + "/Btn_OK");
+		p.Until(() => RowWith(audit, "Label_Name", applicant) == null);
+		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Member");
+		p.Until(() => MemberRow(applicant) != null);
+		Assert.Equal("Member", Label(MemberRow(applicant) + "/Label_Job"));
+		Assert.Equal("Leader", Label(MemberRow(leader) + "/Label_Job"));
+		Assert.Equal("2 / 15", Label(Detail + "/Label_Nums"));
+	}
+
+	// J7: the leader writes the union's notice; the overview shows it
+	[Fact]
+	public void J7_LeaderEditsTheNotice()
+	{
+		p.EnterWorld();
+		CreateUnion(UnionName());
+		p.Run("click " + Detail + "/Btn_Option");
+		p.Until(() => Active(Manage + "/UINotice"));
+		p.Run("input " + Manage + "/UINotice/Input_Notice Welcome");
+		p.Run("click " + Manage + "/UINotice/Btn_MakeSure");
+		p.Until(() => Label(Detail + "/Label_Notice") == "Welcome");
+		Assert.False(Active(Manage + "/UINotice"));
+	}
+
+	// J11: the leader leaves (dissolves) the union after confirming; the window goes back to the union list
+	[Fact]
+	public void J11_LeaderDissolvesTheUnion()
+	{
+		p.EnterWorld();
+		string union = UnionName();
+		CreateUnion(union);
+		p.Run("click " + Manage + "/TradeMember/Btn_1");
+		p.Until(() => GameHost.Find(Tip + "/btn_OK") != null);
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => Active(List) && !Active(Manage));
+		p.Run("wait 1");
+		Assert.Null(RowWith(List + "/TradeListPanel/Grid", "Label_Name", union));
+		Assert.Equal(0u, UnitySingleton<DataManager>.Instance.MyTradeInfo.unFamilyID);
+	}
+
+	// J6: the union's log lists the leader's own record and the founding
+	[Fact]
+	public void J6_UnionLogListsTheFounding()
+	{
+		p.EnterWorld();
+		CreateUnion(UnionName());
+		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Log");
+		string grid = Manage + "/MemberLog/LogPanel/Grid";
+		p.Until(() => Active(Manage + "/MemberLog") && RowWith(grid, "Label_Name", p.Account) != null);
+		int rows = 0;
+		GameObject g = GameHost.Find(grid);
+		for (int i = 0; i < g.transform.childCount; i++)
+			if (g.transform.GetChild(i).gameObject.activeSelf)
+				rows++;
+		Assert.Equal(2, rows);
+	}
+}
