@@ -43,13 +43,8 @@ public class JobsHITests : IDisposable
 		ClickHud(PlayerSession.Hud);
 	}
 
-	// a HUD button whose prefab sends its click to the HUD root (UIMainController)
 	void ClickHud(string path)
 	{
-		int cut = path.LastIndexOf('/');
-		UIEventSend send = GameHost.Find(path.Substring(0, cut)).transform.Find(path.Substring(cut + 1)).GetComponent<UIEventSend>();
-		send.uiController = GameHost.Find("UIRoot").GetComponent<UIMainController>();
-		send.uiEvent = EUIEvent.OnClick;
 		p.Run("click " + path);
 	}
 
