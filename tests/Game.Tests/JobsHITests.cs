@@ -106,6 +106,7 @@ public class JobsHITests : IDisposable
 		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
 		TalkAnd("Btn_Accept");
 		p.Until(() => Active(Track + "/QuestTrackItem_00_1_2_0"));
+		p.Run("wait 2");	// the rest of the accept's answers arrive before the player opens the log
 
 		OpenMainMenu();
 		p.Until(() => Active(Menu));
