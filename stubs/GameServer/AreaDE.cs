@@ -131,7 +131,13 @@ public partial class SrvGate
 	{
 		if (def == null)
 			return amount;
-		foreach (SrvGoods g in b.Items)
+		return Put(b.Items, b.Size, 1, b, def, amount, notify ? SendAddGoods : (Action<SrvGoods>)null);
+	}
+
+	/// <summary>放入一个容器: 先叠同类未满的格, 余下占空格 (added 为空则不通知客户端); 返回放不下的数量</summary>
+	int Put(List<SrvGoods> list, int size, uint container, SrvBag b, SrvGoodsDef def, int amount, Action<SrvGoods> added)
+	{
+		foreach (SrvGoods g in list)
 		{
 			if (amount <= 0)
 				break;
@@ -140,12 +146,12 @@ public partial class SrvGate
 			int add = Math.Min(amount, def.MaxNum - g.Amount);
 			g.Amount += add;
 			amount -= add;
-			if (notify)
-				SendAmount(1, g);
+			if (added != null)
+				SendAmount(container, g);
 		}
 		while (amount > 0)
 		{
-			int pos = b.FreePos(b.Items, b.Size);
+			int pos = b.FreePos(list, size);
 			if (pos < 0)
 				break;
 			SrvGoods g = new SrvGoods();
@@ -154,9 +160,9 @@ public partial class SrvGate
 			g.Pos = pos;
 			g.Amount = Math.Min(amount, def.MaxNum);
 			amount -= g.Amount;
-			b.Items.Add(g);
-			if (notify)
-				SendAddGoods(g);
+			list.Add(g);
+			if (added != null)
+				added(g);
 		}
 		return amount;
 	}
@@ -388,36 +394,14 @@ public partial class SrvGate
 	/// <summary>放入仓库: 先叠同类, 余下占空格; 返回放不下的数量</summary>
 	int DepotStore(SrvBag b, SrvGoodsDef def, int amount)
 	{
-		foreach (SrvGoods g in b.Depot)
+		return Put(b.Depot, b.DepotSize, DE_DEPOT, b, def, amount, g =>
 		{
-			if (amount <= 0)
-				break;
-			if (g.Def != def || g.Amount >= def.MaxNum)
-				continue;
-			int add = Math.Min(amount, def.MaxNum - g.Amount);
-			g.Amount += add;
-			amount -= add;
-			SendAmount(DE_DEPOT, g);
-		}
-		while (amount > 0)
-		{
-			int pos = b.FreePos(b.Depot, b.DepotSize);
-			if (pos < 0)
-				break;
-			SrvGoods g = new SrvGoods();
-			g.Id = b.NextId++;
-			g.Def = def;
-			g.Pos = pos;
-			g.Amount = Math.Min(amount, def.MaxNum);
-			amount -= g.Amount;
-			b.Depot.Add(g);
 			MSGS2C_DEPOT_ADDGOOD r = new MSGS2C_DEPOT_ADDGOOD();
-			r.girdIndex = (uint)pos;
+			r.girdIndex = (uint)g.Pos;
 			r.data = GoodsBlob(g);
 			r.num = r.data.Length;
 			conn.Send(r);
-		}
-		return amount;
+		});
 	}
 
 	void DeMiscMsg(byte type, byte[] body, ref bool handled)
