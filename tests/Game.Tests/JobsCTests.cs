@@ -53,4 +53,18 @@ public class JobsCTests : IDisposable
 		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == p.Account);
 		Assert.Equal(there, OpenMapPos());
 	}
+
+	// C5: once the map is loaded, the monsters the server names around the player stand in the world
+	[Fact]
+	public void C5_MonstersAroundAppear()
+	{
+		p.EnterWorld();
+		p.Until(() =>
+		{
+			foreach (Transform shape in GameHost.Find("DynamicObject").transform)
+				if (shape.name.StartsWith("M_"))
+					return true;
+			return false;
+		});
+	}
 }
