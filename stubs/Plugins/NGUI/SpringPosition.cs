@@ -25,5 +25,10 @@ public class SpringPosition : MonoBehaviour
 			enabled = false;
 		}
 		transform.localPosition = next;
+		Moved(next - pos);
+	}
+
+	protected virtual void Moved(Vector3 moved)
+	{
 	}
 }
