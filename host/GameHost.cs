@@ -116,8 +116,8 @@ public class GameHost
 		return null;
 	}
 
-	// NGUI's OnClick, as UICamera sends it; a button without its UIEventSend gets it wired to
-	// its nearest UIController first, as the window's prefab holds it
+	// NGUI's OnClick, as UICamera sends it; a button without its UIEventSend gets it wired first, as
+	// the window's prefab holds it: to the window whose code takes its name, else its nearest window
 	public void Click(string path)
 	{
 		GameObject go = Need(path);
