@@ -281,6 +281,8 @@ public partial class SrvGate
 			HandleLogic(param, body);
 		else if (cmd == CMD.CMD_FEEDBACK && keyed && role != null)
 			Feedback(body);
+		else if (cmd == 59 && keyed && role != null)
+			Rank(param, body);
 	}
 
 	void HandleLogon(byte param, byte[] body)
@@ -578,6 +580,7 @@ public partial class SrvGate
 	partial void AreaLM(byte package, byte[] body, ref bool handled);
 	partial void AreaNO(byte package, byte[] body, ref bool handled);
 	partial void AreaPQR(byte package, byte[] body, ref bool handled);
+	partial void Rank(byte param, byte[] body);	// the ranking requests (cmd 59), answered in AreaNO.cs
 
 	void HandleLogic(byte package, byte[] body)
 	{
