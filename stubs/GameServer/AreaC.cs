@@ -13,6 +13,10 @@ public partial class SrvGate
 			case (byte)stMessageGameServerToClient.LOGIC_MOVE:
 				handled = OnMove(body);
 				break;
+			case (byte)stMessageGameServerToClient.MOVE_SKILL:
+				if (body.Length >= 15 && body[14] == 1)	//MSGC2S_USESKILL
+					handled = OnUseSkill(MySerializer.Deserialize<MSGC2S_USESKILL>(body));
+				break;
 			case CMD.MSG_C2LOGIC_BASEMSG:
 				if (body.Length < 15)
 					break;
@@ -21,6 +25,7 @@ public partial class SrvGate
 					case (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT:
 						//进图完成: 预告周围的怪物与 NPC (其余照常由网关处理)
 						SendAround();
+						SendSkillBar();
 						break;
 					case (byte)stMessageGameServerToClient.MOVE_QUESTSHAPE:
 						OnQuestShape(MySerializer.Deserialize<MSGC2S_QUESTSHAPEINFO>(body));
@@ -110,6 +115,112 @@ public partial class SrvGate
 				}
 		}
 		return false;
+	}
+
+	// 技能栏 (快捷键 0..4): 主角数据里全是 0, 新角色把最先掌握的技能放进第一格, 进图时逐格下发
+	static readonly Dictionary<uint, uint[]> skillBars = new Dictionary<uint, uint[]>();
+
+	void SendSkillBar()
+	{
+		uint[] bar;
+		if (!skillBars.TryGetValue(role.Id, out bar))
+		{
+			skillBars[role.Id] = bar = new uint[5];
+			GrantSkills();	//AreaFG: 先让客户端知道已掌握的技能
+			foreach (int id in FG.Skills.Keys)
+				if (bar[0] == 0 || id < bar[0])
+					bar[0] = (uint)id;
+		}
+		for (byte i = 0; i < bar.Length; i++)
+		{
+			if (bar[i] == 0)
+				continue;
+			MSGS2C_SETHOTKEY k = new MSGS2C_SETHOTKEY();
+			k.cResult = 1;
+			k.ucIndex = i;
+			k.unKeyVal = bar[i];
+			conn.Send(k);
+		}
+	}
+
+	// 每个角色眼中的怪物血量 (怪物表的 MaxHP 起算)
+	static readonly Dictionary<SrvRole, Dictionary<uint, uint>> monsterHp = new Dictionary<SrvRole, Dictionary<uint, uint>>();
+
+	// 对怪物放技能: 在射程内 (按施法位置) 就开始技能并回伤害结果, 血量扣到 0 则怪物死亡
+	bool OnUseSkill(MSGC2S_USESKILL m)
+	{
+		Program.Log("gate", role.Name + " uses skill " + m.nSkillID + " on " + m.nTargetType + "/" + m.nTargetID + " from (" + m.fCastPosX + ", " + m.fCastPosZ + ") at (" + m.nTargetX + ", " + m.nTargetY + ")");
+		Dictionary<uint, uint> hps;
+		if (!monsterHp.TryGetValue(role, out hps))
+			monsterHp[role] = hps = new Dictionary<uint, uint>();
+		uint hp;
+		SrvShape s = null;
+		if (m.nTargetType == (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER)
+			s = SrvMaps.Find(role.MapId, (uint)m.nTargetID);
+		else if (m.nTargetType == 0)	//不选目标的技能 (普攻): 打施法位置近旁最近的活着的怪物
+		{
+			float best = 4f * 4f;
+			foreach (SrvShape c in SrvMaps.Shapes(role.MapId))
+			{
+				float cx = m.fCastPosX - c.X, cz = m.fCastPosZ - c.Z;
+				if (c.MonsterType == 0 && (!hps.TryGetValue(c.Id, out hp) || hp > 0) && cx * cx + cz * cz <= best)
+				{
+					best = cx * cx + cz * cz;
+					s = c;
+				}
+			}
+			if (s == null)
+				return true;
+		}
+		if (s == null || s.MonsterType != 0)
+			return false;
+		if (!hps.TryGetValue(s.Id, out hp))
+			hp = s.MaxHp;
+		float dx = m.fCastPosX - s.X, dz = m.fCastPosZ - s.Z;
+		if (hp == 0 || dx * dx + dz * dz > 6f * 6f)
+			return true;
+		uint hurt = Math.Min(hp, (uint)(10 + 5 * role.Level));
+		hps[s.Id] = hp -= hurt;
+		Program.Log("gate", role.Name + " hits " + s.Name + " with skill " + m.nSkillID + " for " + hurt + ", hp " + hp + "/" + s.MaxHp);
+
+		MSGS2C_BEGINSKILL b = new MSGS2C_BEGINSKILL();
+		b.nSkillID = m.nSkillID;
+		b.nSkillLevel = 1;
+		b.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		b.nCasterID = role.Id;
+		b.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
+		b.nTargetID = s.Id;
+		b.nSkillUseTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		conn.Send(b);
+
+		MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
+		h.nCasterType = b.nCasterType;
+		h.nCasterID = role.Id;
+		h.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
+		h.nTargetID = s.Id;
+		h.nFinalHP = hp;
+		h.nSkillID = m.nSkillID;
+		h.nSkillLevel = 1;
+		h.nHpHurt = -(int)hurt;
+		conn.Send(h);
+
+		if (hp == 0)
+		{
+			MSGS2C_SKILLATKDEAD d = new MSGS2C_SKILLATKDEAD();
+			d.nCasterType = b.nCasterType;
+			d.nCasterID = role.Id;
+			d.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
+			d.nTargetID = s.Id;
+			conn.Send(d);
+		}
+
+		MSGS2C_SKILLEND e = new MSGS2C_SKILLEND();
+		e.nSkillID = m.nSkillID;
+		e.nSkillLevel = 1;
+		e.nCasterType = b.nCasterType;
+		e.nCasterID = role.Id;
+		conn.Send(e);
+		return true;
 	}
 
 	void SetRolePos(float x, float z)

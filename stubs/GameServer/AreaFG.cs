@@ -17,6 +17,15 @@ public class SrvRoleFG
 {
 	public readonly Dictionary<int, int> Skills = new Dictionary<int, int>();	//技能 -> 等级
 	public int SkillsKnownAtLevel;	//按此角色等级发过新技能
+	public readonly Dictionary<uint, int> Strengthen = new Dictionary<uint, int>();	//物品 -> 强化等级
+}
+
+/// <summary>强化表 (data/Android/xml_other_goodsupgrade) 的一级: 费用与各属性的提升比例</summary>
+public class SrvUpgradeDef
+{
+	public int Level;
+	public int Price;
+	public readonly List<KeyValuePair<int, float>> Props = new List<KeyValuePair<int, float>>();	//EGOODS_ADDON_PRO, propup
 }
 
 public partial class SrvGate
@@ -118,6 +127,12 @@ public partial class SrvGate
 		byte type = body[14];
 		switch (package)
 		{
+			case (byte)stMessageGameServerToClient.MOVE_UPGRADE:
+				if (type == 1)
+					handled = UpgradeInfo(MySerializer.Deserialize<MSGC2S_QUESTUPGRADEINFO>(body).goodid);
+				else if (type == 2)
+					handled = UpgradeGoods(MySerializer.Deserialize<MSGC2S_UPGRADEGOODS>(body));
+				break;
 			case (byte)stMessageGameServerToClient.MOVE_SKILL:
 				if (type == 2)
 					handled = LearnSkill(MySerializer.Deserialize<MSGC2S_LEARN_SKILL>(body));
@@ -157,5 +172,132 @@ public partial class SrvGate
 		a.nNewLevel = level + 1;
 		conn.Send(a);
 		return true;
+	}
+
+	static Dictionary<int, SrvUpgradeDef> upgradeTable;
+
+	static Dictionary<int, SrvUpgradeDef> UpgradeTable
+	{
+		get
+		{
+			if (upgradeTable != null)
+				return upgradeTable;
+			upgradeTable = new Dictionary<int, SrvUpgradeDef>();
+			string file = DataFile("xml_other_goodsupgrade");
+			if (!File.Exists(file))
+				return upgradeTable;
+			foreach (Match m in Regex.Matches(File.ReadAllText(file), "<GoodsUpgrade\\b([^>]*?)(/>|>(.*?)</GoodsUpgrade>)", RegexOptions.Singleline))
+			{
+				SrvUpgradeDef d = new SrvUpgradeDef();
+				d.Level = FgAttr(m.Groups[1].Value, "level");
+				d.Price = FgAttr(m.Groups[1].Value, "price");
+				foreach (Match pr in Regex.Matches(m.Groups[3].Value, "<Property\\b[^>]*\\bname=\"(\\w+)\"[^>]*\\bpropup=\"([\\d.]+)\""))
+				{
+					EGOODS_ADDON_PRO t;
+					if (Enum.TryParse(pr.Groups[1].Value, out t))
+						d.Props.Add(new KeyValuePair<int, float>((int)t, float.Parse(pr.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)));
+				}
+				upgradeTable[d.Level] = d;
+			}
+			return upgradeTable;
+		}
+	}
+
+	/// <summary>背包或身上的一件物品</summary>
+	SrvGoods FgGoods(uint id)
+	{
+		SrvGoods g = DeBag.Find(id);
+		if (g == null)
+			foreach (SrvGoods e in DeBag.Equip.Values)
+				if (e.Id == id)
+					g = e;
+		return g;
+	}
+
+	int StrengthenLevel(uint id)
+	{
+		int lv;
+		return FG.Strengthen.TryGetValue(id, out lv) ? lv : 0;
+	}
+
+	// F1: 查询强化: 下一级的费用与提升的属性 (强化表), 不需要强化石, 成功率 100%
+	bool UpgradeInfo(uint id)
+	{
+		SrvGoods g = FgGoods(id);
+		if (g == null || g.Def.Type != 2)
+			return true;
+		int level = StrengthenLevel(id);
+		SrvUpgradeDef next;
+		UpgradeTable.TryGetValue(level + 1, out next);
+		MSGS2C_UPGRADEINFO a = new MSGS2C_UPGRADEINFO();
+		a.goodid = id;
+		a.nDestLevel = level + 1;
+		a.nPrice = next == null ? 0 : next.Price;
+		a.szGoodName = string.Empty;
+		a.nBaseOdds = 10000;
+		List<UpAddon> ups = new List<UpAddon>();
+		if (next != null)
+			foreach (KeyValuePair<int, float> pr in next.Props)
+			{
+				UpAddon u = new UpAddon();
+				u.type = pr.Key;
+				u.prop = pr.Value;
+				ups.Add(u);
+			}
+		a.data = ups.ToArray();
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	// F1: 强化: 不超过角色等级, 下一级在表里且金钱够, 扣费后升一级并下发物品的新属性
+	bool UpgradeGoods(MSGC2S_UPGRADEGOODS m)
+	{
+		SrvGoods g = FgGoods(m.goodid);
+		if (g == null || g.Def.Type != 2)
+			return true;
+		int level = StrengthenLevel(m.goodid);
+		SrvUpgradeDef next;
+		if (level >= role.Level || !UpgradeTable.TryGetValue(level + 1, out next) || next.Price > role.Money)
+		{
+			Program.Log("gate", role.Name + " can't strengthen " + g.Def.Name + " to " + (level + 1));
+			return true;
+		}
+		role.Money -= next.Price;
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
+		FG.Strengthen[g.Id] = level + 1;
+		Program.Log("gate", role.Name + " strengthens " + g.Def.Name + " to " + (level + 1));
+		MSGS2C_UPDATEGOODSPRO a = new MSGS2C_UPDATEGOODSPRO();
+		a.nPlayerID = role.Id;
+		a.nGoodsID = g.Id;
+		a.data = StrengthenedBlob(g, level + 1);
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	/// <summary>Goods.GoodsUpdate 的布局 (同 GoodsBlob): 基础属性按强化表逐级提升, 加上强化等级</summary>
+	byte[] StrengthenedBlob(SrvGoods g, int level)
+	{
+		SrvBlob b = new SrvBlob();
+		b.Int((int)BaseObject.OBJECT_TYPE.NTYPE_GOODS).UInt(g.Id).Int(0).Str(g.Def.Name);
+		b.Int(0).Int(0).Float(0f).Float(0f).Float(0f).Int(g.Pos).Float(0f).Short(0).Short(0);
+		b.UInt((uint)g.Def.Index).Int(g.Amount).ULong(g.Id);
+		b.Int(g.Def.Addons.Count + 1);
+		foreach (int[] a in g.Def.Addons)
+		{
+			int add = 0;
+			for (int l = 1; l <= level; l++)
+			{
+				SrvUpgradeDef d;
+				if (UpgradeTable.TryGetValue(l, out d))
+					foreach (KeyValuePair<int, float> pr in d.Props)
+						if (pr.Key == a[0])
+							add += (int)(a[1] * pr.Value);
+			}
+			b.Int(a[0]).Int(a[1] + add).Int(a[2]);
+		}
+		b.Int((int)EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL).Int(level).Int(0);
+		return b.ToArray();
 	}
 }

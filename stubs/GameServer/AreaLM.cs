@@ -13,6 +13,53 @@ public partial class SrvGate
 		public int ExtraCount = 1;	//可补签次数
 		public readonly HashSet<int> ExtraGot = new HashSet<int>();
 		public bool InfoSent;
+		public int OnlineId;			//下一档在线奖励 (0..5, 5 = 全部领完)
+		public double OnlineSince;		//本档开始计时的时刻 (LMNow)
+	}
+
+	// M6 在线奖励: 每档所需在线秒数 (xml_other_onlinereward time), 奖励银两
+	static readonly int[] OnlineTimes = { 300, 600, 900, 1200, 1500 };
+	const int ONLINE_REWARD_MONEY = 500;
+	// 服务器时钟 (秒); LMSkew 让测试把服务器的时间往后拨
+	static double LMSkew;
+	static double LMNow { get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 + LMSkew; } }
+	static readonly Dictionary<uint, SrvGate> lmGates = new Dictionary<uint, SrvGate>();
+
+	int OnlineElapsed { get { return (int)(LMNow - LM.OnlineSince); } }
+
+	void SendOnline()
+	{
+		SendVar("OnlineRewardID", LM.OnlineId);
+		SendVar("OnlineRewardTime", OnlineElapsed);
+	}
+
+	/// <summary>服务器时间前进 seconds 秒, 并像定时同步那样把在线时长推给在线的角色</summary>
+	public static void LMPassOnlineTime(int seconds)
+	{
+		lock (SrvWorld.Lock)
+		{
+			LMSkew += seconds;
+			foreach (SrvGate g in lmGates.Values)
+				if (!g.conn.Closed)
+					g.SendVar("OnlineRewardTime", g.OnlineElapsed);
+		}
+	}
+
+	// MSGC2S_MISC_GETONLINEREWARD: 在线时长够了才发本档奖励, 进入下一档并重新计时
+	void GetOnlineReward()
+	{
+		LMState s = LM;
+		if (s.OnlineId >= OnlineTimes.Length || OnlineElapsed < OnlineTimes[s.OnlineId])
+		{
+			Program.Log("gate", "online reward " + s.OnlineId + " refused: online " + OnlineElapsed + " s");
+			SendOnline();
+			return;
+		}
+		role.Money += ONLINE_REWARD_MONEY * (s.OnlineId + 1);
+		SendGold();
+		s.OnlineId++;
+		s.OnlineSince = LMNow;
+		SendOnline();
 	}
 
 	const int SIGN_FILL_COST = 20;	//补签花费宝石 (xml_other_sign SignCost)
@@ -92,7 +139,18 @@ public partial class SrvGate
 	{
 		//进图后客户端的第一条逻辑消息 (如 NPC 列表请求): 推送本月签到信息 (不占用此消息, 其他部分照常回答)
 		if (!LM.InfoSent)
+		{
+			LM.OnlineSince = LMNow;
+			lmGates[role.Id] = this;
 			SendSignInfo();
+			SendOnline();
+		}
+		if (package == 77 && body.Length > 14 && body[14] == 22)	//MSGC2S_MISC_GETONLINEREWARD
+		{
+			handled = true;
+			GetOnlineReward();
+			return;
+		}
 		if (package == CMD.MSG_C2LOGIC_BASEMSG)
 			return;
 		if (package == 49)	//SIGN

@@ -348,3 +348,75 @@ public class SrvRoom
 		return a != null && int.TryParse(a.Value, out v) ? v : 0;
 	}
 }
+
+// N12 排行榜 (cmd 59): 按请求的 nType 从本区已知角色算出名次
+public partial class SrvGate
+{
+	const int RANK_MAX = 20;	//榜上前 20 名, 自己不在其中时另附自己一行
+
+	static uint RolePower(SrvRole r)
+	{
+		return (uint)(r.Level * 100);
+	}
+
+	partial void Rank(byte param, byte[] body)
+	{
+		if (param != 1)
+			return;
+		RelationUserListCmd req = MySerializer.Deserialize<RelationUserListCmd>(body);
+		RelationUserListCmd ans = new RelationUserListCmd();
+		ans.nType = req.nType;
+		List<UserRankList> rows = new List<UserRankList>();
+		switch ((ERANKLIST)req.nType)
+		{
+			case ERANKLIST.RANK_USER_ARENA:
+				{
+					List<SrvArenaEntry> l = Ladder();
+					for (int i = 0; i < l.Count && i < RANK_MAX; i++)
+						rows.Add(RankRow(i + 1, l[i].Id, l[i].Name, l[i].Level, l[i].Occ, 0, l[i].Power));
+					for (int i = 0; i < l.Count; i++)
+						if (l[i].Role == role)
+						{
+							ans.rank = i + 1;
+							if (i >= RANK_MAX)
+								rows.Add(RankRow(i + 1, l[i].Id, l[i].Name, l[i].Level, l[i].Occ, 0, l[i].Power));
+						}
+					break;
+				}
+			case ERANKLIST.RANK_USER_FIGHTPOWER:
+				{
+					//本区全部角色: 战力高者在前, 同战力按等级, 再按先建者
+					List<SrvRole> all = new List<SrvRole>();
+					foreach (SrvAccount a in SrvWorld.Accounts.Values)
+						all.AddRange(a.RolesIn(ticket.Zone.zoneid));
+					all.Sort((x, y) => RolePower(y).CompareTo(RolePower(x)) != 0 ? RolePower(y).CompareTo(RolePower(x))
+						: x.Level != y.Level ? y.Level.CompareTo(x.Level) : x.Id.CompareTo(y.Id));
+					for (int i = 0; i < all.Count && i < RANK_MAX; i++)
+						rows.Add(RankRow(i + 1, all[i].Id, all[i].Name, all[i].Level, all[i].Occupation, all[i].Country, RolePower(all[i])));
+					ans.rank = all.IndexOf(role) + 1;
+					if (ans.rank > RANK_MAX)
+						rows.Add(RankRow(ans.rank, role.Id, role.Name, role.Level, role.Occupation, role.Country, RolePower(role)));
+					break;
+				}
+			default:
+				//斗神殿/战神/帮会的积分这里没有记录: 空榜, 未上榜
+				break;
+		}
+		ans.data = rows.ToArray();
+		ans.num = ans.data.Length;
+		conn.Send(ans);
+	}
+
+	static UserRankList RankRow(int rank, uint id, string name, int level, byte occ, byte camp, uint value)
+	{
+		UserRankList r = new UserRankList();
+		r.nRank = rank;
+		r.accid = id;
+		r.szRoleName = name;
+		r.nLevel = (uint)level;
+		r.occ = occ;
+		r.camp = camp;
+		r.dwValue = value;
+		return r;
+	}
+}

@@ -53,4 +53,37 @@ public class JobsFGTests : IDisposable
 		Assert.Equal("2/2", PlayerSession.Label(Skill + "/Skill_Detail/Lab_SkllLv"));
 		Assert.Equal("900", PlayerSession.Label(Skill + "/CurGold"));
 	}
+
+	const string Bag = Menu + "/UI_Package";
+	const string Streng = Menu + "/UI_05EquipForge/01EquipStreng";
+
+	// F1: the worn sword, put into the strengthen window, shows its level and price (xml_other_goodsupgrade);
+	// Btn_Start raises it to +1 for 100 gold, and the window and the bag slot show the new level
+	[Fact]
+	public void F1_StrengthenEquipment()
+	{
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().PlayerEquipment.Count > 0);
+		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
+		p.Until(() => GameHost.Find(Streng + "/Buttons/Btn_Start") != null);
+		// the forge's bag lists the worn gear; the sword's tooltip puts it into the window
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "0/1");
+		Assert.Equal("[ffffff]Novice Sword[-]", PlayerSession.Label(Streng + "/Label_Name"));
+		Assert.Equal("100", PlayerSession.Label(Streng + "/Label_Money"));
+		Assert.Equal("1000", PlayerSession.Label(Bag + "/Item_Gold/Label_Gold"));
+		p.Run("click " + Streng + "/Buttons/Btn_Start");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "1/1");
+		Assert.Equal("[ffffff]Novice Sword[-]+1", PlayerSession.Label(Streng + "/Label_Name"));
+		Assert.Equal("900", PlayerSession.Label(Bag + "/Item_Gold/Label_Gold"));
+		Assert.Equal("+1", PlayerSession.Label(Bag + "/Package_Box/Box_PackageItem0/Label_Strength"));
+		Assert.Equal("200", PlayerSession.Label(Streng + "/Label_Money"));
+		// at the role's level the window says so instead of offering the button
+		Assert.Null(GameHost.Find(Streng + "/Buttons/Btn_Start"));
+		Assert.NotNull(GameHost.Find(Streng + "/Label_Tip"));
+	}
 }

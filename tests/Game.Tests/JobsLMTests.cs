@@ -100,4 +100,44 @@ public class JobsLMTests : IDisposable
 		p.Run("wait 1");
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/SignCountLabel"));
 	}
+
+	// M6: online-time reward: the window counts down to the first reward; a claim before it is due is refused,
+	// after the server's online time reaches it the claim is granted and the window moves to the next reward
+	[Fact]
+	public void M6_OnlineRewardClaimedWhenDue()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnList + "/Btn_Reward");
+		string ex = Center + "/UIExercise";
+		p.Until(() => Active(ex));
+		string on = ex + "/OnlineReward";
+		p.Until(() => { p.Run("click " + ex + "/CheckBox/btn_online"); return Active(on); });
+		string btn = on + "/Btn_GetReward/Background", time = on + "/Time/Lable_Time_";
+		string got0 = on + "/Reward/Item_Reward0/Spr_GetBg";
+		Assert.StartsWith("00:0", PlayerSession.Label(time));
+		Assert.Equal("Btn_02_1_gray", GameHost.Find(btn).GetComponent<UISlicedSprite>().spriteName);
+		// not yet due: claiming does nothing
+		p.Run("click " + on + "/Btn_GetReward");
+		p.Run("wait 1");
+		Assert.False(Active(got0));
+		Assert.True(Active(on + "/Time"));
+		// the server's online time reaches 300 s: the window turns the claim on; claiming is granted
+		SrvGate.LMPassOnlineTime(300);
+		p.Until(() => !Active(on + "/Time"));
+		Assert.NotEqual("Btn_02_1_gray", GameHost.Find(btn).GetComponent<UISlicedSprite>().spriteName);
+		p.Run("click " + on + "/Btn_GetReward");
+		p.Until(() => Active(got0));
+		Assert.True(Active(on + "/Time"));
+		Assert.Contains(PlayerSession.Label(time), new[] { "00:10:00", "00:09:59" });	// the next tier's 10 minutes, counting down
+		Assert.Equal(1, PlayerManager.Instance.GetMainPlayer().GetIntData("OnlineRewardID"));
+		// the next reward is not due yet: claiming again is refused
+		p.Run("click " + on + "/Btn_GetReward");
+		p.Run("wait 1");
+		Assert.False(Active(on + "/Reward/Item_Reward1/Spr_GetBg"));
+		// and the server refuses it too when the request comes anyway
+		NetManager.Instance.GetGameNet().Send(MySerializer.Serialize(new MSGC2S_MISC_GETONLINEREWARD()));
+		p.Run("wait 1");
+		Assert.False(Active(on + "/Reward/Item_Reward1/Spr_GetBg"));
+		Assert.Equal(1, PlayerManager.Instance.GetMainPlayer().GetIntData("OnlineRewardID"));
+	}
 }

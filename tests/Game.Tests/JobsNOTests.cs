@@ -101,4 +101,34 @@ public class JobsNOTests : IDisposable
 		p.Until(() => p.Show("UIRoot").Contains("Your level is too low for this dungeon"));
 		p.Until(() => GameHost.Find(Room) == null);
 	}
+
+	// N12: the ranking button asks for the fight-power list; the window lists the roles of the zone,
+	// the player's own among them with its level, and says the player's place
+	[Fact]
+	public void N12_RankListShowsOwnRoleWithLevel()
+	{
+		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal";
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Rank");
+		p.Until(() => PlayerSession.Label(Rank + "/RankList/Grid/rItem00/labName") != null);
+		Assert.Equal("Level", PlayerSession.Label(Rank + "/Lvalue2"));
+		string own = null;
+		int place = 0;
+		for (int i = 0; i < 28 && own == null; i++)
+		{
+			string row = Rank + "/RankList/Grid/rItem" + i.ToString("00");
+			if (PlayerSession.Label(row + "/labName") == p.Account)
+			{
+				own = row;
+				place = i + 1;
+			}
+		}
+		Assert.NotNull(own);
+		Assert.Equal("1", PlayerSession.Label(own + "/labValue2"));
+		Assert.Equal("100", PlayerSession.Label(own + "/labValue1"));
+		string mine = PlayerSession.Label(Rank + "/LMyRank");
+		Assert.StartsWith("My rank: ", mine);
+		if (place <= 20)	//the top 20, then the player's own row if below them
+			Assert.Equal("My rank: " + place, mine);
+	}
 }
