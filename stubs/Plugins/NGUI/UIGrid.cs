@@ -53,6 +53,21 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 
+	// the children a grid or table lays out: all, or the active ones with hideInactive; by name when sorted
+	internal static List<Transform> Children(Transform parent, bool hideInactive, bool sorted)
+	{
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			Transform t = parent.GetChild(i);
+			if (t != null && (!hideInactive || t.gameObject.activeSelf))
+				list.Add(t);
+		}
+		if (sorted)
+			list.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
+		return list;
+	}
+
 	public void Reposition()
 	{
 		if (!mStarted)
@@ -61,16 +76,7 @@ public class UIGrid : MonoBehaviour
 			return;
 		}
 		RememberStart();
-		List<Transform> list = new List<Transform>();
-		Transform myTrans = transform;
-		for (int i = 0; i < myTrans.childCount; i++)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (t != null && (!hideInactive || t.gameObject.activeSelf))
-				list.Add(t);
-		}
-		if (sorted)
-			list.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
+		List<Transform> list = Children(transform, hideInactive, sorted);
 
 		int x = 0;
 		int y = 0;

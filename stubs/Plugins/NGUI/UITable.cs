@@ -36,16 +36,7 @@ public class UITable : MonoBehaviour
 			repositionNow = true;
 			return;
 		}
-		List<Transform> list = new List<Transform>();
-		Transform myTrans = transform;
-		for (int i = 0; i < myTrans.childCount; i++)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (t != null && (!hideInactive || t.gameObject.activeSelf))
-				list.Add(t);
-		}
-		if (sorted)
-			list.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
+		List<Transform> list = UIGrid.Children(transform, hideInactive, sorted);
 
 		float x = 0f;
 		float y = 0f;
