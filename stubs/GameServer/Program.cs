@@ -52,16 +52,20 @@ public static class Program
 				Log("server", RequireRename(name) + " role(s) named '" + name + "' must rename");
 			}
 			else if (cmd == "drop")
-			{
-				lock (SrvGate.Live)
-				{
-					foreach (SrvConn c in SrvGate.Live)
-						c.Close();
-					Log("server", "dropped " + SrvGate.Live.Count + " gateway connection(s)");
-				}
-			}
+				Log("server", "dropped " + Drop() + " gateway connection(s)");
 		}
 		Thread.Sleep(Timeout.Infinite);
+	}
+
+	// closes every gateway connection, as a server going away does
+	public static int Drop()
+	{
+		lock (SrvGate.Live)
+		{
+			foreach (SrvConn c in SrvGate.Live)
+				c.Close();
+			return SrvGate.Live.Count;
+		}
 	}
 
 	// the roles of that name must take a new name before they next enter the world

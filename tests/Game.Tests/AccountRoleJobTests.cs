@@ -123,4 +123,21 @@ public class AccountRoleJobTests : IDisposable
 		p.Run("click " + LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Btn_OK");
 		p.Until(() => PlayerSession.Label(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name") == name);
 	}
+
+	// A3: the server drops the connection; the next request notices it, the client signs in again by itself
+	// and is back in the world, where the request then gets its answer
+	[Fact]
+	public void A3_ReconnectAfterTheServerDrops()
+	{
+		const string Power = PlayerSession.Ui + "/Anchor(TopLeft)/Btn_PowerSplit";
+		const string Total = PlayerSession.Ui + "/Anchor(Center)/UIAttackValueShow/AttackValue";
+		p.EnterWorld();
+		Program.Drop();
+		p.Host.Wait(1);
+		p.Run("click " + Power);
+		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") != null);
+		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") == null, 60);
+		p.Run("click " + Power);
+		p.Until(() => PlayerSession.Label(Total) == "100");
+	}
 }

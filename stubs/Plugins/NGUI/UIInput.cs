@@ -23,6 +23,11 @@ public class UIInput : MonoBehaviour
 	{
 		if (label == null)
 			label = GetComponentInChildren<UILabel>();
+		if (label == null)	// the prefab's input holds its label; a blank placeholder gets one
+		{
+			label = new GameObject("Label").AddComponent<UILabel>();
+			label.transform.parent = transform;
+		}
 		if (label != null && string.IsNullOrEmpty(mText) && string.IsNullOrEmpty(mDefaultText))
 			mDefaultText = label.text;
 		UpdateLabel();
