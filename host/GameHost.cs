@@ -33,6 +33,7 @@ public class GameHost
 		PublisherSdk.Register();
 		EngineHost.PrefabSavedInactive = HiddenUntilShown;
 		EngineHost.ResourceFolders["animationController"] = typeof(RuntimeAnimatorController);
+		EngineHost.ResourceFolders["Material"] = typeof(Material);
 		EngineHost.PlaceholderScriptAdded = script =>
 		{
 			if (script.GetType().Assembly == typeof(GameApp).Assembly)
@@ -137,6 +138,14 @@ public class GameHost
 				foreach (UIController c in UnityEngine.Object.FindObjectsOfType<UIController>())
 					if (ctrl == null && c.gameObject.activeInHierarchy && Names(c.GetType(), go.name))
 						ctrl = c;
+			// else an ancestor, then any shown window, whose code takes the names that start so (name.StartsWith("ItemSkill_"))
+			for (Transform t = go.transform; t != null && ctrl == null; t = t.parent)
+				if (FindController(t.gameObject) != null && Names(FindController(t.gameObject).GetType(), "^" + go.name))
+					ctrl = FindController(t.gameObject);
+			if (ctrl == null)
+				foreach (UIController c in UnityEngine.Object.FindObjectsOfType<UIController>())
+					if (ctrl == null && c.gameObject.activeInHierarchy && Names(c.GetType(), "^" + go.name))
+						ctrl = c;
 			ctrl = ctrl ?? nearest;
 			UIEventSend send = go.GetComponent<UIEventSend>();
 			send.uiEvent = EUIEvent.OnClick;
@@ -170,11 +179,17 @@ public class GameHost
 								string called = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 6)).Name;
 								if (called == "op_Equality" || called == "Equals")
 									names.Add(m.Module.ResolveString(BitConverter.ToInt32(il, i + 1)));
+								else if (called == "StartsWith")
+									names.Add("^" + m.Module.ResolveString(BitConverter.ToInt32(il, i + 1)));
 							}
 							catch (ArgumentException) { }
 				}
 			s_names[type] = names;
 		}
+		if (name.StartsWith("^"))
+			foreach (string n in names)
+				if (n.StartsWith("^") && name.StartsWith(n))
+					return true;
 		return names.Contains(name);
 	}
 

@@ -27,6 +27,13 @@ public partial class SrvGate
 						SendAround();
 						SendSkillBar();
 						break;
+					case (byte)stMessageGameServerToClient.REQ_USEGOOD:
+						Restore(MySerializer.Deserialize<MSGC2S_USEGOOD>(body));	//用掉药水由 AreaDE 回
+						break;
+					case (byte)stMessageGameServerToClient.REQ_PICKUPGOODS:
+						PickUp(MySerializer.Deserialize<MSGC2S_PICKUP>(body));
+						handled = true;
+						break;
 					case (byte)stMessageGameServerToClient.MOVE_QUESTSHAPE:
 						OnQuestShape(MySerializer.Deserialize<MSGC2S_QUESTSHAPEINFO>(body));
 						handled = true;
@@ -143,6 +150,17 @@ public partial class SrvGate
 		}
 	}
 
+	// 主角数据里的快捷键 (World.cs BaseProperty): 存下的挂机设置、快捷药等 (AreaFG 的 HotKeys); 技能栏 0..4 在
+	// 客户端知道技能之前不能给 (UIMainController.SetSkill 按已掌握的技能找), 由 SendSkillBar 进图后下发
+	public static uint SavedHotKey(uint roleId, int index)
+	{
+		SrvRoleFG fg;
+		uint v;
+		if (index == (int)HOTKEY_FUNTION_INDEX.HOTKEY_INDEX_POTION_AUTO && (!fgState.TryGetValue(roleId, out fg) || !fg.HotKeys.ContainsKey(index)))
+			return (uint)GoodsByName("hp_potion_small").Index;	//快捷药: 新角色放小红药
+		return index >= 5 && fgState.TryGetValue(roleId, out fg) && fg.HotKeys.TryGetValue(index, out v) ? v : 0;
+	}
+
 	// 每个角色眼中的怪物血量 (怪物表的 MaxHP 起算)
 	static readonly Dictionary<SrvRole, Dictionary<uint, uint>> monsterHp = new Dictionary<SrvRole, Dictionary<uint, uint>>();
 
@@ -201,11 +219,15 @@ public partial class SrvGate
 		h.nFinalHP = hp;
 		h.nSkillID = m.nSkillID;
 		h.nSkillLevel = 1;
-		h.nHpHurt = -(int)hurt;
+		h.nHpHurt = (int)hurt;	//客户端以 (uint) 读它, 前面自加 "-"
 		conn.Send(h);
 
-		if (hp == 0)
+		if (hp > 0)
+			StrikeBack(s);
+		else
 		{
+			AddExp(s.Exp);
+			Drop(s);
 			MSGS2C_SKILLATKDEAD d = new MSGS2C_SKILLATKDEAD();
 			d.nCasterType = b.nCasterType;
 			d.nCasterID = role.Id;
@@ -221,6 +243,142 @@ public partial class SrvGate
 		e.nCasterID = role.Id;
 		conn.Send(e);
 		return true;
+	}
+
+	// 挨打的怪物还手: 按怪物表的物理攻击扣主角的血
+	void StrikeBack(SrvShape s)
+	{
+		if (role.Hp == 0)
+			return;
+		uint hurt = Math.Min(role.Hp, (uint)s.Attack);
+		role.Hp -= hurt;
+		MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
+		h.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
+		h.nCasterID = s.Id;
+		h.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		h.nTargetID = role.Id;
+		h.nFinalHP = role.Hp;
+		h.nFinalMP = role.Mp;
+		h.nHpHurt = (int)hurt;
+		conn.Send(h);
+		Program.Log("gate", s.Name + " hits " + role.Name + " for " + hurt + ", hp " + role.Hp + "/" + role.MaxHp);
+	}
+
+	// C19: 杀怪得经验 (怪物表的 Exp); 经验表 (xml_other_playerexp) 里下一级的经验到了就升级
+	void AddExp(int exp)
+	{
+		ulong[] table = ExpTable();
+		if (role.Level < table.Length && role.Exp < table[role.Level])
+			role.Exp = table[role.Level];	//经验表的本级起点
+		role.Exp += (ulong)exp;
+		MSGS2C_ADDPLAYEREXP a = new MSGS2C_ADDPLAYEREXP();
+		a.unExp = role.Exp;
+		a.AddExp = exp;
+		conn.Send(a);
+		Program.Log("gate", role.Name + " gains " + exp + " exp, " + role.Exp);
+		while (role.Level + 1 < table.Length && role.Exp >= table[role.Level + 1])
+		{
+			role.Level++;
+			role.MaxHp += 20;
+			role.MaxMp += 10;
+			role.Hp = role.MaxHp;
+			role.Mp = role.MaxMp;
+			MSGS2C_PLAYERLEVELUP u = new MSGS2C_PLAYERLEVELUP();
+			u.nPlayerID = role.Id;
+			u.ucChangeLevel = (byte)role.Level;
+			u.unExp = role.Exp;
+			u.unPrvExp = table[role.Level];
+			u.unNextExp = role.Level + 1 < table.Length ? table[role.Level + 1] : 0;
+			u.usBaseMaxHp = (ushort)role.MaxHp;
+			u.usBaseMaxMp = (ushort)role.MaxMp;
+			conn.Send(u);
+			Program.Log("gate", role.Name + " reaches level " + role.Level);
+		}
+	}
+
+	static ulong[] expTable;
+
+	static ulong[] ExpTable()
+	{
+		if (expTable != null)
+			return expTable;
+		List<ulong> t = new List<ulong>();
+		t.Add(0);
+		string file = SrvMaps.DataFile("xml_other_playerexp");
+		if (File.Exists(file))
+			foreach (Match m in Regex.Matches(File.ReadAllText(file), "<Exp Level=\"(\\d+)\" Experience=\"(\\d+)\""))
+				t.Add(ulong.Parse(m.Groups[2].Value));
+		return expTable = t.ToArray();
+	}
+
+	// C12: 倒下的怪物在原地掉一瓶小红药 (id 取自背包的编号, 捡起时即为包里的那件), 走近即捡
+	static readonly Dictionary<uint, List<SrvGoods>> drops = new Dictionary<uint, List<SrvGoods>>();
+
+	void Drop(SrvShape s)
+	{
+		SrvGoods g = new SrvGoods();
+		g.Id = DeBag.NextId++;
+		g.Def = GoodsByName("hp_potion_small");
+		g.Amount = 1;
+		List<SrvGoods> list;
+		if (!drops.TryGetValue(role.Id, out list))
+			drops[role.Id] = list = new List<SrvGoods>();
+		list.Add(g);
+		MSGS2C_RGNADDSHAPE a = new MSGS2C_RGNADDSHAPE();
+		a.nTargetID = (int)g.Id;
+		a.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_ITEM;
+		a.pos_x = a.des_x = s.X;
+		a.pos_z = a.des_z = s.Z;
+		a.data = SrvBlob.Lzw(GoodsBlob(g));
+		a.num = a.data.Length;
+		conn.Send(a);
+	}
+
+	void PickUp(MSGC2S_PICKUP m)
+	{
+		List<SrvGoods> list;
+		if (m.nGoodIDArray == null || !drops.TryGetValue(role.Id, out list))
+			return;
+		foreach (int id in m.nGoodIDArray)
+		{
+			SrvGoods d = list.Find(x => x.Id == (uint)id);
+			if (d == null)
+				continue;
+			SrvBag b = DeBag;
+			int before = b.Items.Count;
+			if (BagGive(b, d.Def, d.Amount, false) > 0)
+				continue;	//背包满
+			list.Remove(d);
+			SrvGoods g = b.Items.Count > before ? b.Items[b.Items.Count - 1] : b.Items.Find(x => x.Def == d.Def);
+			if (b.Items.Count > before)
+				g.Id = d.Id;
+			MSGS2C_PICKUP r = new MSGS2C_PICKUP();
+			r.nGoodID = d.Id;
+			r.nPosIndexInBackPack = (uint)g.Pos;
+			r.nAmount = (uint)g.Amount;
+			conn.Send(r);
+			Program.Log("gate", role.Name + " picks up " + d.Def.Name + ", " + g.Amount + " in the bag");
+		}
+	}
+
+	// C11: 药水按物品表的回复属性 (EGAP_RESTORE_HP/MP_VALUE_ADD) 回血回蓝
+	void Restore(MSGC2S_USEGOOD m)
+	{
+		SrvGoods g = DeBag.Find((uint)m.nGoodID);
+		int n = Math.Max(1, m.num);
+		if (g == null || g.Def.Type != 1 || g.Amount < n || role.Hp == 0)
+			return;
+		foreach (int[] a in g.Def.Addons)
+			if (a[0] == (int)EGOODS_ADDON_PRO.EGAP_RESTORE_HP_VALUE_ADD)
+				role.Hp = Math.Min(role.MaxHp, role.Hp + (uint)(a[1] * n));
+			else if (a[0] == (int)EGOODS_ADDON_PRO.EGAP_RESTORE_MP_VALUE_ADD)
+				role.Mp = Math.Min(role.MaxMp, role.Mp + (uint)(a[1] * n));
+		MSGS2C_RESTORE r = new MSGS2C_RESTORE();
+		r.nActorType = r.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		r.nActorID = r.nTargetID = (int)role.Id;
+		r.nCurHp = r.nDestHp = (int)role.Hp;
+		r.nCurMp = r.nDestMp = (int)role.Mp;
+		conn.Send(r);
 	}
 
 	void SetRolePos(float x, float z)
@@ -241,6 +399,7 @@ public class SrvShape
 	public uint MonsterType;	//Monster.ENMONSTERTYPE: 0 怪物, 1 功能 NPC
 	public byte Level;
 	public uint Hp, MaxHp;
+	public int Attack, Exp;
 	public float X, Z;
 
 	public byte[] Blob(int map)
@@ -295,6 +454,8 @@ public static class SrvMaps
 			}
 			s.Level = (byte)Attr(row.Value, "Level", 1);
 			s.MaxHp = s.Hp = (uint)Attr(row.Value, "MaxHP", 100);
+			s.Attack = Attr(row.Value, "Phy_Attack", 0);
+			s.Exp = Attr(row.Value, "Exp", 0);
 			list.Add(s);
 		}
 		return list;

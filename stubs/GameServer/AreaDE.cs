@@ -16,6 +16,7 @@ public class SrvGoodsDef
 	public int EquipType;
 	public int LevelLimit;
 	public int OccLimit;
+	public int Quality;
 	public List<int[]> Addons = new List<int[]>();	//type, value1, value2
 }
 
@@ -33,6 +34,7 @@ public class SrvBag
 {
 	public int Size = 48;
 	public int DepotSize = 48;
+	public int UnlockPos = -1, UnlockAt;	//计时开格: 哪一格, 何时 (秒)
 	public uint NextId = 1;
 	public readonly List<SrvGoods> Items = new List<SrvGoods>();
 	public readonly Dictionary<int, SrvGoods> Equip = new Dictionary<int, SrvGoods>();	//装备位 -> 物品
@@ -87,12 +89,28 @@ public partial class SrvGate
 				d.EquipType = GoodsAttr(a, "Equiptype");
 				d.LevelLimit = GoodsAttr(a, "Levellimit");
 				d.OccLimit = GoodsAttr(a, "Occlimit");
+				d.Quality = GoodsAttr(a, "Quality");
 				foreach (Match ad in Regex.Matches(m.Groups[3].Value, "<Addon\\b([^>]*)"))
 					d.Addons.Add(new int[] { GoodsAttr(ad.Groups[1].Value, "type"), GoodsAttr(ad.Groups[1].Value, "Value1"), GoodsAttr(ad.Groups[1].Value, "Value2") });
 				goodsTable[d.Index] = d;
 			}
 			return goodsTable;
 		}
+	}
+
+	static List<int[]> packetGrids;
+
+	/// <summary>背包各格的开格元宝与等待秒数 (客户端的 xml_other_packetdepot)</summary>
+	static List<int[]> PacketGrids()
+	{
+		if (packetGrids != null)
+			return packetGrids;
+		packetGrids = new List<int[]>();
+		string file = DataFile("xml_other_packetdepot");
+		Match packet = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : "", "<PacketGrids>(.*?)</PacketGrids>", RegexOptions.Singleline);
+		foreach (Match g in Regex.Matches(packet.Groups[1].Value, "<Grid\\b([^>]*)"))
+			packetGrids.Add(new int[] { GoodsAttr(g.Groups[1].Value, "gem"), GoodsAttr(g.Groups[1].Value, "time") });
+		return packetGrids;
 	}
 
 	static int GoodsAttr(string attrs, string name)
@@ -121,6 +139,7 @@ public partial class SrvGate
 				BagGive(b, GoodsByName(weapon), 1, false);
 				BagGive(b, GoodsByName("hp_potion_small"), 5, false);
 				BagGive(b, GoodsByName("mp_potion_small"), 3, false);
+				BagGive(b, GoodsByName("gift_lv1"), 1, false);
 			}
 			return b;
 		}
@@ -250,6 +269,42 @@ public partial class SrvGate
 		return list;
 	}
 
+	static List<SrvGoodsDef> MallList()
+	{
+		List<SrvGoodsDef> list = new List<SrvGoodsDef>();
+		foreach (SrvGoodsDef d in GoodsTable.Values)
+			if ((d.Type == 1 && d.Price > 0) || (d.Type == 2 && d.EquipType == FASHION))
+				list.Add(d);
+		list.Sort((a, b) => a.Index.CompareTo(b.Index));
+		return list;
+	}
+
+	const int FASHION = 13;	//时装的装备位
+
+	/// <summary>商城元宝价: 道具为金钱价 / 5, 时装为品质 x 50</summary>
+	static int MallPrice(SrvGoodsDef d)
+	{
+		return d.EquipType == FASHION ? d.Quality * 50 : Math.Max(1, d.Price / 5);
+	}
+
+	/// <summary>升级礼包里的东西: 金钱, 然后物品名与个数 (最后一项是下一档礼包)</summary>
+	static readonly Dictionary<string, object[]> Gifts = new Dictionary<string, object[]>
+	{
+		{ "gift_lv1", new object[] { 200, "hp_potion_small", 2, "gift_lv5", 1 } },
+		{ "gift_lv5", new object[] { 500 } },
+	};
+
+	void OpenGift(string gift, int n)
+	{
+		object[] inside;
+		if (!Gifts.TryGetValue(gift, out inside))
+			return;
+		role.Money += (int)inside[0] * n;
+		SendGold();
+		for (int i = 1; i + 1 < inside.Length; i += 2)
+			BagGive(DeBag, GoodsByName((string)inside[i]), (int)inside[i + 1] * n, true);
+	}
+
 	void DeBaseMsg(byte type, byte[] body, ref bool handled)
 	{
 		switch (type)
@@ -261,7 +316,7 @@ public partial class SrvGate
 					MSGS2C_PLAYERUSEGOOD r = new MSGS2C_PLAYERUSEGOOD();
 					r.nPlayerID = (int)role.Id;
 					int n = Math.Max(1, m.num);
-					if (g == null || g.Def.Type != 1 || g.Amount < n)
+					if (g == null || g.Def.Type != 1 || g.Amount < n || g.Def.LevelLimit > role.Level)
 						r.cResult = 1;
 					else
 					{
@@ -270,6 +325,7 @@ public partial class SrvGate
 						r.qUseTime = (ulong)SrvWorld.NowMs();
 						BagTake(g, n);
 						Program.Log("gate", role.Name + " uses " + n + " " + g.Def.Name + ", " + g.Amount + " left");
+						OpenGift(g.Def.Name, n);
 					}
 					conn.Send(r);
 					handled = true;
@@ -309,7 +365,7 @@ public partial class SrvGate
 						ShopGoods sg = new ShopGoods();
 						sg.posindex = (byte)i;
 						sg.index = (uint)list[i].Index;
-						sg.pricetype = (byte)eGameMoney.GAME_MONEY_CASH;	//金钱 (GOLD 是商会贡献)
+						sg.pricetype = (byte)(m.nNpcID == -1 ? eGameMoney.GAME_MONEY_GOLD : eGameMoney.GAME_MONEY_CASH);	//金钱; 商会商店 (-1) 用商会贡献
 						sg.dwPrice = (uint)list[i].Price;
 						sg.dwNum = -1;
 						r.data[i] = sg;
@@ -329,6 +385,19 @@ public partial class SrvGate
 					SrvGoodsDef d = list[m.posindex];
 					int n = (int)Math.Min(m.unAmount, 999u);
 					long cost = (long)d.Price * n;
+					SrvFamilyMember member = m.nNpcID == -1 ? (FamilyOf(role.Id) == null ? null : FamilyOf(role.Id).Member(role.Id)) : null;
+					if (m.nNpcID == -1 && (member == null || cost > member.Contribute))
+					{
+						Notify(NOT_ENOUGH_CONTRIBUTION);
+						break;
+					}
+					if (m.nNpcID == -1)
+					{
+						int got = n - BagGive(DeBag, d, n, true);
+						member.Contribute -= (uint)(d.Price * got);
+						Program.Log("gate", role.Name + " buys " + got + " " + d.Name + " in the union shop, contribution " + member.Contribute);
+						break;
+					}
 					if (cost > role.Money)
 					{
 						Program.Log("gate", role.Name + " cannot pay " + cost + " for " + d.Name);
@@ -344,6 +413,51 @@ public partial class SrvGate
 					role.Money -= (int)(d.Price * (n - left));
 					SendGold();
 					Program.Log("gate", role.Name + " buys " + (n - left) + " " + d.Name + ", gold " + role.Money);
+					break;
+				}
+			case 48:	//MSGC2S_INCREMENTSHOPOPEN: 商城: 道具页 (消耗品) 与时装页
+				{
+					handled = true;
+					List<SrvGoodsDef> list = MallList();
+					MSGS2C_INCREMENTSHOPOPEN r = new MSGS2C_INCREMENTSHOPOPEN();
+					r.data = new MallGoods[list.Count];
+					for (int i = 0; i < list.Count; i++)
+					{
+						MallGoods mg = new MallGoods();
+						mg.posindex = (byte)i;
+						mg.index = (uint)list[i].Index;
+						mg.type = (byte)(list[i].EquipType == FASHION ? 2 : 1);	//1 道具页, 2 时装页
+						mg.pricetype = 1;	//元宝
+						mg.oldprice = mg.newprice = (uint)MallPrice(list[i]);
+						r.data[i] = mg;
+					}
+					r.num = list.Count;
+					conn.Send(r);
+					break;
+				}
+			case 49:	//MSGC2S_INCREMENTSHOPBUY
+				{
+					MSGC2S_INCREMENTSHOPBUY m = MySerializer.Deserialize<MSGC2S_INCREMENTSHOPBUY>(body);
+					handled = true;
+					List<SrvGoodsDef> list = MallList();
+					if (m.posindex >= list.Count || list[m.posindex].Index != (int)m.dwIndex || m.unAmount == 0)
+						break;
+					SrvGoodsDef d = list[m.posindex];
+					int n = (int)Math.Min(m.unAmount, 999u);
+					if (MallPrice(d) * n > role.Gem)
+					{
+						Notify(160605);	//元宝不足
+						break;
+					}
+					int got = n - BagGive(DeBag, d, n, true);
+					if (got == 0)
+					{
+						Notify(BAG_FULL);
+						break;
+					}
+					role.Gem -= MallPrice(d) * got;
+					SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+					Program.Log("gate", role.Name + " buys " + got + " " + d.Name + " in the mall, gems " + role.Gem);
 					break;
 				}
 			case 25:	//MSGC2S_SHOPSELL
@@ -373,6 +487,19 @@ public partial class SrvGate
 	/// <summary>目标信息包 (64): 战斗力分项 = 角色基础 (等级 x 100) + 身上装备的附加属性值</summary>
 	void DeTargetMsg(byte type, byte[] body, ref bool handled)
 	{
+		if (type == 1)	//MSGC2S_PLAYER_INFO: 查看他人, 回其主角数据 (进图时那份)
+		{
+			handled = true;
+			SrvRole other = RoleById((uint)MySerializer.Deserialize<MSGC2S_PLAYER_INFO>(body).playerid);
+			if (other == null)
+				return;
+			MSGS2C_PLAYER_INFO info = new MSGS2C_PLAYER_INFO();
+			info.playerid = other.Id;
+			info.data = SrvBlob.PlayerData(other);
+			info.num = info.data.Length;
+			conn.Send(info);
+			return;
+		}
 		if (type != (byte)MSGTARGETINFOTYPE.MSG_GETFIGHTPOWER)
 			return;
 		handled = true;
@@ -389,7 +516,8 @@ public partial class SrvGate
 
 	const uint DE_DEPOT = 9;
 	const int NOT_ENOUGH_MONEY = 100960;	//语言表: 金钱不足
-	const int BAG_FULL = 110239;	//语言表: 背包已满	//仓库的容器号
+	const int NOT_ENOUGH_CONTRIBUTION = 160990;	//语言表: 商会贡献不足
+	const int BAG_FULL = 110240;	//语言表: 背包已满	//仓库的容器号
 
 	/// <summary>放入仓库: 先叠同类, 余下占空格; 返回放不下的数量</summary>
 	int DepotStore(SrvBag b, SrvGoodsDef def, int amount)
@@ -512,6 +640,52 @@ public partial class SrvGate
 					Program.Log("gate", role.Name + " withdraws " + moved + " " + g.Def.Name);
 					break;
 				}
+			case 5:	//MSGC2S_CONTAINER_EXPAND: 背包开格 (1 等时间到后免费开下一格, 2 付元宝开到所点的格)
+				{
+					MSGC2S_CONTAINER_EXPAND m = MySerializer.Deserialize<MSGC2S_CONTAINER_EXPAND>(body);
+					handled = true;
+					List<int[]> grids = PacketGrids();
+					if (m.nType != 1 || m.nExpandPosIndex < b.Size || m.nExpandPosIndex >= grids.Count)
+						break;
+					int cost = 0;
+					for (int i = b.Size; i <= m.nExpandPosIndex; i++)
+						cost += grids[i][0];
+					int now = (int)(SrvWorld.NowMs() / 1000);
+					if (m.nExpandType == 1 && m.nExpandPosIndex != b.Size)
+						break;
+					if (m.nExpandType == 1 && grids[b.Size][1] > 0 && (b.UnlockPos != b.Size || now < b.UnlockAt))
+					{
+						//需等时间: 开始计时 (或仍在计时), 告诉客户端何时开
+						if (b.UnlockPos != b.Size)
+						{
+							b.UnlockPos = b.Size;
+							b.UnlockAt = now + grids[b.Size][1];
+						}
+						MSGS2C_CONTAINER_UNLOCKING u = new MSGS2C_CONTAINER_UNLOCKING();
+						u.nType = 1;
+						u.nPosIndex = (byte)b.Size;
+						u.nEndTime = b.UnlockAt;
+						conn.Send(u);
+						break;
+					}
+					if (m.nExpandType == 2 && cost > role.Gem)
+					{
+						Notify(160605);	//元宝不足
+						break;
+					}
+					if (m.nExpandType == 2)
+					{
+						role.Gem -= cost;
+						SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+					}
+					b.Size = m.nExpandPosIndex + 1;
+					MSGS2C_CONTAINER_SIZE r = new MSGS2C_CONTAINER_SIZE();
+					r.nType = 1;
+					r.nMaxPosIndex = (byte)(b.Size - 1);
+					conn.Send(r);
+					Program.Log("gate", role.Name + " opens the bag to " + b.Size + " slots for " + (m.nExpandType == 2 ? cost : 0) + " gems");
+					break;
+				}
 			case 2:	//MSGC2S_UNEQUIP
 				{
 					MSGC2S_UNEQUIP m = MySerializer.Deserialize<MSGC2S_UNEQUIP>(body);
@@ -537,6 +711,68 @@ public partial class SrvGate
 					break;
 				}
 		}
+	}
+
+	/// <summary>分解: 装备没了, 换回等级 / 10 颗一级红宝石</summary>
+	void DeReduce(MSGC2S_REDUCE_BEGIN m, ref bool handled)
+	{
+		handled = true;
+		SrvGoods g = DeBag.Find((uint)m.nGoodID);
+		if (g == null || g.Def.Type != 2 || g.Def.UseType != 1 || g.Def.LevelLimit < 20)
+			return;
+		BagTake(g, 1);
+		BagGive(DeBag, GoodsByName("gem_ruby_1"), g.Def.LevelLimit / 10, true);
+		Program.Log("gate", role.Name + " breaks down " + g.Def.Name);
+	}
+
+	static readonly Dictionary<uint, int> titles = new Dictionary<uint, int>();	//角色 -> 称号 (0 无)
+
+	/// <summary>称号升一级: 下一称号所需声望与累计功勋 (客户端的 xml_other_titlelist) 角色都够才升 (新角色两者为 0)</summary>
+	void DeTitleUp(ref bool handled)
+	{
+		handled = true;
+		string file = DataFile("xml_other_titlelist");
+		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
+		int cur;
+		titles.TryGetValue(role.Id, out cur);
+		if (cur >= list.Count || GoodsAttr(list[cur].Groups[1].Value, "Prestige") > 0 || GoodsAttr(list[cur].Groups[1].Value, "totalExploit") > 0)
+			return;
+		titles[role.Id] = cur + 1;
+		MSGS2C_TITLE_UPGRADE r = new MSGS2C_TITLE_UPGRADE();
+		r.msgtype = (byte)EMTITLE.EMTITLE_TITLEUPGRADE;	//客户端 OnTitle 按 EMTITLE 分
+		r.nPlayerID = (int)role.Id;
+		r.nTitle = (uint)(cur + 1);
+		conn.Send(r);
+		Program.Log("gate", role.Name + " rises to title " + (cur + 1));
+	}
+
+	public const int TRANSPORT_GEMS = 5;	//元宝传送的价格
+
+	void DeTransport(MSGC2S_VIP_TRANSPROT m, ref bool handled)
+	{
+		if (m.usetype != 1)
+			return;	//VIP 次数传送: VIP 由 L 区的服务处理
+		handled = true;
+		string file = DataFile("xml_other_mapconfig");
+		Match map = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : "", "MAPID=\"" + m.nMapId + "\"[^>]*MapEnterLevel=\"(\\d+)\"");
+		if (!map.Success || m.nMapId == role.MapId || int.Parse(map.Groups[1].Value) > role.Level)
+			return;
+		if (role.Gem < TRANSPORT_GEMS)
+		{
+			Notify(160605);	//元宝不足
+			return;
+		}
+		role.Gem -= TRANSPORT_GEMS;
+		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+		role.MapId = m.nMapId;
+		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = role.MapId;
+		enter.nMaxLevelControl = 200;
+		enter.fX = role.X;
+		enter.fZ = role.Z;
+		enter.occupationcountry = role.Country;
+		conn.Send(enter);
+		Program.Log("gate", role.Name + " teleports to map " + role.MapId + " for " + TRANSPORT_GEMS + " gems");
 	}
 
 	partial void AreaDE(byte package, byte[] body, ref bool handled)
@@ -569,5 +805,11 @@ public partial class SrvGate
 			DeTargetMsg(body[14], body, ref handled);
 		else if (package == 77)	//MSGC2S_MISC
 			DeMiscMsg(body[14], body, ref handled);
+		else if (package == 14 && body[14] == 2)	//MSGC2S_REDUCE_BEGIN: 分解 20 级以上的装备
+			DeReduce(MySerializer.Deserialize<MSGC2S_REDUCE_BEGIN>(body), ref handled);
+		else if (package == 66 && body[14] == 1)	//MSGC2S_UPGRADETITLE
+			DeTitleUp(ref handled);
+		else if (package == 46 && body[14] == 6)	//MSGC2S_VIP_TRANSPROT: 世界地图传送 (usetype 1 花元宝)
+			DeTransport(MySerializer.Deserialize<MSGC2S_VIP_TRANSPROT>(body), ref handled);
 	}
 }

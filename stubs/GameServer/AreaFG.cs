@@ -18,6 +18,17 @@ public class SrvRoleFG
 	public readonly Dictionary<int, int> Skills = new Dictionary<int, int>();	//技能 -> 等级
 	public int SkillsKnownAtLevel;	//按此角色等级发过新技能
 	public readonly Dictionary<uint, int> Strengthen = new Dictionary<uint, int>();	//物品 -> 强化等级
+	public readonly Dictionary<int, uint> HotKeys = new Dictionary<int, uint>();	//技能栏以外的快捷键
+	public readonly Dictionary<uint, int> Suit = new Dictionary<uint, int>();	//物品 -> 套装 (熔炼所得)
+	public readonly Dictionary<int, int> Dragons = new Dictionary<int, int>();	//龙纹点 -> 等级
+	public int DragonUp;	//升级中的龙纹点
+	public readonly Dictionary<uint, List<int[]>> Refined = new Dictionary<uint, List<int[]>>();	//物品 -> 洗练属性 (type, value)
+	public List<int[]> RefinePending;	//洗练预览, 待替换
+	public readonly Dictionary<uint, int> Stars = new Dictionary<uint, int>();	//物品 -> 升过的星级
+	public readonly Dictionary<uint, int[]> Holes = new Dictionary<uint, int[]>();	//物品 -> 5 个孔里的宝石 (物品表 Index)
+	public readonly Dictionary<uint, int> Opened = new Dictionary<uint, int>();	//物品 -> 打开的孔数 (打孔后)
+	public uint RefineItem;
+	public System.Threading.Timer DragonTimer;
 }
 
 /// <summary>强化表 (data/Android/xml_other_goodsupgrade) 的一级: 费用与各属性的提升比例</summary>
@@ -137,7 +148,72 @@ public partial class SrvGate
 				if (type == 2)
 					handled = LearnSkill(MySerializer.Deserialize<MSGC2S_LEARN_SKILL>(body));
 				break;
+			case (byte)MSG2PACKAGE.ID_MSG_SUIT:
+				if (type == (byte)SUITMSGTYPE.STC_SUIT_RECAST)
+					handled = SuitRecast(MySerializer.Deserialize<MSGC2S_SUIT_RECAST>(body).nGoodID);
+				break;
+			case (byte)stMessageGameServerToClient.MOVE_MACHINING:
+				if (type == 1)
+					handled = MakeInfo(MySerializer.Deserialize<MSGC2S_QUESTMACHININGINFO>(body));
+				else if (type == 2)
+					handled = MakeGoods(MySerializer.Deserialize<MSGC2S_MACHININGGOODS>(body));
+				break;
+			case 15:	//魔方 (MSGC2S_INLAY)
+				if (type == 4)
+					handled = ComposeStone(MySerializer.Deserialize<MSGC2S_COMPOSESTONE>(body));
+				else if (type == 6)
+					handled = TransformStone(MySerializer.Deserialize<MSGC2S_TRANSFORMSTONE>(body));
+				else if (type == 2)
+					handled = InlayStone(MySerializer.Deserialize<MSGC2S_INLAYSTONE>(body));
+				else if (type == 1)
+					handled = PunchHole(MySerializer.Deserialize<MSGC2S_PUNCHHOLE>(body));
+				else if (type == 3)
+					handled = ExtirStone(MySerializer.Deserialize<MSGC2S_EXTIRSTONE>(body));
+				else if (type == 5)
+					handled = UpgradeStone(MySerializer.Deserialize<MSGC2S_UPGRADESTONE>(body));
+				break;
+			case (byte)stMessageGameServerToClient.MOVE_RECAST:
+				if (type == 1)
+					handled = RecastInfo(MySerializer.Deserialize<MSGC2S_QUESTRECASTINFO>(body).goodid);
+				else if (type == 2)
+					handled = RecastGoods(MySerializer.Deserialize<MSGC2S_RECASTGOODS>(body));
+				else if (type == 3)
+					handled = RecastSure(MySerializer.Deserialize<MSGC2S_RECASTGOODSSURE>(body).type);
+				else if (type == 4)
+					handled = AddStar(MySerializer.Deserialize<MSGC2S_RECASTUPGRADESTARGOODS>(body));
+				break;
+			case (byte)stMessageGameServerToClient.MOVE_DRAGON:
+				if (type == 1)
+					handled = DragonUpgrade(MySerializer.Deserialize<MSGC2S_DRAGON_UPGRADE>(body).nDragonID);
+				break;
+			case CMD.MSG_C2LOGIC_BASEMSG:
+				if (type == (byte)stMessageGameServerToClient.REQ_SETHOTKEY && !handled)
+					handled = SetHotKey(MySerializer.Deserialize<MSGC2S_SETHOTKEY>(body));
+				break;
 		}
+	}
+
+	// G2: 技能栏 (快捷键 0..4, AreaC 的 skillBars): 放已掌握的技能或清空; 其他快捷键照存
+	bool SetHotKey(MSGC2S_SETHOTKEY m)
+	{
+		if (m.ucIndex < 5)
+		{
+			uint[] bar;
+			if (!skillBars.TryGetValue(role.Id, out bar))
+				skillBars[role.Id] = bar = new uint[5];
+			if (m.unKeyVal != 0 && !FG.Skills.ContainsKey((int)m.unKeyVal))
+				return true;
+			bar[m.ucIndex] = m.unKeyVal;
+		}
+		else
+			FG.HotKeys[m.ucIndex] = m.unKeyVal;
+		Program.Log("gate", role.Name + " hotkey " + m.ucIndex + " = " + m.unKeyVal);
+		MSGS2C_SETHOTKEY a = new MSGS2C_SETHOTKEY();
+		a.cResult = 1;
+		a.ucIndex = m.ucIndex;
+		a.unKeyVal = m.unKeyVal;
+		conn.Send(a);
+		return true;
 	}
 
 	// G1: 升级技能: 下一级的等级、金钱、历练都够才升, 扣费后回新等级
@@ -270,20 +346,28 @@ public partial class SrvGate
 		MSGS2C_UPDATEGOODSPRO a = new MSGS2C_UPDATEGOODSPRO();
 		a.nPlayerID = role.Id;
 		a.nGoodsID = g.Id;
-		a.data = StrengthenedBlob(g, level + 1);
+		a.data = StrengthenedBlob(g);
 		a.num = a.data.Length;
 		conn.Send(a);
 		return true;
 	}
 
 	/// <summary>Goods.GoodsUpdate 的布局 (同 GoodsBlob): 基础属性按强化表逐级提升, 加上强化等级</summary>
-	byte[] StrengthenedBlob(SrvGoods g, int level)
+	byte[] StrengthenedBlob(SrvGoods g)
 	{
+		int level = StrengthenLevel(g.Id), suit;
+		FG.Suit.TryGetValue(g.Id, out suit);
 		SrvBlob b = new SrvBlob();
 		b.Int((int)BaseObject.OBJECT_TYPE.NTYPE_GOODS).UInt(g.Id).Int(0).Str(g.Def.Name);
 		b.Int(0).Int(0).Float(0f).Float(0f).Float(0f).Int(g.Pos).Float(0f).Short(0).Short(0);
 		b.UInt((uint)g.Def.Index).Int(g.Amount).ULong(g.Id);
-		b.Int(g.Def.Addons.Count + 1);
+		List<int[]> refined;
+		if (!FG.Refined.TryGetValue(g.Id, out refined))
+			refined = new List<int[]>();
+		int[] holes;
+		if (!FG.Holes.TryGetValue(g.Id, out holes))
+			holes = new int[5];
+		b.Int(g.Def.Addons.Count + (suit > 0 ? 2 : 1) + refined.Count + Array.FindAll(holes, h => h != 0).Length);
 		foreach (int[] a in g.Def.Addons)
 		{
 			int add = 0;
@@ -295,9 +379,551 @@ public partial class SrvGate
 						if (pr.Key == a[0])
 							add += (int)(a[1] * pr.Value);
 			}
-			b.Int(a[0]).Int(a[1] + add).Int(a[2]);
+			if (a[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE || a[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_SEAL_OPEN_HOLE)
+				add = OpenHoles(g) - a[1];
+			b.Int(a[0]).Int(a[0] == (int)EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS ? Star(g) : a[1] + add).Int(a[2]);
 		}
 		b.Int((int)EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL).Int(level).Int(0);
+		if (suit > 0)
+			b.Int((int)EGOODS_ADDON_PRO.EGAP_SUIT_AVAILABLE).Int(suit).Int(0);
+		foreach (int[] r in refined)
+			b.Int(r[0]).Int(r[1]).Int(0);
+		for (int i = 0; i < holes.Length; i++)
+			if (holes[i] != 0)
+				b.Int((int)EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1 + i).Int(holes[i]).Int(0);
 		return b.ToArray();
+	}
+
+	static string suitTable;
+	static readonly Random fgRandom = new Random();
+
+	static string SuitTable
+	{
+		get { return suitTable ?? (suitTable = File.Exists(DataFile("xml_other_suit")) ? File.ReadAllText(DataFile("xml_other_suit")) : ""); }
+	}
+
+	/// <summary>物品表里的品质 (Quality)</summary>
+	static int GoodsQuality(int index)
+	{
+		return FgAttr(GoodsRow(index), "Quality");
+	}
+
+	/// <summary>物品表里一件物品的属性 (AreaDE 的 SrvGoodsDef 之外的列)</summary>
+	static string GoodsRow(int index)
+	{
+		return Regex.Match(File.ReadAllText(DataFile("xml_goods_goods")), "<GoodAttr\\b[^>]*\\bIndex=\"" + index + "\"[^>]*>").Value;
+	}
+
+	// F6: 熔炼 (套装重铸): 按装备等级与品质的消耗 (套装表 Recast) 扣材料与金钱, 随机给一个含此部位的套装
+	bool SuitRecast(uint id)
+	{
+		SrvGoods g = FgGoods(id);
+		if (g == null || g.Def.Type != 2)
+			return true;
+		Match cost = Regex.Match(SuitTable, "<Recast\\b[^>]*\\bLevel=\"" + g.Def.LevelLimit + "\"[^>]*\\bQuality=\"" + GoodsQuality(g.Def.Index) + "\"[^>]*>");
+		List<int> suits = new List<int>();
+		foreach (Match su in Regex.Matches(SuitTable, "<Suit\\b([^>]*)>(.*?)</Suit>", RegexOptions.Singleline))
+			if (Regex.IsMatch(su.Groups[2].Value, "<Item\\b[^>]*\\bPos=\"" + g.Def.EquipType + "\""))
+				suits.Add(FgAttr(su.Groups[1].Value, "Index"));
+		int gold = FgAttr(cost.Value, "Gold"), stuff = FgAttr(cost.Value, "Stuffid"), count = FgAttr(cost.Value, "Stuffcount");
+		SrvGoods have = DeBag.Items.Find(x => x.Def.Index == stuff && x.Amount >= count);
+		MSGS2C_SUIT_RECAST a = new MSGS2C_SUIT_RECAST();
+		a.nGoodid = id;
+		if (!cost.Success || suits.Count == 0 || gold > role.Money || (count > 0 && have == null))
+		{
+			Program.Log("gate", role.Name + " can't smelt " + g.Def.Name);
+			conn.Send(a);
+			return true;
+		}
+		role.Money -= gold;
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
+		if (count > 0)
+			BagTake(have, count);
+		FG.Suit[id] = suits[fgRandom.Next(suits.Count)];
+		Program.Log("gate", role.Name + " smelts " + g.Def.Name + " into suit " + FG.Suit[id]);
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
+		a.nState = 1;
+		a.nSuitID = FG.Suit[id];
+		conn.Send(a);
+		return true;
+	}
+
+	// G4: 炼魂: 守护已激活, 龙纹点的下一级 (xml_other_dragongrain) 的等级、前置点、历练、金钱都够才升;
+	// 扣费后开始 (DRAGON_UPGRADE), 成功率 baseratio/10000, uplvtime 秒后结束 (DRAGON_UPGRADE_END)
+	bool DragonUpgrade(int id)
+	{
+		Match point = Regex.Match(File.ReadAllText(DataFile("xml_other_dragongrain")), "<Grain\\b[^>]*\\bid=\"" + id + "\"[^>]*>(.*?)</Grain>", RegexOptions.Singleline);
+		MatchCollection levels = Regex.Matches(point.Groups[1].Value, "<LevelInfo\\b([^>]*)>");
+		int lv, pre;
+		FG.Dragons.TryGetValue(id, out lv);
+		uint guard;
+		FG.HotKeys.TryGetValue(14, out guard);
+		string next = lv < levels.Count ? levels[lv].Groups[1].Value : null;
+		FG.Dragons.TryGetValue(FgAttr(next ?? "", "pretype"), out pre);
+		if (guard != 1 || next == null || FG.DragonUp != 0 || FgAttr(next, "playerlevel") > role.Level || pre < FgAttr(next, "prelevel")
+			|| FgAttr(next, "gold") > role.Money || FgAttr(next, "lilian") > role.LifeExp)
+		{
+			Program.Log("gate", role.Name + " can't raise dragon point " + id + " to " + (lv + 1));
+			return true;
+		}
+		role.Money -= FgAttr(next, "gold");
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
+		if (FgAttr(next, "lilian") > 0)
+		{
+			role.LifeExp -= FgAttr(next, "lilian");
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_LILIAN, role.LifeExp);
+		}
+		FG.DragonUp = id;
+		int secs = FgAttr(next, "uplvtime");
+		MSGS2C_DRAGON_UPGRADE a = new MSGS2C_DRAGON_UPGRADE();
+		a.nDragonID = id;
+		a.nCurLevel = lv;
+		a.nEndTime = (int)(SrvWorld.NowMs() / 1000) + secs;
+		conn.Send(a);
+		int newLevel = fgRandom.Next(10000) < FgAttr(next, "baseratio") ? lv + 1 : lv;
+		Action end = () =>
+		{
+			FG.DragonUp = 0;
+			FG.Dragons[id] = newLevel;
+			Program.Log("gate", role.Name + " dragon point " + id + " now " + newLevel);
+			MSGS2C_DRAGON_UPGRADE_END e = new MSGS2C_DRAGON_UPGRADE_END();
+			e.nDragonID = id;
+			e.nNewLevel = newLevel;
+			conn.Send(e);
+		};
+		if (secs <= 0)
+			end();
+		else
+			FG.DragonTimer = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed) end(); } }, null, secs * 1000, System.Threading.Timeout.Infinite);
+		return true;
+	}
+
+	/// <summary>锻造 (opttype 0, MakeGoodsIndex) / 进阶 (1, MakeGoodsIndex2, 要强化 +1 与 1 星) 所得的物品; 费用为原物品的 UpLevelGold</summary>
+	SrvGoodsDef MakeTarget(SrvGoods g, byte opttype)
+	{
+		SrvGoodsDef d;
+		GoodsTable.TryGetValue(FgAttr(GoodsRow(g.Def.Index), opttype == 0 ? "MakeGoodsIndex" : "MakeGoodsIndex2"), out d);
+		return d;
+	}
+
+	// F2: 查询锻造: 所得物品 (同 id, 同位置) 与费用, 不要材料
+	bool MakeInfo(MSGC2S_QUESTMACHININGINFO m)
+	{
+		SrvGoods g = FgGoods(m.goodid);
+		SrvGoodsDef target = g == null ? null : MakeTarget(g, m.opttype);
+		if (target == null)
+			return true;
+		SrvGoods made = new SrvGoods();
+		made.Id = g.Id;
+		made.Def = target;
+		made.Pos = g.Pos;
+		made.Amount = 1;
+		MSGS2C_MACHININGINFO a = new MSGS2C_MACHININGINFO();
+		a.opttype = m.opttype;
+		a.nSrcgoodid = g.Id;
+		a.nGoldNums = FgAttr(GoodsRow(g.Def.Index), "UpLevelGold");
+		a.nNeedLevel = a.nNeedStar = m.opttype;
+		a.data = new SrvBlob().Bytes(GoodsBlob(made)).Int(0).ToArray();
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	// F2: 锻造: 金钱够则扣费, 物品变成所得物品 (强化等级不保留时降 5 级), 回新物品
+	bool MakeGoods(MSGC2S_MACHININGGOODS m)
+	{
+		SrvGoods g = FgGoods(m.goodid);
+		SrvGoodsDef target = g == null ? null : MakeTarget(g, m.opttype);
+		int gold = g == null ? 0 : FgAttr(GoodsRow(g.Def.Index), "UpLevelGold");
+		MSGS2C_MACHININGRET a = new MSGS2C_MACHININGRET();
+		a.opttype = m.opttype;
+		a.data = new byte[0];
+		if (target == null || gold > role.Money || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)))
+		{
+			Program.Log("gate", role.Name + " can't forge " + m.goodid);
+			a.nState = 1;
+			conn.Send(a);
+			return true;
+		}
+		role.Money -= gold;
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
+		Program.Log("gate", role.Name + " forges " + g.Def.Name + " into " + target.Name);
+		g.Def = target;
+		if (!m.iskeep)
+			FG.Strengthen[g.Id] = Math.Max(0, StrengthenLevel(g.Id) - 5);
+		a.nState = 2;
+		a.data = StrengthenedBlob(g);
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	/// <summary>魔方 (镶嵌) 操作的结果: 客户端按 E_RESULT 读 msgtype, 按 InLayOperType 刷新窗口</summary>
+	void CubeResult(InLayOperType op)
+	{
+		MSGS2C_INLAY_RESULT a = new MSGS2C_INLAY_RESULT();
+		a.msgtype = (byte)E_RESULT.E_RESULT_OPSUCCEED;
+		a.nOperType = (byte)op;
+		conn.Send(a);
+	}
+
+	// F11: 宝石合成: 4 个同级宝石 + 高一级宝石的 ComposeGold (ComposeType 2 为元宝) 换 1 个高一级宝石; nNum 2 为全部合成
+	bool ComposeStone(MSGC2S_COMPOSESTONE m)
+	{
+		SrvGoodsDef from, to;
+		if (!GoodsTable.TryGetValue((int)m.nBasePropIndex, out from) || !GoodsTable.TryGetValue(FgAttr(GoodsRow(from.Index), "UpLevelID"), out to))
+			return true;
+		string row = GoodsRow(to.Index);
+		bool gem = FgAttr(row, "ComposeType") == 2;
+		int have = 0, cost = FgAttr(row, "ComposeGold");
+		foreach (SrvGoods g in DeBag.Items)
+			if (g.Def == from)
+				have += g.Amount;
+		int times = m.nNum == 2 ? have / 4 : 1;
+		if (cost > 0)
+			times = Math.Min(times, (gem ? role.Gem : role.Money) / cost);
+		if (times < 1 || have < 4 * times)
+		{
+			Program.Log("gate", role.Name + " can't compose " + from.Name);
+			return true;
+		}
+		if (gem)
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost * times);
+		else
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost * times);
+		for (int left = 4 * times; left > 0; )
+		{
+			SrvGoods g = DeBag.Items.Find(x => x.Def == from);
+			int n = Math.Min(left, g.Amount);
+			BagTake(g, n);
+			left -= n;
+		}
+		BagGive(DeBag, to, times, true);
+		Program.Log("gate", role.Name + " composes " + times + " " + to.Name);
+		CubeResult(InLayOperType.INLAYOPER_GOODSCOMPOSE);
+		return true;
+	}
+
+	// F12: 宝石转换: 同一转换组 (xml_other_goodstransform, 同级) 的宝石互换, 每个收目标宝石的 TransformGold; nNum 为个数
+	bool TransformStone(MSGC2S_TRANSFORMSTONE m)
+	{
+		SrvGoodsDef from, to;
+		bool sameGroup = false;
+		foreach (Match gr in Regex.Matches(File.ReadAllText(DataFile("xml_other_goodstransform")), "<Group\\b[^>]*>(.*?)</Group>", RegexOptions.Singleline))
+			sameGroup |= m.nSrcBasePropIndex != m.nTargetBasePropIndex && gr.Groups[1].Value.Contains("index=\"" + m.nSrcBasePropIndex + "\"") && gr.Groups[1].Value.Contains("index=\"" + m.nTargetBasePropIndex + "\"");
+		if (!sameGroup || !GoodsTable.TryGetValue((int)m.nSrcBasePropIndex, out from) || !GoodsTable.TryGetValue((int)m.nTargetBasePropIndex, out to))
+			return true;
+		int have = 0, cost = FgAttr(GoodsRow(to.Index), "TransformGold") * m.nNum;
+		foreach (SrvGoods g in DeBag.Items)
+			if (g.Def == from)
+				have += g.Amount;
+		if (m.nNum < 1 || have < m.nNum || cost > role.Money)
+		{
+			Program.Log("gate", role.Name + " can't transform " + from.Name);
+			return true;
+		}
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
+		for (int left = m.nNum; left > 0; )
+		{
+			SrvGoods g = DeBag.Items.Find(x => x.Def == from);
+			int n = Math.Min(left, g.Amount);
+			BagTake(g, n);
+			left -= n;
+		}
+		BagGive(DeBag, to, m.nNum, true);
+		Program.Log("gate", role.Name + " transforms " + m.nNum + " " + from.Name + " into " + to.Name);
+		CubeResult(InLayOperType.INLAYOPER_TYPE_TRANSFORM);
+		return true;
+	}
+
+	/// <summary>洗练表 (xml_other_goodsrecast): 按装备等级、星级、部位可洗出的属性与上限</summary>
+	List<int[]> RecastProps(SrvGoods g)
+	{
+		List<int[]> props = new List<int[]>();
+		Match row = Regex.Match(File.ReadAllText(DataFile("xml_other_goodsrecast")), "<GoodsRecast\\b[^>]*\\blevel=\"" + g.Def.LevelLimit + "\"[^>]*\\bsLevel=\"" + Star(g) + "\"[^>]*\\bequipType=\"" + g.Def.EquipType + "\"[^>]*>(.*?)</GoodsRecast>", RegexOptions.Singleline);
+		foreach (Match pr in Regex.Matches(row.Groups[1].Value, "<Property\\b[^>]*\\bname=\"(\\w+)\"[^>]*\\bValueMax=\"(\\d+)\""))
+			props.Add(new int[] { (int)Enum.Parse(typeof(EGOODS_ADDON_PRO), pr.Groups[1].Value), int.Parse(pr.Groups[2].Value) });
+		return props;
+	}
+
+	/// <summary>洗练的结果: 个数, 然后每条 (type, value[, 旧 value])</summary>
+	byte[] RefineData(List<int[]> props, List<int[]> old)
+	{
+		SrvBlob b = new SrvBlob().Int(props.Count);
+		foreach (int[] pr in props)
+		{
+			b.Int(pr[0]).Int(pr[1]);
+			if (old != null)
+				b.Int(old.Exists(o => o[0] == pr[0]) ? old.Find(o => o[0] == pr[0])[1] : 0);
+		}
+		return b.ToArray();
+	}
+
+	// F4: 查询洗练: 品质 2 以上的装备, 费用按装备等级 (100 金钱或 10 元宝每级), 当前的洗练属性
+	bool RecastInfo(uint id)
+	{
+		SrvGoods g = FgGoods(id);
+		if (g == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 || RecastProps(g).Count == 0)
+			return true;
+		List<int[]> refined;
+		FG.Refined.TryGetValue(id, out refined);
+		MSGS2C_RECASTINFO a = new MSGS2C_RECASTINFO();
+		a.ngoodid = id;
+		a.nGoldNums = 100 * g.Def.LevelLimit;
+		a.nGemNums = 10 * g.Def.LevelLimit;
+		a.nStar2GemNums = 20;
+		a.nStar3GemNums = 30;
+		a.nStar4GemNums = 40;
+		a.nStar5GemNums = 50;
+		a.data = RefineData(refined ?? new List<int[]>(), null);
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	// F4: 洗练: 扣金钱 (type 0) 或元宝, 每条属性在 1..上限 间重洗, 回预览 (新值, 旧值)
+	bool RecastGoods(MSGC2S_RECASTGOODS m)
+	{
+		SrvGoods g = FgGoods(m.goodid);
+		List<int[]> props = g == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 ? new List<int[]>() : RecastProps(g);
+		int cost = m.type == 0 ? 100 * (g == null ? 0 : g.Def.LevelLimit) : 10 * (g == null ? 0 : g.Def.LevelLimit);
+		MSGS2C_RECASTPRE a = new MSGS2C_RECASTPRE();
+		a.nGoodid = m.goodid;
+		a.data = new byte[0];
+		if (props.Count == 0 || cost > (m.type == 0 ? role.Money : role.Gem))
+		{
+			Program.Log("gate", role.Name + " can't refine " + m.goodid);
+			conn.Send(a);
+			return true;
+		}
+		if (m.type == 0)
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
+		else
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost);
+		foreach (int[] pr in props)
+			pr[1] = 1 + fgRandom.Next(pr[1]);
+		List<int[]> old;
+		FG.Refined.TryGetValue(g.Id, out old);
+		FG.RefinePending = props;
+		FG.RefineItem = g.Id;
+		Program.Log("gate", role.Name + " refines " + g.Def.Name);
+		a.nState = 1;
+		a.data = RefineData(props, old ?? new List<int[]>());
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	// F4: 替换 (type 1): 预览的属性成为装备的洗练属性, 下发物品的新属性; 否则放弃预览
+	bool RecastSure(byte type)
+	{
+		SrvGoods g = FgGoods(FG.RefineItem);
+		if (type != 1 || g == null || FG.RefinePending == null)
+		{
+			FG.RefinePending = null;
+			return true;
+		}
+		FG.Refined[g.Id] = FG.RefinePending;
+		FG.RefinePending = null;
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
+		MSGS2C_RECASTRET a = new MSGS2C_RECASTRET();
+		a.nState = 1;
+		a.nGoodsid = (int)g.Id;
+		conn.Send(a);
+		return true;
+	}
+
+	/// <summary>装备的洗练星级: 升过的, 否则物品表的 EGAP_RANDOMPROP_CLASS</summary>
+	int Star(SrvGoods g)
+	{
+		int star;
+		if (FG.Stars.TryGetValue(g.Id, out star))
+			return star;
+		int[] a = g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS);
+		return a == null ? 0 : a[1];
+	}
+
+	// F5: 升星: 下一星 (至多 5) 要 10 × 星级个元宝, 且洗练表有那一星; 扣元宝后升星, 下发物品与升星结果
+	bool AddStar(MSGC2S_RECASTUPGRADESTARGOODS m)
+	{
+		SrvGoods g = FgGoods(m.goodid);
+		if (g == null || m.slevel != Star(g) + 1 || m.slevel > 5 || 10 * m.slevel > role.Gem)
+			return true;
+		FG.Stars[g.Id] = m.slevel;
+		if (RecastProps(g).Count == 0)
+		{
+			FG.Stars[g.Id] = m.slevel - 1;
+			return true;
+		}
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= 10 * m.slevel);
+		Program.Log("gate", role.Name + " raises " + g.Def.Name + " to star " + m.slevel);
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
+		List<int[]> refined;
+		if (!FG.Refined.TryGetValue(g.Id, out refined))
+			refined = new List<int[]>();
+		MSGS2C_RECASTUPGRADESTARTRET a = new MSGS2C_RECASTUPGRADESTARTRET();
+		a.nState = 1;
+		a.nGoodid = g.Id;
+		a.nSLevel = m.slevel;
+		a.nGoldNums = 100 * g.Def.LevelLimit;
+		a.nGemNums = 10 * g.Def.LevelLimit;
+		a.data = new SrvBlob().Bytes(RefineData(refined, null)).Bytes(RefineData(new List<int[]>(), refined)).ToArray();
+		a.num = a.data.Length;
+		conn.Send(a);
+		return true;
+	}
+
+	// F7: 镶嵌: 装备已开的孔 (物品表 EGAP_INLAY_OPEN_HOLE) 里第一个空孔放入宝石, 同类宝石 (StoneType) 只能一颗;
+	// 收宝石的 InlayGold, 宝石从背包拿走, 下发装备的新属性
+	bool InlayStone(MSGC2S_INLAYSTONE m)
+	{
+		SrvGoods g = FgGoods(m.nEquipID), stone = DeBag.Find(m.nStoneID);
+		if (g == null || stone == null || g.Def.Type != 2 || stone.Def.UseType != 6)
+			return true;
+		int[] holes;
+		if (!FG.Holes.TryGetValue(g.Id, out holes))
+			FG.Holes[g.Id] = holes = new int[5];
+		int free = Array.IndexOf(holes, 0), cost = FgAttr(GoodsRow(stone.Def.Index), "InlayGold"), kind = FgAttr(GoodsRow(stone.Def.Index), "StoneType");
+		if (free < 0 || free >= OpenHoles(g) || cost > role.Money || Array.Exists(holes, h => h != 0 && FgAttr(GoodsRow(h), "StoneType") == kind))
+		{
+			Program.Log("gate", role.Name + " can't inlay " + stone.Def.Name + " into " + g.Def.Name);
+			return true;
+		}
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
+		holes[free] = stone.Def.Index;
+		BagTake(stone, 1);
+		Program.Log("gate", role.Name + " inlays " + stone.Def.Name + " into " + g.Def.Name + " hole " + (free + 1));
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
+		CubeResult(InLayOperType.INLAYOPER_TYPE_INLAY);
+		return true;
+	}
+
+	// F9: 摘除: 孔 (1 起) 里的宝石回到背包, 收宝石的 UnInlayGold, 下发装备的新属性
+	bool ExtirStone(MSGC2S_EXTIRSTONE m)
+	{
+		SrvGoods g = FgGoods(m.nEquipID);
+		int[] holes;
+		SrvGoodsDef stone = null;
+		if (g != null && FG.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length)
+			GoodsTable.TryGetValue(holes[m.nHolePos - 1], out stone);
+		int cost = stone == null ? 0 : FgAttr(GoodsRow(stone.Index), "UnInlayGold");
+		if (stone == null || cost > role.Money || DeBag.FreePos(DeBag.Items, DeBag.Size) < 0)
+		{
+			Program.Log("gate", role.Name + " can't take a gem out of hole " + m.nHolePos);
+			return true;
+		}
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
+		FG.Holes[g.Id][m.nHolePos - 1] = 0;
+		BagGive(DeBag, stone, 1, true);
+		Program.Log("gate", role.Name + " takes " + stone.Name + " out of " + g.Def.Name);
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
+		CubeResult(InLayOperType.INLAYOPER_TYPE_UNINLAY);
+		return true;
+	}
+
+	// F10: 升级孔里的宝石: 背包里再有 3 个同样的宝石, 收宝石的 UpLevelGold, 孔里换成高一级的宝石 (UpLevelID)
+	bool UpgradeStone(MSGC2S_UPGRADESTONE m)
+	{
+		SrvGoods g = FgGoods(m.nEquipID);
+		int[] holes;
+		SrvGoodsDef from = null, to = null;
+		if (g != null && FG.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length && GoodsTable.TryGetValue(holes[m.nHolePos - 1], out from))
+			GoodsTable.TryGetValue(FgAttr(GoodsRow(from.Index), "UpLevelID"), out to);
+		int have = 0, cost = from == null ? 0 : FgAttr(GoodsRow(from.Index), "UpLevelGold");
+		foreach (SrvGoods s in DeBag.Items)
+			if (s.Def == from)
+				have += s.Amount;
+		if (to == null || have < 3 || cost > role.Money)
+		{
+			Program.Log("gate", role.Name + " can't upgrade the gem in hole " + m.nHolePos);
+			return true;
+		}
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
+		for (int left = 3; left > 0; )
+		{
+			SrvGoods s = DeBag.Items.Find(x => x.Def == from);
+			int n = Math.Min(left, s.Amount);
+			BagTake(s, n);
+			left -= n;
+		}
+		FG.Holes[g.Id][m.nHolePos - 1] = to.Index;
+		Program.Log("gate", role.Name + " upgrades the gem in " + g.Def.Name + " to " + to.Name);
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
+		CubeResult(InLayOperType.INLAYOPER_TYPE_COMPOSE);
+		return true;
+	}
+
+	/// <summary>装备打开的孔: 打过孔的, 否则物品表的 EGAP_INLAY_OPEN_HOLE</summary>
+	int OpenHoles(SrvGoods g)
+	{
+		int open;
+		if (FG.Opened.TryGetValue(g.Id, out open))
+			return open;
+		int[] a = g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE);
+		return a == null ? 0 : a[1];
+	}
+
+	// F8: 打孔: 打开下一个孔 (不超过 EGAP_INLAY_MAX_HOLE), 用打孔锥 (xml_other_goodsinlay 该孔的 cotnum 个)
+	bool PunchHole(MSGC2S_PUNCHHOLE m)
+	{
+		SrvGoods g = FgGoods(m.nEquipID);
+		int[] max = g == null ? null : g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_MAX_HOLE);
+		MatchCollection costs = Regex.Matches(File.ReadAllText(DataFile("xml_other_goodsinlay")), "<Cost\\b([^>]*)>");
+		int need = m.nHolePos >= 1 && m.nHolePos <= costs.Count ? FgAttr(costs[m.nHolePos - 1].Groups[1].Value, "cotnum") : 0, have = 0;
+		foreach (SrvGoods s in DeBag.Items)
+			if (s.Def.Name == "打孔锥")
+				have += s.Amount;
+		if (max == null || m.nHolePos != OpenHoles(g) + 1 || m.nHolePos > max[1] || need == 0 || have < need)
+		{
+			Program.Log("gate", role.Name + " can't open hole " + m.nHolePos);
+			return true;
+		}
+		for (int left = need; left > 0; )
+		{
+			SrvGoods s = DeBag.Items.Find(x => x.Def.Name == "打孔锥");
+			int n = Math.Min(left, s.Amount);
+			BagTake(s, n);
+			left -= n;
+		}
+		FG.Opened[g.Id] = m.nHolePos;
+		Program.Log("gate", role.Name + " opens hole " + m.nHolePos + " of " + g.Def.Name);
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
+		CubeResult(InLayOperType.INLAYOPER_TYPE_INLAY);
+		return true;
 	}
 }

@@ -103,6 +103,7 @@ public partial class SrvGate
 			for (int t = 1; t <= 3; t++)
 				SendRelationList(t);
 			SendMailList();
+			SendEverQuests();
 		}
 		if (package == CMD.MSG_C2LOGIC_BASEMSG && type == (byte)stMessageGameServerToClient.MSGC2S_RUNSCRIPT)
 			handled = RunScript(SrvWorld.Text(MySerializer.Deserialize<MSGC2S_RUNSCRIPT>(body).szContent));
@@ -121,6 +122,10 @@ public partial class SrvGate
 			handled = MailMsg(type, body);
 		else if (package == (byte)stMessageGameServerToClient.MOVE_ROLEQUEST)
 			handled = QuestMsg(type, body);
+		else if (package == 3)	//MSG2PACKAGE.ID_MSG_TEAM
+			handled = TeamMsg(type, body);
+		else if (package == 84)	//MSGC2S_PRE: 神器活动 (特殊任务)
+			handled = EverQuestMsg(type, body);
 	}
 
 	// ---------------- H: quests & NPCs ----------------
@@ -312,6 +317,7 @@ public partial class SrvGate
 					o.nQuestID = q.Def.Id;
 					conn.Send(o);
 					SendMoneyHI();
+					SendEverQuestChange();
 					Program.Log("gate", role.Name + " hands in quest " + q.Def.Group + "/" + q.Def.Id);
 					return true;
 				}
@@ -349,6 +355,129 @@ public partial class SrvGate
 				}
 		}
 		return false;
+	}
+
+	// ---------------- H8: artifact event ("EverQuest"): quests counted from the role's quest log ----------------
+
+	public const int EVERQUEST_ID = 1;
+	/// <summary>活动任务: (任务 id, 描述, 须完成的任务组/任务, 奖励物品原始名, 数量)</summary>
+	static readonly object[][] EverQuests = { new object[] { 1, "Hand in Meet the Elder", 1, 1, "hp_potion_small", 3 } };
+	const string EVERQUEST_TOTAL = "mp_potion_small";
+	static readonly Dictionary<uint, HashSet<int>> everClaimed = new Dictionary<uint, HashSet<int>>();
+
+	HashSet<int> EverClaimed
+	{
+		get
+		{
+			HashSet<int> c;
+			if (!everClaimed.TryGetValue(role.Id, out c))
+				everClaimed[role.Id] = c = new HashSet<int>();
+			return c;
+		}
+	}
+
+	/// <summary>状态: 1 未完成, 2 可领, 3 已领 (0 为总奖励)</summary>
+	byte EverState(object[] q)
+	{
+		if (EverClaimed.Contains((int)q[0]))
+			return 3;
+		return (byte)(HI.Done.Contains(QKey((int)q[2], (int)q[3])) ? 2 : 1);
+	}
+
+	byte EverTotalState()
+	{
+		if (EverClaimed.Contains(0))
+			return 3;
+		foreach (object[] q in EverQuests)
+			if (EverState(q) != 3)
+				return 1;
+		return 2;
+	}
+
+	static EverQuestTotalRewards[] EverGoods(string name, int n)
+	{
+		EverQuestTotalRewards[] g = new EverQuestTotalRewards[6];
+		for (int i = 0; i < g.Length; i++)
+			g[i] = new EverQuestTotalRewards();
+		g[0].nGoodsIndex = GoodsByName(name).Index;
+		g[0].nGoodsNum = n;
+		return g;
+	}
+
+	void SendEverQuests()
+	{
+		MSGS2C_PRE_SPECIALQUESTLIST l = new MSGS2C_PRE_SPECIALQUESTLIST();
+		l.nID = EVERQUEST_ID;
+		l.szTitle = "Artifact Hunt";
+		l.szDesc = "This week";
+		l.nTotalRewardsState = EverTotalState();
+		l.goods = EverGoods(EVERQUEST_TOTAL, 2);
+		List<EverQuestList> qs = new List<EverQuestList>();
+		foreach (object[] q in EverQuests)
+		{
+			EverQuestList e = new EverQuestList();
+			e.nQuestID = (int)q[0];
+			e.nFinalValue = 1;
+			e.nState = EverState(q);
+			e.nCurValue = e.nState == 1 ? 0 : 1;
+			e.szQuestDesc = (string)q[1];
+			e.szGetDesc = "Quests of Elder Wang";
+			e.szRewardDesc = q[5] + " x " + q[4];
+			e.goods = EverGoods((string)q[4], (int)q[5]);
+			qs.Add(e);
+		}
+		l.data = qs.ToArray();
+		l.num = l.data.Length;
+		conn.Send(l);
+	}
+
+	void SendEverQuestChange()
+	{
+		foreach (object[] q in EverQuests)
+		{
+			MSGS2C_PRE_SPECIALQUEST_CHANGENOTIFY n = new MSGS2C_PRE_SPECIALQUEST_CHANGENOTIFY();
+			n.nID = EVERQUEST_ID;
+			n.nQuestID = (int)q[0];
+			n.nFinalValue = 1;
+			n.nState = EverState(q);
+			n.nCurValue = n.nState == 1 ? 0 : 1;
+			conn.Send(n);
+		}
+		MSGS2C_PRE_SPECIALQUEST_TOTALREWARDSSTATE t = new MSGS2C_PRE_SPECIALQUEST_TOTALREWARDSSTATE();
+		t.nID = EVERQUEST_ID;
+		t.nTotalRewardsState = EverTotalState();
+		conn.Send(t);
+	}
+
+	bool EverQuestMsg(byte type, byte[] body)
+	{
+		string goods = null;
+		int n = 0, id;
+		if (type == 2)	//MSGC2S_PRE_SPECIALQUEST_GETREWARD: 可领的任务奖励
+		{
+			id = MySerializer.Deserialize<MSGC2S_PRE_SPECIALQUEST_GETREWARD>(body).nQuestID;
+			object[] q = Array.Find(EverQuests, x => (int)x[0] == id);
+			if (q == null || EverState(q) != 2)
+				return true;
+			goods = (string)q[4];
+			n = (int)q[5];
+		}
+		else if (type == 3)	//MSGC2S_PRE_SPECIALQUEST_GETTOTALREWARD: 全部领完后的总奖励
+		{
+			id = 0;
+			if (EverTotalState() != 2)
+				return true;
+			goods = EVERQUEST_TOTAL;
+			n = 2;
+		}
+		else
+			return false;
+		if (BagGive(DeBag, GoodsByName(goods), n, true) == n)
+			return true;	//背包满
+		EverClaimed.Add(id);
+		SendEverQuestChange();
+		Program.Log("gate", role.Name + " claims artifact reward " + id);
+		return true;
 	}
 
 	// ---------------- I: chat ----------------
@@ -407,7 +536,189 @@ public partial class SrvGate
 	/// <summary>队伍成员 (在线); 无队伍时为空</summary>
 	static List<SrvGate> TeamOf(SrvGate g)
 	{
-		return new List<SrvGate>();
+		List<SrvGate> list = new List<SrvGate>();
+		SrvTeam t;
+		if (teams.TryGetValue(g.role.Id, out t))
+			foreach (uint id in t.Members)
+			{
+				SrvGate o;
+				if (online.TryGetValue(id, out o) && !o.conn.Closed)
+					list.Add(o);
+			}
+		return list;
+	}
+
+	// ---------------- I14-I16: team ----------------
+
+	public class SrvTeam
+	{
+		public uint Leader;
+		public readonly List<uint> Members = new List<uint>();
+	}
+	static readonly Dictionary<uint, SrvTeam> teams = new Dictionary<uint, SrvTeam>();
+	/// <summary>待答复: (被邀请者/队长, 邀请者/申请者)</summary>
+	static readonly HashSet<KeyValuePair<uint, uint>> invites = new HashSet<KeyValuePair<uint, uint>>(), asks = new HashSet<KeyValuePair<uint, uint>>();
+
+	static void SendHI(uint id, object msg)
+	{
+		SrvGate g;
+		if (online.TryGetValue(id, out g) && !g.conn.Closed)
+			g.conn.Send(msg);
+	}
+
+	static void SendTeamList(SrvTeam t)
+	{
+		MSGS2C_ADDTEAMMEMBERLIST l = new MSGS2C_ADDTEAMMEMBERLIST();
+		l.dwLeaderID = t.Leader;
+		List<TeamMember> ms = new List<TeamMember>();
+		foreach (uint id in t.Members)
+		{
+			SrvAccount owner;
+			SrvRole r = FindRoleById(id, out owner);
+			SrvGate g;
+			TeamMember m = new TeamMember();
+			m.szName = r.Name;
+			m.dwUserID = r.Id;
+			m.headid = r.Head;
+			m.dwCamp = r.Country;
+			m.dwGender = r.Gender;
+			m.dwOccupation = r.Occupation;
+			m.byLevel = (byte)r.Level;
+			m.byOnline = (byte)(online.TryGetValue(id, out g) && !g.conn.Closed ? 1 : 0);
+			ms.Add(m);
+		}
+		l.data = ms.ToArray();
+		l.num = (byte)l.data.Length;
+		foreach (uint id in t.Members)
+			SendHI(id, l);
+	}
+
+	/// <summary>入队: who 加入 leader 的队伍 (无队伍则新建)</summary>
+	static void JoinTeam(uint leader, uint who)
+	{
+		SrvTeam t;
+		if (!teams.TryGetValue(leader, out t))
+		{
+			t = new SrvTeam { Leader = leader };
+			t.Members.Add(leader);
+			teams[leader] = t;
+		}
+		if (t.Members.Count >= 4 || teams.ContainsKey(who))
+			return;
+		t.Members.Add(who);
+		teams[who] = t;
+		SendTeamList(t);
+	}
+
+	/// <summary>离队/被踢: 通知全队; 剩一人则解散</summary>
+	static void LeaveTeam(uint who)
+	{
+		SrvTeam t;
+		if (!teams.TryGetValue(who, out t))
+			return;
+		MSGS2C_DELETETEAMMEMBER d = new MSGS2C_DELETETEAMMEMBER();
+		d.id = who;
+		foreach (uint id in t.Members)
+			SendHI(id, d);
+		t.Members.Remove(who);
+		teams.Remove(who);
+		if (t.Members.Count == 1)
+		{
+			MSGS2C_DELETETEAM x = new MSGS2C_DELETETEAM();
+			x.id = t.Members[0];
+			SendHI(t.Members[0], x);
+			teams.Remove(t.Members[0]);
+		}
+		else if (t.Leader == who)
+			ChangeLeader(t, t.Members[0]);
+	}
+
+	static void ChangeLeader(SrvTeam t, uint to)
+	{
+		t.Leader = to;
+		MSGS2C_CHANGETEAMLEADER c = new MSGS2C_CHANGETEAMLEADER();
+		c.nNewLeaderID = to;
+		foreach (uint id in t.Members)
+			SendHI(id, c);
+	}
+
+	/// <summary>from 邀请 to 入队 (from 为队长或无队伍), 或 from 申请加入 to 的队伍</summary>
+	static bool Invite(SrvRole from, SrvRole to, bool ask)
+	{
+		SrvTeam t;
+		if (to == null || to == from || teams.ContainsKey(ask ? from.Id : to.Id))
+			return false;
+		if (!ask && teams.TryGetValue(from.Id, out t) && t.Leader != from.Id)
+			return false;
+		if (ask && teams.TryGetValue(to.Id, out t) && t.Leader != to.Id)
+			return false;
+		(ask ? asks : invites).Add(new KeyValuePair<uint, uint>(to.Id, from.Id));
+		if (ask)
+		{
+			MSGS2C_QUESTIFAGREED2LETMEIN q = new MSGS2C_QUESTIFAGREED2LETMEIN();
+			q.dwReqUserID = from.Id;
+			q.szName = from.Name;
+			SendHI(to.Id, q);
+		}
+		else
+		{
+			MSGS2C_QUESTIFAGREED2JOINTEAM q = new MSGS2C_QUESTIFAGREED2JOINTEAM();
+			q.dwReqUserID = from.Id;
+			q.szName = from.Name;
+			SendHI(to.Id, q);
+		}
+		return true;
+	}
+
+	bool TeamMsg(byte type, byte[] body)
+	{
+		SrvTeam t;
+		bool leader = teams.TryGetValue(role.Id, out t) && t.Leader == role.Id;
+		SrvAccount owner;
+		switch (type)
+		{
+			case 7:	//MSGC2S_INVITE2TEAM
+				Invite(role, FindRoleIn(ticket.Zone.zoneid, SrvWorld.Text(MySerializer.Deserialize<MSGC2S_INVITE2TEAM>(body).szName), out owner), false);
+				return true;
+			case 8:	//MSGC2S_REQUESTJOINTEAM
+				{
+					MSGC2S_REQUESTJOINTEAM m = MySerializer.Deserialize<MSGC2S_REQUESTJOINTEAM>(body);
+					Invite(role, FindRoleById(m.dwBeReqUserID, out owner), true);
+					return true;
+				}
+			case 9:	//MSGC2S_ANSWERINVITE2TEAM: 同意则入邀请者的队伍
+				{
+					MSGC2S_ANSWERINVITE2TEAM m = MySerializer.Deserialize<MSGC2S_ANSWERINVITE2TEAM>(body);
+					if (invites.Remove(new KeyValuePair<uint, uint>(role.Id, m.dwReqUserID)) && m.bAgreed == 1)
+						JoinTeam(m.dwReqUserID, role.Id);
+					return true;
+				}
+			case 10:	//MSGC2S_ANSWERREQUESTJOINTEAM: 队长同意则申请者入队
+				{
+					MSGC2S_ANSWERREQUESTJOINTEAM m = MySerializer.Deserialize<MSGC2S_ANSWERREQUESTJOINTEAM>(body);
+					if (asks.Remove(new KeyValuePair<uint, uint>(role.Id, m.dwReqUserID)) && m.bAgreed == 1 && (leader || t == null))
+						JoinTeam(role.Id, m.dwReqUserID);
+					return true;
+				}
+			case 4:	//MSGC2S_LEAVETEAM
+				LeaveTeam(role.Id);
+				return true;
+			case 3:	//MSGC2S_KICKFROMTEAM: 队长踢人
+				{
+					uint id = MySerializer.Deserialize<MSGC2S_KICKFROMTEAM>(body).dwUserID;
+					if (leader && id != role.Id && t.Members.Contains(id))
+						LeaveTeam(id);
+					return true;
+				}
+			case 6:	//MSGC2S_CHANGELEADER
+				{
+					uint id = MySerializer.Deserialize<MSGC2S_CHANGELEADER>(body).dwUserID;
+					if (leader && id != role.Id && t.Members.Contains(id))
+						ChangeLeader(t, id);
+					return true;
+				}
+		}
+		return false;
 	}
 
 	// ---------------- I: friends, blacklist, enemies ----------------
@@ -459,7 +770,7 @@ public partial class SrvGate
 		f.camp = r.Country;
 		f.mapid = (uint)r.MapId;
 		SrvGate g;
-		f.bLine = (byte)(online.TryGetValue(r.Id, out g) && !g.conn.Closed ? 1 : 0);
+		f.bLine = (byte)(online.TryGetValue(r.Id, out g) && !g.conn.Closed || acted.Contains(r.Id) ? 1 : 0);
 		return f;
 	}
 
@@ -488,6 +799,40 @@ public partial class SrvGate
 		rm.nType = type;
 		rm.id = id;
 		conn.Send(rm);
+	}
+
+	public const int RELATION_MOVE_GEMS = 10;	//传送到好友/仇人身边的价格
+
+	/// <summary>传送到名单里在线的角色所在的地图与位置, 收元宝</summary>
+	void MoveToRelation(int type, uint id)
+	{
+		SrvAccount owner;
+		SrvRole r = FindRoleById(id, out owner);
+		if (r == null || !Relation(type).Contains(id) || Info(r, owner).bLine == 0)
+			return;
+		if (role.Gem < RELATION_MOVE_GEMS)
+		{
+			Notify(160605);	//元宝不足
+			return;
+		}
+		role.Gem -= RELATION_MOVE_GEMS;
+		MSGS2C_SCRIPT_CHANGE_PRO g = new MSGS2C_SCRIPT_CHANGE_PRO();
+		g.nTragType = (int)AroundRoleType.PLAYER;
+		g.nTragetID = (int)role.Id;
+		g.nProType = (int)NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM;
+		g.nProValue = role.Gem;
+		conn.Send(g);
+		role.MapId = r.MapId;
+		role.X = r.X + 1;
+		role.Z = r.Z;
+		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = role.MapId;
+		enter.nMaxLevelControl = 200;
+		enter.fX = role.X;
+		enter.fZ = role.Z;
+		enter.occupationcountry = role.Country;
+		conn.Send(enter);
+		Program.Log("gate", role.Name + " moves to " + r.Name + " on map " + role.MapId + " for " + RELATION_MOVE_GEMS + " gems");
 	}
 
 	bool RelationMsg(byte type, byte[] body)
@@ -526,12 +871,17 @@ public partial class SrvGate
 					RemoveRelation(m.nType, m.id);
 					return true;
 				}
-			case 3:	//MSGC2S_NRELATION_CHECK: 名字存在且在线时回名字 (私聊)
+			case 4:	//MSGC2S_NRELATION_REVENGEMOVE: 传送到仇人身边
+			case 6:	//MSGC2S_NRELATION_FRIENDMOVE: 传送到好友身边
+				MoveToRelation(type == 4 ? 3 : 1, type == 4 ? MySerializer.Deserialize<MSGC2S_NRELATION_REVENGEMOVE>(body).id : MySerializer.Deserialize<MSGC2S_NRELATION_FRIENDMOVE>(body).id);
+				return true;
+			case 3:	//MSGC2S_NRELATION_CHECK: 本区有此角色时回其名字 (私聊)
 				{
 					MSGC2S_NRELATION_CHECK m = MySerializer.Deserialize<MSGC2S_NRELATION_CHECK>(body);
-					SrvGate to = Online(SrvWorld.Text(m.strname));
+					SrvAccount owner;
+					SrvRole to = FindRoleIn(ticket.Zone.zoneid, SrvWorld.Text(m.strname), out owner);
 					MSGS2C_NRELATION_CHECK c = new MSGS2C_NRELATION_CHECK();
-					c.strname = to == null ? string.Empty : to.role.Name;
+					c.strname = to == null ? string.Empty : to.Name;
 					conn.Send(c);
 					return true;
 				}
@@ -656,6 +1006,64 @@ public partial class SrvGate
 		conn.Send(gold);
 	}
 
+	/// <summary>GM: 服务器替本区的另一角色 (不在本连接上) 对自己行动: addfriend 加自己为好友, kill 击杀自己,
+	/// say 在世界频道说话, invite 邀请自己入队, join 申请加入自己的队伍</summary>
+	/// <summary>由服务器代为行动的角色 (算作在线)</summary>
+	static readonly HashSet<uint> acted = new HashSet<uint>();
+
+	string ActAs(string name, string act, string rest)
+	{
+		SrvAccount owner;
+		SrvRole r = FindRoleIn(ticket.Zone.zoneid, name, out owner);
+		if (r == null || r == role)
+			return "no such role: " + name;
+		acted.Add(r.Id);
+		switch (act)
+		{
+			case "addfriend":
+				{
+					SrvRoleHI o;
+					if (!hiState.TryGetValue(r.Id, out o))
+						hiState[r.Id] = o = new SrvRoleHI();
+					List<uint> l;
+					if (!o.Relations.TryGetValue(1, out l))
+						o.Relations[1] = l = new List<uint>();
+					if (!l.Contains(role.Id))
+						l.Add(role.Id);
+					MSGS2C_NRELATION_BEADDNOTIFY n = new MSGS2C_NRELATION_BEADDNOTIFY();
+					n.nType = 1;
+					n.szName = r.Name;
+					conn.Send(n);
+					break;
+				}
+			case "kill":
+				{
+					MSGS2C_ENEMYATTACK k = new MSGS2C_ENEMYATTACK();
+					k.szName = r.Name;
+					conn.Send(k);
+					break;
+				}
+			case "say":
+				{
+					MSGS2C_NEWCHAT c = ChatFrom((int)ECHATTYPE.CHAT_WORLD, string.Empty, CONST.MyEncoding.GetBytes(rest));
+					c.nSenderID = (int)r.Id;
+					c.nSenderCamp = r.Country;
+					c.strSenderName = r.Name;
+					foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+						g.conn.Send(c);
+					break;
+				}
+			case "invite":
+			case "join":
+				if (!Invite(r, role, act == "join"))
+					return "refused";
+				break;
+			default:
+				return "unknown action: " + act;
+		}
+		return r.Name + " " + act;
+	}
+
 	/// <summary>GM 脚本: addmoney N; 结果以系统频道消息回给 GM</summary>
 	bool RunScript(string line)
 	{
@@ -668,6 +1076,32 @@ public partial class SrvGate
 			SendMoneyHI();
 			result = "money " + role.Money;
 		}
+		else if (w.Length == 2 && w[0].Equals("addgem", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n))
+		{
+			role.Gem = Math.Max(0, role.Gem + n);
+			MSGS2C_SCRIPT_CHANGE_PRO gem = new MSGS2C_SCRIPT_CHANGE_PRO();
+			gem.nTragType = (int)AroundRoleType.PLAYER;
+			gem.nTragetID = (int)role.Id;
+			gem.nProType = (int)NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM;
+			gem.nProValue = role.Gem;
+			conn.Send(gem);
+			result = "gems " + role.Gem;
+		}
+		else if (w.Length == 3 && w[0].Equals("give", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[2], out n) && n > 0 && GoodsByName(w[1]) != null)
+		{
+			//物品入包, 再弹出"获得物品"框 (脚本的 GETGOODSTIP)
+			SrvGoodsDef def = GoodsByName(w[1]);
+			int got = n - BagGive(DeBag, def, n, true);
+			MSGS2C_SCRIPT_GETGOODSTIP tip = new MSGS2C_SCRIPT_GETGOODSTIP();
+			tip.szTitle = "GM";
+			tip.data = new ServerShowGood[] { new ServerShowGood { nGoodsIndex = def.Index, nGoodsNum = got } };
+			tip.num = tip.data.Length;
+			if (got > 0)
+				conn.Send(tip);
+			result = "given " + got + " " + def.Name;
+		}
+		else if (w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase))
+			result = ActAs(w[1], w[2].ToLowerInvariant(), line.Substring(line.IndexOf(w[2]) + w[2].Length).Trim());
 		else
 			result = "unknown command: " + line;
 		Program.Log("gate", role.Name + " runs script '" + line + "': " + result);

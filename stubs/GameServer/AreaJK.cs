@@ -55,10 +55,25 @@ public partial class SrvGate
 	//邀请: 被邀请者 -> (军团, 邀请者); 不在线则在其下次进入时送达
 	static readonly Dictionary<uint, KeyValuePair<uint, uint>> familyInvites = new Dictionary<uint, KeyValuePair<uint, uint>>();
 	static uint nextFamily = 1;
+	//祈福: 角色 -> (日, 当日已祈福的类型)
+	static readonly Dictionary<uint, KeyValuePair<int, HashSet<byte>>> familyPrays = new Dictionary<uint, KeyValuePair<int, HashSet<byte>>>();
+	//军团领地: 在领地里的角色; 军团 -> (日, 当日已召唤的首领)
+	public const int FAMILY_REGION_MAP = 3001;
+	static readonly HashSet<uint> inFamilyRegion = new HashSet<uint>();
+	static readonly Dictionary<uint, KeyValuePair<int, HashSet<uint>>> familyBosses = new Dictionary<uint, KeyValuePair<int, HashSet<uint>>>();
+	static readonly string[] prayVars = { "FamilyPrayCount_Free_Day", "FamilyPrayCount_Vip1_Day", "FamilyPrayCount_Vip3_Day" };
 
 	static T NewMsg<T>()
 	{
 		return (T)Activator.CreateInstance(typeof(T), true);
+	}
+
+	static MSGS2C_UPDATESCRIPTVAR FamilyVar(string name, bool set)
+	{
+		MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
+		v.szVarName = name;
+		v.szValue = set ? "1" : "0";
+		return v;
 	}
 
 	static SrvFamily FamilyOf(uint roleId)
@@ -261,13 +276,14 @@ public partial class SrvGate
 		Program.Log("gate", "union '" + f.Name + "' dissolved");
 	}
 
-	//进入世界后的第一条逻辑消息: 送上军团信息与离线时收到的邀请
+	//进入世界后的第一条逻辑消息: 送上军团信息
 	void FamilyGreet()
 	{
 		SrvConn was;
 		if (familyOnline.TryGetValue(role.Id, out was) && was == conn)
 			return;
 		familyOnline[role.Id] = conn;
+		inFamilyRegion.Remove(role.Id);
 		SrvFamily f = FamilyOf(role.Id);
 		if (f != null)
 		{
@@ -275,11 +291,11 @@ public partial class SrvGate
 			SrvFamilyMember me = f.Member(role.Id);
 			if (me.Job != JOB_MASS && f.Applicants.Count > 0)
 				conn.Send(ApplyList(f));
-			return;
 		}
-		KeyValuePair<uint, uint> inv;
-		if (familyInvites.TryGetValue(role.Id, out inv))
-			SendInvite(inv.Key, inv.Value);
+		KeyValuePair<int, HashSet<byte>> done;
+		if (familyPrays.TryGetValue(role.Id, out done) && done.Key == (int)(SrvWorld.NowMs() / 86400000))
+			foreach (byte t in done.Value)
+				conn.Send(FamilyVar(prayVars[t - 1], true));
 	}
 
 	void SendInvite(uint familyId, uint inviterId)
@@ -334,6 +350,30 @@ public partial class SrvGate
 	partial void AreaJK(byte package, byte[] body, ref bool handled)
 	{
 		FamilyGreet();
+		//资源加载完 (主场景已起): 送上离线时收到的邀请
+		KeyValuePair<uint, uint> inv;
+		if (package == CMD.MSG_C2LOGIC_BASEMSG && body.Length >= 15 && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT && FamilyOf(role.Id) == null && familyInvites.TryGetValue(role.Id, out inv))
+			SendInvite(inv.Key, inv.Value);
+		if (package == 77 && body.Length > 14 && (body[14] == 13 || body[14] == 15))
+		{
+			handled = true;
+			FamilyBoss(body[14] == 13 ? MySerializer.Deserialize<MSGC2S_MISC_CALLUPFAMILYBOSS>(body).nBossType : 0);
+			return;
+		}
+		if (package == 82 && body.Length > 14 && (body[14] == 1 || body[14] == 10))
+		{
+			//MSGC2S_FVF_QUERYINFO / QUERYCONWINTIMES: 这里没有打过商会战, 城无主, 无官职, 连胜 0
+			handled = true;
+			if (body[14] == 10)
+				conn.Send(new MSGS2C_FVF_QUERYCONWINTIMES());
+			else
+			{
+				MSGS2C_FVF_QUERYINFO q = new MSGS2C_FVF_QUERYINFO();
+				q.data = new TradeSantoMember[0];
+				conn.Send(q);
+			}
+			return;
+		}
 		if (package != (byte)stMessageGameServerToClient.MOVE_FAMILY || body.Length < 15)
 			return;
 		handled = true;
@@ -525,25 +565,28 @@ public partial class SrvGate
 					conn.Send(l);
 					break;
 				}
-			case 25:	//MSGC2S_QUESTFAMILYRECOMMENDLIST: 可邀请的 (本区未入军团的) 角色
+			case 25:	//MSGC2S_QUESTFAMILYRECOMMENDLIST: 可邀请的 (本区未入军团的) 角色, 新角色在前
 				{
 					if (me == null || me.Job == JOB_MASS)
 						return;
 					MSGS2C_FAMILY_RECOMMENDLIST l = new MSGS2C_FAMILY_RECOMMENDLIST();
 					List<TradeInviteInfo> list = new List<TradeInviteInfo>();
+					List<SrvRole> roles = new List<SrvRole>();
 					foreach (SrvAccount a in SrvWorld.Accounts.Values)
-						foreach (SrvRole r in a.RolesIn(ticket.Zone.zoneid))
-						{
-							if (list.Count >= 20 || r.Id == role.Id || FamilyOf(r.Id) != null)
-								continue;
-							TradeInviteInfo t = new TradeInviteInfo();
-							t.charid = r.Id;
-							t.level = (uint)r.Level;
-							t.nFightPower = FightPower(r);
-							t.nRank = 0;
-							t.szCharName = r.Name;
-							list.Add(t);
-						}
+						roles.AddRange(a.RolesIn(ticket.Zone.zoneid));
+					roles.Sort((a, b) => b.Id.CompareTo(a.Id));
+					foreach (SrvRole r in roles)
+					{
+						if (list.Count >= 20 || r.Id == role.Id || FamilyOf(r.Id) != null)
+							continue;
+						TradeInviteInfo t = new TradeInviteInfo();
+						t.charid = r.Id;
+						t.level = (uint)r.Level;
+						t.nFightPower = FightPower(r);
+						t.nRank = 0;
+						t.szCharName = r.Name;
+						list.Add(t);
+					}
 					l.info = list.ToArray();
 					l.num = l.info.Length;
 					conn.Send(l);
@@ -566,7 +609,6 @@ public partial class SrvGate
 			case 4:	//MSGC2S_FAMILY_ANSWER: 回答邀请
 				{
 					MSGC2S_FAMILY_ANSWER m = MySerializer.Deserialize<MSGC2S_FAMILY_ANSWER>(body);
-					KeyValuePair<uint, uint> inv;
 					if (!familyInvites.TryGetValue(role.Id, out inv) || inv.Key != (uint)m.familyid)
 						return;
 					familyInvites.Remove(role.Id);
@@ -611,9 +653,78 @@ public partial class SrvGate
 					}
 					break;
 				}
+			case 26:	//MSGC2S_FAMILY_PRAY: 每日每种一次, 得声望 (军团经验与个人贡献)
+				{
+					MSGC2S_FAMILY_PRAY m = MySerializer.Deserialize<MSGC2S_FAMILY_PRAY>(body);
+					int today = (int)(SrvWorld.NowMs() / 86400000);
+					KeyValuePair<int, HashSet<byte>> done;
+					if (!familyPrays.TryGetValue(role.Id, out done) || done.Key != today)
+						familyPrays[role.Id] = done = new KeyValuePair<int, HashSet<byte>>(today, new HashSet<byte>());
+					if (me == null || m.prayType < 1 || m.prayType > 3 || !done.Value.Add(m.prayType))
+						return;
+					uint prestige = (uint)(Math.Max(10, 100 + 15 * (role.Level - 21)) * (m.prayType == 1 ? 1 : m.prayType == 2 ? 5 : 10));
+					me.Contribute += prestige;
+					mine.Credit += prestige;
+					AddLog(mine, role.Name, prestige);
+					Program.Log("gate", role.Name + " prays (" + m.prayType + ") for union '" + mine.Name + "': +" + prestige);
+					foreach (SrvFamilyMember o in mine.Members)
+						SendTo(o.RoleId, FamilyInfo(mine, o.RoleId));
+					conn.Send(FamilyVar(prayVars[m.prayType - 1], true));
+					break;
+				}
+			case 27:	//MSGC2S_FAMILY_ENTERRSELFEGION: 进入本军团的领地
+				{
+					if (me == null)
+						return;
+					inFamilyRegion.Add(role.Id);
+					Program.Log("gate", role.Name + " enters the region of union '" + mine.Name + "'");
+					MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+					enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = FAMILY_REGION_MAP;
+					enter.nMaxLevelControl = 200;
+					enter.fX = 5f;
+					enter.fZ = 5f;
+					enter.usage = (uint)SCENETYPE.ROOM_USAGE_FAMILYREGION;
+					enter.occupationcountry = role.Country;
+					conn.Send(enter);
+					FamilyBoss(0);
+					break;
+				}
 			default:
 				handled = false;
 				break;
+		}
+	}
+
+	//军团首领: 0 只报状态 (ghbs1-3, 当日是否已召唤), 1-3 在领地里召唤该首领, 每日每种一次
+	void FamilyBoss(uint type)
+	{
+		SrvFamily f = FamilyOf(role.Id);
+		if (f == null)
+			return;
+		int today = (int)(SrvWorld.NowMs() / 86400000);
+		KeyValuePair<int, HashSet<uint>> done;
+		if (!familyBosses.TryGetValue(f.Id, out done) || done.Key != today)
+			familyBosses[f.Id] = done = new KeyValuePair<int, HashSet<uint>>(today, new HashSet<uint>());
+		if (type != 0)
+		{
+			if (type > 3 || !inFamilyRegion.Contains(role.Id) || !done.Value.Add(type))
+			{
+				FamilyTip("union boss " + type + " not summoned");
+				return;
+			}
+			Program.Log("gate", role.Name + " summons union boss " + type + " of '" + f.Name + "'");
+		}
+		for (uint t = 1; t <= 3; t++)
+		{
+			if (type != 0 && t != type)
+				continue;
+			MSGS2C_UPDATESCRIPTVAR v = FamilyVar("ghbs" + t, done.Value.Contains(t));
+			if (type == 0)
+				conn.Send(v);
+			else
+				foreach (SrvFamilyMember m in f.Members)
+					if (inFamilyRegion.Contains(m.RoleId))
+						SendTo(m.RoleId, v);
 		}
 	}
 }

@@ -1,6 +1,8 @@
 // Stand-in for the game's servers: answers of job areas L (recharge, VIP, paid offers) and M (daily rewards, sign-in, activities).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
 
 public partial class SrvGate
 {
@@ -15,6 +17,94 @@ public partial class SrvGate
 		public bool InfoSent;
 		public int OnlineId;			//下一档在线奖励 (0..5, 5 = 全部领完)
 		public double OnlineSince;		//本档开始计时的时刻 (LMNow)
+		public int Vitality;			//今日活跃度
+		public readonly Dictionary<int, int> Tasks = new Dictionary<int, int>();	//活跃任务: 0 达成可领, 1 已领
+		public readonly Dictionary<int, int> Stages = new Dictionary<int, int>();	//活跃阶段宝箱: 0 可领, 1 已领
+		public int SignTotal;			//累计签到次数 (成就)
+		public int FirstSign = -1;		//成就 "第一次签到": -1 未达成, 0 可领, 1 已领
+		public bool TitlePaid;			//今日称号俸禄已领
+	}
+
+	// M2 称号俸禄 (MSGC2S_REWARDTITLE): 每日一次, 按当前称号 (无称号按第一级) 的 RewardGold 发银两 (xml_other_titlelist)
+	void TitleSalary()
+	{
+		string data = Environment.GetEnvironmentVariable("GAME_DATA");
+		string file = Path.Combine(string.IsNullOrEmpty(data) ? Path.Combine(Program.SourceDir(), "..", "..", "data") : data, "Android", "xml_other_titlelist.unity3d");
+		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
+		int title;
+		titles.TryGetValue(role.Id, out title);
+		if (LM.TitlePaid || list.Count == 0)
+			return;
+		LM.TitlePaid = true;
+		role.Money += GoodsAttr(list[Math.Max(title, 1) - 1].Groups[1].Value, "RewardGold");
+		SendGold();
+		SendVar("title_reward_count_day", 1);
+	}
+
+	// M3 活跃度 (xml_other_achievement): 任务 1 = 今日签到, +20 活跃, 奖励 2 个小红药; 四个阶段宝箱
+	const int VIT_SIGN = 1, VIT_SIGN_VALUE = 20;
+	static readonly int[] VitStageGoal = { 20, 50, 80, 100 };
+	static readonly string[] VitStageGoods = { "hp_potion_small", "mp_potion_small", "hp_potion_small", "mp_potion_small" };
+	static readonly int[] VitStageCount = { 5, 5, 10, 10 };
+
+	void VitalityReach(int task)
+	{
+		if (LM.Tasks.ContainsKey(task))
+			return;
+		LM.Tasks[task] = 0;
+		MSGS2C_VITALITY_REACH m = new MSGS2C_VITALITY_REACH();
+		m.nAchieveID = task;
+		conn.Send(m);
+	}
+
+	// ACHIEVEMENT 族: 成就与活跃度的领取
+	void Achievement(byte[] body)
+	{
+		LMState s = LM;
+		int t;
+		if (body[14] == 1)	//MSGC2S_REWARDACHIEVEMENT: 成就 (1, 1) 第一次签到, 达成后领一次 3 个小红药
+		{
+			MSGC2S_REWARDACHIEVEMENT a = MySerializer.Deserialize<MSGC2S_REWARDACHIEVEMENT>(body);
+			if (a.nScriptIdx != 1 || a.nIdx != 1 || s.FirstSign != 0)
+				return;
+			s.FirstSign = 1;
+			BagGive(DeBag, GoodsByName("hp_potion_small"), 3, true);
+			MSGS2C_ACHIEVEMENT_REWARD r = new MSGS2C_ACHIEVEMENT_REWARD();
+			r.nScriptIdx = r.nIdx = 1;
+			conn.Send(r);
+		}
+		else if (body[14] == 3)	//MSGC2S_REWARDVITALITY: 达成的任务领一次奖励, 加活跃度, 到了阶段的宝箱可领
+		{
+			int task = MySerializer.Deserialize<MSGC2S_REWARDVITALITY>(body).nScriptIdx;
+			if (task != VIT_SIGN || !s.Tasks.TryGetValue(task, out t) || t != 0)
+				return;
+			s.Tasks[task] = 1;
+			BagGive(DeBag, GoodsByName("hp_potion_small"), 2, true);
+			s.Vitality += VIT_SIGN_VALUE;
+			SendVar("vitality_reward_count_day", s.Vitality);
+			MSGS2C_VITALITY_REWARD r = new MSGS2C_VITALITY_REWARD();
+			r.nAchieveID = task;
+			conn.Send(r);
+			for (int i = 0; i < VitStageGoal.Length; i++)
+				if (s.Vitality >= VitStageGoal[i] && !s.Stages.ContainsKey(i + 1))
+				{
+					s.Stages[i + 1] = 0;
+					MSGS2C_VITALITY_STAGE_REACH m = new MSGS2C_VITALITY_STAGE_REACH();
+					m.nStageID = i + 1;
+					conn.Send(m);
+				}
+		}
+		else if (body[14] == 4)	//MSGC2S_REWARDVITALITYSTAGE: 到了的阶段宝箱领一次
+		{
+			int stage = MySerializer.Deserialize<MSGC2S_REWARDVITALITYSTAGE>(body).nStageID;
+			if (!s.Stages.TryGetValue(stage, out t) || t != 0)
+				return;
+			s.Stages[stage] = 1;
+			BagGive(DeBag, GoodsByName(VitStageGoods[stage - 1]), VitStageCount[stage - 1], true);
+			MSGS2C_VITALITY_STAGE_REWARD m = new MSGS2C_VITALITY_STAGE_REWARD();
+			m.nStageID = stage;
+			conn.Send(m);
+		}
 	}
 
 	// M6 在线奖励: 每档所需在线秒数 (xml_other_onlinereward time), 奖励银两
@@ -62,6 +152,27 @@ public partial class SrvGate
 		SendOnline();
 	}
 
+	// M7 激活码 (协议里最多 8 个字符): 码 → 奖励银两; 每个角色每个码只能兑换一次
+	static readonly Dictionary<string, int> CardCodes = new Dictionary<string, int> { { "SG2026", 1000 }, { "WELCOME", 200 } };
+	const int CARD_OK = 171001, CARD_BAD = 171002, CARD_USED = 171003;	//语言表: 兑换成功 / 无效 / 已兑换
+	static readonly HashSet<string> cardsUsed = new HashSet<string>();
+
+	void CheckCard(string code)
+	{
+		int money;
+		string key = role.Id + "|" + code.ToUpperInvariant();
+		if (!CardCodes.TryGetValue(code.ToUpperInvariant(), out money))
+			Notify(CARD_BAD);
+		else if (!cardsUsed.Add(key))
+			Notify(CARD_USED);
+		else
+		{
+			role.Money += money;
+			SendGold();
+			Notify(CARD_OK);
+		}
+	}
+
 	const int SIGN_FILL_COST = 20;	//补签花费宝石 (xml_other_sign SignCost)
 	static readonly int[] SignExtraDays = { 3, 7, 15 };
 	static readonly Dictionary<uint, LMState> lmStates = new Dictionary<uint, LMState>();
@@ -78,6 +189,10 @@ public partial class SrvGate
 			{
 				s.SignDay = today;
 				s.SignedToday = false;
+				s.Vitality = 0;
+				s.Tasks.Clear();
+				s.Stages.Clear();
+				s.TitlePaid = false;
 			}
 			return s;
 		}
@@ -144,6 +259,8 @@ public partial class SrvGate
 			lmGates[role.Id] = this;
 			SendSignInfo();
 			SendOnline();
+			if (LM.TitlePaid)
+				SendVar("title_reward_count_day", 1);
 		}
 		if (package == 77 && body.Length > 14 && body[14] == 22)	//MSGC2S_MISC_GETONLINEREWARD
 		{
@@ -151,8 +268,26 @@ public partial class SrvGate
 			GetOnlineReward();
 			return;
 		}
+		if (package == CMD.MSG_C2LOGIC_BASEMSG && body.Length >= 15 && body[14] == (byte)stMessageGameServerToClient.REQ_CHECKCARD)
+		{
+			handled = true;
+			CheckCard(MySerializer.Deserialize<MSGC2S_CHECKCARD>(body).szCard.TrimEnd('\0').Trim());
+			return;
+		}
 		if (package == CMD.MSG_C2LOGIC_BASEMSG)
 			return;
+		if (package == 66 && body.Length >= 15 && body[14] == 2)	//MSGC2S_REWARDTITLE
+		{
+			handled = true;
+			TitleSalary();
+			return;
+		}
+		if (package == 78 && body.Length >= 15)	//ACHIEVEMENT
+		{
+			handled = true;
+			Achievement(body);
+			return;
+		}
 		if (package == 49)	//SIGN
 		{
 			MSGC2S_SIGN sg = MySerializer.Deserialize<MSGC2S_SIGN>(body);
@@ -168,8 +303,13 @@ public partial class SrvGate
 						byte type;
 						if (m.ucType == 2)
 						{
-							if (s.ExtraCount <= 0 || role.Gem < SIGN_FILL_COST)
+							if (s.ExtraCount <= 0)
 								return;
+							if (role.Gem < SIGN_FILL_COST)
+							{
+								Notify(160605);	//元宝不足
+								return;
+							}
 							s.ExtraCount--;
 							role.Gem -= SIGN_FILL_COST;
 							type = 1;
@@ -186,6 +326,16 @@ public partial class SrvGate
 						d.ucType = type;
 						d.ucSignCount = (byte)s.SignCount;
 						conn.Send(d);
+						if (type == 0)
+							VitalityReach(VIT_SIGN);
+						SendVar("sign_count_total", ++s.SignTotal);
+						if (s.FirstSign < 0)
+						{
+							s.FirstSign = 0;
+							MSGS2C_ACHIEVEMENT_REACH a = new MSGS2C_ACHIEVEMENT_REACH();
+							a.nScriptIdx = a.nIdx = 1;
+							conn.Send(a);
+						}
 						SendVar(type == 0 ? "NewMonthSignFlag_DAY" : "MonthSign_ExtraCount", type == 0 ? 1 : s.ExtraCount);
 						break;
 					}

@@ -52,6 +52,25 @@ public partial class SrvGate
 			case (byte)MSG2PACKAGE.ID_MSG_COPYROOM:
 				handled = CopyRoom(body);
 				break;
+			case 67:	//MSGC2S_MATCHROOM
+				handled = Match(body);
+				break;
+			case 73:	//MSGC2S_PUBLICWAR
+				handled = Duel(body);
+				break;
+			case 65:	//MSGC2S_EXPRESS
+				handled = Express(body);
+				break;
+			case 77:	//MSGC2S_MISC
+				handled = handled || NoMisc(body);
+				break;
+			case CMD.MSG_C2LOGIC_BASEMSG:
+				if (body.Length > 14 && body[14] == (byte)stMessageGameServerToClient.REQ_ENTERLEADERWAR_TEST)
+				{
+					EnterWorldBoss();
+					handled = true;
+				}
+				break;
 		}
 	}
 
@@ -269,7 +288,7 @@ public partial class SrvGate
 	void BuyStrength()
 	{
 		int bought = Var("BuyStrengthCount_Day");
-		if (role.Strength >= STRENGTH_MAX)
+		if (role.Strength == STRENGTH_MAX)	//与客户端一样: 只有正好满时不卖, 买来的可超上限
 		{
 			Notify(121503);
 			return;
@@ -285,7 +304,7 @@ public partial class SrvGate
 			return;
 		}
 		role.Gem -= STRENGTH_BUY_GEM;
-		role.Strength = Math.Min(STRENGTH_MAX, role.Strength + STRENGTH_BUY);
+		role.Strength += STRENGTH_BUY;
 		SetVar("BuyStrengthCount_Day", bought + 1);
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_STRENGTH, role.Strength);
@@ -309,21 +328,28 @@ public class SrvRoom
 		return s_rooms.TryGetValue(id, out r) ? r : null;
 	}
 
-	static void Load()
+	/// <summary>客户端同一份数据表 (data/Android 下的 xml 包), 没有时为 null</summary>
+	public static XElement Table(string name)
 	{
-		s_rooms = new Dictionary<int, SrvRoom>();
 		string data = Environment.GetEnvironmentVariable("GAME_DATA");
 		if (string.IsNullOrEmpty(data))
 			data = Path.Combine(Program.SourceDir(), "..", "..", "data");
-		string file = Path.Combine(data, "Android", "xml_other_RoomConfigure.unity3d");
+		string file = Path.Combine(data, "Android", name + ".unity3d");
+		return File.Exists(file) ? XDocument.Load(file).Root : null;
+	}
+
+	static void Load()
+	{
+		s_rooms = new Dictionary<int, SrvRoom>();
+		XElement file = Table("xml_other_RoomConfigure");
 		HashSet<int> maps = new HashSet<int>();
-		string mapfile = Path.Combine(data, "Android", "xml_other_mapconfig.unity3d");
-		if (File.Exists(mapfile))
-			foreach (XElement m in XDocument.Load(mapfile).Root.Elements("MAP_ITEM"))
+		XElement mapfile = Table("xml_other_mapconfig");
+		if (mapfile != null)
+			foreach (XElement m in mapfile.Elements("MAP_ITEM"))
 				maps.Add((int)m.Attribute("MAPID"));
-		if (!File.Exists(file))
+		if (file == null)
 			return;
-		foreach (XElement e in XDocument.Load(file).Root.Elements("CopyInfo"))
+		foreach (XElement e in file.Elements("CopyInfo"))
 		{
 			SrvRoom r = new SrvRoom();
 			r.Id = Int(e, "RoomID");
@@ -341,7 +367,7 @@ public class SrvRoom
 		}
 	}
 
-	static int Int(XElement e, string name)
+	public static int Int(XElement e, string name)
 	{
 		XAttribute a = e.Attribute(name);
 		int v;
@@ -385,12 +411,12 @@ public partial class SrvGate
 				}
 			case ERANKLIST.RANK_USER_FIGHTPOWER:
 				{
-					//本区全部角色: 战力高者在前, 同战力按等级, 再按先建者
+					//本区全部角色: 战力高者在前, 同战力按等级, 再按新近建的 (新角色能在榜上看到自己)
 					List<SrvRole> all = new List<SrvRole>();
 					foreach (SrvAccount a in SrvWorld.Accounts.Values)
 						all.AddRange(a.RolesIn(ticket.Zone.zoneid));
 					all.Sort((x, y) => RolePower(y).CompareTo(RolePower(x)) != 0 ? RolePower(y).CompareTo(RolePower(x))
-						: x.Level != y.Level ? y.Level.CompareTo(x.Level) : x.Id.CompareTo(y.Id));
+						: x.Level != y.Level ? y.Level.CompareTo(x.Level) : y.Id.CompareTo(x.Id));
 					for (int i = 0; i < all.Count && i < RANK_MAX; i++)
 						rows.Add(RankRow(i + 1, all[i].Id, all[i].Name, all[i].Level, all[i].Occupation, all[i].Country, RolePower(all[i])));
 					ans.rank = all.IndexOf(role) + 1;
@@ -418,5 +444,286 @@ public partial class SrvGate
 		r.camp = camp;
 		r.dwValue = value;
 		return r;
+	}
+}
+
+// O10 世界BOSS: 进入 BOSS 战场 (军团战场景), 并告诉客户端场上的参战者
+public partial class SrvGate
+{
+	public const int WORLD_BOSS_MAP = 1401;
+	static readonly Dictionary<uint, string> s_bossPlayers = new Dictionary<uint, string>();
+
+	void EnterWorldBoss()
+	{
+		s_bossPlayers[role.Id] = role.Name;
+		role.MapId = WORLD_BOSS_MAP;
+		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = WORLD_BOSS_MAP;
+		enter.nMaxLevelControl = 200;
+		enter.fX = 5f;
+		enter.fZ = 5f;
+		enter.usage = (uint)SCENETYPE.ROOM_USAGE_LEADERWAR;
+		enter.occupationcountry = role.Country;
+		conn.Send(enter);
+		List<leaderwarhuman> list = new List<leaderwarhuman>();
+		foreach (KeyValuePair<uint, string> kv in s_bossPlayers)
+		{
+			leaderwarhuman h = new leaderwarhuman();
+			h.uid = kv.Key;
+			h.szName = kv.Value;
+			list.Add(h);
+		}
+		MSGS2C_ENTERLEADERWARREGION m = new MSGS2C_ENTERLEADERWARREGION();
+		m.data = list.ToArray();
+		m.num = m.data.Length;
+		conn.Send(m);
+	}
+}
+
+// O17 点金手: 每日次数与每次花费的宝石按 xml_other_getmoney, 得到的金钱按角色等级
+public partial class SrvGate
+{
+	bool NoMisc(byte[] body)
+	{
+		if (body.Length < 15)
+			return false;
+		switch (body[14])
+		{
+			case 2:	//MSGC2S_MISC_GEMTOGOLD
+				GemToGold();
+				return true;
+		}
+		return false;
+	}
+
+	void GemToGold()
+	{
+		XElement t = SrvRoom.Table("xml_other_getmoney");
+		int used = Var("GemToGoldCount_Day");
+		if (t == null || used >= SrvRoom.Int(t, "getgoldcount"))
+			return;
+		int gem = 0, gold = 0;
+		foreach (XElement e in t.Element("GoldenTouch").Elements("TouchPay"))
+			if (SrvRoom.Int(e, "useNumber") == used + 1)
+				gem = SrvRoom.Int(e, "payGem");
+		foreach (XElement e in t.Element("GetGolds").Elements("GetGold"))
+			if (SrvRoom.Int(e, "level") == role.Level)
+				gold = SrvRoom.Int(e, "value");
+		if (role.Gem < gem)
+		{
+			Notify(160605);
+			return;
+		}
+		role.Gem -= gem;
+		role.Money += gold;
+		SetVar("GemToGoldCount_Day", used + 1);
+		if (gem > 0)
+			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
+	}
+}
+
+// O2 组队副本匹配: 报名后进入匹配队列, 同步匹配信息 (人数); 取消则结束匹配
+public partial class SrvGate
+{
+	// 在匹配中的角色: 副本号
+	static readonly Dictionary<uint, int> s_matching = new Dictionary<uint, int>();
+
+	bool Match(byte[] body)
+	{
+		if (body.Length < 15)
+			return false;
+		switch (body[14])
+		{
+			case 1:	//MSGC2S_CREATEMATCH
+				{
+					int index = MySerializer.Deserialize<MSGC2S_CREATEMATCH>(body).index;
+					SrvRoom r = SrvRoom.Find(index);
+					if (r == null || s_matching.ContainsKey(role.Id) || s_inRoom.ContainsKey(role.Id))
+						return true;
+					if (role.Level < r.Levellimit)
+					{
+						Notify(100208);
+						return true;
+					}
+					if (role.Strength < r.Costpower)
+					{
+						Notify(160603);
+						return true;
+					}
+					s_matching[role.Id] = index;
+					int number = 0;
+					foreach (int i in s_matching.Values)
+						if (i == index)
+							number++;
+					MSGS2C_SYNCMATCHINFO m = new MSGS2C_SYNCMATCHINFO();
+					m.index = index;
+					m.number = number;
+					conn.Send(m);
+					return true;
+				}
+			case 4:	//MSGC2S_MATCHROOM_CANCEL
+				{
+					if (!s_matching.Remove(role.Id))
+						return true;
+					conn.Send(new MSGS2C_ENDMATCHROOM());
+					return true;
+				}
+		}
+		return false;
+	}
+}
+
+// N6 决斗圣殿: 报名后进入匹配 (30 秒倒计时, 己方队伍先只有自己); 取消报名结束匹配
+public partial class SrvGate
+{
+	const int DUEL_MATCH_TIME = 30;
+	static readonly HashSet<uint> s_duelQueue = new HashSet<uint>();
+
+	bool Duel(byte[] body)
+	{
+		if (body.Length < 15)
+			return false;
+		switch (body[14])
+		{
+			case 1:	//MSGC2S_PUBLICWAR_MATCH
+				{
+					if (!s_duelQueue.Add(role.Id))
+						return true;
+					DuelTeamMember me = new DuelTeamMember();
+					me.uid = role.Id;
+					me.level = (byte)role.Level;
+					me.occupation = role.Occupation;
+					me.gender = role.Gender;
+					me.camp = role.Country;
+					me.teamid = 1;
+					me.szUserName = role.Name;
+					me.szServerName = ticket.Zone.szName;
+					me.headid = role.Head;
+					MSGS2C_PUBLICWAR_SUCCES m = new MSGS2C_PUBLICWAR_SUCCES();
+					m.nType = 0;
+					m.lefttime = DUEL_MATCH_TIME;
+					m.data = new DuelTeamMember[] { me };
+					m.num = m.data.Length;
+					conn.Send(m);
+					return true;
+				}
+			case 2:	//MSGC2S_PUBLICWAR_REMOVE
+				if (s_duelQueue.Remove(role.Id))
+					conn.Send(new MSGS2C_PUBLICWAR(1));	//PUBLICWAR_MATCHEND
+				return true;
+			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名; 这里没有打过的决斗, 没有上榜者
+				{
+					MSGS2C_PUBLICWAR_PREWEEKRANK m = new MSGS2C_PUBLICWAR_PREWEEKRANK();
+					m.reward = new TempleRankReward[0];
+					conn.Send(m);
+					return true;
+				}
+		}
+		return false;
+	}
+}
+
+// O14 护送使者: 使者列表 (本区正在护送的), 自己当前的使者与奖励, 出发 (每日次数按 xml_other_express)
+public partial class SrvGate
+{
+	const int EXPRESS_TIME = 600;	//与 xml_other_express 的 totalNeedTime 一致
+	static readonly List<ExpressInfo> s_expresses = new List<ExpressInfo>();
+
+	bool Express(byte[] body)
+	{
+		if (body.Length < 15)
+			return false;
+		XElement count = SrvRoom.Table("xml_other_express").Element("Count");
+		int perDay = SrvRoom.Int(count, "perDayRefreshExpressCount");
+		uint envoy = 1;	//刷新使者 (F5) 未做: 总是第一等的使者
+		s_expresses.RemoveAll(e => e.nEndTime <= NowSec());
+		ExpressInfo mine = s_expresses.Find(e => e.nPlayerID == role.Id);
+		switch (body[14])
+		{
+			case 1:	//MSGC2S_EXPRESS_GET_LIST
+				SendExpressList(count);
+				return true;
+			case 2:	//MSGC2S_EXPRESS_GET_SELF_INFO
+				{
+					MSGS2C_EXPRESS_SELF_INFO m = new MSGS2C_EXPRESS_SELF_INFO();
+					m.ucIsExpressing = (byte)(mine != null ? 1 : 0);
+					m.nCurreentEnvoy = envoy;
+					m.nExpressNeedTime = EXPRESS_TIME;
+					m.nRewardGold = ExpressGold(envoy);
+					m.nRewardWeiwang = 10 * envoy;
+					m.nRewardAddFactor = 100;
+					m.nPowerAddFactor = 100;
+					conn.Send(m);
+					return true;
+				}
+			case 7:	//MSGC2S_EXPRESS_START
+				{
+					int used = Var("ExpressUseCount_Day");
+					if (mine != null || used >= perDay)
+						return true;
+					ExpressInfo e = new ExpressInfo();
+					e.nPlayerID = role.Id;
+					e.nPlayerLevel = (uint)role.Level;
+					e.szPlayerName = role.Name;
+					e.szFamilyName = string.Empty;
+					e.nEnvoy = envoy;
+					e.nMaxRobberyCount = (uint)SrvRoom.Int(count, "maxBeRobberyCount");
+					e.nEndTime = NowSec() + EXPRESS_TIME;
+					s_expresses.Add(e);
+					SetVar("ExpressUseCount_Day", used + 1);
+					SendExpressList(count);
+					return true;
+				}
+			case 8:	//MSGC2S_EXPRESS_SPEEDUP: 1 加速, 2 立即完成; 花宝石
+				{
+					uint type = MySerializer.Deserialize<MSGC2S_EXPRESS_SPEEDUP>(body).type;
+					XElement speed = null;
+					foreach (XElement e in SrvRoom.Table("xml_other_express").Element("SpeedUps").Elements("SpeedUp"))
+						if (SrvRoom.Int(e, "type") == type)
+							speed = e;
+					if (mine == null || speed == null)
+						return true;
+					int gem = SrvRoom.Int(speed, "needGem");
+					if (role.Gem < gem)
+					{
+						Notify(160605);
+						return true;
+					}
+					role.Gem -= gem;
+					SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+					mine.nEndTime -= (uint)SrvRoom.Int(speed, "speedtime");
+					if (mine.nEndTime > NowSec())
+					{
+						SendExpressList(count);
+						return true;
+					}
+					s_expresses.Remove(mine);
+					MSGS2C_EXPRESS_END end = new MSGS2C_EXPRESS_END();
+					end.nEnvoy = mine.nEnvoy;
+					end.nRewardGold = ExpressGold(mine.nEnvoy);
+					end.nRewardWeiwang = 10 * mine.nEnvoy;
+					role.Money += (int)end.nRewardGold;
+					conn.Send(end);
+					SendGold();
+					return true;
+				}
+		}
+		return false;
+	}
+
+	uint ExpressGold(uint envoy)
+	{
+		return (uint)(role.Level * 1000) * envoy;
+	}
+
+	void SendExpressList(XElement count)
+	{
+		MSGS2C_EXPRESS_LIST m = new MSGS2C_EXPRESS_LIST();
+		m.nPerDayRefreshExpressCount = SrvRoom.Int(count, "perDayRefreshExpressCount");
+		m.nPerDayRefreshRobberyCount = SrvRoom.Int(count, "perDayRefreshRobberyCount");
+		m.data = s_expresses.ToArray();
+		m.num = m.data.Length;
+		conn.Send(m);
 	}
 }

@@ -8,6 +8,22 @@ public partial class SrvGate
 	class PqrState
 	{
 		public uint EscapeUntil;
+		//魔灵: 当前祭坛 (1-5), 格子数, 下一个 id, 已有魔灵 {id, baseIndex, level, exp, pos}
+		public byte Altar = 1, Space = 25;
+		public int NextDaimon = 1, Rune;
+		public readonly List<int[]> Daimons = new List<int[]>();
+		//宠物: 背包格数, 出战的 5 个位置, 已有宠物 (新角色带两只初始宠物)
+		public int PetCells = 16;
+		public readonly uint[] Squad = new uint[5];
+		public readonly List<SrvPet> Pets = new List<SrvPet> { new SrvPet { Id = 1, Index = 1 }, new SrvPet { Id = 2, Index = 2 } };
+		//神翼: 等级 (从 1 级开放), 当前经验, 幻化 (0 不用; 新角色永久拥有幻化 1)
+		public uint WingLv = 1, WingExp, Illusion;
+	}
+
+	class SrvPet
+	{
+		public uint Id, Index, Exp;
+		public byte Level = 1;
 	}
 
 	const int ESCAPE_CD = 300;
@@ -15,14 +31,87 @@ public partial class SrvGate
 
 	PqrState Pqr
 	{
-		get
-		{
-			PqrState s;
-			if (!pqr.TryGetValue(role.Id, out s))
-				pqr[role.Id] = s = new PqrState();
-			return s;
-		}
+		get { return PqrOf(role); }
 	}
+
+	static PqrState PqrOf(SrvRole r)
+	{
+		PqrState s;
+		if (!pqr.TryGetValue(r.Id, out s))
+			pqr[r.Id] = s = new PqrState();
+		return s;
+	}
+
+	// 进图时玩家数据的魔灵段, 如 Player.DeserializeDaimon 所读
+	public static byte[] DaimonData(SrvRole r)
+	{
+		PqrState s = PqrOf(r);
+		SrvBlob b = new SrvBlob().Byte((byte)(r.Level >= 30 ? 1 : 0)).Byte(30).Byte(s.Altar).Byte(80).Byte(s.Space).Byte((byte)s.Daimons.Count);
+		foreach (int[] d in s.Daimons)
+			b.Int(d[0]).Int(d[1]).Int(d[2]).Int(d[3]).Byte(0).Byte((byte)d[4]);
+		return b.ToArray();
+	}
+
+	// 进图时玩家数据的宠物段, 如 Player.DeserializePet 所读; 属性按等级
+	public static byte[] PetData(SrvRole r)
+	{
+		PqrState s = PqrOf(r);
+		SrvBlob b = new SrvBlob();
+		foreach (uint u in s.Squad)
+			b.UInt(u);
+		b.Int(s.PetCells).Int(0).Int(0).Int(s.Pets.Count);
+		foreach (SrvPet p in s.Pets)
+			WritePet(b, p);
+		return b.ToArray();
+	}
+
+	// 一只宠物: id, 索引, 名字 (语言表 938100 + 索引), 模型, 品质 1, 等级/60, 经验, 属性 (基础值 + 加成)
+	static void WritePet(SrvBlob b, SrvPet p)
+	{
+		b.UInt(p.Id).UInt(p.Index).Int(938100 + (int)p.Index).Str(string.Empty).Int(0).Float(1f).Int(0);
+		b.Int(1).Int(0).Int(1).Int(1).Byte(p.Level).Byte(60).UInt(p.Exp).UInt(100u * p.Level);
+		b.UInt(100u * p.Level).UInt(0).UInt(50u * p.Level).UInt(0);
+		for (int i = 0; i < 20; i++)
+			b.Int(i % 2 == 0 ? 10 * p.Level : 0);
+		b.Int(0);
+	}
+
+	// P6 喂养升级: 每只材料宠物给 100 × 其等级的经验, 每只 100 金钱; 升级需 100 × 等级
+	static int FeedExp(PqrState s, SrvPet main, uint[] mats, out int gold, out int level, out uint exp)
+	{
+		int n = 0;
+		exp = main.Exp;
+		foreach (uint id in mats ?? new uint[0])
+		{
+			SrvPet m = s.Pets.Find(x => x.Id == id);
+			if (m == null || m == main || Array.IndexOf(s.Squad, id) >= 0)
+				continue;
+			exp += 100u * m.Level;
+			n++;
+		}
+		for (level = main.Level; level < 60 && exp >= 100u * level; level++)
+			exp -= 100u * (uint)level;
+		gold = 100 * n;
+		return n;
+	}
+
+	// 进图时玩家数据的骑乘 (神翼) 段, 如 Player.DeserializeRide 所读: 等级, 经验, 状态, 幻化
+	public static byte[] RideData(SrvRole r)
+	{
+		PqrState s = PqrOf(r);
+		return new SrvBlob().UInt(s.WingLv).UInt(s.WingExp).Byte(0).Int((int)s.Illusion).ToArray();
+	}
+
+	// 已拥有的神翼幻化, 如 Player.DeserializeRideIllusion 所读: 个数, (幻化, 续费项 -1 = 永久, 到期秒)
+	public static byte[] IllusionData(SrvRole r)
+	{
+		return new SrvBlob().Int(1).UInt(1).Int(-1).UInt(0).ToArray();
+	}
+
+	//祭坛 1-5 的祭祀花费 (金钱, 元宝), 同 xml_other_altar
+	static readonly int[,] ALTAR = { { 100, 10 }, { 200, 20 }, { 300, 30 }, { 400, 40 }, { 500, 50 } };
+	//符文兑换魔灵的价格 (魔灵索引 → 符文), 同 xml_other_daimonshop
+	static readonly Dictionary<int, int> DAIMON_SHOP = new Dictionary<int, int> { { 10001, 10 }, { 10003, 30 }, { 10005, 50 } };
 
 	partial void AreaPQR(byte package, byte[] body, ref bool handled)
 	{
@@ -32,6 +121,15 @@ public partial class SrvGate
 		{
 			case (byte)LOGICMSG.LOGICMSG_SYSSETTING:
 				handled = SysSetting(body);
+				break;
+			case 80:
+				handled = Daimon(body);
+				break;
+			case 85:
+				handled = Pet(body);
+				break;
+			case 68:	//MSGC2S_WINGS
+				handled = Wings(body);
 				break;
 		}
 	}
@@ -67,5 +165,216 @@ public partial class SrvGate
 		r.result = text.Trim().Length > 0 ? 0 : 1;
 		Program.Log("gate", role.Name + " feedback to GM: " + text);
 		conn.Send(r);
+	}
+
+	// Q: 魔灵 (MSGC2S_DAIMON, 逻辑包 80)
+	bool Daimon(byte[] body)
+	{
+		PqrState s = Pqr;
+		switch (MySerializer.Deserialize<MSGC2S_DAIMON>(body).msgtype)
+		{
+			case 5:	// Q3 祭坛祭祀: 1 金钱, 2 元宝; 得到本祭坛品质的魔灵, 祭坛升一阶 (5 阶后回到 1)
+				{
+					MSGC2S_DAIMON_GET m = MySerializer.Deserialize<MSGC2S_DAIMON_GET>(body);
+					int cost = ALTAR[s.Altar - 1, m.gettype == 2 ? 1 : 0];
+					if (s.Daimons.Count >= s.Space || (m.gettype == 2 ? role.Gem : role.Money) < cost)
+						return true;
+					if (m.gettype == 2)
+						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost);
+					else
+						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
+					int[] d = { s.NextDaimon++, 10000 + s.Altar, 1, 0, 0 };
+					s.Daimons.Add(d);
+					MSGS2C_DAIMON_UPDATEALTARID a = new MSGS2C_DAIMON_UPDATEALTARID();
+					a.nGetRune = 10 * s.Altar;	//每次祭祀另得符文
+					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_RUNE, s.Rune += a.nGetRune);
+					s.Altar = (byte)(s.Altar % 5 + 1);
+					a.nCurAltarID = s.Altar;
+					conn.Send(a);
+					SendDaimon(d);
+					Program.Log("gate", role.Name + " summons daimon " + d[1] + " for " + cost);
+					return true;
+				}
+			case 6:	// Q5 吞噬: 主魔灵得到被吞者的基础经验 (索引 × 50), 每级需 100 × 等级, 最高 3 级
+				{
+					MSGC2S_DAIMON_COMPOSE m = MySerializer.Deserialize<MSGC2S_DAIMON_COMPOSE>(body);
+					int[] main = s.Daimons.Find(x => x[0] == m.nMainID);
+					if (main == null || m.data == null)
+						return true;
+					foreach (int id in m.data)
+					{
+						int[] d = s.Daimons.Find(x => x[0] == id && x != main);
+						if (d == null)
+							continue;
+						s.Daimons.Remove(d);
+						main[3] += 50 * (d[1] - 10000);
+						MSGS2C_DAIMON_DEL del = new MSGS2C_DAIMON_DEL();
+						del.id = id;
+						conn.Send(del);
+					}
+					for (; main[2] < 3 && main[3] >= 100 * main[2]; main[2]++)
+						main[3] -= 100 * main[2];
+					MSGS2C_DAIMON_MOD mod = new MSGS2C_DAIMON_MOD();
+					mod.id = main[0];
+					mod.level = main[2];
+					mod.curexp = main[3];
+					mod.pos = (byte)main[4];
+					conn.Send(mod);
+					return true;
+				}
+			case 7:	// Q6 以符文兑换魔灵
+				{
+					MSGC2S_DAIMON_EXCHANGE m = MySerializer.Deserialize<MSGC2S_DAIMON_EXCHANGE>(body);
+					int price;
+					if (!DAIMON_SHOP.TryGetValue(m.nIndex, out price) || s.Rune < price || s.Daimons.Count >= s.Space)
+						return true;
+					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_RUNE, s.Rune -= price);
+					int[] d = { s.NextDaimon++, m.nIndex, 1, 0, 0 };
+					s.Daimons.Add(d);
+					SendDaimon(d);
+					return true;
+				}
+		}
+		return false;
+	}
+
+	void SendDaimon(int[] d)
+	{
+		MSGS2C_DAIMON_ADD a = new MSGS2C_DAIMON_ADD();
+		a.id = d[0];
+		a.baseIndex = d[1];
+		a.level = d[2];
+		a.curexp = d[3];
+		a.pos = (byte)d[4];
+		conn.Send(a);
+	}
+
+	// P: 宠物 (MSGC2S_NEWPET, 逻辑包 85)
+	bool Pet(byte[] body)
+	{
+		PqrState s = Pqr;
+		byte type = MySerializer.Deserialize<MSGC2S_NEWPET>(body).PET_MSGTYPE;
+		switch (type)
+		{
+			case 3:	// P3 出战阵容: 只收自己的宠物, 各不相同
+				{
+					MSGC2S_PUTOUTPET m = MySerializer.Deserialize<MSGC2S_PUTOUTPET>(body);
+					for (int i = 0; i < 5; i++)
+					{
+						uint id = m.pos != null && i < m.pos.Length ? m.pos[i] : 0;
+						s.Squad[i] = s.Pets.Exists(x => x.Id == id) && Array.IndexOf(s.Squad, id, 0, i) < 0 ? id : 0;
+					}
+					MSGS2C_PUTOUTNEWPET a = new MSGS2C_PUTOUTNEWPET();
+					a.pos = (uint[])s.Squad.Clone();
+					conn.Send(a);
+					return true;
+				}
+			case 5:	// P6 预览喂养的结果
+			case 6:	// P6 喂养升级
+				{
+					MSGC2S_PETLEVELUP m = MySerializer.Deserialize<MSGC2S_PETLEVELUP>(body);	//预览 (SHOWPETLEVELINFO) 的字段相同
+					SrvPet main = s.Pets.Find(x => x.Id == m.nPetID);
+					int gold, level;
+					uint exp;
+					if (main == null || FeedExp(s, main, m.nDEPetID, out gold, out level, out exp) == 0)
+						return true;
+					if (type == 5)
+					{
+						MSGS2C_SHOWPETLEVELINFO a = new MSGS2C_SHOWPETLEVELINFO();
+						a.nPetID = main.Id;
+						a.nDEPetID = m.nDEPetID;
+						a.goldcost = gold;
+						a.level = (byte)level;
+						a.maxlevel = 60;
+						a.exp = exp;
+						a.maxexp = 100u * (uint)level;
+						a.maxhp = 100u * (uint)level;
+						a.phymaxatk = a.elemaxatk = a.armor = a.resist = 10 * level;
+						conn.Send(a);
+						return true;
+					}
+					if (gold > role.Money)
+					{
+						Notify(NOT_ENOUGH_MONEY);
+						return true;
+					}
+					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= gold);
+					foreach (uint id in m.nDEPetID)
+						if (id != main.Id && Array.IndexOf(s.Squad, id) < 0 && s.Pets.RemoveAll(x => x.Id == id) > 0)
+						{
+							MSGS2C_NEWPETDEL del = new MSGS2C_NEWPETDEL();
+							del.nPetID = id;
+							conn.Send(del);
+						}
+					main.Level = (byte)level;
+					main.Exp = exp;
+					SrvBlob b = new SrvBlob();
+					WritePet(b, main);
+					MSGS2C_UPDATEPETALL u = new MSGS2C_UPDATEPETALL();
+					u.nPetID = main.Id;
+					u.data = b.ToArray();
+					u.num = u.data.Length;
+					conn.Send(u);
+					return true;
+				}
+			case 9:	// P9 开宠物格: 第 17 格起每格元宝 ((n-16)/3)^2+5)/4 四舍五入, 同客户端的提示
+				{
+					MSGC2S_PETEXPAND m = MySerializer.Deserialize<MSGC2S_PETEXPAND>(body);
+					int cost = 0;
+					for (int n = s.PetCells + 1; n <= m.nDestCell; n++)
+						cost += (int)(((n - 16) / 3f * ((n - 16) / 3f) + 5) / 4.0f + 0.5f);
+					if (m.nDestCell <= s.PetCells || cost > role.Gem)
+					{
+						Notify(NOT_ENOUGH_GEM);
+						return true;
+					}
+					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost);
+					s.PetCells = m.nDestCell;
+					MSGS2C_PETEXPAND a = new MSGS2C_PETEXPAND();
+					a.nMaxPetNum = s.PetCells;
+					conn.Send(a);
+					return true;
+				}
+		}
+		return false;
+	}
+
+	const int NOT_ENOUGH_GEM = 160605;	//语言表: 元宝不足
+
+	// P10 神翼强化: 每次 100 金钱 (或 10 元宝) 得 50 经验, 经验满 (100 × 等级, 同 xml_other_wingslist) 后待升星
+	bool Wings(byte[] body)
+	{
+		PqrState s = Pqr;
+		byte type = MySerializer.Deserialize<MSGC2S_WINGS>(body).msgtype;
+		if (type == 5)	// P11 佩戴 (0: 卸下) 已拥有的幻化, 广播给角色
+		{
+			uint id = MySerializer.Deserialize<MSGC2S_WINGSILLUSION>(body).nIllusionID;
+			if (id > 1)
+				return true;
+			MSGS2C_WINGS_ILLUSION a = new MSGS2C_WINGS_ILLUSION();
+			a.nPlayerID = role.Id;
+			a.nIllusionID = s.Illusion = id;
+			conn.Send(a);
+			return true;
+		}
+		if (type != 1)
+			return false;
+		bool gems = MySerializer.Deserialize<MSGC2S_UPGRADEWINGS>(body).useGems == 1;
+		if (s.WingExp >= 100 * s.WingLv)
+			return true;
+		if (gems ? role.Gem < 10 : role.Money < 100)
+		{
+			Notify(gems ? NOT_ENOUGH_GEM : NOT_ENOUGH_MONEY);
+			return true;
+		}
+		if (gems)
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= 10);
+		else
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= 100);
+		s.WingExp = Math.Min(s.WingExp + 50, 100 * s.WingLv);
+		MSGS2C_WINGS_UPGRADE u = new MSGS2C_WINGS_UPGRADE();
+		u.nWingsExp = s.WingExp;
+		conn.Send(u);
+		return true;
 	}
 }

@@ -226,6 +226,10 @@ public class SrvBlob
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, new SrvBlob().Int(0).ToArray());
 		//龙纹: 升级中的 id, 等级, 时间, 个数, 然后 9 × (id, 等级), 如 DragonState.SetData 所读
 		{ SrvBlob d = new SrvBlob().Int(0).Int(0).UInt(0).Int(9); for (int i = 1; i <= 9; i++) d.Int(i).Int(0); Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_BASE, d.ToArray()); }
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_DAIMON, SrvGate.DaimonData(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_PET, SrvGate.PetData(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_RIDE, SrvGate.RideData(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_WINGSILLUSION, SrvGate.IllusionData(r));
 		byte[] members = all.ToArray();
 		byte[] header = new SrvBlob().UInt(1).UInt((uint)members.Length).Bytes(members).ToArray();
 		return Lzw(header);
@@ -245,7 +249,7 @@ public class SrvBlob
 		b.Short(0).Short(0).Byte((byte)r.Level).ULong(r.Exp).Byte(r.Occupation).Byte(r.Gender);
 		b.UInt(r.Hp).UInt(r.Mp).Byte(r.Country);
 		for (int i = 0; i < 32; i++)
-			b.UInt(0);
+			b.UInt(SrvGate.SavedHotKey(r.Id, i));
 		b.UInt(r.MaxHp).UInt(r.MaxMp).Byte(0).Byte(r.Head).Byte(r.Stature).Byte(r.Constellation);
 		b.Int(0).Byte(0).Int(0).Int(r.Level * 100);
 		return b.ToArray();

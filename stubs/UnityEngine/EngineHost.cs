@@ -3,7 +3,7 @@
 // EngineHost - what the host program (the Unity player's part) and the tests use:
 //   Frame(dt)                  run one frame: pending scene loads, UnitySendMessage callbacks, Awake/Start,
 //                              FixedUpdate (fixed steps), Update, Invoke, coroutines, LateUpdate, destroy queue.
-//   Reset()                    destroy every object and clear the engine's state (time, coroutines, invokes,
+//   Reset()                    OnApplicationQuit, then destroy every object and clear the engine's state (time, coroutines, invokes,
 //                              loads, Resources cache, PlayerPrefs cache). Settings below are kept.
 //   Roots                      the scene's root GameObjects, in creation order (for `show`).
 //   UnitySendMessage(o, m, a)  Unity's Java bridge: GameObject o gets SendMessage(m, a) at the next frame.
@@ -43,6 +43,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			Application.Quit();	// the player closes as Unity's does: OnApplicationQuit to every script first
 			Engine.Reset();
 			QuitRequested = false;
 		}

@@ -9,6 +9,7 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 		internal Transform m_Transform;
 		internal bool m_ActiveSelf = true;
+		internal bool m_TurnedOn;	// the game's own code turned it on (SetActive(true)): its prefab is not kept hidden
 		internal bool m_IsAsset;
 		internal bool m_DontDestroyOnLoad;
 		string m_Tag = "Untagged";
@@ -59,6 +60,7 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			if (value) m_TurnedOn = true;
 			if (m_Destroyed || m_ActiveSelf == value) return;
 			bool was = activeInHierarchy;
 			m_ActiveSelf = value;
@@ -112,7 +114,7 @@ namespace UnityEngine
 			{
 				// a blank placeholder takes the state its prefab would have saved this script's object in
 				bool blank = m_Components.Count == 1;
-				if (blank && transform.parent != null && EngineHost.PrefabSavedInactive != null && EngineHost.PrefabSavedInactive(type))
+				if (blank && !m_TurnedOn && transform.parent != null && EngineHost.PrefabSavedInactive != null && EngineHost.PrefabSavedInactive(type))
 					SetActive(false);
 				c = AddComponent(type);
 				if (blank && c is MonoBehaviour && EngineHost.PlaceholderScriptAdded != null)

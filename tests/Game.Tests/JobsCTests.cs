@@ -67,4 +67,119 @@ public class JobsCTests : IDisposable
 			return false;
 		});
 	}
+
+	const string Skills = Ui + "/Anchor(BottomRight)/Skills";
+	const string Bandit = "DynamicObject/M_101002";
+	const string Tip = Ui + "/Anchor(Top)/UINormalTip/Label_Tip";
+
+	// in the world with the starting sword on (from the bag, as E4 does it): skills need a weapon
+	void EnterWithSword()
+	{
+		p.EnterWorld();
+		p.Run("click " + Hud);
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0/Icon") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => Me.GetEquipment(10) != null);
+		p.Until(() => GameHost.Find(Bandit) != null);
+	}
+
+	static float TargetHp()
+	{
+		GameObject hp = GameHost.Find(Ui + "/Anchor(Top)/NpcHeadUI/Hp");
+		return hp == null ? 1f : hp.GetComponent<UISlider>().sliderValue;
+	}
+
+	static float Bar(string path)
+	{
+		return GameHost.Find(path).GetComponent<UISlider>().sliderValue;
+	}
+
+	// C8, C19 and C12: the first skill of the bar picks the nearest monster, walks up to it and strikes
+	// (MSGC2S_USESKILL); the server's hurt results bring the target's HP bar down, the bandit strikes back,
+	// normal attacks follow until it falls, its EXP fills the bar (20 of the 300 to level 2), and the
+	// HP potion it drops at the player's feet is picked up (MSGC2S_PICKUP) onto the bag's stack
+	[Fact]
+	public void C8_C19_C12_SkillFellsTheNearestMonster()
+	{
+		EnterWithSword();
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => TargetHp() < 1f, 60);
+		p.Until(() => GameHost.Find(Bandit) == null, 60);
+		p.Until(() => Bar(Ui + "/Anchor(Bottom)/Slider_Exp") > 0.06f);
+		Assert.True(Bar(Hud + "/Slider_Hp") < 1f);
+		Assert.Equal("1", PlayerSession.Label(Hud + "/Label_Lv"));
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(BottomRight)/Btn_Drug1/Lable_Num") == "6");
+	}
+
+	// C8 refusal: with no weapon on, the skill is refused with a tip and nothing is sent
+	[Fact]
+	public void C8_NoWeaponNoSkill()
+	{
+		p.EnterWorld();
+		p.Until(() => GameHost.Find(Bandit) != null);
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Tip) == "Equip a weapon first");
+		Assert.False(Me.bAutoMove);
+	}
+
+	// C9: the auto-fight button switches the player to fighting on his own (he seeks out the bandit and
+	// fells it) and its label to "Stop"; a second tap stops it
+	[Fact]
+	public void C9_AutoFightToggle()
+	{
+		EnterWithSword();
+		const string auto = Ui + "/Anchor(Bottom)/Btn_AutoFight";
+		p.Run("click " + auto);
+		Assert.Equal("Stop", PlayerSession.Label(auto + "/Label"));
+		p.Until(() => GameHost.Find(Bandit) == null, 60);
+		p.Run("click " + auto);
+		Assert.Equal("Auto", PlayerSession.Label(auto + "/Label"));
+		Assert.False(Me.bAutoFight);
+	}
+
+	// C10: the auto-fight settings: ticking "HP potion" and starting saves the settings on the server
+	// (MSGC2S_SETHOTKEY 6..12) and starts auto-fight; after signing in again the window shows them ticked
+	[Fact]
+	public void C10_AutoFightSettings()
+	{
+		const string set = Ui + "/Anchor(Center)/UIAutoFight";
+		EnterWithSword();
+		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Function");
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/BtnList/Btn_AutoFightSet");
+		p.Until(() => GameHost.Find(set + "/CheckHp") != null);
+		Assert.Equal("Use an HP potion below 75%", PlayerSession.Label(set + "/CheckHp/label"));
+		p.Run("check " + set + "/CheckHp");
+		p.Run("click " + set + "/Btn_OK");
+		p.Until(() => Me.HotKey[6] == 1);
+		Assert.True(Me.bAutoFight);
+
+		EngineHost.Reset();
+		p.SignInAndEnterServer(p.Account, p.Account);
+		p.Run("click " + LoginPanel + "/Btn_EnterGame");
+		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == p.Account);
+		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Function");
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/BtnList/Btn_AutoFightSet");
+		p.Until(() => GameHost.Find(set + "/CheckHp") != null);
+		Assert.True(GameHost.Find(set + "/CheckHp").GetComponent<UICheckbox>().isChecked);
+		Assert.False(GameHost.Find(set + "/CheckMp").GetComponent<UICheckbox>().isChecked);
+	}
+
+	// C11: the quick-potion button holds the small HP potions of the bag; after a fight a tap drinks one
+	// (MSGC2S_USEGOOD) and the server's restore fills the HP bar back up
+	[Fact]
+	public void C11_QuickPotion()
+	{
+		const string drug = Ui + "/Anchor(BottomRight)/Btn_Drug1";
+		EnterWithSword();
+		p.Until(() => PlayerSession.Label(drug + "/Lable_Num") == "5");
+		Assert.Contains("item_hp_1", p.Show(drug));
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => GameHost.Find(Bandit) == null && PlayerSession.Label(drug + "/Lable_Num") == "6", 60);
+		float hp = Bar(Hud + "/Slider_Hp");
+		Assert.True(hp < 1f);
+		p.Run("click " + drug);
+		p.Until(() => PlayerSession.Label(drug + "/Lable_Num") == "5");
+		p.Until(() => Bar(Hud + "/Slider_Hp") > hp);
+	}
 }

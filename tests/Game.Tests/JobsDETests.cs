@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs of areas D (character, info, maps) and E (bag, items, storage, shops), run as a player runs them.
-// A new warrior starts with a novice sword, 5 small HP potions and 3 small MP potions (server stand-in, AreaDE.cs).
+// A new warrior starts with a novice sword, 5 small HP potions, 3 small MP potions and a novice gift pack (server stand-in, AreaDE.cs).
 [Collection("engine")]
 public class JobsDETests : IDisposable
 {
@@ -63,7 +63,7 @@ public class JobsDETests : IDisposable
 	public void E1_E2_BagListsGoodsAndTooltip()
 	{
 		OpenMenu();
-		Assert.Equal("3/48", PlayerSession.Label(Bag + "/Package_Content/Label_Capacity"));
+		Assert.Equal("4/48", PlayerSession.Label(Bag + "/Package_Content/Label_Capacity"));
 		Assert.Equal("equip_sword_1", Sprite(Slot(0) + "/Icon"));
 		Assert.Equal("item_hp_1", Sprite(Slot(1) + "/Icon"));
 		Assert.Equal("5", PlayerSession.Label(Slot(1) + "/num"));
@@ -111,7 +111,7 @@ public class JobsDETests : IDisposable
 		Assert.Contains("Novice Sword", PlayerSession.Label(Shop + "/ShopPanel/GoodsPanel/Grid/Shop_Item02/NameLabel"));
 		Assert.Equal("100", PlayerSession.Label(Shop + "/ShopPanel/GoodsPanel/Grid/Shop_Item02/MoneyLabel"));
 		p.Run("click " + Shop + "/ShopPanel/GoodsPanel/Grid/Shop_Item02/Btn_buy");
-		Wait("buy", () => Sprite(Slot(3) + "/Icon") == "equip_sword_1");
+		Wait("buy", () => Sprite(Slot(4) + "/Icon") == "equip_sword_1");
 		p.Run("click " + Shop + "/Btn_Return");
 		Wait("buygold", () => PlayerSession.Label(Bag + "/Item_Gold/Label_Gold") == "900");
 	}
@@ -136,8 +136,9 @@ public class JobsDETests : IDisposable
 		Assert.Equal("item_mp_1", Sprite(Slot(2) + "/Icon"));
 		p.Run("click " + Bag + "/Equip_P/Btn_ClearUp");
 		Wait("sort", () => Sprite(Slot(0) + "/Icon") == "item_mp_1");
-		Assert.Equal("equip_sword_1", Sprite(Slot(1) + "/Icon"));
-		Assert.Null(Sprite(Slot(2) + "/Icon"));
+		Assert.Equal("item_gift_1", Sprite(Slot(1) + "/Icon"));
+		Assert.Equal("equip_sword_1", Sprite(Slot(2) + "/Icon"));
+		Assert.Null(Sprite(Slot(3) + "/Icon"));
 	}
 
 	// E7: destroying the MP potions from their tooltip empties their slot
@@ -186,12 +187,12 @@ public class JobsDETests : IDisposable
 		for (int i = 0; i < 10; i++)
 		{
 			p.Run("click " + Sword);
-			int slot = 3 + i;
+			int slot = 4 + i;
 			Wait("buy" + i, () => Sprite(Slot(slot) + "/Icon") == "equip_sword_1");
 		}
 		p.Run("click " + Sword);
 		Wait("refused", () => p.Show("UIRoot").Contains("Not enough money"));
-		Assert.Null(Sprite(Slot(13) + "/Icon"));
+		Assert.Null(Sprite(Slot(14) + "/Icon"));
 		p.Run("click " + Shop + "/Btn_Return");
 		Wait("nogold", () => PlayerSession.Label(Bag + "/Item_Gold/Label_Gold") == "0");
 	}
@@ -225,5 +226,244 @@ public class JobsDETests : IDisposable
 		Wait("worn", () => Sprite(Sheet + "/EquipBox_Group/Box_Equip_Weapon/Icon") == "equip_sword_1");
 		p.Run("click " + Power);
 		Wait("power2", () => PlayerSession.Label(Total) == "110");
+	}
+
+	// D5: the sheet's strengthen-activation button lists the set bonuses of the table; a new role's bare gear has none active
+	[Fact]
+	public void D5_StrengthActivationView()
+	{
+		const string Table = Ui + "/Anchor(Center)/UIStrengthActivation(Clone)/Panel/Table";
+		const string Rows = Table + "/StrengthItem";
+		OpenMenu();
+		p.Run("click " + Sheet + "/Btn_StrengthAct");
+		Wait("strenact", () => PlayerSession.Label(Rows + "02/LabelLevel") == "All gear +6");
+		Assert.Equal("All gear +3", PlayerSession.Label(Rows + "01/LabelLevel"));
+		Assert.Equal("HP+120\nPhysical attack+30\n", PlayerSession.Label(Rows + "02/LabelAttribute"));
+		Assert.Equal("Not active", PlayerSession.Label(Rows + "01/LabelState"));
+	}
+
+	// E6: on the bag's fourth page the first locked slot opens for free; a farther one asks for gems, which a new role lacks
+	[Fact]
+	public void E6_ExpandBagSlots()
+	{
+		OpenMenu();
+		for (int i = 0; i < 3; i++)
+			p.Run("click " + Bag + "/Btn_Page_Right");
+		p.Run("click " + Slot(0));
+		Wait("expand", () => PlayerSession.Label(Bag + "/Package_Content/Label_Capacity") == "4/49");
+		p.Run("click " + Slot(2));
+		Wait("ask", () => p.Show("UIRoot").Contains("Open 2 more slots for 20 gems?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("refused", () => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal("4/49", PlayerSession.Label(Bag + "/Package_Content/Label_Capacity"));
+	}
+
+	// E12: the mall lists the potions for gems; buying two asks 4 gems, which a new role lacks: the bag stays as it was
+	[Fact]
+	public void E12_MallRefusesWithoutGems()
+	{
+		const string Mall = Ui + "/Anchor(Center)/UIMall";
+		const string Buy = Ui + "/Anchor(Center)/UIBuy";
+		OpenMenu();
+		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Shop");
+		Wait("mall", () => PlayerSession.Label(Mall + "/MallPanel/Grid/MallItem00/New/NewMobey") == "2");
+		Assert.Contains("Small HP Potion", PlayerSession.Label(Mall + "/MallPanel/Grid/MallItem00/NameLabel"));
+		Assert.Equal("0", PlayerSession.Label(Mall + "/goldlabel"));
+		p.Run("click " + Mall + "/MallPanel/Grid/MallItem00/Btn_Buy");
+		p.Run("click " + Buy + "/Btn_Add");
+		Wait("two", () => PlayerSession.Label(Buy + "/AllCostNum") == "4");
+		p.Run("click " + Buy + "/Btn_OK");
+		Wait("refused", () => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal("5", PlayerSession.Label(Slot(1) + "/num"));
+		Assert.Null(Sprite(Slot(4) + "/Icon"));
+	}
+
+	const string WorldMap = Ui + "/Anchor(Center)/UIMap/WorldMap";
+
+	// opens the area map from the mini-map, then the world map
+	void OpenWorldMap()
+	{
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(TopRight)/MapUI");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMap/CurMap/Label_Pos") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_World");
+		p.Until(() => GameHost.Find(WorldMap) != null);
+	}
+
+	// D7: the world map shows a map's name and safety; a map above the role's level is refused with a tip
+	[Fact]
+	public void D7_WorldMap()
+	{
+		OpenWorldMap();
+		p.Run("click " + WorldMap + "/mapPanel/map101");
+		Wait("map101", () => PlayerSession.Label(WorldMap + "/minmap/MapNameLabel") == "Peach Garden Village");
+		Assert.Equal("Area: Safe", PlayerSession.Label(WorldMap + "/minmap/DescLabel"));
+		p.Run("click " + WorldMap + "/minmap/Btn_Hide");
+		p.Run("click " + WorldMap + "/mapPanel/map102");
+		Wait("level", () => p.Show("UIRoot").Contains("Your level is too low"));
+		Assert.Null(GameHost.Find(WorldMap + "/minmap"));
+	}
+
+	// D8: teleporting from the world map: the free VIP teleport offers VIP to a role without it, and the
+	// gem teleport, once confirmed, is refused for lack of gems: the role stays on its map
+	[Fact]
+	public void D8_TeleportNeedsVipOrGems()
+	{
+		OpenWorldMap();
+		p.Run("click " + WorldMap + "/mapPanel/map1001");
+		Wait("map1001", () => PlayerSession.Label(WorldMap + "/minmap/DescLabel") == "Area: PK");
+		Assert.Equal("VIP teleports today: 0/0", PlayerSession.Label(WorldMap + "/minmap/Btn_VipTransmit/VipLable"));
+		p.Run("click " + WorldMap + "/minmap/Btn_VipTransmit");
+		Wait("vip", () => p.Show("UIRoot").Contains("Only VIPs teleport for free"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_Cancel");
+		p.Run("click " + WorldMap + "/minmap/Btn_CostTransmit");
+		Wait("ask", () => p.Show("UIRoot").Contains("Teleport there for 5 gems?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("refused", () => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal(101u, UnitySingleton<SceneManager>.Instance.CurMapID);
+	}
+
+	const string Union = Menu + "/UI_TradeUnion";
+
+	// founds a trade union of the role's own from the main menu's union tab (area J's job)
+	void FoundUnion()
+	{
+		const string List = Union + "/GoTrade";
+		OpenMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Trade");
+		p.Until(() => GameHost.Find(List + "/Btn_01") != null);
+		p.Run("click " + List + "/Btn_01");
+		p.Until(() => PlayerSession.Label(List + "/CreateTrade/Label_Money") == SrvGate.FAMILY_CREATE_GOLD.ToString());
+		string name = "U" + p.Account.Substring(1, 5);
+		p.Run("input " + List + "/CreateTrade/Input_TradeName " + name);
+		p.Run("click " + List + "/CreateTrade/Btn_Create");
+		p.Until(() => PlayerSession.Label(Union + "/TradeManager/TradeMember/ManagerDetail/Label_Name") == name);
+	}
+
+	// E14: the union's shop prices its goods in union contribution; a new union's founder has none to pay with
+	[Fact]
+	public void E14_UnionShopNeedsContribution()
+	{
+		FoundUnion();
+		p.Run("click " + Union + "/TradeManager/Btn_Shop");
+		Wait("shop", () => PlayerSession.Label(Shop + "/ShopPanel/GoodsPanel/Grid/Shop_Item02/MoneyLabel") == "100");
+		Assert.Equal("Icon_0058", Sprite(Shop + "/ShopPanel/GoodsPanel/Grid/Shop_Item02/moneyIcon"));
+		p.Run("click " + Shop + "/ShopPanel/GoodsPanel/Grid/Shop_Item02/Btn_buy");
+		Wait("refused", () => p.Show("UIRoot").Contains("Not enough union contribution"));
+		Assert.Null(Sprite(Slot(4) + "/Icon"));
+	}
+
+	// D6: a union member's sheet shows the union's blessing; its info lists the bonuses of the union's level,
+	// and the blessing pages go through the levels
+	[Fact]
+	public void D6_UnionBlessingInfo()
+	{
+		const string Info = Ui + "/Anchor(Center)/UITradeInfo";
+		const string Bless = Ui + "/Anchor(Center)/UITradeBless";
+		FoundUnion();
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		Wait("sheet", () => PlayerSession.Label(Sheet + "/Btn_BuffInfo/Label_Level") == "1");
+		p.Run("click " + Sheet + "/Btn_BuffInfo");
+		Wait("info", () => PlayerSession.Label(Info + "/Label_Lv") == "Union blessing Lv.1");
+		Assert.Equal("+50\n+10", PlayerSession.Label(Info + "/CurLevelInfo/Label_ProNum"));
+		Assert.Equal("HP\nPhysical attack", PlayerSession.Label(Info + "/CurLevelInfo/Label_ProDesc"));
+		p.Run("click " + Info + "/Btn_BuffInfo");
+		Wait("bless", () => PlayerSession.Label(Bless + "/BlessInfo/Label_Pro/Label_ProNum") == "+50\n+10");
+		p.Run("click " + Bless + "/Btn_Page_Right");
+		Wait("page2", () => PlayerSession.Label(Bless + "/BlessInfo/Label_Pro/Label_ProNum") == "+100\n+20");
+		Assert.Equal("2", PlayerSession.Label(Bless + "/BlessInfo/Label_BlessLv_"));
+	}
+
+	// D4: the sheet's title tab lists the titles; a new role rises to the first, which asks for no prestige
+	[Fact]
+	public void D4_RiseToFirstTitle()
+	{
+		const string Title = Menu + "/UI_01Character/UITitle";
+		OpenMenu();
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_Designation");
+		Wait("titles", () => PlayerSession.Label(Title + "/TitleList/TitlePanel/Grid/TitleItem01/Label") == "[ffffff]Sergeant[-]");
+		p.Run("click " + Title + "/UpBtn");
+		Wait("risen", () => PlayerSession.Label(Title + "/CurTitle/titlelabel") == "Militia");
+		Assert.Equal("[6F6F6F]Militia[-]", PlayerSession.Label(Title + "/TitleList/TitlePanel/Grid/TitleItem00/Label"));
+		Assert.Equal("Sergeant", PlayerSession.Label(Title + "/CheckTitle/titlelabel"));
+	}
+
+	// D3: a second role finds the first in the fight-power ranking and inspects it: the window shows its name and class
+	[Fact]
+	public void D3_InspectAnotherPlayerFromTheRanking()
+	{
+		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal/RankList/Grid/rItem";
+		const string Role = Ui + "/Anchor(Center)/UICheckInfo/RolePanel";
+		p.EnterWorld();
+		EngineHost.Reset();
+		string other = "b" + p.Account.Substring(1);
+		p.SignInAndEnterServer(other);
+		p.CreateRole(other);
+		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == other);
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Rank");
+		string row = null;
+		Wait("rank", () =>
+		{
+			for (int i = 0; i < 28 && row == null; i++)
+				if (PlayerSession.Label(Rank + i.ToString("00") + "/labName") == p.Account)
+					row = Rank + i.ToString("00");
+			return row != null;
+		});
+		p.Run("click " + row + "/BtnShow");
+		Wait("inspect", () => PlayerSession.Label(Role + "/NameLable") == p.Account);
+		Assert.Equal("Warrior", PlayerSession.Label(Role + "/Detail/Label_Profession"));
+	}
+
+	// E15: the bottom bar's gift button shows the novice gift pack and the next one; opening it pays 200 gold,
+	// two HP potions and the level-5 pack, which stays shut below level 5 (the button goes away)
+	[Fact]
+	public void E15_LevelUpGiftPack()
+	{
+		const string Gift = Ui + "/Anchor(Center)/UI_LevelUpAward(Clone)";
+		OpenMenu();
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/Btn_LevelUpAward") != null);
+		p.Run("click " + Ui + "/Anchor(Bottom)/Btn_LevelUpAward");
+		Wait("gift", () => PlayerSession.Label(Gift + "/openlabel") == "Open your Novice Gift Pack!");
+		Assert.Equal("Next gift pack at level 5", PlayerSession.Label(Gift + "/nextopenlabel"));
+		p.Run("click " + Gift + "/btn_open");
+		Wait("opened", () => PlayerSession.Label(Slot(1) + "/num") == "7");
+		Wait("gold", () => PlayerSession.Label(Bag + "/Item_Gold/Label_Gold") == "1200");
+		Assert.Equal("item_gift_2", Sprite(Slot(3) + "/Icon"));
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/Btn_LevelUpAward") == null);
+	}
+
+	// E8: a level-20 steel sword bought in the shop breaks down, from its tooltip, into two rubies
+	[Fact]
+	public void E8_DecomposeEquipment()
+	{
+		const string Steel = Shop + "/ShopPanel/GoodsPanel/Grid/Shop_Item03";
+		OpenMenu();
+		p.Run("click " + Bag + "/Btn_FastShop");
+		p.Until(() => PlayerSession.Label(Steel + "/MoneyLabel") == "300");
+		p.Run("click " + Steel + "/Btn_buy");
+		Wait("buy", () => Sprite(Slot(4) + "/Icon") == "equip_sword_3");
+		p.Run("click " + Shop + "/Btn_Return");
+		p.Run("click " + Slot(4));
+		p.Run("click " + Tips + "/UIGoodsInfo/Btn_Decompose");
+		Wait("ask", () => p.Show("UIRoot").Contains("down into materials?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("broken", () => Sprite(Slot(4) + "/Icon") == "gem_ruby_1");
+		Assert.Equal("2", PlayerSession.Label(Slot(4) + "/num"));
+	}
+
+	// E13: the mall's fashion tab lists the robe for 150 gems; trying it on and buying it is refused for lack of gems
+	[Fact]
+	public void E13_FashionShop()
+	{
+		const string Fashion = Ui + "/Anchor(Center)/UIMall/UIFashion";
+		OpenMenu();
+		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Shop");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMall/MallPanel/Grid/MallItem00/New/NewMobey") == "2");
+		p.Run("click " + Ui + "/Anchor(Center)/UIMall/CheckFashion");
+		Wait("fashion", () => PlayerSession.Label(Fashion + "/ItemPanel/Grid/MallItem00/New/NewMobey") == "150");
+		Assert.Contains("Red Silk Robe", PlayerSession.Label(Fashion + "/ItemPanel/Grid/MallItem00/NameLabel"));
+		p.Run("click " + Fashion + "/ItemPanel/Grid/MallItem00");
+		p.Run("click " + Fashion + "/Btn_Buy");
+		Wait("refused", () => p.Show("UIRoot").Contains("Not enough gems"));
 	}
 }

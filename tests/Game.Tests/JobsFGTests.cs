@@ -54,6 +54,66 @@ public class JobsFGTests : IDisposable
 		Assert.Equal("900", PlayerSession.Label(Skill + "/CurGold"));
 	}
 
+	static Player Me
+	{
+		get { return UnitySingleton<PlayerManager>.Instance.GetMainPlayer(); }
+	}
+
+	// G2: the skill on the bar's first slot is taken off, then put on the third; the HUD's skill buttons follow
+	[Fact]
+	public void G2_SkillsOntoTheActionBar()
+	{
+		OpenSkills();
+		const string bar = Ui + "/Anchor(BottomRight)/Skills/Item_Skill";
+		p.Until(() => Me.HotKey[0] == 1001 && GameHost.Find(bar + "1/Sprit_Icon") != null);
+		p.Run("click " + Skill + "/SkillNewPanel/Grid/ItemSkill_0/EquipS_0");
+		p.Run("click " + Skill + "/SkillEquip/Equip_Skill1");
+		p.Run("click " + Skill + "/SkillEquip/Btn_SureEquip");
+		p.Until(() => Me.HotKey[0] == 0 && GameHost.Find(bar + "1/Sprit_Icon") == null);
+		p.Run("click " + Skill + "/SkillNewPanel/Grid/ItemSkill_0/EquipS_0");
+		p.Run("click " + Skill + "/SkillEquip/Equip_Skill3");
+		p.Run("click " + Skill + "/SkillEquip/Btn_SureEquip");
+		p.Until(() => Me.HotKey[2] == 1001);
+		Assert.Equal("skill_warrior_1", GameHost.Find(bar + "3/Sprit_Icon").GetComponent<UISlicedSprite>().spriteName);
+	}
+
+	// G5: the dragon tab offers the contract; signing it makes the protector guard active (hotkey 14)
+	// and the window shows the dragon instead of the offer
+	[Fact]
+	public void G5_ProtectorGuardActivation()
+	{
+		OpenSkills();
+		const string dragon = Menu + "/UI_06Skill/UIDragonDesign";
+		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_DragonDesign");
+		p.Until(() => GameHost.Find(dragon + "/ActivePanel") != null);
+		Assert.Null(GameHost.Find(dragon + "/DragonDesignPoint/DragonPet"));
+		p.Run("click " + dragon + "/ActivePanel/Btn_Contract");
+		p.Until(() => Me.HotKey[14] == 1 && GameHost.Find(dragon + "/ActivePanel") == null);
+		Assert.NotNull(GameHost.Find(dragon + "/DragonDesignPoint/DragonPet"));
+	}
+
+	// G4: with the guard active the dragon tab shows the first dragon point and its price (xml_other_dragongrain);
+	// refining it costs 100 gold and raises it to level 1, and the window moves on to the next point
+	[Fact]
+	public void G4_DragonSoulRefine()
+	{
+		OpenSkills();
+		const string dragon = Menu + "/UI_06Skill/UIDragonDesign";
+		const string detail = dragon + "/UIDragonDesignDetail/LabelFunction";
+		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_DragonDesign");
+		p.Run("click " + dragon + "/ActivePanel/Btn_Contract");
+		p.Until(() => Me.HotKey[14] == 1);
+		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_Skill");
+		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_DragonDesign");
+		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "Azure Dragon Point LV.0");
+		Assert.Equal("100", PlayerSession.Label(detail + "/Label_NeedGold"));
+		Assert.Equal("1000", PlayerSession.Label(dragon + "/Label_Gold"));
+		p.Run("click " + dragon + "/UIDragonDesignDetail/Btn_Active");
+		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "Vermilion Dragon Point LV.0");
+		Assert.Equal(1, UnitySingleton<DataManager>.Instance.dragonState.GetDragonInfo(1).DragonLv);
+		Assert.Equal("900", PlayerSession.Label(dragon + "/Label_Gold"));
+	}
+
 	const string Bag = Menu + "/UI_Package";
 	const string Streng = Menu + "/UI_05EquipForge/01EquipStreng";
 
@@ -85,5 +145,331 @@ public class JobsFGTests : IDisposable
 		// at the role's level the window says so instead of offering the button
 		Assert.Null(GameHost.Find(Streng + "/Buttons/Btn_Start"));
 		Assert.NotNull(GameHost.Find(Streng + "/Label_Tip"));
+	}
+
+	const string Forge = Menu + "/UI_05EquipForge";
+
+	// (in the world) the sword worn, the forge open on the tab named; the forge's bag lists the worn gear
+	void OpenForgeTab(string tab)
+	{
+		OpenMainMenu();
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => Me.PlayerEquipment.Count > 0);
+		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
+		p.Until(() => GameHost.Find(Streng + "/Buttons/Btn_Start") != null);
+		p.Run("click " + Forge + "/CheckBox_EquipForge/" + tab);
+	}
+
+	// F6: the worn sword put into the smelter shows the cost (xml_other_suit: 1 potion, 200 gold); smelting
+	// makes it a piece of the Novice Set, whose bonus the window then lists
+	[Fact]
+	public void F6_SmeltIntoSuit()
+	{
+		p.EnterWorld();
+		OpenForgeTab("Btn_Smelt");
+		const string smelt = Forge + "/UISmelt";
+		p.Until(() => GameHost.Find(smelt + "/Label_Money") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(smelt + "/Label_Name") == "Novice Sword");
+		Assert.Equal("200", PlayerSession.Label(smelt + "/Label_Money"));
+		Assert.Equal("[1eff00]5/1[-]", PlayerSession.Label(smelt + "/Label_MatNum"));
+		Assert.Equal("", PlayerSession.Label(smelt + "/Label_GroupName"));
+		p.Run("click " + smelt + "/Btn_Start");
+		p.Until(() => PlayerSession.Label(smelt + "/Label_GroupName") == "Novice Set");
+		Assert.Equal("[1eff00]1 piece: Attack +10[-]\n", PlayerSession.Label(smelt + "/Label_Desc"));
+		Assert.Equal("[1eff00]4/1[-]", PlayerSession.Label(smelt + "/Label_MatNum"));
+		Assert.Equal(800, Me.pMoney);
+	}
+
+	// F2: the worn Novice Sword put into the forge shows what it becomes (its MakeGoodsIndex, the Iron Sword)
+	// and the price (its UpLevelGold); forging takes the gold and the role wears the Iron Sword
+	[Fact]
+	public void F2_ForgeEquipment()
+	{
+		p.EnterWorld();
+		OpenForgeTab("Btn_Make");
+		const string make = Forge + "/02EquipMake";
+		p.Until(() => GameHost.Find(make + "/Label_Money") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "300");
+		Assert.Contains("Iron Sword", PlayerSession.Label(make + "/Label_EquipName_After"));
+		p.Run("click " + make + "/Btn_Make");
+		p.Until(() => Me.GetEquipment(10) != null && Me.GetEquipment(10).OrgName == "sword_iron");
+		Assert.Equal(700, Me.pMoney);
+		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "");
+	}
+
+	const string Cube = Menu + "/UIMagicCube";
+
+	// n Ruby Lv1 bought, then the cube open on the tab named
+	void BuyRubiesOpenCube(int n, string tab)
+	{
+		BuyRubies(n);
+		p.Run("click " + Menu + "/CheckButtons/Check_Shop");
+		p.Until(() => GameHost.Find(Cube + "/CheckBox/" + tab) != null);
+		p.Run("click " + Cube + "/CheckBox/" + tab);
+	}
+
+	// in the world with the main menu open, n Ruby Lv1 bought in the bag's shop (10 gold each)
+	void BuyRubies(int n)
+	{
+		Buy("Ruby Lv1", "gem_ruby_1", n);
+	}
+
+	// in the world with the main menu open, n of the goods named bought in the bag's shop
+	void Buy(string name, string orgName, int n)
+	{
+		p.EnterWorld();
+		OpenMainMenu();
+		const string buy = Ui + "/Anchor(Center)/UIBuy";
+		string shop = null;
+		p.Run("click " + Bag + "/Btn_FastShop");
+		p.Until(() =>
+		{
+			for (int i = 0; i < 12 && shop == null; i++)
+				if ((PlayerSession.Label(Menu + "/UIShop/ShopPanel/GoodsPanel/Grid/Shop_Item" + i.ToString("00") + "/NameLabel") ?? "").Contains(name))
+					shop = Menu + "/UIShop/ShopPanel/GoodsPanel/Grid/Shop_Item" + i.ToString("00");
+			return shop != null;
+		});
+		p.Run("click " + shop + "/Btn_buy");
+		p.Until(() => GameHost.Find(buy + "/InputNum") != null);
+		p.Run("input " + buy + "/InputNum " + n);
+		p.Run("wait 1");
+		p.Run("click " + buy + "/Btn_OK");
+		p.Until(() => Me.GetSameGoodsNum(orgName) == n);
+		p.Run("click " + Menu + "/UIShop/Btn_Return");
+	}
+
+	// F11: four Ruby Lv1 bought in the shop, put into the cube's compose window, show what they make and its
+	// price (UpLevelID, ComposeGold); composing turns them into one Ruby Lv2 for 50 gold
+	[Fact]
+	public void F11_GemCompose()
+	{
+		BuyRubiesOpenCube(4, "Btn_Compose");
+		p.Until(() => GameHost.Find(Cube + "/UICompose/numlabel") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Cube + "/UICompose/numlabel") == "50");
+		Assert.Contains("Ruby Lv2", PlayerSession.Label(Cube + "/UICompose/Btn_4/lable"));
+		p.Run("click " + Cube + "/UICompose/Btn_ComposeOne");
+		p.Until(() => Me.GetSameGoodsNum("gem_ruby_2") == 1);
+		Assert.Equal(0, Me.GetSameGoodsNum("gem_ruby_1"));
+		Assert.Equal(1000 - 40 - 50, Me.pMoney);
+	}
+
+	// F12: a Ruby Lv1 put into the cube's transform window lists the other gems of its group
+	// (xml_other_goodstransform); choosing the Sapphire shows its price, and transforming swaps the gem for 20 gold
+	[Fact]
+	public void F12_GemTransform()
+	{
+		BuyRubiesOpenCube(1, "Btn_Transform");
+		const string trans = Cube + "/UITransform";
+		p.Until(() => GameHost.Find(trans + "/Moneylabel") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(trans + "/TranGoods0/Namelabel") != null && PlayerSession.Label(trans + "/TranGoods0/Namelabel").Contains("Sapphire Lv1"));
+		p.Run("click " + trans + "/TranGoods0");
+		Assert.Equal("20", PlayerSession.Label(trans + "/Moneylabel"));
+		p.Run("click " + trans + "/Btn_TransformOne");
+		p.Until(() => Me.GetSameGoodsNum("gem_sapphire_1") == 1);
+		Assert.Equal(0, Me.GetSameGoodsNum("gem_ruby_1"));
+		Assert.Equal(1000 - 10 - 20, Me.pMoney);
+	}
+
+	const string Refine = Forge + "/03EquipRefine";
+
+	// (in the world) the worn Novice Sword forged into the Iron Sword, in the forge's make tab
+	void ForgeIronSword()
+	{
+		OpenForgeTab("Btn_Make");
+		p.Until(() => GameHost.Find(Forge + "/02EquipMake/Label_Money") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Forge + "/02EquipMake/Label_Money") == "300");
+		p.Run("click " + Forge + "/02EquipMake/Btn_Make");
+		p.Until(() => Me.GetEquipment(10) != null && Me.GetEquipment(10).OrgName == "sword_iron");
+	}
+
+	// the Iron Sword (quality 2, star 1) forged, then put into the refine window
+	void OpenRefineOnIronSword()
+	{
+		ForgeIronSword();
+		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Wash");
+		p.Until(() => GameHost.Find(Refine + "/LabelMoney") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Refine + "/LabelMoney") == "100");
+	}
+
+	// F4: the Iron Sword (forged from the worn Novice Sword) put into the refine window shows the price
+	// (100 gold a level); refining rolls its physical attack (xml_other_goodsrecast, up to 15) for a preview,
+	// and replacing puts the rolled value on the sword
+	[Fact]
+	public void F4_RefineEquipment()
+	{
+		p.EnterWorld();
+		OpenRefineOnIronSword();
+		Assert.Contains("Iron Sword", PlayerSession.Label(Refine + "/LabelName"));
+		p.Run("click " + Refine + "/Btn_Refine");
+		p.Until(() => PlayerSession.Label(Refine + "/LabelNew") != "");
+		Assert.Equal(600, Me.pMoney);
+		string rolled = PlayerSession.Label(Refine + "/LabelNew");
+		p.Run("click " + Refine + "/CheckBtn/Btn_Replace");
+		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ADDTION_ATK_PHY_VALUE_ADD) > 0);
+		int atk = Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ADDTION_ATK_PHY_VALUE_ADD);
+		Assert.InRange(atk, 1, 15);
+		Assert.StartsWith("Physical Attack +" + atk + "[ff0000](0)[-]", rolled);
+		p.Until(() => PlayerSession.Label(Refine + "/LabelOld") == rolled);
+	}
+
+	// F5: a star more for the Iron Sword (star 1) costs 20 gems after the confirm; the sword and the window show star 2
+	[Fact]
+	public void F5_AddStar()
+	{
+		const string chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => GameHost.Find(chat + "/Input") != null);
+		p.Run("input " + chat + "/Input //addgem 20");
+		p.Run("click " + chat + "/Btn_SendMess");
+		p.Until(() => Me.pGem == 20);
+		p.Run("click " + chat + "/Btn_Close");
+		OpenRefineOnIronSword();
+		Assert.NotNull(GameHost.Find(Refine + "/BtnAddStart"));
+		Assert.NotNull(GameHost.Find(Refine + "/Startgroup/ start0/Foreground"));
+		Assert.Null(GameHost.Find(Refine + "/Startgroup/ start1/Foreground"));
+		p.Run("click " + Refine + "/BtnAddStart");
+		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Spend 20 gems to add a star?");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS) == 2);
+		p.Until(() => GameHost.Find(Refine + "/Startgroup/ start1/Foreground") != null);
+		Assert.Equal(0, Me.pGem);
+	}
+
+	const string Inlay = Cube + "/UIInlay";
+
+	// Ruby Lv1 bought, the worn sword forged into the Iron Sword (one open socket of three) and put into the
+	// cube's inlay window; the ruby's tooltip asks for its InlayGold, and after the confirm it sits in the first socket
+	void InlayRubyIntoIronSword(int rubies = 1)
+	{
+		BuyRubies(rubies);
+		IronSwordIntoInlayWindow();
+		p.Run("click " + Bag + "/CheckTyep/Btn_MagicStone");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Inlay the gem for 10 gold?");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => (PlayerSession.Label(Inlay + "/Btn_0/lable") ?? "").Contains("Ruby Lv1"));
+	}
+
+	// (main menu open) the worn sword forged into the Iron Sword and put into the cube's inlay window
+	void IronSwordIntoInlayWindow()
+	{
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => Me.PlayerEquipment.Count > 0);
+		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
+		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Make");
+		p.Until(() => GameHost.Find(Forge + "/02EquipMake/Label_Money") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Forge + "/02EquipMake/Label_Money") == "300");
+		p.Run("click " + Forge + "/02EquipMake/Btn_Make");
+		p.Until(() => Me.GetEquipment(10) != null && Me.GetEquipment(10).OrgName == "sword_iron");
+		p.Run("click " + Menu + "/CheckButtons/Check_Shop");
+		p.Until(() => GameHost.Find(Inlay + "/numlabel") != null);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => GameHost.Find(Inlay + "/Btn_Goods/GoodsIcon") != null);
+	}
+
+	// F7: the ruby inlaid (above) is gone from the bag, the sword's first socket holds it, the inlay cost 10 gold
+	[Fact]
+	public void F7_GemInlay()
+	{
+		InlayRubyIntoIronSword();
+		Assert.Equal(30001, Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1));
+		Assert.Equal(0, Me.GetSameGoodsNum("gem_ruby_1"));
+		Assert.Equal(1000 - 10 - 300 - 10, Me.pMoney);
+	}
+
+	// F9: the socketed ruby's tip in the inlay window offers its removal; after the confirm (UnInlayGold 5) the
+	// ruby is back in the bag and the socket empty
+	[Fact]
+	public void F9_RemoveGem()
+	{
+		InlayRubyIntoIronSword();
+		p.Run("click " + Inlay + "/Btn_0");
+		p.Until(() => GameHost.Find(Inlay + "/GoodsTips/Base_Label") != null);
+		p.Run("click " + Inlay + "/GoodsTips/Btn_Remove");
+		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Remove the gem for 5 gold?");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => Me.GetSameGoodsNum("gem_ruby_1") == 1);
+		p.Until(() => GameHost.Find(Inlay + "/Btn_0/lable") == null);
+		Assert.Equal(0, Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1));
+		Assert.Equal(1000 - 10 - 300 - 10 - 5, Me.pMoney);
+	}
+
+	// F10: with three more Ruby Lv1 in the bag, the socketed ruby's tip offers its upgrade (UpLevelGold 30);
+	// after the confirm the socket holds a Ruby Lv2 and the three are gone
+	[Fact]
+	public void F10_UpgradeInlaidGem()
+	{
+		InlayRubyIntoIronSword(4);
+		p.Run("click " + Inlay + "/Btn_0");
+		p.Until(() => PlayerSession.Label(Inlay + "/GoodsTips/Base_Label") == "[ffffff]Ruby Lv1[-]");
+		p.Run("click " + Inlay + "/GoodsTips/Btn_Up");
+		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Upgrade the gem for 30 gold?");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => (PlayerSession.Label(Inlay + "/Btn_0/lable") ?? "").Contains("Ruby Lv2"));
+		Assert.Equal(30002, Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1));
+		Assert.Equal(0, Me.GetSameGoodsNum("gem_ruby_1"));
+		Assert.Equal(1000 - 40 - 300 - 10 - 30, Me.pMoney);
+	}
+
+	// F8: the Iron Sword has one socket of three open; two drills bought (20 gold each) open the second
+	// after the confirm (xml_other_goodsinlay: 2 drills for socket 2)
+	[Fact]
+	public void F8_PunchSocket()
+	{
+		Buy("Socket Drill", "打孔锥", 2);
+		IronSwordIntoInlayWindow();
+		Assert.Equal("Icon_0020", GameHost.Find(Inlay + "/Btn_1/GoodsIcon").GetComponent<UISlicedSprite>().spriteName);
+		p.Run("click " + Inlay + "/Btn_Bore");
+		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Use 2 drills to open 1 more socket(s)?");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE) == 2);
+		p.Until(() => GameHost.Find(Inlay + "/Btn_1/GoodsIcon") == null);
+		Assert.Equal(0, Me.GetSameGoodsNum("打孔锥"));
+	}
+
+	// F3: the Iron Sword (star 1) strengthened to +1 meets the Lorder needs shown in the Lorder tab (+1, 1 star);
+	// the Lorder (its MakeGoodsIndex2, 500 gold) turns it into the Dragon Sword
+	[Fact]
+	public void F3_LorderEquipment()
+	{
+		p.EnterWorld();
+		ForgeIronSword();
+		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Strengthen");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "0/1");
+		p.Run("click " + Streng + "/Buttons/Btn_Start");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "1/1");
+		const string make = Forge + "/02EquipMake";
+		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Lorder");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "500");
+		Assert.Contains("Dragon Sword", PlayerSession.Label(make + "/Label_EquipName_After"));
+		Assert.EndsWith("[1eff00]1/1[-]", PlayerSession.Label(make + "/Label_LV/Label_StrengLv"));
+		Assert.EndsWith("[1eff00]1/1[-]", PlayerSession.Label(make + "/Label_LV/Label_RefineLv"));
+		p.Run("wait 3");	//the forge window takes one request in 3 seconds
+		p.Run("click " + make + "/Btn_Make");
+		p.Until(() => Me.GetEquipment(10).OrgName == "sword_dragon");
+		Assert.Equal(1000 - 300 - 100 - 500, Me.pMoney);
 	}
 }

@@ -260,4 +260,197 @@ public class JobsHITests : IDisposable
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 500);
 		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").EndsWith("[System][-] money " + (money + 500)));
 	}
+
+	const string Bottom = Ui + "/Anchor(Bottom)/TableBottom";
+	const string Tip = "UIRoot/Camera/MessageTip(Clone)";
+
+	// a GM line in the chat: the server acts as another role of the zone ("as NAME ACTION")
+	void Gm(string line, string reply = null)
+	{
+		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => Active(Chat + "/Input"));
+		p.Run("input " + Chat + "/Input //" + line);
+		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains(reply ?? line.Split(' ')[1] + " " + line.Split(' ')[2]));
+		p.Run("click " + Chat + "/Btn_Close");
+	}
+
+	void ClickOk(string button)
+	{
+		p.Until(() => Active(button));
+		p.Run("click " + button);
+		p.Until(() => Active(Tip + "/btn_OK"));
+		p.Run("click " + Tip + "/btn_OK");
+	}
+
+	void OpenSocial(string tab)
+	{
+		OpenMainMenu();
+		p.Until(() => Active(Menu));
+		p.Run("click " + Menu + "/CheckButtons/Check_Social");
+		p.Until(() => Active(Social));
+		p.Run("click " + Social + "/CheckBox_Social/" + tab);
+	}
+
+	// I2: a private chat to a role named in the private-name field opens the private channel to that role
+	[Fact]
+	public void I2_PrivateChatToNamedPlayer()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => Active(Chat + "/Input"));
+		p.Run("click " + Chat + "/C_Private");
+		p.Until(() => Active(Chat + "/ChatPrivate/InputPrivate"));
+		p.Run("input " + Chat + "/ChatPrivate/InputPrivate " + other);
+		p.Run("click " + Chat + "/ChatPrivate/BtnOk");
+		p.Until(() => (PlayerSession.Label(Chat + "/Label_privateName") ?? "").Contains(other));
+		Assert.Equal("[FF00FF]Private[-]", PlayerSession.Label(Chat + "/Channel/Label"));
+	}
+
+	// I8: another role adds the player as a friend: the badge at the bottom asks to add back; accepted, they are a friend
+	[Fact]
+	public void I8_SomeoneAddedYouAddBack()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		Gm("as " + other + " addfriend");
+		ClickOk(Bottom + "/btn_FrendInvite");
+		OpenSocial("Btn_Friend");
+		p.Until(() => PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/NameLbabel") == other);
+	}
+
+	// I10: killed by another role: the badge at the bottom offers to mark them an enemy; they are in the enemy list;
+	// revenge (teleport to them) is refused without gems
+	[Fact]
+	public void I10_KilledByMarkEnemy()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		Gm("as " + other + " kill");
+		ClickOk(Bottom + "/btn_FoeAdd");
+		OpenSocial("Btn_Foe");
+		p.Until(() => PlayerSession.Label(Social + "/UIFoe/FoePanel/Grid/Frend_Item00/NameLbabel") == other);
+
+		// revenge: teleporting to the enemy costs gems, which a new role lacks
+		p.Run("click " + Social + "/UIFoe/FoePanel/Grid/Frend_Item00");
+		p.Until(() => Active(Social + "/UIFoe/BtnList"));
+		p.Run("click " + Social + "/UIFoe/BtnList/Btn_Avenge");
+		p.Until(() => Active("UIRoot/Camera/CheckTips(Clone)/SpritLabel"));
+		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+	}
+
+	// I15 and I14: invited by another role, the player accepts from the bottom badge; the team tab lists the
+	// inviter as leader; leaving the team empties it
+	[Fact]
+	public void I15_I14_AcceptTeamInviteThenLeave()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		Gm("as " + other + " invite");
+		ClickOk(Bottom + "/btn_TeamInvite");
+		OpenSocial("Btn_Team");
+		string team = Social + "/UITeam";
+		p.Until(() => Active(team + "/ItemTeam1") && PlayerSession.Label(team + "/ItemTeam1/Label_Name") == other);
+		Assert.True(Active(team + "/ItemTeam1/spr_Leader"));
+		p.Run("click " + team + "/Btn_OutTeam");
+		p.Until(() => !Active(team + "/ItemTeam1"));
+	}
+
+	// I16 and I14: another role asks to join; the player approves and leads the team, then puts them out of it
+	[Fact]
+	public void I16_I14_ApproveJoinRequestThenKick()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		Gm("as " + other + " join");
+		ClickOk(Bottom + "/btn_TeamRequest");
+		OpenSocial("Btn_Team");
+		string team = Social + "/UITeam";
+		p.Until(() => Active(team + "/ItemTeam1") && PlayerSession.Label(team + "/ItemTeam1/Label_Name") == other);
+		Assert.False(Active(team + "/ItemTeam1/spr_Leader"));
+		p.Run("click " + team + "/ItemTeam1");
+		p.Run("click " + team + "/Btn_TakeOutTeam");
+		p.Until(() => !Active(team + "/ItemTeam1"));
+	}
+
+	// I3: another role's line in the chat: its name opens the menu; "friend" (after the confirm) adds them
+	[Fact]
+	public void I3_ChatNameMenuAddFriend()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		Gm("as " + other + " say good morning");
+		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => Active(Chat + "/Input"));
+		p.Run("click " + Chat + "/C02_World");
+		p.Until(() => PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") == "[FF7D00][World][-] " + other + ": [FF7D00]good morning[-]");
+		p.Run("click " + Chat + "/ChatList/Tabel/00/NameBtn");
+		p.Until(() => Active(Chat + "/BtnList"));
+		p.Run("click " + Chat + "/BtnList/Btn_Friend");
+		p.Until(() => Active(Tip + "/btn_OK"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Run("click " + Chat + "/Btn_Close");
+		OpenSocial("Btn_Friend");
+		p.Until(() => PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/NameLbabel") == other);
+	}
+
+	// I7: teleporting to an online friend (after the confirm) costs 10 gems and puts the player beside them
+	[Fact]
+	public void I7_TeleportToFriend()
+	{
+		string other = OtherRole();
+		p.EnterWorld();
+		Gm("addgem 12", "gems 12");
+		Gm("as " + other + " addfriend");
+		ClickOk(Bottom + "/btn_FrendInvite");
+		OpenSocial("Btn_Friend");
+		p.Until(() => PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/NameLbabel") == other);
+		p.Run("click " + Friends + "/FrendPanel/Grid/Frend_Item00");
+		p.Until(() => Active(Friends + "/BtnList"));
+		p.Run("click " + Friends + "/BtnList/Btn_Help");
+		p.Until(() => Active("UIRoot/Camera/CheckTips(Clone)/SpritLabel"));
+		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 2);
+	}
+
+	// H9: goods given by a server script arrive with the "got items" pop-up listing them; its button closes it
+	[Fact]
+	public void H9_ServerPushedGotItemsPopup()
+	{
+		p.EnterWorld();
+		Gm("give hp_potion_small 2", "given 2 hp_potion_small");
+		string tip = "UIRoot/Camera/MessageGoodsTip(Clone)";
+		p.Until(() => Active(tip + "/Lable_Title"));
+		Assert.Equal("GM", PlayerSession.Label(tip + "/Lable_Title"));
+		Assert.Equal("item_hp_1", GameHost.Find(tip + "/Boxs/Item_good1/spr_Icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("2", PlayerSession.Label(tip + "/Boxs/Item_good1/Label_Num"));
+		p.Run("click " + tip + "/btn_Close");
+		p.Until(() => !Active(tip + "/Lable_Title"));
+	}
+
+	// H8: the artifact event lists its quests from the top-right button; handing in the elder's quest makes its
+	// reward claimable: the row opens the reward pop-up, and closing it claims the goods (the row shows "got")
+	[Fact]
+	public void H8_ArtifactEventQuestReward()
+	{
+		p.EnterWorld();
+		TalkAnd("Btn_Accept");
+		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
+		TalkAnd("Btn_Submit");
+		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/BtnList/Btn_EverQuest");
+		string row = Ui + "/Anchor(Center)/UIEverQuest(Clone)/Task/Item_task0";
+		p.Until(() => Active(row + "/Open/btn_Get"));
+		Assert.Equal("Hand in Meet the Elder", PlayerSession.Label(row + "/Open/TaskLabel"));
+		Assert.Equal("1 / 1", PlayerSession.Label(row + "/Open/CompletLabel"));
+		p.Run("click " + row);
+		string tip = "UIRoot/Camera/MessageGoodsTip(Clone)";
+		p.Until(() => Active(tip + "/Boxs/Item_good1/spr_Icon"));
+		Assert.Equal("3", PlayerSession.Label(tip + "/Boxs/Item_good1/Label_Num"));
+		p.Run("click " + tip + "/btn_Close");
+		p.Until(() => Active(row + "/Open/isGet"));
+		Assert.False(Active(row + "/Open/btn_Get"));
+	}
 }

@@ -205,4 +205,150 @@ public class JobsJKTests : IDisposable
 				rows++;
 		Assert.Equal(2, rows);
 	}
+
+	// makes a role of a new account (no union) and goes back to the role of the first account; gives the new role's name
+	string OtherRole()
+	{
+		string leader = p.Account, other = "b" + leader.Substring(1, 7);
+		EngineHost.Reset();
+		p.SignInAndEnterServer(leader + "b");
+		p.CreateRole(other);
+		p.Until(() => Label(Hud + "/Label_Name") == other);
+		ReEnter(leader, leader);
+		return other;
+	}
+
+	// the leader opens the invite list, which shows the role, and invites it by name; the role, back in the world, accepts the invitation
+	void InviteAndAccept(string other, string union)
+	{
+		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Member");
+		p.Run("click " + Manage + "/TradeMember/Btn_2");
+		string grid = Manage + "/tradeInvite/Panel/Grid";
+		p.Until(() => RowWith(grid, "Label_Name", other) != null);
+		p.Run("input " + Manage + "/tradeInvite/Input_Name " + other);
+		p.Run("click " + Manage + "/tradeInvite/Btn_Invite");
+		p.Run("wait 1");
+		ReEnter(p.Account + "b", other);
+		string badge = Ui + "/Anchor(Bottom)/TableBottom/btn_tradeInvite";
+		p.Until(() => Active(badge) && UnitySingleton<DataManager>.Instance.waitInviteInfos.Count == 1);
+		p.Run("click " + badge);
+		p.Until(() => Active(Tip));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => UnitySingleton<DataManager>.Instance.MyTradeInfo.familyName == union);
+	}
+
+	// J8 and J9: the leader invites a role without a union from the invite list; the role answers yes and is a member
+	[Fact]
+	public void J8_J9_InviteAndAcceptTheInvitation()
+	{
+		p.EnterWorld();
+		string union = UnionName(), other = OtherRole();
+		CreateUnion(union);
+		InviteAndAccept(other, union);
+		OpenTrade();
+		p.Until(() => Active(Manage) && MemberRow(other) != null && MemberRow(p.Account) != null);
+		Assert.Equal("2 / 15", Label(Detail + "/Label_Nums"));
+	}
+
+	// J10: the leader appoints a member deputy from the member panel, then takes the member out of the union
+	[Fact]
+	public void J10_LeaderAppointsAndKicksAMember()
+	{
+		p.EnterWorld();
+		string leader = p.Account, union = UnionName(), other = OtherRole();
+		CreateUnion(union);
+		InviteAndAccept(other, union);
+		ReEnter(leader, leader);
+		OpenTrade();
+		p.Until(() => Active(Manage) && MemberRow(other) != null);
+		p.Run("click " + MemberRow(other));
+		string info = Manage + "/MemberInfo";
+		p.Until(() => Active(info) && Label(info + "/Label_Name") == other);
+		p.Run("click " + info + "/BossShow/BossBtn/Btn_ChangeJob");
+		p.Until(() => Label(MemberRow(other) + "/Label_Job") == "Deputy");
+		p.Run("click " + info + "/BossShow/BossBtn/Btn_TakeOut");
+		p.Until(() => MemberRow(other) == null);
+		Assert.Equal("1 / 15", Label(Detail + "/Label_Nums"));
+	}
+
+	// J14: the union's blessing window shows the blessing of the union's level; paging shows the next level's
+	[Fact]
+	public void J14_UnionBlessingLevels()
+	{
+		p.EnterWorld();
+		CreateUnion(UnionName());
+		p.Run("click " + Detail + "/Btn_BuffInfo");
+		string bless = Ui + "/Anchor(Center)/UITradeBless";
+		p.Until(() => Active(bless) && Label(bless + "/BlessInfo/Label_BlessLv_") == "1");
+		Assert.Equal("+50\n+10", Label(bless + "/BlessInfo/Label_Pro/Label_ProNum"));
+		Assert.True(Active(bless + "/BlessInfo/Label_BlessState"));
+		p.Run("click " + bless + "/Btn_Page_Right");
+		Assert.Equal("2", Label(bless + "/BlessInfo/Label_BlessLv_"));
+		Assert.Equal("+100\n+20", Label(bless + "/BlessInfo/Label_Pro/Label_ProNum"));
+		Assert.False(Active(bless + "/BlessInfo/Label_BlessState"));
+		p.Run("click " + bless + "/Btn_BuffClose");
+		p.Until(() => !Active(bless));
+	}
+
+	// J12 and J13: the union's activities list the union region and the prayer; the leader opens the prayer and
+	// makes the day's free prayer: the union gains prestige and no free prayer is left; a second one is refused
+	[Fact]
+	public void J12_J13_UnionActivitiesAndPrayer()
+	{
+		p.EnterWorld();
+		CreateUnion(UnionName());
+		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Acive");
+		string grid = Manage + "/TradeActive/ActivePanel/Grid";
+		p.Until(() => RowWith(grid, "Label_ActivityName", "Pray to the union god") != null);
+		Assert.NotNull(RowWith(grid, "Label_ActivityName", "Union region"));
+		p.Run("click " + RowWith(grid, "Label_ActivityName", "Pray to the union god"));
+		string pray = Manage + "/UIPray";
+		p.Until(() => Active(pray) && Label(pray + "/Btn_Nomal/Label_NormalTip") == "1 free prayer today");
+		Assert.Equal("0 / 1000", Label(pray + "/Label_TradeExp"));
+		p.Run("click " + pray + "/Btn_Nomal");
+		p.Until(() => Label(pray + "/Btn_Nomal/Label_NormalTip") == "No prayers left today");
+		p.Until(() => Label(pray + "/Label_TradeExp") == "10 / 1000");
+		p.Run("click " + pray + "/Btn_Nomal");
+		p.Run("wait 1");
+		Assert.Equal("10 / 1000", Label(pray + "/Label_TradeExp"));
+	}
+
+	// J12 and K5: the leader enters the union region from the union's activities after confirming; there the
+	// union boss window is up, and the leader summons the first boss after confirming: it is marked summoned
+	[Fact]
+	public void J12_K5_EnterTheUnionRegionAndSummonTheBoss()
+	{
+		p.EnterWorld();
+		CreateUnion(UnionName());
+		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Acive");
+		string grid = Manage + "/TradeActive/ActivePanel/Grid";
+		p.Until(() => RowWith(grid, "Label_ActivityName", "Union region") != null);
+		p.Run("click " + RowWith(grid, "Label_ActivityName", "Union region"));
+		p.Until(() => Active(Tip + "/btn_OK"));
+		p.Run("click " + Tip + "/btn_OK");
+		string boss = Ui + "/Anchor(TopRight)/UICallMonster";
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == SrvGate.FAMILY_REGION_MAP && Active(boss));
+		Assert.False(Active(boss + "/Frame/killLable1"));
+		p.Run("click " + boss + "/Frame/Btn_Monster1");
+		p.Until(() => Active(Tip + "/btn_OK"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => Active(boss + "/Frame/killLable1"));
+		Assert.False(Active(boss + "/Frame/killLable2"));
+	}
+
+	// K1: the activity calendar lists the union war; joining it opens the union war window,
+	// which shows the city without a king (no war has been fought)
+	[Fact]
+	public void K1_UnionWarOverviewFromCalendar()
+	{
+		p.EnterWorld();
+		string cal = Ui + "/Anchor(Center)/UINewActive", war = Ui + "/Anchor(Center)/UITradeWar(Clone)";
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		p.Until(() => RowWith(cal + "/TwoPanel/Grid", "NameLabel", "Union war") != null);
+		p.Run("click " + RowWith(cal + "/TwoPanel/Grid", "NameLabel", "Union war"));
+		p.Run("click " + cal + "/JoinActiveCheck");
+		p.Until(() => Active(war) && Active(war + "/CityJobs/UISanto/NoInfo"));
+		Assert.False(Active(war + "/CityJobs/UISanto/Info"));
+		Assert.Equal("", Label(war + "/CityInfo/Label_winName"));
+	}
 }

@@ -11,6 +11,7 @@ public class JobsLMTests : IDisposable
 	const string BtnList = Ui + "/Anchor(TopRight)/ActiveList/BtnList";
 	const string Gems = PlayerSession.Hud + "/Label_gem";
 	const string Pay = Center + "/UIPayMoney";
+	const string Ex = Center + "/UIExercise";
 	readonly PlayerSession p = new PlayerSession();
 
 	public void Dispose()
@@ -23,6 +24,28 @@ public class JobsLMTests : IDisposable
 	{
 		GameObject go = GameHost.Find(path);
 		return go != null && go.activeInHierarchy;
+	}
+
+	// the reward centre from the top-right button
+	void OpenRewardCentre()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnList + "/Btn_Reward");
+		p.Until(() => Active(Ex));
+	}
+
+	// a tab of the reward centre, until the part it shows is up
+	void Tab(string tab, string shows)
+	{
+		p.Until(() => { p.Run("click " + Ex + "/CheckBox/" + tab); return Active(shows); });
+	}
+
+	// signs in for today on the reward centre's sign-in tab
+	void SignToday()
+	{
+		Tab("btn_Sign", Ex + "/Sign");
+		p.Run("click " + Ex + "/Sign/Btn/Btn_Sign");
+		p.Until(() => PlayerSession.Label(Ex + "/Sign/Label/SignCountLabel") == "1");
 	}
 
 	// first-charge offer → recharge window with the offer list; buying the first offer
@@ -63,6 +86,19 @@ public class JobsLMTests : IDisposable
 		Assert.Equal("0", PlayerSession.Label(Gems));
 	}
 
+	// L3: at world entry the game asks the store for its price list; the recharge window shows each pack's store price
+	[Fact]
+	public void L3_StorePricesInRechargeWindow()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnList + "/Btn_Vip");
+		p.Until(() => Active(Center + "/UI_VIP/Label_VIPLv"));
+		p.Run("click " + Center + "/UI_VIP/Btn_Recharge");
+		p.Until(() => Active(Pay + "/Panel/Grid/ItemPay_05"));
+		Assert.Equal("US$3.30", PlayerSession.Label(Pay + "/Panel/Grid/ItemPay_00/LabCost"));
+		Assert.Equal("US$110.00", PlayerSession.Label(Pay + "/Panel/Grid/ItemPay_05/LabCost"));
+	}
+
 	// L5: the VIP window shows the player's VIP level, progress to the next level, and browses the levels
 	[Fact]
 	public void L5_VipInfoAndLevels()
@@ -86,12 +122,9 @@ public class JobsLMTests : IDisposable
 	[Fact]
 	public void M5_MonthlySignIn()
 	{
-		p.EnterWorld();
-		p.Run("click " + BtnList + "/Btn_Reward");
-		string ex = Center + "/UIExercise";
-		p.Until(() => Active(ex));
-		string sign = ex + "/Sign";
-		p.Until(() => { p.Run("click " + ex + "/CheckBox/btn_Sign"); return Active(sign); });
+		OpenRewardCentre();
+		string sign = Ex + "/Sign";
+		Tab("btn_Sign", sign);
 		Assert.Equal("0", PlayerSession.Label(sign + "/Label/SignCountLabel"));
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/NoSignCountLabel"));
 		p.Run("click " + sign + "/Btn/Btn_Sign");
@@ -101,17 +134,29 @@ public class JobsLMTests : IDisposable
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/SignCountLabel"));
 	}
 
+	// M5: making up a missed day costs gems; the player confirms, and a new role without gems is refused
+	[Fact]
+	public void M5_MakeUpSignInRefusedWithoutGems()
+	{
+		OpenRewardCentre();
+		string sign = Ex + "/Sign";
+		Tab("btn_Sign", sign);
+		p.Run("click " + sign + "/Btn/Btn_FillSign");
+		p.Until(() => p.Show("UIRoot").Contains("Make up a missed sign-in for 20 gems?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal("0", PlayerSession.Label(sign + "/Label/SignCountLabel"));
+		Assert.Equal("1", PlayerSession.Label(sign + "/Label/NoSignCountLabel"));
+	}
+
 	// M6: online-time reward: the window counts down to the first reward; a claim before it is due is refused,
 	// after the server's online time reaches it the claim is granted and the window moves to the next reward
 	[Fact]
 	public void M6_OnlineRewardClaimedWhenDue()
 	{
-		p.EnterWorld();
-		p.Run("click " + BtnList + "/Btn_Reward");
-		string ex = Center + "/UIExercise";
-		p.Until(() => Active(ex));
-		string on = ex + "/OnlineReward";
-		p.Until(() => { p.Run("click " + ex + "/CheckBox/btn_online"); return Active(on); });
+		OpenRewardCentre();
+		string on = Ex + "/OnlineReward";
+		Tab("btn_online", on);
 		string btn = on + "/Btn_GetReward/Background", time = on + "/Time/Lable_Time_";
 		string got0 = on + "/Reward/Item_Reward0/Spr_GetBg";
 		Assert.StartsWith("00:0", PlayerSession.Label(time));
@@ -139,5 +184,101 @@ public class JobsLMTests : IDisposable
 		p.Run("wait 1");
 		Assert.False(Active(on + "/Reward/Item_Reward1/Spr_GetBg"));
 		Assert.Equal(1, PlayerManager.Instance.GetMainPlayer().GetIntData("OnlineRewardID"));
+	}
+
+	// M7: the reward centre's gift-code tab redeems a code once: the silver arrives, a second try is refused
+	[Fact]
+	public void M7_RedeemGiftCode()
+	{
+		OpenRewardCentre();
+		string cdk = Ex + "/CDK";
+		Tab("btn_CDK", cdk);
+		p.Run("input " + cdk + "/Input sg2026");
+		p.Run("click " + cdk + "/btn_Exchange");
+		p.Until(() => p.Show("UIRoot").Contains("Gift code redeemed"));
+		p.Run("click " + cdk + "/btn_Exchange");
+		p.Until(() => p.Show("UIRoot").Contains("This gift code has already been used"));
+		p.Run("click " + PlayerSession.Hud);
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Item_Gold/Label_Gold") == "2000");
+	}
+
+	// M2: the reward centre's daily salaries: the arena salary waits for an arena rank; the title salary is paid once a day
+	[Fact]
+	public void M2_DailyTitleSalary()
+	{
+		OpenRewardCentre();
+		string tasks = Ex + "/Reward/Task/Grid/";
+		Tab("btn_Reward", tasks + "0Item_Task12");
+		Assert.Equal("Title salary", PlayerSession.Label(tasks + "0Item_Task12/NameLabel"));
+		Assert.Equal("100", PlayerSession.Label(tasks + "0Item_Task12/GoodsNumLabel"));
+		Assert.Equal("0 / 1", PlayerSession.Label(tasks + "Item_Task10/CompletLabel"));
+		p.Run("click " + tasks + "0Item_Task12/btn_Get");
+		p.Until(() => Active(tasks + "0Item_Task12/isGet"));
+		p.Run("click " + PlayerSession.Hud);
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Item_Gold/Label_Gold") == "1100");
+	}
+
+	// M3: signing in today completes the daily vitality task; claiming it adds 20 vitality, which opens the first stage chest
+	[Fact]
+	public void M3_VitalityTaskAndStageChest()
+	{
+		OpenRewardCentre();
+		string act = Ex + "/Active", row = act + "/Active/Grid/";
+		Tab("btn_Active", row + "Item_Active1001");
+		Assert.Equal("Sign in today", PlayerSession.Label(row + "Item_Active1001/NameLabel"));
+		Assert.Equal("0 / 1", PlayerSession.Label(row + "Item_Active1001/CompletLabel"));
+		Assert.Equal("Go", PlayerSession.Label(row + "Item_Active1001/btn_Get/Label"));
+		SignToday();
+		p.Run("click " + Ex + "/CheckBox/btn_Active");
+		p.Until(() => Active(row + "0Item_Active1001"));
+		Assert.Equal("1 / 1", PlayerSession.Label(row + "0Item_Active1001/CompletLabel"));
+		Assert.Equal("Claim", PlayerSession.Label(row + "0Item_Active1001/btn_Get/Label"));
+		p.Run("click " + row + "0Item_Active1001/btn_Get");
+		p.Until(() => Active(row + "0Item_Active1001/isGet"));
+		p.Until(() =>
+		{
+			p.Run("click " + Ex + "/CheckBox/btn_Sign");
+			p.Run("click " + Ex + "/CheckBox/btn_Active");
+			return Active(act + "/Title2/Effect/effect_Active_Tip_blue1");
+		});
+		Assert.Equal("20/100", PlayerSession.Label(act + "/Title2/Liveness"));
+		Assert.False(Active(act + "/Title2/IsGet/IsGet1"));
+		p.Run("click " + act + "/Title2/reward1");
+		p.Until(() => Active(act + "/Title2/IsGet/IsGet1"));
+	}
+
+	// M4: the first sign-in reaches the achievement "Sign in for the first time"; its reward is claimed once
+	[Fact]
+	public void M4_AchievementReachedAndClaimed()
+	{
+		OpenRewardCentre();
+		string rw = Ex + "/Reward", tasks = rw + "/Task/Grid/";
+		Tab("btn_Reward", rw + "/Reward/Grid/Item_Reward2");
+		p.Until(() => { p.Run("click " + rw + "/Reward/Grid/Item_Reward2"); return Active(tasks + "Item_Task21"); });
+		Assert.Equal("Sign in for the first time", PlayerSession.Label(tasks + "Item_Task21/NameLabel"));
+		Assert.Equal("0 / 1", PlayerSession.Label(tasks + "Item_Task21/CompletLabel"));
+		SignToday();
+		p.Until(() =>
+		{
+			p.Run("click " + Ex + "/CheckBox/btn_Sign");
+			p.Run("click " + Ex + "/CheckBox/btn_Reward");
+			p.Run("click " + rw + "/Reward/Grid/Item_Reward2");
+			return Active(tasks + "0Item_Task1");
+		});
+		Assert.Equal("Completed", PlayerSession.Label(tasks + "0Item_Task1/CompletLabel"));
+		p.Run("click " + tasks + "0Item_Task1/btn_Get");
+		p.Until(() => Active(tasks + "0Item_Task1/isGet"));
+		Assert.False(Active(tasks + "0Item_Task1/btn_Get"));
+	}
+
+	// M8: the coupon button of the top-right function list opens the publisher platform's coupon screen for the server
+	[Fact]
+	public void M8_CouponOpensOnThePlatform()
+	{
+		p.EnterWorld();
+		string fn = Ui + "/Anchor(TopRight)/Function/BtnList";
+		p.Until(() => { p.Run("click " + BtnList + "/Btn_Function"); return Active(fn + "/Btn_Coupon"); });
+		p.Run("click " + fn + "/Btn_Coupon");
+		Assert.Matches("^gameCoupon@[0-9]+$", PublisherSdk.Opened);
 	}
 }

@@ -131,4 +131,235 @@ public class JobsNOTests : IDisposable
 		if (place <= 20)	//the top 20, then the player's own row if below them
 			Assert.Equal("My rank: " + place, mine);
 	}
+
+	const string GetMoney = Ui + "/Anchor(Center)/UIGetMoney";
+
+	// O17: the golden touch shows the day's uses, its gem cost and the gold of the player's level;
+	// used (the first is free) it pays the gold and counts a use, the next costs gems the player lacks
+	[Fact]
+	public void O17_GoldenTouch()
+	{
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_GetMoney");
+		p.Until(() => PlayerSession.Label(GetMoney + "/Frame2/Lable3_") == "3");
+		Assert.Equal("0", PlayerSession.Label(GetMoney + "/Frame2/Lable_gold"));
+		Assert.Equal("2000", PlayerSession.Label(GetMoney + "/Frame2/Lable_money"));
+		p.Run("click " + GetMoney + "/Frame2/Btn_Use");
+		p.Until(() => p.Show("UIRoot/Camera/CheckTips(Clone)").Contains("gems on a golden touch"));
+		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
+		p.Until(() => PlayerSession.Label(GetMoney + "/Frame2/Lable3_") == "2");
+		Assert.Equal("3K", PlayerSession.Label(PlayerSession.Hud + "/Label_gold"));
+		Assert.Equal("10", PlayerSession.Label(GetMoney + "/Frame2/Lable_gold"));
+		p.Until(() =>
+		{
+			p.Run("click " + GetMoney + "/Frame2/Btn_Use");
+			return p.Show(Tip).Contains("Not enough gems");
+		});
+	}
+
+	// O18: the gold dungeon is entered from the golden-touch window; the entry counts against the day's two
+	[Fact]
+	public void O18_GoldDungeonEntry()
+	{
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_GetMoney");
+		p.Until(() => PlayerSession.Label(GetMoney + "/Frame1/Lable3_") == "2");
+		p.Run("click " + GetMoney + "/Frame1/Btn_Enter");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 2702u);
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetScriptDataValue("day_entercount_room_2702") == "1");
+	}
+
+	// O3: buying stamina in the dungeon list asks with the price and the day's purchases left;
+	// confirmed without the gems it is refused
+	[Fact]
+	public void O3_BuyStaminaWithoutGemsIsRefused()
+	{
+		p.EnterWorld();
+		OpenDungeons();
+		p.Run("click " + Room + "/Btn_AddPower");
+		p.Until(() => p.Show(Tip).Contains("Buy stamina for 10 gems? (VIP 0: 4 purchases left)"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal("100/60", PlayerSession.Label(Room + "/RoomInfo/Numlabel"));
+	}
+
+	// N4: the arena's rules show the daily reward of the player's rank band (a new player is ranked 11-50)
+	[Fact]
+	public void N4_ArenaRulesShowRankReward()
+	{
+		OpenArena();
+		p.Run("click " + ArenaMain + "/Btn_Help");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Reward/Label_ReardName") == "Daily reward for ranks 11-50");
+		Assert.Equal("5000", PlayerSession.Label(ArenaMain + "/RightUI/Reward/Label_Gold"));
+		Assert.Equal("50", PlayerSession.Label(ArenaMain + "/RightUI/Reward/Label_Pristige"));
+	}
+
+	// N3: more arena attempts can only be bought once the day's are used up
+	[Fact]
+	public void N3_BuyAttemptsWhileSomeLeftIsRefused()
+	{
+		OpenArena();
+		p.Run("click " + ArenaMain + "/RightUI/Below/AddBtn");
+		p.Until(() => p.Show("UIRoot").Contains("You still have challenges left today"));
+		Assert.Equal("5/5", PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel"));
+	}
+
+	// O2: team entry, confirmed, joins the dungeon's matching queue: the match window shows the dungeon
+	// and the players found; cancelling leaves the queue
+	[Fact]
+	public void O2_TeamMatchingAndCancel()
+	{
+		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
+		p.EnterWorld();
+		OpenDungeons();
+		p.Run("click " + Room + "/RoomInfo/Btn_TeamEnterRoom");
+		p.Until(() => p.Show(Tip).Contains("黄巾营寨"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelRoom") == "黄巾营寨");
+		Assert.Equal("1 / 4", PlayerSession.Label(Match + "/LabelFunction/LabelNum"));
+		Assert.Equal(2, UnitySingleton<DataManager>.Instance.matchState);
+		p.Run("click " + Match + "/btn_Cancel");
+		p.Until(() => UnitySingleton<DataManager>.Instance.matchState == 0);
+		Assert.DoesNotContain("MessageMatchInfo", p.Show(Ui + "/Anchor(Center)"));
+	}
+
+	const string Calendar = Ui + "/Anchor(Center)/UINewActive";
+
+	// opens the activity calendar and joins the activity of that name
+	void JoinActivity(string name)
+	{
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		string row = null;
+		p.Until(() =>
+		{
+			for (int i = 0; i < 10 && row == null; i++)
+				if (PlayerSession.Label(Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == name)
+					row = Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
+			return row != null;
+		});
+		p.Run("click " + row);
+		p.Run("click " + Calendar + "/JoinActiveCheck");
+	}
+
+	// N10: the activity calendar lists the camp battlefield (open all day); joining it opens the battlefield
+	// list, and entering the war queues the player: the match window counts the players of the 5-against-5
+	[Fact]
+	public void N10_CampBattlefieldFromCalendar()
+	{
+		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
+		p.EnterWorld();
+		JoinActivity("阵营战场");
+		p.Until(() => PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel") == "阵营战场");
+		p.Run("click " + Room + "/CampWar/Btn_EnterWar");
+		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelRoom") == "阵营战场");
+		Assert.Equal("1/10", PlayerSession.Label(Match + "/LabelFunction/LabelNum"));
+		p.Run("click " + Match + "/btn_Cancel");
+		p.Until(() => UnitySingleton<DataManager>.Instance.matchState == 0);
+	}
+
+	// N6: the duel temple, joined from the activity calendar, shows the player and the day's challenges;
+	// starting the match counts down while the server looks for opponents, and pressing again cancels it
+	[Fact]
+	public void N6_DuelTempleMatchingAndCancel()
+	{
+		const string Duel = Ui + "/Anchor(Center)/UI_DuelTemple";
+		p.EnterWorld();
+		JoinActivity("决斗圣殿");
+		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
+		Assert.Equal("15 challenges left today", PlayerSession.Label(Duel + "/Label_FightNum"));
+		Assert.Equal("Start matching", PlayerSession.Label(Duel + "/Btn_StartMate/Label"));
+		p.Run("click " + Duel + "/Btn_StartMate");
+		p.Until(() => ("" + PlayerSession.Label(Duel + "/Btn_StartMate/Label")).StartsWith("Matching("));
+		p.Run("click " + Duel + "/Btn_StartMate");
+		p.Until(() => PlayerSession.Label(Duel + "/Btn_StartMate/Label") == "Start matching");
+	}
+
+	// N4: the arena's ladder button shows the arena ranking: the ladder's first place on top, and the
+	// player's own place as the arena gave it
+	[Fact]
+	public void N4_ArenaLadder()
+	{
+		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal";
+		OpenArena();
+		string rank = PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel").Substring("Current rank: ".Length);
+		p.Run("click " + ArenaMain + "/Btn");
+		p.Until(() => PlayerSession.Label(Rank + "/RankList/Grid/rItem00/labName") == "张文远");
+		Assert.Equal("My rank: " + rank, PlayerSession.Label(Rank + "/LMyRank"));
+	}
+
+	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked
+	[Fact]
+	public void N8_DuelRanking()
+	{
+		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank";
+		p.EnterWorld();
+		JoinActivity("决斗圣殿");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UI_DuelTemple/Label_Name") == p.Account);
+		p.Run("click " + Ui + "/Anchor(Center)/UI_DuelTemple/Btn_Rank");
+		p.Until(() => PlayerSession.Label(Temple + "/Lable_myrank") == "Not ranked");
+		Assert.DoesNotContain("RankNomal", p.Show(Ui + "/Anchor(Center)/UIRank"));
+	}
+
+	// O10: the world boss, joined from the activity calendar, takes the player to the boss's battlefield:
+	// the HUD turns to the fight (no quest track) and the player is among the fighters
+	[Fact]
+	public void O10_WorldBossEntry()
+	{
+		p.EnterWorld();
+		JoinActivity("世界BOSS");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP);
+		p.Until(() => UnitySingleton<DataManager>.Instance.leaderwarjoinplayers.ContainsValue(p.Account));
+		Assert.Equal(SCENETYPE.ROOM_USAGE_LEADERWAR, UnitySingleton<SceneManager>.Instance.CurSceneType);
+	}
+
+	// O14: the envoy escort, joined from the activity calendar, shows the day's escorts left; choosing shows
+	// the envoy on offer, and starting it counts an escort and shows the player's own escort under way
+	[Fact]
+	public void O14_EnvoyEscortStart()
+	{
+		const string Express = Ui + "/Anchor(Center)/UIExpress";
+		p.EnterWorld();
+		JoinActivity("护送使者");
+		p.Until(() => PlayerSession.Label(Express + "/LNum") == "3");
+		Assert.Equal("5", PlayerSession.Label(Express + "/LRobNum"));
+		p.Run("click " + Express + "/Choose");
+		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]信使");
+		Assert.Equal("10", PlayerSession.Label(Express + "/UIChoose/LTime").Substring(0, 2));
+		p.Run("click " + Express + "/UIChoose/Start");
+		p.Until(() => PlayerSession.Label(Express + "/LNum") == "2");
+		p.Until(() => GameHost.Find(Express + "/AddSpeed") != null);
+		Assert.Null(GameHost.Find(Express + "/Choose"));
+	}
+
+	// O15: finishing an escort at once asks for its gem price; confirmed without the gems it is refused
+	// and the escort goes on
+	[Fact]
+	public void O15_FinishEscortWithoutGemsIsRefused()
+	{
+		const string Express = Ui + "/Anchor(Center)/UIExpress";
+		p.EnterWorld();
+		JoinActivity("护送使者");
+		p.Until(() => PlayerSession.Label(Express + "/LNum") == "3");
+		p.Run("click " + Express + "/Choose");
+		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]信使");
+		p.Run("click " + Express + "/UIChoose/Start");
+		p.Until(() => GameHost.Find(Express + "/Finish") != null);
+		p.Run("click " + Express + "/Finish");
+		p.Until(() => p.Show(Tip).Contains("Finish the escort now for 20 gems?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.NotNull(GameHost.Find(Express + "/Finish"));
+	}
+
+	// O6: the nightmare tab lists the nightmare dungeons; entering one above the player's power is refused
+	[Fact]
+	public void O6_NightmareDungeonAbovePowerIsRefused()
+	{
+		p.EnterWorld();
+		OpenDungeons();
+		p.Run("click " + Room + "/RoomInfo/VeneryCheck");
+		p.Until(() => PlayerSession.Label(Room + "/RoomNameLabel") == "噩梦·黄巾营寨");
+		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
+		p.Until(() => p.Show("UIRoot").Contains("Your power is too low for this nightmare dungeon"));
+	}
 }

@@ -104,4 +104,271 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => PlayerSession.Label(Menu + "/UI_01Character/UIDaimon/RoleInfo/DaimonList/DaimonItem7/needLevel") == "LV.50");
 		Assert.Equal("LV.30", PlayerSession.Label(Menu + "/UI_01Character/UIDaimon/RoleInfo/DaimonList/DaimonItem0/needLevel"));
 	}
+
+	// R3: a message typed in the feedback window goes to the GM; the server's receipt shows a thank-you tip
+	[Fact]
+	public void R3_FeedbackReachesTheGm()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnSetting);
+		p.Run("click " + Setting + "/BtnGM");
+		p.Until(() => GameHost.Find(Setting + "/UIFeedBack/ContentInput") != null);
+		p.Run("input " + Setting + "/UIFeedBack/ContentInput I am stuck");
+		p.Run("click " + Setting + "/UIFeedBack/BtnSend");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Thank you, your message was sent to the GM");
+		Assert.Equal("", GameHost.Find(Setting + "/UIFeedBack/ContentInput").GetComponent<UIInput>().text);
+	}
+
+	// R3: an empty message is not sent: the window asks for the text first
+	[Fact]
+	public void R3_EmptyFeedbackIsRefused()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnSetting);
+		p.Run("click " + Setting + "/BtnGM");
+		p.Until(() => GameHost.Find(Setting + "/UIFeedBack/ContentInput") != null);
+		p.Run("click " + Setting + "/UIFeedBack/BtnSend");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Please write your message first");
+	}
+
+	// R4: the settings' update-log button closes the settings and opens the notice board with the CDN's notice
+	[Fact]
+	public void R4_NoticeBoardShowsTheNotice()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnSetting);
+		p.Until(() => GameHost.Find(Setting + "/HOC") != null);
+		p.Run("click " + Setting + "/BtnUpLog");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UINotice(Clone)/Notice/DescPanel/Tabel/Desclabel") == "Welcome to the Three Kingdoms!");
+		p.Until(() => GameHost.Find(Setting + "/HOC") == null);
+	}
+
+	// R5, R6: forum and customer support are pages of the publisher's platform, opened through its SDK
+	[Fact]
+	public void R5_R6_ForumAndSupportOpenOnThePlatform()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnSetting);
+		p.Until(() => GameHost.Find(Setting + "/HOC") != null);
+		p.Run("click " + Setting + "/BtnForum");
+		Assert.Equal("http://www.mobirum.com/dragonguard", PublisherSdk.Opened);
+		p.Run("click " + Setting + "/BtnKeFu");
+		Assert.Matches("^gameCustomerSupport@[0-9]+$", PublisherSdk.Opened);
+	}
+
+	// R8: the push switch asks the platform to change it; the settings opened again show the platform's state
+	[Fact]
+	public void R8_PushSwitchIsKeptByThePlatform()
+	{
+		p.EnterWorld();
+		p.Run("click " + BtnSetting);
+		p.Until(() => GameHost.Find(Setting + "/push") != null);
+		bool on = GameHost.Find(Setting + "/push/check") != null;
+		p.Run("click " + Setting + "/push");
+		p.Until(() => (GameHost.Find(Setting + "/push/check") != null) != on);
+		p.Run("click " + Setting + "/BtnClose");
+		p.Run("click " + BtnSetting);
+		p.Until(() => GameHost.Find(Setting + "/HOC") != null);
+		Assert.NotEqual(on, GameHost.Find(Setting + "/push/check") != null);
+	}
+
+	const string Daimon = Menu + "/UI_01Character/UIDaimon";
+
+	void OpenDaimons()
+	{
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_MagicSoul");
+		p.Until(() => GameHost.Find(Daimon + "/HaveUI") != null);
+	}
+
+	// Q3: a summon for gold at the altar pays the altar's price, brings a daimon of its tier and raises the altar
+	[Fact]
+	public void Q3_SummonDaimonAtTheAltar()
+	{
+		OpenDaimons();
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "200");
+		p.Until(() => (PlayerSession.Label(Daimon + "/GetMagicUI/AltarDaimonInfo") ?? "").Contains("Fire Imp"));
+		Assert.Contains("LV.1 HP +10", PlayerSession.Label(Daimon + "/GetMagicUI/AltarDaimonInfo"));
+		Assert.Equal("900", PlayerSession.Label(Daimon + "/GetMagicUI/LableIntro/GoldLabel_"));
+	}
+
+	// Q6: the runes a summon brings buy a daimon of the rune shop, after the player confirms the price
+	[Fact]
+	public void Q6_ExchangeRunesForADaimon()
+	{
+		OpenDaimons();
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/LableIntro/SignLabel_") == "10");
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Exchange");
+		p.Until(() => PlayerSession.Label(Daimon + "/RightPanel/Grid/ExchangeItem00/Name") != null);
+		Assert.Contains("Fire Imp", PlayerSession.Label(Daimon + "/RightPanel/Grid/ExchangeItem00/Name"));
+		Assert.Equal("10", PlayerSession.Label(Daimon + "/ExchangeUI/SignLabel_"));
+		p.Run("click " + Daimon + "/RightPanel/Grid/ExchangeItem00");
+		p.Until(() => GameHost.Find("UIRoot/Camera/MessageTip(Clone)/btn_OK") != null);
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => PlayerSession.Label(Daimon + "/ExchangeUI/SignLabel_") == "0");
+		Assert.Equal(2, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().MyDaimonList.Count);
+	}
+
+	// Q5: on the upgrade page a daimon swallows all the others and takes their experience
+	[Fact]
+	public void Q5_DaimonSwallowsTheOthers()
+	{
+		OpenDaimons();
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "200");
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "300");
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Upgrade");
+		p.Until(() => GameHost.Find(Daimon + "/RightPanel/Grid/MagicItem01") != null);
+		p.Run("click " + Daimon + "/RightPanel/Grid/MagicItem00");
+		p.Until(() => GameHost.Find(Daimon + "/UISwallowChose") != null);
+		p.Run("click " + Daimon + "/UISwallowChose/Btn_AllSelect");
+		p.Run("click " + Daimon + "/UISwallowChose/Btn_SwallowSelect");
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Until(() => me.MyDaimonList.Count == 1 && me.MyDaimonList[0].curexp > 0);
+		Assert.Equal("Frost Wisp", UnitySingleton<DataManager>.Instance.GetString(me.MyDaimonList[0].daimoninfo.TextNameIndex));
+		Assert.Equal(50, me.MyDaimonList[0].curexp);
+	}
+
+	const string Pets = Menu + "/UI_02RidePet/UI_Pet";
+	const string PetBag = Menu + "/UI_Package";
+
+	void OpenPets()
+	{
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
+		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
+		p.Until(() => GameHost.Find(Pets + "/UIPetSquad") != null);
+	}
+
+	// P1: the pet tab opens the squad page with the pet bag beside it: the new role's two pets in its 16 cells
+	[Fact]
+	public void P1_PetWindowShowsThePetBag()
+	{
+		OpenPets();
+		Assert.True(Checked(Pets + "/CheckBtn/CheckSquad"));
+		p.Until(() => PlayerSession.Label(PetBag + "/Package_Content/Label_Capacity") == "2/16");
+		Assert.Equal("[ffffff]1[-]", PlayerSession.Label(PetBag + "/Package_Box/Box_PackageItem1/Label_Strength"));
+		Assert.Equal("", PlayerSession.Label(PetBag + "/Package_Box/Box_PackageItem2/Label_Strength"));
+	}
+
+	// P2: on the property page a pet chosen in the bag shows its name, level and the stats of its level
+	[Fact]
+	public void P2_PetProperties()
+	{
+		OpenPets();
+		p.Run("click " + Pets + "/CheckBtn/CheckProperty");
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => (PlayerSession.Label(Pets + "/UIPetProperty/PetInfo/lable_name") ?? "").StartsWith("[ffffff]Little "));
+		Assert.Equal("Lv.1/60", PlayerSession.Label(Pets + "/UIPetProperty/PetInfo/lable_level"));
+		Assert.Equal("100", PlayerSession.Label(Pets + "/UIPetProperty/PetPropertyInfo/HplInfo/hpvalue"));
+	}
+
+	// P3: a pet chosen in the bag on the squad page is deployed into the first free place of the squad
+	[Fact]
+	public void P3_DeployPetInTheSquad()
+	{
+		OpenPets();
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => PlayerSession.Label(Pets + "/UICheckPetProperty/Btn_Add/Label") == "Deploy");
+		p.Run("click " + Pets + "/UICheckPetProperty/Btn_Add");
+		p.Until(() => PlayerSession.Label(Pets + "/UIPetSquad/PetSquadInfo/Pet/CurUsePet0/lable_level") == "1");
+		Assert.NotEqual(0u, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().curUsePet[0]);
+		Assert.Null(GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add"));
+	}
+
+	// P4: a deployed pet clicked in the squad opens its inspect window; the close button shuts it
+	[Fact]
+	public void P4_InspectDeployedPet()
+	{
+		OpenPets();
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add") != null);
+		p.Run("click " + Pets + "/UICheckPetProperty/Btn_Add");
+		p.Until(() => PlayerSession.Label(Pets + "/UIPetSquad/PetSquadInfo/Pet/CurUsePet0/lable_level") == "1");
+		p.Run("click " + Pets + "/UIPetSquad/PetSquadInfo/Pet/CurUsePet0");
+		p.Until(() => (PlayerSession.Label(Pets + "/UICheckPetProperty/PetInfo/lable_name") ?? "").Contains("Little "));
+		Assert.Equal("Lv.1/60", PlayerSession.Label(Pets + "/UICheckPetProperty/PetInfo/lable_level"));
+		p.Run("click " + Pets + "/UICheckPetProperty/BtnClose");
+		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty") == null);
+	}
+
+	// P9: the first locked pet cell offers to open it for gems; without gems the server refuses
+	[Fact]
+	public void P9_OpenPetCellNeedsGems()
+	{
+		OpenPets();
+		p.Run("click " + PetBag + "/Btn_Page_Right");
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => GameHost.Find("UIRoot/Camera/MessageTip(Clone)/btn_OK") != null);
+		Assert.Contains("Open 1 more pet cells for 1 gems?", p.Show("UIRoot/Camera/MessageTip(Clone)"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal(16, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().petCurPackageNum);
+	}
+
+	// P6: on the upgrade page the other pet, put in as food, raises the chosen pet a level for gold
+	[Fact]
+	public void P6_FeedPetToLevelUp()
+	{
+		OpenPets();
+		p.Run("click " + Pets + "/CheckBtn/CheckUp");
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add") != null);
+		p.Run("click " + Pets + "/UICheckPetProperty/Btn_Add");
+		p.Run("click " + Pets + "/UIPetUpgrade/Btn_InThe");
+		// the server's preview: the level the food brings and its price
+		p.Until(() => PlayerSession.Label(Pets + "/UIPetUpgrade/UpInfo/UpGradeEffect/LablevelAdd") == "2/60");
+		Assert.Equal("100", PlayerSession.Label(Pets + "/UIPetUpgrade/UpCost/CostGold"));
+		p.Run("click " + Pets + "/UIPetUpgrade/Btn_Up");
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Until(() => me.pets.Count == 1 && me.pets[0].level == 2);
+		Assert.Equal(900, me.pMoney);
+	}
+
+	// P10: the wings page of the mount window raises the wings' experience for gold
+	[Fact]
+	public void P10_WingsGainExperience()
+	{
+		const string Wing = Menu + "/UI_02RidePet/UI_Ride/UIRideLevelUp";
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
+		p.Until(() => PlayerSession.Label(Wing + "/Lab_Exp") == "0 / 100");
+		Assert.Equal("100", PlayerSession.Label(Wing + "/Lab_CostMoney"));
+		p.Run("click " + Wing + "/Btn_Up");
+		p.Until(() => PlayerSession.Label(Wing + "/Lab_MyGold") == "900");
+		p.Until(() => PlayerSession.Label(Wing + "/Lab_Exp") == "50 / 100");
+	}
+
+	// P11: the illusion page puts on the wings' owned illusion, and the same button takes it off again
+	[Fact]
+	public void P11_WearAndRemoveWingIllusion()
+	{
+		const string Illusion = Menu + "/UI_02RidePet/UI_Ride/UI_Illusion";
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
+		p.Run("click " + Menu + "/UI_02RidePet/UI_Ride/CheckBtn/CheckIllusion");
+		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Wear");
+		Assert.Equal("1/2", PlayerSession.Label(Illusion + "/Label_UnLockNum"));
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Run("click " + Illusion + "/Btn_1");
+		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Take off");
+		Assert.Equal(1, me.m_nWingsIllusionState);
+		p.Run("click " + Illusion + "/Btn_1");
+		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Wear");
+		Assert.Equal(0, me.m_nWingsIllusionState);
+	}
 }

@@ -5,6 +5,10 @@
 // default 1.0.0.1) that matches the shipped gameconfigure; the sign-in account from GAME_SDK_ACCOUNT
 // ("account|password"), without which sign-in answers an error.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class PublisherSdk
@@ -12,6 +16,10 @@ public static class PublisherSdk
 	const string Receiver = "SDKManager";
 
 	public static bool Paid;
+
+	// the web page or platform screen (customer support, promotions) the SDK last opened, and the push setting
+	public static string Opened;
+	static string push = "bad";
 
 	// the account the player signs in with at the SDK's own sign-in screen ("account|password")
 	public static string Account = Environment.GetEnvironmentVariable("GAME_SDK_ACCOUNT");
@@ -35,6 +43,7 @@ public static class PublisherSdk
 			case "versionName": return Version().Substring(0, Version().LastIndexOf('.'));
 			case "versionCode": return int.Parse(Version().Substring(Version().LastIndexOf('.') + 1));
 			case "unityToSDK": UnityToSDK((string)args[0]); return null;
+			case "openWeb": Opened = (string)args[0]; return null;
 		}
 		return null;
 	}
@@ -73,6 +82,21 @@ public static class PublisherSdk
 			case "HasPID":
 				Answer("AndroidCallback_IsHaveUseID", "0");
 				break;
+			case "gameCustomerSupport":
+			case "gameActivity":
+			case "gameCoupon":
+				Opened = call;
+				break;
+			case "gameGetPush":
+				Answer("AndroidCallback_GetAndroidPushState", push == "good" ? "1" : "0");
+				break;
+			case "gamePushSet":
+				push = call.Substring(at + 1);
+				Answer("AndroidCallback_SetAndroidPushState", push);
+				break;
+			case "QuerySkuList":
+				Answer("AndroidCallback_QuerySkuList", SkuList());
+				break;
 			case "pay":
 				if (Paid)
 					Answer("Android_pay", "1|0");
@@ -80,6 +104,17 @@ public static class PublisherSdk
 					Answer("Android_PayonError", "-1");
 				break;
 		}
+	}
+
+	// the store's price list of the game's products (the gem packs of its PayCost table), in US dollars
+	static string SkuList()
+	{
+		string file = Path.Combine(Application.streamingAssetsPath, "Android", "xml_other_PayCost.unity3d");
+		List<string> skus = new List<string>();
+		if (File.Exists(file))
+			foreach (Match m in Regex.Matches(File.ReadAllText(file), "StringID=\"([^\"]+)\"[^>]*costDollar=\"([^\"]+)\""))
+				skus.Add("{\"dwItemId\":\"" + m.Groups[1].Value + "\",\"dwDispAmount\":\"US$" + decimal.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture).ToString("0.00", CultureInfo.InvariantCulture) + "\",\"dwCurrencyCd\":\"USD\"}");
+		return "{\"status\":\"1\",\"skulist\":[" + string.Join(",", skus) + "]}";
 	}
 
 	static void Answer(string method, string arg)

@@ -5,10 +5,10 @@ public class UIPetNew
 {
     public enum PetUIType
     {
-        UITYPE_PROPERTY = 0,    // 属性
-        UITYPE_SKILL = 1,       // 技能
-        UITYPE_UPLEVEL = 2,     // 升级
-        UITYPE_WAKING = 3,      // 觉醒
-        UITYPE_SQUAD = 4,       // 阵容
+        UITYPE_PROPERTY = 2,    // 属性
+        UITYPE_SKILL = 3,       // 技能
+        UITYPE_UPLEVEL = 4,     // 升级
+        UITYPE_WAKING = 5,      // 觉醒
+        UITYPE_SQUAD = 1,       // 阵容
     }
 }

@@ -1,5 +1,5 @@
 public enum EM_RandomAttrType
 {
-	EM_RandomDaimon_Pass = 0,
-	EM_RandomDaimon_Upgrade = 1,
+	EM_RandomDaimon_Pass = 1,
+	EM_RandomDaimon_Upgrade = 2,
 }
