@@ -13,6 +13,18 @@ public partial class SrvGate
 			case (byte)stMessageGameServerToClient.LOGIC_MOVE:
 				handled = OnMove(body);
 				break;
+			case (byte)stMessageGameServerToClient.MOVE_SCRIPT:
+				if (body.Length > 14 && body[14] == 1)	//MSGC2S_SCRIPT_MSGBOX
+					handled = handled || Revive(MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body));
+				break;
+			case 77:	//MSGC2S_MISC 9: MSGC2S_LEADERWARREGIONLEAVE
+				if (body.Length > 14 && body[14] == 9)
+					handled = LeaveRoom();
+				break;
+			case 68:	//MSGC2S_WINGS 2: MSGC2S_CHANGEWINGSTATE
+				if (!handled && body.Length > 14 && body[14] == 2)
+					handled = Fly();
+				break;
 			case (byte)stMessageGameServerToClient.MOVE_SKILL:
 				if (body.Length >= 15 && body[14] == 1)	//MSGC2S_USESKILL
 					handled = OnUseSkill(MySerializer.Deserialize<MSGC2S_USESKILL>(body));
@@ -34,6 +46,9 @@ public partial class SrvGate
 						PickUp(MySerializer.Deserialize<MSGC2S_PICKUP>(body));
 						handled = true;
 						break;
+					case (byte)stMessageGameServerToClient.REQ_LEAVECOPYROOM:
+						handled = LeaveRoom();
+						break;
 					case (byte)stMessageGameServerToClient.MOVE_QUESTSHAPE:
 						OnQuestShape(MySerializer.Deserialize<MSGC2S_QUESTSHAPEINFO>(body));
 						handled = true;
@@ -43,9 +58,13 @@ public partial class SrvGate
 		}
 	}
 
+	// 客户端只留主角周围 3x3 格 (地图表 AREA_WIDTH) 里的形象, 其外的当即删掉: 只预告这些格里活着的
 	void SendAround()
 	{
-		List<SrvShape> shapes = SrvMaps.Shapes(role.MapId);
+		Dictionary<uint, uint> hps;
+		monsterHp.TryGetValue(role, out hps);
+		List<SrvShape> shapes = SrvMaps.Shapes(role.MapId).FindAll(x => SrvMaps.Cell(role.MapId, x.X, x.Z, role.X, role.Z) <= 1
+			&& (hps == null || !hps.ContainsKey(x.Id) || hps[x.Id] > 0));
 		MSGS2C_ADDSHAPEINDEXARROUND a = new MSGS2C_ADDSHAPEINDEXARROUND();
 		a.type = (sbyte)RoleManager.GRID_TYPE.GRID_3X3;
 		a.data = new AroundRole[shapes.Count];
@@ -88,6 +107,15 @@ public partial class SrvGate
 	{
 		if (body.Length < 23)
 			return false;
+		float x = role.X, z = role.Z;
+		bool r = OnMoveStep(body);
+		if (SrvMaps.Cell(role.MapId, x, z, role.X, role.Z) > 0)
+			SendAround();	//走进了别的格
+		return r;
+	}
+
+	bool OnMoveStep(byte[] body)
+	{
 		switch (MySerializer.Deserialize<MSGC2S_NEWMOVE>(body).byType)
 		{
 			case 1:	//MSGC2S_C2LOGIC_SHAPEMOVE: 摇杆起步/转向
@@ -262,6 +290,105 @@ public partial class SrvGate
 		h.nHpHurt = (int)hurt;
 		conn.Send(h);
 		Program.Log("gate", s.Name + " hits " + role.Name + " for " + hurt + ", hp " + role.Hp + "/" + role.MaxHp);
+		if (role.Hp == 0)
+			Die(s);
+	}
+
+	// C17: 离开副本或世界 BOSS 战场 (AreaNO 记着角色在哪), 回到原来的地图 (BOSS 战场则回出生地图)
+	bool LeaveRoom()
+	{
+		if (!s_inRoom.Remove(role.Id) && !s_bossPlayers.Remove(role.Id))
+			return true;
+		if (role.MapId == WORLD_BOSS_MAP)
+			role.MapId = SrvWorld.StartMap;
+		Program.Log("gate", role.Name + " leaves the dungeon for map " + role.MapId);
+		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = role.MapId;
+		enter.nMaxLevelControl = 200;
+		enter.fX = role.X;
+		enter.fZ = role.Z;
+		enter.occupationcountry = role.Country;
+		conn.Send(enter);
+		return true;
+	}
+
+	// C14: 展开/收起翅膀 (新角色已有一阶神翼, 见 AreaPQR), 倒下时不能飞
+	static readonly Dictionary<uint, byte> flying = new Dictionary<uint, byte>();
+
+	bool Fly()
+	{
+		byte state;
+		flying.TryGetValue(role.Id, out state);
+		if (role.Hp == 0)
+			return true;
+		MSGS2C_WINGS_CHANGE_STATE m = new MSGS2C_WINGS_CHANGE_STATE();
+		m.nPlayerID = role.Id;
+		m.nWingsState = flying[role.Id] = (byte)(1 - state);
+		conn.Send(m);
+		return true;
+	}
+
+	// C15: 主角倒下, 弹出死亡框 (回城复活免费, 原地复活花元宝)
+	const int DEATH_SCRIPT = 9001, RELIVE_GEM = 10;
+
+	void Die(SrvShape s)
+	{
+		MSGS2C_SKILLATKDEAD d = new MSGS2C_SKILLATKDEAD();
+		d.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
+		d.nCasterID = s.Id;
+		d.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		d.nTargetID = role.Id;
+		conn.Send(d);
+		MSGS2C_SCRIPT_MSGBOX m = new MSGS2C_SCRIPT_MSGBOX();
+		m.nScriptID = DEATH_SCRIPT;
+		m.nBoxtype = (int)SCRIPT_SHOW_TYPE.MSG_TYPE_DEATH;
+		m.nTime = 30;
+		m.nParam = new int[] { 1, 1, 1, RELIVE_GEM, 0 };	//可回城, 显示凶手, 复活丹 1 个, 元宝
+		m.szParam = s.Name;
+		m.data = new byte[0];
+		conn.Send(m);
+		Program.Log("gate", role.Name + " is killed by " + s.Name);
+	}
+
+	// 死亡框的回答: 1 原地复活 (元宝不够则提示), 2 回出生点复活
+	bool Revive(MSGC2S_SCRIPT_MSGBOX m)
+	{
+		if (m.nScriptID != DEATH_SCRIPT)
+			return false;
+		if (role.Hp > 0)
+			return true;
+		if (m.nReturn == 1)
+		{
+			if (role.Gem < RELIVE_GEM)
+			{
+				Notify(160605);
+				return true;
+			}
+			role.Gem -= RELIVE_GEM;
+			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+		}
+		else
+		{
+			MSGS2C_FORCEMOVE f = new MSGS2C_FORCEMOVE();
+			f.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+			f.nTargetID = (int)role.Id;
+			f.fStartX = role.X;
+			f.fStartY = role.Z;
+			f.fDestX = role.X = new SrvRole().X;
+			f.fDestY = role.Z = new SrvRole().Z;
+			conn.Send(f);
+			SendAround();
+		}
+		role.Hp = role.MaxHp;
+		role.Mp = role.MaxMp;
+		MSGS2C_RELIVE r = new MSGS2C_RELIVE();
+		r.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		r.nTargetID = (int)role.Id;
+		r.nHP = (int)role.Hp;
+		r.nMP = (int)role.Mp;
+		conn.Send(r);
+		Program.Log("gate", role.Name + " revives (" + m.nReturn + ")");
+		return true;
 	}
 
 	// C19: 杀怪得经验 (怪物表的 Exp); 经验表 (xml_other_playerexp) 里下一级的经验到了就升级
@@ -480,6 +607,20 @@ public static class SrvMaps
 			data = Path.Combine(Program.SourceDir(), "..", "..", "data");
 		return Path.Combine(data, "Android", bundle + ".unity3d");
 	}
+
+	// 两点相隔几格 (客户端按地图表的 AREA_WIDTH/AREA_HEIGHT 分格)
+	public static int Cell(int map, float x1, float z1, float x2, float z2)
+	{
+		int w;
+		if (!areas.TryGetValue(map, out w))
+		{
+			Match m = Regex.Match(ReadData("xml_other_mapconfig"), "MAPID=\"" + map + "\"[^>]*>\\s*<MAP_REGION_LIST>\\s*<REGION[^>]*\\bAREA_WIDTH=\"(\\d+)\"");
+			areas[map] = w = m.Success ? int.Parse(m.Groups[1].Value) : 10;
+		}
+		return Math.Max(Math.Abs((int)x1 / w - (int)x2 / w), Math.Abs((int)z1 / w - (int)z2 / w));
+	}
+
+	static readonly Dictionary<int, int> areas = new Dictionary<int, int>();
 
 	public static float Size(int map)
 	{

@@ -35,6 +35,7 @@ public class SrvRoleHI
 	public bool ListsSent;
 	public readonly Dictionary<long, SrvQuestState> Quests = new Dictionary<long, SrvQuestState>();
 	public readonly HashSet<long> Done = new HashSet<long>();
+	public readonly byte[] Bounty = new byte[9];	//悬赏榜 9 格的状态: 0 可接, 1 进行中, 2 完成
 }
 
 public partial class SrvGate
@@ -124,6 +125,10 @@ public partial class SrvGate
 			handled = QuestMsg(type, body);
 		else if (package == 3)	//MSG2PACKAGE.ID_MSG_TEAM
 			handled = TeamMsg(type, body);
+		else if (package == 70)	//MSGC2S_REWARDQUEST: 每日悬赏
+			handled = BountyMsg(type, body);
+		else if (package == 67 && type == 6)	//MSGC2S_MATCHROOM_JOIN
+			handled = JoinMatch(MySerializer.Deserialize<MSGC2S_MATCHROOM_JOIN>(body));
 		else if (package == 84)	//MSGC2S_PRE: 神器活动 (特殊任务)
 			handled = EverQuestMsg(type, body);
 	}
@@ -875,6 +880,22 @@ public partial class SrvGate
 			case 6:	//MSGC2S_NRELATION_FRIENDMOVE: 传送到好友身边
 				MoveToRelation(type == 4 ? 3 : 1, type == 4 ? MySerializer.Deserialize<MSGC2S_NRELATION_REVENGEMOVE>(body).id : MySerializer.Deserialize<MSGC2S_NRELATION_FRIENDMOVE>(body).id);
 				return true;
+			case 7:	//MSGC2S_NRELATION_GETNMDEMONLIST: SDK 给的 Facebook 好友 (账号 id) 在本区的角色
+				{
+					MSGC2S_NRELATION_GETNMDEMONLIST m = MySerializer.Deserialize<MSGC2S_NRELATION_GETNMDEMONLIST>(body);
+					List<GameFriendInfoFacebook> infos = new List<GameFriendInfoFacebook>();
+					foreach (SrvAccount a in SrvWorld.Accounts.Values)
+						if (Array.IndexOf(m.accid ?? new uint[0], a.Id) >= 0 && a.RolesIn(ticket.Zone.zoneid).Count > 0)
+						{
+							FriendInfo f = Info(a.RolesIn(ticket.Zone.zoneid)[0], a);
+							infos.Add(new GameFriendInfoFacebook { accid = a.Id, roleid = f.id, szName = f.szName, level = f.level, camp = (byte)f.camp, headPic = (byte)f.headid, occupation = (byte)f.occupation, servername = ticket.Zone.szName, isonline = f.bLine });
+						}
+					MSGS2C_NRELATION_NMDEMONLIST l = new MSGS2C_NRELATION_NMDEMONLIST();
+					l.infos = infos.ToArray();
+					l.num = l.infos.Length;
+					conn.Send(l);
+					return true;
+				}
 			case 3:	//MSGC2S_NRELATION_CHECK: 本区有此角色时回其名字 (私聊)
 				{
 					MSGC2S_NRELATION_CHECK m = MySerializer.Deserialize<MSGC2S_NRELATION_CHECK>(body);
@@ -1006,11 +1027,11 @@ public partial class SrvGate
 		conn.Send(gold);
 	}
 
-	/// <summary>GM: 服务器替本区的另一角色 (不在本连接上) 对自己行动: addfriend 加自己为好友, kill 击杀自己,
-	/// say 在世界频道说话, invite 邀请自己入队, join 申请加入自己的队伍</summary>
 	/// <summary>由服务器代为行动的角色 (算作在线)</summary>
 	static readonly HashSet<uint> acted = new HashSet<uint>();
 
+	/// <summary>GM: 服务器替本区的另一角色 (不在本连接上) 对自己行动: addfriend 加自己为好友, kill 击杀自己,
+	/// say 在世界频道说话, invite 邀请自己入队, join 申请加入自己的队伍, room N 开副本 N 的组队匹配</summary>
 	string ActAs(string name, string act, string rest)
 	{
 		SrvAccount owner;
@@ -1058,13 +1079,112 @@ public partial class SrvGate
 				if (!Invite(r, role, act == "join"))
 					return "refused";
 				break;
+			case "room":	//开组队副本的匹配: 全区聊天里出现加入链接 (I4)
+				{
+					int index;
+					if (!int.TryParse(rest, out index) || SrvRoom.Find(index) == null)
+						return "no such room: " + rest;
+					s_teams[(int)r.Id] = new List<uint> { r.Id };
+					MSGS2C_MATCHROOM_CREATENOTIFY n = new MSGS2C_MATCHROOM_CREATENOTIFY();
+					n.msgtype = (byte)ESHOW_MATCH_MSG.SHOW_ROOM_SYS;
+					n.index = index;
+					n.matchindex = (int)r.Id;
+					n.szName = r.Name;
+					foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+						g.conn.Send(n);
+					break;
+				}
 			default:
 				return "unknown action: " + act;
 		}
 		return r.Name + " " + act;
 	}
 
-	/// <summary>GM 脚本: addmoney N; 结果以系统频道消息回给 GM</summary>
+	// H7: 每日悬赏榜: 9 格, 每格一个杀 5 个山贼的悬赏 (任务组 900, 任务号 = 格号), 品质按格轮转; 同时只能进行一个
+	const int BountyGroup = 900, BountyNeed = 5;
+
+	bool BountyMsg(byte type, byte[] body)
+	{
+		byte[] board = HI.Bounty;
+		switch (type)
+		{
+			case 1:	//MSGC2S_QUERYREWARDQUESTLIST
+				{
+					SrvBlob b = new SrvBlob();
+					for (int pos = 1; pos <= board.Length; pos++)
+						b.Int(pos).Byte((byte)((pos - 1) % 5 + 1)).UInt(BountyGroup).UInt((uint)pos).Byte(board[pos - 1]);
+					MSGS2C_QUERYREWARDQUESTLIST l = new MSGS2C_QUERYREWARDQUESTLIST();
+					l.data = b.ToArray();
+					l.num = l.data.Length;
+					conn.Send(l);
+					return true;
+				}
+			case 3:	//MSGC2S_QUERYREWARDQUESTDETAIL: Quest.DaySetData 的布局
+				{
+					int pos = MySerializer.Deserialize<MSGC2S_QUERYREWARDQUESTDETAIL>(body).nPosID;
+					if (pos < 1 || pos > board.Length)
+						return true;
+					int quality = (pos - 1) % 5 + 1;
+					SrvBlob b = new SrvBlob();
+					b.Int(pos).Int(role.Level).Int(0).Int(0).Str("930101").Str("930101").Str("930102");
+					b.Int((int)EQuestType.QUESTTYPE_NEW_COMMON).Int(board[pos - 1]).Int(1).ULong(0).ULong(0).Byte(1).Byte(1).Int(0);
+					b.Byte(1).Int(0).Int(0).Int(2).Int(1).Int(100 * quality).Int(2).Int(200 * quality);	//奖励: 经验, 金钱
+					b.Int(1).Str("bandit").Str("930103").Int(board[pos - 1] == 2 ? BountyNeed : 0).Int(BountyNeed);
+					MSGS2C_QUERYREWARDQUESTDETAIL d = new MSGS2C_QUERYREWARDQUESTDETAIL();
+					d.nPosID = pos;
+					d.nGroupID = BountyGroup;
+					d.nQuestID = (uint)pos;
+					d.nRate = 1f;
+					d.nQfinshGems = 5 * quality;
+					d.data = b.ToArray();
+					d.num = d.data.Length;
+					conn.Send(d);
+					return true;
+				}
+			case 2:	//MSGC2S_ACCEPTREWARDQUEST: 已有进行中的或此格不可接时拒绝 (ret 0)
+				{
+					int pos = MySerializer.Deserialize<MSGC2S_ACCEPTREWARDQUEST>(body).nPosID;
+					MSGS2C_ACCEPTREWARDQUEST a = new MSGS2C_ACCEPTREWARDQUEST();
+					a.nPosID = pos;
+					if (pos >= 1 && pos <= board.Length && board[pos - 1] == 0 && Array.IndexOf(board, (byte)1) < 0)
+					{
+						board[pos - 1] = 1;
+						SetVar("reward_quest_accept_day", Var("reward_quest_accept_day") + 1);
+						a.ret = 1;
+					}
+					conn.Send(a);
+					return true;
+				}
+		}
+		return false;
+	}
+
+	// I4: 别人开的组队匹配 (按开者的角色 id), 聊天链接加入
+	static readonly Dictionary<int, List<uint>> s_teams = new Dictionary<int, List<uint>>();
+
+	bool JoinMatch(MSGC2S_MATCHROOM_JOIN m)
+	{
+		SrvRoom r = SrvRoom.Find(m.index);
+		List<uint> team;
+		if (r == null || !s_teams.TryGetValue(m.matchindex, out team) || s_matching.ContainsKey(role.Id) || s_inRoom.ContainsKey(role.Id))
+			return true;
+		if (role.Level < r.Levellimit)
+			Notify(100208);
+		else if (role.Strength < r.Costpower)
+			Notify(160603);
+		else
+		{
+			team.Add(role.Id);
+			s_matching[role.Id] = m.index;
+			MSGS2C_SYNCMATCHINFO a = new MSGS2C_SYNCMATCHINFO();
+			a.index = m.index;
+			a.number = team.Count;
+			conn.Send(a);
+		}
+		return true;
+	}
+
+	/// <summary>GM 脚本: addmoney N, addgem N, addexp N, give 物品 N, as 角色 动作; 结果以系统频道消息回给 GM</summary>
 	bool RunScript(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -1099,6 +1219,12 @@ public partial class SrvGate
 			if (got > 0)
 				conn.Send(tip);
 			result = "given " + got + " " + def.Name;
+		}
+		else if (w.Length == 2 && w[0].Equals("addexp", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n) && n > 0)
+		{
+			AddExp(n);	//同杀怪得经验: 经验, 升级 (AreaC); 升级后够等级的技能 (AreaFG)
+			GrantSkills();
+			result = "level " + role.Level + ", exp " + role.Exp;
 		}
 		else if (w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase))
 			result = ActAs(w[1], w[2].ToLowerInvariant(), line.Substring(line.IndexOf(w[2]) + w[2].Length).Trim());

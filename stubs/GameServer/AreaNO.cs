@@ -70,6 +70,24 @@ public partial class SrvGate
 					EnterWorldBoss();
 					handled = true;
 				}
+				else if (body.Length > 14 && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT && role.MapId == WORLD_BOSS_MAP)
+					BossCountdown();
+				else if (!handled && body.Length > 14 && body[14] == (byte)stMessageGameServerToClient.REQ_TOUCHNPC
+					&& MySerializer.Deserialize<MSGC2S_TOUCHNPC>(body).nNpcID == CONVOY_NPC)
+				{
+					ConvoyOpen();
+					handled = true;
+				}
+				else if (!handled && body.Length > 14 && body[14] == (byte)stMessageGameServerToClient.REQ_TOUCHNPC
+					&& MySerializer.Deserialize<MSGC2S_TOUCHNPC>(body).nNpcID == GODS_NPC)
+				{
+					GodsOpen();
+					handled = true;
+				}
+				break;
+			case (byte)stMessageGameServerToClient.MOVE_SCRIPT:
+				if (body.Length > 14 && body[14] == 1)	//MSGC2S_SCRIPT_MSGBOX
+					handled = handled || ConvoyAnswer(MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body));
 				break;
 		}
 	}
@@ -478,6 +496,25 @@ public partial class SrvGate
 		m.num = m.data.Length;
 		conn.Send(m);
 	}
+
+	//O20: 场景载入后, 战场上方的倒计时: 本区这场 BOSS 战 (活动表 LastTime 秒, 自第一人进场起) 还剩的时间
+	void BossCountdown()
+	{
+		uint start;
+		if (!s_bossStart.TryGetValue(ticket.Zone.zoneid, out start) || start + WORLD_BOSS_TIME <= NowSec())
+			s_bossStart[ticket.Zone.zoneid] = start = NowSec();
+		MSGS2C_SHOWREGIONRECOUNTDIALOG c = new MSGS2C_SHOWREGIONRECOUNTDIALOG();
+		c.mapid = c.regionid = WORLD_BOSS_MAP;
+		c.internalid = (uint)EREGIONCOUNTDIALOGTYPE.ERCDTYPE_LEADERWAR_S;
+		c.timeleft = start + WORLD_BOSS_TIME - NowSec();
+		c.stringid = 160625;
+		c.data = new byte[4];
+		c.num = c.data.Length;
+		conn.Send(c);
+	}
+
+	const int WORLD_BOSS_TIME = 1800;	//与 xml_other_activities 世界BOSS 的 LastTime 一致
+	static readonly Dictionary<int, uint> s_bossStart = new Dictionary<int, uint>();
 }
 
 // O17 点金手: 每日次数与每次花费的宝石按 xml_other_getmoney, 得到的金钱按角色等级
@@ -491,6 +528,16 @@ public partial class SrvGate
 		{
 			case 2:	//MSGC2S_MISC_GEMTOGOLD
 				GemToGold();
+				return true;
+			case 16:	//MSGC2S_MISC_REFRESHCONVOY
+				ConvoyRefresh();
+				return true;
+			case 27:	//MSGC2S_MISC_GODCEMETERY_BEGIN: 0 从第一层开始
+				if (MySerializer.Deserialize<MSGC2S_MISC_GODCEMETERY_BEGIN>(body).type == 0)
+					GodsBegin();
+				return true;
+			case 23:	//MSGC2S_MISC_LOTTERY: 0 抽一次, 1 抽十次
+				TempleDraw(MySerializer.Deserialize<MSGC2S_MISC_LOTTERY>(body).type == 0 ? 1 : 10);
 				return true;
 		}
 		return false;
@@ -725,5 +772,157 @@ public partial class SrvGate
 		m.data = s_expresses.ToArray();
 		m.num = m.data.Length;
 		conn.Send(m);
+	}
+}
+
+// O13 运镖: 镖师 NPC 的脚本打开选镖窗口 (当前镖车品质, 双倍时段); 刷新 (每日免费次数后花宝石) 品质升一级; 出发记一次运镖, 玩家带上镖车
+public partial class SrvGate
+{
+	public const uint CONVOY_NPC = 9101;
+	const int CONVOY_SCRIPT = 9101, CONVOY_DOUBLE_HOUR = 20, CONVOY_DOUBLE_TIME = 3600;
+	static readonly Dictionary<uint, int> s_convoy = new Dictionary<uint, int>();	//角色选中的镖车品质 1-5
+
+	int ConvoyPos()
+	{
+		int pos;
+		return s_convoy.TryGetValue(role.Id, out pos) ? pos : 1;
+	}
+
+	void ConvoyOpen()
+	{
+		MSGS2C_SCRIPT_MSGBOX m = new MSGS2C_SCRIPT_MSGBOX();
+		m.nScriptID = CONVOY_SCRIPT;
+		m.nBoxtype = (int)SCRIPT_SHOW_TYPE.MSG_TYPE_PROTECTGOODS;
+		m.nParam = new int[] { ConvoyPos(), CONVOY_DOUBLE_HOUR, CONVOY_DOUBLE_TIME, 0, 0 };
+		m.szParam = string.Empty;
+		m.data = new byte[0];
+		conn.Send(m);
+	}
+
+	void ConvoyRefresh()
+	{
+		XElement t = SrvRoom.Table("xml_other_protectarticle");
+		int pos = ConvoyPos(), used = Var("ConvoyFreshCount_Day"), gem = SrvRoom.Int(t, "pGem");
+		if (pos >= 5)
+			return;
+		if (used >= SrvRoom.Int(t, "pFree"))
+		{
+			if (role.Gem < gem)
+			{
+				Notify(160605);
+				return;
+			}
+			role.Gem -= gem;
+			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+		}
+		s_convoy[role.Id] = pos + 1;
+		SetVar("ConvoyFreshCount_Day", used + 1);
+		MSGS2C_MISC_REFRESHCONVOY m = new MSGS2C_MISC_REFRESHCONVOY();
+		m.nConvoyID = (byte)(pos + 1);
+		conn.Send(m);
+	}
+
+	bool ConvoyAnswer(MSGC2S_SCRIPT_MSGBOX m)
+	{
+		if (m.nScriptID != CONVOY_SCRIPT)
+			return false;
+		int done = Var("yunbiaocishu");
+		if (m.nReturn != 1 || done >= SrvRoom.Int(SrvRoom.Table("xml_other_protectarticle"), "protectMaxNum"))
+			return true;
+		SetVar("yunbiaocishu", done + 1);
+		MSGS2C_MISC_YUNBIAOID y = new MSGS2C_MISC_YUNBIAOID();
+		y.nTargetID = role.Id;
+		y.nBiaocheID = ConvoyPos();
+		conn.Send(y);
+		return true;
+	}
+}
+
+// N9 神殿宝库: 每抽一次用掉一个圣殿令牌, 按 xml_other_lottery 的奖项随机得一项入包, 记入抽奖记录
+public partial class SrvGate
+{
+	static readonly Random s_draw = new Random();
+
+	void TempleDraw(int times)
+	{
+		SrvBag bag = DeBag;
+		SrvGoods token = bag.Items.Find(g => g.Def.Name == "圣殿令牌");
+		MSGS2C_MISC_LOTTERY r = new MSGS2C_MISC_LOTTERY();
+		r.msgtype = (byte)STOC_MISC_SUBMSG.LOTTERY_DRAW;	//类里写的 21 是 NOTICE_LOTTERY_STATUS; 客户端按 23 读抽奖结果
+		r.type = 1;
+		List<XElement> prizes = new List<XElement>(SrvRoom.Table("xml_other_lottery").Element("Group").Elements("Lottery"));
+		if (token == null || token.Amount < times || prizes.Count == 0)
+		{
+			r.result = 1;
+			conn.Send(r);
+			return;
+		}
+		BagTake(token, times);
+		for (int i = 0; i < times; i++)
+		{
+			XElement prize = prizes[s_draw.Next(prizes.Count)];
+			XElement reward = prize.Element("Reward");
+			int index = SrvRoom.Int(reward, "Index"), count = SrvRoom.Int(reward, "Count");
+			SrvGoodsDef def;
+			GoodsTable.TryGetValue(index, out def);
+			BagGive(bag, def, count, true);
+			MSGS2C_MISC_ADDLOTTERYLOG log = new MSGS2C_MISC_ADDLOTTERYLOG();
+			log.index = index;
+			log.count = count;
+			conn.Send(log);
+			r.id = (byte)SrvRoom.Int(prize, "id");
+		}
+		conn.Send(r);
+	}
+}
+
+// O8 神墓: 守墓人 NPC 打开神墓 (本区最高层的玩家, 自己的层数与今日次数); 开始冒险用掉一次, 从第一层起, 层数面板显示当前层
+public partial class SrvGate
+{
+	public const uint GODS_NPC = 9102;
+	const int GODS_DAY = 3;
+	static readonly Dictionary<uint, SrvRole> s_godsRoles = new Dictionary<uint, SrvRole>();
+
+	void GodsOpen()
+	{
+		MSGS2C_MISC_OPEN_GODCEMETERY m = new MSGS2C_MISC_OPEN_GODCEMETERY();
+		m.highrank_name = string.Empty;
+		foreach (SrvRole r in s_godsRoles.Values)
+		{
+			uint floor = (uint)(GodsFloorOf(r) / 100);
+			if (floor > m.highrank_ceng)
+			{
+				m.highrank_ceng = floor;
+				m.highrank_playerid = r.Id;
+				m.highrank_name = r.Name;
+			}
+		}
+		m.self_ceng = (uint)(Var("GodsCemetery_Schedule") / 100);
+		m.self_usecount = (uint)Var("GodCemeteryCount_Day");
+		m.self_totalcount = GODS_DAY;
+		conn.Send(m);
+	}
+
+	static int GodsFloorOf(SrvRole r)
+	{
+		Dictionary<string, int> d;
+		int v;
+		return s_vars.TryGetValue(r.Id, out d) && d.TryGetValue("GodsCemetery_Schedule", out v) ? v : 0;
+	}
+
+	void GodsBegin()
+	{
+		int used = Var("GodCemeteryCount_Day");
+		if (used >= GODS_DAY)
+			return;
+		SetVar("GodCemeteryCount_Day", used + 1);
+		SetVar("GodsCemetery_Schedule", 100);	//层数 x100
+		s_godsRoles[role.Id] = role;
+		MSGS2C_SHOWREGIONRECOUNTDIALOG c = new MSGS2C_SHOWREGIONRECOUNTDIALOG();
+		c.mapid = c.regionid = (uint)role.MapId;
+		c.internalid = 10;	//刷新层数
+		c.data = new byte[4];
+		c.num = c.data.Length;
+		conn.Send(c);
 	}
 }

@@ -13,17 +13,18 @@ public partial class SrvGate
 		public int NextDaimon = 1, Rune;
 		public readonly List<int[]> Daimons = new List<int[]>();
 		//宠物: 背包格数, 出战的 5 个位置, 已有宠物 (新角色带两只初始宠物)
-		public int PetCells = 16;
+		public int PetCells = 16, Energy;	//Energy: 魂符吞噬得到的体力, 觉醒时消耗
 		public readonly uint[] Squad = new uint[5];
-		public readonly List<SrvPet> Pets = new List<SrvPet> { new SrvPet { Id = 1, Index = 1 }, new SrvPet { Id = 2, Index = 2 } };
+		public readonly List<SrvPet> Pets = new List<SrvPet> { new SrvPet { Id = 1, Index = 1, Skill = 5001 }, new SrvPet { Id = 2, Index = 2, Skill = 5002 } };
 		//神翼: 等级 (从 1 级开放), 当前经验, 幻化 (0 不用; 新角色永久拥有幻化 1)
 		public uint WingLv = 1, WingExp, Illusion;
 	}
 
 	class SrvPet
 	{
-		public uint Id, Index, Exp;
+		public uint Id, Index, Exp, Skill, NewSkill;	//主将技能 (xml_other_petskillset), 洗出待确认的技能
 		public byte Level = 1;
+		public int Rank;	//觉醒阶
 	}
 
 	const int ESCAPE_CD = 300;
@@ -59,9 +60,19 @@ public partial class SrvGate
 		SrvBlob b = new SrvBlob();
 		foreach (uint u in s.Squad)
 			b.UInt(u);
-		b.Int(s.PetCells).Int(0).Int(0).Int(s.Pets.Count);
+		b.Int(s.PetCells).Int(s.Energy).Int(0).Int(s.Pets.Count);
 		foreach (SrvPet p in s.Pets)
 			WritePet(b, p);
+		return b.ToArray();
+	}
+
+	// 进图时玩家数据的宠物技能段, 如 Player.DeserializePetSkill 所读: 每只 (id, 个数, (技能, 等级 1, 类型 1 主将))
+	public static byte[] PetSkillData(SrvRole r)
+	{
+		PqrState s = PqrOf(r);
+		SrvBlob b = new SrvBlob().Int(s.Pets.Count);
+		foreach (SrvPet p in s.Pets)
+			b.UInt(p.Id).UInt(1).UInt(p.Skill).UInt(1).UInt(1);
 		return b.ToArray();
 	}
 
@@ -69,7 +80,7 @@ public partial class SrvGate
 	static void WritePet(SrvBlob b, SrvPet p)
 	{
 		b.UInt(p.Id).UInt(p.Index).Int(938100 + (int)p.Index).Str(string.Empty).Int(0).Float(1f).Int(0);
-		b.Int(1).Int(0).Int(1).Int(1).Byte(p.Level).Byte(60).UInt(p.Exp).UInt(100u * p.Level);
+		b.Int(1).Int(p.Rank).Int(1).Int(1).Byte(p.Level).Byte(60).UInt(p.Exp).UInt(100u * p.Level);
 		b.UInt(100u * p.Level).UInt(0).UInt(50u * p.Level).UInt(0);
 		for (int i = 0; i < 20; i++)
 			b.Int(i % 2 == 0 ? 10 * p.Level : 0);
@@ -173,6 +184,37 @@ public partial class SrvGate
 		PqrState s = Pqr;
 		switch (MySerializer.Deserialize<MSGC2S_DAIMON>(body).msgtype)
 		{
+			case 1:	// Q2 装备魔灵: 30 级开一格; 已装备的数目不超过开放的格数
+			case 2:	// Q2 卸下魔灵
+				{
+					int id = MySerializer.Deserialize<MSGC2S_DAIMON_EQUIP>(body).id;	//卸下 (UNEQUIP) 的字段相同
+					bool on = MySerializer.Deserialize<MSGC2S_DAIMON>(body).msgtype == 1;
+					int[] d = s.Daimons.Find(x => x[0] == id);
+					if (d == null || (on && s.Daimons.FindAll(x => x[4] != 0).Count >= (role.Level >= 30 ? 1 : 0)))
+						return true;
+					d[4] = on ? 1 : 0;
+					MSGS2C_DAIMON_EQUIPUPDATELIST a = new MSGS2C_DAIMON_EQUIPUPDATELIST();
+					a.data = s.Daimons.FindAll(x => x[4] != 0).ConvertAll(x => new DaimonPosInfo { ID = x[0], pos = (byte)x[4] }).ToArray();
+					a.num = a.data.Length;
+					conn.Send(a);
+					return true;
+				}
+			case 3:	// Q4 魔灵背包满时买格子: 每次 5 格, 元宝 40 × (格数 - 25)² / 25, 同客户端的提示; 最多 80 格
+				{
+					int cost = 40 * (s.Space - 25) * (s.Space - 25) / 25;
+					if (s.Space + 5 > 80 || role.Gem < cost)
+					{
+						Notify(NOT_ENOUGH_GEM);
+						return true;
+					}
+					if (cost > 0)
+						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost);
+					s.Space += 5;
+					MSGS2C_DAIMON_UPDATESPACENUM a = new MSGS2C_DAIMON_UPDATESPACENUM();
+					a.nSpaceNum = s.Space;
+					conn.Send(a);
+					return true;
+				}
 			case 5:	// Q3 祭坛祭祀: 1 金钱, 2 元宝; 得到本祭坛品质的魔灵, 祭坛升一阶 (5 阶后回到 1)
 				{
 					MSGC2S_DAIMON_GET m = MySerializer.Deserialize<MSGC2S_DAIMON_GET>(body);
@@ -267,6 +309,17 @@ public partial class SrvGate
 					MSGS2C_PUTOUTNEWPET a = new MSGS2C_PUTOUTNEWPET();
 					a.pos = (uint[])s.Squad.Clone();
 					conn.Send(a);
+					// P13 队首的宠物跟在角色身边: 告诉客户端显示它 (0: 收回)
+					SrvPet lead = s.Pets.Find(x => x.Id == s.Squad[0]);
+					MSGS2C_SHOWNEWPET show = new MSGS2C_SHOWNEWPET();
+					show.nPlayerID = role.Id;
+					show.nPetID = s.Squad[0];
+					show.nShowNameIndex = lead == null ? 0 : 938100 + (int)lead.Index;
+					show.szName = string.Empty;
+					show.modelid = lead == null ? 0 : 9000 + (int)lead.Index;	//模型不能是 0: 客户端把 0 当作已显示的同一只
+					show.quality = 1;
+					show.fCubage = 1f;
+					conn.Send(show);
 					return true;
 				}
 			case 5:	// P6 预览喂养的结果
@@ -317,6 +370,80 @@ public partial class SrvGate
 					conn.Send(u);
 					return true;
 				}
+			case 10:	// P8 吞噬魂符: 每个得 100 × 物品等级³ 体力 (同客户端 UIPetAwaking.GetNeedRunsNum)
+				{
+					MSGC2S_DEVOURSTONE m = MySerializer.Deserialize<MSGC2S_DEVOURSTONE>(body);
+					foreach (RunesInfo r in m.data ?? new RunesInfo[0])
+					{
+						SrvGoods g = DeBag.Find(r.goodid);
+						if (g == null || g.Def.Name != "pet_rune" || r.goodnum <= 0 || g.Amount < r.goodnum)
+							continue;
+						BagTake(g, r.goodnum);
+						s.Energy += 100 * r.goodnum;
+					}
+					MSGS2C_DEVOURRESULT a = new MSGS2C_DEVOURRESULT();
+					a.nChangeValue = s.Energy;
+					conn.Send(a);
+					return true;
+				}
+			case 8:	// P8 觉醒: 升一阶, 用去 100 体力与 100 金钱 (xml_other_petlist 的 Rank)
+				{
+					SrvPet pet = s.Pets.Find(x => x.Id == MySerializer.Deserialize<MSGC2S_PETRANKUP>(body).nPetID);
+					if (pet == null || pet.Rank >= 1 || s.Energy < 100 || role.Money < 100)
+						return true;
+					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= 100);
+					s.Energy -= 100;
+					pet.Rank++;
+					SrvBlob b = new SrvBlob();
+					WritePet(b, pet);
+					MSGS2C_UPDATEPETALL u = new MSGS2C_UPDATEPETALL();
+					u.nPetID = pet.Id;
+					u.data = b.ToArray();
+					u.num = u.data.Length;
+					conn.Send(u);
+					MSGS2C_RANKUPRESULT a = new MSGS2C_RANKUPRESULT();
+					a.nResult = 1;
+					a.nChangeValue = s.Energy;
+					conn.Send(a);
+					return true;
+				}
+			case 13:	// P5 洗技能: 用一块技能石 (xml_other_petlist 的 Recast), 洗出另一个主将技能, 待确认
+				{
+					MSGC2S_PETSKILLRECAST m = MySerializer.Deserialize<MSGC2S_PETSKILLRECAST>(body);
+					SrvPet pet = s.Pets.Find(x => x.Id == m.nPetID);
+					SrvGoods stone = DeBag.Items.Find(x => x.Def.Name == "pet_stone");
+					if (pet == null || m.nOldSkillID != pet.Skill)
+						return true;
+					if (stone == null)
+					{
+						Notify(NOT_ENOUGH_STONE);
+						return true;
+					}
+					BagTake(stone, 1);
+					pet.NewSkill = pet.Skill == 5001 ? 5002u : 5001u;
+					MSGS2C_SKILLRECASTPRE a = new MSGS2C_SKILLRECASTPRE();
+					a.nPetID = pet.Id;
+					a.nOldSkillID = pet.Skill;
+					a.nNewSkillID = pet.NewSkill;
+					a.nNewSkillLevel = a.nNewSkillType = 1;
+					conn.Send(a);
+					return true;
+				}
+			case 16:	// P5 确认洗出的技能
+				{
+					SrvPet pet = s.Pets.Find(x => x.NewSkill != 0);
+					if (pet == null)
+						return true;
+					MSGS2C_SKILLRECAST a = new MSGS2C_SKILLRECAST();
+					a.PET_MSGTYPE = (byte)EPETMSGTYPE.ENU_RECALC_SKILL;
+					a.nPetID = pet.Id;
+					a.nOldSkillID = pet.Skill;
+					a.nNewSkillID = pet.Skill = pet.NewSkill;
+					a.nNewSkillLevel = a.nNewSkillType = 1;
+					pet.NewSkill = 0;
+					conn.Send(a);
+					return true;
+				}
 			case 9:	// P9 开宠物格: 第 17 格起每格元宝 ((n-16)/3)^2+5)/4 四舍五入, 同客户端的提示
 				{
 					MSGC2S_PETEXPAND m = MySerializer.Deserialize<MSGC2S_PETEXPAND>(body);
@@ -340,6 +467,7 @@ public partial class SrvGate
 	}
 
 	const int NOT_ENOUGH_GEM = 160605;	//语言表: 元宝不足
+	const int NOT_ENOUGH_STONE = 938320;	//语言表: 技能石不足
 
 	// P10 神翼强化: 每次 100 金钱 (或 10 元宝) 得 50 经验, 经验满 (100 × 等级, 同 xml_other_wingslist) 后待升星
 	bool Wings(byte[] body)

@@ -228,6 +228,7 @@ public class SrvBlob
 		{ SrvBlob d = new SrvBlob().Int(0).Int(0).UInt(0).Int(9); for (int i = 1; i <= 9; i++) d.Int(i).Int(0); Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_BASE, d.ToArray()); }
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_DAIMON, SrvGate.DaimonData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PET, SrvGate.PetData(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_PETSKILL, SrvGate.PetSkillData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_RIDE, SrvGate.RideData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_WINGSILLUSION, SrvGate.IllusionData(r));
 		byte[] members = all.ToArray();

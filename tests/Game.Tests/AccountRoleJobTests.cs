@@ -140,4 +140,22 @@ public class AccountRoleJobTests : IDisposable
 		p.Run("click " + Power);
 		p.Until(() => PlayerSession.Label(Total) == "100");
 	}
+
+	// A5: back from more than two minutes in the background (no frames run meanwhile) the game tells the player
+	// and drops the connection; closing the tip signs in again and the world answers as before
+	[Fact]
+	public void A5_LongBackgroundThenResume()
+	{
+		const string Power = PlayerSession.Ui + "/Anchor(TopLeft)/Btn_PowerSplit";
+		const string Total = PlayerSession.Ui + "/Anchor(Center)/UIAttackValueShow/AttackValue";
+		p.EnterWorld();
+		EngineHost.ApplicationPause(true);
+		System.Threading.Thread.Sleep(TimeSpan.FromSeconds(121));
+		EngineHost.ApplicationPause(false);
+		p.Until(() => p.Show("UIRoot/Camera").Contains("You have been offline too long"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_Close");
+		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") == null, 60);
+		p.Run("click " + Power);
+		p.Until(() => PlayerSession.Label(Total) == "100");
+	}
 }

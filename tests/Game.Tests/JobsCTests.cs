@@ -42,10 +42,9 @@ public class JobsCTests : IDisposable
 		Assert.Equal("X:5 Y:5", OpenMapPos());
 		Assert.Contains("Village Chief", p.Show(Map + "/PanelList/Table"));
 		p.Run("click " + Map + "/PanelList/Table/NPC_0VillageChief");
-		p.Until(() => Me.bAutoMove);
-		p.Until(() => !Me.bAutoMove && PlayerSession.Label(Map + "/Label_Pos") != "X:5 Y:5");
+		// the walk (or, with wings, the flight) ends by the chief
+		p.Until(() => !Me.bAutoMove && Me.GetPosition().z > 20f && PlayerSession.Label(Map + "/Label_Pos") != "X:5 Y:5", 60);
 		string there = PlayerSession.Label(Map + "/Label_Pos");
-		Assert.True(Me.GetPosition().z > 20f, there);
 
 		EngineHost.Reset();
 		p.SignInAndEnterServer(p.Account, p.Account);
@@ -181,5 +180,72 @@ public class JobsCTests : IDisposable
 		p.Run("click " + drug);
 		p.Until(() => PlayerSession.Label(drug + "/Lable_Num") == "5");
 		p.Until(() => Bar(Hud + "/Slider_Hp") > hp);
+	}
+
+	const string Wolf = "DynamicObject/M_101003";
+	const string Target = Ui + "/Anchor(Top)/NpcHeadUI/Name";
+
+	// C6 and C15: once the bandit has fallen, the change-target button picks the wolf nearby and shows its
+	// head (name, full HP). The wolf is too strong for a new warrior: he falls and the death box names the
+	// killer; reviving here costs gems he lacks (refused with a tip), reviving at the start point puts him
+	// back there alive
+	[Fact]
+	public void C6_C15_TheWolfKillsThePlayerWhoRevivesAtTheStart()
+	{
+		const string death = Ui + "/Anchor(Center)/UI_DeathTip";
+		EnterWithSword();
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => GameHost.Find(Bandit) == null, 60);
+		p.Until(() => !Me.bAutoMove && GameHost.Find(Wolf) != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Btn_ChangeTarget");
+		p.Until(() => PlayerSession.Label(Target) != null && PlayerSession.Label(Target).Contains("Wolf"));
+		Assert.Equal(1f, TargetHp());
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => GameHost.Find(death + "/btn_BackRelive") != null, 90);
+		Assert.Equal("Killed by Wolf", PlayerSession.Label(death + "/Tips_Word/label_Death"));
+		Assert.False(Me.IsAlive);
+		p.Run("click " + death + "/btn_nowRelive");
+		p.Until(() => PlayerSession.Label(Tip) == "Not enough gems");
+		p.Run("click " + death + "/btn_BackRelive");
+		p.Until(() => GameHost.Find(death) == null && Me.IsAlive);
+		p.Until(() => Bar(Hud + "/Slider_Hp") > 0.5f && Me.GetPosition().x < 8f && Me.GetPosition().z < 8f);
+	}
+
+	// C14: the wings button spreads the wings (MSGC2S_CHANGEWINGSTATE): the button shows them open; a second
+	// tap folds them
+	[Fact]
+	public void C14_FlyWithWings()
+	{
+		const string fly = Ui + "/Anchor(BottomRight)/Btn_Fly";
+		p.EnterWorld();
+		p.Run("click " + fly);
+		p.Until(() => p.Show(fly).Contains("wing_open"));
+		p.Run("click " + fly);
+		p.Until(() => p.Show(fly).Contains("wing_close"));
+	}
+
+	// C17: on the world boss's battlefield (joined from the activity calendar as O10 does), the leave button
+	// asks first; confirmed, the player is back on the world map
+	[Fact]
+	public void C17_LeaveTheBattlefield()
+	{
+		const string calendar = Ui + "/Anchor(Center)/UINewActive", tip = "UIRoot/Camera/MessageTip(Clone)";
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		string row = null;
+		p.Until(() =>
+		{
+			for (int i = 0; i < 10 && row == null; i++)
+				if (PlayerSession.Label(calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == "世界BOSS")
+					row = calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
+			return row != null;
+		});
+		p.Run("click " + row);
+		p.Run("click " + calendar + "/JoinActiveCheck");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP && GameHost.Find(Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom") != null);
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom");
+		p.Until(() => p.Show(tip).Contains("Leave the battlefield?"));
+		p.Run("click " + tip + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101 && PlayerSession.Label(Hud + "/Label_Name") == p.Account);
 	}
 }

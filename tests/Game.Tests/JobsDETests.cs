@@ -428,7 +428,7 @@ public class JobsDETests : IDisposable
 		p.Run("click " + Gift + "/btn_open");
 		Wait("opened", () => PlayerSession.Label(Slot(1) + "/num") == "7");
 		Wait("gold", () => PlayerSession.Label(Bag + "/Item_Gold/Label_Gold") == "1200");
-		Assert.Equal("item_gift_2", Sprite(Slot(3) + "/Icon"));
+		Wait("next pack", () => Sprite(Slot(3) + "/Icon") == "item_gift_2");
 		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/Btn_LevelUpAward") == null);
 	}
 

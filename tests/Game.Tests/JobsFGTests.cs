@@ -54,6 +54,27 @@ public class JobsFGTests : IDisposable
 		Assert.Equal("900", PlayerSession.Label(Skill + "/CurGold"));
 	}
 
+	// G3: EXP (a GM line in the chat) lifts the warrior to level 3: the second skill is learned and pops up;
+	// a tap on the pop-up opens the skill window
+	[Fact]
+	public void G3_NewSkillPopUp()
+	{
+		const string Learn = Ui + "/Anchor(Right)/UILearnSkill";
+		p.EnterWorld();
+		p.Until(() => UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001) != null);
+		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_ChatMenu/Input") != null);
+		p.Run("input " + Ui + "/Anchor(Center)/UI_ChatMenu/Input //addexp 800");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_ChatMenu/Btn_SendMess");
+		p.Until(() => PlayerSession.Label(Learn + "/Label_Name") == "New skill: Whirlwind" && GameHost.Find(Learn).activeInHierarchy);
+		Assert.Equal("3", PlayerSession.Label(PlayerSession.Hud + "/Label_Lv"));
+		Assert.NotNull(UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1002));
+		GameObject popUp = GameHost.Find(Learn);
+		p.Run("click " + Learn);
+		p.Until(() => GameHost.Find(Skill) != null && GameHost.Find(Skill).activeInHierarchy);
+		Assert.False(popUp.activeSelf);
+	}
+
 	static Player Me
 	{
 		get { return UnitySingleton<PlayerManager>.Instance.GetMainPlayer(); }

@@ -21,6 +21,7 @@ public class JobsHITests : IDisposable
 
 	public void Dispose()
 	{
+		PublisherSdk.FacebookFriends = null;
 		p.Dispose();
 	}
 
@@ -127,6 +128,23 @@ public class JobsHITests : IDisposable
 		p.Until(() => Active(Talk + "/Second/Btn_Accept"));
 	}
 
+	// H4: a quest ready to hand in: the quest log's "go" walks the player to the quest's NPC (the village chief)
+	[Fact]
+	public void H4_GoToQuestNpc()
+	{
+		p.EnterWorld();
+		TalkAnd("Btn_Accept");
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(1, 1) != null);
+		OpenMainMenu();
+		p.Until(() => Active(Menu));
+		p.Run("click " + Menu + "/CheckButtons/Check_Task");
+		p.Until(() => PlayerSession.Label(Log + "/QuestDetail/QuestTarget/Label_Target") == "Elder Wang");
+		p.Run("click " + Log + "/QuestDetail/Btn_Go");
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Until(() => !me.bAutoMove && Vector3.Distance(me.transform.position, new Vector3(5, me.transform.position.y, 25)) < 3);
+		Assert.False(Active(Menu));
+	}
+
 	// I1: the world channel shown in the "all" tab, a message sent on it comes back from the server into the chat list
 	[Fact]
 	public void I1_ChatOnWorldChannel()
@@ -150,14 +168,37 @@ public class JobsHITests : IDisposable
 	// fields of the relation/mail/team messages hold 8 characters
 	static string OtherRole()
 	{
+		uint accid;
+		return OtherRole(out accid);
+	}
+
+	static string OtherRole(out uint accid)
+	{
 		using (PlayerSession q = new PlayerSession())
 		{
 			string name = "f" + Guid.NewGuid().ToString("N").Substring(0, 6);
 			q.SignInAndEnterServer(q.Account);
 			q.CreateRole(name);
 			q.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == name);
+			accid = UnitySingleton<GameApp>.Instance.Accid;
 			return name;
 		}
+	}
+
+	// I11: the Facebook friends who play the game (the SDK's friends list, by account) are listed with
+	// their role and server
+	[Fact]
+	public void I11_FacebookFriendsList()
+	{
+		uint accid;
+		string other = OtherRole(out accid);
+		PublisherSdk.FacebookFriends = "{\"app_friends_info\":[{\"user_id\":\"fb7\",\"account_id\":\"" + accid + "\",\"nickname\":\"Bob\"}]}";
+		p.EnterWorld();
+		p.Until(() => UnitySingleton<DataManager>.Instance.GetFriendsFacebook(accid) != null);
+		OpenSocial("Btn_FaceBookFriend");
+		p.Until(() => PlayerSession.Label(Social + "/UIKFrend/FrendPanel/Grid/Frend_Item00/NameLbabel") == other + "\n(Bob)");
+		Assert.Equal("[1eff00]" + PlayerSession.Server + "[-]", PlayerSession.Label(Social + "/UIKFrend/FrendPanel/Grid/Frend_Item00/ServerLabel"));
+		Assert.False(Active(Social + "/UIKFrend/FrendPanel/Grid/Frend_Item01"));
 	}
 
 	// I6: the friend list: a player added by name appears in the list with level and the count
@@ -273,6 +314,62 @@ public class JobsHITests : IDisposable
 		p.Run("click " + Chat + "/Btn_SendMess");
 		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains(reply ?? line.Split(' ')[1] + " " + line.Split(' ')[2]));
 		p.Run("click " + Chat + "/Btn_Close");
+	}
+
+	// I4: another player's team matching is announced in the chat with a join link; the link, confirmed,
+	// joins that team's matching (the match window counts both); cancelling leaves it
+	[Fact]
+	public void I4_ChatLinkJoinsTeamMatching()
+	{
+		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
+		string other = OtherRole();
+		p.EnterWorld();
+		Gm("as " + other + " room 1001", other + " room");
+		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		string row = null;
+		p.Until(() =>
+		{
+			for (int i = 0; i < 10 && row == null; i++)
+				if (PlayerSession.Label(Chat + "/ChatList/Tabel/" + i.ToString("00") + "/Data") == other + " is matching a team for 黄巾营寨, join in!")
+					row = Chat + "/ChatList/Tabel/" + i.ToString("00");
+			return row != null;
+		});
+		Assert.Equal("[Join]", PlayerSession.Label(row + "/Btn_Link/lable1"));
+		p.Run("click " + row + "/Btn_Link");
+		p.Until(() => p.Show(Tip).Contains("黄巾营寨"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelNum") == "2 / 4");
+		Assert.Equal("黄巾营寨", PlayerSession.Label(Match + "/LabelFunction/LabelRoom"));
+		p.Run("click " + Match + "/btn_Cancel");
+		p.Until(() => UnitySingleton<DataManager>.Instance.matchState == 0);
+	}
+
+	// H7: the activity calendar's bounty tasks open the bounty board; the first bounty's detail shows its
+	// target and rewards; accepting it marks it in progress and counts one of the day's nine
+	[Fact]
+	public void H7_AcceptDailyBounty()
+	{
+		const string Calendar = Ui + "/Anchor(Center)/UINewActive";
+		const string Board = Ui + "/Anchor(Center)/UIDailyTasks/QuestPanel";
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		string row = null;
+		p.Until(() =>
+		{
+			for (int i = 0; i < 10 && row == null; i++)
+				if (PlayerSession.Label(Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == "Bounty tasks")
+					row = Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
+			return row != null;
+		});
+		p.Run("click " + row);
+		p.Run("click " + Calendar + "/JoinActiveCheck");
+		p.Until(() => PlayerSession.Label(Board + "/Desclabel") == "Bandits slain(0 / 5 )");
+		Assert.Equal("100", PlayerSession.Label(Board + "/Explabel"));
+		Assert.Equal("200", PlayerSession.Label(Board + "/Goldlabel"));
+		Assert.Equal("9", PlayerSession.Label(Board + "/Numlabel"));
+		p.Run("click " + Board + "/Btn_Quest");
+		p.Until(() => PlayerSession.Label(Board + "/BtnItem0/Label") == "(In progress)");
+		Assert.Equal("8", PlayerSession.Label(Board + "/Numlabel"));
 	}
 
 	void ClickOk(string button)

@@ -362,4 +362,100 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
 		p.Until(() => p.Show("UIRoot").Contains("Your power is too low for this nightmare dungeon"));
 	}
+
+	// O13: the convoy master's script offers the goods to escort with their quality and the free refreshes;
+	// a refresh raises the goods one quality, and starting the convoy counts one and puts the cart on the player
+	[Fact]
+	public void O13_ConvoyRefreshAndStart()
+	{
+		const string Convoy = Ui + "/Anchor(Center)/UI_ProjectGoods(Clone)";
+		p.EnterWorld();
+		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.CONVOY_NPC);	//the tap on the convoy master
+		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[ffffff]粮车");
+		Assert.Equal("2 free refreshes left", PlayerSession.Label(Convoy + "/Detail/cost/Lable_freeCost"));
+		Assert.Equal("0/3", PlayerSession.Label(Convoy + "/Detail/Lable_ProtectNum"));
+		p.Run("click " + Convoy + "/Btn_Refresh");
+		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[1eff00]布车");
+		Assert.Equal("1 free refreshes left", PlayerSession.Label(Convoy + "/Detail/cost/Lable_freeCost"));
+		p.Run("click " + Convoy + "/Btn_startProtect");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_BiaoCheID == 2);
+		Assert.Equal(1, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetIntData("yunbiaocishu"));
+		Assert.Null(GameHost.Find(Convoy));
+	}
+
+	// N9: the temple treasury draws with a temple token: the prize drawn goes into the bag and the token is
+	// used up; a second draw without a token is refused (the wheel shows no prize)
+	[Fact]
+	public void N9_TempleTreasuryDraw()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Treasury = Ui + "/Anchor(Center)/UITempleTreasury(Clone)";
+		p.EnterWorld();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => GameHost.Find(Chat + "/Input") != null && GameHost.Find(Chat + "/Input").activeInHierarchy);
+		p.Run("input " + Chat + "/Input //give 圣殿令牌 1");
+		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Until(() => me.GetSameGoodsNum("圣殿令牌") == 1);
+		p.Run("click " + Chat + "/Btn_Close");
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Draw");
+		p.Until(() => PlayerSession.Label(Treasury + "/Label_Result") == "");
+		int[] had = new int[4];
+		for (int i = 1; i <= 3; i++)
+			had[i] = me.GetSameGoodsNum(UnitySingleton<DataManager>.Instance.GetTempleReward(i).Name);
+		p.Run("click " + Treasury + "/Btn_Draw");
+		p.Until(() => (PlayerSession.Label(Treasury + "/Label_Result") ?? "") != "");
+		int id = int.Parse(PlayerSession.Label(Treasury + "/Label_Result"));
+		TempleReward prize = UnitySingleton<DataManager>.Instance.GetTempleReward(id);
+		p.Until(() => me.GetSameGoodsNum(prize.Name) == had[id] + prize.Count && me.GetSameGoodsNum("圣殿令牌") == 0);
+		p.Run("click " + Treasury + "/Btn_Draw");
+		p.Until(() => PlayerSession.Label(Treasury + "/Label_Result") == "-1");
+	}
+
+	// O8: the cemetery keeper opens the gods cemetery with the day's runs; starting the adventure uses a run
+	// and the floor panel shows the first floor; the keeper then counts the run used
+	[Fact]
+	public void O8_GodsCemeteryEntry()
+	{
+		const string Gods = Ui + "/Anchor(Center)/UIGodsCemtery", Floor = Ui + "/Anchor(Left)/UIGodsCemteryMessage/LabelFunction/Label_Lvl";
+		p.EnterWorld();
+		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);	//the tap on the cemetery keeper
+		p.Until(() => PlayerSession.Label(Gods + "/LabelFunction/LabelNum") == "[1eff00]3/3[-]");
+		Assert.Equal("Floor 0", PlayerSession.Label(Gods + "/LabelFunction/LabelSchedule"));
+		p.Run("click " + Gods + "/Button_Enter");
+		p.Until(() => PlayerSession.Label(Floor) == "Floor 1");
+		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);
+		p.Until(() => PlayerSession.Label(Gods + "/LabelFunction/LabelNum") == "[1eff00]2/3[-]");
+	}
+
+	// O20: on the world boss's battlefield the server's countdown shows at the top how long the boss war
+	// has left (at most its half hour), and it counts down
+	[Fact]
+	public void O20_WorldBossCountdown()
+	{
+		const string Count = Ui + "/Anchor(Top)/UI_CountDownTop";
+		p.EnterWorld();
+		JoinActivity("世界BOSS");
+		p.Until(() => GameHost.Find(Count) != null && GameHost.Find(Count).activeSelf
+			&& ("" + PlayerSession.Label(Count)).StartsWith("World boss ends in "));
+		string first = PlayerSession.Label(Count);
+		Assert.True(string.CompareOrdinal(first.Substring("World boss ends in ".Length), "00:30:00") <= 0, first);
+		p.Until(() => PlayerSession.Label(Count) != first);
+	}
+
+	// O13: once the day's free refreshes are used, a refresh costs gems; without them it is refused
+	[Fact]
+	public void O13_ConvoyRefreshWithoutGemsIsRefused()
+	{
+		const string Convoy = Ui + "/Anchor(Center)/UI_ProjectGoods(Clone)";
+		p.EnterWorld();
+		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.CONVOY_NPC);
+		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[ffffff]粮车");
+		p.Run("click " + Convoy + "/Btn_Refresh");
+		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[1eff00]布车");
+		p.Run("click " + Convoy + "/Btn_Refresh");
+		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[0070dd]铁车");
+		p.Run("click " + Convoy + "/Btn_Refresh");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal("[0070dd]铁车", PlayerSession.Label(Convoy + "/Detail/Lable_ProName"));
+	}
 }

@@ -371,4 +371,153 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Wear");
 		Assert.Equal(0, me.m_nWingsIllusionState);
 	}
+
+	// P13: the pet deployed first in the squad comes out into the world beside the role
+	[Fact]
+	public void P13_DeployedPetFollowsInTheWorld()
+	{
+		OpenPets();
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add") != null);
+		p.Run("click " + Pets + "/UICheckPetProperty/Btn_Add");
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Until(() => me.curUsePet[0] != 0 && PetManager.Instance.InPetList(me.curUsePet[0]));
+		Assert.Equal(me.curUsePet[0], me.GEtPetShowData().PetID);
+		Assert.StartsWith("Little ", PetManager.Instance.GetPetByID(me.curUsePet[0]).DisName);
+	}
+
+	// Q4: with the daimon bag full the altar offers to open more cells; the server opens five and the summon goes on
+	[Fact]
+	public void Q4_BuyDaimonSpaceWhenTheBagIsFull()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Tip = "UIRoot/Camera/MessageTip(Clone)";
+		p.EnterWorld();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => GameHost.Find(Chat + "/Input") != null);
+		p.Run("input " + Chat + "/Input //addmoney 10000");
+		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Until(() => me.pMoney == 11000);
+		p.Run("click " + Chat + "/Btn_Close");
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_MagicSoul");
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
+		for (int i = 1; i <= 25; i++)
+		{
+			p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+			p.Until(() => me.MyDaimonList.Count == i);
+		}
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+		p.Until(() => GameHost.Find(Tip + "/btn_OK") != null);
+		Assert.Contains("The daimon bag is full (25/25)", p.Show(Tip));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => me.CurDaimonCellNum == 30);
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+		p.Until(() => me.MyDaimonList.Count == 26);
+	}
+
+	// Q2: at level 30 (EXP by a GM line) the first daimon slot is open: a daimon clicked on the owned page
+	// is equipped in it, clicked again it is taken off
+	[Fact]
+	public void Q2_EquipAndUnequipDaimon()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => GameHost.Find(Chat + "/Input") != null);
+		p.Run("input " + Chat + "/Input //addexp 90000");
+		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Lv") == "30");
+		// the slots come with the role's data: enter the world again
+		EngineHost.Reset();
+		p.SignInAndEnterServer(p.Account, p.Account);
+		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
+		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == p.Account);
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		Assert.Equal(1, me.UnlockDaimonNum);
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_MagicSoul");
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
+		p.Until(() => me.MyDaimonList.Count == 1);
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Have");
+		p.Until(() => GameHost.Find(Daimon + "/RightPanel/Grid/MagicItem00") != null);
+		p.Run("click " + Daimon + "/RightPanel/Grid/MagicItem00");
+		p.Until(() => me.MyDaimonList[0].pos == 1);
+		p.Run("click " + Daimon + "/RightPanel/Grid/MagicItem00");
+		p.Until(() => me.MyDaimonList[0].pos == 0);
+	}
+
+	// P5: a skill stone (given by a GM line) rerolls the chosen pet's skill: the server's new skill is shown,
+	// and the player keeps it
+	[Fact]
+	public void P5_RerollPetSkill()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Skills = Pets + "/UIPetSkills";
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => GameHost.Find(Chat + "/Input") != null);
+		p.Run("input " + Chat + "/Input //give pet_stone 1");
+		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_stone"));
+		p.Run("click " + Chat + "/Btn_Close");
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
+		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
+		p.Run("click " + Pets + "/CheckBtn/CheckSkill");
+		p.Run("click " + Skills + "/Skills/Btn_Skill0");
+		p.Until(() => PlayerSession.Label(Skills + "/SkillDesc/SkillName") is "[Commander] Fire Claw" or "[Commander] Ice Fang");
+		Assert.Equal("[00ff00]1/1[-]", PlayerSession.Label(Skills + "/RefreshGoods/Item_good0/Label_Num"));
+		string old = PlayerSession.Label(Skills + "/SkillDesc/SkillName");
+		p.Run("click " + Skills + "/Btn_StonRefresh");
+		p.Until(() => (PlayerSession.Label(Skills + "/ObjRefresh/Label_NewName") ?? "").StartsWith("[Commander] "));
+		string fresh = PlayerSession.Label(Skills + "/ObjRefresh/Label_NewName");
+		Assert.NotEqual(old, fresh);
+		uint skill = UnitySingleton<DataManager>.Instance.GetOnePetSkillsByID(DataManager.Instance.CurSkillUIPetId).skills[0].SkillID;
+		p.Run("click " + Skills + "/Btn_SurRefresh");
+		p.Until(() => UnitySingleton<DataManager>.Instance.GetOnePetSkillsByID(DataManager.Instance.CurSkillUIPetId).skills[0].SkillID != skill);
+		p.Run("click " + Skills + "/Skills/Btn_Skill0");
+		p.Until(() => PlayerSession.Label(Skills + "/SkillDesc/SkillName") == fresh);
+	}
+
+	// P8: a soul rune (given by a GM line) fed on the awakening page gives the pets energy; the energy awakens
+	// the chosen pet to its next rank
+	[Fact]
+	public void P8_FeedSoulRuneAndAwakenPet()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Awake = Pets + "/UIPetAwaking";
+		p.EnterWorld();
+		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		p.Until(() => GameHost.Find(Chat + "/Input") != null);
+		p.Run("input " + Chat + "/Input //give pet_rune 1");
+		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_rune"));
+		p.Run("click " + Chat + "/Btn_Close");
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
+		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
+		p.Run("click " + Pets + "/CheckBtn/CheckAwakening");
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add") != null);
+		p.Run("click " + Pets + "/UICheckPetProperty/Btn_Add");
+		p.Until(() => PlayerSession.Label(Awake + "/UI1/AwakeningInfo/PowerBar/LableValue") == "0/100");
+		p.Run("click " + Awake + "/UI1/Btn_AddSoul");
+		p.Until(() => p.Show(PetBag + "/Package_Box/Box_PackageItem0").Contains("sprite=item_pet_rune"));
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => UnitySingleton<UIManager>.Instance.GetUIPet().RunsList.Count == 1);
+		p.Run("click " + Awake + "/UI2/Btn_AddSoulMsg");
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Until(() => me.CurEngery == 100);
+		p.Run("click " + Awake + "/UI2/Btn_Back");
+		p.Until(() => PlayerSession.Label(Awake + "/UI1/AwakeningInfo/PowerBar/LableValue") == "100/100");
+		p.Run("click " + Awake + "/UI1/Btn_Awakening");
+		p.Until(() => me.pets.Exists(x => x.startRank == 1));
+		p.Until(() => me.CurEngery == 0 && me.pMoney == 900);
+	}
 }

@@ -24,6 +24,10 @@ public static class PublisherSdk
 	// the account the player signs in with at the SDK's own sign-in screen ("account|password")
 	public static string Account = Environment.GetEnvironmentVariable("GAME_SDK_ACCOUNT");
 
+	// the player's Facebook friends who play the game, as the SDK's friends query answers them
+	// ({"app_friends_info":[{"account_id":..,"nickname":..}]}); null: no answer (Facebook not linked)
+	public static string FacebookFriends;
+
 	public static void Register()
 	{
 		AndroidJavaStandIn.Register("com.unity3d.player.UnityPlayer", Activity);
@@ -96,6 +100,10 @@ public static class PublisherSdk
 				break;
 			case "QuerySkuList":
 				Answer("AndroidCallback_QuerySkuList", SkuList());
+				break;
+			case "gameFbFriends":
+				if (FacebookFriends != null)
+					Answer("SDKCallback_facebook_FriendsList", FacebookFriends);
 				break;
 			case "pay":
 				if (Paid)
