@@ -39,6 +39,7 @@ public class JobsCTests : IDisposable
 	public void C4_AutoPathToAnNpcFromTheMap()
 	{
 		p.EnterWorld();
+		p.Until(() => GameHost.Find(Bandit) != null);	// the map is loaded and the server has answered it
 		Assert.Equal("X:5 Y:5", OpenMapPos());
 		Assert.Contains("Village Chief", p.Show(Map + "/PanelList/Table"));
 		p.Run("click " + Map + "/PanelList/Table/NPC_0VillageChief");
