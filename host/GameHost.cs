@@ -34,11 +34,15 @@ public class GameHost
 		EngineHost.PrefabSavedInactive = HiddenUntilShown;
 		EngineHost.ResourceFolders["animationController"] = typeof(RuntimeAnimatorController);
 		EngineHost.ResourceFolders["Material"] = typeof(Material);
+		EngineHost.ResourceScripts["UIWorldWarActive"] = typeof(UIWorldWard);	//the world-tree war's invitation (UIMainController.ShowWorldWarActive)
 		EngineHost.PlaceholderScriptAdded = script =>
 		{
 			if (script.GetType().Assembly == typeof(GameApp).Assembly)
 				EngineHost.FillPrefabReferences(script);
 		};
+		EngineHost.PlaceholderScriptAdding = FillPrefab;
+		EngineHost.SceneLoaded -= FillMap;
+		EngineHost.SceneLoaded += FillMap;
 		GameObject app = new GameObject("GameApp");
 		new GameObject("Manager").transform.parent = app.transform;
 		new GameObject("SDKManager").AddComponent<SDKManager>();
@@ -54,13 +58,83 @@ public class GameHost
 	// on Awake or Start (those are live from the start)
 	static bool HiddenUntilShown(Type type)
 	{
-		if (!typeof(UIWindow).IsAssignableFrom(type))
+		if (!typeof(UIWindow).IsAssignableFrom(type) || type == typeof(BuriedItem))	//the treasure window's cards stand shown in it (their Show starts a timer first)
+			return false;
+		if (type == typeof(UIBottom))	//the HUD's bottom bar stands shown in the map's HUD (nothing Shows it; the arena hides only its parts)
 			return false;
 		for (Type t = type; t != typeof(UIWindow); t = t.BaseType)
 			if (t.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
 				|| t.GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
 				return false;
 		return true;
+	}
+
+	// the children a window's prefab holds that its code counts rather than finds: the express window's envoy slots
+	static void FillPrefab(GameObject go, Type type)
+	{
+		if (type == typeof(UIExpress))
+			for (int i = 0; i < 10; i++)
+				go.transform.Find("Envoys/Envoy" + i).gameObject.AddComponent<UIEnvoy>();
+	}
+
+	// a map scene holds its camera (perspective, tagged MainCamera) and its walkable ground (layer "Walk")
+	static void FillMap(string scene)
+	{
+		if (!scene.StartsWith("map"))
+			return;
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>().orthographic = false;
+		GameObject ground = new GameObject("Terrain");
+		ground.layer = LayerMask.NameToLayer("Walk");
+		BoxCollider box = ground.AddComponent<BoxCollider>();
+		box.center = new Vector3(0f, -0.5f, 0f);
+		box.size = new Vector3(100000f, 1f, 100000f);
+	}
+
+	// a finger on the screen at (x, y), pixels from the bottom-left, held for some seconds (else one frame):
+	// Input reports it, and its press goes where it lands: the HUD's joystick (Btn_Dir, its press wired to
+	// the HUD) within the joystick's reach, else the scene behind the HUD (the full-screen "UIOther", whose
+	// missing script hands the press to UIManager.TouchEvent)
+	public void Tap(float x, float y, double seconds)
+	{
+		Vector2 pos = new Vector2(x, y);
+		UIMainController hud = UnitySingleton<UIManager>.Instance.uiMainController;
+		BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+		Transform ring = hud == null ? null : (Transform)typeof(UIMainController).GetField("movTran", own).GetValue(hud);
+		GameObject dir = ring == null ? null : ring.gameObject;
+		if (dir != null && dir.activeInHierarchy && Vector3.Distance(new Vector3(x, y, 0f), (Vector3)typeof(UIMainController).GetField("movTranCenter", own).GetValue(hud)) <= (float)typeof(UIMainController).GetField("movWidth", own).GetValue(hud))
+		{
+			UIEventSend send = dir.GetComponent<UIEventSend>();
+			if (send.uiController == null)
+			{
+				send.uiEvent = EUIEvent.OnPress;
+				send.uiController = hud;
+			}
+		}
+		else
+			dir = null;
+		UnityEngine.Input.Touches = new Touch[] { new Touch { position = pos, phase = TouchPhase.Began } };
+		try
+		{
+			if (dir != null)
+				dir.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			else
+				UnitySingleton<UIManager>.Instance.TouchEvent("UIOther", "OnPress", true, pos);
+			Frame();
+			UnityEngine.Input.Touches[0].phase = TouchPhase.Stationary;
+			Wait(seconds);
+			UnityEngine.Input.Touches[0].phase = TouchPhase.Ended;
+			if (dir != null)
+				dir.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			else
+				UnitySingleton<UIManager>.Instance.TouchEvent("UIOther", "OnPress", false, pos);
+			Frame();
+		}
+		finally
+		{
+			UnityEngine.Input.Touches = new Touch[0];
+		}
 	}
 
 	void Frame()
@@ -138,6 +212,11 @@ public class GameHost
 				foreach (UIController c in UnityEngine.Object.FindObjectsOfType<UIController>())
 					if (ctrl == null && c.gameObject.activeInHierarchy && Names(c.GetType(), go.name))
 						ctrl = c;
+			// else the button itself when it is an item window whose code takes every click, naming none (Item_ActiveDymic)
+			UIController own = FindController(go);
+			if (ctrl == null && own != null && !Names(own.GetType(), "") && s_names[own.GetType()].Count == 0
+				&& own.GetType().GetMethod("OnUIEvent").DeclaringType != typeof(UIController))
+				ctrl = own;
 			// else an ancestor, then any shown window, whose code takes the names that start so (name.StartsWith("ItemSkill_"))
 			for (Transform t = go.transform; t != null && ctrl == null; t = t.parent)
 				if (FindController(t.gameObject) != null && Names(FindController(t.gameObject).GetType(), "^" + go.name))
@@ -205,6 +284,16 @@ public class GameHost
 	{
 		UIInput input = Need(path).GetComponent<UIInput>();
 		input.text = text;
+		Frame();
+	}
+
+	// a finger pressed on the object at PATH, moved by (dx, dy) and lifted: NGUI's OnPress, OnDrag, OnPress(false)
+	public void Drag(string path, float dx, float dy)
+	{
+		GameObject go = Need(path);
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDrag", new Vector2(dx, dy), SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		Frame();
 	}
 
@@ -279,6 +368,19 @@ public class GameHost
 				case "click": Click(w[1]); break;
 				case "input": Input(w[1], w.Length > 2 ? w[2] : ""); break;
 				case "check": Check(w[1]); break;
+				case "drag":
+					{
+						string[] a = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+						Drag(a[1], float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(a[3], System.Globalization.CultureInfo.InvariantCulture));
+						break;
+					}
+				case "tap":
+					{
+						string[] a = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+						Tap(float.Parse(a[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture),
+							a.Length > 3 ? double.Parse(a[3], System.Globalization.CultureInfo.InvariantCulture) : 0);
+						break;
+					}
 				case "show": output.Write(Show(w.Length > 1 ? w[1] : null)); break;
 				case "wait": Wait(double.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "quit": return false;

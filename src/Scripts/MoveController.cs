@@ -16,6 +16,9 @@ public class MoveController : MonoBehaviour
     public void Init(Role role)
     {
         m_role = role;
+        // 角色的碰撞体 (Monster.CreateModel 按体型调整它; 点选角色靠它)
+        if (GetComponent<CharacterController>() == null)
+            gameObject.AddComponent<CharacterController>();
     }
 
     public void MoveBy(Vector3 dir)

@@ -8,8 +8,14 @@ public partial class SrvGate
 {
 	partial void AreaC(byte package, byte[] body, ref bool handled)
 	{
+		if (!QuestTable.Contains(PkQuest))
+			QuestTable.Add(PkQuest);
 		switch (package)
 		{
+			case (byte)stMessageGameServerToClient.REQ_PLAYERDATA:
+				if (body.Length > 15 && body[14] == 1)	//MSGC2S_PKDATA_SETPKSTATE
+					handled = SetPkState(body[15]);
+				break;
 			case (byte)stMessageGameServerToClient.LOGIC_MOVE:
 				handled = OnMove(body);
 				break;
@@ -34,9 +40,20 @@ public partial class SrvGate
 					break;
 				switch (MySerializer.Deserialize<MSGC2S_BASEMSG>(body).byType)
 				{
+					case (byte)stMessageGameServerToClient.MSGC2S_RUNSCRIPT:
+						{
+							//GM 的 "as 角色 ...": 服务器代为行动的角色 (AreaHI) 站到这位 GM 的世界里
+							string[] w = SrvWorld.Text(MySerializer.Deserialize<MSGC2S_RUNSCRIPT>(body).szContent).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+							SrvAccount owner;
+							SrvRole r = w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase) ? FindRoleIn(ticket.Zone.zoneid, w[1], out owner) : null;
+							if (r != null && !played.Contains(r))
+								played.Add(r);
+						}
+						break;
 					case (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT:
 						//进图完成: 预告周围的怪物与 NPC (其余照常由网关处理)
 						SendAround();
+						TellAround();
 						SendSkillBar();
 						break;
 					case (byte)stMessageGameServerToClient.REQ_USEGOOD:
@@ -58,24 +75,71 @@ public partial class SrvGate
 		}
 	}
 
-	// 客户端只留主角周围 3x3 格 (地图表 AREA_WIDTH) 里的形象, 其外的当即删掉: 只预告这些格里活着的
+	// C13: 杀戮的试炼 (任务组 3 的第 31 个, 10 级起村长发放): 接了它, 引导表 (接任务 3,31) 飞出 PK 模式按钮 (新功能 34);
+	// 此后每次进图按钮都在 (UIMainController.InitMainScene 看 QuestIsAccept(31, 3))
+	static readonly SrvQuestDef PkQuest = new SrvQuestDef { Group = 3, Id = 31, Npc = NPC_ELDER, Level = 10, Name = 937101, Desc = 937102,
+		Title = "Trial of Arms", Text = "Learn to fight other heroes", Target = "bandit", TargetName = 930008, Need = 1, Money = 100 };
+
+	// PK 模式 (PK 状态表: 0 和平, 1 阵营, 3 杀戮, 4 商会), 按角色记下; 本人与看得见他的玩家都得知 (名字颜色)
+	static readonly Dictionary<uint, byte> pkStates = new Dictionary<uint, byte>();
+
+	bool SetPkState(byte state)
+	{
+		if (state != 0 && state != 1 && state != 3 && state != 4)
+			return true;
+		pkStates[role.Id] = state;
+		MSGS2C_PKDATA_SETPKSTATE m = new MSGS2C_PKDATA_SETPKSTATE();
+		m.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		m.nTargetID = (int)role.Id;
+		m.cPKState = state;
+		conn.Send(m);
+		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+			if (g != this && g.role != null && g.PlayersAround().Contains(role))
+				g.conn.Send(m);
+		Program.Log("gate", role.Name + " sets PK mode " + state);
+		return true;
+	}
+
+	// 客户端只留主角周围 3x3 格 (地图表 AREA_WIDTH) 里的形象, 其外的当即删掉: 只预告这些格里活着的 (怪物与其他玩家)
 	void SendAround()
 	{
 		Dictionary<uint, uint> hps;
 		monsterHp.TryGetValue(role, out hps);
 		List<SrvShape> shapes = SrvMaps.Shapes(role.MapId).FindAll(x => SrvMaps.Cell(role.MapId, x.X, x.Z, role.X, role.Z) <= 1
 			&& (hps == null || !hps.ContainsKey(x.Id) || hps[x.Id] > 0));
+		List<SrvRole> players = PlayersAround();
 		MSGS2C_ADDSHAPEINDEXARROUND a = new MSGS2C_ADDSHAPEINDEXARROUND();
 		a.type = (sbyte)RoleManager.GRID_TYPE.GRID_3X3;
-		a.data = new AroundRole[shapes.Count];
-		for (int i = 0; i < shapes.Count; i++)
+		a.data = new AroundRole[shapes.Count + players.Count];
+		for (int i = 0; i < a.data.Length; i++)
 		{
 			a.data[i] = new AroundRole();
-			a.data[i].type = (uint)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
-			a.data[i].id = shapes[i].Id;
+			a.data[i].type = (uint)(i < shapes.Count ? BaseObject.OBJECT_TYPE.NTYPE_MONSTER : BaseObject.OBJECT_TYPE.NTYPE_PLAYER);
+			a.data[i].id = i < shapes.Count ? shapes[i].Id : players[i - shapes.Count].Id;
 		}
 		a.num = (uint)a.data.Length;
 		conn.Send(a);
+	}
+
+	// 本连接的 GM 代为行动过的角色
+	readonly List<SrvRole> played = new List<SrvRole>();
+
+	// 同区同图、相邻格里的其他玩家: 在线的, 以及这位 GM 代为行动的
+	List<SrvRole> PlayersAround()
+	{
+		List<SrvRole> list = new List<SrvRole>(played);
+		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+			if (g.role != null && !list.Contains(g.role))
+				list.Add(g.role);
+		return list.FindAll(r => r != role && r.MapId == role.MapId && SrvMaps.Cell(role.MapId, r.X, r.Z, role.X, role.Z) <= 1);
+	}
+
+	// 主角进图或走进别的格: 周围在线的玩家也重新得知他们周围有谁
+	void TellAround()
+	{
+		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+			if (g != this && g.role != null && g.role.MapId == role.MapId && SrvMaps.Cell(role.MapId, g.role.X, g.role.Z, role.X, role.Z) <= 2)
+				g.SendAround();
 	}
 
 	// 客户端按 id 索要形象: 每个回一条 RGNADDSHAPE (Monster.SetBaseInfo 的布局, LZW)
@@ -85,21 +149,30 @@ public partial class SrvGate
 			return;
 		foreach (QuestData q in m.data)
 		{
+			SrvRole other = q != null && q.nTargType == (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER ? PlayersAround().Find(x => x.Id == (uint)q.nTargetID) : null;
+			if (other != null)
+				SendShape(other.Id, q.nTargType, other.X, other.Z, 5f, SrvBlob.ShapeData(other));
 			if (q == null || q.nTargType != (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER)
 				continue;
 			SrvShape s = SrvMaps.Find(role.MapId, (uint)q.nTargetID);
 			if (s == null)
 				continue;
-			MSGS2C_RGNADDSHAPE a = new MSGS2C_RGNADDSHAPE();
-			a.nTargetID = (int)s.Id;
-			a.nTargType = q.nTargType;
-			a.pos_x = a.des_x = s.X;
-			a.pos_z = a.des_z = s.Z;
-			a.speed = 3f;
-			a.data = SrvBlob.Lzw(s.Blob(role.MapId));
-			a.num = a.data.Length;
-			conn.Send(a);
+			SendShape(s.Id, q.nTargType, s.X, s.Z, 3f, SrvBlob.Lzw(s.Blob(role.MapId)));
 		}
+	}
+
+	// 一个形象 (玩家, 怪物, 地上的物品) 在 (x, z), data 为它的数据块
+	void SendShape(uint id, int type, float x, float z, float speed, byte[] data)
+	{
+		MSGS2C_RGNADDSHAPE a = new MSGS2C_RGNADDSHAPE();
+		a.nTargetID = (int)id;
+		a.nTargType = type;
+		a.pos_x = a.des_x = x;
+		a.pos_z = a.des_z = z;
+		a.speed = speed;
+		a.data = data;
+		a.num = a.data.Length;
+		conn.Send(a);
 	}
 
 	// 移动: 服务器记下主角的位置; 走出地图的一步被挡下 (BLOCKEDDOWN), 客户端停在边上
@@ -110,7 +183,10 @@ public partial class SrvGate
 		float x = role.X, z = role.Z;
 		bool r = OnMoveStep(body);
 		if (SrvMaps.Cell(role.MapId, x, z, role.X, role.Z) > 0)
+		{
 			SendAround();	//走进了别的格
+			TellAround();
+		}
 		return r;
 	}
 
@@ -192,7 +268,7 @@ public partial class SrvGate
 	// 每个角色眼中的怪物血量 (怪物表的 MaxHP 起算)
 	static readonly Dictionary<SrvRole, Dictionary<uint, uint>> monsterHp = new Dictionary<SrvRole, Dictionary<uint, uint>>();
 
-	// 对怪物放技能: 在射程内 (按施法位置) 就开始技能并回伤害结果, 血量扣到 0 则怪物死亡
+	// 放技能: 对怪物在射程内 (按施法位置) 就开始技能并回伤害结果, 血量扣到 0 则怪物死亡; 对玩家见 HitPlayer
 	bool OnUseSkill(MSGC2S_USESKILL m)
 	{
 		Program.Log("gate", role.Name + " uses skill " + m.nSkillID + " on " + m.nTargetType + "/" + m.nTargetID + " from (" + m.fCastPosX + ", " + m.fCastPosZ + ") at (" + m.nTargetX + ", " + m.nTargetY + ")");
@@ -201,6 +277,8 @@ public partial class SrvGate
 			monsterHp[role] = hps = new Dictionary<uint, uint>();
 		uint hp;
 		SrvShape s = null;
+		if (m.nTargetType == (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER)
+			return HitPlayer(m);
 		if (m.nTargetType == (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER)
 			s = SrvMaps.Find(role.MapId, (uint)m.nTargetID);
 		else if (m.nTargetType == 0)	//不选目标的技能 (普攻): 打施法位置近旁最近的活着的怪物
@@ -229,47 +307,88 @@ public partial class SrvGate
 		hps[s.Id] = hp -= hurt;
 		Program.Log("gate", role.Name + " hits " + s.Name + " with skill " + m.nSkillID + " for " + hurt + ", hp " + hp + "/" + s.MaxHp);
 
-		MSGS2C_BEGINSKILL b = new MSGS2C_BEGINSKILL();
-		b.nSkillID = m.nSkillID;
-		b.nSkillLevel = 1;
-		b.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-		b.nCasterID = role.Id;
-		b.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
-		b.nTargetID = s.Id;
-		b.nSkillUseTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		conn.Send(b);
-
-		MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
-		h.nCasterType = b.nCasterType;
-		h.nCasterID = role.Id;
-		h.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
-		h.nTargetID = s.Id;
-		h.nFinalHP = hp;
-		h.nSkillID = m.nSkillID;
-		h.nSkillLevel = 1;
-		h.nHpHurt = (int)hurt;	//客户端以 (uint) 读它, 前面自加 "-"
-		conn.Send(h);
-
+		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, hp, hurt);
 		if (hp > 0)
 			StrikeBack(s);
 		else
 		{
 			AddExp(s.Exp);
 			Drop(s);
-			MSGS2C_SKILLATKDEAD d = new MSGS2C_SKILLATKDEAD();
-			d.nCasterType = b.nCasterType;
-			d.nCasterID = role.Id;
-			d.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
-			d.nTargetID = s.Id;
-			conn.Send(d);
+			SendDead(BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.Id, BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id);
 		}
+		EndSkill(m.nSkillID);
+		return true;
+	}
 
+	// 目标被施法者打倒
+	void SendDead(BaseObject.OBJECT_TYPE casterType, uint caster, BaseObject.OBJECT_TYPE targetType, uint target)
+	{
+		MSGS2C_SKILLATKDEAD d = new MSGS2C_SKILLATKDEAD();
+		d.nCasterType = (int)casterType;
+		d.nCasterID = caster;
+		d.nTargetType = (int)targetType;
+		d.nTargetID = target;
+		conn.Send(d);
+	}
+
+	// 主角的技能打中目标: 开始技能与伤害结果 (目标余下 hp)
+	void Strike(int skill, int targetType, uint targetId, uint hp, uint hurt)
+	{
+		MSGS2C_BEGINSKILL b = new MSGS2C_BEGINSKILL();
+		b.nSkillID = skill;
+		b.nSkillLevel = 1;
+		b.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		b.nCasterID = role.Id;
+		b.nTargetType = targetType;
+		b.nTargetID = targetId;
+		b.nSkillUseTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		conn.Send(b);
+
+		MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
+		h.nCasterType = b.nCasterType;
+		h.nCasterID = role.Id;
+		h.nTargetType = targetType;
+		h.nTargetID = targetId;
+		h.nFinalHP = hp;
+		h.nSkillID = skill;
+		h.nSkillLevel = 1;
+		h.nHpHurt = (int)hurt;	//客户端以 (uint) 读它, 前面自加 "-"
+		conn.Send(h);
+	}
+
+	void EndSkill(int skill)
+	{
 		MSGS2C_SKILLEND e = new MSGS2C_SKILLEND();
-		e.nSkillID = m.nSkillID;
+		e.nSkillID = skill;
 		e.nSkillLevel = 1;
-		e.nCasterType = b.nCasterType;
+		e.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
 		e.nCasterID = role.Id;
 		conn.Send(e);
+	}
+
+	// N13: 非和平模式下打别的玩家 (射程内才中): 扣他的血, 打人者成为一时的凶手 (红名), 时限内头像闪烁
+	const uint TEMP_KILLER_SECONDS = 10;
+
+	bool HitPlayer(MSGC2S_USESKILL m)
+	{
+		SrvRole t = PlayersAround().Find(x => x.Id == (uint)m.nTargetID);
+		byte mode;
+		pkStates.TryGetValue(role.Id, out mode);
+		if (t == null || mode == 0 || t.Hp == 0)
+			return true;
+		float dx = m.fCastPosX - t.X, dz = m.fCastPosZ - t.Z;
+		if (dx * dx + dz * dz > 6f * 6f)
+			return true;
+		uint hurt = Math.Min(t.Hp, (uint)(10 + 5 * role.Level));
+		t.Hp -= hurt;
+		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER, t.Id, t.Hp, hurt);
+		EndSkill(m.nSkillID);
+		MSGS2C_PKDATA_ADDTEMPKILLER k = new MSGS2C_PKDATA_ADDTEMPKILLER();
+		k.nKillerID = role.Id;
+		k.nBeginTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		k.nTimeout = TEMP_KILLER_SECONDS;
+		conn.Send(k);
+		Program.Log("gate", role.Name + " hits " + t.Name + " for " + hurt + " and turns red for " + TEMP_KILLER_SECONDS + " s");
 		return true;
 	}
 
@@ -302,13 +421,7 @@ public partial class SrvGate
 		if (role.MapId == WORLD_BOSS_MAP)
 			role.MapId = SrvWorld.StartMap;
 		Program.Log("gate", role.Name + " leaves the dungeon for map " + role.MapId);
-		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = role.MapId;
-		enter.nMaxLevelControl = 200;
-		enter.fX = role.X;
-		enter.fZ = role.Z;
-		enter.occupationcountry = role.Country;
-		conn.Send(enter);
+		SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
 		return true;
 	}
 
@@ -333,20 +446,8 @@ public partial class SrvGate
 
 	void Die(SrvShape s)
 	{
-		MSGS2C_SKILLATKDEAD d = new MSGS2C_SKILLATKDEAD();
-		d.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER;
-		d.nCasterID = s.Id;
-		d.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-		d.nTargetID = role.Id;
-		conn.Send(d);
-		MSGS2C_SCRIPT_MSGBOX m = new MSGS2C_SCRIPT_MSGBOX();
-		m.nScriptID = DEATH_SCRIPT;
-		m.nBoxtype = (int)SCRIPT_SHOW_TYPE.MSG_TYPE_DEATH;
-		m.nTime = 30;
-		m.nParam = new int[] { 1, 1, 1, RELIVE_GEM, 0 };	//可回城, 显示凶手, 复活丹 1 个, 元宝
-		m.szParam = s.Name;
-		m.data = new byte[0];
-		conn.Send(m);
+		SendDead(BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.Id);
+		SendMsgBox(DEATH_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_DEATH, 0, 30, new int[] { 1, 1, 1, RELIVE_GEM, 0 }, s.Name);	//可回城, 显示凶手, 复活丹 1 个, 元宝
 		Program.Log("gate", role.Name + " is killed by " + s.Name);
 	}
 
@@ -451,14 +552,7 @@ public partial class SrvGate
 		if (!drops.TryGetValue(role.Id, out list))
 			drops[role.Id] = list = new List<SrvGoods>();
 		list.Add(g);
-		MSGS2C_RGNADDSHAPE a = new MSGS2C_RGNADDSHAPE();
-		a.nTargetID = (int)g.Id;
-		a.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_ITEM;
-		a.pos_x = a.des_x = s.X;
-		a.pos_z = a.des_z = s.Z;
-		a.data = SrvBlob.Lzw(GoodsBlob(g));
-		a.num = a.data.Length;
-		conn.Send(a);
+		SendShape(g.Id, (int)BaseObject.OBJECT_TYPE.NTYPE_ITEM, s.X, s.Z, 0f, SrvBlob.Lzw(GoodsBlob(g)));
 	}
 
 	void PickUp(MSGC2S_PICKUP m)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 /// <summary>物品表 (客户端的 data/Android/xml_goods_goods) 里服务器要用的列</summary>
 public class SrvGoodsDef
@@ -27,6 +28,15 @@ public class SrvGoods
 	public SrvGoodsDef Def;
 	public int Pos;
 	public int Amount;
+}
+
+/// <summary>时空裂隙 (C18): 问过的钥匙; 进去后回去的地图与位置, 关闭时刻 (秒, 0 为未进)</summary>
+public class SrvRift
+{
+	public uint Key;
+	public int Map;
+	public float X, Z;
+	public uint End;
 }
 
 /// <summary>角色的背包、装备、仓库</summary>
@@ -313,6 +323,12 @@ public partial class SrvGate
 				{
 					MSGC2S_USEGOOD m = MySerializer.Deserialize<MSGC2S_USEGOOD>(body);
 					SrvGoods g = DeBag.Find((uint)m.nGoodID);
+					if (g != null && g.Def.Name.EndsWith(RIFT_KEY) && g.Def.LevelLimit <= role.Level)
+					{
+						handled = true;
+						AskRift(g);
+						break;
+					}
 					MSGS2C_PLAYERUSEGOOD r = new MSGS2C_PLAYERUSEGOOD();
 					r.nPlayerID = (int)role.Id;
 					int n = Math.Max(1, m.num);
@@ -547,6 +563,17 @@ public partial class SrvGate
 					Program.Log("gate", role.Name + " destroys " + g.Def.Name);
 					break;
 				}
+			case 12:	//MSGC2S_MISC_GOHOMECITY: 回城 (出生地图的出生点)
+				{
+					handled = true;
+					SrvRole home = new SrvRole();
+					role.MapId = SrvWorld.StartMap;
+					role.X = home.X;
+					role.Z = home.Z;
+					SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
+					Program.Log("gate", role.Name + " returns to the home city, map " + role.MapId);
+					break;
+				}
 		}
 	}
 
@@ -765,13 +792,7 @@ public partial class SrvGate
 		role.Gem -= TRANSPORT_GEMS;
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
 		role.MapId = m.nMapId;
-		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = role.MapId;
-		enter.nMaxLevelControl = 200;
-		enter.fX = role.X;
-		enter.fZ = role.Z;
-		enter.occupationcountry = role.Country;
-		conn.Send(enter);
+		SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
 		Program.Log("gate", role.Name + " teleports to map " + role.MapId + " for " + TRANSPORT_GEMS + " gems");
 	}
 
@@ -797,7 +818,14 @@ public partial class SrvGate
 		}
 		if (handled || body.Length < 15)
 			return;
-		if (package == CMD.MSG_C2LOGIC_BASEMSG)
+		if (package == CMD.MSG_C2LOGIC_BASEMSG && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT)
+		{
+			AskCamp();	//进图完成: 不占此消息 (时间同步照常)
+			RiftCountdown();
+		}
+		else if (package == (byte)stMessageGameServerToClient.MOVE_SCRIPT && body[14] == 1)	//MSGC2S_SCRIPT_MSGBOX
+			handled = ScriptAnswerDE(MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body));
+		else if (package == CMD.MSG_C2LOGIC_BASEMSG)
 			DeBaseMsg(body[14], body, ref handled);
 		else if (package == (byte)stMessageGameServerToClient.MOVE_BACKPACK)
 			DeBackpackMsg(body[14], body, ref handled);
@@ -811,5 +839,140 @@ public partial class SrvGate
 			DeTitleUp(ref handled);
 		else if (package == 46 && body[14] == 6)	//MSGC2S_VIP_TRANSPROT: 世界地图传送 (usetype 1 花元宝)
 			DeTransport(MySerializer.Deserialize<MSGC2S_VIP_TRANSPROT>(body), ref handled);
+	}
+
+	// D10: 没有阵营的角色到 CAMP_LEVEL 级后进图, 服务器请其选阵营 (推荐本区人少的魏 1 / 蜀 2); 选定即入该阵营
+	const int CAMP_SCRIPT = 9101, CAMP_LEVEL = 20;
+
+	void AskCamp()
+	{
+		if (role.Country != 0 || role.Level < CAMP_LEVEL)
+			return;
+		int[] n = new int[256];
+		foreach (SrvAccount a in SrvWorld.Accounts.Values)
+			foreach (SrvRole r in a.RolesIn(ticket.Zone.zoneid))
+				n[r.Country]++;
+		SendMsgBox(CAMP_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_CHOICE, 0, 0, new int[] { n[1] <= n[2] ? 1 : 2, 0, 0, 0, 0 }, string.Empty);
+	}
+
+	/// <summary>脚本对话框的回答 (本区的脚本号), 其他的留给别的区</summary>
+	bool ScriptAnswerDE(MSGC2S_SCRIPT_MSGBOX m)
+	{
+		if (m.nScriptID == OPENING_SCRIPT)
+		{
+			Program.Log("gate", role.Name + " plays the opening cut-scene");
+			return true;
+		}
+		if (m.nScriptID == RIFT_SCRIPT)
+		{
+			if (m.nReturn == 1)
+				EnterRift();
+			return true;
+		}
+		if (m.nScriptID != CAMP_SCRIPT)
+			return false;
+		if (role.Country != 0 || m.nReturn < 1 || m.nReturn > 3)
+			return true;
+		role.Country = (byte)m.nReturn;
+		MSGS2C_SCRIPT_CHANGE_CAMP c = new MSGS2C_SCRIPT_CHANGE_CAMP();
+		c.nTragType = (int)AroundRoleType.PLAYER;
+		c.nTragetID = (int)role.Id;
+		c.nCampValue = role.Country;
+		conn.Send(c);
+		Program.Log("gate", role.Name + " joins camp " + role.Country);
+		return true;
+	}
+
+	// C18: 时空之匙 (33/41 级) 开时空裂隙 (地图 600): 先问 (脚本对话框 OK, C21), 确定后用掉一把钥匙进去;
+	// 裂隙开 RIFT_TIME 秒, 进图后下方倒计时 (C20), 时间到送回原处
+	const string RIFT_KEY = "时空之匙";
+	const int RIFT_SCRIPT = 9102, RIFT_MAP = 600, RIFT_TIME = 600;
+	static readonly Dictionary<uint, SrvRift> rifts = new Dictionary<uint, SrvRift>();	//角色 -> 问过的钥匙, 进去后: 回去的地图与位置, 关闭时刻
+	Timer riftTimer;
+
+	void AskRift(SrvGoods key)
+	{
+		if (role.MapId == RIFT_MAP)
+			return;
+		rifts[role.Id] = new SrvRift { Key = key.Id };
+		SendMsgBox(RIFT_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_OK, 155085, 0, null, string.Empty);
+	}
+
+	void EnterRift()
+	{
+		SrvRift r;
+		SrvGoods key = rifts.TryGetValue(role.Id, out r) && r.End == 0 ? DeBag.Find(r.Key) : null;
+		if (key == null || role.MapId == RIFT_MAP)
+			return;
+		BagTake(key, 1);
+		r.Map = role.MapId;
+		r.X = role.X;
+		r.Z = role.Z;
+		r.End = NowSec() + RIFT_TIME;
+		role.MapId = RIFT_MAP;
+		SendRgnEnter(RIFT_MAP, role.X, role.Z, 0, 0);
+		Program.Log("gate", role.Name + " opens the time-space rift with " + key.Def.Name);
+		if (riftTimer != null)
+			riftTimer.Dispose();
+		SrvRole who = role;
+		riftTimer = new Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed && role == who) LeaveRift(); } }, null, RIFT_TIME * 1000, Timeout.Infinite);
+	}
+
+	void LeaveRift()
+	{
+		SrvRift r;
+		if (role.MapId != RIFT_MAP || !rifts.TryGetValue(role.Id, out r) || r.End == 0)
+			return;
+		role.MapId = r.Map;
+		role.X = r.X;
+		role.Z = r.Z;
+		SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
+		Program.Log("gate", role.Name + "'s time-space rift closes");
+	}
+
+	void RiftCountdown()
+	{
+		SrvRift r;
+		if (role.MapId != RIFT_MAP || !rifts.TryGetValue(role.Id, out r) || r.End == 0)
+			return;
+		if (r.End <= NowSec())
+		{
+			LeaveRift();	//已关闭 (此间重新登录过)
+			return;
+		}
+		MSGS2C_SHOWREGIONRECOUNTDIALOG c = new MSGS2C_SHOWREGIONRECOUNTDIALOG();
+		c.mapid = c.regionid = RIFT_MAP;
+		c.internalid = (uint)EREGIONCOUNTDIALOGTYPE.ERCDTYPE_COMMON;
+		c.timeleft = r.End - NowSec();
+		c.stringid = 155086;
+		c.data = new byte[4];
+		c.num = c.data.Length;
+		conn.Send(c);
+	}
+
+	/// <summary>主角数据里的技能 (Player.SetSkillInfo): 重新登录的客户端只从这里知道已掌握的技能 (技能由 AreaFG 授予)</summary>
+	public static byte[] SkillData(SrvRole r)
+	{
+		SrvRoleFG s;
+		SrvBlob b = new SrvBlob();
+		if (!fgState.TryGetValue(r.Id, out s))
+			return b.Int(0).ToArray();
+		b.Int(s.Skills.Count);
+		foreach (KeyValuePair<int, int> k in s.Skills)
+			b.Int(k.Key).Int(k.Value).Int(0).ULong(0);
+		return b.ToArray();
+	}
+
+	// C1: 开场剧情 (GM movie): 剧情 VIEW 与 FIRST 脚本框; 客户端即回 FIRST 框, 跳过剧情后再报场景载入完成
+	const int OPENING_SCRIPT = 9103;
+
+	string PlayOpening()
+	{
+		MSGS2C_PLAYVIEW v = (MSGS2C_PLAYVIEW)Activator.CreateInstance(typeof(MSGS2C_PLAYVIEW), true);
+		v.id = role.Id;
+		v.nScriptID = OPENING_SCRIPT;
+		conn.Send(v);
+		SendMsgBox(OPENING_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_FIRST, 0, 0, null, string.Empty);
+		return "opening cut-scene";
 	}
 }

@@ -343,13 +343,19 @@ public partial class SrvGate
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
 		FG.Strengthen[g.Id] = level + 1;
 		Program.Log("gate", role.Name + " strengthens " + g.Def.Name + " to " + (level + 1));
-		MSGS2C_UPDATEGOODSPRO a = new MSGS2C_UPDATEGOODSPRO();
-		a.nPlayerID = role.Id;
-		a.nGoodsID = g.Id;
-		a.data = StrengthenedBlob(g);
-		a.num = a.data.Length;
-		conn.Send(a);
+		SendGoodsPro(g);
 		return true;
+	}
+
+	/// <summary>下发装备的新属性 (强化、套装、洗练、宝石之后)</summary>
+	void SendGoodsPro(SrvGoods g)
+	{
+		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
+		u.nPlayerID = role.Id;
+		u.nGoodsID = g.Id;
+		u.data = StrengthenedBlob(g);
+		u.num = u.data.Length;
+		conn.Send(u);
 	}
 
 	/// <summary>Goods.GoodsUpdate 的布局 (同 GoodsBlob): 基础属性按强化表逐级提升, 加上强化等级</summary>
@@ -441,12 +447,7 @@ public partial class SrvGate
 			BagTake(have, count);
 		FG.Suit[id] = suits[fgRandom.Next(suits.Count)];
 		Program.Log("gate", role.Name + " smelts " + g.Def.Name + " into suit " + FG.Suit[id]);
-		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
-		u.nPlayerID = role.Id;
-		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
-		u.num = u.data.Length;
-		conn.Send(u);
+		SendGoodsPro(g);
 		a.nState = 1;
 		a.nSuitID = FG.Suit[id];
 		conn.Send(a);
@@ -730,12 +731,7 @@ public partial class SrvGate
 		}
 		FG.Refined[g.Id] = FG.RefinePending;
 		FG.RefinePending = null;
-		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
-		u.nPlayerID = role.Id;
-		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
-		u.num = u.data.Length;
-		conn.Send(u);
+		SendGoodsPro(g);
 		MSGS2C_RECASTRET a = new MSGS2C_RECASTRET();
 		a.nState = 1;
 		a.nGoodsid = (int)g.Id;
@@ -767,12 +763,7 @@ public partial class SrvGate
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= 10 * m.slevel);
 		Program.Log("gate", role.Name + " raises " + g.Def.Name + " to star " + m.slevel);
-		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
-		u.nPlayerID = role.Id;
-		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
-		u.num = u.data.Length;
-		conn.Send(u);
+		SendGoodsPro(g);
 		List<int[]> refined;
 		if (!FG.Refined.TryGetValue(g.Id, out refined))
 			refined = new List<int[]>();
@@ -808,12 +799,7 @@ public partial class SrvGate
 		holes[free] = stone.Def.Index;
 		BagTake(stone, 1);
 		Program.Log("gate", role.Name + " inlays " + stone.Def.Name + " into " + g.Def.Name + " hole " + (free + 1));
-		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
-		u.nPlayerID = role.Id;
-		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
-		u.num = u.data.Length;
-		conn.Send(u);
+		SendGoodsPro(g);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_INLAY);
 		return true;
 	}
@@ -836,12 +822,7 @@ public partial class SrvGate
 		FG.Holes[g.Id][m.nHolePos - 1] = 0;
 		BagGive(DeBag, stone, 1, true);
 		Program.Log("gate", role.Name + " takes " + stone.Name + " out of " + g.Def.Name);
-		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
-		u.nPlayerID = role.Id;
-		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
-		u.num = u.data.Length;
-		conn.Send(u);
+		SendGoodsPro(g);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_UNINLAY);
 		return true;
 	}
@@ -873,12 +854,7 @@ public partial class SrvGate
 		}
 		FG.Holes[g.Id][m.nHolePos - 1] = to.Index;
 		Program.Log("gate", role.Name + " upgrades the gem in " + g.Def.Name + " to " + to.Name);
-		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
-		u.nPlayerID = role.Id;
-		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
-		u.num = u.data.Length;
-		conn.Send(u);
+		SendGoodsPro(g);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_COMPOSE);
 		return true;
 	}
@@ -917,12 +893,7 @@ public partial class SrvGate
 		}
 		FG.Opened[g.Id] = m.nHolePos;
 		Program.Log("gate", role.Name + " opens hole " + m.nHolePos + " of " + g.Def.Name);
-		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
-		u.nPlayerID = role.Id;
-		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
-		u.num = u.data.Length;
-		conn.Send(u);
+		SendGoodsPro(g);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_INLAY);
 		return true;
 	}

@@ -830,13 +830,7 @@ public partial class SrvGate
 		role.MapId = r.MapId;
 		role.X = r.X + 1;
 		role.Z = r.Z;
-		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = role.MapId;
-		enter.nMaxLevelControl = 200;
-		enter.fX = role.X;
-		enter.fZ = role.Z;
-		enter.occupationcountry = role.Country;
-		conn.Send(enter);
+		SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
 		Program.Log("gate", role.Name + " moves to " + r.Name + " on map " + role.MapId + " for " + RELATION_MOVE_GEMS + " gems");
 	}
 
@@ -1079,6 +1073,8 @@ public partial class SrvGate
 				if (!Invite(r, role, act == "join"))
 					return "refused";
 				break;
+			case "express":	//出发护送使者 (O16, AreaOb)
+				return ExpressFor(r) ?? "refused";
 			case "room":	//开组队副本的匹配: 全区聊天里出现加入链接 (I4)
 				{
 					int index;
@@ -1224,8 +1220,13 @@ public partial class SrvGate
 		{
 			AddExp(n);	//同杀怪得经验: 经验, 升级 (AreaC); 升级后够等级的技能 (AreaFG)
 			GrantSkills();
+			PetShareExp(n);	//出战的宠物同得经验 (AreaPQR)
 			result = "level " + role.Level + ", exp " + role.Exp;
 		}
+		else if (w.Length <= 2 && w.Length > 0 && w[0].Equals("tradewar", StringComparison.OrdinalIgnoreCase) && (w.Length == 1 || w[1] == "end"))
+			result = TradeWarGm(w.Length == 1 ? string.Empty : "end");	//商会战的时钟 (AreaJK)
+		else if (w.Length == 1 && w[0].Equals("movie", StringComparison.OrdinalIgnoreCase))
+			result = PlayOpening();	//开场剧情 (AreaDE)
 		else if (w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase))
 			result = ActAs(w[1], w[2].ToLowerInvariant(), line.Substring(line.IndexOf(w[2]) + w[2].Length).Trim());
 		else

@@ -360,18 +360,15 @@ public partial class SrvGate
 			FamilyBoss(body[14] == 13 ? MySerializer.Deserialize<MSGC2S_MISC_CALLUPFAMILYBOSS>(body).nBossType : 0);
 			return;
 		}
-		if (package == 82 && body.Length > 14 && (body[14] == 1 || body[14] == 10))
+		if (package == 82 && body.Length > 14)	//MSGC2S_FVF: 商会战
 		{
-			//MSGC2S_FVF_QUERYINFO / QUERYCONWINTIMES: 这里没有打过商会战, 城无主, 无官职, 连胜 0
+			handled = TradeWar(body[14], body);
+			return;
+		}
+		if (package == 77 && body.Length > 14 && body[14] == 18 && MySerializer.Deserialize<MSGC2S_MISC_CHUANSONG>(body).type == 5)
+		{
 			handled = true;
-			if (body[14] == 10)
-				conn.Send(new MSGS2C_FVF_QUERYCONWINTIMES());
-			else
-			{
-				MSGS2C_FVF_QUERYINFO q = new MSGS2C_FVF_QUERYINFO();
-				q.data = new TradeSantoMember[0];
-				conn.Send(q);
-			}
+			JoinTradeWar();
 			return;
 		}
 		if (package != (byte)stMessageGameServerToClient.MOVE_FAMILY || body.Length < 15)
@@ -678,14 +675,7 @@ public partial class SrvGate
 						return;
 					inFamilyRegion.Add(role.Id);
 					Program.Log("gate", role.Name + " enters the region of union '" + mine.Name + "'");
-					MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-					enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = FAMILY_REGION_MAP;
-					enter.nMaxLevelControl = 200;
-					enter.fX = 5f;
-					enter.fZ = 5f;
-					enter.usage = (uint)SCENETYPE.ROOM_USAGE_FAMILYREGION;
-					enter.occupationcountry = role.Country;
-					conn.Send(enter);
+					SendRgnEnter(FAMILY_REGION_MAP, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_FAMILYREGION, 0);
 					FamilyBoss(0);
 					break;
 				}
@@ -727,4 +717,324 @@ public partial class SrvGate
 						SendTo(m.RoleId, v);
 		}
 	}
+
+	// ---------------- K2-K4: 商会战 (城战). 时间取活动表 TradeWar="1" 一行的 IsTips="1" 时间 (每周 Week 日 Hour:Min 起 LastTime 秒),
+	// 与客户端 UITradeWar 的开放判断同源. 战时先进战场的军团占城, 它的人都走了城归下一个还在场的军团;
+	// 战毕占城军团的会长为城主, 城主可从本军团成员中任命 4 个官职; 他人可膜拜城主, 占城军团成员可领一次战利品.
+	public const int TRADEWAR_MAP = 301;
+	const byte CITYJOB_KING = 1, CITYJOB_DAOSHI = 3, CITYJOB_SHASHOU = 2, CITYJOB_MEMBER = 4;
+	public const int WORSHIP_MONEY = 100;
+
+	class SrvCityWar
+	{
+		public long Start;	//正在进行的一场的开始 (ms), 0 为没有在打
+		public readonly List<uint> InWar = new List<uint>();	//战场里的角色, 先来的在前
+		public uint Holder;	//正占城的军团
+		public long HoldSince;
+		public uint City;	//城主所在的军团
+		public uint WinTimes;
+		public readonly uint[] Seats = new uint[5];	//官职: 0 城主, 1-2 DAOSHI, 3-4 SHASHOU
+		public uint Worship;
+		public readonly Dictionary<uint, long> Worshipped = new Dictionary<uint, long>();	//角色 -> 膜拜之日
+		public readonly HashSet<uint> Rewarded = new HashSet<uint>();
+	}
+
+	static readonly Dictionary<int, SrvCityWar> cityWars = new Dictionary<int, SrvCityWar>();
+	static int[] warTime;
+
+	/// <summary>商会战的 周几, 时, 分, 持续秒数</summary>
+	static int[] WarTime()
+	{
+		if (warTime != null)
+			return warTime;
+		warTime = new int[] { 6, 20, 0, 1800 };
+		System.Xml.Linq.XElement t = SrvRoom.Table("xml_other_activities");
+		if (t != null)
+			foreach (System.Xml.Linq.XElement a in t.Elements("Active"))
+				if ((string)a.Attribute("TradeWar") == "1")
+					foreach (System.Xml.Linq.XElement tm in a.Descendants("Time"))
+						if ((string)tm.Attribute("IsTips") == "1")
+						{
+							warTime = new int[] { (int)tm.Attribute("Week"), (int)tm.Attribute("Hour"), (int)tm.Attribute("Min"), (int)a.Attribute("LastTime") };
+							return warTime;
+						}
+		return warTime;
+	}
+
+	/// <summary>包含 now 的一场, 否则下一场的开始 (ms)</summary>
+	static long WarStart(long now)
+	{
+		int[] w = WarTime();
+		DateTime d = DateTimeOffset.FromUnixTimeMilliseconds(now).UtcDateTime;
+		DateTime s = d.Date.AddDays(w[0] - (int)d.DayOfWeek).AddHours(w[1]).AddMinutes(w[2]);
+		if (s.AddSeconds(w[3]) < d)
+			s = s.AddDays(7);
+		return (long)(s - DateTime.UnixEpoch).TotalMilliseconds;
+	}
+
+	/// <summary>本区的城战, 按时钟推进: 到点开战, 过点 (或时钟拨回) 结束并立城主</summary>
+	SrvCityWar CityWar()
+	{
+		SrvCityWar w;
+		if (!cityWars.TryGetValue(ticket.Zone.zoneid, out w))
+			cityWars[ticket.Zone.zoneid] = w = new SrvCityWar();
+		long now = SrvWorld.NowMs(), start = WarStart(now);
+		if (w.Start != 0 && (now < w.Start || now > w.Start + WarTime()[3] * 1000L))
+			EndWar(w);
+		if (w.Start == 0 && start <= now)
+		{
+			w.Start = start;
+			w.InWar.Clear();
+			w.Holder = 0;
+		}
+		return w;
+	}
+
+	void EndWar(SrvCityWar w)
+	{
+		SrvFamily f = FamilyById(w.Holder);
+		if (f != null && f.Leader != null)
+		{
+			w.WinTimes = w.City == f.Id ? w.WinTimes + 1 : 1;
+			w.City = f.Id;
+			Array.Clear(w.Seats, 0, w.Seats.Length);
+			w.Seats[0] = f.Leader.RoleId;
+			w.Worship = 0;
+			w.Worshipped.Clear();
+			w.Rewarded.Clear();
+			Program.Log("gate", "union war over: '" + f.Name + "' holds the city, king " + f.Leader.RoleId);
+		}
+		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+			if (g.role != null && w.InWar.Contains(g.role.Id))
+				g.SendRgnEnter(g.role.MapId, g.role.X, g.role.Z, 0, 0);
+		w.Start = 0;
+		w.InWar.Clear();
+		w.Holder = 0;
+	}
+
+	/// <summary>占城的军团: 战场里先来的、有军团的那位的军团; 变了就告诉战场里的人</summary>
+	void UpdateHolder(SrvCityWar w)
+	{
+		uint holder = 0;
+		foreach (uint id in w.InWar)
+		{
+			SrvFamily f = FamilyOf(id);
+			if (f != null)
+			{
+				holder = f.Id;
+				break;
+			}
+		}
+		if (holder == w.Holder)
+			return;
+		w.Holder = holder;
+		w.HoldSince = SrvWorld.NowMs();
+		foreach (uint id in w.InWar)
+			SendTo(id, Occupy(w));
+	}
+
+	static MSGS2C_FVF_FAMILYOCCUPY Occupy(SrvCityWar w)
+	{
+		SrvFamily f = FamilyById(w.Holder);
+		MSGS2C_FVF_FAMILYOCCUPY o = new MSGS2C_FVF_FAMILYOCCUPY();
+		o.familyName = f == null ? string.Empty : f.Name;
+		o.countTime = f == null ? 0 : (uint)((SrvWorld.NowMs() - w.HoldSince) / 1000);
+		return o;
+	}
+
+	/// <summary>MSGC2S_MISC_CHUANSONG type 5: 战时有军团的角色进战场</summary>
+	void JoinTradeWar()
+	{
+		SrvCityWar w = CityWar();
+		if (w.Start == 0 || FamilyOf(role.Id) == null || w.InWar.Contains(role.Id))
+		{
+			FamilyTip("may not join the union war now");
+			return;
+		}
+		w.InWar.Add(role.Id);
+		Program.Log("gate", role.Name + " joins the union war");
+		SendRgnEnter(TRADEWAR_MAP, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_TRADEWAR, 0);
+		UpdateHolder(w);
+		conn.Send(Occupy(w));
+	}
+
+	byte CityJob(SrvCityWar w, uint roleId)
+	{
+		int pos = Array.IndexOf(w.Seats, roleId);
+		return pos == 0 ? CITYJOB_KING : pos == 1 || pos == 2 ? CITYJOB_DAOSHI : pos > 2 ? CITYJOB_SHASHOU : (byte)0;
+	}
+
+	MemberListInfo CityMember(SrvCityWar w, SrvFamilyMember m)
+	{
+		SrvRole r = RoleById(m.RoleId);
+		MemberListInfo i = new MemberListInfo();
+		i.playerID = m.RoleId;
+		i.name = r == null ? string.Empty : r.Name;
+		i.level = r == null ? 1u : (uint)r.Level;
+		i.job = CityJob(w, m.RoleId);
+		if (i.job == 0)
+			i.job = CITYJOB_MEMBER;
+		i.fight = r == null ? 0 : FightPower(r);
+		return i;
+	}
+
+	void GmClock(long shift)
+	{
+		SrvWorld.ClockShiftMs = shift;
+		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+			g.SendGameTime();
+	}
+
+	/// <summary>GM: tradewar 把服务器时钟拨到下一场商会战开始; tradewar end 拨过它的结束 (立城主) 再拨回真实时间</summary>
+	public string TradeWarGm(string arg)
+	{
+		SrvCityWar w = CityWar();
+		if (arg == "end")
+		{
+			if (w.Start == 0)
+				return "no union war";
+			GmClock(SrvWorld.ClockShiftMs + w.Start + WarTime()[3] * 1000L + 1000 - SrvWorld.NowMs());
+			CityWar();
+			GmClock(0);
+			SrvFamily f = FamilyById(w.City);
+			return "union war over, city held by " + (f == null ? "nobody" : f.Name);
+		}
+		if (w.Start == 0)
+			GmClock(SrvWorld.ClockShiftMs + WarStart(SrvWorld.NowMs()) + 1000 - SrvWorld.NowMs());
+		CityWar();
+		return "union war open";
+	}
+
+	bool TradeWar(byte type, byte[] body)
+	{
+		SrvCityWar w = CityWar();
+		SrvFamily city = FamilyById(w.City), mine = FamilyOf(role.Id);
+		SrvFamilyMember king = city == null ? null : city.Leader;
+		if (king != null && w.Seats[0] != king.RoleId)
+		{
+			Array.Clear(w.Seats, 0, w.Seats.Length);
+			w.Seats[0] = king.RoleId;
+		}
+		switch (type)
+		{
+			case 1:	//MSGC2S_FVF_QUERYINFO: 城主与官职
+				{
+					MSGS2C_FVF_QUERYINFO q = new MSGS2C_FVF_QUERYINFO();
+					List<TradeSantoMember> seats = new List<TradeSantoMember>();
+					if (king != null)
+					{
+						q.myJob = CityJob(w, role.Id);
+						q.familyName = city.Name;
+						q.familyID = city.Id;
+						q.familyRank = (uint)FamilyRank(city);
+						q.worshipNum = w.Worship;
+						q.winTimes = w.WinTimes;
+						for (byte pos = 0; pos < w.Seats.Length; pos++)
+						{
+							SrvRole r = w.Seats[pos] == 0 || city.Member(w.Seats[pos]) == null ? null : RoleById(w.Seats[pos]);
+							if (r != null)
+								seats.Add(new TradeSantoMember { playerID = r.Id, name = r.Name, pos = pos });
+						}
+					}
+					q.data = seats.ToArray();
+					q.num = (uint)q.data.Length;
+					conn.Send(q);
+					return true;
+				}
+			case 10:	//MSGC2S_FVF_QUERYCONWINTIMES: 本军团占城的连胜次数
+				{
+					MSGS2C_FVF_QUERYCONWINTIMES c = new MSGS2C_FVF_QUERYCONWINTIMES();
+					c.conWinTimes = king != null && mine == city ? w.WinTimes : 0;
+					conn.Send(c);
+					return true;
+				}
+			case 2:	//MSGC2S_FVF_QUERYMEMBERLIST: 占城军团的成员与官职
+				{
+					if (king == null)
+						return true;
+					MSGS2C_FVF_QUERYMEMBERLIST l = NewMsg<MSGS2C_FVF_QUERYMEMBERLIST>();
+					List<MemberListInfo> list = new List<MemberListInfo>();
+					foreach (SrvFamilyMember m in city.Members)
+						list.Add(CityMember(w, m));
+					l.data = list.ToArray();
+					l.num = (uint)l.data.Length;
+					conn.Send(l);
+					return true;
+				}
+			case 3:	//MSGC2S_FVF_APPOINT: 城主任命本军团成员 (官职 1-4)
+				{
+					MSGC2S_FVF_APPOINT m = MySerializer.Deserialize<MSGC2S_FVF_APPOINT>(body);
+					SrvFamilyMember who = city == null ? null : city.Member(m.playerID);
+					if (king == null || king.RoleId != role.Id || who == null || who == king || m.pos < 1 || m.pos > 4)
+						return true;
+					for (int i = 1; i < w.Seats.Length; i++)
+						if (w.Seats[i] == who.RoleId)
+							w.Seats[i] = 0;
+					w.Seats[m.pos] = who.RoleId;
+					Program.Log("gate", role.Name + " appoints " + who.RoleId + " to city seat " + m.pos);
+					MSGS2C_FVF_APPOINT a = NewMsg<MSGS2C_FVF_APPOINT>();
+					a.MemberInfo = CityMember(w, who);
+					conn.Send(a);
+					return true;
+				}
+			case 4:	//MSGC2S_FVF_WORSHIP: 膜拜城主, 每人每日一次, 得银两
+				{
+					long today = SrvWorld.NowMs() / 86400000;
+					long day;
+					if (king == null || king.RoleId == role.Id)
+						return true;
+					if (w.Worshipped.TryGetValue(role.Id, out day) && day == today)
+					{
+						Notify(WORSHIPPED_TODAY);
+						return true;
+					}
+					w.Worshipped[role.Id] = today;
+					w.Worship++;
+					role.Money += WORSHIP_MONEY;
+					SendGold();
+					MSGS2C_FVF_WORSHIP r = new MSGS2C_FVF_WORSHIP();
+					r.worshipNum = w.Worship;
+					conn.Send(r);
+					return true;
+				}
+			case 5:	//MSGC2S_FVF_REWARDGIFT: 占城军团的成员各领一次战利品 (xml_other_TradeWarGoods 的物品)
+				{
+					if (king == null || mine != city)
+						Notify(REWARD_NOT_HOLDER);
+					else if (!w.Rewarded.Add(role.Id))
+						Notify(REWARD_TAKEN);
+					else
+					{
+						System.Xml.Linq.XElement t = SrvRoom.Table("xml_other_TradeWarGoods");
+						foreach (System.Xml.Linq.XElement g in t == null ? new System.Xml.Linq.XElement[0] : t.Elements("Goods"))
+						{
+							SrvGoodsDef def;
+							if (GoodsTable.TryGetValue((int)g.Attribute("Index"), out def))
+								BagGive(DeBag, def, 1, true);
+						}
+						Program.Log("gate", role.Name + " collects the union war reward");
+					}
+					return true;
+				}
+			case 6:	//MSGC2S_FVF_LEAVECOPY: 离开战场, 回原来的地图
+				{
+					if (!w.InWar.Remove(role.Id))
+						return true;
+					SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
+					UpdateHolder(w);
+					return true;
+				}
+			case 8:	//MSGC2S_FVF_LEFTTIME: 本场结束的时刻 (秒)
+				{
+					MSGS2C_FVF_LEFTTIME l = new MSGS2C_FVF_LEFTTIME();
+					l.leftTime = w.Start == 0 ? 0 : (w.Start / 1000 + WarTime()[3]);
+					conn.Send(l);
+					if (w.InWar.Contains(role.Id))
+						conn.Send(Occupy(w));
+					return true;
+				}
+		}
+		return false;
+	}
+	const int WORSHIPPED_TODAY = 156007, REWARD_NOT_HOLDER = 156008, REWARD_TAKEN = 156005;
 }

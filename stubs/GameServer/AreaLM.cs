@@ -23,6 +23,120 @@ public partial class SrvGate
 		public int SignTotal;			//累计签到次数 (成就)
 		public int FirstSign = -1;		//成就 "第一次签到": -1 未达成, 0 可领, 1 已领
 		public bool TitlePaid;			//今日称号俸禄已领
+		public int PaidMonth = -1;		//最近一次充值的月份 (LMMonth)
+		public int OfferMonth = -1;		//每月首充优惠已确认的月份
+		public double ExpSince;			//计时经验: 本小时开始的时刻 (LMNow)
+		public bool ExpOffered;			//计时经验框已弹出, 等待领取
+		public readonly int[] GiftCount = new int[3];	//L10 今日各档充值礼包已买次数
+	}
+
+	bool lmEntered;	//本连接已进图 (首条逻辑消息已处理)
+
+	// L1/L6 充值: 发行商的支付服务确认一笔付款后通知游戏服 (PublisherSdk.Charged: 账号, "服务器|分|SKU|0")
+	static void LMCharged(string account, string args)
+	{
+		string[] a = args.Split('|');
+		lock (SrvWorld.Lock)
+			foreach (SrvGate g in lmGates.Values)
+				if (!g.conn.Closed && g.ticket.Owner.Name == account && g.ticket.Zone.zoneid.ToString() == a[0] && a.Length > 2)
+					g.Recharge(a[2], a.Length > 3 && a[3] == "1");
+	}
+
+	// L10 充值礼包: 三档 (PayCost 的档位), 每档每天限买一次, 买下得该档的礼品; 充过值的角色进图时推送
+	static readonly string[] GiftSkus = { "dragu_ruby150", "dragu_ruby500", "dragu_ruby1650" };
+	static readonly int[] GiftPotions = { 5, 10, 20 };
+
+	static Match PayRow(string sku)
+	{
+		return Regex.Match(File.ReadAllText(DataFile("xml_other_PayCost")), "<Moneys\\b[^>]*StringID=\"" + Regex.Escape(sku) + "\"[^>]*");
+	}
+
+	void SendGifts()
+	{
+		MSGS2C_MISC_RECHARGEGIFT_KOR m = new MSGS2C_MISC_RECHARGEGIFT_KOR();
+		m.szTitle = "Recharge gifts";
+		m.szContext = "Each pack brings its gift once a day";
+		m.data = new RechargeRewaderInfo[GiftSkus.Length];
+		for (int i = 0; i < GiftSkus.Length; i++)
+		{
+			m.data[i].nRecharge = (uint)GoodsAttr(PayRow(GiftSkus[i]).Value, "costNum");
+			m.data[i].nRecCount = LM.GiftCount[i];
+			m.data[i].nLimitCount = 1;
+			m.data[i].goods = new RewardGoodsInfo[6];
+			m.data[i].goods[0].nGoodsIndex = MONTH_BONUS_GOODS;
+			m.data[i].goods[0].nGoodsNum = GiftPotions[i];
+		}
+		m.num = m.data.Length;
+		conn.Send(m);
+	}
+
+	const int MONTH_BONUS_GEM = 100, MONTH_BONUS_GOODS = 10001, MONTH_BONUS_COUNT = 5;	//L7 每月首充: 额外宝石与物品
+	static int LMMonth { get { DateTime t = DateTimeOffset.FromUnixTimeSeconds((long)LMNow).UtcDateTime; return t.Year * 12 + t.Month; } }
+
+	// 按 xml_other_PayCost 的档位加宝石 (含赠送), 充值次数加一; 充过值的角色本月第一次充值另得每月首充奖励
+	void Recharge(string sku, bool gift)
+	{
+		Match row = PayRow(sku);
+		LMState s = LM;
+		int tier = Array.IndexOf(GiftSkus, sku);
+		if (!row.Success)
+			return;
+		if (gift && tier >= 0 && s.GiftCount[tier] < 1)	//L10 礼包档: 今日第一次买, 得礼品
+		{
+			s.GiftCount[tier]++;
+			BagGive(DeBag, GoodsTable[MONTH_BONUS_GOODS], GiftPotions[tier], true);
+			MSGS2C_MISC_RECHARGEGIFT_UPDATE_KOR u = new MSGS2C_MISC_RECHARGEGIFT_UPDATE_KOR();
+			u.nRecharge = (uint)GoodsAttr(row.Value, "costNum");
+			u.nRecCount = s.GiftCount[tier];
+			conn.Send(u);
+		}
+		int gems = GoodsAttr(row.Value, "goodsNum") + GoodsAttr(row.Value, "rewardNum");
+		if (Var("RechargeCount") > 0 && s.PaidMonth != LMMonth)
+		{
+			gems += MONTH_BONUS_GEM;
+			BagGive(DeBag, GoodsTable[MONTH_BONUS_GOODS], MONTH_BONUS_COUNT, true);
+		}
+		s.PaidMonth = LMMonth;
+		role.Gem += gems;
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+		SetVar("RechargeCount", Var("RechargeCount") + 1);
+		Program.Log("gate", role.Name + " recharged " + sku + ": +" + gems + " gems");
+	}
+
+	// L6 首充奖励 (xml_other_firstrecharge 的奖励与本职业的装备): 充过值才可领, 只领一次
+	void FirstRechargeReward()
+	{
+		if (Var("RechargeCount") == 0 || Var("GetFirstRechargeReward") != 0)
+			return;
+		foreach (Match m in Regex.Matches(File.ReadAllText(DataFile("xml_other_firstrecharge")), "<(Reward|equip)\\b([^>]*)"))
+			if (m.Groups[1].Value == "Reward" || GoodsAttr(m.Groups[2].Value, "occupation") == role.Occupation)
+				BagGive(DeBag, GoodsTable[GoodsAttr(m.Groups[2].Value, "Index")], GoodsAttr(m.Groups[2].Value, "Count"), true);
+		SetVar("GetFirstRechargeReward", 1);
+	}
+
+	// L7 每月首充优惠: 充过值而本月还没充的角色, 进图时与服务器时钟进入新的一月时推送; 客户端确认 (TIPSUCCESS 1) 后本月不再推
+	void MonthOffer()
+	{
+		LMState s = LM;
+		if (Var("RechargeCount") == 0 || s.PaidMonth == LMMonth || s.OfferMonth == LMMonth)
+			return;
+		MSGS2C_MISC_FIRSTRECHARGE_PERMONTH m = new MSGS2C_MISC_FIRSTRECHARGE_PERMONTH();
+		m.nGemNum = MONTH_BONUS_GEM;
+		m.data = new GoodsInfo[] { new GoodsInfo { nGoodsIndex = MONTH_BONUS_GOODS, nGoodsNum = MONTH_BONUS_COUNT } };
+		m.num = m.data.Length;
+		conn.Send(m);
+	}
+
+	// M12 计时经验: 在线每满一小时, 脚本弹出经验奖励框 (GOEXPTIP); 点确定领取经验, 下一小时从领取时算起
+	const int EXP_SCRIPT = 1701, EXP_HOUR_BONUS = 1000;
+
+	void ExpTip()
+	{
+		LMState s = LM;
+		if (s.ExpOffered || LMNow - s.ExpSince < 3600)
+			return;
+		s.ExpOffered = true;
+		SendMsgBox(EXP_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_GOEXPTIP, 0, 0, null, string.Empty);
 	}
 
 	// M2 称号俸禄 (MSGC2S_REWARDTITLE): 每日一次, 按当前称号 (无称号按第一级) 的 RewardGold 发银两 (xml_other_titlelist)
@@ -110,9 +224,8 @@ public partial class SrvGate
 	// M6 在线奖励: 每档所需在线秒数 (xml_other_onlinereward time), 奖励银两
 	static readonly int[] OnlineTimes = { 300, 600, 900, 1200, 1500 };
 	const int ONLINE_REWARD_MONEY = 500;
-	// 服务器时钟 (秒); LMSkew 让测试把服务器的时间往后拨
-	static double LMSkew;
-	static double LMNow { get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 + LMSkew; } }
+	// 服务器时钟 (秒)
+	static double LMNow { get { return SrvWorld.NowMs() / 1000.0; } }
 	static readonly Dictionary<uint, SrvGate> lmGates = new Dictionary<uint, SrvGate>();
 
 	int OnlineElapsed { get { return (int)(LMNow - LM.OnlineSince); } }
@@ -128,10 +241,14 @@ public partial class SrvGate
 	{
 		lock (SrvWorld.Lock)
 		{
-			LMSkew += seconds;
+			SrvWorld.ClockShiftMs += seconds * 1000L;
 			foreach (SrvGate g in lmGates.Values)
 				if (!g.conn.Closed)
+				{
 					g.SendVar("OnlineRewardTime", g.OnlineElapsed);
+					g.MonthOffer();
+					g.ExpTip();
+				}
 		}
 	}
 
@@ -193,6 +310,7 @@ public partial class SrvGate
 				s.Tasks.Clear();
 				s.Stages.Clear();
 				s.TitlePaid = false;
+				Array.Clear(s.GiftCount, 0, s.GiftCount.Length);
 			}
 			return s;
 		}
@@ -252,15 +370,49 @@ public partial class SrvGate
 
 	partial void AreaLM(byte package, byte[] body, ref bool handled)
 	{
-		//进图后客户端的第一条逻辑消息 (如 NPC 列表请求): 推送本月签到信息 (不占用此消息, 其他部分照常回答)
+		//进图后客户端的第一条逻辑消息 (如 NPC 列表请求): 每次进图推送功能开放与充值优惠, 角色第一次进图推送本月签到信息 (不占用此消息, 其他部分照常回答)
+		if (!lmEntered)
+		{
+			lmEntered = true;
+			lmGates[role.Id] = this;
+			PublisherSdk.Charged = LMCharged;
+			conn.Send(new MSGS2C_MISC((byte)STOC_MISC_SUBMSG.OPENALLFUNTIME));	//M9: 本服没有功能限制 (xml_other_functionuselimit 为空), 开启全部功能
+			MonthOffer();
+			if (Var("RechargeCount") > 0)
+			{
+				SetVar("RechargeCount", Var("RechargeCount"));
+				SetVar("GetFirstRechargeReward", Var("GetFirstRechargeReward"));
+				SendGifts();
+			}
+		}
 		if (!LM.InfoSent)
 		{
-			LM.OnlineSince = LMNow;
-			lmGates[role.Id] = this;
+			LM.OnlineSince = LM.ExpSince = LMNow;
 			SendSignInfo();
 			SendOnline();
 			if (LM.TitlePaid)
 				SendVar("title_reward_count_day", 1);
+		}
+		if (package == 77 && body.Length > 14 && (body[14] == 20 || body[14] == 26))	//MSGC2S_MISC_GETFIRSTRECHARGEREWARD, MSGC2S_MISC_TIPSUCCESS
+		{
+			handled = true;
+			if (body[14] == 20)
+				FirstRechargeReward();
+			else if (MySerializer.Deserialize<MSGC2S_MISC_TIPSUCCESS>(body).type == 1)
+				LM.OfferMonth = LMMonth;
+			return;
+		}
+		if (package == (byte)stMessageGameServerToClient.MOVE_SCRIPT && body.Length > 14 && body[14] == 1
+			&& MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body).nScriptID == EXP_SCRIPT)	//M12 领取计时经验
+		{
+			handled = true;
+			if (LM.ExpOffered && MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body).nReturn == 1)
+			{
+				LM.ExpOffered = false;
+				LM.ExpSince = LMNow;
+				AddExp(EXP_HOUR_BONUS);
+			}
+			return;
 		}
 		if (package == 77 && body.Length > 14 && body[14] == 22)	//MSGC2S_MISC_GETONLINEREWARD
 		{

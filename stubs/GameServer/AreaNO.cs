@@ -44,6 +44,7 @@ public partial class SrvGate
 
 	partial void AreaNO(byte package, byte[] body, ref bool handled)
 	{
+		AreaOb(package, body, ref handled);
 		switch (package)
 		{
 			case (byte)stMessageGameServerToClient.MOVE_LEVELARENA:
@@ -90,6 +91,8 @@ public partial class SrvGate
 					handled = handled || ConvoyAnswer(MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body));
 				break;
 		}
+		AreaOa(package, body, ref handled);	//O4/O9/O11: AreaOa.cs
+		AreaN(package, body, ref handled);	//N5/N7/N11/N14: AreaN.cs
 	}
 
 	// 角色的脚本变量 (每日次数等), 与客户端 Player.ScriptData 同名
@@ -287,17 +290,8 @@ public partial class SrvGate
 			SetVar(r.EnterNumScript, Var(r.EnterNumScript) + 1);
 		s_inRoom[role.Id] = id;
 		Program.Log("gate", role.Name + " enters dungeon " + id + " (map " + r.Map + ")");
-		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-		enter.nMapID = r.Map;
-		enter.nMapResID = r.Map;
-		enter.nRegionID = r.Map;
-		enter.nRegionResID = r.Map;
-		enter.nMaxLevelControl = 200;
-		enter.fX = 5f;
-		enter.fZ = 5f;
-		enter.usage = 0;
-		enter.occupationcountry = role.Country;
-		conn.Send(enter);
+		SendRgnEnter(r.Map, 5f, 5f, 0, 0);
+		DungeonStart(r);
 		MSGS2C_COPYROOM_INFO info = new MSGS2C_COPYROOM_INFO();
 		info.endtime = NowSec() + ROOM_LIFETIME;
 		conn.Send(info);
@@ -475,14 +469,7 @@ public partial class SrvGate
 	{
 		s_bossPlayers[role.Id] = role.Name;
 		role.MapId = WORLD_BOSS_MAP;
-		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = WORLD_BOSS_MAP;
-		enter.nMaxLevelControl = 200;
-		enter.fX = 5f;
-		enter.fZ = 5f;
-		enter.usage = (uint)SCENETYPE.ROOM_USAGE_LEADERWAR;
-		enter.occupationcountry = role.Country;
-		conn.Send(enter);
+		SendRgnEnter(WORLD_BOSS_MAP, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_LEADERWAR, 0);
 		List<leaderwarhuman> list = new List<leaderwarhuman>();
 		foreach (KeyValuePair<uint, string> kv in s_bossPlayers)
 		{
@@ -779,7 +766,7 @@ public partial class SrvGate
 public partial class SrvGate
 {
 	public const uint CONVOY_NPC = 9101;
-	const int CONVOY_SCRIPT = 9101, CONVOY_DOUBLE_HOUR = 20, CONVOY_DOUBLE_TIME = 3600;
+	const int CONVOY_SCRIPT = 9111, CONVOY_DOUBLE_HOUR = 20, CONVOY_DOUBLE_TIME = 3600;
 	static readonly Dictionary<uint, int> s_convoy = new Dictionary<uint, int>();	//角色选中的镖车品质 1-5
 
 	int ConvoyPos()
@@ -790,13 +777,7 @@ public partial class SrvGate
 
 	void ConvoyOpen()
 	{
-		MSGS2C_SCRIPT_MSGBOX m = new MSGS2C_SCRIPT_MSGBOX();
-		m.nScriptID = CONVOY_SCRIPT;
-		m.nBoxtype = (int)SCRIPT_SHOW_TYPE.MSG_TYPE_PROTECTGOODS;
-		m.nParam = new int[] { ConvoyPos(), CONVOY_DOUBLE_HOUR, CONVOY_DOUBLE_TIME, 0, 0 };
-		m.szParam = string.Empty;
-		m.data = new byte[0];
-		conn.Send(m);
+		SendMsgBox(CONVOY_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_PROTECTGOODS, 0, 0, new int[] { ConvoyPos(), CONVOY_DOUBLE_HOUR, CONVOY_DOUBLE_TIME, 0, 0 }, string.Empty);
 	}
 
 	void ConvoyRefresh()
@@ -918,6 +899,13 @@ public partial class SrvGate
 		SetVar("GodCemeteryCount_Day", used + 1);
 		SetVar("GodsCemetery_Schedule", 100);	//层数 x100
 		s_godsRoles[role.Id] = role;
+		GodsRunStart();
+		SendGodsFloor();
+	}
+
+	// 让客户端刷新战神墓地的层数 (GodsCemetery_Schedule)
+	void SendGodsFloor()
+	{
 		MSGS2C_SHOWREGIONRECOUNTDIALOG c = new MSGS2C_SHOWREGIONRECOUNTDIALOG();
 		c.mapid = c.regionid = (uint)role.MapId;
 		c.internalid = 10;	//刷新层数

@@ -18,13 +18,16 @@ public partial class SrvGate
 		public readonly List<SrvPet> Pets = new List<SrvPet> { new SrvPet { Id = 1, Index = 1, Skill = 5001 }, new SrvPet { Id = 2, Index = 2, Skill = 5002 } };
 		//神翼: 等级 (从 1 级开放), 当前经验, 幻化 (0 不用; 新角色永久拥有幻化 1)
 		public uint WingLv = 1, WingExp, Illusion;
+		//限时幻化 2 (续费项 1) 到期的 UTC 秒: 新角色拥有它, 但时间已到
+		public uint IllusionEnd;
 	}
 
 	class SrvPet
 	{
 		public uint Id, Index, Exp, Skill, NewSkill;	//主将技能 (xml_other_petskillset), 洗出待确认的技能
 		public byte Level = 1;
-		public int Rank;	//觉醒阶
+		public int Rank, Quality = 1;	//觉醒阶, 品质 (进化一次 +1)
+		public byte MaxLevel { get { return (byte)(55 + 5 * Quality); } }	//品质 1 为 60 级, 每进化一次 +5
 	}
 
 	const int ESCAPE_CD = 300;
@@ -76,11 +79,11 @@ public partial class SrvGate
 		return b.ToArray();
 	}
 
-	// 一只宠物: id, 索引, 名字 (语言表 938100 + 索引), 模型, 品质 1, 等级/60, 经验, 属性 (基础值 + 加成)
+	// 一只宠物: id, 索引, 名字 (语言表 938100 + 索引), 模型, 品质, 等级/上限, 经验, 属性 (基础值 + 加成)
 	static void WritePet(SrvBlob b, SrvPet p)
 	{
 		b.UInt(p.Id).UInt(p.Index).Int(938100 + (int)p.Index).Str(string.Empty).Int(0).Float(1f).Int(0);
-		b.Int(1).Int(p.Rank).Int(1).Int(1).Byte(p.Level).Byte(60).UInt(p.Exp).UInt(100u * p.Level);
+		b.Int(p.Quality).Int(p.Rank).Int(1).Int(1).Byte(p.Level).Byte(p.MaxLevel).UInt(p.Exp).UInt(100u * p.Level);
 		b.UInt(100u * p.Level).UInt(0).UInt(50u * p.Level).UInt(0);
 		for (int i = 0; i < 20; i++)
 			b.Int(i % 2 == 0 ? 10 * p.Level : 0);
@@ -100,7 +103,7 @@ public partial class SrvGate
 			exp += 100u * m.Level;
 			n++;
 		}
-		for (level = main.Level; level < 60 && exp >= 100u * level; level++)
+		for (level = main.Level; level < main.MaxLevel && exp >= 100u * level; level++)
 			exp -= 100u * (uint)level;
 		gold = 100 * n;
 		return n;
@@ -113,11 +116,19 @@ public partial class SrvGate
 		return new SrvBlob().UInt(s.WingLv).UInt(s.WingExp).Byte(0).Int((int)s.Illusion).ToArray();
 	}
 
-	// 已拥有的神翼幻化, 如 Player.DeserializeRideIllusion 所读: 个数, (幻化, 续费项 -1 = 永久, 到期秒)
+	// 已拥有的神翼幻化, 如 Player.DeserializeRideIllusion 所读: 个数, (幻化, 续费项 -1 = 永久, 到期秒; 已到期为 0)
 	public static byte[] IllusionData(SrvRole r)
 	{
-		return new SrvBlob().Int(1).UInt(1).Int(-1).UInt(0).ToArray();
+		return new SrvBlob().Int(2).UInt(1).Int(-1).UInt(0).UInt(2).Int(1).UInt(IllusionLeft(PqrOf(r))).ToArray();
 	}
+
+	static uint IllusionLeft(PqrState s)
+	{
+		return s.IllusionEnd > SrvWorld.NowMs() / 1000 ? s.IllusionEnd : 0;
+	}
+
+	//限时幻化的续费 (xml_other_fashionrebuylist 的续费项 1): 元宝, 天数
+	const int RENEW_GEMS = 10, RENEW_DAYS = 7;
 
 	//祭坛 1-5 的祭祀花费 (金钱, 元宝), 同 xml_other_altar
 	static readonly int[,] ALTAR = { { 100, 10 }, { 200, 20 }, { 300, 30 }, { 400, 40 }, { 500, 50 } };
@@ -338,7 +349,7 @@ public partial class SrvGate
 						a.nDEPetID = m.nDEPetID;
 						a.goldcost = gold;
 						a.level = (byte)level;
-						a.maxlevel = 60;
+						a.maxlevel = main.MaxLevel;
 						a.exp = exp;
 						a.maxexp = 100u * (uint)level;
 						a.maxhp = 100u * (uint)level;
@@ -361,13 +372,30 @@ public partial class SrvGate
 						}
 					main.Level = (byte)level;
 					main.Exp = exp;
-					SrvBlob b = new SrvBlob();
-					WritePet(b, main);
-					MSGS2C_UPDATEPETALL u = new MSGS2C_UPDATEPETALL();
-					u.nPetID = main.Id;
-					u.data = b.ToArray();
-					u.num = u.data.Length;
-					conn.Send(u);
+					SendPetAll(main);
+					return true;
+				}
+			case 7:	// P7 进化: 满级的宠物用 1 块技能石与 200 金钱 (xml_other_petlist 的 quality 2) 升一品; 缺材料则拒绝
+				{
+					SrvPet pet = s.Pets.Find(x => x.Id == MySerializer.Deserialize<MSGC2S_PETEVOLUTION>(body).nPetID);
+					SrvGoods stone = DeBag.Items.Find(x => x.Def.Name == "pet_stone");
+					if (pet == null || pet.Level < pet.MaxLevel || pet.Quality >= 2)
+						return true;
+					MSGS2C_EVORESULT a = new MSGS2C_EVORESULT();
+					a.nPetID = pet.Id;
+					if (stone == null)
+						Notify(NOT_ENOUGH_STONE);
+					else if (role.Money < EVOLVE_GOLD)
+						Notify(NOT_ENOUGH_MONEY);
+					else
+					{
+						BagTake(stone, 1);
+						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= EVOLVE_GOLD);
+						pet.Quality++;
+						SendPetAll(pet);
+						a.nResult = 1;
+					}
+					conn.Send(a);
 					return true;
 				}
 			case 10:	// P8 吞噬魂符: 每个得 100 × 物品等级³ 体力 (同客户端 UIPetAwaking.GetNeedRunsNum)
@@ -394,13 +422,7 @@ public partial class SrvGate
 					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= 100);
 					s.Energy -= 100;
 					pet.Rank++;
-					SrvBlob b = new SrvBlob();
-					WritePet(b, pet);
-					MSGS2C_UPDATEPETALL u = new MSGS2C_UPDATEPETALL();
-					u.nPetID = pet.Id;
-					u.data = b.ToArray();
-					u.num = u.data.Length;
-					conn.Send(u);
+					SendPetAll(pet);
 					MSGS2C_RANKUPRESULT a = new MSGS2C_RANKUPRESULT();
 					a.nResult = 1;
 					a.nChangeValue = s.Energy;
@@ -466,22 +488,63 @@ public partial class SrvGate
 		return false;
 	}
 
+	const int EVOLVE_GOLD = 200;
 	const int NOT_ENOUGH_GEM = 160605;	//语言表: 元宝不足
 	const int NOT_ENOUGH_STONE = 938320;	//语言表: 技能石不足
+
+	void SendPetAll(SrvPet pet)
+	{
+		SrvBlob b = new SrvBlob();
+		WritePet(b, pet);
+		MSGS2C_UPDATEPETALL u = new MSGS2C_UPDATEPETALL();
+		u.nPetID = pet.Id;
+		u.data = b.ToArray();
+		u.num = u.data.Length;
+		conn.Send(u);
+	}
+
+	// 角色得到经验时, 出战首位 (跟在身边) 的宠物得到同样的经验: 每级需 100 × 等级, 到等级上限为止
+	void PetShareExp(int n)
+	{
+		PqrState s = Pqr;
+		SrvPet pet = s.Pets.Find(x => x.Id == s.Squad[0]);
+		if (pet == null || pet.Level >= pet.MaxLevel)
+			return;
+		for (pet.Exp += (uint)n; pet.Level < pet.MaxLevel && pet.Exp >= 100u * pet.Level; pet.Level++)
+			pet.Exp -= 100u * pet.Level;
+		SendPetAll(pet);
+	}
 
 	// P10 神翼强化: 每次 100 金钱 (或 10 元宝) 得 50 经验, 经验满 (100 × 等级, 同 xml_other_wingslist) 后待升星
 	bool Wings(byte[] body)
 	{
 		PqrState s = Pqr;
 		byte type = MySerializer.Deserialize<MSGC2S_WINGS>(body).msgtype;
-		if (type == 5)	// P11 佩戴 (0: 卸下) 已拥有的幻化, 广播给角色
+		if (type == 5)	// P11 佩戴 (0: 卸下) 已拥有且未到期的幻化, 广播给角色
 		{
 			uint id = MySerializer.Deserialize<MSGC2S_WINGSILLUSION>(body).nIllusionID;
-			if (id > 1)
+			if (id > 2 || (id == 2 && IllusionLeft(s) == 0))
 				return true;
 			MSGS2C_WINGS_ILLUSION a = new MSGS2C_WINGS_ILLUSION();
 			a.nPlayerID = role.Id;
 			a.nIllusionID = s.Illusion = id;
+			conn.Send(a);
+			return true;
+		}
+		if (type == 4)	// P11 续费限时幻化: 从到期时 (或现在) 起加 7 天, 元宝不足则拒绝
+		{
+			if (MySerializer.Deserialize<MSGC2S_WINGSILLUSION_REBUY>(body).nIllusionID != 2)
+				return true;
+			if (role.Gem < RENEW_GEMS)
+			{
+				Notify(NOT_ENOUGH_GEM);
+				return true;
+			}
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= RENEW_GEMS);
+			s.IllusionEnd = Math.Max(s.IllusionEnd, (uint)(SrvWorld.NowMs() / 1000)) + RENEW_DAYS * 86400;
+			MSGS2C_WINGS_ILLUSION_REBUY a = new MSGS2C_WINGS_ILLUSION_REBUY();
+			a.nIllusionID = 2;
+			a.nSecond = s.IllusionEnd;
 			conn.Send(a);
 			return true;
 		}

@@ -525,27 +525,45 @@ public partial class SrvGate
 		data.data = SrvBlob.PlayerData(r);
 		data.num = data.data.Length;
 		conn.Send(data);
-		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
-		enter.nMapID = r.MapId;
-		enter.nMapResID = r.MapId;
-		enter.nRegionID = r.MapId;
-		enter.nRegionResID = r.MapId;
-		enter.nMaxLevelControl = 200;
-		enter.fX = r.X;
-		enter.fZ = r.Z;
-		enter.usage = 0;
-		enter.occupationcountry = r.Country;
-		enter.loginType = first ? 1 : 0;
-		conn.Send(enter);
+		SendRgnEnter(r.MapId, r.X, r.Z, 0, first ? 1 : 0);
 		if (clock == null)
 			clock = new Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed) SendGameTime(); } }, null, 60000, 60000);
+	}
+
+	// 进图 (地图 map 的 x, z; usage: 房间用途), 角色所在阵营随之下发
+	void SendRgnEnter(int map, float x, float z, uint usage, int loginType)
+	{
+		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
+		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = map;
+		enter.nMaxLevelControl = 200;
+		enter.fX = x;
+		enter.fZ = z;
+		enter.usage = usage;
+		enter.occupationcountry = role.Country;
+		enter.loginType = loginType;
+		conn.Send(enter);
+	}
+
+	// 脚本对话框 (回答由 MSGC2S_SCRIPT_MSGBOX 带回 script); param 为 null 则 5 个 0, 参数串为空
+	void SendMsgBox(int script, SCRIPT_SHOW_TYPE type, int context, int time, int[] param, string text)
+	{
+		MSGS2C_SCRIPT_MSGBOX m = new MSGS2C_SCRIPT_MSGBOX();
+		m.nScriptID = script;
+		m.nBoxtype = (int)type;
+		m.nContextIndex = context;
+		m.nTime = time;
+		m.nParam = param ?? new int[5];
+		m.szParam = text;
+		m.data = new byte[4];
+		m.num = m.data.Length;
+		conn.Send(m);
 	}
 
 	void SendGameTime()
 	{
 		GameTimeTimerUserCmd t = new GameTimeTimerUserCmd();
 		t.qwGameTime = (ulong)SrvWorld.NowMs();
-		t.qwUTCGameTime = (ulong)SrvWorld.NowMs();
+		t.qwUTCGameTime = (ulong)SrvWorld.NowMs() / 1000;	//UTC 秒 (GameApp.UTCServerTime 按秒走)
 		conn.Send(t);
 	}
 

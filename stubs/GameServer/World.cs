@@ -168,9 +168,12 @@ public static class SrvWorld
 		return (z >= 0 ? s.Substring(0, z) : s).Trim();
 	}
 
+	/// <summary>服务器时钟拨动的毫秒数 (GM 的 //tradewar 把时钟拨到商会战的开放时间, AreaJK; 测试的在线时长, AreaLM)</summary>
+	public static long ClockShiftMs;
+
 	public static long NowMs()
 	{
-		return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ClockShiftMs;
 	}
 }
 
@@ -223,7 +226,7 @@ public class SrvBlob
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_ARRAYPROPERT, ArrayProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PACKET, new SrvBlob().Int(48).Int(0).Int(0).ToArray());
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, new SrvBlob().Int(0).ToArray());
-		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, new SrvBlob().Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, SrvGate.SkillData(r));
 		//龙纹: 升级中的 id, 等级, 时间, 个数, 然后 9 × (id, 等级), 如 DragonState.SetData 所读
 		{ SrvBlob d = new SrvBlob().Int(0).Int(0).UInt(0).Int(9); for (int i = 1; i <= 9; i++) d.Int(i).Int(0); Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_BASE, d.ToArray()); }
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_DAIMON, SrvGate.DaimonData(r));
@@ -234,6 +237,15 @@ public class SrvBlob
 		byte[] members = all.ToArray();
 		byte[] header = new SrvBlob().UInt(1).UInt((uint)members.Length).Bytes(members).ToArray();
 		return Lzw(header);
+	}
+
+	// 别的玩家眼中的角色 (RGNADDSHAPE 的形象): 只有基础属性
+	public static byte[] ShapeData(SrvRole r)
+	{
+		SrvBlob all = new SrvBlob();
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(r));
+		byte[] members = all.ToArray();
+		return Lzw(new SrvBlob().UInt(1).UInt((uint)members.Length).Bytes(members).ToArray());
 	}
 
 	static void Section(SrvBlob all, ECBINARYDATAWITHCLIENT type, byte[] data)
@@ -251,7 +263,7 @@ public class SrvBlob
 		b.UInt(r.Hp).UInt(r.Mp).Byte(r.Country);
 		for (int i = 0; i < 32; i++)
 			b.UInt(SrvGate.SavedHotKey(r.Id, i));
-		b.UInt(r.MaxHp).UInt(r.MaxMp).Byte(0).Byte(r.Head).Byte(r.Stature).Byte(r.Constellation);
+		b.UInt(r.MaxHp).UInt(r.MaxMp).Byte(r.Country).Byte(r.Head).Byte(r.Stature).Byte(r.Constellation);
 		b.Int(0).Byte(0).Int(0).Int(r.Level * 100);
 		return b.ToArray();
 	}

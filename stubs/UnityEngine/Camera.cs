@@ -2,7 +2,8 @@
 namespace UnityEngine
 {
 	// Nothing is drawn. Points are mapped with a fixed orthographic view of half-height 1 world unit
-	// (the view a UI camera has) centred on the camera's transform and filling the Screen.
+	// (the view a UI camera has) centred on the camera's transform and filling the Screen; a camera made
+	// perspective (a scene's camera) sees along its forward axis with its vertical fieldOfView.
 	public class Camera : Behaviour
 	{
 		static readonly System.Collections.Generic.List<Camera> all = new System.Collections.Generic.List<Camera>();
@@ -30,7 +31,12 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isOrthoGraphic { get { return true; } }
+		public bool orthographic { get; set; } = true;
+		public float fieldOfView { get; set; } = 60f;
+		public bool isOrthoGraphic { get { return orthographic; } }
+
+		// half the view's height at distance 1 in front of a perspective camera
+		float Slope { get { return (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f); } }
 
 		static float ScreenW { get { return Screen.width > 0 ? Screen.width : 1; } }
 		static float ScreenH { get { return Screen.height > 0 ? Screen.height : 1; } }
@@ -39,6 +45,8 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			if (!orthographic)
+				local = new Vector3(local.x / (local.z * Slope), local.y / (local.z * Slope), local.z);
 			float vx = local.x / (2f * halfHeight * Aspect) + 0.5f;
 			float vy = local.y / (2f * halfHeight) + 0.5f;
 			return new Vector3(vx * ScreenW, vy * ScreenH, local.z);
@@ -58,6 +66,8 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 origin = ViewportToWorldPoint(new Vector3(position.x / ScreenW, position.y / ScreenH, 0f));
+			if (!orthographic)
+				return new Ray(transform.position, transform.rotation * new Vector3((position.x / ScreenW - 0.5f) * 2f * Aspect * Slope, (position.y / ScreenH - 0.5f) * 2f * Slope, 1f));
 			return new Ray(origin, transform.rotation * Vector3.forward);
 		}
 	}

@@ -13,7 +13,9 @@
 //   Scenes                     build scene names; the index is Application.loadedLevel.
 //   FillPrefabReferences(s)    blank objects for a script's serialized engine and widget references.
 //   PlaceholderScriptAdded     called when GetComponent adds a script to a blank placeholder.
+//   PlaceholderScriptAdding    called before that (before Awake), for the children the prefab holds.
 //   ResourceFolders            Resources folders of the build whose assets are of one type (blank ones of it).
+//   ResourceScripts            Resources prefabs of the build and the script each holds (its blank has it).
 //   PrefabSavedInactive        which scripts' objects a prefab saves inactive (a blank placeholder that gets
 //                              such a script through GetComponent starts inactive, as the prefab held it).
 // Settings:
@@ -95,8 +97,14 @@ namespace UnityEngine
 		// the player build's Resources folders that hold assets of one type other than GameObject
 		public static readonly Dictionary<string, Type> ResourceFolders = new Dictionary<string, Type>();
 
+		// the player build's Resources prefabs that hold a script the code never asks for by GetComponent
+		public static readonly Dictionary<string, Type> ResourceScripts = new Dictionary<string, Type>();
+
 		// called when GetComponent adds a script to a blank placeholder, as the prefab would have held it
 		public static Action<MonoBehaviour> PlaceholderScriptAdded;
+
+		// called before GetComponent adds a script to a blank placeholder (before its Awake): the children its prefab holds
+		public static Action<GameObject, Type> PlaceholderScriptAdding;
 
 		// which scripts' objects a prefab holds inactive until the game shows them (blank placeholders follow it)
 		public static Func<Type, bool> PrefabSavedInactive;

@@ -116,6 +116,8 @@ namespace UnityEngine
 				bool blank = m_Components.Count == 1;
 				if (blank && !m_TurnedOn && transform.parent != null && EngineHost.PrefabSavedInactive != null && EngineHost.PrefabSavedInactive(type))
 					SetActive(false);
+				if (blank && EngineHost.PlaceholderScriptAdding != null)
+					EngineHost.PlaceholderScriptAdding(this, type);
 				c = AddComponent(type);
 				if (blank && c is MonoBehaviour && EngineHost.PlaceholderScriptAdded != null)
 					EngineHost.PlaceholderScriptAdded((MonoBehaviour)c);

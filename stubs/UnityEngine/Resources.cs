@@ -42,6 +42,8 @@ namespace UnityEngine
 				o.name = name;
 			}
 			else o = Engine.CreateBlank(systemTypeInstance, name);
+			Type script;
+			if (o is GameObject && EngineHost.ResourceScripts.TryGetValue(path, out script)) ((GameObject)o).GetComponent(script);
 			if (o != null) s_Loaded[key] = o;
 			return o;
 		}

@@ -249,4 +249,157 @@ public class JobsCTests : IDisposable
 		p.Run("click " + tip + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101 && PlayerSession.Label(Hud + "/Label_Name") == p.Account);
 	}
+
+	// C2: a finger held on the joystick's right (its ring sits at the screen's bottom-left corner) for a second walks
+	// the player east (MSGC2S_C2LOGIC_SHAPEMOVE); let go, he stops (_STOP) and the area map shows where
+	[Fact]
+	public void C2_MoveWithJoystick()
+	{
+		p.EnterWorld();
+		p.Until(() => GameHost.Find(Bandit) != null);
+		Vector3 start = Me.GetPosition();
+		p.Run("tap 100 0 1");
+		p.Until(() => Me.GetPosition().x > start.x + 3f);
+		Assert.Equal(start.z, Me.GetPosition().z, 1);
+		p.Run("wait 0.2");
+		float x = Me.GetPosition().x;
+		p.Run("wait 0.5");
+		Assert.Equal(x, Me.GetPosition().x, 1);
+		Assert.NotEqual("X:5 Y:5", OpenMapPos());
+	}
+
+	// C3: a tap on the ground on the way to the bandit walks the player there (MSGC2S_MOVESTEP); near enough, a
+	// tap on the bandit selects it: its head shows at the top
+	[Fact]
+	public void C3_TapToWalkAndTapToSelect()
+	{
+		p.EnterWorld();
+		p.Until(() => GameHost.Find(Bandit) != null && Camera.main != null);
+		Vector3 start = Me.GetPosition();
+		TapAt(new Vector3(start.x + 7f, 0f, start.z + 5f));
+		p.Until(() => !Me.bAutoMove && Me.GetPosition().x > start.x + 6f && Me.GetPosition().z > start.z + 4f);
+		TapAt(GameHost.Find(Bandit).transform.position + Vector3.up);
+		p.Until(() => PlayerSession.Label(Target) == "Bandit");
+		Assert.False(Me.bAutoMove);
+	}
+
+
+	// a GM line in the chat ("//as NAME ...": the server plays that role); the reply names the role, or the level
+	void Gm(string line)
+	{
+		p.Gm(line, () => PlayerSession.LastChatLine().Contains(line.StartsWith("addexp") ? "level" : line.Split(' ')[1]));
+	}
+
+	void TapAt(Vector3 world)
+	{
+		TapAt(p, world);
+	}
+
+	static void TapAt(PlayerSession p, Vector3 world)
+	{
+		p.Until(() => Camera.main != null && Camera.main.transform.position.y > Me.GetPosition().y + 5f);	// following the player
+		Vector3 at = Camera.main.WorldToScreenPoint(world);
+		p.Run("tap " + at.x + " " + at.y);
+	}
+
+	// the server plays the other role (a GM line): it shows up once the player walks into the next cell; he walks
+	// up to it and a tap selects it
+	void SelectOther(string other)
+	{
+		Gm("as " + other + " say hello");
+		TapAt(new Vector3(Me.GetPosition().x + 7f, 0f, Me.GetPosition().z + 5f));
+		Player them = null;
+		p.Until(() => (them = UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Find(x => !x.IsMain && x.DisName == other)) != null && !Me.bAutoMove);
+		Vector3 before = new Vector3(them.transform.position.x, 0f, them.transform.position.z - 3f);
+		TapAt(before);	// just south of it, close enough to select it
+		p.Until(() => !Me.bAutoMove && Vector3.Distance(Me.GetPosition(), new Vector3(before.x, Me.GetPosition().y, before.z)) < 1f);
+		TapAt(them.transform.position + Vector3.up);
+		p.Until(() => PlayerSession.Label(Target) == other);
+	}
+
+	// C7: another role in the world (played by the server) shows up once the player walks into the next cell;
+	// a tap selects it, its head opens the menu, and "add friend" (MSGC2S_NRELATION_ADD) makes it a friend
+	[Fact]
+	public void C7_OtherPlayerMenuAddsFriend()
+	{
+		string other = PlayerSession.OtherRole();
+		p.EnterWorld();
+		p.Until(() => GameHost.Find(Bandit) != null && Camera.main != null);
+		SelectOther(other);
+		p.Run("click " + Ui + "/Anchor(Top)/NpcHeadUI/Head");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Top)/Player_ChoiseMenu") != null);
+		p.Run("click " + Ui + "/Anchor(Top)/Player_ChoiseMenu/Btn_AddFrend");
+		p.Until(() => UnitySingleton<DataManager>.Instance.FriendList.Exists(f => f.szName == other));
+		Assert.Null(GameHost.Find(Ui + "/Anchor(Top)/Player_ChoiseMenu"));
+	}
+
+	const string PkButton = Ui + "/Anchor(TopLeft)/Btn_ShowChoseModel";
+
+	// at level 10 (EXP by a GM line) the village elder offers the Trial of Arms (quest 31 of group 3); accepted, the
+	// new function "PK mode" flies in and its button stands on the HUD; it opens the mode chooser, where "Slaughter"
+	// is taken (MSGC2S_PKDATA_SETPKSTATE)
+	void ChooseSlaughter()
+	{
+		const string talk = Ui + "/Anchor(Left)/UI_07TaskNPC", fn = Ui + "/Anchor(Center)/UINewFunction/BtnAction";
+		Gm("addexp 10000");
+		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.NPC_ELDER);	// the tap on the elder, as the H tests do it
+		p.Until(() => PlayerSession.Label(talk + "/First/Select_1/Label") == "Trial of Arms");
+		p.Run("click " + talk + "/First/Select_1");
+		p.Until(() => GameHost.Find(talk + "/Second/Btn_Accept") != null);
+		p.Run("click " + talk + "/Second/Btn_Accept");
+		p.Until(() => PlayerSession.Label(fn + "/Label") == "PK mode is open");
+		p.Run("click " + fn);
+		p.Until(() => PlayerSession.Label(PkButton + "/Label") == "[ffffff]Peace[-]");
+		p.Run("click " + PkButton);
+		p.Until(() => GameHost.Find(Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)/Btn_Choise2") != null);
+		p.Run("click " + Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)/Btn_Choise2");
+	}
+
+	// C13: the PK mode button appears with the Trial of Arms; the chosen "Slaughter" comes back from the server as
+	// the player's mode, shown on the button in red
+	[Fact]
+	public void C13_ChoosePkMode()
+	{
+		p.EnterWorld();
+		Assert.Null(GameHost.Find(PkButton));
+		ChooseSlaughter();
+		p.Until(() => PlayerSession.Label(PkButton + "/Label") == "[ff0000]Slaughter[-]");
+		Assert.Equal(3, Me.bAttackModel);
+		Assert.Null(GameHost.Find(Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)"));
+	}
+
+	// N13: in Slaughter mode the player selects another role (as in C7) and strikes it with his first skill: its HP
+	// drops, and he is a temporary killer: his head portrait flashes until the server's red-name time runs out
+	[Fact]
+	public void N13_StrikingAPlayerTurnsRed()
+	{
+		string other = PlayerSession.OtherRole(30000);	// level 17: past the new players' protection (level 15)
+		EnterWithSword();
+		p.Until(() => Camera.main != null);
+		ChooseSlaughter();
+		p.Until(() => Me.bAttackModel == 3);
+		SelectOther(other);
+		Assert.False(Me.bAttackState);
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => Me.bAttackState && TargetHp() < 1f, 60);
+		Assert.True(GameHost.Find(Hud + "/Icon_Prof").GetComponent<TweenColor>().enabled);
+		p.Until(() => !Me.bAttackState && !GameHost.Find(Hud + "/Icon_Prof").GetComponent<TweenColor>().enabled, 30);
+	}
+
+	// N13 refusal: a role of level 15 or below is under the new players' protection: the strike is refused with a
+	// tip, nothing is sent, and the player stays clean
+	[Fact]
+	public void N13_NewPlayersAreProtected()
+	{
+		string other = PlayerSession.OtherRole();
+		EnterWithSword();
+		p.Until(() => Camera.main != null);
+		ChooseSlaughter();
+		p.Until(() => Me.bAttackModel == 3);
+		SelectOther(other);
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Tip) == "You cannot attack this player");
+		Assert.False(Me.bAttackState);
+		Assert.Equal(1f, TargetHp());
+	}
 }

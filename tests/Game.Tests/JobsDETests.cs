@@ -466,4 +466,147 @@ public class JobsDETests : IDisposable
 		p.Run("click " + Fashion + "/Btn_Buy");
 		Wait("refused", () => p.Show("UIRoot").Contains("Not enough gems"));
 	}
+
+	const string ChatMenu = Ui + "/Anchor(Center)/UI_ChatMenu";
+
+	// a GM line in the chat (I5's console); waits for its result in the chat
+	void Gm(string line, string reply)
+	{
+		p.Gm(line, () => PlayerSession.LastChatLine().EndsWith(reply));
+	}
+
+	static uint MapId
+	{
+		get { return UnitySingleton<SceneManager>.Instance.CurMapID; }
+	}
+
+	// C16: at level 15 (EXP by a GM line) the home-city button stands on the HUD of the second map (reached by the
+	// world map's gem teleport, gems by a GM line); it asks first, then takes the player back to the start map
+	[Fact]
+	public void C16_ReturnToHomeCity()
+	{
+		const string Home = Ui + "/Anchor(TopRight)/Function/Btn_ReturnCity";
+		p.EnterWorld();
+		Gm("addexp 30000", "level 17, exp 30100");
+		Gm("addgem 5", "gems 5");
+		Assert.Null(GameHost.Find(Home));
+		p.Run("click " + Ui + "/Anchor(TopRight)/MapUI");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMap/CurMap/Label_Pos") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_World");
+		p.Until(() => GameHost.Find(WorldMap) != null);
+		p.Run("click " + WorldMap + "/mapPanel/map102");
+		Wait("map102", () => PlayerSession.Label(WorldMap + "/minmap/MapNameLabel") == "Yellow Turban Plains");
+		p.Run("click " + WorldMap + "/minmap/Btn_CostTransmit");
+		Wait("teleport", () => p.Show("UIRoot").Contains("Teleport there for 5 gems?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("there", () => MapId == 102 && GameHost.Find(Home) != null);
+		p.Run("click " + Home);
+		Wait("ask", () => p.Show("UIRoot").Contains("Return to the home city?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("home", () => MapId == 101 && PlayerSession.Label(Hud + "/Label_Name") == p.Account);
+	}
+
+	// signs in again with the same role: its data and the map come anew
+	void EnterAgain()
+	{
+		EngineHost.Reset();
+		p.SignInAndEnterServer(p.Account, p.Account);
+		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
+		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == p.Account);
+	}
+
+	// D10: a role without a camp that enters the world at level 20 (EXP by a GM line) is asked to choose one;
+	// the left banner joins camp 2, which the role keeps when it signs in again
+	[Fact]
+	public void D10_ChooseCamp()
+	{
+		const string Camp = Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)";
+		p.EnterWorld();
+		Gm("addexp 40000", "level 20, exp 40100");
+		Assert.Null(GameHost.Find(Camp));
+		EnterAgain();
+		Wait("ask", () => GameHost.Find(Camp) != null);
+		p.Run("click " + Camp + "/Camp_01");
+		Wait("chosen", () => GameHost.Find(Camp) == null && UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 2);
+		EnterAgain();
+		Assert.Equal(2, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp);
+	}
+
+	// C22, C18, C21 and C20: reaching level 37 (EXP by a GM line) the guide announces the new function, whose icon
+	// flies to the HUD when tapped; the HUD of the next sign-in has the time-space key button, which refuses without a
+	// key; with one (a GM line) the server asks first in a script box; confirmed, the key opens the rift (map 600),
+	// whose countdown shows below, and the button says the player is in it already
+	[Fact]
+	public void C22_C18_C21_C20_TimeSpaceKeyOpensTheRift()
+	{
+		const string Key = Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_SpaceKey";
+		const string NewFunction = Ui + "/Anchor(Center)/UINewFunction/BtnAction";
+		p.EnterWorld();
+		p.Gm("addexp 137000");
+		Wait("new function", () => PlayerSession.Label(NewFunction + "/Label") == "New: the Time-Space Key opens the Time-Space Rift");
+		p.Run("click " + NewFunction);
+		Wait("flown", () => GameHost.Find(NewFunction) == null && !UnitySingleton<UIManager>.Instance.IsShowGuide);
+		EnterAgain();
+		Wait("button", () => GameHost.Find(Key) != null);
+		p.Run("click " + Key);
+		Wait("nokey", () => p.Show("UIRoot").Contains("You have no Time-Space Key"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_Close");
+		Gm("give 33时空之匙 1", "given 1 33时空之匙");
+		p.Run("click " + Key);
+		Wait("ask", () => p.Show("UIRoot").Contains("Enter the Time-Space Rift with a Time-Space Key?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("rift", () => MapId == 600 && (PlayerSession.Label(Ui + "/Anchor(Bottom)/CutDownLabel") ?? "").StartsWith("The rift closes in "));
+		Assert.Null(UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetGoods("33时空之匙"));
+		p.Run("click " + Key);
+		Wait("inside", () => p.Show("UIRoot").Contains("You are already in the Time-Space Rift"));
+	}
+
+	// C1: the opening cut-scene (a GM line plays it again): the movie screen tells the story and offers a skip button;
+	// skipping ends the movie, and the HUD is back
+	[Fact]
+	public void C1_OpeningCutSceneSkipped()
+	{
+		const string Lab = Ui + "/Anchor(Center)/MovieStart/labs/lab";
+		p.EnterWorld();
+		Gm("movie", "opening cut-scene");
+		Wait("movie", () => PlayerSession.Label(Lab) == "In the last years of the Han, the Yellow Turbans rose across the land..." && GameHost.Find(Ui + "/EndMovie") != null);
+		Assert.True(UnitySingleton<GameApp>.Instance.NeedPlayMovie);
+		p.Run("click " + Ui + "/EndMovie");
+		Wait("skipped", () => !UnitySingleton<GameApp>.Instance.NeedPlayMovie && GameHost.Find(Ui + "/Anchor(Center)/MovieStart") == null && GameHost.Find(Ui + "/EndMovie") == null);
+		Assert.Equal(p.Account, PlayerSession.Label(Hud + "/Label_Name"));
+	}
+
+	// D9: in the world-tree war (joined from the activity calendar as N11 does, with the camp chosen at level 20) the
+	// camp morale stands on the HUD; tapping it opens its help, which closes again
+	[Fact]
+	public void D9_MoraleInTheWorldTree()
+	{
+		const string Camp = Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)", Calendar = Ui + "/Anchor(Center)/UINewActive";
+		const string Morale = Ui + "/Anchor(Right)/UIMorale", Help = Ui + "/Anchor(Center)/UIMoraleHelp";
+		p.EnterWorld();
+		Gm("addexp 40000", "level 20, exp 40100");
+		EnterAgain();
+		Wait("ask", () => GameHost.Find(Camp) != null);
+		p.Run("click " + Camp + "/Camp_02");
+		Wait("chosen", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 1);
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		string row = null;
+		Wait("calendar", () =>
+		{
+			for (int i = 0; i < 10 && row == null; i++)
+				if (PlayerSession.Label(Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == "世界之树")
+					row = Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
+			return row != null;
+		});
+		p.Run("click " + row);
+		p.Run("click " + Calendar + "/JoinActiveCheck");
+		Wait("invited", () => GameHost.Find(Ui + "/Anchor(Center)/UIWorldWarActive(Clone)") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIWorldWarActive(Clone)/Btn_Join");
+		Wait("tree", () => UnitySingleton<SceneManager>.Instance.CurSceneType == SCENETYPE.ROOM_USAGE_WORLDTREE && PlayerSession.Label(Morale + "/labMorale") == "[1eff00]0/100[-]");
+		Assert.Equal("Camp morale: your camp's bonus in the world-tree war", PlayerSession.Label(Morale + "/lab"));
+		p.Run("click " + Morale);
+		Wait("help", () => GameHost.Find(Help) != null);
+		p.Run("click " + Help + "/Btn_closeMorale");
+		Wait("closed", () => GameHost.Find(Help) == null);
+	}
 }

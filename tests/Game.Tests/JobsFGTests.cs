@@ -62,10 +62,7 @@ public class JobsFGTests : IDisposable
 		const string Learn = Ui + "/Anchor(Right)/UILearnSkill";
 		p.EnterWorld();
 		p.Until(() => UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001) != null);
-		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_ChatMenu/Input") != null);
-		p.Run("input " + Ui + "/Anchor(Center)/UI_ChatMenu/Input //addexp 800");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_ChatMenu/Btn_SendMess");
+		p.Gm("addexp 800");
 		p.Until(() => PlayerSession.Label(Learn + "/Label_Name") == "New skill: Whirlwind" && GameHost.Find(Learn).activeInHierarchy);
 		Assert.Equal("3", PlayerSession.Label(PlayerSession.Hud + "/Label_Lv"));
 		Assert.NotNull(UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1002));
@@ -144,12 +141,7 @@ public class JobsFGTests : IDisposable
 	public void F1_StrengthenEquipment()
 	{
 		p.EnterWorld();
-		OpenMainMenu();
-		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
-		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().PlayerEquipment.Count > 0);
-		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
-		p.Until(() => GameHost.Find(Streng + "/Buttons/Btn_Start") != null);
+		OpenForge();
 		// the forge's bag lists the worn gear; the sword's tooltip puts it into the window
 		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
 		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
@@ -170,8 +162,8 @@ public class JobsFGTests : IDisposable
 
 	const string Forge = Menu + "/UI_05EquipForge";
 
-	// (in the world) the sword worn, the forge open on the tab named; the forge's bag lists the worn gear
-	void OpenForgeTab(string tab)
+	// (in the world) the sword worn, the forge open on its first tab; the forge's bag lists the worn gear
+	void OpenForge()
 	{
 		OpenMainMenu();
 		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
@@ -179,6 +171,12 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.PlayerEquipment.Count > 0);
 		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
 		p.Until(() => GameHost.Find(Streng + "/Buttons/Btn_Start") != null);
+	}
+
+	// the forge open on the tab named
+	void OpenForgeTab(string tab)
+	{
+		OpenForge();
 		p.Run("click " + Forge + "/CheckBox_EquipForge/" + tab);
 	}
 
@@ -352,12 +350,7 @@ public class JobsFGTests : IDisposable
 	{
 		const string chat = Ui + "/Anchor(Center)/UI_ChatMenu";
 		p.EnterWorld();
-		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => GameHost.Find(chat + "/Input") != null);
-		p.Run("input " + chat + "/Input //addgem 20");
-		p.Run("click " + chat + "/Btn_SendMess");
-		p.Until(() => Me.pGem == 20);
-		p.Run("click " + chat + "/Btn_Close");
+		p.Gm("addgem 20", () => Me.pGem == 20);
 		OpenRefineOnIronSword();
 		Assert.NotNull(GameHost.Find(Refine + "/BtnAddStart"));
 		Assert.NotNull(GameHost.Find(Refine + "/Startgroup/ start0/Foreground"));

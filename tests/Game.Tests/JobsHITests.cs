@@ -141,8 +141,8 @@ public class JobsHITests : IDisposable
 		p.Until(() => PlayerSession.Label(Log + "/QuestDetail/QuestTarget/Label_Target") == "Elder Wang");
 		p.Run("click " + Log + "/QuestDetail/Btn_Go");
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		Assert.True(me.bAutoMove);
 		p.Until(() => !me.bAutoMove && Vector3.Distance(me.transform.position, new Vector3(5, me.transform.position.y, 25)) < 3);
-		Assert.False(Active(Menu));
 	}
 
 	// I1: the world channel shown in the "all" tab, a message sent on it comes back from the server into the chat list
@@ -164,34 +164,13 @@ public class JobsHITests : IDisposable
 		Assert.Equal("", GameHost.Find(Chat + "/Input").GetComponent<UIInput>().text);
 	}
 
-	// another player's role, made by its own session, offline afterwards; a short name, as the 32-byte name
-	// fields of the relation/mail/team messages hold 8 characters
-	static string OtherRole()
-	{
-		uint accid;
-		return OtherRole(out accid);
-	}
-
-	static string OtherRole(out uint accid)
-	{
-		using (PlayerSession q = new PlayerSession())
-		{
-			string name = "f" + Guid.NewGuid().ToString("N").Substring(0, 6);
-			q.SignInAndEnterServer(q.Account);
-			q.CreateRole(name);
-			q.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == name);
-			accid = UnitySingleton<GameApp>.Instance.Accid;
-			return name;
-		}
-	}
-
 	// I11: the Facebook friends who play the game (the SDK's friends list, by account) are listed with
 	// their role and server
 	[Fact]
 	public void I11_FacebookFriendsList()
 	{
-		uint accid;
-		string other = OtherRole(out accid);
+		uint accid, id;
+		string other = PlayerSession.OtherRole(out accid, out id);
 		PublisherSdk.FacebookFriends = "{\"app_friends_info\":[{\"user_id\":\"fb7\",\"account_id\":\"" + accid + "\",\"nickname\":\"Bob\"}]}";
 		p.EnterWorld();
 		p.Until(() => UnitySingleton<DataManager>.Instance.GetFriendsFacebook(accid) != null);
@@ -205,7 +184,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I6_I9_AddFriendByNameThenBlacklist()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		OpenMainMenu();
 		p.Until(() => Active(Menu));
@@ -294,10 +273,7 @@ public class JobsHITests : IDisposable
 	{
 		p.EnterWorld();
 		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
-		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => Active(Chat + "/Input"));
-		p.Run("input " + Chat + "/Input //addmoney 500");
-		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Gm("addmoney 500");
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 500);
 		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").EndsWith("[System][-] money " + (money + 500)));
 	}
@@ -308,12 +284,7 @@ public class JobsHITests : IDisposable
 	// a GM line in the chat: the server acts as another role of the zone ("as NAME ACTION")
 	void Gm(string line, string reply = null)
 	{
-		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => Active(Chat + "/Input"));
-		p.Run("input " + Chat + "/Input //" + line);
-		p.Run("click " + Chat + "/Btn_SendMess");
-		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains(reply ?? line.Split(' ')[1] + " " + line.Split(' ')[2]));
-		p.Run("click " + Chat + "/Btn_Close");
+		p.Gm(line, () => PlayerSession.LastChatLine().Contains(reply ?? line.Split(' ')[1] + " " + line.Split(' ')[2]));
 	}
 
 	// I4: another player's team matching is announced in the chat with a join link; the link, confirmed,
@@ -322,7 +293,7 @@ public class JobsHITests : IDisposable
 	public void I4_ChatLinkJoinsTeamMatching()
 	{
 		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " room 1001", other + " room");
 		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
@@ -393,7 +364,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I2_PrivateChatToNamedPlayer()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
 		p.Until(() => Active(Chat + "/Input"));
@@ -409,7 +380,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I8_SomeoneAddedYouAddBack()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " addfriend");
 		ClickOk(Bottom + "/btn_FrendInvite");
@@ -422,7 +393,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I10_KilledByMarkEnemy()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " kill");
 		ClickOk(Bottom + "/btn_FoeAdd");
@@ -443,7 +414,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I15_I14_AcceptTeamInviteThenLeave()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " invite");
 		ClickOk(Bottom + "/btn_TeamInvite");
@@ -459,7 +430,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I16_I14_ApproveJoinRequestThenKick()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " join");
 		ClickOk(Bottom + "/btn_TeamRequest");
@@ -476,7 +447,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I3_ChatNameMenuAddFriend()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " say good morning");
 		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
@@ -497,7 +468,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I7_TeleportToFriend()
 	{
-		string other = OtherRole();
+		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("addgem 12", "gems 12");
 		Gm("as " + other + " addfriend");

@@ -16,9 +16,11 @@ public class JobsJKTests : IDisposable
 	const string Tip = "UIRoot/Camera/MessageTip(Clone)";
 
 	readonly PlayerSession p = new PlayerSession();
+	string server = PlayerSession.Server;	//the zone the roles of a test play in
 
 	public void Dispose()
 	{
+		SrvWorld.ClockShiftMs = 0;	//a union war test that stopped half-way leaves the server's clock at the war
 		p.Dispose();
 	}
 
@@ -112,7 +114,7 @@ public class JobsJKTests : IDisposable
 	void ReEnter(string account, string role)
 	{
 		EngineHost.Reset();
-		p.SignInAndEnterServer(account, role);
+		p.SignInAndEnterServer(account, role, server);
 		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
 		p.Until(() => Label(Hud + "/Label_Name") == role);
 	}
@@ -211,7 +213,7 @@ public class JobsJKTests : IDisposable
 	{
 		string leader = p.Account, other = "b" + leader.Substring(1, 7);
 		EngineHost.Reset();
-		p.SignInAndEnterServer(leader + "b");
+		p.SignInAndEnterServer(leader + "b", null, server);
 		p.CreateRole(other);
 		p.Until(() => Label(Hud + "/Label_Name") == other);
 		ReEnter(leader, leader);
@@ -350,5 +352,161 @@ public class JobsJKTests : IDisposable
 		p.Until(() => Active(war) && Active(war + "/CityJobs/UISanto/NoInfo"));
 		Assert.False(Active(war + "/CityJobs/UISanto/Info"));
 		Assert.Equal("", Label(war + "/CityInfo/Label_winName"));
+	}
+
+	// the union wars of these tests are fought in a zone of their own (K1 sees a city without a king)
+	const string WarServer = "2区 长安";
+	const string War = Ui + "/Anchor(Center)/UITradeWar(Clone)";
+	const string WarInfo = Ui + "/Anchor(Left)/UITradeWarInfo/Frame";
+	const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+
+	// a new account with a new warrior in the world of the war zone
+	void EnterWarZone()
+	{
+		server = WarServer;
+		p.SignInAndEnterServer(p.Account, null, server);
+		p.CreateRole(p.Account);
+		p.Until(() => Label(Hud + "/Label_Name") == p.Account);
+	}
+
+	// a GM line in the chat (I5's console); waits for its result in the chat (none: for the war's end, back from the war map)
+	void Gm(string line, string reply)
+	{
+		p.Gm(line, () => reply == null ? !InWar : PlayerSession.LastChatLine().EndsWith(reply));
+	}
+
+	// the activity calendar's union war row opens the union war window
+	void OpenWar()
+	{
+		string cal = Ui + "/Anchor(Center)/UINewActive";
+		//back from the war map the HUD's button list slides in first and takes no click until it is in
+		for (int i = 0; i < 10 && RowWith(cal + "/TwoPanel/Grid", "NameLabel", "Union war") == null; i++)
+		{
+			p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Active1");
+			p.Host.WaitUntil(() => RowWith(cal + "/TwoPanel/Grid", "NameLabel", "Union war") != null, 2);
+		}
+		p.Until(() => RowWith(cal + "/TwoPanel/Grid", "NameLabel", "Union war") != null);
+		p.Run("click " + RowWith(cal + "/TwoPanel/Grid", "NameLabel", "Union war"));
+		p.Run("click " + cal + "/JoinActiveCheck");
+		p.Until(() => Active(War));
+	}
+
+	static bool InWar
+	{
+		get { return UnitySingleton<SceneManager>.Instance.CurSceneType == SCENETYPE.ROOM_USAGE_TRADEWAR; }
+	}
+
+	// the server's clock is set to the union war; the union's member joins it from the war window and holds the city
+	void JoinWar(string union)
+	{
+		Gm("tradewar", "union war open");
+		OpenWar();
+		p.Until(() => GameHost.Find(War + "/Btn/Btn_JoinWar/bg").GetComponent<UISlicedSprite>().spriteName == "Btn_02");
+		p.Run("click " + War + "/Btn/Btn_JoinWar");
+		p.Until(() => InWar && Label(WarInfo + "/Label6") == union);
+	}
+
+	// the union fights the war alone; at its end its leader is the city's king
+	void WinWar(string union)
+	{
+		JoinWar(union);
+		Gm("tradewar end", null);
+		p.Until(() => !InWar);
+		OpenWar();
+		p.Until(() => Label(War + "/CityJobs/UISanto/Info/Lab_Name") == p.Account);
+	}
+
+	// K2: at the war's time (the weekly time of the activity table) the join button of the war window is lit;
+	// a union member joins: the war map shows the union holding the city and the war's remaining time; when the
+	// war ends the player is back on the map it came from and the war window names the union's leader king
+	[Fact]
+	public void K2_JoinTheUnionWar()
+	{
+		EnterWarZone();
+		string union = UnionName();
+		CreateUnion(union);
+		uint map = UnitySingleton<SceneManager>.Instance.CurMapID;
+		JoinWar(union);
+		Assert.Equal((uint)SrvGate.TRADEWAR_MAP, UnitySingleton<SceneManager>.Instance.CurMapID);
+		p.Until(() => System.Text.RegularExpressions.Regex.IsMatch(Label(WarInfo + "/Label7") ?? "", "^(29|30):[0-5][0-9]$"));
+		Gm("tradewar end", null);
+		p.Until(() => !InWar && UnitySingleton<SceneManager>.Instance.CurMapID == map);
+		OpenWar();
+		p.Until(() => Label(War + "/CityJobs/UISanto/Info/Lab_Name") == p.Account);
+		Assert.Equal(union, Label(War + "/CityInfo/Label_winName"));
+		Assert.Equal("1", Label(War + "/CityInfo/Label_winNum"));
+	}
+
+	// K2 refused: a role without a union is told to join one first, and stays where it is
+	[Fact]
+	public void K2_WithoutAUnionTheWarIsRefused()
+	{
+		EnterWarZone();
+		Gm("tradewar", "union war open");
+		OpenWar();
+		p.Until(() => GameHost.Find(War + "/Btn/Btn_JoinWar/bg").GetComponent<UISlicedSprite>().spriteName == "Btn_02");
+		p.Run("click " + War + "/Btn/Btn_JoinWar");
+		p.Until(() => Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Join a union before the union war");
+		Assert.False(InWar);
+	}
+
+	// K3: the king collects the war reward (the war window's reward goods) once, and may not worship himself;
+	// another role worships the king once a day and gets silver for it
+	[Fact]
+	public void K3_CollectTheRewardAndWorshipTheKing()
+	{
+		EnterWarZone();
+		string king = p.Account, union = UnionName();
+		CreateUnion(union);
+		WinWar(union);
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Run("click " + War + "/Btn/Btn_GetReward");
+		p.Until(() => me.GetGoodsNumbers("gem_ruby_1") == 1 && me.GetGoodsNumbers("gem_sapphire_1") == 1);
+		p.Run("click " + War + "/Btn/Btn_GetReward");
+		p.Until(() => Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "You have collected the war reward");
+		Assert.Equal(1, me.GetGoodsNumbers("gem_ruby_1"));
+		p.Run("click " + War + "/Btn/Btn_Worship");
+		p.Until(() => Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "The king cannot worship himself");
+
+		EngineHost.Reset();
+		p.SignInAndEnterServer(king + "b", null, server);
+		p.CreateRole("b" + king.Substring(1, 7));
+		p.Until(() => Label(Hud + "/Label_Name") == "b" + king.Substring(1, 7));
+		OpenWar();
+		p.Until(() => Label(War + "/CityJobs/UISanto/Info/Lab_Name") == king && Label(War + "/CityJobs/UISanto/Info/Lab_Num") == "Worshipped: 0");
+		p.Run("click " + War + "/Btn/Btn_Worship");
+		p.Until(() => Label(War + "/CityJobs/UISanto/Info/Lab_Num") == "Worshipped: 1");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == 1000 + SrvGate.WORSHIP_MONEY);
+		//the window takes one worship click a second
+		for (int i = 0; i < 5 && Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") != "You have worshipped the king today"; i++)
+		{
+			p.Run("click " + War + "/Btn/Btn_Worship");
+			p.Host.WaitUntil(() => Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "You have worshipped the king today", 2);
+		}
+		p.Until(() => Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "You have worshipped the king today");
+		Assert.Equal("Worshipped: 1", Label(War + "/CityJobs/UISanto/Info/Lab_Num"));
+	}
+
+	// K4: the king taps a vacant officer seat, sees his union's members and appoints one after confirming: the seat names him
+	[Fact]
+	public void K4_KingAppointsACityOfficer()
+	{
+		EnterWarZone();
+		string leader = p.Account, union = UnionName(), other = OtherRole();
+		CreateUnion(union);
+		InviteAndAccept(other, union);
+		ReEnter(leader, leader);
+		WinWar(union);
+		Assert.True(Active(War + "/CityJobs/UISecondSanto/NoInfo"));
+		p.Run("click " + War + "/CityJobs/UISecondSanto");
+		string grid = War + "/UITradeList/Panel/Grid";
+		p.Until(() => RowWith(grid, "Lab_Name", other) != null);
+		Assert.NotNull(RowWith(grid, "Lab_Job", "King"));
+		Assert.Equal("Member", Label(RowWith(grid, "Lab_Name", other) + "/Lab_Job"));
+		p.Run("click " + RowWith(grid, "Lab_Name", other) + "/Btn_2");
+		p.Until(() => Active(Tip + "/btn_OK"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => Label(War + "/CityJobs/UISecondSanto/Info/Lab_Name") == other && Active(War + "/CityJobs/UISecondSanto/Info"));
+		Assert.False(Active(War + "/UITradeList"));
 	}
 }

@@ -17,6 +17,7 @@ public class JobsLMTests : IDisposable
 	public void Dispose()
 	{
 		PublisherSdk.Paid = false;
+		SrvWorld.ClockShiftMs = 0;	//a test that passed the server's online time puts the clock back
 		p.Dispose();
 	}
 
@@ -72,18 +73,6 @@ public class JobsLMTests : IDisposable
 		p.Run("click " + BtnList + "/Btn_FirstChargeReward");
 		p.Until(() => Active(Center + "/UIFirstCharge"));
 		Assert.Equal("Recharge", PlayerSession.Label(Center + "/UIFirstCharge/Btn_Buy/_Lab"));
-	}
-
-	// L1: with the test's own paid answer the SDK reports success; gems still come only from the server
-	[Fact]
-	public void L1_PaidPurchaseIsReportedWithoutClientSideGrant()
-	{
-		p.EnterWorld();
-		PublisherSdk.Paid = true;
-		OpenRechargeAndBuy();
-		PublisherSdk.Paid = false;
-		Assert.DoesNotContain("Recharge error", p.Show("UIRoot"));
-		Assert.Equal("0", PlayerSession.Label(Gems));
 	}
 
 	// L3: at world entry the game asks the store for its price list; the recharge window shows each pack's store price
@@ -229,8 +218,12 @@ public class JobsLMTests : IDisposable
 		Assert.Equal("0 / 1", PlayerSession.Label(row + "Item_Active1001/CompletLabel"));
 		Assert.Equal("Go", PlayerSession.Label(row + "Item_Active1001/btn_Get/Label"));
 		SignToday();
-		p.Run("click " + Ex + "/CheckBox/btn_Active");
-		p.Until(() => Active(row + "0Item_Active1001"));
+		p.Until(() =>
+		{
+			p.Run("click " + Ex + "/CheckBox/btn_Sign");
+			p.Run("click " + Ex + "/CheckBox/btn_Active");
+			return Active(row + "0Item_Active1001");
+		});
 		Assert.Equal("1 / 1", PlayerSession.Label(row + "0Item_Active1001/CompletLabel"));
 		Assert.Equal("Claim", PlayerSession.Label(row + "0Item_Active1001/btn_Get/Label"));
 		p.Run("click " + row + "0Item_Active1001/btn_Get");
@@ -280,5 +273,105 @@ public class JobsLMTests : IDisposable
 		p.Until(() => { p.Run("click " + BtnList + "/Btn_Function"); return Active(fn + "/Btn_Coupon"); });
 		p.Run("click " + fn + "/Btn_Coupon");
 		Assert.Matches("^gameCoupon@[0-9]+$", PublisherSdk.Opened);
+	}
+
+	// L6: after a paid recharge (the test's own paid answer) the server credits the gems and counts the recharge;
+	// the first-recharge offer then turns to "claim": its reward comes once, and the offer leaves the top-right bar
+	[Fact]
+	public void L6_FirstRechargeRewardAfterPaidPurchase()
+	{
+		p.EnterWorld();
+		PublisherSdk.Paid = true;
+		OpenRechargeAndBuy();
+		PublisherSdk.Paid = false;
+		p.Until(() => PlayerSession.Label(Gems) == "150");
+		p.Run("click " + BtnList + "/Btn_FirstChargeReward");
+		p.Until(() => PlayerSession.Label(Center + "/UIFirstCharge/Btn_Buy/_Lab") == "Claim reward");
+		p.Run("click " + Center + "/UIFirstCharge/Btn_Buy");
+		p.Until(() => !Active(BtnList + "/Btn_FirstChargeReward") && !Active(Center + "/UIFirstCharge"));
+		Assert.Equal(1, PlayerManager.Instance.GetMainPlayer().GetIntData("GetFirstRechargeReward"));
+	}
+
+	// L7: a player who has recharged before and not yet this month gets the monthly first-recharge offer when the
+	// server's clock enters a new month; its button leads to the recharge window, and the month's first recharge
+	// brings the offer's bonus gems
+	[Fact]
+	public void L7_MonthlyFirstRechargeOffer()
+	{
+		p.EnterWorld();
+		PublisherSdk.Paid = true;
+		OpenRechargeAndBuy();
+		p.Until(() => PlayerSession.Label(Gems) == "150");
+		SrvGate.LMPassOnlineTime(32 * 86400);
+		string offer = Center + "/UIMonthyFirstCharge(Clone)";
+		p.Until(() => Active(offer + "/DescLable"));
+		Assert.Equal("Recharge for the first time this month and get 100 bonus gems plus these items", PlayerSession.Label(offer + "/DescLable"));
+		p.Run("click " + offer + "/Btn_GoTo");
+		p.Until(() => !Active(offer) && Active(Pay + "/Panel/Grid/ItemPay_00"));
+		p.Run("click " + Pay + "/Panel/Grid/ItemPay_00/Btn_Buy");
+		p.Until(() => PlayerSession.Label(Gems) == "400");
+	}
+
+	// M9: the activity calendar from the top-right bar lists the open activities; choosing one shows its details
+	[Fact]
+	public void M9_ActivityCalendar()
+	{
+		p.EnterWorld();
+		string cal = Center + "/UINewActive", grid = cal + "/TwoPanel/Grid/";
+		p.Until(() => Active(BtnList + "/Btn_Active1"));
+		p.Run("click " + BtnList + "/Btn_Active1");
+		p.Until(() => Active(grid + "Spr_Active05"));
+		Assert.Equal("阵营战场", PlayerSession.Label(cal + "/background/LabeName_"));
+		Assert.Equal("世界BOSS", PlayerSession.Label(grid + "Spr_Active02/NameLabel"));
+		p.Run("click " + grid + "Spr_Active02");
+		p.Until(() => PlayerSession.Label(cal + "/background/LabeName_") == "世界BOSS");
+		Assert.True(GameHost.Find(grid + "Spr_Active02").GetComponent<UICheckbox>().isChecked);
+	}
+
+	// M12: every full hour online the server offers the timed experience bonus; OK claims it
+	[Fact]
+	public void M12_TimedExperienceBonus()
+	{
+		p.EnterWorld();
+		SrvGate.LMPassOnlineTime(3600);
+		string tip = Center + "/UITimegoExp(Clone)";
+		p.Until(() => Active(tip + "/Spr_Timekey"));
+		p.Run("click " + tip + "/Btn_OK");
+		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Lv") != "1");
+		Assert.False(Active(tip));
+	}
+
+	// M10: an activity that is on now stands as a reminder icon on the top-right bar; the icon opens the calendar on it
+	[Fact]
+	public void M10_ActivityReminderIcon()
+	{
+		p.EnterWorld();
+		string icon = BtnList + "/Btn_Act_106", cal = Center + "/UINewActive";
+		p.Until(() => Active(icon + "/effect_Active_Tip_blue"));
+		Assert.Equal("Timed\nEXP", PlayerSession.Label(icon + "/Label_Name"));
+		p.Run("click " + icon);
+		p.Until(() => Active(cal + "/TwoPanel") && PlayerSession.Label(cal + "/background/LabeName_") == "Timed EXP");
+		Assert.Equal("Every full hour online brings an experience bonus", PlayerSession.Label(cal + "/OnePanel/Table/LabelIntroduce1"));
+	}
+
+	// L10: a player who has recharged gets the recharge-gift packs when entering the world; buying a pack (paid by
+	// the test's own answer) brings its gems and its gift, after which the pack is spent for the day
+	[Fact]
+	public void L10_RechargeGiftPacks()
+	{
+		p.EnterWorld();
+		PublisherSdk.Paid = true;
+		OpenRechargeAndBuy();
+		p.Until(() => PlayerSession.Label(Gems) == "150");
+		EngineHost.Reset();
+		p.SignInAndEnterServer(p.Account, p.Account);
+		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
+		string gift = Center + "/UIRechargeReward(Clone)/Goods/Goods0";
+		p.Until(() => Active(gift + "/Btn_Buy0"));
+		Assert.Equal("US$3.30", PlayerSession.Label(gift + "/moneyLable"));
+		Assert.Equal("Small HP Potion*5\n", PlayerSession.Label(gift + "/goodsLable"));
+		string green = GameHost.Find(gift + "/Btn_Buy0/bg").GetComponent<UISlicedSprite>().spriteName;
+		p.Run("click " + gift + "/Btn_Buy0");
+		p.Until(() => PlayerSession.Label(Gems) == "300" && GameHost.Find(gift + "/Btn_Buy0/bg").GetComponent<UISlicedSprite>().spriteName != green);
 	}
 }

@@ -102,6 +102,126 @@ public class JobsNOTests : IDisposable
 		p.Until(() => GameHost.Find(Room) == null);
 	}
 
+	// the arena with the starting sword on (a challenge needs a weapon): the challenge of the opponent just above,
+	// confirmed, takes the player into the arena room; the opponent's name
+	string ChallengeWithSword()
+	{
+		const string Pack = Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0";
+		p.EnterWorld();
+		p.Run("click " + PlayerSession.Hud);
+		p.Until(() => GameHost.Find(Pack + "/Icon") != null);
+		p.Run("click " + Pack);
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetEquipment(10) != null);
+		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel") != null);
+		string foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel");
+		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox5/AtackIcon5");
+		p.Until(() => p.Show(Arena + "/MessageTip").Contains(foe));
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.ARENA_MAP);
+		return foe;
+	}
+
+	// N2 and N14: in the arena room the HUD turns to the fight against the opponent's copy (the foe's head shown; no
+	// function buttons, movement ring or chat); the quick end, once offered, brings the server's result and reward
+	[Fact]
+	public void N14_ArenaFightHud()
+	{
+		string foe = ChallengeWithSword();
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == foe);
+		Assert.Null(GameHost.Find(Ui + "/Anchor(TopRight)/Function"));
+		Assert.Null(GameHost.Find(Ui + "/Anchor(BottomLeft)"));
+		Assert.Null(GameHost.Find(Ui + "/Anchor(Bottom)/Chat"));
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+		p.Until(() => (PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward") ?? "").StartsWith("Rank: "));
+		Assert.Contains("Gold: ", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
+	}
+
+	// N5: the result closes to the arena window (the challenge counted) with the leave button; leaving, confirmed,
+	// takes the player back to the world map with the whole HUD
+	[Fact]
+	public void N5_LeaveArenaRoom()
+	{
+		ChallengeWithSword();
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5" && GameHost.Find(Ui + "/Anchor(TopRight)/AreanBtn") != null);
+		p.Run("click " + Ui + "/Anchor(TopRight)/AreanBtn/Btn_LeaveAreanRoom");
+		p.Until(() => p.Show(Tip).Contains("Leave the arena?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		Assert.Equal(SCENETYPE.EMPTY, UnitySingleton<SceneManager>.Instance.CurSceneType);
+	}
+
+	const string WorldWar = Ui + "/Anchor(Center)/UIWorldWarActive(Clone)";
+
+	// N11: the activity calendar invites to the world-tree war; a role without a camp that joins is refused with a tip
+	[Fact]
+	public void N11_WorldTreeWarWithoutCampIsRefused()
+	{
+		p.EnterWorld();
+		JoinActivity("世界之树");
+		p.Until(() => GameHost.Find(WorldWar) != null);
+		p.Run("click " + WorldWar + "/Btn_Join");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Join a camp first");
+		Assert.Null(GameHost.Find(WorldWar));
+		Assert.Equal(101u, UnitySingleton<SceneManager>.Instance.CurMapID);
+	}
+
+	// N11: a role of a camp (chosen at level 20, as D10 does) joins the world-tree war from the invitation: it is taken
+	// to the world tree, whose war report shows both camps' leaders at full health, its own camp's leader named so
+	[Fact]
+	public void N11_WorldTreeWar()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Report = Ui + "/Anchor(Center)/UIWorldWarReport(Clone)";
+		p.EnterWorld();
+		p.Gm("addexp 40000");
+		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").EndsWith("level 20, exp 40100"));
+		EngineHost.Reset();
+		p.SignInAndEnterServer(p.Account, p.Account);
+		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)/Camp_01");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 2);
+		JoinActivity("世界之树");
+		p.Until(() => GameHost.Find(WorldWar) != null);
+		p.Run("click " + WorldWar + "/Btn_Join");
+		p.Until(() => PlayerSession.Label(Report + "/Lab_Clan") == "100%");
+		Assert.Equal((uint)SrvGate.WORLD_TREE_MAP, UnitySingleton<SceneManager>.Instance.CurMapID);
+		Assert.Equal(SCENETYPE.ROOM_USAGE_WORLDTREE, UnitySingleton<SceneManager>.Instance.CurSceneType);
+		Assert.Equal("100%", PlayerSession.Label(Report + "/Lab_Alliance"));
+		Assert.Equal("Our leader", PlayerSession.Label(Report + "/Btn_Alliance/Lab"));
+		p.Run("click " + Report + "/Btn_Re");
+		p.Until(() => GameHost.Find(Report) == null);
+	}
+
+	// N7: the duel's matching finds an opponent (with nobody else waiting, the copy of the arena defender nearest in
+	// level) and counts down; the player fights on the duel ground until the duel's time is up, then the result shows
+	// the honour won (a new player loses), and OK takes the player back to the world map, the day's challenge counted
+	[Fact]
+	public void N7_DuelResultAndLeave()
+	{
+		const string Duel = Ui + "/Anchor(Center)/UI_DuelTemple", Result = Ui + "/Anchor(Center)/UIDuelResult";
+		p.EnterWorld();
+		JoinActivity("决斗圣殿");
+		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
+		p.Run("click " + Duel + "/Btn_StartMate");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.DUEL_MAP);
+		Assert.Equal(SCENETYPE.ROOM_USAGE_ARENAPUBLIC, UnitySingleton<SceneManager>.Instance.CurSceneType);
+		p.Until(() => GameHost.Find(Result + "/Btn_OK") != null);
+		Assert.Contains("sprite=lose_pic", p.Show(Result + "/Spr_Win"));
+		Assert.Equal("+5", PlayerSession.Label(Result + "/Label_Honour"));
+		p.Run("click " + Result + "/Btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		Assert.Equal(5, me.duelHonour);
+		Assert.Equal(1, me.GetIntData("Public_Arena_HonourNum"));
+	}
+
 	// N12: the ranking button asks for the fight-power list; the window lists the roles of the zone,
 	// the player's own among them with its level, and says the player's place
 	[Fact]
@@ -391,12 +511,7 @@ public class JobsNOTests : IDisposable
 		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Treasury = Ui + "/Anchor(Center)/UITempleTreasury(Clone)";
 		p.EnterWorld();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
-		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => GameHost.Find(Chat + "/Input") != null && GameHost.Find(Chat + "/Input").activeInHierarchy);
-		p.Run("input " + Chat + "/Input //give 圣殿令牌 1");
-		p.Run("click " + Chat + "/Btn_SendMess");
-		p.Until(() => me.GetSameGoodsNum("圣殿令牌") == 1);
-		p.Run("click " + Chat + "/Btn_Close");
+		p.Gm("give 圣殿令牌 1", () => me.GetSameGoodsNum("圣殿令牌") == 1);
 		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Draw");
 		p.Until(() => PlayerSession.Label(Treasury + "/Label_Result") == "");
 		int[] had = new int[4];
@@ -457,5 +572,244 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Convoy + "/Btn_Refresh");
 		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
 		Assert.Equal("[0070dd]铁车", PlayerSession.Label(Convoy + "/Detail/Lable_ProName"));
+	}
+
+	// O12: a treasure map used from the bag walks the player to the treasure (the bottom bar offers the way there);
+	// there it is dug up: the map is used up, the six cards show with three picks, and the free first pick goes into the bag
+	[Fact]
+	public void O12_BuriedTreasure()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Bag = Ui + "/Anchor(Center)/UIMainMenu/UI_Package";
+		const string Buried = Ui + "/Anchor(Center)/UIBuriedTreasure", Card = Buried + "/Item_Reward0";
+		p.EnterWorld();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Gm("give 藏宝图 1", () => me.GetSameGoodsNum("藏宝图") == 1);
+		p.Run("click " + PlayerSession.Hud);
+		p.Until(() => GameHost.Find(Bag + "/Package_Box/Box_PackageItem4/Icon") != null
+			&& GameHost.Find(Bag + "/Package_Box/Box_PackageItem4/Icon").GetComponent<UISprite>().spriteName == "item_treasure_map");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem4");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_1");
+		p.Until(() => PlayerSession.Label(Buried + "/Label_TimeNum") == "Picks left: 3", 60);
+		Assert.Equal(0, me.GetSameGoodsNum("藏宝图"));
+		string[] prizes = { "hp_potion_small", "mp_potion_small", "gem_ruby_1", "wing_stone", "pet_stone", "打孔锥" };
+		int had = System.Linq.Enumerable.Sum(Array.ConvertAll(prizes, me.GetSameGoodsNum));
+		p.Until(() => GameHost.Find(Card).GetComponent<BuriedItem>().bCanClick);
+		GameHost.Find(Card).GetComponent<UIEventSend>().uiController = GameHost.Find(Buried).GetComponent<UIBuriedTreasure>();	//as the prefab wires the cards
+		p.Run("click " + Card);
+		p.Until(() => PlayerSession.Label(Buried + "/Label_TimeNum") == "Picks left: 2");
+		p.Until(() => System.Linq.Enumerable.Sum(Array.ConvertAll(prizes, me.GetSameGoodsNum)) > had);
+	}
+
+	// O16: another player's envoy under way shows among the envoys; tapped, the robbery window shows its owner,
+	// level and times robbed; robbing it without a weapon is refused
+	[Fact]
+	public void O16_RobEnvoyWithoutWeaponIsRefused()
+	{
+		const string Express = Ui + "/Anchor(Center)/UIExpress";
+		uint accid, id;
+		string other = PlayerSession.OtherRole(out accid, out id);
+		p.EnterWorld();
+		p.Gm("as " + other + " express");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_ChatMenu/Btn_Close");
+		JoinActivity("护送使者");
+		string envoy = null;
+		p.Until(() =>
+		{
+			for (int i = 0; i < 10 && envoy == null; i++)
+				if (GameHost.Find(Express + "/Envoys/Envoy" + i) != null && GameHost.Find(Express + "/Envoys/Envoy" + i).GetComponent<UIEnvoy>().accid == id)
+					envoy = Express + "/Envoys/Envoy" + i;
+			return envoy != null;
+		});
+		p.Run("click " + envoy);
+		p.Until(() => PlayerSession.Label(Express + "/UIRob/labs/LName") == other);
+		Assert.Equal("0/2", PlayerSession.Label(Express + "/UIRob/labs/LRobNum"));
+		p.Run("click " + Express + "/UIRob/btnOK");
+		p.Until(() => p.Show("UIRoot").Contains("Equip a weapon"));
+	}
+
+
+	// O7: another player's demon-invasion matching, joined from its chat link, opens the match window and puts
+	// the demon button on the bottom bar; the window hidden, the button brings it back; then the demon mode itself
+	[Fact]
+	public void O7_DemonInvasion()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Match = Ui + "/Anchor(Center)/MessageMatchInfo";
+		const string Demon = Ui + "/Anchor(Bottom)/TableBottom/btn_demon", Intro = Ui + "/Anchor(Center)/UIDemon";
+		string other = PlayerSession.OtherRole();
+		p.EnterWorld();
+		p.Gm("as " + other + " room 1201");
+		string row = null;
+		p.Until(() =>
+		{
+			for (int i = 0; i < 10 && row == null; i++)
+				if (PlayerSession.Label(Chat + "/ChatList/Tabel/" + i.ToString("00") + "/Data") == other + " is matching a team for 魔族入侵, join in!")
+					row = Chat + "/ChatList/Tabel/" + i.ToString("00");
+			return row != null;
+		});
+		p.Run("click " + row + "/Btn_Link");	//a demon link joins at once
+		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelNum") == "2 / 4" && GameHost.Find(Demon) != null);
+		Assert.Equal("魔族入侵", PlayerSession.Label(Match + "/LabelFunction/LabelRoom"));
+		p.Run("click " + Match + "/btn_Hide");
+		p.Until(() => GameHost.Find(Match) == null);
+		p.Run("click " + Demon);
+		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelRoom") == "魔族入侵");
+		// the matching time over, the team is called in; confirmed, the player enters the invasion's map and
+		// the first chapter is introduced (no way out yet); entering it starts the first wave
+		p.Until(() => p.Show(Ui + "/Anchor(Center)/MessageMatchTip").Contains("The team for 魔族入侵 is ready, enter?"));
+		p.Run("click " + Ui + "/Anchor(Center)/MessageMatchTip/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurSceneType == SCENETYPE.ROOM_USAGE_DOTA
+			&& PlayerSession.Label(Intro + "/Info/Name") == "The demons break through");
+		Assert.Equal("Chapter 1", PlayerSession.Label(Intro + "/Info/Title"));
+		Assert.Null(GameHost.Find(Intro + "/BtnExit"));
+		p.Run("click " + Intro + "/BtnEnter");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Left)/UITaskAndTeam/UIS/UIDemonInfo/1N") == "Wave: 1");
+		Assert.Equal("Bosses: 1", PlayerSession.Label(Ui + "/Anchor(Left)/UITaskAndTeam/UIS/UIDemonInfo/1B"));
+		// the demon blessing is raised for gems (given here by the GM console)
+		p.Gm("addgem 10");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
+		p.Run("click " + Chat + "/Btn_Close");
+		p.Run("click " + Ui + "/Anchor(Left)/UITaskAndTeam/UIS/UIDemonInfo/BtnUp");
+		p.Until(() => p.Show("UIRoot/Camera/CheckTips(Clone)").Contains("Raise the demon blessing for 10 gems?"));
+		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
+		p.Until(() => ("" + PlayerSession.Label(Ui + "/Anchor(Left)/UITaskAndTeam/UIS/UIDemonInfo/1Name")).EndsWith(".Lv1"));
+		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
+	}
+
+	// O19: a player left idle in the field sits down to meditate: the practice window counts the experience and
+	// training gained; claiming them adds them to the role and starts the count again
+	[Fact]
+	public void O19_MeditationReward()
+	{
+		const string Practice = Ui + "/Anchor(Center)/UI_Practice";
+		p.EnterWorld();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Until(() => me.RState == RoleState.STATE_SITDOWN && GameHost.Find(Practice) != null, 60);
+		p.Until(() => PlayerSession.Label(Practice + "/Label_Exp") == "10" && GameHost.Find(Practice + "/Btn_Get") != null);
+		Assert.Equal("1", PlayerSession.Label(Practice + "/Label_LifeExp"));
+		int lilian = me.LifeExp;
+		p.Run("click " + Practice + "/Btn_Get");
+		p.Until(() => PlayerSession.Label(Practice + "/Label_Exp") == "0" && GameHost.Find(Practice + "/Btn_Get") == null);
+		Assert.Equal(lilian + 1, me.LifeExp);
+	}
+
+	// in the world with the starting sword on (from the bag): skills need a weapon
+	void EnterWithSword()
+	{
+		p.EnterWorld();
+		p.Run("click " + PlayerSession.Hud);
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0/Icon") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetEquipment(10) != null);
+	}
+
+	// O4: the dungeon's bandit felled, the server ends the dungeon: the result shows the stars and one card to
+	// turn; the card turned puts its loot into the bag, and "show all" turns the other cards
+	[Fact]
+	public void O4_DungeonResultAndLootCard()
+	{
+		const string Result = Ui + "/Anchor(Center)/UIDuplicateResult(Clone)";
+		EnterWithSword();
+		OpenDungeons();
+		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
+		p.Until(() => p.Show(Tip).Contains("Enter 黄巾营寨 for 10 stamina?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001 && GameHost.Find("DynamicObject/M_1001001") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Result + "/Label_CanSelect") == "1", 90);
+		Assert.Equal("3", PlayerSession.Label(Result + "/Label_Star"));
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		int potions = me.GetSameGoodsNum("hp_potion_small");
+		p.Run("click " + Result + "/Card_2");
+		p.Until(() => PlayerSession.Label(Result + "/Label_CanSelect") == "0" && PlayerSession.Label(Result + "/Card_2/Label") != "");
+		string card = PlayerSession.Label(Result + "/Card_2/Label");
+		if (card == "Small HP Potion x2")
+			p.Until(() => me.GetSameGoodsNum("hp_potion_small") >= potions + 2);
+		else
+		{
+			Assert.Equal("Novice Sword x1", card);
+			p.Until(() => me.GetSameGoodsNum("sword_novice") == 1);
+		}
+		Assert.Equal("", PlayerSession.Label(Result + "/Card_5/Label"));
+		p.Run("click " + Result + "/Btn_ShowAll");
+		p.Until(() => PlayerSession.Label(Result + "/Card_5/Label") != "");
+		Assert.Equal(card, PlayerSession.Label(Result + "/Card_2/Label"));
+	}
+
+	// O11: the world boss felled, the reward button shows; it brings the damage ranking (the player first,
+	// with all of the boss's HP) and the reward of his place, which the claim puts into the bag
+	[Fact]
+	public void O11_WorldBossRewardClaim()
+	{
+		const string Claim = Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_GetBossReward", Ranking = Ui + "/Anchor(Center)/UIBossRewardResult";
+		EnterWithSword();
+		JoinActivity("世界BOSS");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP && GameHost.Find("DynamicObject/M_1401001") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => GameHost.Find(Claim) != null && GameHost.Find(Claim).activeSelf, 90);
+		p.Run("click " + Claim);
+		p.Until(() => PlayerSession.Label(Ranking + "/Label_MyReward") == "Rank 1: claim your reward");
+		Assert.Equal(p.Account, PlayerSession.Label(Ranking + "/LabName/Label_Name0"));
+		Assert.Equal("damage 150(100.00%)", PlayerSession.Label(Ranking + "/LabHurt/Label_Hurt0"));
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		int potions = me.GetSameGoodsNum("mp_potion_small");
+		p.Run("click " + Ranking + "/Btn_ExitActive");
+		p.Until(() => me.GetSameGoodsNum("mp_potion_small") == potions + 5 && GameHost.Find(Claim) == null && GameHost.Find(Ranking) == null);
+	}
+
+	const string GodsPanel = Ui + "/Anchor(Left)/UIGodsCemteryMessage";
+
+	// starts a gods cemetery run at the cemetery keeper (as O8): the floor panel shows the first floor
+	void StartGodsRun()
+	{
+		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);	//the tap on the cemetery keeper
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIGodsCemtery/LabelFunction/LabelNum") == "[1eff00]3/3[-]");
+		p.Run("click " + Ui + "/Anchor(Center)/UIGodsCemtery/Button_Enter");
+		p.Until(() => PlayerSession.Label(GodsPanel + "/LabelFunction/Label_Lvl") == "Floor 1");
+	}
+
+	// O9: in the gods cemetery a floor is passed by felling a monster: its reward pops up, and taking it gives
+	// the floor's EXP and goods and leads to the next floor, where the monster stands again; the last floor
+	// passed ends the run, whose reward is taken from the end window
+	[Fact]
+	public void O9_GodsCemeteryFloorsToTheEnd()
+	{
+		const string Reward = Ui + "/Anchor(Center)/UIGodsReward", End = Ui + "/Anchor(Center)/UIGodsEnd";
+		EnterWithSword();
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);
+		StartGodsRun();
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Reward + "/LabelFunction/LabelSchedule") == "Floor 1!", 60);
+		Assert.Equal("30", PlayerSession.Label(Reward + "/LabelFunction/LabelExp"));
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		int potions = me.GetSameGoodsNum("mp_potion_small");
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") == null);	//the felled bandit is gone
+		p.Run("click " + Reward + "/Button_Reward");
+		p.Until(() => PlayerSession.Label(GodsPanel + "/LabelFunction/Label_Lvl") == "Floor 2" && GameHost.Find(Reward) == null);
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => GameHost.Find(End + "/LabelFunction/LabelTip") != null, 60);
+		p.Run("click " + End + "/Button_Reward");
+		p.Until(() => me.GetSameGoodsNum("mp_potion_small") == potions + 2 && GameHost.Find(End) == null);
+	}
+
+	// O9: the heavenly buff of the cemetery is raised for gems: without them the client refuses; with the
+	// gems (from the GM console) it goes up a level and the next level's price shows
+	[Fact]
+	public void O9_GodsCemeteryBuffBuy()
+	{
+		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+		p.EnterWorld();
+		StartGodsRun();
+		const string Buff = GodsPanel + "/uiBuff/UIBUFF";
+		p.Run("click " + GodsPanel + "/Button_Buff");
+		p.Until(() => PlayerSession.Label(Buff + "/Label_Buff") == "LV.0" && PlayerSession.Label(Buff + "/Label_Gem") == "10");
+		p.Run("click " + GodsPanel + "/Button_Up");
+		p.Until(() => p.Show(Tip).Contains("Not enough gems"));
+		p.Run("click " + Tip + "/btn_Cancel");
+		p.Gm("addgem 10", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
+		p.Run("click " + GodsPanel + "/Button_Up");
+		p.Until(() => PlayerSession.Label(Buff + "/Label_Buff") == "LV.1" && PlayerSession.Label(Buff + "/Label_Gem") == "40");
+		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
 	}
 }

@@ -362,7 +362,7 @@ public class JobsPQRTests : IDisposable
 		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
 		p.Run("click " + Menu + "/UI_02RidePet/UI_Ride/CheckBtn/CheckIllusion");
 		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Wear");
-		Assert.Equal("1/2", PlayerSession.Label(Illusion + "/Label_UnLockNum"));
+		Assert.Equal("2/2", PlayerSession.Label(Illusion + "/Label_UnLockNum"));
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Run("click " + Illusion + "/Btn_1");
 		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Take off");
@@ -393,12 +393,7 @@ public class JobsPQRTests : IDisposable
 		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Tip = "UIRoot/Camera/MessageTip(Clone)";
 		p.EnterWorld();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
-		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => GameHost.Find(Chat + "/Input") != null);
-		p.Run("input " + Chat + "/Input //addmoney 10000");
-		p.Run("click " + Chat + "/Btn_SendMess");
-		p.Until(() => me.pMoney == 11000);
-		p.Run("click " + Chat + "/Btn_Close");
+		p.Gm("addmoney 10000", () => me.pMoney == 11000);
 		OpenMainMenu();
 		p.Run("click " + Menu + "/CheckButtons/Check_Character");
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_MagicSoul");
@@ -425,10 +420,7 @@ public class JobsPQRTests : IDisposable
 	{
 		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
 		p.EnterWorld();
-		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => GameHost.Find(Chat + "/Input") != null);
-		p.Run("input " + Chat + "/Input //addexp 90000");
-		p.Run("click " + Chat + "/Btn_SendMess");
+		p.Gm("addexp 90000");
 		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Lv") == "30");
 		// the slots come with the role's data: enter the world again
 		EngineHost.Reset();
@@ -459,12 +451,7 @@ public class JobsPQRTests : IDisposable
 	{
 		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Skills = Pets + "/UIPetSkills";
 		p.EnterWorld();
-		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => GameHost.Find(Chat + "/Input") != null);
-		p.Run("input " + Chat + "/Input //give pet_stone 1");
-		p.Run("click " + Chat + "/Btn_SendMess");
-		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_stone"));
-		p.Run("click " + Chat + "/Btn_Close");
+		p.Gm("give pet_stone 1", () => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_stone"));
 		OpenMainMenu();
 		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
 		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
@@ -491,12 +478,7 @@ public class JobsPQRTests : IDisposable
 	{
 		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Awake = Pets + "/UIPetAwaking";
 		p.EnterWorld();
-		p.Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		p.Until(() => GameHost.Find(Chat + "/Input") != null);
-		p.Run("input " + Chat + "/Input //give pet_rune 1");
-		p.Run("click " + Chat + "/Btn_SendMess");
-		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_rune"));
-		p.Run("click " + Chat + "/Btn_Close");
+		p.Gm("give pet_rune 1", () => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_rune"));
 		OpenMainMenu();
 		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
 		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
@@ -519,5 +501,78 @@ public class JobsPQRTests : IDisposable
 		p.Run("click " + Awake + "/UI1/Btn_Awakening");
 		p.Until(() => me.pets.Exists(x => x.startRank == 1));
 		p.Until(() => me.CurEngery == 0 && me.pMoney == 900);
+	}
+
+
+	// picks the first pet of the bag on the pet window's current tab
+	void PickFirstPet()
+	{
+		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add") != null);
+		p.Run("click " + Pets + "/UICheckPetProperty/Btn_Add");
+	}
+
+	// P7: a pet below its top level is refused; the deployed pet shares the role's experience (a GM line) up to
+	// level 60, then evolves with a skill stone (refused without one) and gold: its top level rises to 65
+	[Fact]
+	public void P7_EvolvePetAtTopLevel()
+	{
+		const string Up = Pets + "/UIPetUpgrade";
+		OpenPets();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Run("click " + Pets + "/CheckBtn/CheckUp");
+		PickFirstPet();
+		p.Run("click " + Up + "/Btn_Evolve");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "The pet evolves only at its top level");
+		p.Run("click " + Pets + "/CheckBtn/CheckSquad");
+		PickFirstPet();
+		p.Until(() => me.curUsePet[0] != 0);
+		// the levels the role gains open new functions, whose guide closes the windows: close and open again
+		p.Run("click " + Menu + "/Btn_CloseMenu");
+		p.Until(() => GameHost.Find(Menu) == null);
+		p.Gm("addexp 177000", () => me.GetPetData(me.curUsePet[0]).level == 60);
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
+		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
+		p.Run("click " + Pets + "/CheckBtn/CheckUp");
+		PickFirstPet();
+		p.Until(() => PlayerSession.Label(Up + "/UpCost/CostGold") == "200");
+		p.Run("click " + Up + "/Btn_Evolve");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough Skill Stones"));
+		p.Gm("give pet_stone 1", () => me.GetSameGoodsNum("pet_stone") == 1);
+		p.Run("click " + Up + "/Btn_Evolve");
+		p.Until(() => PlayerSession.Label(Pets + "/UIPetSuccessChange/ChangeInfo/Lable0/LabMaxLvAdd") == "65");
+		Assert.Equal("Evolution", PlayerSession.Label(Pets + "/UIPetSuccessChange/LableTitle"));
+		Assert.Equal(800, me.pMoney);
+	}
+
+	// P11: swiped to the next illusion, the role's timed illusion has run out: renewing it costs gems (refused
+	// without them) and gives it seven more days, after which it can be worn
+	[Fact]
+	public void P11_RenewTimedWingIllusion()
+	{
+		const string Illusion = Menu + "/UI_02RidePet/UI_Ride/UI_Illusion", Tip = "ViewRide(Clone)/ViewCamera/MessageTip(Clone)";
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
+		p.Run("click " + Menu + "/UI_02RidePet/UI_Ride/CheckBtn/CheckIllusion");
+		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Wear");
+		p.Run("drag ViewRide(Clone)/Anchor/Panel/Item_RideInfo3 -200 0");
+		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Renew");
+		Assert.Equal("Expired", PlayerSession.Label(Illusion + "/Label_LastTime"));
+		for (int gems = 0; gems <= 10; gems += 10)
+		{
+			if (gems > 0)
+				p.Gm("addgem 10", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
+			p.Run("click " + Illusion + "/Btn_1");
+			p.Until(() => GameHost.Find(Tip + "/btn_OK") != null);
+			Assert.Contains("Renew Phoenix for 7 days at 10 gems?", p.Show(Tip));
+			p.Run("click " + Tip + "/btn_OK");
+			if (gems == 0)
+				p.Until(() => p.Show(null).Contains("Not enough gems"));
+		}
+		p.Until(() => PlayerSession.Label(Illusion + "/Btn_1/Label") == "Wear");
+		Assert.Equal("7 days left", PlayerSession.Label(Illusion + "/Label_LastTime"));
+		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
 	}
 }

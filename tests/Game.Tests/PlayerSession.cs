@@ -95,6 +95,52 @@ public class PlayerSession : IDisposable
 		Run("click " + LoginPanel + "/CreatRoleUI/Btn_CreatRole");
 	}
 
+	public const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+
+	// a line typed into the chat's GM console (I5: "//" and the line); with done: waits for it, then closes the chat
+	public void Gm(string line, Func<bool> done = null)
+	{
+		Run("click " + Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
+		Until(() => GameHost.Find(Chat + "/Input") != null && GameHost.Find(Chat + "/Input").activeInHierarchy);
+		Run("input " + Chat + "/Input //" + line);
+		Run("click " + Chat + "/Btn_SendMess");
+		if (done == null)
+			return;
+		Until(done);
+		if (GameHost.Find(Chat + "/Btn_Close") != null)
+			Run("click " + Chat + "/Btn_Close");
+	}
+
+	// the newest line of the chat (the GM console answers there)
+	public static string LastChatLine()
+	{
+		return Label(Chat + "/ChatList/Tabel/00/Data") ?? "";
+	}
+
+	// a new role of another account (a session of its own, offline afterwards), with that much EXP; a short name,
+	// as the 32-byte name fields of the relation/mail/team messages hold 8 characters; accid, id: its account and role
+	public static string OtherRole(out uint accid, out uint id, int exp = 0)
+	{
+		using (PlayerSession q = new PlayerSession())
+		{
+			string name = "f" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			q.SignInAndEnterServer(q.Account);
+			q.CreateRole(name);
+			q.Until(() => Label(Hud + "/Label_Name") == name);
+			if (exp > 0)
+				q.Gm("addexp " + exp, () => LastChatLine().Contains("level"));
+			accid = UnitySingleton<GameApp>.Instance.Accid;
+			id = UnitySingleton<PlayerManager>.Instance.GetMainUserID();
+			return name;
+		}
+	}
+
+	public static string OtherRole(int exp = 0)
+	{
+		uint accid, id;
+		return OtherRole(out accid, out id, exp);
+	}
+
 	// a new account with a new warrior, in the world with the HUD up
 	public PlayerSession EnterWorld()
 	{

@@ -1,5 +1,5 @@
 public enum EPetBreakType
 {
-	Qualitychange = 0,
-	Starchange = 1,
+	Qualitychange = 1,
+	Starchange = 2,
 }

@@ -16,6 +16,8 @@ public static class PublisherSdk
 	const string Receiver = "SDKManager";
 
 	public static bool Paid;
+	// the publisher's payment service telling the game server of a paid purchase: account, "server|cents|SKU|0"
+	public static Action<string, string> Charged;
 
 	// the web page or platform screen (customer support, promotions) the SDK last opened, and the push setting
 	public static string Opened;
@@ -106,6 +108,8 @@ public static class PublisherSdk
 					Answer("SDKCallback_facebook_FriendsList", FacebookFriends);
 				break;
 			case "pay":
+				if (Paid && Charged != null)
+					Charged((Account ?? "").Split('|')[0], call.Substring(at + 1));
 				if (Paid)
 					Answer("Android_pay", "1|0");
 				else

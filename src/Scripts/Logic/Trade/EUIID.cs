@@ -1,4 +1,4 @@
 public enum EUIID
 {
-	TradeWar = 0,
+	TradeWar = 5,	//UITradeWar 的"未选官职" (Pos 初值, TradeItem.POS_PROXY)
 }

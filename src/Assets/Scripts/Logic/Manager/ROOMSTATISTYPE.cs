@@ -1,6 +1,6 @@
 public enum ROOMSTATISTYPE
 {
-	GET_ALLGOODS = 0,
-	SELECT_SUCC = 1,
-	SHOW_UI = 2,
+	GET_ALLGOODS = 1,
+	SELECT_SUCC = 2,
+	SHOW_UI = 3,
 }

@@ -10,6 +10,12 @@ public class Movie0 : MonoBehaviour
     int curStep = 0;
     bool bEnd = false;
 
+    void Start()
+    {
+        UnitySingleton<UIManager>.Instance.ShowMovieLab(true);
+        UnitySingleton<UIManager>.Instance.ShowEndMovieButton(true);
+    }
+
     /// <summary>
     /// 引导步骤结束, 推进到下一段
     /// </summary>
@@ -35,6 +41,8 @@ public class Movie0 : MonoBehaviour
         bEnd = true;
         UnitySingleton<GameApp>.Instance.NeedPlayMovie = false;
         UnitySingleton<UIManager>.Instance.DoMoiveEnd();
+        UnitySingleton<UIManager>.Instance.ShowEndMovieButton(false);
+        UnitySingleton<UIManager>.Instance.ShieldUI(true);
         Destroy(this);
     }
 }

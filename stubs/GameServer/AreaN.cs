@@ -1,0 +1,228 @@
+// Stand-in for the game's servers: more answers to the jobs of area N (PvP): the arena fight in its room, the duel's end, the world-tree war.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+
+public partial class SrvGate
+{
+	public const int ARENA_MAP = 1501;
+	static readonly HashSet<uint> s_arenaRoom = new HashSet<uint>();	//在竞技场房间里的角色
+
+	// 分给本文件的消息 (由 AreaNO 转来)
+	void AreaN(byte package, byte[] body, ref bool handled)
+	{
+		if (package == 73 && body.Length > 14 && body[14] == 1 && s_duelQueue.Contains(role.Id))
+			DuelLater(DUEL_FIND, DuelFound);	//报名了决斗 (AreaNO): 稍后配上对手
+		if (handled || body.Length < 15)
+			return;
+		if (package == (byte)stMessageGameServerToClient.MOVE_LEVELARENA)
+			switch (body[14])
+			{
+				case 3:	//MSGC2S_BEGINLARENAWAR
+					ArenaFight(MySerializer.Deserialize<MSGC2S_BEGINLARENAWAR>(body).playerid);
+					handled = true;
+					break;
+				case 4:	//MSGC2S_ENDLARENAWAR
+					ArenaEnd();
+					handled = true;
+					break;
+				case 9:	//MSGC2S_LARENA_LEAVE_ROOM
+					if (s_arenaRoom.Remove(role.Id))
+						SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
+					handled = true;
+					break;
+			}
+		else if (package == 73 && body[14] == 3)	//MSGC2S_PUBLICWAR_LEAVE: 决斗完了回原来的地图
+		{
+			if (s_duels.Remove(role.Id))
+				SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
+			handled = true;
+		}
+		else if (package == 77 && body[14] == 18 && MySerializer.Deserialize<MSGC2S_MISC_CHUANSONG>(body).type == 3)
+		{
+			WorldTreeJoin();
+			handled = true;
+		}
+		else if (package == 77 && body[14] == 17)	//MSGC2S_MISC_WORLDTREEWARRESULT
+		{
+			int[] hp = WorldTree();
+			MSGS2C_MISC_WORLDTREEWARRESULT m = new MSGS2C_MISC_WORLDTREEWARRESULT();
+			m.nCamp1HpFactor = hp[1];
+			m.nCamp2HpFactor = hp[2];
+			conn.Send(m);
+			handled = true;
+		}
+		else if (package == CMD.MSG_C2LOGIC_BASEMSG && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT && role.MapId == WORLD_TREE_MAP)
+		{
+			//到了世界之树: 打开战况 (客户端随即来问两阵营首领的血量)
+			MSGS2C_SCRIPT_OPEN_INTERFACE o = new MSGS2C_SCRIPT_OPEN_INTERFACE();
+			o.nType = (int)INTERFACE_TYPE.INTERFACE_TYPE_WORLD_WAR_REPORT;
+			conn.Send(o);
+		}
+	}
+
+	// N2/N14 挑战: 用掉一次挑战, 进竞技场房间 (角色所在地图不变, 离开时回去), 对手的影像随之下发
+	void ArenaFight(uint foe)
+	{
+		SrvArenaState s = Arena();
+		List<SrvArenaEntry> l = Ladder();
+		int at = l.FindIndex(e => e.Id == foe);
+		if (at < 0 || s.Target != 0 || s.Attacks >= ARENA_DAY_ATTACKS * (1 + s.Bought) || s.NextAttack > NowSec())
+			return;
+		s.Attacks++;
+		SetVar("LevelArenaCount_Day", s.Attacks);
+		s.Target = foe;
+		s.TargetRank = (uint)(at + 1);
+		s_arenaRoom.Add(role.Id);
+		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_LEVELARENA, 0);
+		SrvArenaEntry f = l[at];
+		SrvBlob b = new SrvBlob().UInt(f.Id).Str(f.Name).Byte((byte)f.Level).Byte(f.Occ).Byte(1);
+		b.UInt((uint)(100 + f.Level * 20)).UInt((uint)(50 + f.Level * 10)).UInt(0).Byte(f.Head).Byte(0);
+		b.Int(0).Int(0);	//装备, 技能: 无 (守擂者用职业的默认武器)
+		MSGS2C_LEVELARENAARENAINFO m = new MSGS2C_LEVELARENAARENAINFO();
+		m.data = b.ToArray();
+		typeof(MSGS2C_LEVELARENAARENAINFO).GetField("num", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, m.data.Length);
+		conn.Send(m);
+	}
+
+	// 结束挑战: 战力高者胜 (同战力挑战者胜), 胜则与对手互换名次; 记入双方战报, 进入冷却, 发奖
+	void ArenaEnd()
+	{
+		SrvArenaState s = Arena();
+		List<SrvArenaEntry> l = Ladder();
+		int at = l.FindIndex(e => e.Id == s.Target), self = (int)ArenaRank() - 1;
+		if (s.Target == 0 || at < 0)
+			return;
+		SrvArenaEntry foe = l[at];
+		bool win = RolePower(role) >= foe.Power;
+		if (win && at < self)
+		{
+			l[at] = l[self];
+			l[self] = foe;
+			s.HighRank = Math.Min(s.HighRank, (uint)(at + 1));
+		}
+		MSGS2C_RETURNLARENALIST.History h = new MSGS2C_RETURNLARENALIST.History();
+		h.nOtherPlayerID = foe.Id;
+		h.Playername = foe.Name;
+		h.ucIsAttack = 2;
+		h.ucWin = (byte)(win ? 1 : 2);
+		h.ucChange = win && at < self ? 1 : 3;
+		h.nLevel = (uint)foe.Level;
+		h.headID = foe.Head;
+		h.nTime = NowSec();
+		s.History.Insert(0, h);
+		s.Target = 0;
+		s.NextAttack = NowSec() + ARENA_CD;
+		MSGS2C_LEVELARENA_RESULT r = new MSGS2C_LEVELARENA_RESULT();
+		r.ucResult = (byte)(win ? 2 : 1);
+		r.nRank = ArenaRank();
+		r.nRewardGold = (uint)(role.Level * (win ? 200 : 100));
+		r.nRewardWeiWang = (uint)(win ? 20 : 10);
+		role.Money += (int)r.nRewardGold;
+		conn.Send(r);
+		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
+	}
+}
+
+// N11 世界之树战: 有阵营的角色传送到世界之树 (地图 1301), 那里两阵营的首领 (万分比血量, 本区一份) 等着对方来打
+public partial class SrvGate
+{
+	public const int WORLD_TREE_MAP = 1301;
+	static readonly Dictionary<int, int[]> s_worldTree = new Dictionary<int, int[]>();	//区 -> 阵营 1, 2 首领的血量 (万分比)
+
+	int[] WorldTree()
+	{
+		int[] hp;
+		if (!s_worldTree.TryGetValue(ticket.Zone.zoneid, out hp))
+			s_worldTree[ticket.Zone.zoneid] = hp = new int[] { 0, 10000, 10000 };
+		return hp;
+	}
+
+	void WorldTreeJoin()
+	{
+		if (role.Country != 1 && role.Country != 2)
+		{
+			Notify(160121);
+			return;
+		}
+		WorldTree();
+		role.MapId = WORLD_TREE_MAP;
+		role.X = role.Z = 10f;
+		Program.Log("gate", role.Name + " of camp " + role.Country + " joins the world-tree war");
+		SendRgnEnter(WORLD_TREE_MAP, role.X, role.Z, (uint)SCENETYPE.ROOM_USAGE_WORLDTREE, 0);
+	}
+}
+
+// N7 决斗: 报名后配上对手 (没有别人排队时是竞技场守擂者的影像, 等级最近的), 倒计时后进决斗场 (地图 1601);
+// 时间到按战力定胜负, 发军勋与结果; 玩家确认后回原来的地图
+public partial class SrvGate
+{
+	public const int DUEL_MAP = 1601;
+	const int DUEL_FIND = 3, DUEL_READY = 3, DUEL_TIME = 8, DUEL_WIN = 20, DUEL_LOSE = 5;
+	static readonly Dictionary<uint, SrvArenaEntry> s_duels = new Dictionary<uint, SrvArenaEntry>();	//决斗中的角色 -> 对手
+	static readonly Dictionary<uint, int> s_honour = new Dictionary<uint, int>();	//军勋
+	Timer duelTimer;
+
+	void DuelLater(int seconds, Action next)
+	{
+		if (duelTimer != null)
+			duelTimer.Dispose();
+		SrvRole who = role;
+		duelTimer = new Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed && role == who) next(); } }, null, seconds * 1000, Timeout.Infinite);
+	}
+
+	static DuelTeamMember DuelMember(SrvArenaEntry e, int team, string server)
+	{
+		DuelTeamMember m = new DuelTeamMember();
+		m.uid = e.Id;
+		m.level = (byte)e.Level;
+		m.occupation = e.Occ;
+		m.gender = e.Role != null ? e.Role.Gender : (byte)1;
+		m.camp = e.Role != null ? e.Role.Country : (byte)0;
+		m.teamid = team;
+		m.szUserName = e.Name;
+		m.szServerName = server;
+		m.headid = e.Head;
+		return m;
+	}
+
+	void DuelFound()
+	{
+		if (!s_duelQueue.Remove(role.Id))
+			return;
+		SrvArenaEntry foe = null;
+		foreach (SrvArenaEntry e in Ladder())
+			if (e.Role == null && (foe == null || Math.Abs(e.Level - role.Level) < Math.Abs(foe.Level - role.Level)))
+				foe = e;
+		s_duels[role.Id] = foe;
+		MSGS2C_PUBLICWAR_SUCCES m = new MSGS2C_PUBLICWAR_SUCCES();
+		m.nType = 1;
+		m.lefttime = DUEL_READY;
+		m.data = new DuelTeamMember[] { DuelMember(new SrvArenaEntry { Role = role }, 1, ticket.Zone.szName), DuelMember(foe, 2, ticket.Zone.szName) };
+		m.num = m.data.Length;
+		conn.Send(m);
+		DuelLater(DUEL_READY, () =>
+		{
+			SetVar("Public_Arena_HonourNum", Var("Public_Arena_HonourNum") + 1);
+			SendRgnEnter(DUEL_MAP, 10f, 10f, (uint)SCENETYPE.ROOM_USAGE_ARENAPUBLIC, 0);
+			DuelLater(DUEL_TIME, DuelEnd);
+		});
+	}
+
+	void DuelEnd()
+	{
+		SrvArenaEntry foe;
+		if (!s_duels.TryGetValue(role.Id, out foe))
+			return;
+		bool win = RolePower(role) >= foe.Power;
+		int honour;
+		s_honour.TryGetValue(role.Id, out honour);
+		s_honour[role.Id] = honour += win ? DUEL_WIN : DUEL_LOSE;
+		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_HONOUR, honour);
+		MSGS2C_PUBLICWAR_RESULT r = new MSGS2C_PUBLICWAR_RESULT();
+		r.nResult = win ? 1 : 0;
+		r.basehonour = win ? DUEL_WIN : DUEL_LOSE;
+		conn.Send(r);
+	}
+}
