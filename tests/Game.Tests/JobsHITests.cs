@@ -159,7 +159,7 @@ public class JobsHITests : IDisposable
 		p.Run("input " + Chat + "/Input hello world");
 		p.Run("click " + Chat + "/Btn_SendMess");
 		string said = "[FF7D00][World][-] " + p.Account + ": [FF7D00]hello world[-]";
-		p.Until(() => PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") == said);
+		p.Until(() => PlayerSession.LastChatLine() == said);
 		Assert.Equal(said, PlayerSession.Label(Ui + "/Anchor(Bottom)/Chat/Tabel/Chat1/Data"));
 		Assert.Equal("", GameHost.Find(Chat + "/Input").GetComponent<UIInput>().text);
 	}
@@ -275,7 +275,7 @@ public class JobsHITests : IDisposable
 		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
 		p.Gm("addmoney 500");
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 500);
-		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").EndsWith("[System][-] money " + (money + 500)));
+		p.Until(() => PlayerSession.LastChatLine().EndsWith("[System][-] money " + (money + 500)));
 	}
 
 	const string Bottom = Ui + "/Anchor(Bottom)/TableBottom";
@@ -297,14 +297,7 @@ public class JobsHITests : IDisposable
 		p.EnterWorld();
 		Gm("as " + other + " room 1001", other + " room");
 		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
-		string row = null;
-		p.Until(() =>
-		{
-			for (int i = 0; i < 10 && row == null; i++)
-				if (PlayerSession.Label(Chat + "/ChatList/Tabel/" + i.ToString("00") + "/Data") == other + " is matching a team for 黄巾营寨, join in!")
-					row = Chat + "/ChatList/Tabel/" + i.ToString("00");
-			return row != null;
-		});
+		string row = p.ChatRow(other + " is matching a team for 黄巾营寨, join in!");
 		Assert.Equal("[Join]", PlayerSession.Label(row + "/Btn_Link/lable1"));
 		p.Run("click " + row + "/Btn_Link");
 		p.Until(() => p.Show(Tip).Contains("黄巾营寨"));
@@ -453,7 +446,7 @@ public class JobsHITests : IDisposable
 		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
 		p.Until(() => Active(Chat + "/Input"));
 		p.Run("click " + Chat + "/C02_World");
-		p.Until(() => PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") == "[FF7D00][World][-] " + other + ": [FF7D00]good morning[-]");
+		p.Until(() => PlayerSession.LastChatLine() == "[FF7D00][World][-] " + other + ": [FF7D00]good morning[-]");
 		p.Run("click " + Chat + "/ChatList/Tabel/00/NameBtn");
 		p.Until(() => Active(Chat + "/BtnList"));
 		p.Run("click " + Chat + "/BtnList/Btn_Friend");

@@ -177,10 +177,10 @@ public class JobsNOTests : IDisposable
 	[Fact]
 	public void N11_WorldTreeWar()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Report = Ui + "/Anchor(Center)/UIWorldWarReport(Clone)";
+		const string Report = Ui + "/Anchor(Center)/UIWorldWarReport(Clone)";
 		p.EnterWorld();
 		p.Gm("addexp 40000");
-		p.Until(() => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").EndsWith("level 20, exp 40100"));
+		p.Until(() => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
 		EngineHost.Reset();
 		p.SignInAndEnterServer(p.Account, p.Account);
 		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
@@ -508,7 +508,7 @@ public class JobsNOTests : IDisposable
 	[Fact]
 	public void N9_TempleTreasuryDraw()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Treasury = Ui + "/Anchor(Center)/UITempleTreasury(Clone)";
+		const string Treasury = Ui + "/Anchor(Center)/UITempleTreasury(Clone)";
 		p.EnterWorld();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Gm("give 圣殿令牌 1", () => me.GetSameGoodsNum("圣殿令牌") == 1);
@@ -579,7 +579,7 @@ public class JobsNOTests : IDisposable
 	[Fact]
 	public void O12_BuriedTreasure()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Bag = Ui + "/Anchor(Center)/UIMainMenu/UI_Package";
+		const string Bag = Ui + "/Anchor(Center)/UIMainMenu/UI_Package";
 		const string Buried = Ui + "/Anchor(Center)/UIBuriedTreasure", Card = Buried + "/Item_Reward0";
 		p.EnterWorld();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
@@ -633,19 +633,12 @@ public class JobsNOTests : IDisposable
 	[Fact]
 	public void O7_DemonInvasion()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Match = Ui + "/Anchor(Center)/MessageMatchInfo";
+		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
 		const string Demon = Ui + "/Anchor(Bottom)/TableBottom/btn_demon", Intro = Ui + "/Anchor(Center)/UIDemon";
 		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		p.Gm("as " + other + " room 1201");
-		string row = null;
-		p.Until(() =>
-		{
-			for (int i = 0; i < 10 && row == null; i++)
-				if (PlayerSession.Label(Chat + "/ChatList/Tabel/" + i.ToString("00") + "/Data") == other + " is matching a team for 魔族入侵, join in!")
-					row = Chat + "/ChatList/Tabel/" + i.ToString("00");
-			return row != null;
-		});
+		string row = p.ChatRow(other + " is matching a team for 魔族入侵, join in!");
 		p.Run("click " + row + "/Btn_Link");	//a demon link joins at once
 		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelNum") == "2 / 4" && GameHost.Find(Demon) != null);
 		Assert.Equal("魔族入侵", PlayerSession.Label(Match + "/LabelFunction/LabelRoom"));
@@ -667,7 +660,7 @@ public class JobsNOTests : IDisposable
 		// the demon blessing is raised for gems (given here by the GM console)
 		p.Gm("addgem 10");
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
-		p.Run("click " + Chat + "/Btn_Close");
+		p.Run("click " + PlayerSession.Chat + "/Btn_Close");
 		p.Run("click " + Ui + "/Anchor(Left)/UITaskAndTeam/UIS/UIDemonInfo/BtnUp");
 		p.Until(() => p.Show("UIRoot/Camera/CheckTips(Clone)").Contains("Raise the demon blessing for 10 gems?"));
 		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
@@ -798,7 +791,6 @@ public class JobsNOTests : IDisposable
 	[Fact]
 	public void O9_GodsCemeteryBuffBuy()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
 		p.EnterWorld();
 		StartGodsRun();
 		const string Buff = GodsPanel + "/uiBuff/UIBUFF";

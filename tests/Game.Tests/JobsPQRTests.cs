@@ -390,7 +390,7 @@ public class JobsPQRTests : IDisposable
 	[Fact]
 	public void Q4_BuyDaimonSpaceWhenTheBagIsFull()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Tip = "UIRoot/Camera/MessageTip(Clone)";
+		const string Tip = "UIRoot/Camera/MessageTip(Clone)";
 		p.EnterWorld();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Gm("addmoney 10000", () => me.pMoney == 11000);
@@ -418,7 +418,6 @@ public class JobsPQRTests : IDisposable
 	[Fact]
 	public void Q2_EquipAndUnequipDaimon()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
 		p.EnterWorld();
 		p.Gm("addexp 90000");
 		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Lv") == "30");
@@ -449,9 +448,9 @@ public class JobsPQRTests : IDisposable
 	[Fact]
 	public void P5_RerollPetSkill()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Skills = Pets + "/UIPetSkills";
+		const string Skills = Pets + "/UIPetSkills";
 		p.EnterWorld();
-		p.Gm("give pet_stone 1", () => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_stone"));
+		p.Gm("give pet_stone 1", () => PlayerSession.LastChatLine().Contains("given 1 pet_stone"));
 		OpenMainMenu();
 		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
 		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
@@ -476,9 +475,9 @@ public class JobsPQRTests : IDisposable
 	[Fact]
 	public void P8_FeedSoulRuneAndAwakenPet()
 	{
-		const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu", Awake = Pets + "/UIPetAwaking";
+		const string Awake = Pets + "/UIPetAwaking";
 		p.EnterWorld();
-		p.Gm("give pet_rune 1", () => (PlayerSession.Label(Chat + "/ChatList/Tabel/00/Data") ?? "").Contains("given 1 pet_rune"));
+		p.Gm("give pet_rune 1", () => PlayerSession.LastChatLine().Contains("given 1 pet_rune"));
 		OpenMainMenu();
 		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
 		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");

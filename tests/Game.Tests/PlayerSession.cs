@@ -117,6 +117,20 @@ public class PlayerSession : IDisposable
 		return Label(Chat + "/ChatList/Tabel/00/Data") ?? "";
 	}
 
+	// waits for the chat row (of the newest ten) that reads text; gives its path
+	public string ChatRow(string text)
+	{
+		string row = null;
+		Until(() =>
+		{
+			for (int i = 0; i < 10 && row == null; i++)
+				if (Label(Chat + "/ChatList/Tabel/" + i.ToString("00") + "/Data") == text)
+					row = Chat + "/ChatList/Tabel/" + i.ToString("00");
+			return row != null;
+		});
+		return row;
+	}
+
 	// a new role of another account (a session of its own, offline afterwards), with that much EXP; a short name,
 	// as the 32-byte name fields of the relation/mail/team messages hold 8 characters; accid, id: its account and role
 	public static string OtherRole(out uint accid, out uint id, int exp = 0)
