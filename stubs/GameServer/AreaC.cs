@@ -313,6 +313,7 @@ public partial class SrvGate
 		else
 		{
 			AddExp(s.Exp);
+			QuestKill(s.Name);
 			Drop(s);
 			SendDead(BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.Id, BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id);
 		}
@@ -416,7 +417,7 @@ public partial class SrvGate
 	// C17: 离开副本或世界 BOSS 战场 (AreaNO 记着角色在哪), 回到原来的地图 (BOSS 战场则回出生地图)
 	bool LeaveRoom()
 	{
-		if (!s_inRoom.Remove(role.Id) && !s_bossPlayers.Remove(role.Id))
+		if (!s_inRoom.Remove(role.Id) && !s_bossPlayers.Remove(role.Id) && !s_robs.Remove(role.Id))
 			return true;
 		if (role.MapId == WORLD_BOSS_MAP)
 			role.MapId = SrvWorld.StartMap;
@@ -548,10 +549,7 @@ public partial class SrvGate
 		g.Id = DeBag.NextId++;
 		g.Def = GoodsByName("hp_potion_small");
 		g.Amount = 1;
-		List<SrvGoods> list;
-		if (!drops.TryGetValue(role.Id, out list))
-			drops[role.Id] = list = new List<SrvGoods>();
-		list.Add(g);
+		Mine(drops).Add(g);
 		SendShape(g.Id, (int)BaseObject.OBJECT_TYPE.NTYPE_ITEM, s.X, s.Z, 0f, SrvBlob.Lzw(GoodsBlob(g)));
 	}
 

@@ -89,13 +89,7 @@ public partial class SrvGate
 
 	SrvRoleFG FG
 	{
-		get
-		{
-			SrvRoleFG s;
-			if (!fgState.TryGetValue(role.Id, out s))
-				fgState[role.Id] = s = new SrvRoleFG();
-			return s;
-		}
+		get { return Mine(fgState); }
 	}
 
 	/// <summary>角色等级够了的本职业技能自动掌握 (1 级), 逐个通知客户端</summary>

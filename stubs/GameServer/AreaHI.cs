@@ -46,6 +46,7 @@ public partial class SrvGate
 	{
 		new SrvQuestDef { Group = 1, Id = 1, Npc = NPC_ELDER, Name = 930003, Desc = 930004, Title = "Meet the Elder", Text = "Talk to the village elder", Money = 100 },
 		new SrvQuestDef { Group = 1, Id = 2, Npc = NPC_ELDER, Name = 930005, Desc = 930006, Title = "Clear the Fields", Text = "Drive the bandits out", Target = "bandit", TargetName = 930008, Need = 5, Money = 300, PreGroup = 1, PreId = 1 },
+		new SrvQuestDef { Group = 2, Id = 7, Npc = NPC_ELDER, Name = 930009, Desc = 930010, Title = "Bandit Scout", Text = "Fell a bandit near the village", Target = "bandit", TargetName = 930008, Need = 1, Money = 200, PreGroup = 1, PreId = 1 },
 	};
 	static readonly Dictionary<uint, SrvRoleHI> hiState = new Dictionary<uint, SrvRoleHI>();
 	/// <summary>在线的角色 (本网关连接)</summary>
@@ -70,13 +71,7 @@ public partial class SrvGate
 
 	SrvRoleHI HI
 	{
-		get
-		{
-			SrvRoleHI s;
-			if (!hiState.TryGetValue(role.Id, out s))
-				hiState[role.Id] = s = new SrvRoleHI();
-			return s;
-		}
+		get { return Mine(hiState); }
 	}
 
 	static long QKey(int group, int id)
@@ -305,6 +300,8 @@ public partial class SrvGate
 					a.num = a.data.Length;
 					conn.Send(a);
 					Program.Log("gate", role.Name + " accepts quest " + q.Def.Group + "/" + q.Def.Id);
+					if (q.Def.Group == 2 && q.Def.Id == 7)
+						RechargeGuide();
 					return true;
 				}
 			case 2:	//MSGC2S_SHELLOUTQUEST
@@ -362,6 +359,29 @@ public partial class SrvGate
 		return false;
 	}
 
+	// 打倒怪物: 以它为目标的进行中任务计数加一, 数够了可以交 (客户端 OnQuestComplete)
+	void QuestKill(string monster)
+	{
+		foreach (SrvQuestState q in HI.Quests.Values)
+		{
+			if (q.State != EQuestState.QUEST_STATE_DOING || !string.Equals(q.Def.Target, monster, StringComparison.OrdinalIgnoreCase))
+				continue;
+			MSGS2C_UPDATEQUESTVAR v = new MSGS2C_UPDATEQUESTVAR();
+			v.nGroupID = q.Def.Group;
+			v.nQuestID = q.Def.Id;
+			v.nValue = ++q.Value;
+			v.szValName = q.Def.Target;
+			conn.Send(v);
+			if (q.Value < q.Def.Need)
+				continue;
+			q.State = EQuestState.QUEST_STATE_CANDILIVER;
+			MSGS2C_QUESTCOMPLETE c = (MSGS2C_QUESTCOMPLETE)Activator.CreateInstance(typeof(MSGS2C_QUESTCOMPLETE), true);
+			c.nGroupID = q.Def.Group;
+			c.nQuestID = q.Def.Id;
+			conn.Send(c);
+		}
+	}
+
 	// ---------------- H8: artifact event ("EverQuest"): quests counted from the role's quest log ----------------
 
 	public const int EVERQUEST_ID = 1;
@@ -372,13 +392,7 @@ public partial class SrvGate
 
 	HashSet<int> EverClaimed
 	{
-		get
-		{
-			HashSet<int> c;
-			if (!everClaimed.TryGetValue(role.Id, out c))
-				everClaimed[role.Id] = c = new HashSet<int>();
-			return c;
-		}
+		get { return Mine(everClaimed); }
 	}
 
 	/// <summary>状态: 1 未完成, 2 可领, 3 已领 (0 为总奖励)</summary>

@@ -28,6 +28,7 @@ public partial class SrvGate
 		public double ExpSince;			//计时经验: 本小时开始的时刻 (LMNow)
 		public bool ExpOffered;			//计时经验框已弹出, 等待领取
 		public readonly int[] GiftCount = new int[3];	//L10 今日各档充值礼包已买次数
+		public bool GuideSeen;			//L8 充值推荐已弹出过 (TIPSUCCESS 2)
 	}
 
 	bool lmEntered;	//本连接已进图 (首条逻辑消息已处理)
@@ -71,7 +72,7 @@ public partial class SrvGate
 	}
 
 	const int MONTH_BONUS_GEM = 100, MONTH_BONUS_GOODS = 10001, MONTH_BONUS_COUNT = 5;	//L7 每月首充: 额外宝石与物品
-	static int LMMonth { get { DateTime t = DateTimeOffset.FromUnixTimeSeconds((long)LMNow).UtcDateTime; return t.Year * 12 + t.Month; } }
+	static int LMMonth { get { DateTime t = LMDate; return t.Year * 12 + t.Month; } }
 
 	// 按 xml_other_PayCost 的档位加宝石 (含赠送), 充值次数加一; 充过值的角色本月第一次充值另得每月首充奖励
 	void Recharge(string sku, bool gift)
@@ -123,6 +124,24 @@ public partial class SrvGate
 		MSGS2C_MISC_FIRSTRECHARGE_PERMONTH m = new MSGS2C_MISC_FIRSTRECHARGE_PERMONTH();
 		m.nGemNum = MONTH_BONUS_GEM;
 		m.data = new GoodsInfo[] { new GoodsInfo { nGoodsIndex = MONTH_BONUS_GOODS, nGoodsNum = MONTH_BONUS_COUNT } };
+		m.num = m.data.Length;
+		conn.Send(m);
+	}
+
+	// L8 充值推荐: 没充过值的角色接下任务组 2 的第 7 个时推送首充奖励 (xml_other_firstrecharge 的前三项); 客户端在任务完成或再进图时弹出
+	void RechargeGuide()
+	{
+		if (Var("RechargeCount") != 0 || LM.GuideSeen)
+			return;
+		MSGS2C_MISC_RECHARGEGUIDE m = new MSGS2C_MISC_RECHARGEGUIDE();
+		m.type = 1;
+		m.szTitle = "First recharge gifts";
+		m.szContext = "Recharge once to receive them all";
+		List<ChargeGoodsInfo> goods = new List<ChargeGoodsInfo>();
+		foreach (Match r in Regex.Matches(File.ReadAllText(DataFile("xml_other_firstrecharge")), "<Reward\\b([^>]*)"))
+			if (goods.Count < 3)
+				goods.Add(new ChargeGoodsInfo { nGoodsIndex = GoodsAttr(r.Groups[1].Value, "Index"), nGoodsNum = GoodsAttr(r.Groups[1].Value, "Count") });
+		m.data = goods.ToArray();
 		m.num = m.data.Length;
 		conn.Send(m);
 	}
@@ -226,6 +245,7 @@ public partial class SrvGate
 	const int ONLINE_REWARD_MONEY = 500;
 	// 服务器时钟 (秒)
 	static double LMNow { get { return SrvWorld.NowMs() / 1000.0; } }
+	static DateTime LMDate { get { return DateTimeOffset.FromUnixTimeSeconds((long)LMNow).UtcDateTime; } }
 	static readonly Dictionary<uint, SrvGate> lmGates = new Dictionary<uint, SrvGate>();
 
 	int OnlineElapsed { get { return (int)(LMNow - LM.OnlineSince); } }
@@ -298,10 +318,8 @@ public partial class SrvGate
 	{
 		get
 		{
-			LMState s;
-			if (!lmStates.TryGetValue(role.Id, out s))
-				lmStates[role.Id] = s = new LMState();
-			int today = DateTime.UtcNow.DayOfYear;
+			LMState s = Mine(lmStates);
+			int today = LMDate.DayOfYear;
 			if (s.SignDay != today)
 			{
 				s.SignDay = today;
@@ -326,7 +344,7 @@ public partial class SrvGate
 
 	static int DaysInMonth()
 	{
-		DateTime now = DateTime.UtcNow;
+		DateTime now = LMDate;
 		return DateTime.DaysInMonth(now.Year, now.Month);
 	}
 
@@ -334,7 +352,7 @@ public partial class SrvGate
 	void SendSignInfo()
 	{
 		LMState s = LM;
-		DateTime now = DateTime.UtcNow;
+		DateTime now = LMDate;
 		DateTime begin = new DateTime(now.Year, now.Month, 1, 0, 0, 0, DateTimeKind.Utc);
 		MSGS2C_MONTHSIGN_GETINFO m = new MSGS2C_MONTHSIGN_GETINFO();
 		m.szTitle = "Monthly sign-in";
@@ -400,6 +418,8 @@ public partial class SrvGate
 				FirstRechargeReward();
 			else if (MySerializer.Deserialize<MSGC2S_MISC_TIPSUCCESS>(body).type == 1)
 				LM.OfferMonth = LMMonth;
+			else if (MySerializer.Deserialize<MSGC2S_MISC_TIPSUCCESS>(body).type == 2)
+				LM.GuideSeen = true;
 			return;
 		}
 		if (package == (byte)stMessageGameServerToClient.MOVE_SCRIPT && body.Length > 14 && body[14] == 1

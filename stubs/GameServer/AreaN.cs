@@ -76,14 +76,19 @@ public partial class SrvGate
 		s.TargetRank = (uint)(at + 1);
 		s_arenaRoom.Add(role.Id);
 		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_LEVELARENA, 0);
-		SrvArenaEntry f = l[at];
-		SrvBlob b = new SrvBlob().UInt(f.Id).Str(f.Name).Byte((byte)f.Level).Byte(f.Occ).Byte(1);
-		b.UInt((uint)(100 + f.Level * 20)).UInt((uint)(50 + f.Level * 10)).UInt(0).Byte(f.Head).Byte(0);
-		b.Int(0).Int(0);	//装备, 技能: 无 (守擂者用职业的默认武器)
 		MSGS2C_LEVELARENAARENAINFO m = new MSGS2C_LEVELARENAARENAINFO();
-		m.data = b.ToArray();
+		m.data = WarInfo(l[at]);
 		typeof(MSGS2C_LEVELARENAARENAINFO).GetField("num", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, m.data.Length);
 		conn.Send(m);
+	}
+
+	// 对手的影像 (Player.SetWarInfo 读的): 血量按等级, 装备与技能无 (用职业的默认武器)
+	static byte[] WarInfo(SrvArenaEntry f)
+	{
+		SrvBlob b = new SrvBlob().UInt(f.Id).Str(f.Name).Byte((byte)f.Level).Byte(f.Occ).Byte(1);
+		b.UInt((uint)(100 + f.Level * 20)).UInt((uint)(50 + f.Level * 10)).UInt(0).Byte(f.Head).Byte(0);
+		b.Int(0).Int(0);
+		return b.ToArray();
 	}
 
 	// 结束挑战: 战力高者胜 (同战力挑战者胜), 胜则与对手互换名次; 记入双方战报, 进入冷却, 发奖

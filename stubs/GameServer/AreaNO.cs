@@ -109,10 +109,7 @@ public partial class SrvGate
 
 	void SetVar(string name, int value)
 	{
-		Dictionary<string, int> d;
-		if (!s_vars.TryGetValue(role.Id, out d))
-			s_vars[role.Id] = d = new Dictionary<string, int>();
-		d[name] = value;
+		Mine(s_vars)[name] = value;
 		MSGS2C_UPDATESCRIPTVAR m = new MSGS2C_UPDATESCRIPTVAR();
 		m.szVarName = name;
 		m.szValue = value.ToString();
@@ -159,10 +156,7 @@ public partial class SrvGate
 
 	SrvArenaState Arena()
 	{
-		SrvArenaState s;
-		if (!s_arena.TryGetValue(role.Id, out s))
-			s_arena[role.Id] = s = new SrvArenaState();
-		return s;
+		return Mine(s_arena);
 	}
 
 	/// <summary>角色的名次 (1 起); 初入竞技场排在末位</summary>

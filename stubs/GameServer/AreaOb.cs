@@ -58,6 +58,16 @@ public partial class SrvGate
 			RobTarget(MySerializer.Deserialize<MSGC2S_EXPRESS_GETPLAYERINFO>(body).nPlayerID);
 			handled = true;
 		}
+		else if (package == 65 && body[14] == 9)	//MSGC2S_EXPRESS_ROBBERY
+		{
+			Rob(MySerializer.Deserialize<MSGC2S_EXPRESS_ROBBERY>(body).nTargetPlayerID);
+			handled = true;
+		}
+		else if (package == 65 && body[14] == 11)	//MSGC2S_EXPRESS_WAR_END
+		{
+			RobEnd();
+			handled = true;
+		}
 		else if (package == 77 && body[14] == 5)	//MSGC2S_MISC_DOTABUFFBUY
 		{
 			DemonBuff();
@@ -171,10 +181,7 @@ public partial class SrvGate
 
 	SrvSit Sit()
 	{
-		SrvSit s;
-		if (!s_sit.TryGetValue(role.Id, out s))
-			s_sit[role.Id] = s = new SrvSit();
-		return s;
+		return Mine(s_sit);
 	}
 
 	void SitActed(byte package)
@@ -381,6 +388,60 @@ public partial class SrvGate
 		return r.Name + " express";
 	}
 
+	// O16 劫镖: 每日次数 (xml_other_express) 内, 对还能被劫的使者开战: 进劫镖房间 (竞技场的地图), 下发使者主人的影像;
+	// 结束时战力高者胜 (同战力劫镖者胜), 胜则得使者的劫镖奖励; 双方都得知结果; 离开房间回原来的地图
+	static readonly Dictionary<uint, uint> s_robs = new Dictionary<uint, uint>();	//劫镖中的角色 -> 使者主人 (结束后为 0)
+
+	void Rob(uint player)
+	{
+		ExpressInfo e = s_expresses.Find(x => x.nPlayerID == player && x.nEndTime > NowSec());
+		SrvAccount account;
+		SrvRole owner = FindRoleById(player, out account);
+		int used = Var("ExpressRobberyCount_Day");
+		if (e == null || owner == null || player == role.Id || e.nBeRobberyCount >= e.nMaxRobberyCount || s_robs.ContainsKey(role.Id)
+			|| used >= SrvRoom.Int(SrvRoom.Table("xml_other_express").Element("Count"), "perDayRefreshRobberyCount"))
+			return;
+		SetVar("ExpressRobberyCount_Day", used + 1);
+		s_robs[role.Id] = player;
+		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_EXPRESS, 0);
+		SrvRobInfo m = new SrvRobInfo();
+		m.playerid = player;
+		m.data = WarInfo(new SrvArenaEntry { Role = owner });
+		m.num = m.data.Length;
+		conn.Send(m);
+	}
+
+	void RobEnd()
+	{
+		uint player;
+		if (!s_robs.TryGetValue(role.Id, out player) || player == 0)
+			return;
+		s_robs[role.Id] = 0;
+		ExpressInfo e = s_expresses.Find(x => x.nPlayerID == player);
+		SrvAccount account;
+		SrvRole owner = FindRoleById(player, out account);
+		bool win = e != null && RolePower(role) >= RolePower(owner);
+		MSGS2C_EXPRESS_ADD_FIGHT_RESULT r = new MSGS2C_EXPRESS_ADD_FIGHT_RESULT();
+		r.nSrcPlayerID = role.Id;
+		r.nDstPlayerID = player;
+		r.szSrcName = role.Name;
+		r.szDstName = owner.Name;
+		r.ucResult = (byte)(win ? 2 : 3);
+		if (win)
+		{
+			e.nBeRobberyCount++;
+			r.nGold = e.nPlayerLevel * 200 * e.nEnvoy;
+			r.nWeiwang = 2 * e.nEnvoy;
+			role.Money += (int)r.nGold;
+			SendGold();
+		}
+		conn.Send(r);
+		foreach (SrvGate g in online.Values)
+			if (!g.conn.Closed && g.role == owner)
+				g.conn.Send(r);
+		Program.Log("gate", role.Name + (win ? " robs " : " fails to rob ") + owner.Name + "'s envoy");
+	}
+
 	void RobTarget(uint player)
 	{
 		ExpressInfo e = s_expresses.Find(x => x.nPlayerID == player && x.nEndTime > NowSec());
@@ -392,4 +453,17 @@ public partial class SrvGate
 		m.data = e;
 		conn.Send(m);
 	}
+}
+
+/// <summary>劫镖战的对手影像: 表情/使者消息的 STATE_INFO (客户端 SceneManager.EnterRob 照竞技场的对手消息读)</summary>
+public class SrvRobInfo : MSGS2C_EXPRESS
+{
+	[Member(0)]
+	public uint playerid;
+	[Member(1, "data")]
+	public int num;
+	[Member(2)]
+	public byte[] data;
+
+	public SrvRobInfo() : base((byte)ExpressState.STATE_INFO) { }
 }

@@ -232,6 +232,15 @@ public partial class SrvGate
 		conn.SendMode = SrvConn.PLAIN;	//网关在发密钥前明文下发, 客户端的包仍用 RC5
 	}
 
+	/// <summary>按角色记的状态: 本角色的那份, 第一次用到时建起</summary>
+	T Mine<T>(Dictionary<uint, T> states) where T : new()
+	{
+		T s;
+		if (!states.TryGetValue(role.Id, out s))
+			states[role.Id] = s = new T();
+		return s;
+	}
+
 	public void Run()
 	{
 		Program.Log("gate", "client connected from " + conn.RemoteIp);

@@ -75,12 +75,7 @@ public class JobsCTests : IDisposable
 	// in the world with the starting sword on (from the bag, as E4 does it): skills need a weapon
 	void EnterWithSword()
 	{
-		p.EnterWorld();
-		p.Run("click " + Hud);
-		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0/Icon") != null);
-		p.Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
-		p.Until(() => Me.GetEquipment(10) != null);
+		p.EnterWithSword();
 		p.Until(() => GameHost.Find(Bandit) != null);
 	}
 

@@ -467,7 +467,7 @@ public class JobsDETests : IDisposable
 		Wait("refused", () => p.Show("UIRoot").Contains("Not enough gems"));
 	}
 
-	const string ChatMenu = Ui + "/Anchor(Center)/UI_ChatMenu";
+	const string ChatMenu = PlayerSession.Chat;
 
 	// a GM line in the chat (I5's console); waits for its result in the chat
 	void Gm(string line, string reply)

@@ -348,7 +348,7 @@ public class JobsFGTests : IDisposable
 	[Fact]
 	public void F5_AddStar()
 	{
-		const string chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+		const string chat = PlayerSession.Chat;
 		p.EnterWorld();
 		p.Gm("addgem 20", () => Me.pGem == 20);
 		OpenRefineOnIronSword();

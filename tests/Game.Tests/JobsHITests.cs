@@ -11,7 +11,7 @@ public class JobsHITests : IDisposable
 	const string Talk = Ui + "/Anchor(Left)/UI_07TaskNPC";
 	const string Menu = Ui + "/Anchor(Center)/UIMainMenu";
 	const string Log = Menu + "/UI_08TaskLog";
-	const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+	const string Chat = PlayerSession.Chat;
 	const string Social = Menu + "/UI_04Social";
 	const string Friends = Social + "/UIFrend";
 	const string Mail = Ui + "/Anchor(Center)/UIEmail";

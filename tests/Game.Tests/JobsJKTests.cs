@@ -358,7 +358,7 @@ public class JobsJKTests : IDisposable
 	const string WarServer = "2区 长安";
 	const string War = Ui + "/Anchor(Center)/UITradeWar(Clone)";
 	const string WarInfo = Ui + "/Anchor(Left)/UITradeWarInfo/Frame";
-	const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+	const string Chat = PlayerSession.Chat;
 
 	// a new account with a new warrior in the world of the war zone
 	void EnterWarZone()

@@ -312,6 +312,32 @@ public class JobsLMTests : IDisposable
 		p.Until(() => PlayerSession.Label(Gems) == "400");
 	}
 
+	// L8: a role that has never recharged is sent the recharge guide on entering; holding the elder's "Bandit Scout"
+	// (quest 7 of group 2), the quest's bandit felled completes it, and the offer of the first-recharge gifts pops up
+	[Fact]
+	public void L8_RechargeGuideOnQuestComplete()
+	{
+		const string Talk = Ui + "/Anchor(Left)/UI_07TaskNPC", Sale = Center + "/UIGoodsOnSale(Clone)";
+		p.EnterWithSword();
+		foreach (string step in new[] { "0/Btn_Accept", "0/Btn_Submit", "1/Btn_Accept" })	//Meet the Elder, then Bandit Scout
+		{
+			UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.NPC_ELDER);
+			p.Until(() => Active(Talk + "/First/Select_" + step[0]));
+			p.Run("click " + Talk + "/First/Select_" + step[0]);
+			p.Until(() => Active(Talk + "/Second/" + step.Substring(2)));
+			p.Run("click " + Talk + "/Second/" + step.Substring(2));
+		}
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(7, 2) != null);
+		Assert.False(Active(Sale));
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => Active(Sale + "/LableInfo"), 60);
+		Assert.Equal("First recharge gifts", PlayerSession.Label(Sale + "/LableInfo"));
+		Assert.Contains("sprite=item_hp_1", p.Show(Sale + "/Goods/goods0"));
+		Assert.Equal("20", PlayerSession.Label(Sale + "/Goods/goods0/Label_Num"));
+		p.Run("click " + Sale + "/Btn_Close");
+		p.Until(() => !Active(Sale));
+	}
+
 	// M9: the activity calendar from the top-right bar lists the open activities; choosing one shows its details
 	[Fact]
 	public void M9_ActivityCalendar()

@@ -106,13 +106,7 @@ public class JobsNOTests : IDisposable
 	// confirmed, takes the player into the arena room; the opponent's name
 	string ChallengeWithSword()
 	{
-		const string Pack = Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0";
-		p.EnterWorld();
-		p.Run("click " + PlayerSession.Hud);
-		p.Until(() => GameHost.Find(Pack + "/Icon") != null);
-		p.Run("click " + Pack);
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
-		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetEquipment(10) != null);
+		p.EnterWithSword();
 		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
 		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel") != null);
 		string foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel");
@@ -600,17 +594,20 @@ public class JobsNOTests : IDisposable
 		p.Until(() => System.Linq.Enumerable.Sum(Array.ConvertAll(prizes, me.GetSameGoodsNum)) > had);
 	}
 
-	// O16: another player's envoy under way shows among the envoys; tapped, the robbery window shows its owner,
-	// level and times robbed; robbing it without a weapon is refused
-	[Fact]
-	public void O16_RobEnvoyWithoutWeaponIsRefused()
+	const string Express = Ui + "/Anchor(Center)/UIExpress";
+
+	// another player's envoy under way shows among the envoys; tapped, the robbery window shows its owner, level
+	// and times robbed; the owner's name
+	string OpenRobWindow(bool sword)
 	{
-		const string Express = Ui + "/Anchor(Center)/UIExpress";
 		uint accid, id;
 		string other = PlayerSession.OtherRole(out accid, out id);
-		p.EnterWorld();
+		if (sword)
+			p.EnterWithSword();
+		else
+			p.EnterWorld();
 		p.Gm("as " + other + " express");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_ChatMenu/Btn_Close");
+		p.Run("click " + PlayerSession.Chat + "/Btn_Close");
 		JoinActivity("护送使者");
 		string envoy = null;
 		p.Until(() =>
@@ -623,10 +620,38 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + envoy);
 		p.Until(() => PlayerSession.Label(Express + "/UIRob/labs/LName") == other);
 		Assert.Equal("0/2", PlayerSession.Label(Express + "/UIRob/labs/LRobNum"));
+		return other;
+	}
+
+	// O16: robbing an envoy without a weapon is refused
+	[Fact]
+	public void O16_RobEnvoyWithoutWeaponIsRefused()
+	{
+		OpenRobWindow(false);
 		p.Run("click " + Express + "/UIRob/btnOK");
 		p.Until(() => p.Show("UIRoot").Contains("Equip a weapon"));
 	}
 
+	// O16: with a weapon on, the robbery takes the player into the robbery room against a copy of the envoy's owner;
+	// the quick end brings the server's result (the robber wins at equal power) with the envoy's robbery reward;
+	// the result closed, the player is back on the world map
+	[Fact]
+	public void O16_RobEnvoy()
+	{
+		const string Result = Ui + "/Anchor(Center)/SkyFloorResult";
+		string other = OpenRobWindow(true);
+		Assert.Equal("Gold 200, prestige 2", PlayerSession.Label(Express + "/UIRob/labs/LReward"));
+		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
+		p.Run("click " + Express + "/UIRob/btnOK");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == other);
+		Assert.Equal(SCENETYPE.ROOM_USAGE_EXPRESS, UnitySingleton<SceneManager>.Instance.CurSceneType);
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+		p.Until(() => PlayerSession.Label(Result + "/Label_Reward") == "Reward: Gold 200, prestige 2");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 200);
+		p.Run("click " + Result + "/Btn_CloseResult");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+	}
 
 	// O7: another player's demon-invasion matching, joined from its chat link, opens the match window and puts
 	// the demon button on the bottom bar; the window hidden, the button brings it back; then the demon mode itself
@@ -685,24 +710,13 @@ public class JobsNOTests : IDisposable
 		Assert.Equal(lilian + 1, me.LifeExp);
 	}
 
-	// in the world with the starting sword on (from the bag): skills need a weapon
-	void EnterWithSword()
-	{
-		p.EnterWorld();
-		p.Run("click " + PlayerSession.Hud);
-		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0/Icon") != null);
-		p.Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
-		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetEquipment(10) != null);
-	}
-
 	// O4: the dungeon's bandit felled, the server ends the dungeon: the result shows the stars and one card to
 	// turn; the card turned puts its loot into the bag, and "show all" turns the other cards
 	[Fact]
 	public void O4_DungeonResultAndLootCard()
 	{
 		const string Result = Ui + "/Anchor(Center)/UIDuplicateResult(Clone)";
-		EnterWithSword();
+		p.EnterWithSword();
 		OpenDungeons();
 		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
 		p.Until(() => p.Show(Tip).Contains("Enter 黄巾营寨 for 10 stamina?"));
@@ -735,7 +749,7 @@ public class JobsNOTests : IDisposable
 	public void O11_WorldBossRewardClaim()
 	{
 		const string Claim = Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_GetBossReward", Ranking = Ui + "/Anchor(Center)/UIBossRewardResult";
-		EnterWithSword();
+		p.EnterWithSword();
 		JoinActivity("世界BOSS");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP && GameHost.Find("DynamicObject/M_1401001") != null);
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
@@ -768,7 +782,7 @@ public class JobsNOTests : IDisposable
 	public void O9_GodsCemeteryFloorsToTheEnd()
 	{
 		const string Reward = Ui + "/Anchor(Center)/UIGodsReward", End = Ui + "/Anchor(Center)/UIGodsEnd";
-		EnterWithSword();
+		p.EnterWithSword();
 		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);
 		StartGodsRun();
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");

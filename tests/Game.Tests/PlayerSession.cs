@@ -163,4 +163,16 @@ public class PlayerSession : IDisposable
 		Until(() => Label(Hud + "/Label_Name") == Account);
 		return this;
 	}
+
+	// in the world with the starting sword on (from the bag): skills and fights need a weapon
+	public PlayerSession EnterWithSword()
+	{
+		EnterWorld();
+		Run("click " + Hud);
+		Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0/Icon") != null);
+		Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0");
+		Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetEquipment(10) != null);
+		return this;
+	}
 }
