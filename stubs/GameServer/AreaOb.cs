@@ -430,15 +430,15 @@ public partial class SrvGate
 		if (win)
 		{
 			e.nBeRobberyCount++;
-			r.nGold = e.nPlayerLevel * 200 * e.nEnvoy;
-			r.nWeiwang = 2 * e.nEnvoy;
+			r.nGold = e.nRobberyGetGold;	//劫镖窗口打开时算好的 (RobTarget)
+			r.nWeiwang = e.nRobberyGetWeiwang;
 			role.Money += (int)r.nGold;
 			SendGold();
 		}
 		conn.Send(r);
-		foreach (SrvGate g in online.Values)
-			if (!g.conn.Closed && g.role == owner)
-				g.conn.Send(r);
+		SrvGate g;
+		if (online.TryGetValue(player, out g) && !g.conn.Closed)
+			g.conn.Send(r);
 		Program.Log("gate", role.Name + (win ? " robs " : " fails to rob ") + owner.Name + "'s envoy");
 	}
 
