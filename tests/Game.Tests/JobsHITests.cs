@@ -128,7 +128,7 @@ public class JobsHITests : IDisposable
 		p.Until(() => Active(Talk + "/Second/Btn_Accept"));
 	}
 
-	// H4: a quest ready to hand in: the quest log's "go" walks the player to the quest's NPC (the village chief)
+	// H4: a quest ready to hand in: the quest log's "go" closes the menu and walks the player to the quest's NPC (the village chief)
 	[Fact]
 	public void H4_GoToQuestNpc()
 	{
@@ -143,6 +143,34 @@ public class JobsHITests : IDisposable
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		Assert.True(me.bAutoMove);
 		p.Until(() => !me.bAutoMove && Vector3.Distance(me.transform.position, new Vector3(5, me.transform.position.y, 25)) < 3);
+		p.Until(() => !Active(Menu), 5);
+	}
+
+	// a window's opening and closing animations (UIWindow.WaitShow 0.21 s, WaitHide 0.20 s): whichever of Show and
+	// Hide came last holds once both are done, however close together the two came
+	[Fact]
+	public void H4_WindowKeepsTheLastOfShowAndHide()
+	{
+		p.EnterWorld();
+		OpenMainMenu();
+		p.Until(() => Active(Menu));
+		p.Run("wait 0.5");
+		UIWindow menu = GameHost.Find(Menu).GetComponent<UIWindow>();
+		Action settle = () =>
+		{
+			for (int i = 0; i < 300; i++)
+				EngineHost.Frame(0.001f);
+		};
+		menu.Hide();
+		menu.Show();	//shown again before its closing ended
+		settle();
+		Assert.True(Active(Menu));
+		menu.Hide();
+		settle();
+		menu.Show();
+		menu.Hide();	//hidden again before its opening ended
+		settle();
+		Assert.False(Active(Menu));
 	}
 
 	// I1: the world channel shown in the "all" tab, a message sent on it comes back from the server into the chat list

@@ -10,9 +10,11 @@ public class UIWindow : UIController, IUIWindow
     public UIAlign Align = UIAlign.Center;
 
     private bool bHideAll;
+    private bool bWantShow; //最后一次是 Show 还是 Hide: 打开/关闭的动画等完后, 只有最后那次生效
 
     public virtual void Show()
     {
+        bWantShow = true;
         orgscale=this.transform.localScale;
        
         //进入战场 每个UI都有遮挡
@@ -186,6 +188,7 @@ public class UIWindow : UIController, IUIWindow
     {
         if (this.gameObject == null)
             return;
+        bWantShow = false;
         
         if (showWindow)
         {
@@ -216,6 +219,8 @@ public class UIWindow : UIController, IUIWindow
     IEnumerator WaitShow()
     {
         yield return new WaitForSeconds(0.21f);
+        if (!bWantShow)
+            yield break;
         showWindow = true;
 
         this.gameObject.SetActive(true);
@@ -229,6 +234,8 @@ public class UIWindow : UIController, IUIWindow
     IEnumerator WaitHide()
     {
         yield return new WaitForSeconds(0.20f);
+        if (bWantShow)
+            yield break;
         this.gameObject.SetActive(false);
         showWindow = false;
 
