@@ -251,8 +251,10 @@ public class GameHost
 					MethodBody body = m.GetMethodBody();
 					byte[] il = body == null ? null : body.GetILAsByteArray();
 					// ldstr "name" then call string.op_Equality / Equals: a case of the window's switch on button names
+					// (not a test of its own name: ldarg.0, gameObject, name before it, as BuriedItem's "Item_Reward0")
 					for (int i = 0; il != null && i + 9 < il.Length; i++)
-						if (il[i] == 0x72 && il[i + 4] == 0x70 && (il[i + 5] == 0x28 || il[i + 5] == 0x6F))
+						if (il[i] == 0x72 && il[i + 4] == 0x70 && (il[i + 5] == 0x28 || il[i + 5] == 0x6F)
+							&& !(i >= 11 && il[i - 11] == 0x02 && Called(m, il, i - 10) == "get_gameObject" && Called(m, il, i - 5) == "get_name"))
 							try
 							{
 								string called = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 6)).Name;
@@ -270,6 +272,19 @@ public class GameHost
 				if (n.StartsWith("^") && name.StartsWith(n))
 					return true;
 		return names.Contains(name);
+	}
+
+	// the method a call or callvirt at il[at] calls, else null
+	static string Called(MethodInfo m, byte[] il, int at)
+	{
+		try
+		{
+			return il[at] == 0x28 || il[at] == 0x6F ? m.Module.ResolveMethod(BitConverter.ToInt32(il, at + 1)).Name : null;
+		}
+		catch (ArgumentException)
+		{
+			return null;
+		}
 	}
 
 	static UIController FindController(GameObject go)

@@ -154,7 +154,7 @@ public partial class SrvGate
 				SendShape(other.Id, q.nTargType, other.X, other.Z, 5f, SrvBlob.ShapeData(other));
 			if (q == null || q.nTargType != (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER)
 				continue;
-			SrvShape s = SrvMaps.Find(role.MapId, (uint)q.nTargetID);
+			SrvShape s = clientMap == role.MapId ? SrvMaps.Find(role.MapId, (uint)q.nTargetID) : null;	//换图前要的形象, 到了房间里不答
 			if (s == null)
 				continue;
 			SendShape(s.Id, q.nTargType, s.X, s.Z, 3f, SrvBlob.Lzw(s.Blob(role.MapId)));

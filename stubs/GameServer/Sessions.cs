@@ -540,8 +540,11 @@ public partial class SrvGate
 	}
 
 	// 进图 (地图 map 的 x, z; usage: 房间用途), 角色所在阵营随之下发
+	int clientMap;	//客户端所在的地图 (最近一次 RGNENTER)
+
 	void SendRgnEnter(int map, float x, float z, uint usage, int loginType)
 	{
+		clientMap = map;
 		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
 		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = map;
 		enter.nMaxLevelControl = 200;

@@ -588,7 +588,6 @@ public class JobsNOTests : IDisposable
 		string[] prizes = { "hp_potion_small", "mp_potion_small", "gem_ruby_1", "wing_stone", "pet_stone", "打孔锥" };
 		int had = System.Linq.Enumerable.Sum(Array.ConvertAll(prizes, me.GetSameGoodsNum));
 		p.Until(() => GameHost.Find(Card).GetComponent<BuriedItem>().bCanClick);
-		GameHost.Find(Card).GetComponent<UIEventSend>().uiController = GameHost.Find(Buried).GetComponent<UIBuriedTreasure>();	//as the prefab wires the cards
 		p.Run("click " + Card);
 		p.Until(() => PlayerSession.Label(Buried + "/Label_TimeNum") == "Picks left: 2");
 		p.Until(() => System.Linq.Enumerable.Sum(Array.ConvertAll(prizes, me.GetSameGoodsNum)) > had);
