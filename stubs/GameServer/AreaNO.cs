@@ -618,20 +618,10 @@ public partial class SrvGate
 				{
 					if (!s_duelQueue.Add(role.Id))
 						return true;
-					DuelTeamMember me = new DuelTeamMember();
-					me.uid = role.Id;
-					me.level = (byte)role.Level;
-					me.occupation = role.Occupation;
-					me.gender = role.Gender;
-					me.camp = role.Country;
-					me.teamid = 1;
-					me.szUserName = role.Name;
-					me.szServerName = ticket.Zone.szName;
-					me.headid = role.Head;
 					MSGS2C_PUBLICWAR_SUCCES m = new MSGS2C_PUBLICWAR_SUCCES();
 					m.nType = 0;
 					m.lefttime = DUEL_MATCH_TIME;
-					m.data = new DuelTeamMember[] { me };
+					m.data = new DuelTeamMember[] { DuelMember(new SrvArenaEntry { Role = role }, 1, ticket.Zone.szName) };
 					m.num = m.data.Length;
 					conn.Send(m);
 					return true;
@@ -690,15 +680,7 @@ public partial class SrvGate
 					int used = Var("ExpressUseCount_Day");
 					if (mine != null || used >= perDay)
 						return true;
-					ExpressInfo e = new ExpressInfo();
-					e.nPlayerID = role.Id;
-					e.nPlayerLevel = (uint)role.Level;
-					e.szPlayerName = role.Name;
-					e.szFamilyName = string.Empty;
-					e.nEnvoy = envoy;
-					e.nMaxRobberyCount = (uint)SrvRoom.Int(count, "maxBeRobberyCount");
-					e.nEndTime = NowSec() + EXPRESS_TIME;
-					s_expresses.Add(e);
+					StartExpress(role, envoy);
 					SetVar("ExpressUseCount_Day", used + 1);
 					SendExpressList(count);
 					return true;
@@ -738,6 +720,20 @@ public partial class SrvGate
 				}
 		}
 		return false;
+	}
+
+	// 角色出发护送这一等的使者: 记入本区的使者列表
+	static void StartExpress(SrvRole r, uint envoy)
+	{
+		ExpressInfo e = new ExpressInfo();
+		e.nPlayerID = r.Id;
+		e.nPlayerLevel = (uint)r.Level;
+		e.szPlayerName = r.Name;
+		e.szFamilyName = string.Empty;
+		e.nEnvoy = envoy;
+		e.nMaxRobberyCount = (uint)SrvRoom.Int(SrvRoom.Table("xml_other_express").Element("Count"), "maxBeRobberyCount");
+		e.nEndTime = NowSec() + EXPRESS_TIME;
+		s_expresses.Add(e);
 	}
 
 	uint ExpressGold(uint envoy)

@@ -376,15 +376,7 @@ public partial class SrvGate
 		s_expresses.RemoveAll(e => e.nEndTime <= NowSec());
 		if (s_expresses.Exists(e => e.nPlayerID == r.Id))
 			return null;
-		ExpressInfo x = new ExpressInfo();
-		x.nPlayerID = r.Id;
-		x.nPlayerLevel = (uint)r.Level;
-		x.szPlayerName = r.Name;
-		x.szFamilyName = string.Empty;
-		x.nEnvoy = 1;
-		x.nMaxRobberyCount = (uint)SrvRoom.Int(SrvRoom.Table("xml_other_express").Element("Count"), "maxBeRobberyCount");
-		x.nEndTime = NowSec() + EXPRESS_TIME;
-		s_expresses.Add(x);
+		StartExpress(r, 1);
 		return r.Name + " express";
 	}
 

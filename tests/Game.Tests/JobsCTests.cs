@@ -225,19 +225,9 @@ public class JobsCTests : IDisposable
 	[Fact]
 	public void C17_LeaveTheBattlefield()
 	{
-		const string calendar = Ui + "/Anchor(Center)/UINewActive", tip = "UIRoot/Camera/MessageTip(Clone)";
+		const string tip = "UIRoot/Camera/MessageTip(Clone)";
 		p.EnterWorld();
-		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
-		string row = null;
-		p.Until(() =>
-		{
-			for (int i = 0; i < 10 && row == null; i++)
-				if (PlayerSession.Label(calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == "世界BOSS")
-					row = calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
-			return row != null;
-		});
-		p.Run("click " + row);
-		p.Run("click " + calendar + "/JoinActiveCheck");
+		p.JoinActivity("世界BOSS");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP && GameHost.Find(Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom") != null);
 		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom");
 		p.Until(() => p.Show(tip).Contains("Leave the battlefield?"));

@@ -581,7 +581,7 @@ public class JobsDETests : IDisposable
 	[Fact]
 	public void D9_MoraleInTheWorldTree()
 	{
-		const string Camp = Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)", Calendar = Ui + "/Anchor(Center)/UINewActive";
+		const string Camp = Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)";
 		const string Morale = Ui + "/Anchor(Right)/UIMorale", Help = Ui + "/Anchor(Center)/UIMoraleHelp";
 		p.EnterWorld();
 		Gm("addexp 40000", "level 20, exp 40100");
@@ -589,17 +589,7 @@ public class JobsDETests : IDisposable
 		Wait("ask", () => GameHost.Find(Camp) != null);
 		p.Run("click " + Camp + "/Camp_02");
 		Wait("chosen", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 1);
-		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
-		string row = null;
-		Wait("calendar", () =>
-		{
-			for (int i = 0; i < 10 && row == null; i++)
-				if (PlayerSession.Label(Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == "世界之树")
-					row = Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
-			return row != null;
-		});
-		p.Run("click " + row);
-		p.Run("click " + Calendar + "/JoinActiveCheck");
+		p.JoinActivity("世界之树");
 		Wait("invited", () => GameHost.Find(Ui + "/Anchor(Center)/UIWorldWarActive(Clone)") != null);
 		p.Run("click " + Ui + "/Anchor(Center)/UIWorldWarActive(Clone)/Btn_Join");
 		Wait("tree", () => UnitySingleton<SceneManager>.Instance.CurSceneType == SCENETYPE.ROOM_USAGE_WORLDTREE && PlayerSession.Label(Morale + "/labMorale") == "[1eff00]0/100[-]");

@@ -341,20 +341,9 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void H7_AcceptDailyBounty()
 	{
-		const string Calendar = Ui + "/Anchor(Center)/UINewActive";
 		const string Board = Ui + "/Anchor(Center)/UIDailyTasks/QuestPanel";
 		p.EnterWorld();
-		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
-		string row = null;
-		p.Until(() =>
-		{
-			for (int i = 0; i < 10 && row == null; i++)
-				if (PlayerSession.Label(Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == "Bounty tasks")
-					row = Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
-			return row != null;
-		});
-		p.Run("click " + row);
-		p.Run("click " + Calendar + "/JoinActiveCheck");
+		p.JoinActivity("Bounty tasks");
 		p.Until(() => PlayerSession.Label(Board + "/Desclabel") == "Bandits slain(0 / 5 )");
 		Assert.Equal("100", PlayerSession.Label(Board + "/Explabel"));
 		Assert.Equal("200", PlayerSession.Label(Board + "/Goldlabel"));

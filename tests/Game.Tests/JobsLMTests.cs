@@ -62,6 +62,15 @@ public class JobsLMTests : IDisposable
 		p.Run("wait 2");
 	}
 
+	// in the world, having recharged once (150 gems, paid by the test's own answer)
+	void RechargedOnce()
+	{
+		p.EnterWorld();
+		PublisherSdk.Paid = true;
+		OpenRechargeAndBuy();
+		p.Until(() => PlayerSession.Label(Gems) == "150");
+	}
+
 	// L1, L6: the recharge window lists the offers; the billing service answers unpaid, so nothing is granted
 	[Fact]
 	public void L1_RechargeOffersAndUnpaidPurchaseGrantsNothing()
@@ -298,10 +307,7 @@ public class JobsLMTests : IDisposable
 	[Fact]
 	public void L7_MonthlyFirstRechargeOffer()
 	{
-		p.EnterWorld();
-		PublisherSdk.Paid = true;
-		OpenRechargeAndBuy();
-		p.Until(() => PlayerSession.Label(Gems) == "150");
+		RechargedOnce();
 		SrvGate.LMPassOnlineTime(32 * 86400);
 		string offer = Center + "/UIMonthyFirstCharge(Clone)";
 		p.Until(() => Active(offer + "/DescLable"));
@@ -385,10 +391,7 @@ public class JobsLMTests : IDisposable
 	[Fact]
 	public void L10_RechargeGiftPacks()
 	{
-		p.EnterWorld();
-		PublisherSdk.Paid = true;
-		OpenRechargeAndBuy();
-		p.Until(() => PlayerSession.Label(Gems) == "150");
+		RechargedOnce();
 		EngineHost.Reset();
 		p.SignInAndEnterServer(p.Account, p.Account);
 		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");

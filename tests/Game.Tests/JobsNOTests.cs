@@ -158,7 +158,7 @@ public class JobsNOTests : IDisposable
 	public void N11_WorldTreeWarWithoutCampIsRefused()
 	{
 		p.EnterWorld();
-		JoinActivity("世界之树");
+		p.JoinActivity("世界之树");
 		p.Until(() => GameHost.Find(WorldWar) != null);
 		p.Run("click " + WorldWar + "/Btn_Join");
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Join a camp first");
@@ -181,7 +181,7 @@ public class JobsNOTests : IDisposable
 		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)") != null);
 		p.Run("click " + Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)/Camp_01");
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 2);
-		JoinActivity("世界之树");
+		p.JoinActivity("世界之树");
 		p.Until(() => GameHost.Find(WorldWar) != null);
 		p.Run("click " + WorldWar + "/Btn_Join");
 		p.Until(() => PlayerSession.Label(Report + "/Lab_Clan") == "100%");
@@ -201,7 +201,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Duel = Ui + "/Anchor(Center)/UI_DuelTemple", Result = Ui + "/Anchor(Center)/UIDuelResult";
 		p.EnterWorld();
-		JoinActivity("决斗圣殿");
+		p.JoinActivity("决斗圣殿");
 		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
 		p.Run("click " + Duel + "/Btn_StartMate");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.DUEL_MAP);
@@ -337,24 +337,9 @@ public class JobsNOTests : IDisposable
 		Assert.DoesNotContain("MessageMatchInfo", p.Show(Ui + "/Anchor(Center)"));
 	}
 
-	const string Calendar = Ui + "/Anchor(Center)/UINewActive";
+	const string Calendar = PlayerSession.Calendar;
 
 	// opens the activity calendar and joins the activity of that name
-	void JoinActivity(string name)
-	{
-		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
-		string row = null;
-		p.Until(() =>
-		{
-			for (int i = 0; i < 10 && row == null; i++)
-				if (PlayerSession.Label(Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00") + "/NameLabel") == name)
-					row = Calendar + "/TwoPanel/Grid/Spr_Active" + i.ToString("00");
-			return row != null;
-		});
-		p.Run("click " + row);
-		p.Run("click " + Calendar + "/JoinActiveCheck");
-	}
-
 	// N10: the activity calendar lists the camp battlefield (open all day); joining it opens the battlefield
 	// list, and entering the war queues the player: the match window counts the players of the 5-against-5
 	[Fact]
@@ -362,7 +347,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
 		p.EnterWorld();
-		JoinActivity("阵营战场");
+		p.JoinActivity("阵营战场");
 		p.Until(() => PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel") == "阵营战场");
 		p.Run("click " + Room + "/CampWar/Btn_EnterWar");
 		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelRoom") == "阵营战场");
@@ -378,7 +363,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Duel = Ui + "/Anchor(Center)/UI_DuelTemple";
 		p.EnterWorld();
-		JoinActivity("决斗圣殿");
+		p.JoinActivity("决斗圣殿");
 		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
 		Assert.Equal("15 challenges left today", PlayerSession.Label(Duel + "/Label_FightNum"));
 		Assert.Equal("Start matching", PlayerSession.Label(Duel + "/Btn_StartMate/Label"));
@@ -407,7 +392,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank";
 		p.EnterWorld();
-		JoinActivity("决斗圣殿");
+		p.JoinActivity("决斗圣殿");
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UI_DuelTemple/Label_Name") == p.Account);
 		p.Run("click " + Ui + "/Anchor(Center)/UI_DuelTemple/Btn_Rank");
 		p.Until(() => PlayerSession.Label(Temple + "/Lable_myrank") == "Not ranked");
@@ -420,7 +405,7 @@ public class JobsNOTests : IDisposable
 	public void O10_WorldBossEntry()
 	{
 		p.EnterWorld();
-		JoinActivity("世界BOSS");
+		p.JoinActivity("世界BOSS");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP);
 		p.Until(() => UnitySingleton<DataManager>.Instance.leaderwarjoinplayers.ContainsValue(p.Account));
 		Assert.Equal(SCENETYPE.ROOM_USAGE_LEADERWAR, UnitySingleton<SceneManager>.Instance.CurSceneType);
@@ -433,7 +418,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Express = Ui + "/Anchor(Center)/UIExpress";
 		p.EnterWorld();
-		JoinActivity("护送使者");
+		p.JoinActivity("护送使者");
 		p.Until(() => PlayerSession.Label(Express + "/LNum") == "3");
 		Assert.Equal("5", PlayerSession.Label(Express + "/LRobNum"));
 		p.Run("click " + Express + "/Choose");
@@ -452,7 +437,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Express = Ui + "/Anchor(Center)/UIExpress";
 		p.EnterWorld();
-		JoinActivity("护送使者");
+		p.JoinActivity("护送使者");
 		p.Until(() => PlayerSession.Label(Express + "/LNum") == "3");
 		p.Run("click " + Express + "/Choose");
 		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]信使");
@@ -525,13 +510,9 @@ public class JobsNOTests : IDisposable
 	[Fact]
 	public void O8_GodsCemeteryEntry()
 	{
-		const string Gods = Ui + "/Anchor(Center)/UIGodsCemtery", Floor = Ui + "/Anchor(Left)/UIGodsCemteryMessage/LabelFunction/Label_Lvl";
+		const string Gods = Ui + "/Anchor(Center)/UIGodsCemtery";
 		p.EnterWorld();
-		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);	//the tap on the cemetery keeper
-		p.Until(() => PlayerSession.Label(Gods + "/LabelFunction/LabelNum") == "[1eff00]3/3[-]");
-		Assert.Equal("Floor 0", PlayerSession.Label(Gods + "/LabelFunction/LabelSchedule"));
-		p.Run("click " + Gods + "/Button_Enter");
-		p.Until(() => PlayerSession.Label(Floor) == "Floor 1");
+		StartGodsRun();
 		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);
 		p.Until(() => PlayerSession.Label(Gods + "/LabelFunction/LabelNum") == "[1eff00]2/3[-]");
 	}
@@ -543,7 +524,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Count = Ui + "/Anchor(Top)/UI_CountDownTop";
 		p.EnterWorld();
-		JoinActivity("世界BOSS");
+		p.JoinActivity("世界BOSS");
 		p.Until(() => GameHost.Find(Count) != null && GameHost.Find(Count).activeSelf
 			&& ("" + PlayerSession.Label(Count)).StartsWith("World boss ends in "));
 		string first = PlayerSession.Label(Count);
@@ -607,7 +588,7 @@ public class JobsNOTests : IDisposable
 			p.EnterWorld();
 		p.Gm("as " + other + " express");
 		p.Run("click " + PlayerSession.Chat + "/Btn_Close");
-		JoinActivity("护送使者");
+		p.JoinActivity("护送使者");
 		string envoy = null;
 		p.Until(() =>
 		{
@@ -749,7 +730,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Claim = Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_GetBossReward", Ranking = Ui + "/Anchor(Center)/UIBossRewardResult";
 		p.EnterWithSword();
-		JoinActivity("世界BOSS");
+		p.JoinActivity("世界BOSS");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP && GameHost.Find("DynamicObject/M_1401001") != null);
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => GameHost.Find(Claim) != null && GameHost.Find(Claim).activeSelf, 90);
@@ -765,11 +746,13 @@ public class JobsNOTests : IDisposable
 
 	const string GodsPanel = Ui + "/Anchor(Left)/UIGodsCemteryMessage";
 
-	// starts a gods cemetery run at the cemetery keeper (as O8): the floor panel shows the first floor
+	// starts a gods cemetery run at the cemetery keeper, who shows the day's three runs and no floor reached yet:
+	// the floor panel shows the first floor
 	void StartGodsRun()
 	{
 		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);	//the tap on the cemetery keeper
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIGodsCemtery/LabelFunction/LabelNum") == "[1eff00]3/3[-]");
+		Assert.Equal("Floor 0", PlayerSession.Label(Ui + "/Anchor(Center)/UIGodsCemtery/LabelFunction/LabelSchedule"));
 		p.Run("click " + Ui + "/Anchor(Center)/UIGodsCemtery/Button_Enter");
 		p.Until(() => PlayerSession.Label(GodsPanel + "/LabelFunction/Label_Lvl") == "Floor 1");
 	}

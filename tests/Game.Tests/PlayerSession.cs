@@ -96,6 +96,15 @@ public class PlayerSession : IDisposable
 	}
 
 	public const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
+	public const string Calendar = Ui + "/Anchor(Center)/UINewActive";
+
+	// the activity calendar from the HUD: the activity of that name chosen and joined
+	public void JoinActivity(string name)
+	{
+		Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		Run("click " + Row(Calendar + "/TwoPanel/Grid/Spr_Active", "/NameLabel", name, 15));
+		Run("click " + Calendar + "/JoinActiveCheck");
+	}
 
 	// a line typed into the chat's GM console (I5: "//" and the line); with done: waits for it, then closes the chat
 	public void Gm(string line, Func<bool> done = null)
@@ -120,14 +129,20 @@ public class PlayerSession : IDisposable
 	// waits for the chat row (of the newest ten) that reads text; gives its path
 	public string ChatRow(string text)
 	{
+		return Row(Chat + "/ChatList/Tabel/", "/Data", text, 30);
+	}
+
+	// waits for the row of a list (rows: the path of rows 00 to 09 without the number) whose label reads text; its path
+	string Row(string rows, string label, string text, double seconds)
+	{
 		string row = null;
 		Until(() =>
 		{
 			for (int i = 0; i < 10 && row == null; i++)
-				if (Label(Chat + "/ChatList/Tabel/" + i.ToString("00") + "/Data") == text)
-					row = Chat + "/ChatList/Tabel/" + i.ToString("00");
+				if (Label(rows + i.ToString("00") + label) == text)
+					row = rows + i.ToString("00");
 			return row != null;
-		});
+		}, seconds);
 		return row;
 	}
 
