@@ -308,6 +308,7 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " hits " + s.Name + " with skill " + m.nSkillID + " for " + hurt + ", hp " + hp + "/" + s.MaxHp);
 
 		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, hp, hurt);
+		PetFights();	//出战的宠物随战 (AreaPQR)
 		if (hp > 0)
 			StrikeBack(s);
 		else
@@ -521,6 +522,7 @@ public partial class SrvGate
 			u.usBaseMaxHp = (ushort)role.MaxHp;
 			u.usBaseMaxMp = (ushort)role.MaxMp;
 			conn.Send(u);
+			SendRestore();	//升级回满
 			Program.Log("gate", role.Name + " reaches level " + role.Level);
 		}
 	}
@@ -592,6 +594,12 @@ public partial class SrvGate
 				role.Hp = Math.Min(role.MaxHp, role.Hp + (uint)(a[1] * n));
 			else if (a[0] == (int)EGOODS_ADDON_PRO.EGAP_RESTORE_MP_VALUE_ADD)
 				role.Mp = Math.Min(role.MaxMp, role.Mp + (uint)(a[1] * n));
+		SendRestore();
+	}
+
+	// 当前的 HP/MP 告诉客户端 (喝药, 升级回满)
+	void SendRestore()
+	{
 		MSGS2C_RESTORE r = new MSGS2C_RESTORE();
 		r.nActorType = r.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
 		r.nActorID = r.nTargetID = (int)role.Id;

@@ -45,6 +45,7 @@ public class SrvBag
 	public int Size = 48;
 	public int DepotSize = 48;
 	public int UnlockPos = -1, UnlockAt;	//计时开格: 哪一格, 何时 (秒)
+	public int DepotUnlockPos = -1, DepotUnlockAt;	//仓库的计时开格
 	public uint NextId = 1;
 	public readonly List<SrvGoods> Items = new List<SrvGoods>();
 	public readonly Dictionary<int, SrvGoods> Equip = new Dictionary<int, SrvGoods>();	//装备位 -> 物品
@@ -108,19 +109,65 @@ public partial class SrvGate
 		}
 	}
 
-	static List<int[]> packetGrids;
+	static readonly Dictionary<string, List<int[]>> grids = new Dictionary<string, List<int[]>>();
 
 	/// <summary>背包各格的开格元宝与等待秒数 (客户端的 xml_other_packetdepot)</summary>
-	static List<int[]> PacketGrids()
+	// 背包 (PacketGrids) 或仓库 (DepotGrids) 各格开启的元宝与等待秒数 (xml_other_packetdepot)
+	static List<int[]> Grids(string part)
 	{
-		if (packetGrids != null)
-			return packetGrids;
-		packetGrids = new List<int[]>();
+		List<int[]> list;
+		if (grids.TryGetValue(part, out list))
+			return list;
+		list = new List<int[]>();
 		string file = DataFile("xml_other_packetdepot");
-		Match packet = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : "", "<PacketGrids>(.*?)</PacketGrids>", RegexOptions.Singleline);
+		Match packet = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : "", "<" + part + ">(.*?)</" + part + ">", RegexOptions.Singleline);
 		foreach (Match g in Regex.Matches(packet.Groups[1].Value, "<Grid\\b([^>]*)"))
-			packetGrids.Add(new int[] { GoodsAttr(g.Groups[1].Value, "gem"), GoodsAttr(g.Groups[1].Value, "time") });
-		return packetGrids;
+			list.Add(new int[] { GoodsAttr(g.Groups[1].Value, "gem"), GoodsAttr(g.Groups[1].Value, "time") });
+		return grids[part] = list;
+	}
+
+	// 开格 (1 等时间到后免费开下一格, 2 付元宝开到所点的格): 容器的格子表, 已开格数, 计时开的格与时刻
+	void Expand(MSGC2S_CONTAINER_EXPAND m, List<int[]> grids, ref int size, ref int unlockPos, ref int unlockAt)
+	{
+		if (m.nExpandPosIndex < size || m.nExpandPosIndex >= grids.Count)
+			return;
+		int cost = 0;
+		for (int i = size; i <= m.nExpandPosIndex; i++)
+			cost += grids[i][0];
+		int now = (int)(SrvWorld.NowMs() / 1000);
+		if (m.nExpandType == 1 && m.nExpandPosIndex != size)
+			return;
+		if (m.nExpandType == 1 && grids[size][1] > 0 && (unlockPos != size || now < unlockAt))
+		{
+			//需等时间: 开始计时 (或仍在计时), 告诉客户端何时开
+			if (unlockPos != size)
+			{
+				unlockPos = size;
+				unlockAt = now + grids[size][1];
+			}
+			MSGS2C_CONTAINER_UNLOCKING u = new MSGS2C_CONTAINER_UNLOCKING();
+			u.nType = m.nType;
+			u.nPosIndex = (byte)size;
+			u.nEndTime = unlockAt;
+			conn.Send(u);
+			return;
+		}
+		if (m.nExpandType == 2 && cost > role.Gem)
+		{
+			Notify(160605);	//元宝不足
+			return;
+		}
+		if (m.nExpandType == 2)
+		{
+			role.Gem -= cost;
+			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+		}
+		size = m.nExpandPosIndex + 1;
+		MSGS2C_CONTAINER_SIZE r = new MSGS2C_CONTAINER_SIZE();
+		r.nType = m.nType;
+		r.nMaxPosIndex = (byte)(size - 1);
+		conn.Send(r);
+		Program.Log("gate", role.Name + " opens " + (m.nType == 1 ? "the bag" : "the warehouse") + " to " + size + " slots for " + (m.nExpandType == 2 ? cost : 0) + " gems");
 	}
 
 	static int GoodsAttr(string attrs, string name)
@@ -350,19 +397,19 @@ public partial class SrvGate
 			case (byte)stMessageGameServerToClient.REQ_CLEARUPPACKET:
 				{
 					MSGC2S_CLEARUPPACKET m = MySerializer.Deserialize<MSGC2S_CLEARUPPACKET>(body);
-					if (m.nType != 1)
+					if (m.nType != 1 && m.nType != DE_DEPOT)
 						break;
-					//按物品类别、编号排, 依次占前面的格
-					SrvBag b = DeBag;
-					b.Items.Sort((x, y) => x.Def.Type != y.Def.Type ? x.Def.Type.CompareTo(y.Def.Type) : x.Def.Index != y.Def.Index ? x.Def.Index.CompareTo(y.Def.Index) : x.Pos.CompareTo(y.Pos));
-					SrvBlob data = new SrvBlob().Int(b.Items.Count);
-					for (int i = 0; i < b.Items.Count; i++)
+					//背包或仓库: 按物品类别、编号排, 依次占前面的格
+					List<SrvGoods> items = m.nType == 1 ? DeBag.Items : DeBag.Depot;
+					items.Sort((x, y) => x.Def.Type != y.Def.Type ? x.Def.Type.CompareTo(y.Def.Type) : x.Def.Index != y.Def.Index ? x.Def.Index.CompareTo(y.Def.Index) : x.Pos.CompareTo(y.Pos));
+					SrvBlob data = new SrvBlob().Int(items.Count);
+					for (int i = 0; i < items.Count; i++)
 					{
-						b.Items[i].Pos = i;
-						data.UInt(b.Items[i].Id).Byte((byte)i);
+						items[i].Pos = i;
+						data.UInt(items[i].Id).Byte((byte)i);
 					}
 					MSGS2C_CLEARUPPACKET r = new MSGS2C_CLEARUPPACKET();
-					r.type = 1;
+					r.type = m.nType;
 					r.data = data.ToArray();
 					r.num = r.data.Length;
 					conn.Send(r);
@@ -622,7 +669,7 @@ public partial class SrvGate
 			case 7:	//MSGC2S_OPEN_DEPOT: 仓库的格数与物品
 				{
 					handled = true;
-					SrvBlob data = new SrvBlob().Int(b.DepotSize).Int(0).Int(b.Depot.Count);
+					SrvBlob data = new SrvBlob().Int(b.DepotSize).Int(b.DepotUnlockPos == b.DepotSize ? b.DepotUnlockAt : 0).Int(b.Depot.Count);
 					foreach (SrvGoods g in b.Depot)
 						data.Int(g.Pos).Bytes(GoodsBlob(g));
 					MSGS2C_OPEN_DEPOT r = (MSGS2C_OPEN_DEPOT)Activator.CreateInstance(typeof(MSGS2C_OPEN_DEPOT), true);
@@ -667,50 +714,14 @@ public partial class SrvGate
 					Program.Log("gate", role.Name + " withdraws " + moved + " " + g.Def.Name);
 					break;
 				}
-			case 5:	//MSGC2S_CONTAINER_EXPAND: 背包开格 (1 等时间到后免费开下一格, 2 付元宝开到所点的格)
+			case 5:	//MSGC2S_CONTAINER_EXPAND: 背包 (1) 或仓库 (9) 开格
 				{
 					MSGC2S_CONTAINER_EXPAND m = MySerializer.Deserialize<MSGC2S_CONTAINER_EXPAND>(body);
 					handled = true;
-					List<int[]> grids = PacketGrids();
-					if (m.nType != 1 || m.nExpandPosIndex < b.Size || m.nExpandPosIndex >= grids.Count)
-						break;
-					int cost = 0;
-					for (int i = b.Size; i <= m.nExpandPosIndex; i++)
-						cost += grids[i][0];
-					int now = (int)(SrvWorld.NowMs() / 1000);
-					if (m.nExpandType == 1 && m.nExpandPosIndex != b.Size)
-						break;
-					if (m.nExpandType == 1 && grids[b.Size][1] > 0 && (b.UnlockPos != b.Size || now < b.UnlockAt))
-					{
-						//需等时间: 开始计时 (或仍在计时), 告诉客户端何时开
-						if (b.UnlockPos != b.Size)
-						{
-							b.UnlockPos = b.Size;
-							b.UnlockAt = now + grids[b.Size][1];
-						}
-						MSGS2C_CONTAINER_UNLOCKING u = new MSGS2C_CONTAINER_UNLOCKING();
-						u.nType = 1;
-						u.nPosIndex = (byte)b.Size;
-						u.nEndTime = b.UnlockAt;
-						conn.Send(u);
-						break;
-					}
-					if (m.nExpandType == 2 && cost > role.Gem)
-					{
-						Notify(160605);	//元宝不足
-						break;
-					}
-					if (m.nExpandType == 2)
-					{
-						role.Gem -= cost;
-						SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
-					}
-					b.Size = m.nExpandPosIndex + 1;
-					MSGS2C_CONTAINER_SIZE r = new MSGS2C_CONTAINER_SIZE();
-					r.nType = 1;
-					r.nMaxPosIndex = (byte)(b.Size - 1);
-					conn.Send(r);
-					Program.Log("gate", role.Name + " opens the bag to " + b.Size + " slots for " + (m.nExpandType == 2 ? cost : 0) + " gems");
+					if (m.nType == 1)
+						Expand(m, Grids("PacketGrids"), ref b.Size, ref b.UnlockPos, ref b.UnlockAt);
+					else if (m.nType == DE_DEPOT)
+						Expand(m, Grids("DepotGrids"), ref b.DepotSize, ref b.DepotUnlockPos, ref b.DepotUnlockAt);
 					break;
 				}
 			case 2:	//MSGC2S_UNEQUIP
@@ -841,18 +852,25 @@ public partial class SrvGate
 			DeTransport(MySerializer.Deserialize<MSGC2S_VIP_TRANSPROT>(body), ref handled);
 	}
 
-	// D10: 没有阵营的角色到 CAMP_LEVEL 级后进图, 服务器请其选阵营 (推荐本区人少的魏 1 / 蜀 2); 选定即入该阵营
+	// D10: 没有阵营的角色到 CAMP_LEVEL 级后进图, 服务器请其选阵营 (推荐本区人少的魏 1 / 蜀 2); 选定即入该阵营,
+	// 第三个选择 (3) 由服务器分到人少的那个
 	const int CAMP_SCRIPT = 9101, CAMP_LEVEL = 20;
 
 	void AskCamp()
 	{
 		if (role.Country != 0 || role.Level < CAMP_LEVEL)
 			return;
+		SendMsgBox(CAMP_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_CHOICE, 0, 0, new int[] { FewerCamp(), 0, 0, 0, 0 }, string.Empty);
+	}
+
+	// 本区角色较少的阵营 (1 或 2)
+	int FewerCamp()
+	{
 		int[] n = new int[256];
 		foreach (SrvAccount a in SrvWorld.Accounts.Values)
 			foreach (SrvRole r in a.RolesIn(ticket.Zone.zoneid))
 				n[r.Country]++;
-		SendMsgBox(CAMP_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_CHOICE, 0, 0, new int[] { n[1] <= n[2] ? 1 : 2, 0, 0, 0, 0 }, string.Empty);
+		return n[1] <= n[2] ? 1 : 2;
 	}
 
 	/// <summary>脚本对话框的回答 (本区的脚本号), 其他的留给别的区</summary>
@@ -873,7 +891,7 @@ public partial class SrvGate
 			return false;
 		if (role.Country != 0 || m.nReturn < 1 || m.nReturn > 3)
 			return true;
-		role.Country = (byte)m.nReturn;
+		role.Country = (byte)(m.nReturn == 3 ? FewerCamp() : m.nReturn);
 		MSGS2C_SCRIPT_CHANGE_CAMP c = new MSGS2C_SCRIPT_CHANGE_CAMP();
 		c.nTragType = (int)AroundRoleType.PLAYER;
 		c.nTragetID = (int)role.Id;

@@ -604,7 +604,7 @@ public partial class SrvGate
 		return true;
 	}
 
-	// F12: 宝石转换: 同一转换组 (xml_other_goodstransform, 同级) 的宝石互换, 每个收目标宝石的 TransformGold; nNum 为个数
+	// F12: 宝石转换: 同一转换组 (xml_other_goodstransform, 同级) 的宝石互换, 每个收目标宝石的 TransformGold; nNum 2 为全部转换
 	bool TransformStone(MSGC2S_TRANSFORMSTONE m)
 	{
 		SrvGoodsDef from, to;
@@ -613,25 +613,28 @@ public partial class SrvGate
 			sameGroup |= m.nSrcBasePropIndex != m.nTargetBasePropIndex && gr.Groups[1].Value.Contains("index=\"" + m.nSrcBasePropIndex + "\"") && gr.Groups[1].Value.Contains("index=\"" + m.nTargetBasePropIndex + "\"");
 		if (!sameGroup || !GoodsTable.TryGetValue((int)m.nSrcBasePropIndex, out from) || !GoodsTable.TryGetValue((int)m.nTargetBasePropIndex, out to))
 			return true;
-		int have = 0, cost = FgAttr(GoodsRow(to.Index), "TransformGold") * m.nNum;
+		int have = 0, cost = FgAttr(GoodsRow(to.Index), "TransformGold");
 		foreach (SrvGoods g in DeBag.Items)
 			if (g.Def == from)
 				have += g.Amount;
-		if (m.nNum < 1 || have < m.nNum || cost > role.Money)
+		int times = m.nNum == 2 ? have : 1;
+		if (cost > 0)
+			times = Math.Min(times, role.Money / cost);
+		if (times < 1 || have < times)
 		{
 			Program.Log("gate", role.Name + " can't transform " + from.Name);
 			return true;
 		}
-		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
-		for (int left = m.nNum; left > 0; )
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost * times);
+		for (int left = times; left > 0; )
 		{
 			SrvGoods g = DeBag.Items.Find(x => x.Def == from);
 			int n = Math.Min(left, g.Amount);
 			BagTake(g, n);
 			left -= n;
 		}
-		BagGive(DeBag, to, m.nNum, true);
-		Program.Log("gate", role.Name + " transforms " + m.nNum + " " + from.Name + " into " + to.Name);
+		BagGive(DeBag, to, times, true);
+		Program.Log("gate", role.Name + " transforms " + times + " " + from.Name + " into " + to.Name);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_TRANSFORM);
 		return true;
 	}

@@ -33,8 +33,8 @@ public partial class SrvGate
 
 	bool lmEntered;	//本连接已进图 (首条逻辑消息已处理)
 
-	// L1/L6 充值: 发行商的支付服务确认一笔付款后通知游戏服 (PublisherSdk.Charged: 账号, "服务器|分|SKU|0")
-	static void LMCharged(string account, string args)
+	// L1/L6 充值: 发行商的支付服务确认一笔付款后通知游戏服 (标准输入的 charged: 账号, "服务器|分|SKU|0")
+	public static void LMCharged(string account, string args)
 	{
 		string[] a = args.Split('|');
 		lock (SrvWorld.Lock)
@@ -393,7 +393,6 @@ public partial class SrvGate
 		{
 			lmEntered = true;
 			lmGates[role.Id] = this;
-			PublisherSdk.Charged = LMCharged;
 			conn.Send(new MSGS2C_MISC((byte)STOC_MISC_SUBMSG.OPENALLFUNTIME));	//M9: 本服没有功能限制 (xml_other_functionuselimit 为空), 开启全部功能
 			MonthOffer();
 			if (Var("RechargeCount") > 0)

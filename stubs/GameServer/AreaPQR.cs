@@ -1,6 +1,8 @@
 // Stand-in for the game's servers: the answers of job areas P (pets & wings), Q (daimons) and R (settings, support, GM).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
 
 public partial class SrvGate
 {
@@ -14,6 +16,7 @@ public partial class SrvGate
 		public readonly List<int[]> Daimons = new List<int[]>();
 		//宠物: 背包格数, 出战的 5 个位置, 已有宠物 (新角色带两只初始宠物)
 		public int PetCells = 16, Energy;	//Energy: 魂符吞噬得到的体力, 觉醒时消耗
+		public int Tired = PET_TIRED_FULL;	//D9: 出战宠物余下的体力, 到 0 为疲劳
 		public readonly uint[] Squad = new uint[5];
 		public readonly List<SrvPet> Pets = new List<SrvPet> { new SrvPet { Id = 1, Index = 1, Skill = 5001 }, new SrvPet { Id = 2, Index = 2, Skill = 5002 } };
 		//神翼: 等级 (从 1 级开放), 当前经验, 幻化 (0 不用; 新角色永久拥有幻化 1)
@@ -63,7 +66,7 @@ public partial class SrvGate
 		SrvBlob b = new SrvBlob();
 		foreach (uint u in s.Squad)
 			b.UInt(u);
-		b.Int(s.PetCells).Int(s.Energy).Int(0).Int(s.Pets.Count);
+		b.Int(s.PetCells).Int(s.Energy).Int(s.Tired).Int(s.Pets.Count);
 		foreach (SrvPet p in s.Pets)
 			WritePet(b, p);
 		return b.ToArray();
@@ -88,6 +91,20 @@ public partial class SrvGate
 		for (int i = 0; i < 20; i++)
 			b.Int(i % 2 == 0 ? 10 * p.Level : 0);
 		b.Int(0);
+	}
+
+	const int PET_TIRED_FULL = 1200, PET_TIRED_STRIKE = 150;	//宠物体力满值 (UIMorale 按 1200 显示), 每随主角打中一次怪物的消耗
+
+	// D9: 带着出战的宠物打中怪物, 宠物随战消耗体力, 告诉客户端 (MSGS2C_TIREDCHANGED; 到 0 时显示疲劳按钮)
+	void PetFights()
+	{
+		PqrState s = Pqr;
+		if (s.Squad[0] == 0 || s.Tired == 0)
+			return;
+		s.Tired = Math.Max(0, s.Tired - PET_TIRED_STRIKE);
+		MSGS2C_TIREDCHANGED t = new MSGS2C_TIREDCHANGED();
+		t.tiredValue = s.Tired;
+		conn.Send(t);
 	}
 
 	// P6 喂养升级: 每只材料宠物给 100 × 其等级的经验, 每只 100 金钱; 升级需 100 × 等级
@@ -548,24 +565,55 @@ public partial class SrvGate
 			conn.Send(a);
 			return true;
 		}
-		if (type != 1)
+		if (type != 1 && type != 3)
 			return false;
-		bool gems = MySerializer.Deserialize<MSGC2S_UPGRADEWINGS>(body).useGems == 1;
-		if (s.WingExp >= 100 * s.WingLv)
+		// P10 升级 (1: 一次; 3: 一键, 做到本级经验满): 每次得本级 (xml_other_wingslist) 的 Exp, 收 Gold 与 StuffCount 个材料,
+		// 缺的材料要求用元宝时每个收 Gems; 经验到本级 TotalExp 升一级 (MSGS2C_WINGS_UPGRADE_STAR), 经验从 0 起
+		string list = File.ReadAllText(DataFile("xml_other_wingslist"));
+		string row = Regex.Match(list, "<wings\\b[^>]*\\bIndex=\"" + s.WingLv + "\"[^>]*").Value;
+		if (row == string.Empty || !Regex.IsMatch(list, "<wings\\b[^>]*\\bIndex=\"" + (s.WingLv + 1) + "\"") || role.Level < GoodsAttr(row, "LevelLimit"))
 			return true;
-		if (gems ? role.Gem < 10 : role.Money < 100)
+		int total = GoodsAttr(row, "TotalExp"), step = Math.Max(1, GoodsAttr(row, "Exp"));
+		int times = type == 3 ? (total - (int)s.WingExp + step - 1) / step : 1;
+		bool gems = (type == 1 ? MySerializer.Deserialize<MSGC2S_UPGRADEWINGS>(body).useGems : MySerializer.Deserialize<MSGC2S_UPGRADEWINGSSTAR>(body).useGems) == 1;
+		int gold = GoodsAttr(row, "Gold") * times, stuff = GoodsAttr(row, "StuffCount") * times, have = 0;
+		foreach (SrvGoods g in DeBag.Items)
+			if (g.Def.Index == GoodsAttr(row, "StuffIndex"))
+				have += g.Amount;
+		int lack = Math.Max(0, stuff - have), gemCost = lack * GoodsAttr(row, "Gems");
+		if (role.Money < gold || (lack > 0 && (!gems || role.Gem < gemCost)))
 		{
-			Notify(gems ? NOT_ENOUGH_GEM : NOT_ENOUGH_MONEY);
+			Notify(role.Money < gold ? NOT_ENOUGH_MONEY : NOT_ENOUGH_GEM);
 			return true;
 		}
-		if (gems)
-			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= 10);
-		else
-			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= 100);
-		s.WingExp = Math.Min(s.WingExp + 50, 100 * s.WingLv);
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= gold);
+		if (gemCost > 0)
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= gemCost);
+		for (int left = stuff - lack; left > 0; )
+		{
+			SrvGoods g = DeBag.Items.Find(x => x.Def.Index == GoodsAttr(row, "StuffIndex"));
+			int n = Math.Min(left, g.Amount);
+			BagTake(g, n);
+			left -= n;
+		}
+		s.WingExp += (uint)(step * times);
+		bool up = s.WingExp >= total;
+		if (up)
+		{
+			s.WingLv++;
+			s.WingExp = 0;
+		}
 		MSGS2C_WINGS_UPGRADE u = new MSGS2C_WINGS_UPGRADE();
 		u.nWingsExp = s.WingExp;
 		conn.Send(u);
+		if (up)
+		{
+			MSGS2C_WINGS_UPGRADE_STAR a = new MSGS2C_WINGS_UPGRADE_STAR();
+			a.nPlayerID = role.Id;
+			a.nWings = s.WingLv;
+			conn.Send(a);
+			Program.Log("gate", role.Name + "'s wings reach level " + s.WingLv);
+		}
 		return true;
 	}
 }

@@ -22,7 +22,7 @@ public static class Program
 		return 0;
 	}
 
-	// the listeners start and run in the background (the tests start the server this way)
+	// the listeners start and run in the background
 	public static void Start(string[] args)
 	{
 		LoginPort = Setting(args, "--login-port", "GAME_LOGIN_PORT", LoginPort);
@@ -32,6 +32,7 @@ public static class Program
 		if (string.IsNullOrEmpty(CdnDir))
 			CdnDir = Path.Combine(SourceDir(), "cdn");
 		CdnDir = Path.GetFullPath(CdnDir);
+		MySerializer.Construct = false;	//客户端的消息按字段读出, 不运行其构造函数 (它们读客户端的单例, 本进程没有)
 
 		Listen(CdnPort, "cdn", ServeHttp);
 		Listen(LoginPort, "login", c => new SrvLogin(new SrvConn(c, "login")).Run());
@@ -41,18 +42,36 @@ public static class Program
 
 	static void ReadCommands()
 	{
-		//标准输入的管理命令: drop = 断开所有网关连接 (看客户端的断线重连); rename NAME = 该角色下次进游戏前须改名
+		//标准输入的管理命令: drop = 断开所有网关连接 (看客户端的断线重连); rename NAME = 该角色下次进游戏前须改名;
+		//clock SECONDS = 服务器时钟前进 (在线时长随之推送), clock reset = 回到真实时间;
+		//charged ACCOUNT ARGS = 发行商的支付服务确认了一笔付款 (ARGS: "服务器|分|SKU|0", 同 unityToSDK 的 pay)
 		string cmd;
+		int seconds;
 		while ((cmd = Console.ReadLine()) != null)
 		{
 			cmd = cmd.Trim();
+			string answer = null;
 			if (cmd.StartsWith("rename "))
-			{
-				string name = cmd.Substring(7).Trim();
-				Log("server", RequireRename(name) + " role(s) named '" + name + "' must rename");
-			}
+				answer = RequireRename(cmd.Substring(7).Trim()) + " role(s) must rename";
 			else if (cmd == "drop")
-				Log("server", "dropped " + Drop() + " gateway connection(s)");
+				answer = Drop() + " gateway connection(s) dropped";
+			else if (cmd == "clock reset")
+			{
+				SrvWorld.ClockShiftMs = 0;
+				answer = "real time";
+			}
+			else if (cmd.StartsWith("clock ") && int.TryParse(cmd.Substring(6), out seconds))
+			{
+				SrvGate.LMPassOnlineTime(seconds);
+				answer = "clock moved";
+			}
+			else if (cmd.StartsWith("charged ") && cmd.Split(' ').Length == 3)
+			{
+				SrvGate.LMCharged(cmd.Split(' ')[1], cmd.Split(' ')[2]);
+				answer = "payment told";
+			}
+			if (answer != null)
+				Log("command", cmd + " -> " + answer);
 		}
 		Thread.Sleep(Timeout.Infinite);
 	}

@@ -353,15 +353,27 @@ public partial class SrvGate
 		conn.RecvMode = SrvConn.PLAIN;
 	}
 
-	//爆满的服: 排在当前在线的等待者之后, 每 2 秒前进一位
+	static readonly Dictionary<int, List<SrvConn>> queues = new Dictionary<int, List<SrvConn>>();	//爆满的服各自的等待队列
+
+	//爆满的服: 排在该服已在等待的会话之后, 显示前面的人数加一; 每 2 秒队首进入, 后面的前进一位
 	void Queue()
 	{
-		int ahead = 3;
+		List<SrvConn> queue;
+		lock (SrvWorld.Lock)
+		{
+			if (!queues.TryGetValue(ticket.Zone.zoneid, out queue))
+				queues[ticket.Zone.zoneid] = queue = new List<SrvConn>();
+			queue.Add(conn);
+		}
 		conn.SendMode = SrvConn.PLAIN;
 		new Thread(() =>
 		{
-			for (int rank = ahead; rank > 0 && !conn.Closed; rank--)
+			for (int rank = 0; rank != 1; )
 			{
+				lock (SrvWorld.Lock)
+					rank = conn.Closed ? 0 : queue.IndexOf(conn) + 1;
+				if (rank == 0)
+					break;
 				SendRankListWaiting w = new SendRankListWaiting();
 				w.rank = (uint)rank;
 				conn.Send(w);
@@ -369,6 +381,7 @@ public partial class SrvGate
 			}
 			lock (SrvWorld.Lock)
 			{
+				queue.Remove(conn);
 				if (!conn.Closed)
 					HandKey();
 			}

@@ -104,7 +104,7 @@ public class AccountRoleJobTests : IDisposable
 	{
 		p.SignIn(account);
 		p.ChooseServer("4区 建业", 1);
-		p.Until(() => (PlayerSession.Label(LoginPanel + "/ShowEnqueue/LabelNum") ?? "").StartsWith("Your place in the queue: "));
+		p.Until(() => PlayerSession.Label(LoginPanel + "/ShowEnqueue/LabelNum") == "Your place in the queue: 1");	// nobody waits ahead
 		p.Until(() => PlayerSession.Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == "4区 建业");
 	}
 
@@ -114,7 +114,7 @@ public class AccountRoleJobTests : IDisposable
 	{
 		p.EnterWorld();
 		EngineHost.Reset();
-		Assert.Equal(1, Program.RequireRename(account));
+		Assert.Equal("1 role(s) must rename", GameServerFixture.Command("rename " + account));
 		p.SignInAndEnterServer(account, account);
 		p.Run("click " + LoginPanel + "/Btn_EnterGame");
 		p.Until(() => GameHost.Find(LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Input") != null);
@@ -132,7 +132,7 @@ public class AccountRoleJobTests : IDisposable
 		const string Power = PlayerSession.Ui + "/Anchor(TopLeft)/Btn_PowerSplit";
 		const string Total = PlayerSession.Ui + "/Anchor(Center)/UIAttackValueShow/AttackValue";
 		p.EnterWorld();
-		Program.Drop();
+		GameServerFixture.Command("drop");
 		p.Host.Wait(1);
 		p.Run("click " + Power);
 		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") != null);

@@ -47,10 +47,7 @@ public class JobsCTests : IDisposable
 		p.Until(() => !Me.bAutoMove && Me.GetPosition().z > 20f && PlayerSession.Label(Map + "/Label_Pos") != "X:5 Y:5", 60);
 		string there = PlayerSession.Label(Map + "/Label_Pos");
 
-		EngineHost.Reset();
-		p.SignInAndEnterServer(p.Account, p.Account);
-		p.Run("click " + LoginPanel + "/Btn_EnterGame");
-		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == p.Account);
+		p.EnterAgain();
 		Assert.Equal(there, OpenMapPos());
 	}
 
@@ -105,6 +102,9 @@ public class JobsCTests : IDisposable
 		Assert.True(Bar(Hud + "/Slider_Hp") < 1f);
 		Assert.Equal("1", PlayerSession.Label(Hud + "/Label_Lv"));
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(BottomRight)/Btn_Drug1/Lable_Num") == "6");
+		// C19: the next level fills the HP bar again
+		p.Gm("addexp 1000", () => PlayerSession.LastChatLine().Contains("level"));
+		p.Until(() => PlayerSession.Label(Hud + "/Label_Lv") != "1" && Bar(Hud + "/Slider_Hp") == 1f);
 	}
 
 	// C8 refusal: with no weapon on, the skill is refused with a tip and nothing is sent
@@ -149,10 +149,7 @@ public class JobsCTests : IDisposable
 		p.Until(() => Me.HotKey[6] == 1);
 		Assert.True(Me.bAutoFight);
 
-		EngineHost.Reset();
-		p.SignInAndEnterServer(p.Account, p.Account);
-		p.Run("click " + LoginPanel + "/Btn_EnterGame");
-		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == p.Account);
+		p.EnterAgain();
 		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Function");
 		p.Run("click " + Ui + "/Anchor(TopRight)/Function/BtnList/Btn_AutoFightSet");
 		p.Until(() => GameHost.Find(set + "/CheckHp") != null);
@@ -250,7 +247,11 @@ public class JobsCTests : IDisposable
 		float x = Me.GetPosition().x;
 		p.Run("wait 0.5");
 		Assert.Equal(x, Me.GetPosition().x, 1);
-		Assert.NotEqual("X:5 Y:5", OpenMapPos());
+		string there = OpenMapPos();
+		Assert.NotEqual("X:5 Y:5", there);
+		// the server keeps the new place: signing in again puts the player there
+		p.EnterAgain();
+		Assert.Equal(there, OpenMapPos());
 	}
 
 	// C3: a tap on the ground on the way to the bandit walks the player there (MSGC2S_MOVESTEP); near enough, a

@@ -506,17 +506,9 @@ public class JobsDETests : IDisposable
 		Wait("home", () => MapId == 101 && PlayerSession.Label(Hud + "/Label_Name") == p.Account);
 	}
 
-	// signs in again with the same role: its data and the map come anew
-	void EnterAgain()
-	{
-		EngineHost.Reset();
-		p.SignInAndEnterServer(p.Account, p.Account);
-		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
-		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == p.Account);
-	}
-
 	// D10: a role without a camp that enters the world at level 20 (EXP by a GM line) is asked to choose one;
-	// the left banner joins camp 2, which the role keeps when it signs in again
+	// the third banner leaves it to the server: the camp of fewer roles, which the box recommends (its mark stands
+	// over camp 1's banner at x 64); the role keeps it when it signs in again
 	[Fact]
 	public void D10_ChooseCamp()
 	{
@@ -524,12 +516,13 @@ public class JobsDETests : IDisposable
 		p.EnterWorld();
 		Gm("addexp 40000", "level 20, exp 40100");
 		Assert.Null(GameHost.Find(Camp));
-		EnterAgain();
+		p.EnterAgain();
 		Wait("ask", () => GameHost.Find(Camp) != null);
-		p.Run("click " + Camp + "/Camp_01");
-		Wait("chosen", () => GameHost.Find(Camp) == null && UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 2);
-		EnterAgain();
-		Assert.Equal(2, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp);
+		int fewer = GameHost.Find(Camp + "/ObjRecommend").transform.localPosition.x == 64 ? 1 : 2;
+		p.Run("click " + Camp + "/Camp_03");
+		Wait("chosen", () => GameHost.Find(Camp) == null && UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == fewer);
+		p.EnterAgain();
+		Assert.Equal(fewer, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp);
 	}
 
 	// C22, C18, C21 and C20: reaching level 37 (EXP by a GM line) the guide announces the new function, whose icon
@@ -546,7 +539,7 @@ public class JobsDETests : IDisposable
 		Wait("new function", () => PlayerSession.Label(NewFunction + "/Label") == "New: the Time-Space Key opens the Time-Space Rift");
 		p.Run("click " + NewFunction);
 		Wait("flown", () => GameHost.Find(NewFunction) == null && !UnitySingleton<UIManager>.Instance.IsShowGuide);
-		EnterAgain();
+		p.EnterAgain();
 		Wait("button", () => GameHost.Find(Key) != null);
 		p.Run("click " + Key);
 		Wait("nokey", () => p.Show("UIRoot").Contains("You have no Time-Space Key"));
@@ -585,7 +578,7 @@ public class JobsDETests : IDisposable
 		const string Morale = Ui + "/Anchor(Right)/UIMorale", Help = Ui + "/Anchor(Center)/UIMoraleHelp";
 		p.EnterWorld();
 		Gm("addexp 40000", "level 20, exp 40100");
-		EnterAgain();
+		p.EnterAgain();
 		Wait("ask", () => GameHost.Find(Camp) != null);
 		p.Run("click " + Camp + "/Camp_02");
 		Wait("chosen", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 1);

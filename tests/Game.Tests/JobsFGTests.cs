@@ -280,11 +280,12 @@ public class JobsFGTests : IDisposable
 	}
 
 	// F12: a Ruby Lv1 put into the cube's transform window lists the other gems of its group
-	// (xml_other_goodstransform); choosing the Sapphire shows its price, and transforming swaps the gem for 20 gold
+	// (xml_other_goodstransform); choosing the Sapphire shows its price, and "transform all", confirmed, swaps
+	// each of the three rubies for 20 gold
 	[Fact]
 	public void F12_GemTransform()
 	{
-		BuyRubiesOpenCube(1, "Btn_Transform");
+		BuyRubiesOpenCube(3, "Btn_Transform");
 		const string trans = Cube + "/UITransform";
 		p.Until(() => GameHost.Find(trans + "/Moneylabel") != null);
 		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
@@ -292,10 +293,11 @@ public class JobsFGTests : IDisposable
 		p.Until(() => PlayerSession.Label(trans + "/TranGoods0/Namelabel") != null && PlayerSession.Label(trans + "/TranGoods0/Namelabel").Contains("Sapphire Lv1"));
 		p.Run("click " + trans + "/TranGoods0");
 		Assert.Equal("20", PlayerSession.Label(trans + "/Moneylabel"));
-		p.Run("click " + trans + "/Btn_TransformOne");
-		p.Until(() => Me.GetSameGoodsNum("gem_sapphire_1") == 1);
+		p.Run("click " + trans + "/Btn_TransformNum");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => Me.GetSameGoodsNum("gem_sapphire_1") == 3);
 		Assert.Equal(0, Me.GetSameGoodsNum("gem_ruby_1"));
-		Assert.Equal(1000 - 10 - 20, Me.pMoney);
+		Assert.Equal(1000 - 30 - 60, Me.pMoney);
 	}
 
 	const string Refine = Forge + "/03EquipRefine";

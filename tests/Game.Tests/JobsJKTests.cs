@@ -20,7 +20,7 @@ public class JobsJKTests : IDisposable
 
 	public void Dispose()
 	{
-		SrvWorld.ClockShiftMs = 0;	//a union war test that stopped half-way leaves the server's clock at the war
+		GameServerFixture.Command("clock reset");	//a union war test that stopped half-way leaves the server's clock at the war
 		p.Dispose();
 	}
 

@@ -17,7 +17,7 @@ public class JobsLMTests : IDisposable
 	public void Dispose()
 	{
 		PublisherSdk.Paid = false;
-		SrvWorld.ClockShiftMs = 0;	//a test that passed the server's online time puts the clock back
+		GameServerFixture.Command("clock reset");	//a test that passed the server's online time puts the clock back
 		p.Dispose();
 	}
 
@@ -165,7 +165,7 @@ public class JobsLMTests : IDisposable
 		Assert.False(Active(got0));
 		Assert.True(Active(on + "/Time"));
 		// the server's online time reaches 300 s: the window turns the claim on; claiming is granted
-		SrvGate.LMPassOnlineTime(300);
+		GameServerFixture.Command("clock 300");
 		p.Until(() => !Active(on + "/Time"));
 		Assert.NotEqual("Btn_02_1_gray", GameHost.Find(btn).GetComponent<UISlicedSprite>().spriteName);
 		p.Run("click " + on + "/Btn_GetReward");
@@ -308,7 +308,7 @@ public class JobsLMTests : IDisposable
 	public void L7_MonthlyFirstRechargeOffer()
 	{
 		RechargedOnce();
-		SrvGate.LMPassOnlineTime(32 * 86400);
+		GameServerFixture.Command("clock " + 32 * 86400);
 		string offer = Center + "/UIMonthyFirstCharge(Clone)";
 		p.Until(() => Active(offer + "/DescLable"));
 		Assert.Equal("Recharge for the first time this month and get 100 bonus gems plus these items", PlayerSession.Label(offer + "/DescLable"));
@@ -365,7 +365,7 @@ public class JobsLMTests : IDisposable
 	public void M12_TimedExperienceBonus()
 	{
 		p.EnterWorld();
-		SrvGate.LMPassOnlineTime(3600);
+		GameServerFixture.Command("clock 3600");
 		string tip = Center + "/UITimegoExp(Clone)";
 		p.Until(() => Active(tip + "/Spr_Timekey"));
 		p.Run("click " + tip + "/Btn_OK");

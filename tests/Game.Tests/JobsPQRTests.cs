@@ -42,10 +42,7 @@ public class JobsPQRTests : IDisposable
 		Assert.StartsWith("1_0_0_0_0_0_", PlayerPrefs.GetString("K_SS"));
 		Assert.Contains("K_SS", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt")));
 
-		EngineHost.Reset();
-		p.SignInAndEnterServer(p.Account, p.Account);
-		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
-		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == p.Account);
+		p.EnterAgain();
 		p.Run("click " + BtnSetting);
 		p.Until(() => GameHost.Find(Setting + "/HOC") != null);
 		Assert.True(Checked(Setting + "/HOC"));
@@ -247,6 +244,12 @@ public class JobsPQRTests : IDisposable
 	{
 		p.EnterWorld();
 		OpenMainMenu();
+		OpenPetTab();
+	}
+
+	// the pet tab of the open main menu
+	void OpenPetTab()
+	{
 		p.Run("click " + Menu + "/CheckButtons/Check_Pet");
 		p.Run("click " + Menu + "/UI_02RidePet/CheckBox_Ride_Pet/Btn_Pet");
 		p.Until(() => GameHost.Find(Pets + "/UIPetSquad") != null);
@@ -337,7 +340,8 @@ public class JobsPQRTests : IDisposable
 		Assert.Equal(900, me.pMoney);
 	}
 
-	// P10: the wings page of the mount window raises the wings' experience for gold
+	// P10: the wings page of the mount window raises the wings' experience for gold; the one-key button fills
+	// the rest of the level's experience and the wings reach the next level
 	[Fact]
 	public void P10_WingsGainExperience()
 	{
@@ -350,6 +354,10 @@ public class JobsPQRTests : IDisposable
 		p.Run("click " + Wing + "/Btn_Up");
 		p.Until(() => PlayerSession.Label(Wing + "/Lab_MyGold") == "900");
 		p.Until(() => PlayerSession.Label(Wing + "/Lab_Exp") == "50 / 100");
+		p.Run("wait 2");	// the experience bar's animation holds the buttons meanwhile
+		p.Run("click " + Wing + "/Btn_OneKeyLevelUp");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_WingLv == 2 && PlayerSession.Label(Wing + "/Lab_MyGold") == "800");
+		p.Until(() => PlayerSession.Label(Wing + "/Lab_Exp") == "0 / 200");
 	}
 
 	// P11: the illusion page puts on the wings' owned illusion, and the same button takes it off again
@@ -377,13 +385,37 @@ public class JobsPQRTests : IDisposable
 	public void P13_DeployedPetFollowsInTheWorld()
 	{
 		OpenPets();
+		Player me = DeployFirstPet();
+		Assert.Equal(me.curUsePet[0], me.GEtPetShowData().PetID);
+		Assert.StartsWith("Little ", PetManager.Instance.GetPetByID(me.curUsePet[0]).DisName);
+	}
+
+	// the bag's first pet deployed from the open pet tab; it comes out into the world
+	Player DeployFirstPet()
+	{
 		p.Run("click " + PetBag + "/Package_Box/Box_PackageItem0");
 		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add") != null);
 		p.Run("click " + Pets + "/UICheckPetProperty/Btn_Add");
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Until(() => me.curUsePet[0] != 0 && PetManager.Instance.InPetList(me.curUsePet[0]));
-		Assert.Equal(me.curUsePet[0], me.GEtPetShowData().PetID);
-		Assert.StartsWith("Little ", PetManager.Instance.GetPetByID(me.curUsePet[0]).DisName);
+		return me;
+	}
+
+	// D9: the deployed pet fights beside the role and tires (MSGS2C_TIREDCHANGED); by the time the bandit falls it
+	// is worn out, and the fatigue button stands on the HUD's bottom bar
+	[Fact]
+	public void D9_DeployedPetTiresInTheFight()
+	{
+		const string Tired = Ui + "/Anchor(Bottom)/TableBottom/BtnTired";
+		p.EnterWithSword();
+		OpenPetTab();
+		Player me = DeployFirstPet();
+		p.Run("click " + Menu + "/Btn_CloseMenu");
+		Assert.Equal(1200, me.CurTired);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => me.CurTired < 1200, 60);
+		Assert.Null(GameHost.Find(Tired));
+		p.Until(() => me.CurTired == 0 && GameHost.Find(Tired) != null, 60);
 	}
 
 	// Q4: with the daimon bag full the altar offers to open more cells; the server opens five and the summon goes on
@@ -422,10 +454,7 @@ public class JobsPQRTests : IDisposable
 		p.Gm("addexp 90000");
 		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Lv") == "30");
 		// the slots come with the role's data: enter the world again
-		EngineHost.Reset();
-		p.SignInAndEnterServer(p.Account, p.Account);
-		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
-		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == p.Account);
+		p.EnterAgain();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		Assert.Equal(1, me.UnlockDaimonNum);
 		OpenMainMenu();

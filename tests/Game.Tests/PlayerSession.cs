@@ -179,6 +179,15 @@ public class PlayerSession : IDisposable
 		return this;
 	}
 
+	// signs in again with the same role: its data and the map come anew
+	public void EnterAgain()
+	{
+		EngineHost.Reset();
+		SignInAndEnterServer(Account, Account);
+		Run("click " + LoginPanel + "/Btn_EnterGame");
+		Until(() => Label(Hud + "/Label_Name") == Account);
+	}
+
 	// in the world with the starting sword on (from the bag): skills and fights need a weapon
 	public PlayerSession EnterWithSword()
 	{

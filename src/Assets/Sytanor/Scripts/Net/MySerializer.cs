@@ -261,10 +261,15 @@ public class MySerializer
 		return ReadObject(r, type);
 	}
 
+	/// <summary>读出的消息是否经其无参构造函数创建; 服务器替身不经过 (客户端消息的构造函数读客户端的单例)</summary>
+	public static bool Construct = true;
+
 	private static object CreateInstance(Type t)
 	{
 		if (t.IsValueType)
 			return Activator.CreateInstance(t);
+		if (!Construct)
+			return RuntimeHelpers.GetUninitializedObject(t);
 		ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 		if (ctor != null)
 			return ctor.Invoke(null);
