@@ -380,7 +380,11 @@ public partial class SrvGate
 					r.nPlayerID = (int)role.Id;
 					int n = Math.Max(1, m.num);
 					if (g == null || g.Def.Type != 1 || g.Amount < n || g.Def.LevelLimit > role.Level)
+					{
 						r.cResult = 1;
+						if (g != null && g.Def.LevelLimit > role.Level)
+							Notify(LEVEL_TOO_LOW);	//E3: 等级不够的物品 (如 5 级礼包)
+					}
 					else
 					{
 						r.cResult = (byte)ItemOperateResult.RESULT_USE_SUCCESS;
@@ -579,6 +583,7 @@ public partial class SrvGate
 
 	const uint DE_DEPOT = 9;
 	const int NOT_ENOUGH_MONEY = 100960;	//语言表: 金钱不足
+	const int LEVEL_TOO_LOW = 110245;	//语言表: 等级不足
 	const int NOT_ENOUGH_CONTRIBUTION = 160990;	//语言表: 商会贡献不足
 	const int BAG_FULL = 110240;	//语言表: 背包已满	//仓库的容器号
 

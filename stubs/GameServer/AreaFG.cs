@@ -222,6 +222,8 @@ public partial class SrvGate
 		int[] next = d.Levels[level];
 		if (next[0] > role.Level || next[1] > role.Money || next[2] > role.LifeExp)
 		{
+			if (next[0] > role.Level || next[1] > role.Money)
+				Notify(next[0] > role.Level ? LEVEL_TOO_LOW : NOT_ENOUGH_MONEY);
 			Program.Log("gate", role.Name + " can't raise skill " + d.Id + " to " + (level + 1));
 			return true;
 		}
@@ -327,9 +329,11 @@ public partial class SrvGate
 		if (g == null || g.Def.Type != 2)
 			return true;
 		int level = StrengthenLevel(m.goodid);
-		SrvUpgradeDef next;
+		SrvUpgradeDef next = null;
 		if (level >= role.Level || !UpgradeTable.TryGetValue(level + 1, out next) || next.Price > role.Money)
 		{
+			if (level >= role.Level || next != null)
+				Notify(level >= role.Level ? LEVEL_TOO_LOW : NOT_ENOUGH_MONEY);
 			Program.Log("gate", role.Name + " can't strengthen " + g.Def.Name + " to " + (level + 1));
 			return true;
 		}
@@ -463,6 +467,8 @@ public partial class SrvGate
 		if (guard != 1 || next == null || FG.DragonUp != 0 || FgAttr(next, "playerlevel") > role.Level || pre < FgAttr(next, "prelevel")
 			|| FgAttr(next, "gold") > role.Money || FgAttr(next, "lilian") > role.LifeExp)
 		{
+			if (next != null && (FgAttr(next, "playerlevel") > role.Level || FgAttr(next, "gold") > role.Money))
+				Notify(FgAttr(next, "playerlevel") > role.Level ? LEVEL_TOO_LOW : NOT_ENOUGH_MONEY);
 			Program.Log("gate", role.Name + " can't raise dragon point " + id + " to " + (lv + 1));
 			return true;
 		}
@@ -540,6 +546,8 @@ public partial class SrvGate
 		a.data = new byte[0];
 		if (target == null || gold > role.Money || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)))
 		{
+			if (target != null && gold > role.Money)
+				Notify(NOT_ENOUGH_MONEY);
 			Program.Log("gate", role.Name + " can't forge " + m.goodid);
 			a.nState = 1;
 			conn.Send(a);

@@ -73,7 +73,8 @@ public class JobsDETests : IDisposable
 		Assert.Equal("Use", PlayerSession.Label(Tips + "/UIGoodsInfo/Bottom/Btn_1/Label"));
 	}
 
-	// E3: using a potion from its tooltip takes one from the stack
+	// E3: using a potion from its tooltip takes one from the stack; the level-1 gift pack opens into the level-5
+	// one, which the level-1 role is refused with a tip
 	[Fact]
 	public void E3_UsePotion()
 	{
@@ -84,6 +85,13 @@ public class JobsDETests : IDisposable
 		p.Run("click " + Slot(1));
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_1");
 		p.Until(() => PlayerSession.Label(Slot(1) + "/num") == "3");
+		p.Run("click " + Slot(3));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_1");
+		Wait("gift", () => Sprite(Slot(3) + "/Icon") == "item_gift_2");
+		p.Run("click " + Slot(3));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_1");
+		Wait("refused", () => p.Show("UIRoot").Contains("Level too low"));
+		Assert.Equal("item_gift_2", Sprite(Slot(3) + "/Icon"));
 	}
 
 	// E4: the sword goes from the bag onto the weapon slot, and back

@@ -335,6 +335,7 @@ public class JobsLMTests : IDisposable
 		}
 		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(7, 2) != null);
 		Assert.False(Active(Sale));
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);	// the bandit stands in the world (a busy machine is slow to load it)
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => Active(Sale + "/LableInfo"), 60);
 		Assert.Equal("First recharge gifts", PlayerSession.Label(Sale + "/LableInfo"));
