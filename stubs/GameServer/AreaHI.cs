@@ -32,7 +32,6 @@ public class SrvRoleHI
 {
 	public readonly List<SrvMail> Mails = new List<SrvMail>();
 	public readonly Dictionary<int, List<uint>> Relations = new Dictionary<int, List<uint>>();	//1 好友, 2 黑名单, 3 仇人
-	public bool ListsSent;
 	public readonly Dictionary<long, SrvQuestState> Quests = new Dictionary<long, SrvQuestState>();
 	public readonly HashSet<long> Done = new HashSet<long>();
 	public readonly byte[] Bounty = new byte[9];	//悬赏榜 9 格的状态: 0 可接, 1 进行中, 2 完成
@@ -87,15 +86,17 @@ public partial class SrvGate
 		return null;
 	}
 
+	bool hiListsSent;	//本连接已发过角色的关系、邮件与永久任务列表
+
 	partial void AreaHI(byte package, byte[] body, ref bool handled)
 	{
 		if (body.Length < 15)
 			return;
 		byte type = body[14];
 		online[role.Id] = this;
-		if (!HI.ListsSent)
+		if (!hiListsSent)	//每次进图: 好友/黑名单/仇人, 邮件, 永久任务
 		{
-			HI.ListsSent = true;
+			hiListsSent = true;
 			for (int t = 1; t <= 3; t++)
 				SendRelationList(t);
 			SendMailList();

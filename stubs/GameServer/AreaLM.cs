@@ -14,9 +14,9 @@ public partial class SrvGate
 		public int SignDay = -1;
 		public int ExtraCount = 1;	//可补签次数
 		public readonly HashSet<int> ExtraGot = new HashSet<int>();
-		public bool InfoSent;
 		public int OnlineId;			//下一档在线奖励 (0..5, 5 = 全部领完)
-		public double OnlineSince;		//本档开始计时的时刻 (LMNow)
+		public double OnlineSince;		//本档开始计时的时刻 (LMNow; 进图时按已在线的秒数往前推)
+		public int OnlineHeld, ExpHeld;	//本档在线奖励与本小时计时经验已在线的秒数 (下线后保留, 只计在线的时间)
 		public int Vitality;			//今日活跃度
 		public readonly Dictionary<int, int> Tasks = new Dictionary<int, int>();	//活跃任务: 0 达成可领, 1 已领
 		public readonly Dictionary<int, int> Stages = new Dictionary<int, int>();	//活跃阶段宝箱: 0 可领, 1 已领
@@ -32,6 +32,8 @@ public partial class SrvGate
 	}
 
 	bool lmEntered;	//本连接已进图 (首条逻辑消息已处理)
+	System.Threading.Timer lmClock;	//本连接的定时推送: 在线时长, 计时经验, 每月首充, 新的一天
+	const int LM_TICK_MS = 5000;
 
 	// L1/L6 充值: 发行商的支付服务确认一笔付款后通知游戏服 (标准输入的 charged: 账号, "服务器|分|SKU|0")
 	public static void LMCharged(string account, string args)
@@ -240,9 +242,14 @@ public partial class SrvGate
 		}
 	}
 
-	// M6 在线奖励: 每档所需在线秒数 (xml_other_onlinereward time), 奖励银两
-	static readonly int[] OnlineTimes = { 300, 600, 900, 1200, 1500 };
-	const int ONLINE_REWARD_MONEY = 500;
+	// M6 在线奖励: 每档所需在线秒数与奖励的物品 (xml_other_onlinereward: time, Reward 的 Index/Count)
+	static List<int[]> OnlineRows()
+	{
+		List<int[]> rows = new List<int[]>();
+		foreach (Match m in Regex.Matches(File.ReadAllText(DataFile("xml_other_onlinereward")), "<Online\\b([^>]*)>\\s*<Reward\\b([^>]*)"))
+			rows.Add(new int[] { GoodsAttr(m.Groups[1].Value, "time"), GoodsAttr(m.Groups[2].Value, "Index"), GoodsAttr(m.Groups[2].Value, "Count") });
+		return rows;
+	}
 	// 服务器时钟 (秒)
 	static double LMNow { get { return SrvWorld.NowMs() / 1000.0; } }
 	static DateTime LMDate { get { return DateTimeOffset.FromUnixTimeSeconds((long)LMNow).UtcDateTime; } }
@@ -256,36 +263,35 @@ public partial class SrvGate
 		SendVar("OnlineRewardTime", OnlineElapsed);
 	}
 
-	/// <summary>服务器时间前进 seconds 秒, 并像定时同步那样把在线时长推给在线的角色</summary>
-	public static void LMPassOnlineTime(int seconds)
+	// 定时推送 (每 LM_TICK_MS): 记下已在线的秒数, 推送在线时长, 到时的计时经验与每月首充; 服务器时钟进入新的一天时推送签到信息
+	void LMTick()
 	{
-		lock (SrvWorld.Lock)
-		{
-			SrvWorld.ClockShiftMs += seconds * 1000L;
-			foreach (SrvGate g in lmGates.Values)
-				if (!g.conn.Closed)
-				{
-					g.SendVar("OnlineRewardTime", g.OnlineElapsed);
-					g.MonthOffer();
-					g.ExpTip();
-				}
-		}
+		bool newDay = Mine(lmStates).SignDay != LMDate.DayOfYear;
+		LMState s = LM;
+		s.OnlineHeld = OnlineElapsed;
+		s.ExpHeld = (int)(LMNow - s.ExpSince);
+		SendVar("OnlineRewardTime", OnlineElapsed);
+		MonthOffer();
+		ExpTip();
+		if (newDay)
+			SendSignInfo();
 	}
 
 	// MSGC2S_MISC_GETONLINEREWARD: 在线时长够了才发本档奖励, 进入下一档并重新计时
 	void GetOnlineReward()
 	{
 		LMState s = LM;
-		if (s.OnlineId >= OnlineTimes.Length || OnlineElapsed < OnlineTimes[s.OnlineId])
+		List<int[]> rows = OnlineRows();
+		if (s.OnlineId >= rows.Count || OnlineElapsed < rows[s.OnlineId][0])
 		{
 			Program.Log("gate", "online reward " + s.OnlineId + " refused: online " + OnlineElapsed + " s");
 			SendOnline();
 			return;
 		}
-		role.Money += ONLINE_REWARD_MONEY * (s.OnlineId + 1);
-		SendGold();
+		BagGive(DeBag, GoodsTable[rows[s.OnlineId][1]], rows[s.OnlineId][2], true);
 		s.OnlineId++;
 		s.OnlineSince = LMNow;
+		s.OnlineHeld = 0;
 		SendOnline();
 	}
 
@@ -312,6 +318,11 @@ public partial class SrvGate
 
 	const int SIGN_FILL_COST = 20;	//补签花费宝石 (xml_other_sign SignCost)
 	static readonly int[] SignExtraDays = { 3, 7, 15 };
+	// 签到奖励 (签到表只有补签花费, 奖励是本服自己的): 第 n 次签到, 单数得小红药, 双数得小蓝药, 各 SIGN_DAY_COUNT 个;
+	// 累计 3/7/15 天另得 SignExtraCount 个小红药
+	static readonly string[] SignGoods = { "hp_potion_small", "mp_potion_small" };
+	const int SIGN_DAY_COUNT = 2;
+	static readonly int[] SignExtraCount = { 5, 10, 20 };
 	static readonly Dictionary<uint, LMState> lmStates = new Dictionary<uint, LMState>();
 
 	LMState LM
@@ -365,8 +376,8 @@ public partial class SrvGate
 		for (int i = 0; i < 30; i++)
 		{
 			m.nDayReward[i] = new SignDayReward();
-			m.nDayReward[i].nGoodsIndex = 0;
-			m.nDayReward[i].nGoodsNum = 0;
+			m.nDayReward[i].nGoodsIndex = (uint)GoodsByName(SignGoods[i % 2]).Index;
+			m.nDayReward[i].nGoodsNum = SIGN_DAY_COUNT;
 		}
 		m.data = new ExtraReward[SignExtraDays.Length];
 		for (int i = 0; i < SignExtraDays.Length; i++)
@@ -377,22 +388,26 @@ public partial class SrvGate
 			e.RewardGoodsList = new ExtraRewardGoods[4];
 			for (int k = 0; k < 4; k++)
 				e.RewardGoodsList[k] = new ExtraRewardGoods();
+			e.RewardGoodsList[0].nGoodsIndex = (uint)GoodsByName(SignGoods[0]).Index;
+			e.RewardGoodsList[0].nGoodsNum = (uint)SignExtraCount[i];
 			m.data[i] = e;
 		}
 		m.num = m.data.Length;
 		conn.Send(m);
 		SendVar("NewMonthSignFlag_DAY", s.SignedToday ? 1 : 0);
 		SendVar("MonthSign_ExtraCount", s.ExtraCount);
-		s.InfoSent = true;
 	}
 
 	partial void AreaLM(byte package, byte[] body, ref bool handled)
 	{
-		//进图后客户端的第一条逻辑消息 (如 NPC 列表请求): 每次进图推送功能开放与充值优惠, 角色第一次进图推送本月签到信息 (不占用此消息, 其他部分照常回答)
+		//进图后客户端的第一条逻辑消息 (如 NPC 列表请求): 每次进图推送功能开放、充值优惠、本月签到信息与在线时长, 起动定时推送 (不占用此消息, 其他部分照常回答)
 		if (!lmEntered)
 		{
 			lmEntered = true;
 			lmGates[role.Id] = this;
+			LM.OnlineSince = LMNow - LM.OnlineHeld;
+			LM.ExpSince = LMNow - LM.ExpHeld;
+			lmClock = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (conn.Closed) lmClock.Dispose(); else LMTick(); } }, null, LM_TICK_MS, LM_TICK_MS);
 			conn.Send(new MSGS2C_MISC((byte)STOC_MISC_SUBMSG.OPENALLFUNTIME));	//M9: 本服没有功能限制 (xml_other_functionuselimit 为空), 开启全部功能
 			MonthOffer();
 			if (Var("RechargeCount") > 0)
@@ -401,10 +416,6 @@ public partial class SrvGate
 				SetVar("GetFirstRechargeReward", Var("GetFirstRechargeReward"));
 				SendGifts();
 			}
-		}
-		if (!LM.InfoSent)
-		{
-			LM.OnlineSince = LM.ExpSince = LMNow;
 			SendSignInfo();
 			SendOnline();
 			if (LM.TitlePaid)
@@ -482,7 +493,7 @@ public partial class SrvGate
 								return;
 							}
 							s.ExtraCount--;
-							role.Gem -= SIGN_FILL_COST;
+							SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= SIGN_FILL_COST);
 							type = 1;
 						}
 						else
@@ -493,6 +504,7 @@ public partial class SrvGate
 							type = 0;
 						}
 						s.SignCount++;
+						BagGive(DeBag, GoodsByName(SignGoods[(s.SignCount - 1) % 2]), SIGN_DAY_COUNT, true);
 						MSGS2C_MONTHSIGN_DONE d = new MSGS2C_MONTHSIGN_DONE();
 						d.ucType = type;
 						d.ucSignCount = (byte)s.SignCount;
@@ -516,6 +528,7 @@ public partial class SrvGate
 						if (Array.IndexOf(SignExtraDays, (int)m.ucCount) < 0 || s.SignCount < m.ucCount || s.ExtraGot.Contains(m.ucCount))
 							return;
 						s.ExtraGot.Add(m.ucCount);
+						BagGive(DeBag, GoodsByName(SignGoods[0]), SignExtraCount[Array.IndexOf(SignExtraDays, (int)m.ucCount)], true);
 						MSGS2C_MONTHSIGN_GETEXTRAREWARD r = new MSGS2C_MONTHSIGN_GETEXTRAREWARD();
 						r.ucCount = m.ucCount;
 						r.ucIsGet = 1;

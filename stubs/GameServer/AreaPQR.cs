@@ -49,6 +49,12 @@ public partial class SrvGate
 		return s;
 	}
 
+	// 进图时玩家数据的符文 (Player.pRune)
+	public static int Runes(SrvRole r)
+	{
+		return PqrOf(r).Rune;
+	}
+
 	// 进图时玩家数据的魔灵段, 如 Player.DeserializeDaimon 所读
 	public static byte[] DaimonData(SrvRole r)
 	{

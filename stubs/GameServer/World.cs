@@ -287,8 +287,8 @@ public class SrvBlob
 		b.Int(r.Money).Int(r.LifeExp).Int(0).Int(r.Gem);
 		for (int i = 0; i < 8; i++)
 			b.Int(0);
-		b.Int(r.Strength);
-		for (int i = 0; i < 5; i++)
+		b.Int(r.Strength).Int(SrvGate.Runes(r));
+		for (int i = 0; i < 4; i++)
 			b.Int(0);
 		return b.ToArray();
 	}

@@ -237,6 +237,13 @@ public class JobsHITests : IDisposable
 		p.Until(() => PlayerSession.Label(Friends + "/NumLabel") == "0/50");
 		p.Run("click " + Social + "/CheckBox_Social/Btn_BlackList");
 		p.Until(() => PlayerSession.Label(Social + "/UIBlack/BlackPanel/Grid/Frend_Item00/NameLbabel") == other);
+		// the lists are kept for the role: signed in again, the blacklist shows the other role still
+		p.EnterAgain();
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Social");
+		p.Until(() => Active(Social));
+		p.Run("click " + Social + "/CheckBox_Social/Btn_BlackList");
+		p.Until(() => PlayerSession.Label(Social + "/UIBlack/BlackPanel/Grid/Frend_Item00/NameLbabel") == other);
 	}
 
 	// I13 and I12: a mail written to a role (here the player's own) is sent; it arrives in the inbox, and
@@ -266,6 +273,12 @@ public class JobsHITests : IDisposable
 		Assert.Equal(me, PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/NameLable"));
 		Assert.Equal("Hello", PlayerSession.Label(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00/DescLabel"));
 		Assert.Equal("1", PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel"));
+		// the mail is kept for the role: signed in again, the inbox lists it
+		p.EnterAgain(me);
+		p.Run("click " + Ui + "/Anchor(TopRight)/Btn_Email");
+		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00/DescLabel") == "Hello");
+		p.Run("click " + Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00");
+		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/DescLabel") == "See you at dawn");
 
 		// I12: deleting the open mail (after the confirm) empties the inbox
 		p.Run("click " + Mail + "/ReadEmailInfo/ReadInfo/Btn_DeleteOne");

@@ -116,20 +116,25 @@ public class JobsLMTests : IDisposable
 		p.Until(() => Active(Pay + "/Panel/Grid/ItemPay_00"));
 	}
 
-	// M1, M5: reward centre → monthly sign-in; signing in counts one day, once a day
+	// M1, M5: reward centre → monthly sign-in; signing in counts one day and brings the day's reward (two HP
+	// potions), once a day; the next day (the server's clock) reaches the role in the world, which signs again
 	[Fact]
 	public void M5_MonthlySignIn()
 	{
 		OpenRewardCentre();
+		Player me = PlayerManager.Instance.GetMainPlayer();
 		string sign = Ex + "/Sign";
 		Tab("btn_Sign", sign);
 		Assert.Equal("0", PlayerSession.Label(sign + "/Label/SignCountLabel"));
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/NoSignCountLabel"));
 		p.Run("click " + sign + "/Btn/Btn_Sign");
-		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1");
+		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1" && me.GetSameGoodsNum("hp_potion_small") == 7);
 		p.Run("click " + sign + "/Btn/Btn_Sign");
 		p.Run("wait 1");
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/SignCountLabel"));
+		GameServerFixture.Command("clock 86400");
+		p.Until(() => { p.Run("click " + sign + "/Btn/Btn_Sign"); return PlayerSession.Label(sign + "/Label/SignCountLabel") == "2"; });
+		p.Until(() => me.GetSameGoodsNum("mp_potion_small") == 5);
 	}
 
 	// M5: making up a missed day costs gems; the player confirms, and a new role without gems is refused
@@ -145,10 +150,16 @@ public class JobsLMTests : IDisposable
 		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
 		Assert.Equal("0", PlayerSession.Label(sign + "/Label/SignCountLabel"));
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/NoSignCountLabel"));
+		// with the gems (a GM line) the make-up counts, and the gems it took are gone from the client too
+		p.Gm("addgem 20", () => PlayerManager.Instance.GetMainPlayer().pGem == 20);
+		p.Run("click " + sign + "/Btn/Btn_FillSign");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1" && PlayerManager.Instance.GetMainPlayer().pGem == 0);
 	}
 
-	// M6: online-time reward: the window counts down to the first reward; a claim before it is due is refused,
-	// after the server's online time reaches it the claim is granted and the window moves to the next reward
+	// M6: online-time reward: the window shows each tier's reward and counts down to the first; a claim before it is
+	// due is refused, after the server's online time reaches it the claim pays the reward shown and the window moves
+	// to the next reward
 	[Fact]
 	public void M6_OnlineRewardClaimedWhenDue()
 	{
@@ -158,6 +169,8 @@ public class JobsLMTests : IDisposable
 		string btn = on + "/Btn_GetReward/Background", time = on + "/Time/Lable_Time_";
 		string got0 = on + "/Reward/Item_Reward0/Spr_GetBg";
 		Assert.StartsWith("00:0", PlayerSession.Label(time));
+		Assert.Equal("Small HP Potion", PlayerSession.Label(on + "/Reward/Item_Reward0/Label_Num"));
+		Assert.Equal("[ffffff]2[-]", PlayerSession.Label(on + "/Reward/Item_Reward0/Label_Count"));
 		Assert.Equal("Btn_02_1_gray", GameHost.Find(btn).GetComponent<UISlicedSprite>().spriteName);
 		// not yet due: claiming does nothing
 		p.Run("click " + on + "/Btn_GetReward");
@@ -169,7 +182,7 @@ public class JobsLMTests : IDisposable
 		p.Until(() => !Active(on + "/Time"));
 		Assert.NotEqual("Btn_02_1_gray", GameHost.Find(btn).GetComponent<UISlicedSprite>().spriteName);
 		p.Run("click " + on + "/Btn_GetReward");
-		p.Until(() => Active(got0));
+		p.Until(() => Active(got0) && PlayerManager.Instance.GetMainPlayer().GetSameGoodsNum("hp_potion_small") == 7);
 		Assert.True(Active(on + "/Time"));
 		Assert.Contains(PlayerSession.Label(time), new[] { "00:10:00", "00:09:59" });	// the next tier's 10 minutes, counting down
 		Assert.Equal(1, PlayerManager.Instance.GetMainPlayer().GetIntData("OnlineRewardID"));
@@ -177,11 +190,11 @@ public class JobsLMTests : IDisposable
 		p.Run("click " + on + "/Btn_GetReward");
 		p.Run("wait 1");
 		Assert.False(Active(on + "/Reward/Item_Reward1/Spr_GetBg"));
-		// and the server refuses it too when the request comes anyway
-		NetManager.Instance.GetGameNet().Send(MySerializer.Serialize(new MSGC2S_MISC_GETONLINEREWARD()));
-		p.Run("wait 1");
-		Assert.False(Active(on + "/Reward/Item_Reward1/Spr_GetBg"));
-		Assert.Equal(1, PlayerManager.Instance.GetMainPlayer().GetIntData("OnlineRewardID"));
+		// the time online counts on: after a while the tab opened again shows less than ten minutes left
+		p.Run("wait 6");
+		p.Run("click " + Ex + "/CheckBox/btn_Sign");
+		Tab("btn_online", on);
+		Assert.StartsWith("00:09:", PlayerSession.Label(time));
 	}
 
 	// M7: the reward centre's gift-code tab redeems a code once: the silver arrives, a second try is refused

@@ -174,6 +174,12 @@ public class JobsPQRTests : IDisposable
 	void OpenDaimons()
 	{
 		p.EnterWorld();
+		OpenDaimonWindow();
+	}
+
+	// the daimon window from the character page of the main menu
+	void OpenDaimonWindow()
+	{
 		OpenMainMenu();
 		p.Run("click " + Menu + "/CheckButtons/Check_Character");
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_MagicSoul");
@@ -194,7 +200,8 @@ public class JobsPQRTests : IDisposable
 		Assert.Equal("900", PlayerSession.Label(Daimon + "/GetMagicUI/LableIntro/GoldLabel_"));
 	}
 
-	// Q6: the runes a summon brings buy a daimon of the rune shop, after the player confirms the price
+	// Q6: the runes a summon brings (kept for the role: the player signs in again) buy a daimon of the rune shop,
+	// after the player confirms the price
 	[Fact]
 	public void Q6_ExchangeRunesForADaimon()
 	{
@@ -203,6 +210,8 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
 		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
 		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/LableIntro/SignLabel_") == "10");
+		p.EnterAgain();
+		OpenDaimonWindow();
 		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Exchange");
 		p.Until(() => PlayerSession.Label(Daimon + "/RightPanel/Grid/ExchangeItem00/Name") != null);
 		Assert.Contains("Fire Imp", PlayerSession.Label(Daimon + "/RightPanel/Grid/ExchangeItem00/Name"));

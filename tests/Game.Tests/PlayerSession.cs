@@ -179,13 +179,13 @@ public class PlayerSession : IDisposable
 		return this;
 	}
 
-	// signs in again with the same role: its data and the map come anew
-	public void EnterAgain()
+	// signs in again with the same role (of that name; else named as the account): its data and the map come anew
+	public void EnterAgain(string role = null)
 	{
 		EngineHost.Reset();
-		SignInAndEnterServer(Account, Account);
+		SignInAndEnterServer(Account, role ?? Account);
 		Run("click " + LoginPanel + "/Btn_EnterGame");
-		Until(() => Label(Hud + "/Label_Name") == Account);
+		Until(() => Label(Hud + "/Label_Name") == (role ?? Account));
 	}
 
 	// in the world with the starting sword on (from the bag): skills and fights need a weapon
