@@ -62,6 +62,8 @@ public class GameHost
 			return false;
 		if (type == typeof(UIBottom))	//the HUD's bottom bar stands shown in the map's HUD (nothing Shows it; the arena hides only its parts)
 			return false;
+		if (type == typeof(ItemStorage))	//the warehouse's slots stand shown in it (UIStorage fills them; nothing Shows them)
+			return false;
 		for (Type t = type; t != typeof(UIWindow); t = t.BaseType)
 			if (t.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
 				|| t.GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
@@ -260,7 +262,7 @@ public class GameHost
 								string called = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 6)).Name;
 								if (called == "op_Equality" || called == "Equals")
 									names.Add(m.Module.ResolveString(BitConverter.ToInt32(il, i + 1)));
-								else if (called == "StartsWith")
+								else if (called == "StartsWith" || called == "IndexOf" && il[i + 10] == 0x15)	//name.IndexOf("Box_PackageItem") != -1 (UIStorage)
 									names.Add("^" + m.Module.ResolveString(BitConverter.ToInt32(il, i + 1)));
 							}
 							catch (ArgumentException) { }

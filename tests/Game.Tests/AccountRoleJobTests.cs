@@ -24,22 +24,30 @@ public class AccountRoleJobTests : IDisposable
 		p.Dispose();
 	}
 
-	// B7: choosing a server from the list leads to its role screen
+	// B7: choosing a server from the list leads to its role screen; signed in again, the last-server shortcut
+	// enters that server, also of the second zone group
 	[Fact]
 	public void B7_ChooseServerOpensItsRoleScreen()
 	{
-		p.SignInAndEnterServer(account);
+		p.SignInAndEnterServer(account, null, "4区 建业", 1);
+		EngineHost.Reset();
+		p.SignIn(account);
+		p.Run("click " + LoginPanel + "/ServerUI/Item_LastZone");
+		p.Run("click " + LoginPanel + "/ServerUI/Btn_EnterServer");
+		p.Until(() => PlayerSession.Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == "4区 建业");
 		Assert.NotNull(GameHost.Find(LoginPanel + "/CreatRoleUI/Bottom/Input_Name"));
 	}
 
-	// B11 and B14: a new role is created and enters the world; the HUD shows it
+	// B11 and B14: a new role of the chosen class is created and enters the world; the HUD shows it, the sheet its class
 	[Fact]
 	public void B11_B14_CreateRoleEntersTheWorld()
 	{
 		p.SignInAndEnterServer(account);
-		p.CreateRole(account);
+		p.CreateRole(account, "Btn_Wizard");
 		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == account);
 		Assert.Equal("1", PlayerSession.Label(Hud + "/Label_Lv"));
+		p.Run("click " + Hud);
+		p.Until(() => PlayerSession.Label(PlayerSession.Ui + "/Anchor(Center)/UIMainMenu/UI_01Character/UI_CharacterEquip/Label_occ") == "Mage");
 	}
 
 	// B11: a name another role holds is refused with a tip, and no role is made

@@ -55,7 +55,7 @@ public static class GameServerFixture
 	}
 
 	// waits for the server's log line (from the line numbered from on) that holds text
-	static string Expect(string text, int from = 0)
+	public static string Expect(string text, int from = 0)
 	{
 		DateTime end = DateTime.Now.AddSeconds(60);
 		lock (s_lines)

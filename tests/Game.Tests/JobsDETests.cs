@@ -160,10 +160,6 @@ public class JobsDETests : IDisposable
 		OpenMenu();
 		p.Run("click " + Bag + "/Btn_FastStorage");
 		Wait("depot", () => PlayerSession.Label(Depot + "/Label_Capacity") == "0/48");
-		// the warehouse slots stand shown in the prefab, and send their clicks to the warehouse window
-		GameObject slot = GameHost.Find(Depot + "/Package_Box").transform.Find("Box_PackageItem0").gameObject;
-		slot.SetActive(true);
-		slot.GetComponent<UIEventSend>().uiController = GameHost.Find(Depot).GetComponent<UIStorage>();
 		p.Run("click " + Slot(0));
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
 		Wait("deposit", () => PlayerSession.Label(Depot + "/Label_Capacity") == "1/48");
@@ -280,10 +276,11 @@ public class JobsDETests : IDisposable
 
 	const string WorldMap = Ui + "/Anchor(Center)/UIMap/WorldMap";
 
-	// opens the area map from the mini-map, then the world map
+	// opens the area map from the mini-map (showing the map's name), then the world map
 	void OpenWorldMap()
 	{
 		p.EnterWorld();
+		Wait("minimap", () => PlayerSession.Label(Ui + "/Anchor(TopRight)/MapUI/MapName/Label_MapName") == "Peach Garden Village");
 		p.Run("click " + Ui + "/Anchor(TopRight)/MapUI");
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMap/CurMap/Label_Pos") != null);
 		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_World");

@@ -102,7 +102,7 @@ public class JobsPQRTests : IDisposable
 		Assert.Equal("LV.30", PlayerSession.Label(Menu + "/UI_01Character/UIDaimon/RoleInfo/DaimonList/DaimonItem0/needLevel"));
 	}
 
-	// R3: a message typed in the feedback window goes to the GM; the server's receipt shows a thank-you tip
+	// R3: a message typed in the feedback window goes to the GM, the whole text; the server's receipt shows a thank-you tip
 	[Fact]
 	public void R3_FeedbackReachesTheGm()
 	{
@@ -114,6 +114,7 @@ public class JobsPQRTests : IDisposable
 		p.Run("click " + Setting + "/UIFeedBack/BtnSend");
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Thank you, your message was sent to the GM");
 		Assert.Equal("", GameHost.Find(Setting + "/UIFeedBack/ContentInput").GetComponent<UIInput>().text);
+		GameServerFixture.Expect(p.Account + " feedback to GM: I am stuck");
 	}
 
 	// R3: an empty message is not sent: the window asks for the text first
@@ -291,7 +292,7 @@ public class JobsPQRTests : IDisposable
 		Assert.Null(GameHost.Find(Pets + "/UICheckPetProperty/Btn_Add"));
 	}
 
-	// P4: a deployed pet clicked in the squad opens its inspect window; the close button shuts it
+	// P4: a deployed pet clicked in the squad opens its inspect window, which offers it rest; the close button shuts it
 	[Fact]
 	public void P4_InspectDeployedPet()
 	{
@@ -303,6 +304,7 @@ public class JobsPQRTests : IDisposable
 		p.Run("click " + Pets + "/UIPetSquad/PetSquadInfo/Pet/CurUsePet0");
 		p.Until(() => (PlayerSession.Label(Pets + "/UICheckPetProperty/PetInfo/lable_name") ?? "").Contains("Little "));
 		Assert.Equal("Lv.1/60", PlayerSession.Label(Pets + "/UICheckPetProperty/PetInfo/lable_level"));
+		Assert.Equal("Rest", PlayerSession.Label(Pets + "/UICheckPetProperty/Btn_Add/Label"));
 		p.Run("click " + Pets + "/UICheckPetProperty/BtnClose");
 		p.Until(() => GameHost.Find(Pets + "/UICheckPetProperty") == null);
 	}

@@ -88,9 +88,9 @@ public class PlayerSession : IDisposable
 			Until(() => Label(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name") == role);
 	}
 
-	public void CreateRole(string name)
+	public void CreateRole(string name, string profession = "Btn_Warrior")
 	{
-		Run("click " + LoginPanel + "/CreatRoleUI/Right/Check_Profession/Btn_Warrior");
+		Run("click " + LoginPanel + "/CreatRoleUI/Right/Check_Profession/" + profession);
 		Run("input " + LoginPanel + "/CreatRoleUI/Bottom/Input_Name " + name);
 		Run("click " + LoginPanel + "/CreatRoleUI/Btn_CreatRole");
 	}

@@ -1,4 +1,4 @@
 public enum EPetReplaceType
 {
-	Show = 0,
+	Show = 2,
 }

@@ -47,7 +47,7 @@ public abstract class UIWidget : MonoBehaviour
 
 	public virtual Material material
 	{
-		get { return mMat; }
+		get { return mMat ?? (mMat = new Material(Shader.Find("Unlit/Texture"))); }
 		set { mMat = value; }
 	}
 

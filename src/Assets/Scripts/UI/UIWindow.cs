@@ -234,7 +234,7 @@ public class UIWindow : UIController, IUIWindow
     IEnumerator WaitHide()
     {
         yield return new WaitForSeconds(0.20f);
-        if (bWantShow)
+        if (bWantShow || this == null)   //换场景时窗口已被销毁
             yield break;
         this.gameObject.SetActive(false);
         showWindow = false;

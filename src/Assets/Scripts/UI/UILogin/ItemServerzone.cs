@@ -71,5 +71,6 @@ public class ItemServerzone : MonoBehaviour
             return;
         }
         UnitySingleton<GameApp>.Instance.SetChoseServerInfo(info.zoneid, info.state, info.gametype, info.szName);
+        UnitySingleton<GameApp>.Instance.CurChoseMaxServerID = info.zoneindex;
     }
 }

@@ -153,6 +153,7 @@ public class UILoginServer : UIWindow
                     ItemLastZone.InitBase(UnitySingleton<GameApp>.Instance.ServerList[lastMaxServer][i]);
                     ItemLastZone.GetComponent<UICheckbox>().isChecked = true;
                     UnitySingleton<GameApp>.Instance.SetChoseServerInfo(UnitySingleton<GameApp>.Instance.ServerList[lastMaxServer][i].zoneid, UnitySingleton<GameApp>.Instance.ServerList[lastMaxServer][i].state, UnitySingleton<GameApp>.Instance.ServerList[lastMaxServer][i].gametype, UnitySingleton<GameApp>.Instance.ServerList[lastMaxServer][i].szName);
+                    UnitySingleton<GameApp>.Instance.CurChoseMaxServerID = lastMaxServer;
                     break;
                 }
             }
@@ -300,7 +301,7 @@ public class UILoginServer : UIWindow
                         tempSendCmd.accid = UnitySingleton<GameApp>.Instance.Accid;
                         tempSendCmd.gametype = UnitySingleton<GameApp>.Instance.CurChoseServerType;
                         tempSendCmd.zoneid = UnitySingleton<GameApp>.Instance.CurChoseServerId;
-                        tempSendCmd.zoneindex = CurMaxIndex;
+                        tempSendCmd.zoneindex = UnitySingleton<GameApp>.Instance.CurChoseMaxServerID;
                         tempSendCmd.nettype = UnitySingleton<GameApp>.Instance.NteType;
 
                         UnitySingleton<NetManager>.Instance.SendSelectServerQuestCmd(tempSendCmd);

@@ -7,7 +7,7 @@ public class EventLogSuggest : NullUserCmd
     public UInt32 uid;
     [Member(1, "data")]
     public Int32 num;
-    [Member(2, 4)]
+    [Member(2)]
     public String[] data;
 
     public EventLogSuggest()

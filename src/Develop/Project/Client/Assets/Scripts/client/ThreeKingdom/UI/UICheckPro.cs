@@ -17,7 +17,9 @@ public class UICheckPro : MonoBehaviour
         curPos = pro;
         for (int i = 0; i < PRO_NUM; i++)
         {
-            transform.FindChild("Pro_" + i + "/Check").gameObject.SetActive(i == pro);
+            transform.FindChild("Pro_" + i + "/Check").gameObject.SetActive(i == pro - 1);
         }
+        UnitySingleton<UIManager>.Instance.ChangeOcc((byte)pro);
+        UnitySingleton<UIManager>.Instance.ChangeModel();
     }
 }
