@@ -45,6 +45,54 @@ public partial class SrvGate
 					g.Recharge(a[2], a.Length > 3 && a[3] == "1");
 	}
 
+	// L2 未完成订单的复查: 客户端进图时对本地记下的每一单 (RECHARGE_账号) 发一次. 本服的付款都在支付服务通知时 (charged)
+	// 当即发放, 没有待发放的订单, 所以什么也不发, 回这一单的状态 (0: 没有待发放的), 客户端删掉本地的记录
+	void RechargeVerify(stUserRechargeVerify m)
+	{
+		stUserRechargeState a = new stUserRechargeState();
+		a.orderID = m.orderID;
+		conn.Send(a);
+		Program.Log("gate", role.Name + " asks after order " + m.orderID + ": nothing pending");
+	}
+
+	// L5 VIP: 充值买到的宝石 (PayCost 的 goodsNum) 计入 VIP 经验, 达到 xml_other_vipconfig 的 costmoney 即到该级;
+	// 新到的每一级的礼包 (rewardGoodsID) 可领一次 (脚本变量 EVIP_级: 1 可领, 0 已领)
+	static MatchCollection VipRows()
+	{
+		return Regex.Matches(File.ReadAllText(DataFile("xml_other_vipconfig")), "<VipItem\\b([^>]*)");
+	}
+
+	int VipLevel()
+	{
+		int lv = 0;
+		foreach (Match m in VipRows())
+			if (role.Vip >= GoodsAttr(m.Groups[1].Value, "costmoney"))
+				lv = GoodsAttr(m.Groups[1].Value, "viplevel");
+		return lv;
+	}
+
+	void AddVip(int exp)
+	{
+		int last = VipLevel();
+		role.Vip += exp;
+		MSGS2C_UPDATEVIPVALUE v = new MSGS2C_UPDATEVIPVALUE();
+		v.value = role.Vip;
+		conn.Send(v);
+		for (int lv = last + 1; lv <= VipLevel(); lv++)
+			SetVar("EVIP_" + lv, 1);
+	}
+
+	// MSGC2S_VIP_REWARD: 已到的 VIP 等级的礼包, 每级一次
+	void VipReward(int lv)
+	{
+		foreach (Match m in VipRows())
+			if (GoodsAttr(m.Groups[1].Value, "viplevel") == lv && lv <= VipLevel() && Var("EVIP_" + lv) == 1)
+			{
+				SetVar("EVIP_" + lv, 0);
+				BagGive(DeBag, GoodsTable[GoodsAttr(m.Groups[1].Value, "rewardGoodsID")], 1, true);
+			}
+	}
+
 	// L10 充值礼包: 三档 (PayCost 的档位), 每档每天限买一次, 买下得该档的礼品; 充过值的角色进图时推送
 	static readonly string[] GiftSkus = { "dragu_ruby150", "dragu_ruby500", "dragu_ruby1650" };
 	static readonly int[] GiftPotions = { 5, 10, 20 };
@@ -103,6 +151,7 @@ public partial class SrvGate
 		role.Gem += gems;
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
 		SetVar("RechargeCount", Var("RechargeCount") + 1);
+		AddVip(GoodsAttr(row.Value, "goodsNum"));
 		Program.Log("gate", role.Name + " recharged " + sku + ": +" + gems + " gems");
 	}
 
@@ -442,6 +491,12 @@ public partial class SrvGate
 				LM.ExpSince = LMNow;
 				AddExp(EXP_HOUR_BONUS);
 			}
+			return;
+		}
+		if (package == 46 && body.Length > 14 && body[14] == 9)	//MSGC2S_VIP_REWARD
+		{
+			handled = true;
+			VipReward(MySerializer.Deserialize<MSGC2S_VIP_REWARD>(body).nLevelID);
 			return;
 		}
 		if (package == 77 && body.Length > 14 && body[14] == 22)	//MSGC2S_MISC_GETONLINEREWARD

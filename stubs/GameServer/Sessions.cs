@@ -288,6 +288,8 @@ public partial class SrvGate
 			HandleTimer(param, body);
 		else if (cmd == CMD.MSG_C2LOGIC && keyed && role != null)
 			HandleLogic(param, body);
+		else if (cmd == 85 && param == 3 && keyed && role != null)	//stUserRechargeVerify (AreaLM)
+			RechargeVerify(MySerializer.Deserialize<stUserRechargeVerify>(body));
 		else if (cmd == CMD.CMD_FEEDBACK && keyed && role != null)
 			Feedback(body);
 		else if (cmd == 59 && keyed && role != null)

@@ -20,6 +20,7 @@ public class SrvRole
 	public float X = 5f, Z = 5f, Dir;
 	public uint Hp = 200, Mp = 100, MaxHp = 200, MaxMp = 100;
 	public int Money = 1000, Gem = 0, LifeExp = 0, Strength = 100;
+	public int Vip;	//VIP 经验: 充值买到的宝石
 	public bool NeedRename;
 }
 
@@ -264,7 +265,7 @@ public class SrvBlob
 		for (int i = 0; i < 32; i++)
 			b.UInt(SrvGate.SavedHotKey(r.Id, i));
 		b.UInt(r.MaxHp).UInt(r.MaxMp).Byte(r.Country).Byte(r.Head).Byte(r.Stature).Byte(r.Constellation);
-		b.Int(0).Byte(0).Int(0).Int(r.Level * 100);
+		b.Int(r.Vip).Byte(0).Int(0).Int(r.Level * 100);
 		return b.ToArray();
 	}
 

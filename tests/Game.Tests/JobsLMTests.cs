@@ -97,7 +97,21 @@ public class JobsLMTests : IDisposable
 		Assert.Equal("US$110.00", PlayerSession.Label(Pay + "/Panel/Grid/ItemPay_05/LabCost"));
 	}
 
-	// L5: the VIP window shows the player's VIP level, progress to the next level, and browses the levels
+	// L2: an order the game kept from an earlier session (RECHARGE_<account>) is asked after on entering the world;
+	// the server holds nothing pending for it: the record goes, and nothing is granted
+	[Fact]
+	public void L2_PendingOrderCheckedOnEntry()
+	{
+		p.SignInAndEnterServer(p.Account);
+		string key = "RECHARGE_" + UnitySingleton<GameApp>.Instance.CurUseAcc;
+		PlayerPrefs.SetString(key, "4242_A_00ff");
+		p.CreateRole(p.Account);
+		p.Until(() => PlayerPrefs.GetString(key) == "" && PlayerManager.Instance.GetMainPlayer() != null);
+		Assert.Equal(0, PlayerManager.Instance.GetMainPlayer().pGem);
+	}
+
+	// L5: the VIP window shows the player's VIP level, progress to the next level, and browses the levels; a paid
+	// purchase of 150 gems raises the role to VIP 1, whose gift (an HP potion) the window gives once
 	[Fact]
 	public void L5_VipInfoAndLevels()
 	{
@@ -114,6 +128,16 @@ public class JobsLMTests : IDisposable
 		Assert.Equal("VIP 2 gift", PlayerSession.Label(vip + "/UICur/Label_GetTitle"));
 		p.Run("click " + vip + "/Btn_Recharge");
 		p.Until(() => Active(Pay + "/Panel/Grid/ItemPay_00"));
+		PublisherSdk.Paid = true;
+		p.Run("click " + Pay + "/Panel/Grid/ItemPay_00/Btn_Buy");
+		Player me = PlayerManager.Instance.GetMainPlayer();
+		p.Until(() => me.VipLevel == 1 && me.GetIntData("EVIP_1") == 1);
+		p.Run("click " + BtnList + "/Btn_Vip");
+		p.Until(() => PlayerSession.Label(vip + "/Label_VIPLv") == "1" && Active(vip + "/UICur/BtnRecive"));
+		p.Run("click " + vip + "/UICur/BtnRecive");
+		p.Until(() => Active(vip + "/UICur/Label_IsGet") && me.GetSameGoodsNum("hp_potion_small") == 6);
+		Assert.False(Active(vip + "/UICur/BtnRecive"));
+		Assert.Equal(0, me.GetIntData("EVIP_1"));
 	}
 
 	// M1, M5: reward centre → monthly sign-in; signing in counts one day and brings the day's reward (two HP

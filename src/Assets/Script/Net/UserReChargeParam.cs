@@ -1,5 +1,5 @@
 public enum UserReChargeParam
 {
-	UR_REQUEST_RECHARGE_PARAM = 0,
-	UR_RECHARGE_STATECHANGE_PARAM = 1,
+	UR_REQUEST_RECHARGE_PARAM = 2,	//stUserRechargeAddOrderResult
+	UR_RECHARGE_STATECHANGE_PARAM = 4,	//stUserRechargeState
 }
