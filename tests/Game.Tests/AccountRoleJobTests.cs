@@ -74,8 +74,7 @@ public class AccountRoleJobTests : IDisposable
 		EngineHost.Reset();
 
 		p.SignInAndEnterServer(account, account);
-		p.Run("click " + LoginPanel + "/EnterGameUI/Right/Role00");
-		p.Run("click " + LoginPanel + "/Btn_DeltRole");
+		p.Run("click " + LoginPanel + "/EnterGameUI/TopLeft/Btn_DeltRole");
 		p.Run("click UIRoot/Child0/MessageTip(Clone)/btn_OK");
 		p.Until(() => GameHost.Find(LoginPanel + "/CreatRoleUI") != null);
 	}

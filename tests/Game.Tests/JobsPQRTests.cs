@@ -66,7 +66,8 @@ public class JobsPQRTests : IDisposable
 		Assert.Matches("^0[45]:[0-5][0-9]$", PlayerSession.Label(Setting + "/BtnToSave/label"));
 	}
 
-	// R7: the settings window asks the platform which accounts are linked and shows each button's state
+	// R7: the settings window asks the platform which accounts are linked and shows each button's state; the
+	// Facebook button links that account, and the window shows it linked
 	[Fact]
 	public void R7_SettingsShowLinkedAccounts()
 	{
@@ -76,6 +77,10 @@ public class JobsPQRTests : IDisposable
 		Assert.Equal("Link account", PlayerSession.Label(Setting + "/BtnGoogleAndGameCenterIn/label"));
 		Assert.Equal("fb_02", GameHost.Find(Setting + "/BtnFacebookIn/bg").GetComponent<UISlicedSprite>().spriteName);
 		Assert.Equal("google_02", GameHost.Find(Setting + "/BtnGoogleAndGameCenterIn/bg").GetComponent<UISlicedSprite>().spriteName);
+		p.Run("click " + Setting + "/BtnFacebookIn");
+		p.Until(() => PlayerSession.Label(Setting + "/BtnFacebookIn/label") == "Linked");
+		Assert.Equal("fb_01", GameHost.Find(Setting + "/BtnFacebookIn/bg").GetComponent<UISlicedSprite>().spriteName);
+		Assert.Equal("Link account", PlayerSession.Label(Setting + "/BtnGoogleAndGameCenterIn/label"));
 	}
 
 	// the HUD's head opens the main menu: its prefab wires the head's click to the HUD's controller

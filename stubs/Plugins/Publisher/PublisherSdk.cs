@@ -27,8 +27,12 @@ public static class PublisherSdk
 	public static string Account = Environment.GetEnvironmentVariable("GAME_SDK_ACCOUNT");
 
 	// the player's Facebook friends who play the game, as the SDK's friends query answers them
-	// ({"app_friends_info":[{"account_id":..,"nickname":..}]}); null: no answer (Facebook not linked)
-	public static string FacebookFriends;
+	// ({"app_friends_info":[{"account_id":..,"nickname":..}]}); null: no answer (Facebook not linked).
+	// A setting (GAME_SDK_FB_FRIENDS) gives it for a player's run
+	public static string FacebookFriends = Environment.GetEnvironmentVariable("GAME_SDK_FB_FRIENDS");
+
+	// the platform accounts linked to the signed-in account: "account|channel" (channel 1 Facebook, 2 Google)
+	static readonly HashSet<string> linked = new HashSet<string>();
 
 	public static void Register()
 	{
@@ -70,7 +74,12 @@ public static class PublisherSdk
 				Answer("AndroidCallback_Initiliazed", "1");
 				break;
 			case "QueryChannelStatus":
-				Answer("AndroidCallback_QueryChannelStatus", "{\"1\":\"0\",\"2\":\"0\"}");
+				Answer("AndroidCallback_QueryChannelStatus", ChannelStatus());
+				break;
+			case "changeAccount":	//links the platform's account (1 Facebook, 2 Google) to the signed-in one, then reports the channels
+				if (!string.IsNullOrEmpty(Account))
+					linked.Add(Account.Split('|')[0] + "|" + call.Substring(at + 1));
+				Answer("AndroidCallback_QueryChannelStatus", ChannelStatus());
 				break;
 			case "isNetworkConnected":
 				Answer("AndroidCallback_NetworkConnected", "1");
@@ -116,6 +125,12 @@ public static class PublisherSdk
 					Answer("Android_PayonError", "-1");
 				break;
 		}
+	}
+
+	static string ChannelStatus()
+	{
+		string who = (Account ?? "").Split('|')[0] + "|";
+		return "{\"1\":\"" + (linked.Contains(who + "1") ? 1 : 0) + "\",\"2\":\"" + (linked.Contains(who + "2") ? 1 : 0) + "\"}";
 	}
 
 	// the store's price list of the game's products (the gem packs of its PayCost table), in US dollars
