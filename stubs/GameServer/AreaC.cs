@@ -415,10 +415,10 @@ public partial class SrvGate
 			Die(s);
 	}
 
-	// C17: 离开副本或世界 BOSS 战场 (AreaNO 记着角色在哪), 回到原来的地图 (BOSS 战场则回出生地图)
+	// C17: 离开副本或世界 BOSS 战场 (AreaNO 记着角色在哪), 回到原来的地图 (BOSS 战场则回出生地图); 三处记录都清掉
 	bool LeaveRoom()
 	{
-		if (!s_inRoom.Remove(role.Id) && !s_bossPlayers.Remove(role.Id) && !s_robs.Remove(role.Id))
+		if (!(s_inRoom.Remove(role.Id) | s_bossPlayers.Remove(role.Id) | s_robs.Remove(role.Id)))
 			return true;
 		if (role.MapId == WORLD_BOSS_MAP)
 			role.MapId = SrvWorld.StartMap;

@@ -69,7 +69,10 @@ public partial class SrvGate
 		List<SrvArenaEntry> l = Ladder();
 		int at = l.FindIndex(e => e.Id == foe);
 		if (at < 0 || s.Target != 0 || s.Attacks >= ARENA_DAY_ATTACKS * (1 + s.Bought) || s.NextAttack > NowSec())
+		{
+			SendArenaInfo();	//不能挑战 (冷却中, 次数用完): 以竞技场的现状作答, 客户端重开竞技场窗口
 			return;
+		}
 		s.Attacks++;
 		SetVar("LevelArenaCount_Day", s.Attacks);
 		s.Target = foe;
@@ -82,12 +85,15 @@ public partial class SrvGate
 		conn.Send(m);
 	}
 
-	// 对手的影像 (Player.SetWarInfo 读的): 血量按等级, 装备与技能无 (用职业的默认武器)
+	// 对手的影像 (Player.SetWarInfo 读的): 血量按等级, 装备无 (用职业的默认武器); 技能为本职业到了等级的 (同 GrantSkills), 影像靠它出手
 	static byte[] WarInfo(SrvArenaEntry f)
 	{
 		SrvBlob b = new SrvBlob().UInt(f.Id).Str(f.Name).Byte((byte)f.Level).Byte(f.Occ).Byte(1);
 		b.UInt((uint)(100 + f.Level * 20)).UInt((uint)(50 + f.Level * 10)).UInt(0).Byte(f.Head).Byte(0);
-		b.Int(0).Int(0);
+		List<SrvSkillDef> skills = new List<SrvSkillDef>(SkillTable.Values).FindAll(d => d.Occupation == f.Occ && d.Levels.Count > 0 && d.Levels[0][0] <= f.Level);
+		b.Int(0).Int(skills.Count);
+		foreach (SrvSkillDef d in skills)
+			b.Int(d.Id).Int(0);	//技能, 冷却
 		return b.ToArray();
 	}
 

@@ -118,7 +118,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// N2 and N14: in the arena room the HUD turns to the fight against the opponent's copy (the foe's head shown; no
-	// function buttons, movement ring or chat); the quick end, once offered, brings the server's result and reward
+	// function buttons, movement ring or chat), which fights with its skills; the quick end, once offered, brings the
+	// server's result and reward; a challenge in the cooldown that follows is refused: the arena window comes back
 	[Fact]
 	public void N14_ArenaFightHud()
 	{
@@ -127,10 +128,18 @@ public class JobsNOTests : IDisposable
 		Assert.Null(GameHost.Find(Ui + "/Anchor(TopRight)/Function"));
 		Assert.Null(GameHost.Find(Ui + "/Anchor(BottomLeft)"));
 		Assert.Null(GameHost.Find(Ui + "/Anchor(Bottom)/Chat"));
+		Assert.NotEmpty(UnitySingleton<DataManager>.Instance.fightskill);
 		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
 		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
 		p.Until(() => (PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward") ?? "").StartsWith("Rank: "));
 		Assert.Contains("Gold: ", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
+		p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5");
+		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox5/AtackIcon5");
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Run("wait 1");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5");
+		Assert.Null(GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea"));
 	}
 
 	// N5: the result closes to the arena window (the challenge counted) with the leave button; leaving, confirmed,
@@ -576,61 +585,71 @@ public class JobsNOTests : IDisposable
 
 	const string Express = Ui + "/Anchor(Center)/UIExpress";
 
+	uint envoyId;
+
 	// another player's envoy under way shows among the envoys; tapped, the robbery window shows its owner, level
 	// and times robbed; the owner's name
 	string OpenRobWindow(bool sword)
 	{
-		uint accid, id;
-		string other = PlayerSession.OtherRole(out accid, out id);
+		uint accid;
+		string other = PlayerSession.OtherRole(out accid, out envoyId);
 		if (sword)
 			p.EnterWithSword();
 		else
 			p.EnterWorld();
 		p.Gm("as " + other + " express");
 		p.Run("click " + PlayerSession.Chat + "/Btn_Close");
+		return other;
+	}
+
+	void TapEnvoy(string other, string robbed)
+	{
 		p.JoinActivity("护送使者");
 		string envoy = null;
 		p.Until(() =>
 		{
 			for (int i = 0; i < 10 && envoy == null; i++)
-				if (GameHost.Find(Express + "/Envoys/Envoy" + i) != null && GameHost.Find(Express + "/Envoys/Envoy" + i).GetComponent<UIEnvoy>().accid == id)
+				if (GameHost.Find(Express + "/Envoys/Envoy" + i) != null && GameHost.Find(Express + "/Envoys/Envoy" + i).GetComponent<UIEnvoy>().accid == envoyId)
 					envoy = Express + "/Envoys/Envoy" + i;
 			return envoy != null;
 		});
 		p.Run("click " + envoy);
 		p.Until(() => PlayerSession.Label(Express + "/UIRob/labs/LName") == other);
-		Assert.Equal("0/2", PlayerSession.Label(Express + "/UIRob/labs/LRobNum"));
-		return other;
+		Assert.Equal(robbed, PlayerSession.Label(Express + "/UIRob/labs/LRobNum"));
 	}
 
 	// O16: robbing an envoy without a weapon is refused
 	[Fact]
 	public void O16_RobEnvoyWithoutWeaponIsRefused()
 	{
-		OpenRobWindow(false);
+		TapEnvoy(OpenRobWindow(false), "0/2");
 		p.Run("click " + Express + "/UIRob/btnOK");
 		p.Until(() => p.Show("UIRoot").Contains("Equip a weapon"));
 	}
 
 	// O16: with a weapon on, the robbery takes the player into the robbery room against a copy of the envoy's owner;
 	// the quick end brings the server's result (the robber wins at equal power) with the envoy's robbery reward;
-	// the result closed, the player is back on the world map
+	// the result closed, the player is back on the world map; robbed once, the envoy is robbed again the same way
 	[Fact]
 	public void O16_RobEnvoy()
 	{
 		const string Result = Ui + "/Anchor(Center)/SkyFloorResult";
 		string other = OpenRobWindow(true);
-		Assert.Equal("Gold 200, prestige 2", PlayerSession.Label(Express + "/UIRob/labs/LReward"));
-		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
-		p.Run("click " + Express + "/UIRob/btnOK");
-		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == other);
-		Assert.Equal(SCENETYPE.ROOM_USAGE_EXPRESS, UnitySingleton<SceneManager>.Instance.CurSceneType);
-		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
-		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
-		p.Until(() => PlayerSession.Label(Result + "/Label_Reward") == "Reward: Gold 200, prestige 2");
-		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 200);
-		p.Run("click " + Result + "/Btn_CloseResult");
-		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		for (int n = 0; n < 2; n++)
+		{
+			TapEnvoy(other, n + "/2");
+			Assert.Equal("Gold 200, prestige 2", PlayerSession.Label(Express + "/UIRob/labs/LReward"));
+			int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
+			p.Run("click " + Express + "/UIRob/btnOK");
+			p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == other);
+			Assert.Equal(SCENETYPE.ROOM_USAGE_EXPRESS, UnitySingleton<SceneManager>.Instance.CurSceneType);
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+			p.Until(() => PlayerSession.Label(Result + "/Label_Reward") == "Reward: Gold 200, prestige 2");
+			p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 200);
+			p.Run("click " + Result + "/Btn_CloseResult");
+			p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		}
 	}
 
 	// O7: another player's demon-invasion matching, joined from its chat link, opens the match window and puts
