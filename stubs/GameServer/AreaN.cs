@@ -117,7 +117,7 @@ public partial class SrvGate
 		h.nOtherPlayerID = foe.Id;
 		h.Playername = foe.Name;
 		h.ucIsAttack = 2;
-		h.ucWin = (byte)(win ? 1 : 2);
+		h.ucWin = (byte)(win ? 2 : 1);	//客户端 (Item_AreanHistroy) 以 2 为胜, 与结果的 ucResult 一样
 		h.ucChange = win && at < self ? 1 : 3;
 		h.nLevel = (uint)foe.Level;
 		h.headID = foe.Head;

@@ -107,6 +107,11 @@ public class JobsNOTests : IDisposable
 	string ChallengeWithSword()
 	{
 		p.EnterWithSword();
+		return Challenge();
+	}
+
+	string Challenge()
+	{
 		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
 		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel") != null);
 		string foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel");
@@ -382,13 +387,41 @@ public class JobsNOTests : IDisposable
 		p.Until(() => PlayerSession.Label(Duel + "/Btn_StartMate/Label") == "Start matching");
 	}
 
-	// N4: the arena's ladder button shows the arena ranking: the ladder's first place on top, and the
-	// player's own place as the arena gave it
+	// N4: the fight history reads a fight lost to a role of level 20 just above on the ladder, then (the player of
+	// level 20 too by a GM line, back after the cooldown by the server's clock) a fight won against it; the arena's
+	// ladder button shows the arena ranking: the ladder's first place on top, and the player's own place as the arena gave it
 	[Fact]
 	public void N4_ArenaLadder()
 	{
-		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal";
-		OpenArena();
+		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal", Result = Ui + "/Anchor(Center)/SkyFloorResult";
+		using (PlayerSession q = new PlayerSession())
+		{
+			q.EnterWorld();
+			q.Gm("addexp 40000", () => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
+			q.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+			q.Until(() => PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel") != null);
+		}
+		p.EnterWithSword();
+		for (int n = 0; n < 2; n++)
+		{
+			Challenge();
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+			p.Until(() => GameHost.Find(Result + "/Btn_CloseResult") != null);
+			p.Run("click " + Result + "/Btn_CloseResult");
+			p.Until(() => GameHost.Find(Ui + "/Anchor(TopRight)/AreanBtn") != null);
+			if (n == 1)
+				break;
+			p.Run("click " + Ui + "/Anchor(TopRight)/AreanBtn/Btn_LeaveAreanRoom");
+			p.Run("click " + Tip + "/btn_OK");
+			p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(Bottom)/Chat") != null);
+			p.Gm("addexp 40000", () => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
+			GameServerFixture.Command("clock 601");	//the arena's cooldown of 10 minutes passed
+		}
+		GameServerFixture.Command("clock reset");
+		p.Run("click " + ArenaMain + "/Btn_FightHistroy");
+		p.Until(() => p.Show(ArenaMain + "/RecentRecord/Item_FightHis1").Contains("sprite=win_icon"));
+		Assert.Contains("sprite=lose_icon", p.Show(ArenaMain + "/RecentRecord/Item_FightHis2"));
 		string rank = PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel").Substring("Current rank: ".Length);
 		p.Run("click " + ArenaMain + "/Btn");
 		p.Until(() => PlayerSession.Label(Rank + "/RankList/Grid/rItem00/labName") == "张文远");
