@@ -35,7 +35,7 @@ public class SrvArenaState
 
 public partial class SrvGate
 {
-	const int ARENA_DAY_ATTACKS = 5, ARENA_DAY_BUYS = 5, ARENA_BOTS = 20;
+	const int ARENA_DAY_ATTACKS = 5, ARENA_DAY_BUYS = 5, ARENA_BOTS = 20, ARENA_BUY_GEM = 10;
 	const int ARENA_CD = 600;
 
 	// 每个区一条天梯, 0 号为第 1 名
@@ -185,8 +185,29 @@ public partial class SrvGate
 				SendArenaInfo();
 				SendArenaOpponents();
 				return true;
+			case 7:	//MSGC2S_LARENA_BUY_COUNT
+				ArenaBuy();
+				return true;
 		}
 		return false;
+	}
+
+	// N3 买挑战次数: 今日的次数用完才能买, 每次花宝石多 5 次 (客户端按 LevelArenaBuyCount_Day x 5 算)
+	void ArenaBuy()
+	{
+		SrvArenaState s = Arena();
+		if (s.Attacks < ARENA_DAY_ATTACKS * (1 + s.Bought))
+			Notify(110406);	//还有挑战次数
+		else if (s.Bought >= ARENA_DAY_BUYS)
+			Notify(120104);	//今日不能再买
+		else if (role.Gem < ARENA_BUY_GEM)
+			Notify(160605);
+		else
+		{
+			role.Gem -= ARENA_BUY_GEM;
+			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+			SetVar("LevelArenaBuyCount_Day", ++s.Bought);
+		}
 	}
 
 	void SendArenaInfo()

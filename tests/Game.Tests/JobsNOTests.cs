@@ -322,14 +322,34 @@ public class JobsNOTests : IDisposable
 		Assert.Equal("50", PlayerSession.Label(ArenaMain + "/RightUI/Reward/Label_Pristige"));
 	}
 
-	// N3: more arena attempts can only be bought once the day's are used up
+	// N3: more arena attempts can only be bought once the day's are used up; the five used (each after the cooldown,
+	// by the server's clock), five more are bought for gems (given by a GM line)
 	[Fact]
 	public void N3_BuyAttemptsWhileSomeLeftIsRefused()
 	{
-		OpenArena();
+		p.EnterWithSword();
+		p.Gm("addgem 10", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
+		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel") != null);
 		p.Run("click " + ArenaMain + "/RightUI/Below/AddBtn");
 		p.Until(() => p.Show("UIRoot").Contains("You still have challenges left today"));
-		Assert.Equal("5/5", PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel"));
+		for (int n = 5; n > 0; n--)
+		{
+			p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == n + "/5");
+			p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox5/AtackIcon5");
+			p.Run("click " + Arena + "/MessageTip/btn_OK");
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null);
+			p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
+			GameServerFixture.Command("clock 601");
+		}
+		GameServerFixture.Command("clock reset");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "0/5");
+		p.Run("click " + ArenaMain + "/RightUI/Below/AddBtn");
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "5/5");
+		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
 	}
 
 	// O2: team entry, confirmed, joins the dungeon's matching queue: the match window shows the dungeon
