@@ -451,9 +451,46 @@ public partial class SrvGate
 						rows.Add(RankRow(ans.rank, role.Id, role.Name, role.Level, role.Occupation, role.Country, RolePower(role)));
 					break;
 				}
-			default:
-				//斗神殿/战神/帮会的积分这里没有记录: 空榜, 未上榜
-				break;
+			case ERANKLIST.RANK_USER_PUBLICWAR:
+			case ERANKLIST.RANK_USER_GODS:
+				{
+					//决斗圣殿: 军勋 (s_honour) 高者在前; 战神: 神墓的层数 (s_godsRoles) 高者在前; 同分按战力. 值二为战力
+					bool duel = req.nType == (int)ERANKLIST.RANK_USER_PUBLICWAR;
+					Func<SrvRole, uint> score = r => duel ? (uint)s_honour[r.Id] : (uint)(GodsFloorOf(r) / 100);
+					List<SrvRole> all = new List<SrvRole>();
+					foreach (SrvAccount a in SrvWorld.Accounts.Values)
+						all.AddRange(a.RolesIn(ticket.Zone.zoneid).FindAll(r => duel ? s_honour.ContainsKey(r.Id) : s_godsRoles.ContainsKey(r.Id)));
+					all.Sort((x, y) => score(x) != score(y) ? score(y).CompareTo(score(x)) : RolePower(y).CompareTo(RolePower(x)));
+					ans.rank = all.IndexOf(role) + 1;
+					for (int i = 0; i < all.Count; i++)
+						if (i < RANK_MAX || all[i] == role)
+						{
+							UserRankList row = RankRow(i + 1, all[i].Id, all[i].Name, all[i].Level, all[i].Occupation, all[i].Country, score(all[i]));
+							row.dwValue2 = RolePower(all[i]);
+							rows.Add(row);
+						}
+					break;
+				}
+			case ERANKLIST.RANK_FAMILY_POWER:
+				{
+					//商会: 本区的, 按商会的名次 (FamilyRank); 值为成员的战力之和, 人数/上限
+					List<SrvFamily> all = families.FindAll(f => f.Zone == ticket.Zone.zoneid);
+					all.Sort((x, y) => FamilyRank(x).CompareTo(FamilyRank(y)));
+					for (int i = 0; i < all.Count && i < RANK_MAX; i++)
+					{
+						uint power = 0;
+						foreach (SrvFamilyMember m in all[i].Members)
+							power += RoleById(m.RoleId) == null ? 0 : RolePower(RoleById(m.RoleId));
+						UserRankList row = RankRow(i + 1, all[i].Id, all[i].Name, all[i].Level, 0, 0, power);
+						row.szFamilyName = all[i].Name;
+						row.nFamilyPlayerNum = (uint)all[i].Members.Count;
+						row.nFamilyTotalPlayerNum = (uint)all[i].MaxCount;
+						rows.Add(row);
+						if (all[i].Member(role.Id) != null)
+							ans.rank = i + 1;
+					}
+					break;
+				}
 		}
 		ans.data = rows.ToArray();
 		ans.num = ans.data.Length;

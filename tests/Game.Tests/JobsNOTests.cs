@@ -448,17 +448,36 @@ public class JobsNOTests : IDisposable
 		Assert.Equal("My rank: " + rank, PlayerSession.Label(Rank + "/LMyRank"));
 	}
 
-	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked
+	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked,
+	// after a duel (lost) the player is ranked with the honour won
 	[Fact]
 	public void N8_DuelRanking()
 	{
-		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank";
+		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank", Duel = Ui + "/Anchor(Center)/UI_DuelTemple";
+		Action open = () =>
+		{
+			p.JoinActivity("决斗圣殿");
+			p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
+		};
 		p.EnterWorld();
-		p.JoinActivity("决斗圣殿");
-		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UI_DuelTemple/Label_Name") == p.Account);
-		p.Run("click " + Ui + "/Anchor(Center)/UI_DuelTemple/Btn_Rank");
+		open();
+		p.Run("click " + Duel + "/Btn_Rank");
 		p.Until(() => PlayerSession.Label(Temple + "/Lable_myrank") == "Not ranked");
 		Assert.DoesNotContain("RankNomal", p.Show(Ui + "/Anchor(Center)/UIRank"));
+		open();
+		p.Run("click " + Duel + "/Btn_StartMate");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIDuelResult/Btn_OK") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIDuelResult/Btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		p.Run("wait 2");	//the world map loaded again
+		open();
+		p.Run("click " + Duel + "/Btn_Rank");
+		p.Until(() => ("" + PlayerSession.Label(Temple + "/Lable_myrank")).StartsWith("My rank: "));
+		string row = null;
+		for (int i = 0; i < 28 && row == null; i++)
+			if (PlayerSession.Label(Temple + "/RankList/Grid/rItem" + i.ToString("00") + "/labName") == p.Account)
+				row = Temple + "/RankList/Grid/rItem" + i.ToString("00");
+		Assert.Equal("5", PlayerSession.Label(row + "/labHonorValue"));
 	}
 
 	// O10: the world boss, joined from the activity calendar, takes the player to the boss's battlefield:
