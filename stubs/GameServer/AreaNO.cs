@@ -700,19 +700,24 @@ public partial class SrvGate
 	}
 }
 
-// O14 护送使者: 使者列表 (本区正在护送的), 自己当前的使者与奖励, 出发 (每日次数按 xml_other_express)
+// O14 护送使者: 使者列表 (本区正在护送的), 自己当前的使者与奖励, 出发 (每日次数按 xml_other_express);
+// O14/O15 选使者: 刷新 (每日一次免费) 升一等, 召唤得最高等, 祝福加战力乘积; 买护送次数, 清劫镖冷却 (花费按表)
 public partial class SrvGate
 {
 	const int EXPRESS_TIME = 600;	//与 xml_other_express 的 totalNeedTime 一致
 	static readonly List<ExpressInfo> s_expresses = new List<ExpressInfo>();
+	static readonly Dictionary<uint, uint[]> s_envoyChoice = new Dictionary<uint, uint[]>();	//角色 -> 选中的使者, 战力乘积 (出发后重来)
 
 	bool Express(byte[] body)
 	{
 		if (body.Length < 15)
 			return false;
-		XElement count = SrvRoom.Table("xml_other_express").Element("Count");
+		XElement table = SrvRoom.Table("xml_other_express"), count = table.Element("Count"), cost = table.Element("OtherGemCost");
 		int perDay = SrvRoom.Int(count, "perDayRefreshExpressCount");
-		uint envoy = 1;	//刷新使者 (F5) 未做: 总是第一等的使者
+		uint[] choice;
+		if (!s_envoyChoice.TryGetValue(role.Id, out choice))
+			s_envoyChoice[role.Id] = choice = new uint[] { 1, 100 };
+		uint envoy = choice[0], top = (uint)new List<XElement>(table.Element("Envoys").Elements("Envoy")).Count;
 		s_expresses.RemoveAll(e => e.nEndTime <= NowSec());
 		ExpressInfo mine = s_expresses.Find(e => e.nPlayerID == role.Id);
 		switch (body[14])
@@ -721,24 +726,53 @@ public partial class SrvGate
 				SendExpressList(count);
 				return true;
 			case 2:	//MSGC2S_EXPRESS_GET_SELF_INFO
+				SendExpressSelf(mine, choice);
+				return true;
+			case 3:	//MSGC2S_BUY_EXPRESS_COUNT: 第几次买按表的 BuyExpress 行
 				{
-					MSGS2C_EXPRESS_SELF_INFO m = new MSGS2C_EXPRESS_SELF_INFO();
-					m.ucIsExpressing = (byte)(mine != null ? 1 : 0);
-					m.nCurreentEnvoy = envoy;
-					m.nExpressNeedTime = EXPRESS_TIME;
-					m.nRewardGold = ExpressGold(envoy);
-					m.nRewardWeiwang = 10 * envoy;
-					m.nRewardAddFactor = 100;
-					m.nPowerAddFactor = 100;
-					conn.Send(m);
+					int bought = Var("ExpressBuyCount_Day");
+					List<XElement> rows = new List<XElement>(table.Element("BuyExpresses").Elements("BuyExpress"));
+					if (bought >= rows.Count)
+						Notify(120802);
+					else if (ExpressPay(SrvRoom.Int(rows[bought], "needGem")))
+					{
+						SetVar("ExpressBuyCount_Day", bought + 1);
+						SendExpressList(count);
+					}
 					return true;
 				}
+			case 4:	//MSGC2S_EXPRESS_PRAY: 战力乘积 10000 为满
+				if (choice[1] < 10000 && ExpressPay(SrvRoom.Int(table.Element("Pray"), "needGem")))
+					choice[1] = Math.Min(10000, choice[1] + (uint)SrvRoom.Int(table.Element("Pray"), "addPower"));
+				SendExpressSelf(mine, choice);
+				return true;
+			case 5:	//MSGC2S_EXPRESS_REFRESH_ENVOY
+				{
+					int used = Var("EnvoyRefreshCount_Day");
+					if (choice[0] < top && (used < 1 || ExpressPay(SrvRoom.Int(cost, "refreshEnvoy"))))
+					{
+						choice[0]++;
+						SetVar("EnvoyRefreshCount_Day", used + 1);
+					}
+					SendExpressSelf(mine, choice);
+					return true;
+				}
+			case 6:	//MSGC2S_EXPRESS_CALL_ANGEL
+				if (ExpressPay(SrvRoom.Int(cost, "callAngel")))
+					choice[0] = top;
+				SendExpressSelf(mine, choice);
+				return true;
+			case 10:	//MSGC2S_EXPRESS_CLEAR_ROBBERY_CD: 劫镖本无冷却 (Rob), 答以即刻可劫
+				if (ExpressPay(SrvRoom.Int(cost, "clearRobberyCD")))
+					conn.Send(new MSGS2C_EXPRESS_CLEAR_ROBBERY_CD());
+				return true;
 			case 7:	//MSGC2S_EXPRESS_START
 				{
 					int used = Var("ExpressUseCount_Day");
-					if (mine != null || used >= perDay)
+					if (mine != null || used >= perDay + Var("ExpressBuyCount_Day"))
 						return true;
 					StartExpress(role, envoy);
+					s_envoyChoice.Remove(role.Id);
 					SetVar("ExpressUseCount_Day", used + 1);
 					SendExpressList(count);
 					return true;
@@ -792,6 +826,33 @@ public partial class SrvGate
 		e.nMaxRobberyCount = (uint)SrvRoom.Int(SrvRoom.Table("xml_other_express").Element("Count"), "maxBeRobberyCount");
 		e.nEndTime = NowSec() + EXPRESS_TIME;
 		s_expresses.Add(e);
+	}
+
+	void SendExpressSelf(ExpressInfo mine, uint[] choice)
+	{
+		MSGS2C_EXPRESS_SELF_INFO m = new MSGS2C_EXPRESS_SELF_INFO();
+		m.ucIsExpressing = (byte)(mine != null ? 1 : 0);
+		m.nCurreentEnvoy = choice[0];
+		m.nExpressNeedTime = EXPRESS_TIME;
+		m.nRewardGold = ExpressGold(choice[0]);
+		m.nRewardWeiwang = 10 * choice[0];
+		m.nRewardAddFactor = 100;
+		m.nPowerAddFactor = choice[1];
+		conn.Send(m);
+	}
+
+	// 花宝石 (不够则提示); 够则扣下
+	bool ExpressPay(int gem)
+	{
+		if (role.Gem < gem)
+		{
+			Notify(160605);
+			return false;
+		}
+		role.Gem -= gem;
+		if (gem > 0)
+			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
+		return true;
 	}
 
 	uint ExpressGold(uint envoy)

@@ -493,7 +493,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O14: the envoy escort, joined from the activity calendar, shows the day's escorts left; choosing shows
-	// the envoy on offer, and starting it counts an escort and shows the player's own escort under way
+	// the envoy on offer, the free refresh offers the next envoy and calling offers the best; starting it counts
+	// an escort and shows the player's own escort under way
 	[Fact]
 	public void O14_EnvoyEscortStart()
 	{
@@ -505,6 +506,11 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Express + "/Choose");
 		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]信使");
 		Assert.Equal("10", PlayerSession.Label(Express + "/UIChoose/LTime").Substring(0, 2));
+		p.Run("click " + Express + "/UIChoose/F5");
+		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]镖师");
+		p.Run("click " + Express + "/UIChoose/Call");
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]将军");
 		p.Run("click " + Express + "/UIChoose/Start");
 		p.Until(() => PlayerSession.Label(Express + "/LNum") == "2");
 		p.Until(() => GameHost.Find(Express + "/AddSpeed") != null);
@@ -529,6 +535,11 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
 		Assert.NotNull(GameHost.Find(Express + "/Finish"));
+		// the robbery cooldown cleared (for the table's price), the robbery button gives way to the robberies left
+		p.Run("click " + Express + "/FinishRobTime");
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => GameHost.Find(Express + "/FinishRobTime") == null);
+		Assert.Equal("5", PlayerSession.Label(Express + "/LRobNum"));
 	}
 
 	// O6: the nightmare tab lists the nightmare dungeons; entering one above the player's power is refused
