@@ -107,6 +107,11 @@ public class JobsNOTests : IDisposable
 	string ChallengeWithSword()
 	{
 		p.EnterWithSword();
+		return Challenge();
+	}
+
+	string Challenge()
+	{
 		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
 		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel") != null);
 		string foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel");
@@ -118,7 +123,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// N2 and N14: in the arena room the HUD turns to the fight against the opponent's copy (the foe's head shown; no
-	// function buttons, movement ring or chat); the quick end, once offered, brings the server's result and reward
+	// function buttons, movement ring or chat), which fights with its skills; the quick end, once offered, brings the
+	// server's result and reward; a challenge in the cooldown that follows is refused: the arena window comes back
 	[Fact]
 	public void N14_ArenaFightHud()
 	{
@@ -127,10 +133,18 @@ public class JobsNOTests : IDisposable
 		Assert.Null(GameHost.Find(Ui + "/Anchor(TopRight)/Function"));
 		Assert.Null(GameHost.Find(Ui + "/Anchor(BottomLeft)"));
 		Assert.Null(GameHost.Find(Ui + "/Anchor(Bottom)/Chat"));
+		Assert.NotEmpty(UnitySingleton<DataManager>.Instance.fightskill);
 		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
 		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
 		p.Until(() => (PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward") ?? "").StartsWith("Rank: "));
 		Assert.Contains("Gold: ", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
+		p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5");
+		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox5/AtackIcon5");
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Run("wait 1");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5");
+		Assert.Null(GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea"));
 	}
 
 	// N5: the result closes to the arena window (the challenge counted) with the leave button; leaving, confirmed,
@@ -308,14 +322,34 @@ public class JobsNOTests : IDisposable
 		Assert.Equal("50", PlayerSession.Label(ArenaMain + "/RightUI/Reward/Label_Pristige"));
 	}
 
-	// N3: more arena attempts can only be bought once the day's are used up
+	// N3: more arena attempts can only be bought once the day's are used up; the five used (each after the cooldown,
+	// by the server's clock), five more are bought for gems (given by a GM line)
 	[Fact]
 	public void N3_BuyAttemptsWhileSomeLeftIsRefused()
 	{
-		OpenArena();
+		p.EnterWithSword();
+		p.Gm("addgem 10", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
+		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel") != null);
 		p.Run("click " + ArenaMain + "/RightUI/Below/AddBtn");
 		p.Until(() => p.Show("UIRoot").Contains("You still have challenges left today"));
-		Assert.Equal("5/5", PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel"));
+		for (int n = 5; n > 0; n--)
+		{
+			p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == n + "/5");
+			p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox5/AtackIcon5");
+			p.Run("click " + Arena + "/MessageTip/btn_OK");
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null);
+			p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
+			GameServerFixture.Command("clock 601");
+		}
+		GameServerFixture.Command("clock reset");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "0/5");
+		p.Run("click " + ArenaMain + "/RightUI/Below/AddBtn");
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "5/5");
+		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
 	}
 
 	// O2: team entry, confirmed, joins the dungeon's matching queue: the match window shows the dungeon
@@ -373,30 +407,77 @@ public class JobsNOTests : IDisposable
 		p.Until(() => PlayerSession.Label(Duel + "/Btn_StartMate/Label") == "Start matching");
 	}
 
-	// N4: the arena's ladder button shows the arena ranking: the ladder's first place on top, and the
-	// player's own place as the arena gave it
+	// N4: the fight history reads a fight lost to a role of level 20 just above on the ladder, then (the player of
+	// level 20 too by a GM line, back after the cooldown by the server's clock) a fight won against it; the arena's
+	// ladder button shows the arena ranking: the ladder's first place on top, and the player's own place as the arena gave it
 	[Fact]
 	public void N4_ArenaLadder()
 	{
-		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal";
-		OpenArena();
+		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal", Result = Ui + "/Anchor(Center)/SkyFloorResult";
+		using (PlayerSession q = new PlayerSession())
+		{
+			q.EnterWorld();
+			q.Gm("addexp 40000", () => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
+			q.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+			q.Until(() => PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel") != null);
+		}
+		p.EnterWithSword();
+		for (int n = 0; n < 2; n++)
+		{
+			Challenge();
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+			p.Until(() => GameHost.Find(Result + "/Btn_CloseResult") != null);
+			p.Run("click " + Result + "/Btn_CloseResult");
+			p.Until(() => GameHost.Find(Ui + "/Anchor(TopRight)/AreanBtn") != null);
+			if (n == 1)
+				break;
+			p.Run("click " + Ui + "/Anchor(TopRight)/AreanBtn/Btn_LeaveAreanRoom");
+			p.Run("click " + Tip + "/btn_OK");
+			p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(Bottom)/Chat") != null);
+			p.Gm("addexp 40000", () => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
+			GameServerFixture.Command("clock 601");	//the arena's cooldown of 10 minutes passed
+		}
+		GameServerFixture.Command("clock reset");
+		p.Run("click " + ArenaMain + "/Btn_FightHistroy");
+		p.Until(() => p.Show(ArenaMain + "/RecentRecord/Item_FightHis1").Contains("sprite=win_icon"));
+		Assert.Contains("sprite=lose_icon", p.Show(ArenaMain + "/RecentRecord/Item_FightHis2"));
 		string rank = PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel").Substring("Current rank: ".Length);
 		p.Run("click " + ArenaMain + "/Btn");
 		p.Until(() => PlayerSession.Label(Rank + "/RankList/Grid/rItem00/labName") == "张文远");
 		Assert.Equal("My rank: " + rank, PlayerSession.Label(Rank + "/LMyRank"));
 	}
 
-	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked
+	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked,
+	// after a duel (lost) the player is ranked with the honour won
 	[Fact]
 	public void N8_DuelRanking()
 	{
-		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank";
+		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank", Duel = Ui + "/Anchor(Center)/UI_DuelTemple";
+		Action open = () =>
+		{
+			p.JoinActivity("决斗圣殿");
+			p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
+		};
 		p.EnterWorld();
-		p.JoinActivity("决斗圣殿");
-		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UI_DuelTemple/Label_Name") == p.Account);
-		p.Run("click " + Ui + "/Anchor(Center)/UI_DuelTemple/Btn_Rank");
+		open();
+		p.Run("click " + Duel + "/Btn_Rank");
 		p.Until(() => PlayerSession.Label(Temple + "/Lable_myrank") == "Not ranked");
 		Assert.DoesNotContain("RankNomal", p.Show(Ui + "/Anchor(Center)/UIRank"));
+		open();
+		p.Run("click " + Duel + "/Btn_StartMate");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIDuelResult/Btn_OK") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIDuelResult/Btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		p.Run("wait 2");	//the world map loaded again
+		open();
+		p.Run("click " + Duel + "/Btn_Rank");
+		p.Until(() => ("" + PlayerSession.Label(Temple + "/Lable_myrank")).StartsWith("My rank: "));
+		string row = null;
+		for (int i = 0; i < 28 && row == null; i++)
+			if (PlayerSession.Label(Temple + "/RankList/Grid/rItem" + i.ToString("00") + "/labName") == p.Account)
+				row = Temple + "/RankList/Grid/rItem" + i.ToString("00");
+		Assert.Equal("5", PlayerSession.Label(row + "/labHonorValue"));
 	}
 
 	// O10: the world boss, joined from the activity calendar, takes the player to the boss's battlefield:
@@ -412,7 +493,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O14: the envoy escort, joined from the activity calendar, shows the day's escorts left; choosing shows
-	// the envoy on offer, and starting it counts an escort and shows the player's own escort under way
+	// the envoy on offer, the free refresh offers the next envoy and calling offers the best; starting it counts
+	// an escort and shows the player's own escort under way
 	[Fact]
 	public void O14_EnvoyEscortStart()
 	{
@@ -424,6 +506,11 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Express + "/Choose");
 		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]信使");
 		Assert.Equal("10", PlayerSession.Label(Express + "/UIChoose/LTime").Substring(0, 2));
+		p.Run("click " + Express + "/UIChoose/F5");
+		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]镖师");
+		p.Run("click " + Express + "/UIChoose/Call");
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]将军");
 		p.Run("click " + Express + "/UIChoose/Start");
 		p.Until(() => PlayerSession.Label(Express + "/LNum") == "2");
 		p.Until(() => GameHost.Find(Express + "/AddSpeed") != null);
@@ -448,6 +535,11 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
 		Assert.NotNull(GameHost.Find(Express + "/Finish"));
+		// the robbery cooldown cleared (for the table's price), the robbery button gives way to the robberies left
+		p.Run("click " + Express + "/FinishRobTime");
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => GameHost.Find(Express + "/FinishRobTime") == null);
+		Assert.Equal("5", PlayerSession.Label(Express + "/LRobNum"));
 	}
 
 	// O6: the nightmare tab lists the nightmare dungeons; entering one above the player's power is refused
@@ -576,61 +668,71 @@ public class JobsNOTests : IDisposable
 
 	const string Express = Ui + "/Anchor(Center)/UIExpress";
 
+	uint envoyId;
+
 	// another player's envoy under way shows among the envoys; tapped, the robbery window shows its owner, level
 	// and times robbed; the owner's name
 	string OpenRobWindow(bool sword)
 	{
-		uint accid, id;
-		string other = PlayerSession.OtherRole(out accid, out id);
+		uint accid;
+		string other = PlayerSession.OtherRole(out accid, out envoyId);
 		if (sword)
 			p.EnterWithSword();
 		else
 			p.EnterWorld();
 		p.Gm("as " + other + " express");
 		p.Run("click " + PlayerSession.Chat + "/Btn_Close");
+		return other;
+	}
+
+	void TapEnvoy(string other, string robbed)
+	{
 		p.JoinActivity("护送使者");
 		string envoy = null;
 		p.Until(() =>
 		{
 			for (int i = 0; i < 10 && envoy == null; i++)
-				if (GameHost.Find(Express + "/Envoys/Envoy" + i) != null && GameHost.Find(Express + "/Envoys/Envoy" + i).GetComponent<UIEnvoy>().accid == id)
+				if (GameHost.Find(Express + "/Envoys/Envoy" + i) != null && GameHost.Find(Express + "/Envoys/Envoy" + i).GetComponent<UIEnvoy>().accid == envoyId)
 					envoy = Express + "/Envoys/Envoy" + i;
 			return envoy != null;
 		});
 		p.Run("click " + envoy);
 		p.Until(() => PlayerSession.Label(Express + "/UIRob/labs/LName") == other);
-		Assert.Equal("0/2", PlayerSession.Label(Express + "/UIRob/labs/LRobNum"));
-		return other;
+		Assert.Equal(robbed, PlayerSession.Label(Express + "/UIRob/labs/LRobNum"));
 	}
 
 	// O16: robbing an envoy without a weapon is refused
 	[Fact]
 	public void O16_RobEnvoyWithoutWeaponIsRefused()
 	{
-		OpenRobWindow(false);
+		TapEnvoy(OpenRobWindow(false), "0/2");
 		p.Run("click " + Express + "/UIRob/btnOK");
 		p.Until(() => p.Show("UIRoot").Contains("Equip a weapon"));
 	}
 
 	// O16: with a weapon on, the robbery takes the player into the robbery room against a copy of the envoy's owner;
 	// the quick end brings the server's result (the robber wins at equal power) with the envoy's robbery reward;
-	// the result closed, the player is back on the world map
+	// the result closed, the player is back on the world map; robbed once, the envoy is robbed again the same way
 	[Fact]
 	public void O16_RobEnvoy()
 	{
 		const string Result = Ui + "/Anchor(Center)/SkyFloorResult";
 		string other = OpenRobWindow(true);
-		Assert.Equal("Gold 200, prestige 2", PlayerSession.Label(Express + "/UIRob/labs/LReward"));
-		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
-		p.Run("click " + Express + "/UIRob/btnOK");
-		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == other);
-		Assert.Equal(SCENETYPE.ROOM_USAGE_EXPRESS, UnitySingleton<SceneManager>.Instance.CurSceneType);
-		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
-		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
-		p.Until(() => PlayerSession.Label(Result + "/Label_Reward") == "Reward: Gold 200, prestige 2");
-		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 200);
-		p.Run("click " + Result + "/Btn_CloseResult");
-		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		for (int n = 0; n < 2; n++)
+		{
+			TapEnvoy(other, n + "/2");
+			Assert.Equal("Gold 200, prestige 2", PlayerSession.Label(Express + "/UIRob/labs/LReward"));
+			int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
+			p.Run("click " + Express + "/UIRob/btnOK");
+			p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == other);
+			Assert.Equal(SCENETYPE.ROOM_USAGE_EXPRESS, UnitySingleton<SceneManager>.Instance.CurSceneType);
+			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+			p.Until(() => PlayerSession.Label(Result + "/Label_Reward") == "Reward: Gold 200, prestige 2");
+			p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 200);
+			p.Run("click " + Result + "/Btn_CloseResult");
+			p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		}
 	}
 
 	// O7: another player's demon-invasion matching, joined from its chat link, opens the match window and puts
