@@ -212,9 +212,10 @@ public class GameHost
 				foreach (UIController c in UnityEngine.Object.FindObjectsOfType<UIController>())
 					if (ctrl == null && c.gameObject.activeInHierarchy && Names(c.GetType(), go.name))
 						ctrl = c;
-			// else the button itself when it is an item window whose code takes every click, naming none (Item_ActiveDymic)
+			// else the button itself when it is an item window whose code takes every click, naming none (Item_ActiveDymic;
+			// not the quest tracker's row, whose own code serves only its goods button: the row's click is UIQuestTrack's)
 			UIController own = FindController(go);
-			if (ctrl == null && own != null && !Names(own.GetType(), "") && s_names[own.GetType()].Count == 0
+			if (ctrl == null && own != null && !(own is Item_QuestTrack) && !Names(own.GetType(), "") && s_names[own.GetType()].Count == 0
 				&& own.GetType().GetMethod("OnUIEvent").DeclaringType != typeof(UIController))
 				ctrl = own;
 			// else an ancestor, then any shown window, whose code takes the names that start so (name.StartsWith("ItemSkill_"))

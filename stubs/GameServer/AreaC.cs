@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 public partial class SrvGate
 {
@@ -181,6 +182,7 @@ public partial class SrvGate
 		if (body.Length < 23)
 			return false;
 		float x = role.X, z = role.Z;
+		walk = null;	//新的一步取代还在走的寻路段
 		bool r = OnMoveStep(body);
 		if (SrvMaps.Cell(role.MapId, x, z, role.X, role.Z) > 0)
 		{
@@ -222,10 +224,43 @@ public partial class SrvGate
 						Program.Log("gate", "move of " + role.Name + " blocked at (" + b.fDestX + ", " + b.fDestZ + ")");
 						conn.Send(b);
 					}
+					else
+						Walk(m.fDestX, m.fDestZ);
 					return true;
 				}
 		}
 		return false;
+	}
+
+	// 寻路的一段: 服务器照客户端的步速 (MoveController.speed, 6 米/秒) 随着走, 走进别的格就预告那里 (走到 NPC 跟前时它已在场)
+	Timer walk;
+
+	void Walk(float toX, float toZ)
+	{
+		float x = role.X, z = role.Z, len = Math.Max(1f, (float)Math.Sqrt((toX - x) * (toX - x) + (toZ - z) * (toZ - z)));
+		int map = role.MapId;
+		DateTime start = DateTime.UtcNow;
+		Timer t = null;
+		walk = t = new Timer(_ =>
+		{
+			lock (SrvWorld.Lock)
+			{
+				if (walk != t || conn.Closed || role.MapId != map)
+				{
+					t.Dispose();
+					return;
+				}
+				float f = Math.Min(1f, (float)(DateTime.UtcNow - start).TotalSeconds * 6f / len), ox = role.X, oz = role.Z;
+				SetRolePos(x + (toX - x) * f, z + (toZ - z) * f);
+				if (f >= 1f)
+					walk = null;
+				if (SrvMaps.Cell(map, ox, oz, role.X, role.Z) > 0)
+				{
+					SendAround();
+					TellAround();
+				}
+			}
+		}, null, 100, 100);
 	}
 
 	// 技能栏 (快捷键 0..4): 主角数据里全是 0, 新角色把最先掌握的技能放进第一格, 进图时逐格下发

@@ -40,7 +40,7 @@ public class SrvRoleHI
 
 public partial class SrvGate
 {
-	public const int NPC_ELDER = 9001;
+	public const int NPC_ELDER = 101001;	//村长: 地图 101 的第一个形象 (SrvMaps: 图号 x 1000 + 序号), 数据里的 VillageChief
 	const int NpcNameId = 930001;
 	public static readonly List<SrvQuestDef> QuestTable = new List<SrvQuestDef>
 	{
@@ -130,7 +130,7 @@ public partial class SrvGate
 
 	// ---------------- H: quests & NPCs ----------------
 
-	public const string NPC_ELDER_NAME = "npc_elder";
+	public const string NPC_ELDER_NAME = "VillageChief";
 
 	/// <summary>带任务的 NPC 表 (任务标记与可接列表): 各 NPC 的接取/交付任务, 按任务组; 组 id 由 NetManager 与 NpcQuestInfo.SetData 各读一次</summary>
 	bool NpcQuestList()

@@ -755,7 +755,7 @@ public partial class SrvGate
 // O13 运镖: 镖师 NPC 的脚本打开选镖窗口 (当前镖车品质, 双倍时段); 刷新 (每日免费次数后花宝石) 品质升一级; 出发记一次运镖, 玩家带上镖车
 public partial class SrvGate
 {
-	public const uint CONVOY_NPC = 9101;
+	public const uint CONVOY_NPC = 101004;	//地图 101 的第四个形象, 数据里的 ConvoyMaster
 	const int CONVOY_SCRIPT = 9111, CONVOY_DOUBLE_HOUR = 20, CONVOY_DOUBLE_TIME = 3600;
 	static readonly Dictionary<uint, int> s_convoy = new Dictionary<uint, int>();	//角色选中的镖车品质 1-5
 
@@ -850,7 +850,7 @@ public partial class SrvGate
 // O8 神墓: 守墓人 NPC 打开神墓 (本区最高层的玩家, 自己的层数与今日次数); 开始冒险用掉一次, 从第一层起, 层数面板显示当前层
 public partial class SrvGate
 {
-	public const uint GODS_NPC = 9102;
+	public const uint GODS_NPC = 101005;	//地图 101 的第五个形象, 数据里的 CemeteryKeeper
 	const int GODS_DAY = 3;
 	static readonly Dictionary<uint, SrvRole> s_godsRoles = new Dictionary<uint, SrvRole>();
 

@@ -33,8 +33,8 @@ public class JobsCTests : IDisposable
 	}
 
 	// C4 (and the moves of C2): the area map lists the village chief; choosing him walks the player there
-	// step by step (MSGC2S_MOVESTEP), the map's position label follows, and the server keeps where the
-	// player stopped: signing in again puts him there
+	// step by step (MSGC2S_MOVESTEP), the map's position label follows, and there his talk opens; the server
+	// keeps where the player stopped: signing in again puts him there
 	[Fact]
 	public void C4_AutoPathToAnNpcFromTheMap()
 	{
@@ -45,6 +45,7 @@ public class JobsCTests : IDisposable
 		p.Run("click " + Map + "/PanelList/Table/NPC_0VillageChief");
 		// the walk (or, with wings, the flight) ends by the chief
 		p.Until(() => !Me.bAutoMove && Me.GetPosition().z > 20f && PlayerSession.Label(Map + "/Label_Pos") != "X:5 Y:5", 60);
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Left)/UI_07TaskNPC/First/Select_0") != null);
 		string there = PlayerSession.Label(Map + "/Label_Pos");
 
 		p.EnterAgain();
@@ -262,9 +263,9 @@ public class JobsCTests : IDisposable
 		p.EnterWorld();
 		p.Until(() => GameHost.Find(Bandit) != null && Camera.main != null);
 		Vector3 start = Me.GetPosition();
-		TapAt(new Vector3(start.x + 7f, 0f, start.z + 5f));
+		p.TapAt(new Vector3(start.x + 7f, 0f, start.z + 5f));
 		p.Until(() => !Me.bAutoMove && Me.GetPosition().x > start.x + 6f && Me.GetPosition().z > start.z + 4f);
-		TapAt(GameHost.Find(Bandit).transform.position + Vector3.up);
+		p.TapAt(GameHost.Find(Bandit).transform.position + Vector3.up);
 		p.Until(() => PlayerSession.Label(Target) == "Bandit");
 		Assert.False(Me.bAutoMove);
 	}
@@ -276,30 +277,18 @@ public class JobsCTests : IDisposable
 		p.Gm(line, () => PlayerSession.LastChatLine().Contains(line.StartsWith("addexp") ? "level" : line.Split(' ')[1]));
 	}
 
-	void TapAt(Vector3 world)
-	{
-		TapAt(p, world);
-	}
-
-	static void TapAt(PlayerSession p, Vector3 world)
-	{
-		p.Until(() => Camera.main != null && Camera.main.transform.position.y > Me.GetPosition().y + 5f);	// following the player
-		Vector3 at = Camera.main.WorldToScreenPoint(world);
-		p.Run("tap " + at.x + " " + at.y);
-	}
-
-	// the server plays the other role (a GM line): it shows up once the player walks into the next cell; he walks
-	// up to it and a tap selects it
+	// the server plays the other role (a GM line) at the start (5, 5): it shows up once the player walks into another
+	// cell (the one east of the start's); he walks up to it and a tap selects it
 	void SelectOther(string other)
 	{
 		Gm("as " + other + " say hello");
-		TapAt(new Vector3(Me.GetPosition().x + 7f, 0f, Me.GetPosition().z + 5f));
+		p.TapAt(new Vector3(12f, 0f, 8f));
 		Player them = null;
 		p.Until(() => (them = UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Find(x => !x.IsMain && x.DisName == other)) != null && !Me.bAutoMove);
 		Vector3 before = new Vector3(them.transform.position.x, 0f, them.transform.position.z - 3f);
-		TapAt(before);	// just south of it, close enough to select it
+		p.TapAt(before);	// just south of it, close enough to select it
 		p.Until(() => !Me.bAutoMove && Vector3.Distance(Me.GetPosition(), new Vector3(before.x, Me.GetPosition().y, before.z)) < 1f);
-		TapAt(them.transform.position + Vector3.up);
+		p.TapAt(them.transform.position + Vector3.up);
 		p.Until(() => PlayerSession.Label(Target) == other);
 	}
 
@@ -328,7 +317,7 @@ public class JobsCTests : IDisposable
 	{
 		const string talk = Ui + "/Anchor(Left)/UI_07TaskNPC", fn = Ui + "/Anchor(Center)/UINewFunction/BtnAction";
 		Gm("addexp 10000");
-		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.NPC_ELDER);	// the tap on the elder, as the H tests do it
+		p.GoTrack("1_1");	// the tracker's "Meet the Elder": the player walks to the elder and his talk opens
 		p.Until(() => PlayerSession.Label(talk + "/First/Select_1/Label") == "Trial of Arms");
 		p.Run("click " + talk + "/First/Select_1");
 		p.Until(() => GameHost.Find(talk + "/Second/Btn_Accept") != null);
@@ -364,6 +353,8 @@ public class JobsCTests : IDisposable
 		p.Until(() => Camera.main != null);
 		ChooseSlaughter();
 		p.Until(() => Me.bAttackModel == 3);
+		p.GoTrack("3_31");	// the Trial's row: from the elder to its bandits, by the start where the other stands
+		p.Until(() => !Me.bAutoMove);
 		SelectOther(other);
 		Assert.False(Me.bAttackState);
 		p.Run("click " + Skills + "/Item_Skill1");
@@ -382,6 +373,8 @@ public class JobsCTests : IDisposable
 		p.Until(() => Camera.main != null);
 		ChooseSlaughter();
 		p.Until(() => Me.bAttackModel == 3);
+		p.GoTrack("3_31");	// the Trial's row: from the elder to its bandits, by the start where the other stands
+		p.Until(() => !Me.bAutoMove);
 		SelectOther(other);
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => PlayerSession.Label(Tip) == "You cannot attack this player");

@@ -15,7 +15,7 @@ public class JobsHITests : IDisposable
 	const string Social = Menu + "/UI_04Social";
 	const string Friends = Social + "/UIFrend";
 	const string Mail = Ui + "/Anchor(Center)/UIEmail";
-	const string Track = Ui + "/Anchor(Left)/UITaskAndTeam/UIS/Panel/Grid";
+	const string Track = PlayerSession.Track;
 
 	readonly PlayerSession p = new PlayerSession();
 
@@ -31,12 +31,6 @@ public class JobsHITests : IDisposable
 		return go != null && go.activeInHierarchy;
 	}
 
-	// the tap on the NPC in the world: what Player/UIManager do when the player touches it
-	void TouchElder()
-	{
-		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.NPC_ELDER);
-	}
-
 	// the head portrait opens the main menu: its prefab wires the click to the HUD root (UIMainController),
 	// past the UITopLeft window it sits in
 	void OpenMainMenu()
@@ -49,10 +43,11 @@ public class JobsHITests : IDisposable
 		p.Run("click " + path);
 	}
 
-	// picks the NPC's first option and accepts or hands in the quest it leads to
-	void TalkAnd(string button)
+	// the tracker's row of the elder's quest ("group_quest") walks the player to him, whose talk opens on arrival; picks the
+	// first option and accepts or hands in the quest it leads to
+	void TalkAnd(string quest, string button)
 	{
-		TouchElder();
+		p.GoTrack(quest);
 		p.Until(() => Active(Talk + "/First/Select_0"));
 		p.Run("click " + Talk + "/First/Select_0");
 		p.Until(() => Active(Talk + "/Second/" + button));
@@ -66,7 +61,7 @@ public class JobsHITests : IDisposable
 	{
 		p.EnterWorld();
 		int money = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney;
-		TouchElder();
+		p.GoTrack("1_1");
 		p.Until(() => Active(Talk + "/First/Select_0"));
 		Assert.Equal("Elder Wang", PlayerSession.Label(Talk + "/Label_NpcName"));
 		Assert.Equal("Meet the Elder", PlayerSession.Label(Talk + "/First/Select_0/Label"));
@@ -81,7 +76,7 @@ public class JobsHITests : IDisposable
 		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(1, 1) != null);
 				p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
 
-		TouchElder();
+		p.GoTrack("1_1");
 		p.Until(() => Active(Talk + "/First/Select_0"));
 		p.Run("click " + Talk + "/First/Select_0");
 		p.Until(() => Active(Talk + "/Second/Btn_Submit"));
@@ -92,7 +87,7 @@ public class JobsHITests : IDisposable
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 100);	// the reward
 		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
 
-		TouchElder();
+		p.GoTrack("1_2");
 		p.Until(() => Active(Talk + "/First/Select_0") && PlayerSession.Label(Talk + "/First/Select_0/Label") == "Clear the Fields");
 	}
 
@@ -101,11 +96,11 @@ public class JobsHITests : IDisposable
 	public void H3_H5_QuestLogAndGiveUp()
 	{
 		p.EnterWorld();
-		TalkAnd("Btn_Accept");
+		TalkAnd("1_1", "Btn_Accept");
 		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
-		TalkAnd("Btn_Submit");
+		TalkAnd("1_1", "Btn_Submit");
 		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
-		TalkAnd("Btn_Accept");
+		TalkAnd("1_2", "Btn_Accept");
 		p.Until(() => Active(Track + "/QuestTrackItem_00_1_2_0"));
 		p.Run("wait 2");	// the rest of the accept's answers arrive before the player opens the log
 
@@ -121,29 +116,35 @@ public class JobsHITests : IDisposable
 		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(2, 1) == null);
 
 		// given up, the elder offers it again
-		TouchElder();
+		p.GoTrack("1_2");
 		p.Until(() => Active(Talk + "/First/Select_0"));
 		Assert.Equal("Clear the Fields", PlayerSession.Label(Talk + "/First/Select_0/Label"));
 		p.Run("click " + Talk + "/First/Select_0");
 		p.Until(() => Active(Talk + "/Second/Btn_Accept"));
 	}
 
-	// H4: a quest ready to hand in: the quest log's "go" closes the menu and walks the player to the quest's NPC (the village chief)
+	// H4: the quest log's "go" on a quest the elder offers closes the menu and walks the player to the elder (the
+	// village chief); arrived, his talk opens
 	[Fact]
 	public void H4_GoToQuestNpc()
 	{
 		p.EnterWorld();
-		TalkAnd("Btn_Accept");
-		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(1, 1) != null);
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);	// the map is up
 		OpenMainMenu();
 		p.Until(() => Active(Menu));
 		p.Run("click " + Menu + "/CheckButtons/Check_Task");
-		p.Until(() => PlayerSession.Label(Log + "/QuestDetail/QuestTarget/Label_Target") == "Elder Wang");
+		p.Until(() => Active(Log + "/QuestList/Chose/Check_Accept"));
+		p.Run("click " + Log + "/QuestList/Chose/Check_NoAccept");
+		p.Until(() => Active(Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestReciveListItem_1_1"));
+		p.Run("click " + Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestReciveListItem_1_1");
+		p.Until(() => PlayerSession.Label(Log + "/QuestDetail/QuestDesc/Label_Desc") == "Talk to the village elder");	// its details came
 		p.Run("click " + Log + "/QuestDetail/Btn_Go");
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		Assert.True(me.bAutoMove);
-		p.Until(() => !me.bAutoMove && Vector3.Distance(me.transform.position, new Vector3(5, me.transform.position.y, 25)) < 3);
-		p.Until(() => !Active(Menu), 5);
+		p.Until(() => Active(Talk + "/First/Select_0"));
+		Assert.Equal("Meet the Elder", PlayerSession.Label(Talk + "/First/Select_0/Label"));
+		Assert.True(Vector3.Distance(me.transform.position, new Vector3(5, me.transform.position.y, 25)) < 3);
+		Assert.False(Active(Menu));
 	}
 
 	// a window's opening and closing animations (UIWindow.WaitShow 0.21 s, WaitHide 0.20 s): whichever of Show and
@@ -514,9 +515,9 @@ public class JobsHITests : IDisposable
 	public void H8_ArtifactEventQuestReward()
 	{
 		p.EnterWorld();
-		TalkAnd("Btn_Accept");
+		TalkAnd("1_1", "Btn_Accept");
 		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
-		TalkAnd("Btn_Submit");
+		TalkAnd("1_1", "Btn_Submit");
 		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
 		p.Run("click " + Ui + "/Anchor(TopRight)/Function/BtnList/Btn_EverQuest");
 		string row = Ui + "/Anchor(Center)/UIEverQuest(Clone)/Task/Item_task0";

@@ -325,17 +325,18 @@ public class JobsLMTests : IDisposable
 	{
 		const string Talk = Ui + "/Anchor(Left)/UI_07TaskNPC", Sale = Center + "/UIGoodsOnSale(Clone)";
 		p.EnterWithSword();
-		foreach (string step in new[] { "0/Btn_Accept", "0/Btn_Submit", "1/Btn_Accept" })	//Meet the Elder, then Bandit Scout
+		foreach (string step in new[] { "1_1 0/Btn_Accept", "1_1 0/Btn_Submit", "2_7 1/Btn_Accept" })	//Meet the Elder, then Bandit Scout
 		{
-			UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.NPC_ELDER);
-			p.Until(() => Active(Talk + "/First/Select_" + step[0]));
-			p.Run("click " + Talk + "/First/Select_" + step[0]);
-			p.Until(() => Active(Talk + "/Second/" + step.Substring(2)));
-			p.Run("click " + Talk + "/Second/" + step.Substring(2));
+			p.GoTrack(step.Substring(0, 3));	//the tracker's row of the elder's quest: the player walks to the elder, whose talk opens
+			p.Until(() => Active(Talk + "/First/Select_" + step[4]));
+			p.Run("click " + Talk + "/First/Select_" + step[4]);
+			p.Until(() => Active(Talk + "/Second/" + step.Substring(6)));
+			p.Run("click " + Talk + "/Second/" + step.Substring(6));
 		}
 		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(7, 2) != null);
 		Assert.False(Active(Sale));
-		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);	// the bandit stands in the world (a busy machine is slow to load it)
+		p.GoTrack("2_7");	//the quest's row walks the player to the bandits (by the elder the wolf stands nearer)
+		p.Until(() => !PlayerManager.Instance.GetMainPlayer().bAutoMove);
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => Active(Sale + "/LableInfo"), 60);
 		Assert.Equal("First recharge gifts", PlayerSession.Label(Sale + "/LableInfo"));

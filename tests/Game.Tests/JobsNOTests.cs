@@ -19,6 +19,13 @@ public class JobsNOTests : IDisposable
 		p.Dispose();
 	}
 
+	// a tap on an NPC standing by the start (the convoy master, the cemetery keeper): near enough, it opens its service
+	void TapNpc(uint id)
+	{
+		p.Until(() => GameHost.Find("DynamicObject/M_" + id) != null);
+		p.TapAt(GameHost.Find("DynamicObject/M_" + id).transform.position + Vector3.up);
+	}
+
 	void OpenArena()
 	{
 		p.EnterWorld();
@@ -469,7 +476,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Convoy = Ui + "/Anchor(Center)/UI_ProjectGoods(Clone)";
 		p.EnterWorld();
-		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.CONVOY_NPC);	//the tap on the convoy master
+		TapNpc(SrvGate.CONVOY_NPC);
 		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[ffffff]粮车");
 		Assert.Equal("2 free refreshes left", PlayerSession.Label(Convoy + "/Detail/cost/Lable_freeCost"));
 		Assert.Equal("0/3", PlayerSession.Label(Convoy + "/Detail/Lable_ProtectNum"));
@@ -513,7 +520,7 @@ public class JobsNOTests : IDisposable
 		const string Gods = Ui + "/Anchor(Center)/UIGodsCemtery";
 		p.EnterWorld();
 		StartGodsRun();
-		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);
+		TapNpc(SrvGate.GODS_NPC);
 		p.Until(() => PlayerSession.Label(Gods + "/LabelFunction/LabelNum") == "[1eff00]2/3[-]");
 	}
 
@@ -538,7 +545,7 @@ public class JobsNOTests : IDisposable
 	{
 		const string Convoy = Ui + "/Anchor(Center)/UI_ProjectGoods(Clone)";
 		p.EnterWorld();
-		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.CONVOY_NPC);
+		TapNpc(SrvGate.CONVOY_NPC);
 		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[ffffff]粮车");
 		p.Run("click " + Convoy + "/Btn_Refresh");
 		p.Until(() => PlayerSession.Label(Convoy + "/Detail/Lable_ProName") == "[1eff00]布车");
@@ -750,7 +757,7 @@ public class JobsNOTests : IDisposable
 	// the floor panel shows the first floor
 	void StartGodsRun()
 	{
-		UnitySingleton<NetManager>.Instance.SendTouchNPC(SrvGate.GODS_NPC);	//the tap on the cemetery keeper
+		TapNpc(SrvGate.GODS_NPC);
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIGodsCemtery/LabelFunction/LabelNum") == "[1eff00]3/3[-]");
 		Assert.Equal("Floor 0", PlayerSession.Label(Ui + "/Anchor(Center)/UIGodsCemtery/LabelFunction/LabelSchedule"));
 		p.Run("click " + Ui + "/Anchor(Center)/UIGodsCemtery/Button_Enter");

@@ -95,6 +95,25 @@ public class PlayerSession : IDisposable
 		Run("click " + LoginPanel + "/CreatRoleUI/Btn_CreatRole");
 	}
 
+	public const string Track = Ui + "/Anchor(Left)/UITaskAndTeam/UIS/Panel/Grid";
+
+	// the quest tracker's row of a quest ("group_quest" of a new common quest), once the map is up (its bandit stands):
+	// the player walks to the quest's NPC, whose talk opens on arrival, or to the monsters it asks to fell
+	public void GoTrack(string quest)
+	{
+		string row = Track + "/QuestTrackItem_00_" + quest + "_0";
+		Until(() => GameHost.Find(row) != null && GameHost.Find("DynamicObject/M_101002") != null);
+		Run("click " + row);
+	}
+
+	// a finger on the world point (a shape or the ground) as the camera following the player shows it
+	public void TapAt(Vector3 world)
+	{
+		Until(() => Camera.main != null && Camera.main.transform.position.y > UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetPosition().y + 5f);	// following the player
+		Vector3 at = Camera.main.WorldToScreenPoint(world);
+		Run("tap " + at.x + " " + at.y);
+	}
+
 	public const string Chat = Ui + "/Anchor(Center)/UI_ChatMenu";
 	public const string Calendar = Ui + "/Anchor(Center)/UINewActive";
 
