@@ -583,7 +583,7 @@ public partial class SrvGate
 
 	const uint DE_DEPOT = 9;
 	const int NOT_ENOUGH_MONEY = 100960;	//语言表: 金钱不足
-	const int LEVEL_TOO_LOW = 110245;	//语言表: 等级不足
+	const int LEVEL_TOO_LOW = 100121;	//语言表: 等级不足
 	const int NOT_ENOUGH_CONTRIBUTION = 160990;	//语言表: 商会贡献不足
 	const int BAG_FULL = 110240;	//语言表: 背包已满	//仓库的容器号
 

@@ -670,22 +670,30 @@ public partial class SrvGate
 		return b.ToArray();
 	}
 
-	// F4: 查询洗练: 品质 2 以上的装备, 费用按装备等级 (100 金钱或 10 元宝每级), 当前的洗练属性
+	/// <summary>洗练表 (xml_other_Refine) 的价格行 (按装备等级): 金钱, 元宝, 升 2..5 星的元宝; 没有此行为 null</summary>
+	int[] RefinePrice(SrvGoods g)
+	{
+		Match row = Regex.Match(File.ReadAllText(DataFile("xml_other_Refine")), "<Price\\b[^>]*\\blevel=\"" + g.Def.LevelLimit + "\"[^>]*>");
+		return row.Success ? Array.ConvertAll(new[] { "Gold", "Gem", "Star2Gem", "Star3Gem", "Star4Gem", "Star5Gem" }, c => FgAttr(row.Value, c)) : null;
+	}
+
+	// F4: 查询洗练: 品质 2 以上的装备, 费用按洗练表的价格行, 当前的洗练属性
 	bool RecastInfo(uint id)
 	{
 		SrvGoods g = FgGoods(id);
-		if (g == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 || RecastProps(g).Count == 0)
+		int[] price = g == null ? null : RefinePrice(g);
+		if (price == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 || RecastProps(g).Count == 0)
 			return true;
 		List<int[]> refined;
 		FG.Refined.TryGetValue(id, out refined);
 		MSGS2C_RECASTINFO a = new MSGS2C_RECASTINFO();
 		a.ngoodid = id;
-		a.nGoldNums = 100 * g.Def.LevelLimit;
-		a.nGemNums = 10 * g.Def.LevelLimit;
-		a.nStar2GemNums = 20;
-		a.nStar3GemNums = 30;
-		a.nStar4GemNums = 40;
-		a.nStar5GemNums = 50;
+		a.nGoldNums = price[0];
+		a.nGemNums = price[1];
+		a.nStar2GemNums = price[2];
+		a.nStar3GemNums = price[3];
+		a.nStar4GemNums = price[4];
+		a.nStar5GemNums = price[5];
 		a.data = RefineData(refined ?? new List<int[]>(), null);
 		a.num = a.data.Length;
 		conn.Send(a);
@@ -696,8 +704,9 @@ public partial class SrvGate
 	bool RecastGoods(MSGC2S_RECASTGOODS m)
 	{
 		SrvGoods g = FgGoods(m.goodid);
-		List<int[]> props = g == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 ? new List<int[]>() : RecastProps(g);
-		int cost = m.type == 0 ? 100 * (g == null ? 0 : g.Def.LevelLimit) : 10 * (g == null ? 0 : g.Def.LevelLimit);
+		int[] price = g == null ? null : RefinePrice(g);
+		List<int[]> props = price == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 ? new List<int[]>() : RecastProps(g);
+		int cost = price == null ? 0 : price[m.type == 0 ? 0 : 1];
 		MSGS2C_RECASTPRE a = new MSGS2C_RECASTPRE();
 		a.nGoodid = m.goodid;
 		a.data = new byte[0];
@@ -754,11 +763,12 @@ public partial class SrvGate
 		return a == null ? 0 : a[1];
 	}
 
-	// F5: 升星: 下一星 (至多 5) 要 10 × 星级个元宝, 且洗练表有那一星; 扣元宝后升星, 下发物品与升星结果
+	// F5: 升星: 下一星 (2..5) 要洗练表价格行的元宝, 且洗练表有那一星; 扣元宝后升星, 下发物品与升星结果
 	bool AddStar(MSGC2S_RECASTUPGRADESTARGOODS m)
 	{
 		SrvGoods g = FgGoods(m.goodid);
-		if (g == null || m.slevel != Star(g) + 1 || m.slevel > 5 || 10 * m.slevel > role.Gem)
+		int[] price = g == null ? null : RefinePrice(g);
+		if (price == null || m.slevel != Star(g) + 1 || m.slevel < 2 || m.slevel > 5 || price[m.slevel] > role.Gem)
 			return true;
 		FG.Stars[g.Id] = m.slevel;
 		if (RecastProps(g).Count == 0)
@@ -766,7 +776,7 @@ public partial class SrvGate
 			FG.Stars[g.Id] = m.slevel - 1;
 			return true;
 		}
-		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= 10 * m.slevel);
+		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= price[m.slevel]);
 		Program.Log("gate", role.Name + " raises " + g.Def.Name + " to star " + m.slevel);
 		SendGoodsPro(g);
 		List<int[]> refined;
@@ -776,8 +786,8 @@ public partial class SrvGate
 		a.nState = 1;
 		a.nGoodid = g.Id;
 		a.nSLevel = m.slevel;
-		a.nGoldNums = 100 * g.Def.LevelLimit;
-		a.nGemNums = 10 * g.Def.LevelLimit;
+		a.nGoldNums = price[0];
+		a.nGemNums = price[1];
 		a.data = new SrvBlob().Bytes(RefineData(refined, null)).Bytes(RefineData(new List<int[]>(), refined)).ToArray();
 		a.num = a.data.Length;
 		conn.Send(a);

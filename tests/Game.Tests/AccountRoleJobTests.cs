@@ -42,7 +42,8 @@ public class AccountRoleJobTests : IDisposable
 		Assert.Equal("1", PlayerSession.Label(Hud + "/Label_Lv"));
 	}
 
-	// B11: a name another role holds is refused with a tip, and no role is made
+	// B11: an empty name, one of more than twelve letters and one another role holds are refused with a tip each,
+	// and no role is made
 	[Fact]
 	public void B11_TakenNameIsRefused()
 	{
@@ -51,9 +52,20 @@ public class AccountRoleJobTests : IDisposable
 		p.Until(() => PlayerSession.Label(Hud + "/Label_Name") == account);
 		EngineHost.Reset();
 		p.SignInAndEnterServer(account + "b");
+		RefusedName("CreatRoleUI/Bottom/Input_Name", "", "CreatRoleUI/Btn_CreatRole", "Please enter a role name");
+		RefusedName("CreatRoleUI/Bottom/Input_Name", "Thirteenchars", "CreatRoleUI/Btn_CreatRole", "The role name is too long");
 		p.CreateRole(account);
 		p.Until(() => p.Show("UIRoot").Contains("already taken"));
 		Assert.NotNull(GameHost.Find(LoginPanel + "/CreatRoleUI"));
+	}
+
+	// the name typed into the login panel's INPUT and sent by its BUTTON is refused with the TIP, which is closed
+	void RefusedName(string input, string name, string button, string tip)
+	{
+		p.Run("input " + LoginPanel + "/" + input + " " + name);
+		p.Run("click " + LoginPanel + "/" + button);
+		p.Until(() => PlayerSession.Label("UIRoot/Child0/MessageTip(Clone)/SpritLabel") == tip);
+		p.Run("click UIRoot/Child0/MessageTip(Clone)/btn_Close");
 	}
 
 	// B10, B14 and B12: signing in again lists the role; it enters the world; deleted, the role screen is empty
@@ -108,7 +120,8 @@ public class AccountRoleJobTests : IDisposable
 		p.Until(() => PlayerSession.Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == "4区 建业");
 	}
 
-	// B13: a role the server marks for renaming asks for a new name before it enters; the list then shows it
+	// B13: a role the server marks for renaming asks for a new name before it enters; seven letters are too many;
+	// the list then shows the new name
 	[Fact]
 	public void B13_ForcedRename()
 	{
@@ -118,6 +131,7 @@ public class AccountRoleJobTests : IDisposable
 		p.SignInAndEnterServer(account, account);
 		p.Run("click " + LoginPanel + "/Btn_EnterGame");
 		p.Until(() => GameHost.Find(LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Input") != null);
+		RefusedName("EnterGameUI/Center/ChaneRoleName/Input", "Sevenle", "EnterGameUI/Center/ChaneRoleName/Btn_OK", "The role name is too long");
 		string name = "R" + account.Substring(1, 5);	// the form takes 24 bytes of UTF-32: six letters
 		p.Run("input " + LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Input " + name);
 		p.Run("click " + LoginPanel + "/EnterGameUI/Center/ChaneRoleName/Btn_OK");

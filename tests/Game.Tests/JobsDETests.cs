@@ -74,7 +74,7 @@ public class JobsDETests : IDisposable
 	}
 
 	// E3: using a potion from its tooltip takes one from the stack; the level-1 gift pack opens into the level-5
-	// one, which the level-1 role is refused with a tip
+	// one, which the level-1 role is refused with a tip; a bigger stack of potions is used by a count, not at full HP
 	[Fact]
 	public void E3_UsePotion()
 	{
@@ -92,6 +92,16 @@ public class JobsDETests : IDisposable
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_1");
 		Wait("refused", () => p.Show("UIRoot").Contains("Level too low"));
 		Assert.Equal("item_gift_2", Sprite(Slot(3) + "/Icon"));
+		// a stack of more than five (the potion's Batch) goes to the count dialog, which tells a role at full HP so
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		int potions = me.GetSameGoodsNum("hp_potion_small") + 3;
+		Gm("give hp_potion_small 3", "given 3 hp_potion_small");
+		p.Run("click " + Hud);
+		Wait("stack", () => Sprite(Slot(1) + "/Icon") == "item_hp_1" && PlayerSession.Label(Slot(1) + "/num") == potions.ToString());
+		p.Run("click " + Slot(1));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_1");
+		Wait("full", () => p.Show("UIRoot").Contains("Your HP is full"));
+		Assert.Equal(potions, me.GetSameGoodsNum("hp_potion_small"));
 	}
 
 	// E4: the sword goes from the bag onto the weapon slot, and back
@@ -220,7 +230,8 @@ public class JobsDETests : IDisposable
 		Wait("equiptab", () => PlayerSession.Label(Sheet + "/Label_name") == p.Account);
 	}
 
-	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn
+	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn,
+	// and its rows the share of the role and of the equipment
 	[Fact]
 	public void D2_FightPowerBreakdown()
 	{
@@ -234,6 +245,10 @@ public class JobsDETests : IDisposable
 		Wait("worn", () => Sprite(Sheet + "/EquipBox_Group/Box_Equip_Weapon/Icon") == "equip_sword_1");
 		p.Run("click " + Power);
 		Wait("power2", () => PlayerSession.Label(Total) == "110");
+		// the rows of the power-split table: the role's own share and the sword's
+		string rows = p.Show(Ui + "/Anchor(Center)/UIAttackValueShow/ItemList/Grid");
+		Assert.Contains("AttackValueLabel label=\"+100\"\n    NameLabel label=\"Role\"", rows);
+		Assert.Contains("AttackValueLabel label=\"+10\"\n    NameLabel label=\"Equipment\"", rows);
 	}
 
 	// D5: the sheet's strengthen-activation button lists the set bonuses of the table; a new role's bare gear has none active

@@ -35,7 +35,8 @@ public class JobsFGTests : IDisposable
 		p.Until(() => PlayerSession.Label(Skill + "/Skill_Detail/Lab_SkllLv") == "1/2");
 	}
 
-	// G1: raising the first skill costs its gold; the window shows the new level and the gold left
+	// G1: raising the first skill costs its gold; the window shows the new level and the gold left; the state and
+	// passive tabs list a skill each
 	[Fact]
 	public void G1_UpgradeSkill()
 	{
@@ -52,6 +53,14 @@ public class JobsFGTests : IDisposable
 		p.Run("wait 1");
 		Assert.Equal("2/2", PlayerSession.Label(Skill + "/Skill_Detail/Lab_SkllLv"));
 		Assert.Equal("900", PlayerSession.Label(Skill + "/CurGold"));
+		// the state and the passive tabs list the warrior's skills of those kinds, not yet learned
+		const string first = Skill + "/SkillNewPanel/Grid/ItemSkill_0";
+		p.Run("click " + Skill + "/CheckBtn/CheckState");
+		p.Until(() => PlayerSession.Label(first + "/Label_Name") == "War Cry");
+		Assert.Equal("Learn at level 10", PlayerSession.Label(first + "/Label_LearnLv"));
+		p.Run("click " + Skill + "/CheckBtn/CheckOther");
+		p.Until(() => PlayerSession.Label(first + "/Label_Name") == "Iron Skin");
+		Assert.Equal("Not learned yet", PlayerSession.Label(Skill + "/Skill_Detail/SkillLabel_Group/Label_Description"));
 	}
 
 	// G3: EXP (a GM line in the chat) lifts the warrior to level 3: the second skill is learned and pops up;

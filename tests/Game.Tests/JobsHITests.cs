@@ -263,14 +263,14 @@ public class JobsHITests : IDisposable
 		p.Run("click " + Mail + "/ReadCheck");
 		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/DescLabel") == "See you at dawn");
 		Assert.Equal("Hello", PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/TitelLable"));
-		Assert.Equal(me, PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/NameLable"));
+		Assert.Equal("From: " + me, PlayerSession.Label(Mail + "/ReadEmailInfo/ReadInfo/NameLable"));
 		Assert.Equal("Hello", PlayerSession.Label(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00/DescLabel"));
-		Assert.Equal("1", PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel"));
+		Assert.Equal("Mails: 1", PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel"));
 
 		// I12: deleting the open mail (after the confirm) empties the inbox
 		p.Run("click " + Mail + "/ReadEmailInfo/ReadInfo/Btn_DeleteOne");
 		p.Run("click " + Mail + "/Tips/Btn_OK");
-		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel") == "0");
+		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel") == "Mails: 0");
 		Assert.False(Active(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00"));
 	}
 
@@ -337,7 +337,7 @@ public class JobsHITests : IDisposable
 	}
 
 	// H7: the activity calendar's bounty tasks open the bounty board; the first bounty's detail shows its
-	// target and rewards; accepting it marks it in progress and counts one of the day's nine
+	// target and rewards; accepting it marks it in progress, counts one of the day's nine and offers to finish it now
 	[Fact]
 	public void H7_AcceptDailyBounty()
 	{
@@ -351,13 +351,15 @@ public class JobsHITests : IDisposable
 		p.Run("click " + Board + "/Btn_Quest");
 		p.Until(() => PlayerSession.Label(Board + "/BtnItem0/Label") == "(In progress)");
 		Assert.Equal("8", PlayerSession.Label(Board + "/Numlabel"));
+		Assert.Equal("Finish now", PlayerSession.Label(Board + "/Btn_Quest/label"));
 	}
 
-	void ClickOk(string button)
+	void ClickOk(string button, string text)
 	{
 		p.Until(() => Active(button));
 		p.Run("click " + button);
 		p.Until(() => Active(Tip + "/btn_OK"));
+		Assert.Equal(text, PlayerSession.Label(Tip + "/SpritLabel"));
 		p.Run("click " + Tip + "/btn_OK");
 	}
 
@@ -393,7 +395,7 @@ public class JobsHITests : IDisposable
 		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " addfriend");
-		ClickOk(Bottom + "/btn_FrendInvite");
+		ClickOk(Bottom + "/btn_FrendInvite", other + " added you as a friend. Add them back?");
 		OpenSocial("Btn_Friend");
 		p.Until(() => PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/NameLbabel") == other);
 	}
@@ -406,7 +408,7 @@ public class JobsHITests : IDisposable
 		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " kill");
-		ClickOk(Bottom + "/btn_FoeAdd");
+		ClickOk(Bottom + "/btn_FoeAdd", other + " killed you. Mark them as an enemy?");
 		OpenSocial("Btn_Foe");
 		p.Until(() => PlayerSession.Label(Social + "/UIFoe/FoePanel/Grid/Frend_Item00/NameLbabel") == other);
 
@@ -427,7 +429,7 @@ public class JobsHITests : IDisposable
 		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " invite");
-		ClickOk(Bottom + "/btn_TeamInvite");
+		ClickOk(Bottom + "/btn_TeamInvite", other + " invites you to join the team");
 		OpenSocial("Btn_Team");
 		string team = Social + "/UITeam";
 		p.Until(() => Active(team + "/ItemTeam1") && PlayerSession.Label(team + "/ItemTeam1/Label_Name") == other);
@@ -443,7 +445,7 @@ public class JobsHITests : IDisposable
 		string other = PlayerSession.OtherRole();
 		p.EnterWorld();
 		Gm("as " + other + " join");
-		ClickOk(Bottom + "/btn_TeamRequest");
+		ClickOk(Bottom + "/btn_TeamRequest", other + " asks to join your team. Agree?");
 		OpenSocial("Btn_Team");
 		string team = Social + "/UITeam";
 		p.Until(() => Active(team + "/ItemTeam1") && PlayerSession.Label(team + "/ItemTeam1/Label_Name") == other);
@@ -468,6 +470,7 @@ public class JobsHITests : IDisposable
 		p.Until(() => Active(Chat + "/BtnList"));
 		p.Run("click " + Chat + "/BtnList/Btn_Friend");
 		p.Until(() => Active(Tip + "/btn_OK"));
+		Assert.Equal("Add " + other + " as a friend?", PlayerSession.Label(Tip + "/SpritLabel"));
 		p.Run("click " + Tip + "/btn_OK");
 		p.Run("click " + Chat + "/Btn_Close");
 		OpenSocial("Btn_Friend");
@@ -482,7 +485,7 @@ public class JobsHITests : IDisposable
 		p.EnterWorld();
 		Gm("addgem 12", "gems 12");
 		Gm("as " + other + " addfriend");
-		ClickOk(Bottom + "/btn_FrendInvite");
+		ClickOk(Bottom + "/btn_FrendInvite", other + " added you as a friend. Add them back?");
 		OpenSocial("Btn_Friend");
 		p.Until(() => PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/NameLbabel") == other);
 		p.Run("click " + Friends + "/FrendPanel/Grid/Frend_Item00");

@@ -66,7 +66,7 @@ public class JobsPQRTests : IDisposable
 		Assert.Matches("^0[45]:[0-5][0-9]$", PlayerSession.Label(Setting + "/BtnToSave/label"));
 	}
 
-	// R7: the settings window asks the platform which accounts are linked and shows each button's state
+	// R7: the settings window asks the platform which accounts are linked and shows each button's state, and the player's id
 	[Fact]
 	public void R7_SettingsShowLinkedAccounts()
 	{
@@ -76,6 +76,7 @@ public class JobsPQRTests : IDisposable
 		Assert.Equal("Link account", PlayerSession.Label(Setting + "/BtnGoogleAndGameCenterIn/label"));
 		Assert.Equal("fb_02", GameHost.Find(Setting + "/BtnFacebookIn/bg").GetComponent<UISlicedSprite>().spriteName);
 		Assert.Equal("google_02", GameHost.Find(Setting + "/BtnGoogleAndGameCenterIn/bg").GetComponent<UISlicedSprite>().spriteName);
+		Assert.StartsWith("Player ID: ", PlayerSession.Label(Setting + "/PlayerIDlabel"));
 	}
 
 	// the HUD's head opens the main menu: its prefab wires the head's click to the HUD's controller
