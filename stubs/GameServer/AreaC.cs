@@ -335,11 +335,18 @@ public partial class SrvGate
 			return false;
 		if (!hps.TryGetValue(s.Id, out hp))
 			hp = s.MaxHp;
+		int leader = LeaderCamp(s);	//世界之树的首领: 血量是本区一份, 只有敌方阵营能打 (AreaN)
+		if (leader != 0 && leader == role.Country)
+			return true;
+		if (leader != 0)
+			hp = (uint)(WorldTree()[leader] * (long)s.MaxHp / 10000);
 		float dx = m.fCastPosX - s.X, dz = m.fCastPosZ - s.Z;
 		if (hp == 0 || dx * dx + dz * dz > 6f * 6f)
 			return true;
 		uint hurt = Math.Min(hp, (uint)(10 + 5 * role.Level));
 		hps[s.Id] = hp -= hurt;
+		if (leader != 0)
+			LeaderHit(leader, hp, s.MaxHp);
 		Program.Log("gate", role.Name + " hits " + s.Name + " with skill " + m.nSkillID + " for " + hurt + ", hp " + hp + "/" + s.MaxHp);
 
 		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, hp, hurt);

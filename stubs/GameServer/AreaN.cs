@@ -46,11 +46,7 @@ public partial class SrvGate
 		}
 		else if (package == 77 && body[14] == 17)	//MSGC2S_MISC_WORLDTREEWARRESULT
 		{
-			int[] hp = WorldTree();
-			MSGS2C_MISC_WORLDTREEWARRESULT m = new MSGS2C_MISC_WORLDTREEWARRESULT();
-			m.nCamp1HpFactor = hp[1];
-			m.nCamp2HpFactor = hp[2];
-			conn.Send(m);
+			conn.Send(TreeResult());
 			handled = true;
 		}
 		else if (package == CMD.MSG_C2LOGIC_BASEMSG && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT && role.MapId == WORLD_TREE_MAP)
@@ -148,6 +144,34 @@ public partial class SrvGate
 		if (!s_worldTree.TryGetValue(ticket.Zone.zoneid, out hp))
 			s_worldTree[ticket.Zone.zoneid] = hp = new int[] { 0, 10000, 10000 };
 		return hp;
+	}
+
+	MSGS2C_MISC_WORLDTREEWARRESULT TreeResult()
+	{
+		int[] hp = WorldTree();
+		MSGS2C_MISC_WORLDTREEWARRESULT m = new MSGS2C_MISC_WORLDTREEWARRESULT();
+		m.nCamp1HpFactor = hp[1];
+		m.nCamp2HpFactor = hp[2];
+		return m;
+	}
+
+	// 首领是地图 1301 的怪物: 阵营 1 的部落首领, 阵营 2 的联盟首领 (战况窗口的寻路点 1301部落首领寻路 / 1301联盟首领寻路)
+	static readonly string[] LeaderNames = { null, "TribeLeader", "AllianceLeader" };
+
+	// 是世界之树的哪个阵营的首领 (不是为 0)
+	int LeaderCamp(SrvShape s)
+	{
+		return role.MapId == WORLD_TREE_MAP ? Math.Max(0, Array.IndexOf(LeaderNames, s.Name)) : 0;
+	}
+
+	// 首领被打中: 本区这个首领的血量 (万分比) 随之降, 世界之树里的角色都收到战况
+	void LeaderHit(int camp, uint hp, uint maxHp)
+	{
+		WorldTree()[camp] = (int)(hp * 10000L / maxHp);
+		MSGS2C_MISC_WORLDTREEWARRESULT m = TreeResult();
+		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+			if (g.role.MapId == WORLD_TREE_MAP)
+				g.conn.Send(m);
 	}
 
 	void WorldTreeJoin()

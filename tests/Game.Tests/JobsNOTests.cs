@@ -188,12 +188,13 @@ public class JobsNOTests : IDisposable
 	}
 
 	// N11: a role of a camp (chosen at level 20, as D10 does) joins the world-tree war from the invitation: it is taken
-	// to the world tree, whose war report shows both camps' leaders at full health, its own camp's leader named so
+	// to the world tree, whose war report shows both camps' leaders at full health, its own camp's leader named so;
+	// the report's button walks it to the enemy's leader, whose health falls when struck
 	[Fact]
 	public void N11_WorldTreeWar()
 	{
 		const string Report = Ui + "/Anchor(Center)/UIWorldWarReport(Clone)";
-		p.EnterWorld();
+		p.EnterWithSword();
 		p.Gm("addexp 40000");
 		p.Until(() => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
 		EngineHost.Reset();
@@ -210,6 +211,11 @@ public class JobsNOTests : IDisposable
 		Assert.Equal(SCENETYPE.ROOM_USAGE_WORLDTREE, UnitySingleton<SceneManager>.Instance.CurSceneType);
 		Assert.Equal("100%", PlayerSession.Label(Report + "/Lab_Alliance"));
 		Assert.Equal("Our leader", PlayerSession.Label(Report + "/Btn_Alliance/Lab"));
+		p.Run("click " + Report + "/Btn_Clan");
+		p.Until(() => !UnitySingleton<PlayerManager>.Instance.GetMainPlayer().bAutoMove && GameHost.Find("DynamicObject/M_1301001") != null, 60);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Report + "/Lab_Clan") != "100%", 60);
+		Assert.Equal("100%", PlayerSession.Label(Report + "/Lab_Alliance"));
 		p.Run("click " + Report + "/Btn_Re");
 		p.Until(() => GameHost.Find(Report) == null);
 	}
