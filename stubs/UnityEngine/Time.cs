@@ -14,6 +14,7 @@ namespace UnityEngine
 		static double s_RealOffset;
 		static Stopwatch s_Clock = Stopwatch.StartNew();
 		static float s_TimeScale = 1f;
+		const float MaximumDeltaTime = 1f / 3f;	// Unity's default Time.maximumDeltaTime: a stalled frame moves game time on by a third of a second at most
 
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
@@ -30,7 +31,7 @@ namespace UnityEngine
 		internal static void Advance(float dt)
 		{
 			unscaledDeltaTime = dt;
-			s_DeltaTime = dt * s_TimeScale;
+			s_DeltaTime = System.Math.Min(dt, MaximumDeltaTime) * s_TimeScale;
 			s_Time += s_DeltaTime;
 			s_Unscaled += dt;
 			s_FrameCount++;

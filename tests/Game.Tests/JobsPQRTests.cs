@@ -429,6 +429,7 @@ public class JobsPQRTests : IDisposable
 		Player me = DeployFirstPet();
 		p.Run("click " + Menu + "/Btn_CloseMenu");
 		Assert.Equal(1200, me.CurTired);
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);	// the bandit stands in the world
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => me.CurTired < 1200, 60);
 		Assert.Null(GameHost.Find(Tired));
