@@ -734,15 +734,17 @@ namespace UnityEngine
 			RunLoads();
 			RunMessages();
 			RunStarts();
-			float step = Time.fixedDeltaTime;
+			float step = Time.fixedDeltaTime, frameDelta = Time.s_DeltaTime;
 			s_FixedAccum += Time.deltaTime;
 			int n = 0;
+			Time.s_DeltaTime = step;	// as in Unity, deltaTime read in FixedUpdate is the fixed step
 			while (step > 0f && s_FixedAccum >= step && n < 20)
 			{
 				Broadcast("FixedUpdate", true);
 				s_FixedAccum -= step;
 				n++;
 			}
+			Time.s_DeltaTime = frameDelta;
 			if (n == 20) s_FixedAccum = 0f;
 			Broadcast("Update", true);
 			RunInvokes();
