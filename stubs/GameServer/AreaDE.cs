@@ -315,6 +315,28 @@ public partial class SrvGate
 		}
 	}
 
+	/// <summary>背包里合乎条件的物品共有几个</summary>
+	int BagCount(Predicate<SrvGoods> match)
+	{
+		int n = 0;
+		foreach (SrvGoods g in DeBag.Items)
+			if (match(g))
+				n += g.Amount;
+		return n;
+	}
+
+	/// <summary>从背包里合乎条件的各格共拿掉 n 个 (先查过够数)</summary>
+	void BagTake(Predicate<SrvGoods> match, int n)
+	{
+		for (int left = n; left > 0; )
+		{
+			SrvGoods g = DeBag.Items.Find(match);
+			int k = Math.Min(left, g.Amount);
+			BagTake(g, k);
+			left -= k;
+		}
+	}
+
 	/// <summary>随身商店 (nNpcID 0): 药水与本职业的新手武器, 价格 = 物品表价格 (金钱), 不限量</summary>
 	List<SrvGoodsDef> ShopList(int npc)
 	{

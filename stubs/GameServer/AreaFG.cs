@@ -583,10 +583,7 @@ public partial class SrvGate
 			return true;
 		string row = GoodsRow(to.Index);
 		bool gem = FgAttr(row, "ComposeType") == 2;
-		int have = 0, cost = FgAttr(row, "ComposeGold");
-		foreach (SrvGoods g in DeBag.Items)
-			if (g.Def == from)
-				have += g.Amount;
+		int have = BagCount(x => x.Def == from), cost = FgAttr(row, "ComposeGold");
 		int times = m.nNum == 2 ? have / 4 : 1;
 		if (cost > 0)
 			times = Math.Min(times, (gem ? role.Gem : role.Money) / cost);
@@ -599,13 +596,7 @@ public partial class SrvGate
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost * times);
 		else
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost * times);
-		for (int left = 4 * times; left > 0; )
-		{
-			SrvGoods g = DeBag.Items.Find(x => x.Def == from);
-			int n = Math.Min(left, g.Amount);
-			BagTake(g, n);
-			left -= n;
-		}
+		BagTake(x => x.Def == from, 4 * times);
 		BagGive(DeBag, to, times, true);
 		Program.Log("gate", role.Name + " composes " + times + " " + to.Name);
 		CubeResult(InLayOperType.INLAYOPER_GOODSCOMPOSE);
@@ -621,10 +612,7 @@ public partial class SrvGate
 			sameGroup |= m.nSrcBasePropIndex != m.nTargetBasePropIndex && gr.Groups[1].Value.Contains("index=\"" + m.nSrcBasePropIndex + "\"") && gr.Groups[1].Value.Contains("index=\"" + m.nTargetBasePropIndex + "\"");
 		if (!sameGroup || !GoodsTable.TryGetValue((int)m.nSrcBasePropIndex, out from) || !GoodsTable.TryGetValue((int)m.nTargetBasePropIndex, out to))
 			return true;
-		int have = 0, cost = FgAttr(GoodsRow(to.Index), "TransformGold");
-		foreach (SrvGoods g in DeBag.Items)
-			if (g.Def == from)
-				have += g.Amount;
+		int have = BagCount(x => x.Def == from), cost = FgAttr(GoodsRow(to.Index), "TransformGold");
 		int times = m.nNum == 2 ? have : 1;
 		if (cost > 0)
 			times = Math.Min(times, role.Money / cost);
@@ -634,13 +622,7 @@ public partial class SrvGate
 			return true;
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost * times);
-		for (int left = times; left > 0; )
-		{
-			SrvGoods g = DeBag.Items.Find(x => x.Def == from);
-			int n = Math.Min(left, g.Amount);
-			BagTake(g, n);
-			left -= n;
-		}
+		BagTake(x => x.Def == from, times);
 		BagGive(DeBag, to, times, true);
 		Program.Log("gate", role.Name + " transforms " + times + " " + from.Name + " into " + to.Name);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_TRANSFORM);
@@ -850,23 +832,14 @@ public partial class SrvGate
 		SrvGoodsDef from = null, to = null;
 		if (g != null && FG.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length && GoodsTable.TryGetValue(holes[m.nHolePos - 1], out from))
 			GoodsTable.TryGetValue(FgAttr(GoodsRow(from.Index), "UpLevelID"), out to);
-		int have = 0, cost = from == null ? 0 : FgAttr(GoodsRow(from.Index), "UpLevelGold");
-		foreach (SrvGoods s in DeBag.Items)
-			if (s.Def == from)
-				have += s.Amount;
+		int have = BagCount(x => x.Def == from), cost = from == null ? 0 : FgAttr(GoodsRow(from.Index), "UpLevelGold");
 		if (to == null || have < 3 || cost > role.Money)
 		{
 			Program.Log("gate", role.Name + " can't upgrade the gem in hole " + m.nHolePos);
 			return true;
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
-		for (int left = 3; left > 0; )
-		{
-			SrvGoods s = DeBag.Items.Find(x => x.Def == from);
-			int n = Math.Min(left, s.Amount);
-			BagTake(s, n);
-			left -= n;
-		}
+		BagTake(x => x.Def == from, 3);
 		FG.Holes[g.Id][m.nHolePos - 1] = to.Index;
 		Program.Log("gate", role.Name + " upgrades the gem in " + g.Def.Name + " to " + to.Name);
 		SendGoodsPro(g);
@@ -890,22 +863,13 @@ public partial class SrvGate
 		SrvGoods g = FgGoods(m.nEquipID);
 		int[] max = g == null ? null : g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_MAX_HOLE);
 		MatchCollection costs = Regex.Matches(File.ReadAllText(DataFile("xml_other_goodsinlay")), "<Cost\\b([^>]*)>");
-		int need = m.nHolePos >= 1 && m.nHolePos <= costs.Count ? FgAttr(costs[m.nHolePos - 1].Groups[1].Value, "cotnum") : 0, have = 0;
-		foreach (SrvGoods s in DeBag.Items)
-			if (s.Def.Name == "打孔锥")
-				have += s.Amount;
+		int need = m.nHolePos >= 1 && m.nHolePos <= costs.Count ? FgAttr(costs[m.nHolePos - 1].Groups[1].Value, "cotnum") : 0, have = BagCount(x => x.Def.Name == "打孔锥");
 		if (max == null || m.nHolePos != OpenHoles(g) + 1 || m.nHolePos > max[1] || need == 0 || have < need)
 		{
 			Program.Log("gate", role.Name + " can't open hole " + m.nHolePos);
 			return true;
 		}
-		for (int left = need; left > 0; )
-		{
-			SrvGoods s = DeBag.Items.Find(x => x.Def.Name == "打孔锥");
-			int n = Math.Min(left, s.Amount);
-			BagTake(s, n);
-			left -= n;
-		}
+		BagTake(x => x.Def.Name == "打孔锥", need);
 		FG.Opened[g.Id] = m.nHolePos;
 		Program.Log("gate", role.Name + " opens hole " + m.nHolePos + " of " + g.Def.Name);
 		SendGoodsPro(g);

@@ -582,11 +582,8 @@ public partial class SrvGate
 		int total = GoodsAttr(row, "TotalExp"), step = Math.Max(1, GoodsAttr(row, "Exp"));
 		int times = type == 3 ? (total - (int)s.WingExp + step - 1) / step : 1;
 		bool gems = (type == 1 ? MySerializer.Deserialize<MSGC2S_UPGRADEWINGS>(body).useGems : MySerializer.Deserialize<MSGC2S_UPGRADEWINGSSTAR>(body).useGems) == 1;
-		int gold = GoodsAttr(row, "Gold") * times, stuff = GoodsAttr(row, "StuffCount") * times, have = 0;
-		foreach (SrvGoods g in DeBag.Items)
-			if (g.Def.Index == GoodsAttr(row, "StuffIndex"))
-				have += g.Amount;
-		int lack = Math.Max(0, stuff - have), gemCost = lack * GoodsAttr(row, "Gems");
+		int gold = GoodsAttr(row, "Gold") * times, stuff = GoodsAttr(row, "StuffCount") * times, stuffIndex = GoodsAttr(row, "StuffIndex");
+		int lack = Math.Max(0, stuff - BagCount(x => x.Def.Index == stuffIndex)), gemCost = lack * GoodsAttr(row, "Gems");
 		if (role.Money < gold || (lack > 0 && (!gems || role.Gem < gemCost)))
 		{
 			Notify(role.Money < gold ? NOT_ENOUGH_MONEY : NOT_ENOUGH_GEM);
@@ -595,13 +592,7 @@ public partial class SrvGate
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= gold);
 		if (gemCost > 0)
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= gemCost);
-		for (int left = stuff - lack; left > 0; )
-		{
-			SrvGoods g = DeBag.Items.Find(x => x.Def.Index == GoodsAttr(row, "StuffIndex"));
-			int n = Math.Min(left, g.Amount);
-			BagTake(g, n);
-			left -= n;
-		}
+		BagTake(x => x.Def.Index == stuffIndex, stuff - lack);
 		s.WingExp += (uint)(step * times);
 		bool up = s.WingExp >= total;
 		if (up)

@@ -57,7 +57,8 @@ public static class Program
 				answer = Drop() + " gateway connection(s) dropped";
 			else if (cmd == "clock reset")
 			{
-				SrvWorld.ClockShiftMs = 0;
+				lock (SrvWorld.Lock)
+					SrvWorld.ClockShiftMs = 0;
 				answer = "real time";
 			}
 			else if (cmd.StartsWith("clock ") && int.TryParse(cmd.Substring(6), out seconds))
