@@ -195,6 +195,7 @@ public class PlayerSession : IDisposable
 		SignInAndEnterServer(Account);
 		CreateRole(Account);
 		Until(() => Label(Hud + "/Label_Name") == Account);
+		UntilSkillBar();
 		return this;
 	}
 
@@ -205,6 +206,14 @@ public class PlayerSession : IDisposable
 		SignInAndEnterServer(Account, role ?? Account);
 		Run("click " + LoginPanel + "/Btn_EnterGame");
 		Until(() => Label(Hud + "/Label_Name") == (role ?? Account));
+		UntilSkillBar();
+	}
+
+	// the map is loaded when the server fills the skill bar (its tip "Skill set on the shortcut bar" would
+	// otherwise replace the tip of the next click, on a busy machine)
+	void UntilSkillBar()
+	{
+		Until(() => GameHost.Find(Ui + "/Anchor(BottomRight)/Skills/Item_Skill1/Sprit_Icon") != null);
 	}
 
 	// in the world with the starting sword on (from the bag): skills and fights need a weapon
