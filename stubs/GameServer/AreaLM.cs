@@ -78,15 +78,17 @@ public partial class SrvGate
 		MSGS2C_UPDATEVIPVALUE v = new MSGS2C_UPDATEVIPVALUE();
 		v.value = role.Vip;
 		conn.Send(v);
-		for (int lv = last + 1; lv <= VipLevel(); lv++)
+		for (int lv = last + 1, now = VipLevel(); lv <= now; lv++)
 			SetVar("EVIP_" + lv, 1);
 	}
 
 	// MSGC2S_VIP_REWARD: 已到的 VIP 等级的礼包, 每级一次
 	void VipReward(int lv)
 	{
+		if (lv > VipLevel())
+			return;
 		foreach (Match m in VipRows())
-			if (GoodsAttr(m.Groups[1].Value, "viplevel") == lv && lv <= VipLevel() && Var("EVIP_" + lv) == 1)
+			if (GoodsAttr(m.Groups[1].Value, "viplevel") == lv && Var("EVIP_" + lv) == 1)
 			{
 				SetVar("EVIP_" + lv, 0);
 				BagGive(DeBag, GoodsTable[GoodsAttr(m.Groups[1].Value, "rewardGoodsID")], 1, true);
