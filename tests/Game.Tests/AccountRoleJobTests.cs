@@ -175,6 +175,9 @@ public class AccountRoleJobTests : IDisposable
 		EngineHost.ApplicationPause(false);
 		p.Until(() => p.Show("UIRoot/Camera").Contains("You have been offline too long"));
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_Close");
+		// the spinner shows at once, or only when the sign-in starts: a shape query sent meanwhile on the closed
+		// connection raises a tip that hides it (the closed tip, not yet destroyed, takes it and goes with it)
+		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") != null);
 		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") == null, 60);
 		p.Run("click " + Power);
 		p.Until(() => PlayerSession.Label(Total) == "100");
