@@ -156,8 +156,7 @@ public class AccountRoleJobTests : IDisposable
 		GameServerFixture.Command("drop");
 		p.Host.Wait(1);
 		p.Run("click " + Power);
-		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") != null);
-		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") == null, 60);
+		UntilSignedInAgain();
 		p.Run("click " + Power);
 		p.Until(() => PlayerSession.Label(Total) == "100");
 	}
@@ -175,11 +174,17 @@ public class AccountRoleJobTests : IDisposable
 		EngineHost.ApplicationPause(false);
 		p.Until(() => p.Show("UIRoot/Camera").Contains("You have been offline too long"));
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_Close");
-		// the spinner shows at once, or only when the sign-in starts: a shape query sent meanwhile on the closed
-		// connection raises a tip that hides it (the closed tip, not yet destroyed, takes it and goes with it)
-		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") != null);
-		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") == null, 60);
+		UntilSignedInAgain();
 		p.Run("click " + Power);
 		p.Until(() => PlayerSession.Label(Total) == "100");
+	}
+
+	// the reconnect's spinner is seen, then gone: back in the world. Seen first, as it may show only when the
+	// sign-in starts (after A5's tip, a shape query sent meanwhile on the closed connection raises a tip that
+	// hides it; the closed tip, not yet destroyed, takes it and goes with it)
+	void UntilSignedInAgain()
+	{
+		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") != null);
+		p.Until(() => GameHost.Find("UIRoot/Camera/WaitForServer1/Wait") == null, 60);
 	}
 }
