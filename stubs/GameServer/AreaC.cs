@@ -84,6 +84,14 @@ public partial class SrvGate
 	// PK 模式 (PK 状态表: 0 和平, 1 阵营, 3 杀戮, 4 商会), 按角色记下; 本人与看得见他的玩家都得知 (名字颜色)
 	static readonly Dictionary<uint, byte> pkStates = new Dictionary<uint, byte>();
 
+	// 进图的 PK 数据 (ECB_PKDATA): 所选的模式, Player.DeserializePKData 所读
+	public static byte[] PkData(SrvRole r)
+	{
+		byte mode;
+		pkStates.TryGetValue(r.Id, out mode);
+		return new byte[] { mode };
+	}
+
 	bool SetPkState(byte state)
 	{
 		if (state != 0 && state != 1 && state != 3 && state != 4)

@@ -260,6 +260,31 @@ public partial class SrvGate
 		return b.ToArray();
 	}
 
+	/// <summary>进图的任务数据 (ECB_QUEST, QuestManager.SetData 的布局): 各组 (组号, 组名, 开始时间, 任务数, 各任务的 QuestBlob), 交过的任务记录, 组记录 (无)</summary>
+	public static byte[] QuestData(SrvRole r)
+	{
+		SrvRoleHI s;
+		if (!hiState.TryGetValue(r.Id, out s))
+			s = new SrvRoleHI();
+		SrvBlob b = new SrvBlob();
+		List<int> groups = new List<int>();
+		foreach (SrvQuestState q in s.Quests.Values)
+			if (!groups.Contains(q.Def.Group))
+				groups.Add(q.Def.Group);
+		b.Int(groups.Count);
+		foreach (int g in groups)
+		{
+			List<SrvQuestState> qs = new List<SrvQuestState>(s.Quests.Values).FindAll(q => q.Def.Group == g);
+			b.Int(g).Str("group" + g).ULong(qs[0].Start).Int(qs.Count);
+			foreach (SrvQuestState q in qs)
+				b.Bytes(QuestBlob(q));
+		}
+		b.Int(s.Done.Count);
+		foreach (long key in s.Done)
+			b.Int((int)(key >> 32)).Int((int)key).Int(1).ULong(0).ULong(0);
+		return b.Int(0).ToArray();
+	}
+
 	bool QuestMsg(byte type, byte[] body)
 	{
 		SrvRoleHI s = HI;

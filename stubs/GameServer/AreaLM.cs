@@ -75,11 +75,11 @@ public partial class SrvGate
 	{
 		int last = VipLevel();
 		role.Vip += exp;
+		for (int lv = last + 1, now = VipLevel(); lv <= now; lv++)
+			SetVar("EVIP_" + lv, 1);
 		MSGS2C_UPDATEVIPVALUE v = new MSGS2C_UPDATEVIPVALUE();
 		v.value = role.Vip;
 		conn.Send(v);
-		for (int lv = last + 1, now = VipLevel(); lv <= now; lv++)
-			SetVar("EVIP_" + lv, 1);
 	}
 
 	// MSGC2S_VIP_REWARD: 已到的 VIP 等级的礼包, 每级一次

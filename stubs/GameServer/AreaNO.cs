@@ -107,6 +107,18 @@ public partial class SrvGate
 		return s_vars.TryGetValue(role.Id, out d) && d.TryGetValue(name, out v) ? v : 0;
 	}
 
+	// 进图的脚本变量 (ECB_SCRIPTDATA, Player.DeserializeScriptData 的布局): 角色存着的全部, 个数, 再各 (名, 值)
+	public static byte[] ScriptData(SrvRole r)
+	{
+		Dictionary<string, int> d;
+		s_vars.TryGetValue(r.Id, out d);
+		SrvBlob b = new SrvBlob().Int(d == null ? 0 : d.Count);
+		if (d != null)
+			foreach (KeyValuePair<string, int> v in d)
+				b.Str(v.Key).Str(v.Value.ToString());
+		return b.ToArray();
+	}
+
 	void SetVar(string name, int value)
 	{
 		Mine(s_vars)[name] = value;

@@ -341,6 +341,8 @@ public class JobsCTests : IDisposable
 		p.Until(() => PlayerSession.Label(PkButton + "/Label") == "[ff0000]Slaughter[-]");
 		Assert.Equal(3, Me.bAttackModel);
 		Assert.Null(GameHost.Find(Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)"));
+		p.EnterAgain();	// the server keeps the quest and the mode: the button stands, reading the mode
+		p.Until(() => PlayerSession.Label(PkButton + "/Label") == "[ff0000]Slaughter[-]");
 	}
 
 	// N13: in Slaughter mode the player selects another role (as in C7) and strikes it with his first skill: its HP

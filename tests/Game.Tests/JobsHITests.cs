@@ -89,6 +89,16 @@ public class JobsHITests : IDisposable
 
 		p.GoTrack("1_2");
 		p.Until(() => Active(Talk + "/First/Select_0") && PlayerSession.Label(Talk + "/First/Select_0/Label") == "Clear the Fields");
+		p.Run("click " + Talk + "/First/Select_0");
+		p.Until(() => Active(Talk + "/Second/Btn_Accept"));
+		p.Run("click " + Talk + "/Second/Btn_Accept");
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(2, 1) != null);
+
+		// signed in again, the server's quests show: the accepted one is held and tracked, the handed-in one is not offered
+		p.EnterAgain();
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(2, 1) != null && Active(Track + "/QuestTrackItem_00_1_2_0"));
+		Assert.Equal(1, UnitySingleton<QuestManager>.Instance.GetQuestLog(1, 1).nAlreadyDoneTimes);
+		Assert.False(Active(Track + "/QuestTrackItem_00_1_1_0"));
 	}
 
 	// H3 and H5: the quest log lists the quest in progress with its state; giving it up removes it

@@ -132,6 +132,8 @@ public class JobsLMTests : IDisposable
 		p.Run("click " + Pay + "/Panel/Grid/ItemPay_00/Btn_Buy");
 		Player me = PlayerManager.Instance.GetMainPlayer();
 		p.Until(() => me.VipLevel == 1 && me.GetIntData("EVIP_1") == 1);
+		p.EnterAgain();	// the gift not yet claimed waits after signing in again
+		me = PlayerManager.Instance.GetMainPlayer();
 		p.Run("click " + BtnList + "/Btn_Vip");
 		p.Until(() => PlayerSession.Label(vip + "/Label_VIPLv") == "1" && Active(vip + "/UICur/BtnRecive"));
 		p.Run("click " + vip + "/UICur/BtnRecive");

@@ -170,6 +170,9 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
 		Assert.Equal(SCENETYPE.EMPTY, UnitySingleton<SceneManager>.Instance.CurSceneType);
+		p.EnterAgain();	// signed in again, the arena counts the fight used
+		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5");
 	}
 
 	const string WorldWar = Ui + "/Anchor(Center)/UIWorldWarActive(Clone)";
