@@ -571,9 +571,8 @@ public partial class SrvGate
 			case 16:	//MSGC2S_MISC_REFRESHCONVOY
 				ConvoyRefresh();
 				return true;
-			case 27:	//MSGC2S_MISC_GODCEMETERY_BEGIN: 0 从第一层开始
-				if (MySerializer.Deserialize<MSGC2S_MISC_GODCEMETERY_BEGIN>(body).type == 0)
-					GodsBegin();
+			case 27:	//MSGC2S_MISC_GODCEMETERY_BEGIN: 0 从第一层开始, 1 花宝石从到过的层接着
+				GodsBegin(MySerializer.Deserialize<MSGC2S_MISC_GODCEMETERY_BEGIN>(body).type == 1);
 				return true;
 			case 23:	//MSGC2S_MISC_LOTTERY: 0 抽一次, 1 抽十次
 				TempleDraw(MySerializer.Deserialize<MSGC2S_MISC_LOTTERY>(body).type == 0 ? 1 : 10);
@@ -748,11 +747,11 @@ public partial class SrvGate
 				return true;
 			case 5:	//MSGC2S_EXPRESS_REFRESH_ENVOY
 				{
-					int used = Var("EnvoyRefreshCount_Day");
+					int used = Var("EnvoyRefreshCount_Day");	//用过的免费刷新 (每日一次)
 					if (choice[0] < top && (used < 1 || ExpressPay(SrvRoom.Int(cost, "refreshEnvoy"))))
 					{
 						choice[0]++;
-						SetVar("EnvoyRefreshCount_Day", used + 1);
+						SetVar("EnvoyRefreshCount_Day", Math.Min(used + 1, 1));	//只记免费的
 					}
 					SendExpressSelf(mine, choice);
 					return true;
@@ -966,7 +965,7 @@ public partial class SrvGate
 	}
 }
 
-// O8 神墓: 守墓人 NPC 打开神墓 (本区最高层的玩家, 自己的层数与今日次数); 开始冒险用掉一次, 从第一层起, 层数面板显示当前层
+// O8 神墓: 守墓人 NPC 打开神墓 (本区最高层的玩家, 自己的层数与今日次数); 开始冒险用掉一次, 从第一层起 (或花宝石从到过的层接着), 层数面板显示当前层
 public partial class SrvGate
 {
 	public const uint GODS_NPC = 101005;	//地图 101 的第五个形象, 数据里的 CemeteryKeeper
@@ -1000,13 +999,14 @@ public partial class SrvGate
 		return s_vars.TryGetValue(r.Id, out d) && d.TryGetValue("GodsCemetery_Schedule", out v) ? v : 0;
 	}
 
-	void GodsBegin()
+	void GodsBegin(bool goOn)
 	{
-		int used = Var("GodCemeteryCount_Day");
-		if (used >= GODS_DAY)
+		int used = Var("GodCemeteryCount_Day"), floor = Var("GodsCemetery_Schedule") / 100;
+		int gem = (int)((float)Math.Pow(floor / 30f + 1, 3) * 50);	//接着走的价, 同客户端 UIGodsCemtery.SetData
+		if (used >= GODS_DAY || (goOn && !ExpressPay(gem)))
 			return;
 		SetVar("GodCemeteryCount_Day", used + 1);
-		SetVar("GodsCemetery_Schedule", 100);	//层数 x100
+		SetVar("GodsCemetery_Schedule", goOn ? floor * 100 : 100);	//层数 x100
 		s_godsRoles[role.Id] = role;
 		GodsRunStart();
 		SendGodsFloor();

@@ -340,7 +340,7 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " clears floor " + run.Pending + " of the gods cemetery");
 	}
 
-	// 领过层的奖励 (经验, 物品); 不是最后一层则进下一层: 层数面板刷新, 回到入口, 本图倒下的怪重生
+	// 领过层的奖励 (经验, 历练, 物品); 不是最后一层则进下一层: 层数面板刷新, 回到入口, 本图倒下的怪重生
 	bool GodsAnswer(MSGC2S_SCRIPT_MSGBOX m)
 	{
 		SrvGodsRun run;
@@ -352,6 +352,8 @@ public partial class SrvGate
 		if (floor != null)
 		{
 			AddExp(SrvRoom.Int(floor, "Exp"));
+			role.LifeExp += SrvRoom.Int(floor, "Lilian");
+			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_LILIAN, role.LifeExp);
 			foreach (XElement g in floor.Elements("Goods"))
 			{
 				SrvGoodsDef def;

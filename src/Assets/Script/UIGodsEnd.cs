@@ -29,7 +29,7 @@ public class UIGodsEnd : UIWindow
         InitCompent();
         scriptID = sID;
         int timer = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetIntData("GodsCemetery_Daily_Time");
-        GodsReward godsReward = UnitySingleton<DataManager>.Instance.GetGodsInfo(UnitySingleton<DataManager>.Instance.godsInfo.Count - 1);
+        GodsReward godsReward = UnitySingleton<DataManager>.Instance.GetGodsInfo(UnitySingleton<DataManager>.Instance.godsInfo.Count);
         tipLab.text = UnitySingleton<DataManager>.Instance.GetString(UnitySingleton<DataManager>.Instance.godsCemtery.godsCemtery.EndDesc);
         if (godsReward != null)
         {
