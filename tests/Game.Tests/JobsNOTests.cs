@@ -506,32 +506,53 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O14: the envoy escort, joined from the activity calendar, shows the day's escorts left; choosing shows
-	// the envoy on offer, the free refresh offers the next envoy and calling offers the best; starting it counts
-	// an escort and shows the player's own escort under way
+	// the envoy on offer, the free refresh offers the next envoy; calling the best (of five) costs gems: without
+	// them it is refused. With gems a paid refresh leaves the free count at none, the call offers the best and
+	// the blessing adds power, each for its price; starting it counts an escort and shows the player's own escort under way
 	[Fact]
 	public void O14_EnvoyEscortStart()
 	{
-		const string Express = Ui + "/Anchor(Center)/UIExpress";
+		const string Express = Ui + "/Anchor(Center)/UIExpress", Choose = Express + "/UIChoose";
 		p.EnterWorld();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.JoinActivity("护送使者");
 		p.Until(() => PlayerSession.Label(Express + "/LNum") == "3");
 		Assert.Equal("5", PlayerSession.Label(Express + "/LRobNum"));
 		p.Run("click " + Express + "/Choose");
-		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]信使");
-		Assert.Equal("10", PlayerSession.Label(Express + "/UIChoose/LTime").Substring(0, 2));
-		p.Run("click " + Express + "/UIChoose/F5");
-		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]镖师");
-		p.Run("click " + Express + "/UIChoose/Call");
+		p.Until(() => PlayerSession.Label(Choose + "/LName") == "[ff8000]Envoy: [-]信使");
+		Assert.Equal("10", PlayerSession.Label(Choose + "/LTime").Substring(0, 2));
+		p.Run("click " + Choose + "/F5");
+		p.Until(() => PlayerSession.Label(Choose + "/LName") == "[ff8000]Envoy: [-]镖师");
+		p.Run("click " + Choose + "/Call");
+		p.Until(() => p.Show(Tip).Contains("Call 丞相 directly for 50 gems?"));
 		p.Run("click " + Tip + "/btn_OK");
-		p.Until(() => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]将军");
-		p.Run("click " + Express + "/UIChoose/Start");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		p.Gm("addgem 80", () => me.pGem == 80);
+		// the free refresh's roll of the envoys still runs a moment (F5 waits for it): the player taps again
+		p.Until(() =>
+		{
+			p.Run("click " + Choose + "/F5");
+			return ("" + p.Show("UIRoot/Camera/CheckTips(Clone)")).Contains("Refresh the envoy for 10 gems?");
+		});
+		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
+		p.Until(() => PlayerSession.Label(Choose + "/LName") == "[ff8000]Envoy: [-]将军" && me.pGem == 70);
+		Assert.Equal("(VIP0: 0 free)", PlayerSession.Label(Choose + "/F5/label"));
+		p.Run("click " + Choose + "/Call");
+		p.Until(() => p.Show(Tip).Contains("Call 丞相 directly for 50 gems?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Choose + "/LName") == "[ff8000]Envoy: [-]丞相" && me.pGem == 20);
+		p.Run("click " + Choose + "/Bless");
+		p.Until(() => p.Show(Tip).Contains("Bless the envoy (+10% power) for 20 gems?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Choose + "/LBless") == "Blessing: power +11%" && me.pGem == 0);
+		p.Run("click " + Choose + "/Start");
 		p.Until(() => PlayerSession.Label(Express + "/LNum") == "2");
 		p.Until(() => GameHost.Find(Express + "/AddSpeed") != null);
 		Assert.Null(GameHost.Find(Express + "/Choose"));
 	}
 
 	// O15: finishing an escort at once asks for its gem price; confirmed without the gems it is refused
-	// and the escort goes on
+	// and the escort goes on; with gems the robbery cooldown is cleared and the day's extra escorts are bought
 	[Fact]
 	public void O15_FinishEscortWithoutGemsIsRefused()
 	{
@@ -549,10 +570,25 @@ public class JobsNOTests : IDisposable
 		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
 		Assert.NotNull(GameHost.Find(Express + "/Finish"));
 		// the robbery cooldown cleared (for the table's price), the robbery button gives way to the robberies left
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Gm("addgem 70", () => me.pGem == 70);
 		p.Run("click " + Express + "/FinishRobTime");
+		p.Until(() => p.Show(Tip).Contains("Clear the robbery cooldown for 10 gems?"));
 		p.Run("click " + Tip + "/btn_OK");
-		p.Until(() => GameHost.Find(Express + "/FinishRobTime") == null);
+		p.Until(() => GameHost.Find(Express + "/FinishRobTime") == null && me.pGem == 60);
 		Assert.Equal("5", PlayerSession.Label(Express + "/LRobNum"));
+		// escorts bought, each at its row's price, until none is left to buy
+		string[] prices = { "20 gems? (2 left", "40 gems? (1 left" };
+		for (int i = 0; i < prices.Length; i++)
+		{
+			p.Run("click " + Express + "/AddNum");
+			p.Until(() => p.Show(Tip).Contains("Buy 1 more escorts for " + prices[i]));
+			p.Run("click " + Tip + "/btn_OK");
+			p.Until(() => me.GetIntData("ExpressBuyCount_Day") == i + 1);
+		}
+		Assert.Equal(0, me.pGem);
+		p.Run("click " + Express + "/AddNum");
+		p.Until(() => p.Show("UIRoot").Contains("No more escorts to buy today"));
 	}
 
 	// O6: the nightmare tab lists the nightmare dungeons; entering one above the player's power is refused
@@ -610,16 +646,43 @@ public class JobsNOTests : IDisposable
 		p.Until(() => PlayerSession.Label(Treasury + "/Label_Result") == "-1");
 	}
 
+	// the keeper's adventure button asks to go on from the floor reached (floor 2) or to restart; going on asks the price
+	void GodsGoOn(string gods)
+	{
+		const string Big = Ui + "/Anchor(Center)/MessageTip_Big";
+		p.Run("click " + gods + "/Button_Enter");
+		p.Until(() => PlayerSession.Label(Big + "/Button_left/Label") == "Go on");
+		Assert.Equal("Restart", PlayerSession.Label(Big + "/Button_right/Label"));
+		p.Run("click " + Big + "/Button_left");
+		p.Until(() => p.Show(Tip).Contains("Go on from your floor for 60 gems?"));
+		p.Run("click " + Tip + "/btn_OK");
+	}
+
 	// O8: the cemetery keeper opens the gods cemetery with the day's runs; starting the adventure uses a run
-	// and the floor panel shows the first floor; the keeper then counts the run used
+	// and the floor panel shows the first floor; the keeper then counts the run used and the floor reached.
+	// Going on from that floor costs gems: without them it is refused; with them it takes the gems and a run
+	// and goes on from the floor reached
 	[Fact]
 	public void O8_GodsCemeteryEntry()
 	{
 		const string Gods = Ui + "/Anchor(Center)/UIGodsCemtery";
-		p.EnterWorld();
+		p.EnterWithSword();
 		StartGodsRun();
+		ClearGodsFloor(1);
 		TapNpc(SrvGate.GODS_NPC);
 		p.Until(() => PlayerSession.Label(Gods + "/LabelFunction/LabelNum") == "[1eff00]2/3[-]");
+		Assert.Equal("Floor 2", PlayerSession.Label(Gods + "/LabelFunction/LabelSchedule"));
+		GodsGoOn(Gods);
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		p.Gm("addgem 60", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 60);
+		TapNpc(SrvGate.GODS_NPC);
+		p.Until(() => GameHost.Find(Gods + "/Button_Enter") != null);
+		GodsGoOn(Gods);
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 0);
+		TapNpc(SrvGate.GODS_NPC);
+		p.Until(() => PlayerSession.Label(Gods + "/LabelFunction/LabelNum") == "[1eff00]1/3[-]");
+		Assert.Equal("Floor 2", PlayerSession.Label(Gods + "/LabelFunction/LabelSchedule"));
+		Assert.Equal("Floor 2", PlayerSession.Label(GodsPanel + "/LabelFunction/Label_Lvl"));
 	}
 
 	// O20: on the world boss's battlefield the server's countdown shows at the top how long the boss war
@@ -872,33 +935,60 @@ public class JobsNOTests : IDisposable
 		p.Until(() => PlayerSession.Label(GodsPanel + "/LabelFunction/Label_Lvl") == "Floor 1");
 	}
 
+	const string GodsReward = Ui + "/Anchor(Center)/UIGodsReward";
+
+	// fells the floor's bandit (back on its place) with the first skill, struck again while it cools down: the floor's reward pops up
+	void FellGodsBandit(string shows)
+	{
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);
+		p.Until(() =>
+		{
+			p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+			p.Run("wait 0.5");
+			return GameHost.Find(shows) != null;
+		}, 60);
+	}
+
+	// passes the floor: its reward taken leads to the next floor
+	void ClearGodsFloor(int floor)
+	{
+		FellGodsBandit(GodsReward + "/LabelFunction/LabelSchedule");
+		Assert.Equal("Floor " + floor + "!", PlayerSession.Label(GodsReward + "/LabelFunction/LabelSchedule"));
+		p.Run("click " + GodsReward + "/Button_Reward");
+		p.Until(() => PlayerSession.Label(GodsPanel + "/LabelFunction/Label_Lvl") == "Floor " + (floor + 1) && GameHost.Find(GodsReward) == null);
+	}
+
 	// O9: in the gods cemetery a floor is passed by felling a monster: its reward pops up, and taking it gives
-	// the floor's EXP and goods and leads to the next floor, where the monster stands again; the last floor
-	// passed ends the run, whose reward is taken from the end window
+	// the floor's EXP, training and goods and leads to the next floor, where the monster stands again; the last
+	// floor passed ends the run, whose reward, as the end window shows it, is paid when taken
 	[Fact]
 	public void O9_GodsCemeteryFloorsToTheEnd()
 	{
-		const string Reward = Ui + "/Anchor(Center)/UIGodsReward", End = Ui + "/Anchor(Center)/UIGodsEnd";
+		const string End = Ui + "/Anchor(Center)/UIGodsEnd";
 		p.EnterWithSword();
-		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);
 		StartGodsRun();
-		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
-		p.Until(() => PlayerSession.Label(Reward + "/LabelFunction/LabelSchedule") == "Floor 1!", 60);
-		Assert.Equal("30", PlayerSession.Label(Reward + "/LabelFunction/LabelExp"));
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
-		int potions = me.GetSameGoodsNum("mp_potion_small");
+		int training = me.LifeExp;
+		FellGodsBandit(GodsReward + "/LabelFunction/LabelExp");
+		Assert.Equal("Floor 1!", PlayerSession.Label(GodsReward + "/LabelFunction/LabelSchedule"));
+		Assert.Equal("30", PlayerSession.Label(GodsReward + "/LabelFunction/LabelExp"));
+		Assert.Equal("10", PlayerSession.Label(GodsReward + "/LabelFunction/LabelLife"));
 		p.Until(() => GameHost.Find("DynamicObject/M_101002") == null);	//the felled bandit is gone
-		p.Run("click " + Reward + "/Button_Reward");
-		p.Until(() => PlayerSession.Label(GodsPanel + "/LabelFunction/Label_Lvl") == "Floor 2" && GameHost.Find(Reward) == null);
-		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);
-		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
-		p.Until(() => GameHost.Find(End + "/LabelFunction/LabelTip") != null, 60);
+		p.Run("click " + GodsReward + "/Button_Reward");
+		p.Until(() => me.LifeExp == training + 10);
+		for (int floor = 2; floor < UnitySingleton<DataManager>.Instance.godsInfo.Count; floor++)
+			ClearGodsFloor(floor);
+		FellGodsBandit(End + "/LabelFunction/LabelTip");
+		Assert.Equal("150", PlayerSession.Label(End + "/LabelFunction/LabelExp"));	//the last floor's
+		int life = int.Parse(PlayerSession.Label(End + "/LabelFunction/LabelLife"));
+		int potions = me.GetSameGoodsNum("mp_potion_small");
+		training = me.LifeExp;
 		p.Run("click " + End + "/Button_Reward");
-		p.Until(() => me.GetSameGoodsNum("mp_potion_small") == potions + 2 && GameHost.Find(End) == null);
+		p.Until(() => me.LifeExp == training + life && me.GetSameGoodsNum("mp_potion_small") == potions + 2 && GameHost.Find(End) == null);
 	}
 
 	// O9: the heavenly buff of the cemetery is raised for gems: without them the client refuses; with the
-	// gems (from the GM console) it goes up a level and the next level's price shows
+	// gems (from the GM console) it goes up a level and the next level's price and the blessing's values show
 	[Fact]
 	public void O9_GodsCemeteryBuffBuy()
 	{
@@ -914,5 +1004,7 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + GodsPanel + "/Button_Up");
 		p.Until(() => PlayerSession.Label(Buff + "/Label_Buff") == "LV.1" && PlayerSession.Label(Buff + "/Label_Gem") == "40");
 		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
+		Assert.Equal("5%", PlayerSession.Label(Buff + "/Label_ATK"));	//the blessing's values (its buff)
+		Assert.Equal("2%", PlayerSession.Label(Buff + "/Label_Penetrate"));
 	}
 }
