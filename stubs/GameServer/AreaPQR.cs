@@ -600,9 +600,6 @@ public partial class SrvGate
 			s.WingLv++;
 			s.WingExp = 0;
 		}
-		MSGS2C_WINGS_UPGRADE u = new MSGS2C_WINGS_UPGRADE();
-		u.nWingsExp = s.WingExp;
-		conn.Send(u);
 		if (up)
 		{
 			MSGS2C_WINGS_UPGRADE_STAR a = new MSGS2C_WINGS_UPGRADE_STAR();
@@ -611,6 +608,10 @@ public partial class SrvGate
 			conn.Send(a);
 			Program.Log("gate", role.Name + "'s wings reach level " + s.WingLv);
 		}
+		// 等级在前: 客户端的经验更新 (UIRideLevelUp.ExpChange) 按当时的等级标价
+		MSGS2C_WINGS_UPGRADE u = new MSGS2C_WINGS_UPGRADE();
+		u.nWingsExp = s.WingExp;
+		conn.Send(u);
 		return true;
 	}
 }

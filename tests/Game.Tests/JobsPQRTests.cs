@@ -358,7 +358,7 @@ public class JobsPQRTests : IDisposable
 	}
 
 	// P10: the wings page of the mount window raises the wings' experience for gold; the one-key button fills
-	// the rest of the level's experience and the wings reach the next level
+	// the rest of the level's experience and the wings reach the next level, priced anew for it
 	[Fact]
 	public void P10_WingsGainExperience()
 	{
@@ -375,6 +375,7 @@ public class JobsPQRTests : IDisposable
 		p.Run("click " + Wing + "/Btn_OneKeyLevelUp");
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_WingLv == 2 && PlayerSession.Label(Wing + "/Lab_MyGold") == "800");
 		p.Until(() => PlayerSession.Label(Wing + "/Lab_Exp") == "0 / 200");
+		Assert.Equal("400", PlayerSession.Label(Wing + "/Lab_CostMoney_OneKey"));	// the next level's four steps
 	}
 
 	// P11: the illusion page puts on the wings' owned illusion, and the same button takes it off again
