@@ -614,8 +614,11 @@ public partial class SrvGate
 			return true;
 		int have = BagCount(x => x.Def == from), cost = FgAttr(GoodsRow(to.Index), "TransformGold");
 		int times = m.nNum == 2 ? have : 1;
-		if (cost > 0)
-			times = Math.Min(times, role.Money / cost);
+		if (times >= 1 && role.Money < cost * times)
+		{
+			Notify(NOT_ENOUGH_MONEY);	//全部转换的钱不够: 整个不做 (同强化)
+			return true;
+		}
 		if (times < 1 || have < times)
 		{
 			Program.Log("gate", role.Name + " can't transform " + from.Name);

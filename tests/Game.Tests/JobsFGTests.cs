@@ -290,7 +290,7 @@ public class JobsFGTests : IDisposable
 
 	// F12: a Ruby Lv1 put into the cube's transform window lists the other gems of its group
 	// (xml_other_goodstransform); choosing the Sapphire shows its price, and "transform all", confirmed, swaps
-	// each of the three rubies for 20 gold
+	// each of the three rubies for 20 gold, refused whole while the gold covers fewer
 	[Fact]
 	public void F12_GemTransform()
 	{
@@ -302,11 +302,18 @@ public class JobsFGTests : IDisposable
 		p.Until(() => PlayerSession.Label(trans + "/TranGoods0/Namelabel") != null && PlayerSession.Label(trans + "/TranGoods0/Namelabel").Contains("Sapphire Lv1"));
 		p.Run("click " + trans + "/TranGoods0");
 		Assert.Equal("20", PlayerSession.Label(trans + "/Moneylabel"));
+		// with 30 gold "transform all" (60) is refused whole
+		p.Gm("addmoney -940", () => Me.pMoney == 30);
+		p.Run("click " + trans + "/Btn_TransformNum");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough money"));
+		Assert.Equal(3, Me.GetSameGoodsNum("gem_ruby_1"));
+		p.Gm("addmoney 30", () => Me.pMoney == 60);
 		p.Run("click " + trans + "/Btn_TransformNum");
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
 		p.Until(() => Me.GetSameGoodsNum("gem_sapphire_1") == 3);
 		Assert.Equal(0, Me.GetSameGoodsNum("gem_ruby_1"));
-		Assert.Equal(1000 - 30 - 60, Me.pMoney);
+		Assert.Equal(0, Me.pMoney);
 	}
 
 	const string Refine = Forge + "/03EquipRefine";
