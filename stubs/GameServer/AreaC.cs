@@ -565,6 +565,7 @@ public partial class SrvGate
 			u.usBaseMaxMp = (ushort)role.MaxMp;
 			conn.Send(u);
 			SendRestore();	//升级回满
+			SendTotalPower();
 			Program.Log("gate", role.Name + " reaches level " + role.Level);
 		}
 	}

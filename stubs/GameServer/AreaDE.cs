@@ -592,15 +592,31 @@ public partial class SrvGate
 		if (type != (byte)MSGTARGETINFOTYPE.MSG_GETFIGHTPOWER)
 			return;
 		handled = true;
-		int equip = 0;
-		foreach (SrvGoods g in DeBag.Equip.Values)
-			foreach (int[] a in g.Def.Addons)
-				equip += a[1];
 		MSGS2C_GETFIGHTPOWER r = (MSGS2C_GETFIGHTPOWER)Activator.CreateInstance(typeof(MSGS2C_GETFIGHTPOWER), true);
 		r.nRoleBaseFightPower = role.Level * 100;
-		r.nEquipBaseFightPower = equip;
-		r.nTotalFightPower = r.nRoleBaseFightPower + equip;
+		r.nTotalFightPower = TotalPower(role);
+		r.nEquipBaseFightPower = r.nTotalFightPower - r.nRoleBaseFightPower;
 		conn.Send(r);
+	}
+
+	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上装备的附加属性值; 进图、竞技场同用</summary>
+	public static int TotalPower(SrvRole r)
+	{
+		int power = r.Level * 100;
+		SrvBag b;
+		if (bags.TryGetValue(r.Id, out b))
+			foreach (SrvGoods g in b.Equip.Values)
+				foreach (int[] a in g.Def.Addons)
+					power += a[1];
+		return power;
+	}
+
+	/// <summary>总战力变了 (升级、穿脱装备): MSGS2C_TOTALFIGHTPOWER, 客户端 OnUpTotalPower 更新顶部战力</summary>
+	void SendTotalPower()
+	{
+		MSGS2C_TOTALFIGHTPOWER m = (MSGS2C_TOTALFIGHTPOWER)Activator.CreateInstance(typeof(MSGS2C_TOTALFIGHTPOWER), true);
+		m.nTotalFightPower = TotalPower(role);
+		conn.Send(m);
 	}
 
 	const uint DE_DEPOT = 9;
@@ -690,6 +706,7 @@ public partial class SrvGate
 						b.Items.Add(old);
 						SendAddGoods(old);
 					}
+					SendTotalPower();
 					Program.Log("gate", role.Name + " equips " + g.Def.Name + " at " + slot);
 					break;
 				}
@@ -772,6 +789,7 @@ public partial class SrvGate
 					r.nStatus = 1;
 					r.nBackPackIndex = pos;
 					conn.Send(r);
+					SendTotalPower();
 					Program.Log("gate", role.Name + " unequips " + g.Def.Name + " to " + pos);
 					break;
 				}

@@ -409,7 +409,7 @@ public partial class SrvGate
 
 	static uint RolePower(SrvRole r)
 	{
-		return (uint)(r.Level * 100);
+		return (uint)TotalPower(r);
 	}
 
 	partial void Rank(byte param, byte[] body)

@@ -265,7 +265,7 @@ public class SrvBlob
 		for (int i = 0; i < 32; i++)
 			b.UInt(SrvGate.SavedHotKey(r.Id, i));
 		b.UInt(r.MaxHp).UInt(r.MaxMp).Byte(r.Country).Byte(r.Head).Byte(r.Stature).Byte(r.Constellation);
-		b.Int(r.Vip).Byte(0).Int(0).Int(r.Level * 100);
+		b.Int(r.Vip).Byte(0).Int(0).Int(SrvGate.TotalPower(r));
 		return b.ToArray();
 	}
 

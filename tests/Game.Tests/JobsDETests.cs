@@ -226,8 +226,8 @@ public class JobsDETests : IDisposable
 		Wait("equiptab", () => PlayerSession.Label(Sheet + "/Label_name") == p.Account);
 	}
 
-	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn,
-	// and its rows the share of the role and of the equipment
+	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn
+	// (and the HUD's total with it), and its rows the share of the role and of the equipment
 	[Fact]
 	public void D2_FightPowerBreakdown()
 	{
@@ -239,6 +239,7 @@ public class JobsDETests : IDisposable
 		p.Run("click " + Slot(0));
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
 		Wait("worn", () => Sprite(Sheet + "/EquipBox_Group/Box_Equip_Weapon/Icon") == "equip_sword_1");
+		Wait("hud", () => PlayerSession.Label(Power + "/Lab_Power") == "110");	// the HUD's total follows at once
 		p.Run("click " + Power);
 		Wait("power2", () => PlayerSession.Label(Total) == "110");
 		// the rows of the power-split table: the role's own share and the sword's
