@@ -303,7 +303,7 @@ public partial class SrvGate
 	// 每个角色眼中的怪物血量 (怪物表的 MaxHP 起算)
 	static readonly Dictionary<SrvRole, Dictionary<uint, uint>> monsterHp = new Dictionary<SrvRole, Dictionary<uint, uint>>();
 
-	// 放技能: 对怪物在射程内 (按施法位置) 就开始技能并回伤害结果, 血量扣到 0 则怪物死亡; 对玩家见 HitPlayer
+	// 放技能: 对怪物在射程内 (按服务器记下的角色位置) 就开始技能并回伤害结果, 血量扣到 0 则怪物死亡; 对玩家见 HitPlayer
 	bool OnUseSkill(MSGC2S_USESKILL m)
 	{
 		Program.Log("gate", role.Name + " uses skill " + m.nSkillID + " on " + m.nTargetType + "/" + m.nTargetID + " from (" + m.fCastPosX + ", " + m.fCastPosZ + ") at (" + m.nTargetX + ", " + m.nTargetY + ")");
@@ -316,12 +316,12 @@ public partial class SrvGate
 			return HitPlayer(m);
 		if (m.nTargetType == (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER)
 			s = SrvMaps.Find(role.MapId, (uint)m.nTargetID);
-		else if (m.nTargetType == 0)	//不选目标的技能 (普攻): 打施法位置近旁最近的活着的怪物
+		else if (m.nTargetType == 0)	//不选目标的技能 (普攻): 打角色近旁最近的活着的怪物
 		{
 			float best = 4f * 4f;
 			foreach (SrvShape c in SrvMaps.Shapes(role.MapId))
 			{
-				float cx = m.fCastPosX - c.X, cz = m.fCastPosZ - c.Z;
+				float cx = role.X - c.X, cz = role.Z - c.Z;
 				if (c.MonsterType == 0 && (!hps.TryGetValue(c.Id, out hp) || hp > 0) && cx * cx + cz * cz <= best)
 				{
 					best = cx * cx + cz * cz;
@@ -340,7 +340,7 @@ public partial class SrvGate
 			return true;
 		if (leader != 0)
 			hp = (uint)(WorldTree()[leader] * (long)s.MaxHp / 10000);
-		float dx = m.fCastPosX - s.X, dz = m.fCastPosZ - s.Z;
+		float dx = role.X - s.X, dz = role.Z - s.Z;
 		if (hp == 0 || dx * dx + dz * dz > 6f * 6f)
 			return true;
 		uint hurt = Math.Min(hp, (uint)(10 + 5 * role.Level));
@@ -521,6 +521,7 @@ public partial class SrvGate
 			f.fStartY = role.Z;
 			f.fDestX = role.X = new SrvRole().X;
 			f.fDestY = role.Z = new SrvRole().Z;
+			f.unTime = 1;	//1 毫秒: 当即放到出生点 (0 则客户端按 6 米/秒滑过去, 路上还在出招)
 			conn.Send(f);
 			SendAround();
 		}

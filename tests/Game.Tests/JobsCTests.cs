@@ -182,7 +182,7 @@ public class JobsCTests : IDisposable
 	// C6 and C15: once the bandit has fallen, the change-target button picks the wolf nearby and shows its
 	// head (name, full HP). The wolf is too strong for a new warrior: he falls and the death box names the
 	// killer; reviving here costs gems he lacks (refused with a tip), reviving at the start point puts him
-	// back there alive
+	// back there alive at once (the server keeps him there)
 	[Fact]
 	public void C6_C15_TheWolfKillsThePlayerWhoRevivesAtTheStart()
 	{
@@ -203,6 +203,10 @@ public class JobsCTests : IDisposable
 		p.Run("click " + death + "/btn_BackRelive");
 		p.Until(() => GameHost.Find(death) == null && Me.IsAlive);
 		p.Until(() => Bar(Hud + "/Slider_Hp") > 0.5f && Me.GetPosition().x < 8f && Me.GetPosition().z < 8f);
+		// placed there at once, no strike on the way: signed in again he stands at the start, unhurt
+		p.EnterAgain();
+		Assert.True(Me.GetPosition().x < 8f && Me.GetPosition().z < 8f, Me.GetPosition().ToString());
+		Assert.Equal(1f, Bar(Hud + "/Slider_Hp"));
 	}
 
 	// C14: the wings button spreads the wings (MSGC2S_CHANGEWINGSTATE): the button shows them open; a second
