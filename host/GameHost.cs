@@ -96,7 +96,8 @@ public class GameHost
 
 	// a finger on the screen at (x, y), pixels from the bottom-left, held for some seconds (else one frame):
 	// Input reports it, and its press goes where it lands: the HUD's joystick (Btn_Dir, its press wired to
-	// the HUD) within the joystick's reach, else the scene behind the HUD (the full-screen "UIOther", whose
+	// the HUD) within the joystick's reach, the open area map's picture (its script hands the press to
+	// UIManager.TouchEvent as "UIMAP"), else the scene behind the HUD (the full-screen "UIOther", whose
 	// missing script hands the press to UIManager.TouchEvent)
 	public void Tap(float x, float y, double seconds)
 	{
@@ -116,13 +117,14 @@ public class GameHost
 		}
 		else
 			dir = null;
+		string target = dir == null && OnAreaMap(hud, pos) ? "UIMAP" : "UIOther";
 		UnityEngine.Input.Touches = new Touch[] { new Touch { position = pos, phase = TouchPhase.Began } };
 		try
 		{
 			if (dir != null)
 				dir.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			else
-				UnitySingleton<UIManager>.Instance.TouchEvent("UIOther", "OnPress", true, pos);
+				UnitySingleton<UIManager>.Instance.TouchEvent(target, "OnPress", true, pos);
 			Frame();
 			UnityEngine.Input.Touches[0].phase = TouchPhase.Stationary;
 			Wait(seconds);
@@ -130,13 +132,27 @@ public class GameHost
 			if (dir != null)
 				dir.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			else
-				UnitySingleton<UIManager>.Instance.TouchEvent("UIOther", "OnPress", false, pos);
+				UnitySingleton<UIManager>.Instance.TouchEvent(target, "OnPress", false, pos);
 			Frame();
 		}
 		finally
 		{
 			UnityEngine.Input.Touches = new Touch[0];
 		}
+	}
+
+	// the point lands on the open area map's picture (UIMap's "UIMAP/UIMAP", turned by the map's angle as UIMap.ClickMap reads it)
+	static bool OnAreaMap(UIMainController hud, Vector2 pos)
+	{
+		BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+		UIMap map = hud == null ? null : (UIMap)typeof(UIMainController).GetField("uiMap", own).GetValue(hud);
+		GameObject pic = map == null ? null : (GameObject)typeof(UIMap).GetField("uiMapObj", own).GetValue(map);
+		if (pic == null || !pic.activeInHierarchy)
+			return false;
+		Vector2 center = UnitySingleton<UIManager>.Instance.uiCamera.WorldToScreenPoint(pic.transform.position);
+		Vector2 local = Helper.RotatePoint(center, (float)typeof(UIMap).GetField("rotationY", own).GetValue(map), pos) - center;
+		Vector3 half = pic.transform.localScale / 2 * UnitySingleton<GameApp>.Instance.ScreenScale;
+		return Mathf.Abs(local.x) <= half.x && Mathf.Abs(local.y) <= half.y;
 	}
 
 	void Frame()

@@ -189,6 +189,7 @@ public partial class SrvGate
 			SendAround();	//走进了别的格
 			TellAround();
 		}
+		Transmit(x, z);	//AreaDE: 走到传送点换图
 		return r;
 	}
 
@@ -259,6 +260,7 @@ public partial class SrvGate
 					SendAround();
 					TellAround();
 				}
+				Transmit(ox, oz);
 			}
 		}, null, 100, 100);
 	}

@@ -836,9 +836,8 @@ public partial class SrvGate
 		if (m.usetype != 1)
 			return;	//VIP 次数传送: VIP 由 L 区的服务处理
 		handled = true;
-		string file = DataFile("xml_other_mapconfig");
-		Match map = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : "", "MAPID=\"" + m.nMapId + "\"[^>]*MapEnterLevel=\"(\\d+)\"");
-		if (!map.Success || m.nMapId == role.MapId || int.Parse(map.Groups[1].Value) > role.Level)
+		int level = MapEnterLevel(m.nMapId);
+		if (level < 0 || m.nMapId == role.MapId || level > role.Level)
 			return;
 		if (role.Gem < TRANSPORT_GEMS)
 		{
@@ -850,6 +849,57 @@ public partial class SrvGate
 		role.MapId = m.nMapId;
 		SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
 		Program.Log("gate", role.Name + " teleports to map " + role.MapId + " for " + TRANSPORT_GEMS + " gems");
+	}
+
+	/// <summary>地图的进入等级 (xml_other_mapconfig), 表里没有此图为 -1</summary>
+	int MapEnterLevel(int mapId)
+	{
+		string file = DataFile("xml_other_mapconfig");
+		Match map = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : "", "MAPID=\"" + mapId + "\"[^>]*MapEnterLevel=\"(\\d+)\"");
+		return map.Success ? int.Parse(map.Groups[1].Value) : -1;
+	}
+
+	const float TRANSMIT_REACH = 1.5f;	//离传送点这么近算走到
+	const int MAP_LEVEL_TOO_LOW = 100208;	//语言表: 等级不足 (客户端世界地图的传送用的同一提示, UIMap.ShowTransmit)
+
+	/// <summary>D7: 从 (fromX, fromZ) 走进本图的传送点 (xml_other_maptransmitinfo, camp 0 或本阵营) 就进下一张图, 站在其通回本图的
+	/// 传送点上, 进图消息同传送; 进入等级不够则提示等级不足</summary>
+	void Transmit(float fromX, float fromZ)
+	{
+		string table = File.ReadAllText(DataFile("xml_other_maptransmitinfo"));
+		foreach (Match item in TransmitItems(table, role.MapId))
+		{
+			float ex = GoodsAttr(item.Value, "posx"), ez = GoodsAttr(item.Value, "posz");
+			int next = GoodsAttr(item.Value, "nextid"), camp = GoodsAttr(item.Value, "camp"), from = role.MapId;
+			if ((camp != 0 && camp != role.Country) || !InReach(role.X, role.Z, ex, ez) || InReach(fromX, fromZ, ex, ez) || MapEnterLevel(next) < 0)
+				continue;
+			if (MapEnterLevel(next) > role.Level)
+			{
+				Notify(MAP_LEVEL_TOO_LOW);
+				return;
+			}
+			walk = null;
+			role.MapId = next;
+			foreach (Match back in TransmitItems(table, next))
+				if (GoodsAttr(back.Value, "nextid") == from)
+				{
+					role.X = GoodsAttr(back.Value, "posx");
+					role.Z = GoodsAttr(back.Value, "posz");
+				}
+			SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
+			Program.Log("gate", role.Name + " walks from map " + from + " into map " + next);
+			return;
+		}
+	}
+
+	static MatchCollection TransmitItems(string table, int map)
+	{
+		return Regex.Matches(Regex.Match(table, "<Map id=\"" + map + "\">(.*?)</Map>", RegexOptions.Singleline).Groups[1].Value, "<Item\\b[^>]*");
+	}
+
+	static bool InReach(float x, float z, float ex, float ez)
+	{
+		return (x - ex) * (x - ex) + (z - ez) * (z - ez) <= TRANSMIT_REACH * TRANSMIT_REACH;
 	}
 
 	partial void AreaDE(byte package, byte[] body, ref bool handled)

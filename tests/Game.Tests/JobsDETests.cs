@@ -311,7 +311,8 @@ public class JobsDETests : IDisposable
 		p.Until(() => GameHost.Find(WorldMap) != null);
 	}
 
-	// D7: the world map shows a map's name and safety; a map above the role's level is refused with a tip
+	// D7: the world map shows a map's name and safety; a map above the role's level is refused with a tip; once
+	// the level is reached, its way there walks the role into it
 	[Fact]
 	public void D7_WorldMap()
 	{
@@ -323,6 +324,12 @@ public class JobsDETests : IDisposable
 		p.Run("click " + WorldMap + "/mapPanel/map102");
 		Wait("level", () => p.Show("UIRoot").Contains("Your level is too low"));
 		Assert.Null(GameHost.Find(WorldMap + "/minmap"));
+		// at level 5 the way there walks to the exit (xml_other_maptransmitinfo) and into the next map
+		Gm("addexp 2400", "level 5, exp 2500");
+		p.Run("click " + WorldMap + "/mapPanel/map102");
+		Wait("map102", () => PlayerSession.Label(WorldMap + "/minmap/MapNameLabel") == "Yellow Turban Plains");
+		p.Run("click " + WorldMap + "/minmap/Btn_FindWay");
+		p.Until(() => MapId == 102 && PlayerSession.Label(Ui + "/Anchor(TopRight)/MapUI/MapName/Label_MapName") == "Yellow Turban Plains", 60);
 	}
 
 	// D8: teleporting from the world map: the free VIP teleport offers VIP to a role without it, and the
