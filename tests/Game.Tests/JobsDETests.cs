@@ -226,8 +226,8 @@ public class JobsDETests : IDisposable
 		Wait("equiptab", () => PlayerSession.Label(Sheet + "/Label_name") == p.Account);
 	}
 
-	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn,
-	// and its rows the share of the role and of the equipment
+	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn
+	// (and the HUD's total with it), and its rows the share of the role and of the equipment
 	[Fact]
 	public void D2_FightPowerBreakdown()
 	{
@@ -239,6 +239,7 @@ public class JobsDETests : IDisposable
 		p.Run("click " + Slot(0));
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
 		Wait("worn", () => Sprite(Sheet + "/EquipBox_Group/Box_Equip_Weapon/Icon") == "equip_sword_1");
+		Wait("hud", () => PlayerSession.Label(Power + "/Lab_Power") == "110");	// the HUD's total follows at once
 		p.Run("click " + Power);
 		Wait("power2", () => PlayerSession.Label(Total) == "110");
 		// the rows of the power-split table: the role's own share and the sword's
@@ -310,7 +311,8 @@ public class JobsDETests : IDisposable
 		p.Until(() => GameHost.Find(WorldMap) != null);
 	}
 
-	// D7: the world map shows a map's name and safety; a map above the role's level is refused with a tip
+	// D7: the world map shows a map's name and safety; a map above the role's level is refused with a tip; once
+	// the level is reached, its way there walks the role into it
 	[Fact]
 	public void D7_WorldMap()
 	{
@@ -322,6 +324,12 @@ public class JobsDETests : IDisposable
 		p.Run("click " + WorldMap + "/mapPanel/map102");
 		Wait("level", () => p.Show("UIRoot").Contains("Your level is too low"));
 		Assert.Null(GameHost.Find(WorldMap + "/minmap"));
+		// at level 5 the way there walks to the exit (xml_other_maptransmitinfo) and into the next map
+		Gm("addexp 2400", "level 5, exp 2500");
+		p.Run("click " + WorldMap + "/mapPanel/map102");
+		Wait("map102", () => PlayerSession.Label(WorldMap + "/minmap/MapNameLabel") == "Yellow Turban Plains");
+		p.Run("click " + WorldMap + "/minmap/Btn_FindWay");
+		p.Until(() => MapId == 102 && PlayerSession.Label(Ui + "/Anchor(TopRight)/MapUI/MapName/Label_MapName") == "Yellow Turban Plains", 60);
 	}
 
 	// D8: teleporting from the world map: the free VIP teleport offers VIP to a role without it, and the
