@@ -283,7 +283,7 @@ public partial class SrvGate
 					bool newGroup = true;
 					foreach (SrvQuestState o in s.Quests.Values)
 						newGroup &= o.Def.Group != q.Def.Group;
-					q.State = q.Def.Need > 0 ? EQuestState.QUEST_STATE_DOING : EQuestState.QUEST_STATE_CANDILIVER;
+					q.State = q.Def.Need > 0 ? EQuestState.QUEST_STATE_ACTIVE : EQuestState.QUEST_STATE_CANDILIVER;
 					q.Start = (ulong)SrvWorld.NowMs();
 					s.Quests[QKey(q.Def.Group, q.Def.Id)] = q;
 					if (newGroup)
@@ -365,7 +365,7 @@ public partial class SrvGate
 	{
 		foreach (SrvQuestState q in HI.Quests.Values)
 		{
-			if (q.State != EQuestState.QUEST_STATE_DOING || !string.Equals(q.Def.Target, monster, StringComparison.OrdinalIgnoreCase))
+			if (q.State != EQuestState.QUEST_STATE_ACTIVE || !string.Equals(q.Def.Target, monster, StringComparison.OrdinalIgnoreCase))
 				continue;
 			MSGS2C_UPDATEQUESTVAR v = new MSGS2C_UPDATEQUESTVAR();
 			v.nGroupID = q.Def.Group;

@@ -109,7 +109,7 @@ public class JobsHITests : IDisposable
 		p.Run("click " + Menu + "/CheckButtons/Check_Task");
 		string item = Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestListItem_1_2";
 		p.Until(() => Active(item));
-		Assert.Equal("Clear the Fields(In progress)", PlayerSession.Label(item + "/Label_DescState"));
+		Assert.Equal("Clear the Fields(Accepted)", PlayerSession.Label(item + "/Label_DescState"));
 		Assert.Equal("Bandit(0 / 5 )", PlayerSession.Label(Log + "/QuestDetail/QuestTarget/Label_Target"));
 
 		p.Run("click " + Log + "/QuestDetail/Btn_GiveUp");
@@ -144,6 +144,22 @@ public class JobsHITests : IDisposable
 		p.Until(() => Active(Talk + "/First/Select_0"));
 		Assert.Equal("Meet the Elder", PlayerSession.Label(Talk + "/First/Select_0/Label"));
 		Assert.True(Vector3.Distance(me.transform.position, new Vector3(5, me.transform.position.y, 25)) < 3);
+		Assert.False(Active(Menu));
+
+		// "go" on a quest in progress walks to its target, the bandits (18, 14)
+		TalkAnd("1_1", "Btn_Accept");
+		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
+		TalkAnd("1_1", "Btn_Submit");
+		TalkAnd("1_2", "Btn_Accept");
+		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(2, 1) != null);
+		OpenMainMenu();
+		p.Until(() => Active(Menu));
+		p.Run("click " + Menu + "/CheckButtons/Check_Task");
+		p.Until(() => Active(Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestListItem_1_2"));
+		p.Run("click " + Log + "/QuestList/Panel_Task/Table/Quest1/Tabel/QuestListItem_1_2");
+		p.Until(() => PlayerSession.Label(Log + "/QuestDetail/QuestTarget/Label_Target") == "Bandit(0 / 5 )");
+		p.Run("click " + Log + "/QuestDetail/Btn_Go");
+		p.Until(() => Vector3.Distance(me.transform.position, new Vector3(18, me.transform.position.y, 14)) < 3);
 		Assert.False(Active(Menu));
 	}
 
