@@ -50,6 +50,8 @@ public partial class SrvGate
 	static readonly Dictionary<uint, SrvRoleHI> hiState = new Dictionary<uint, SrvRoleHI>();
 	/// <summary>在线的角色 (本网关连接)</summary>
 	static readonly Dictionary<uint, SrvGate> online = new Dictionary<uint, SrvGate>();
+	/// <summary>角色最后一次下线的时间 (秒)</summary>
+	static readonly Dictionary<uint, uint> offlineAt = new Dictionary<uint, uint>();
 
 	static SrvGate Online(string name)
 	{
@@ -897,7 +899,7 @@ public partial class SrvGate
 						if (Array.IndexOf(m.accid ?? new uint[0], a.Id) >= 0 && a.RolesIn(ticket.Zone.zoneid).Count > 0)
 						{
 							FriendInfo f = Info(a.RolesIn(ticket.Zone.zoneid)[0], a);
-							infos.Add(new GameFriendInfoFacebook { accid = a.Id, roleid = f.id, szName = f.szName, level = f.level, camp = (byte)f.camp, headPic = (byte)f.headid, occupation = (byte)f.occupation, servername = ticket.Zone.szName, isonline = f.bLine });
+							infos.Add(new GameFriendInfoFacebook { accid = a.Id, roleid = f.id, szName = f.szName, level = f.level, camp = (byte)f.camp, headPic = (byte)f.headid, occupation = (byte)f.occupation, servername = ticket.Zone.szName, isonline = f.bLine, offlinetime = offlineAt.ContainsKey(f.id) ? offlineAt[f.id] : 0 });
 						}
 					MSGS2C_NRELATION_NMDEMONLIST l = new MSGS2C_NRELATION_NMDEMONLIST();
 					l.infos = infos.ToArray();

@@ -266,6 +266,9 @@ public partial class SrvGate
 				clock.Dispose();
 			lock (Live)
 				Live.Remove(conn);
+			if (role != null)
+				lock (SrvWorld.Lock)
+					offlineAt[role.Id] = (uint)(SrvWorld.NowMs() / 1000);
 			Program.Log("gate", "client closed");
 		}
 	}

@@ -222,6 +222,7 @@ public class JobsHITests : IDisposable
 		OpenSocial("Btn_FaceBookFriend");
 		p.Until(() => PlayerSession.Label(Social + "/UIKFrend/FrendPanel/Grid/Frend_Item00/NameLbabel") == other + "\n(Bob)");
 		Assert.Equal("[1eff00]" + PlayerSession.Server + "[-]", PlayerSession.Label(Social + "/UIKFrend/FrendPanel/Grid/Frend_Item00/ServerLabel"));
+		Assert.Equal("1 min ago", PlayerSession.Label(Social + "/UIKFrend/FrendPanel/Grid/Frend_Item00/OutTime"));	// its role left just before
 		Assert.False(Active(Social + "/UIKFrend/FrendPanel/Grid/Frend_Item01"));
 	}
 
