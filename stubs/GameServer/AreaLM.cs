@@ -563,7 +563,7 @@ public partial class SrvGate
 						s.SignCount++;
 						BagGive(DeBag, GoodsByName(SignGoods[(s.SignCount - 1) % 2]), SIGN_DAY_COUNT, true);
 						MSGS2C_MONTHSIGN_DONE d = new MSGS2C_MONTHSIGN_DONE();
-						d.ucType = type;
+						d.ucType = m.ucType;	//请求的类别: 1 签到, 2 补签
 						d.ucSignCount = (byte)s.SignCount;
 						conn.Send(d);
 						if (type == 0)

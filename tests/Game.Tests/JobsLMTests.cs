@@ -153,6 +153,7 @@ public class JobsLMTests : IDisposable
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/NoSignCountLabel"));
 		p.Run("click " + sign + "/Btn/Btn_Sign");
 		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1" && me.GetSameGoodsNum("hp_potion_small") == 7);
+		Assert.True(Active(sign + "/SignReward/RewardGoods00/Sprite_hook"));	// the day ticked at once
 		p.Run("click " + sign + "/Btn/Btn_Sign");
 		p.Run("wait 1");
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/SignCountLabel"));
