@@ -32,6 +32,7 @@ public class GameHost
 			EngineHost.HostMap[CdnHost] = "127.0.0.1:8090";
 		PublisherSdk.Register();
 		EngineHost.PrefabSavedInactive = HiddenUntilShown;
+		UILabel.Localize = id => UnitySingleton<DataManager>.Instance.GetString(id);
 		EngineHost.ResourceFolders["animationController"] = typeof(RuntimeAnimatorController);
 		EngineHost.ResourceFolders["Material"] = typeof(Material);
 		EngineHost.ResourceScripts["UIWorldWarActive"] = typeof(UIWorldWard);	//the world-tree war's invitation (UIMainController.ShowWorldWarActive)

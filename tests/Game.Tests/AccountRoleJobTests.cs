@@ -32,6 +32,7 @@ public class AccountRoleJobTests : IDisposable
 		p.SignInAndEnterServer(account, null, "4区 建业", 1);
 		EngineHost.Reset();
 		p.SignIn(account);
+		Assert.Equal("Zone 2", PlayerSession.Label(LoginPanel + "/ServerUI/Panel_MaxServer/Gread_Maxserver/BegServer1/label_setver"));	// the zone group's button
 		p.Run("click " + LoginPanel + "/ServerUI/Item_LastZone");
 		p.Run("click " + LoginPanel + "/ServerUI/Btn_EnterServer");
 		p.Until(() => PlayerSession.Label(LoginPanel + "/CreatRoleUI/TopRight/Server_Info/Label_Server") == "4区 建业");

@@ -21,8 +21,22 @@ public class UILabel : UIWidget
 		set { mLineWidth = value; }
 	}
 
-	// Key of the localized string this label shows (read by the game's windows).
-	public int LanguageKeyID { get; set; }
+	int mLanguageKeyID;
+
+	// NGUI's localisation: the text of a language row (the host hands it the game's language table).
+	public static System.Func<int, string> Localize;
+
+	// Key of the localized string this label shows (read by the game's windows); set, the label shows that row's text.
+	public int LanguageKeyID
+	{
+		get { return mLanguageKeyID; }
+		set
+		{
+			mLanguageKeyID = value;
+			if (value > 0 && Localize != null)
+				text = Localize(value);
+		}
+	}
 
 	public override Vector2 relativeSize
 	{
