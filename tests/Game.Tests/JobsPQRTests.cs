@@ -225,6 +225,7 @@ public class JobsPQRTests : IDisposable
 		Assert.Equal("10", PlayerSession.Label(Daimon + "/ExchangeUI/SignLabel_"));
 		p.Run("click " + Daimon + "/RightPanel/Grid/ExchangeItem00");
 		p.Until(() => GameHost.Find("UIRoot/Camera/MessageTip(Clone)/btn_OK") != null);
+		Assert.Contains("runes for [1eff00]Fire Imp[-]?", p.Show("UIRoot/Camera/MessageTip(Clone)"));	// the whole name
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
 		p.Until(() => PlayerSession.Label(Daimon + "/ExchangeUI/SignLabel_") == "0");
 		Assert.Equal(2, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().MyDaimonList.Count);
@@ -249,7 +250,7 @@ public class JobsPQRTests : IDisposable
 		p.Run("click " + Daimon + "/UISwallowChose/Btn_SwallowSelect");
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Until(() => me.MyDaimonList.Count == 1 && me.MyDaimonList[0].curexp > 0);
-		Assert.Equal("Frost Wisp", UnitySingleton<DataManager>.Instance.GetString(me.MyDaimonList[0].daimoninfo.TextNameIndex));
+		Assert.Equal("Frost\u00a0Wisp", UnitySingleton<DataManager>.Instance.GetString(me.MyDaimonList[0].daimoninfo.TextNameIndex));
 		Assert.Equal(50, me.MyDaimonList[0].curexp);
 	}
 

@@ -31,7 +31,7 @@ public class PlayerSession : IDisposable
 	public static string Label(string path)
 	{
 		GameObject go = GameHost.Find(path);
-		return go == null ? null : go.GetComponent<UILabel>().text;
+		return go == null ? null : go.GetComponent<UILabel>().text.Replace('\u00a0', ' ');	// the names' no-break spaces read as spaces
 	}
 
 	public void Until(Func<bool> condition, double seconds = 30)
@@ -46,7 +46,7 @@ public class PlayerSession : IDisposable
 
 	public string Show(string path)
 	{
-		return Host.Show(path);
+		return Host.Show(path).Replace('\u00a0', ' ');
 	}
 
 	// boots and signs in through the SDK; the login server's list is up
