@@ -154,10 +154,10 @@ public partial class SrvGate
 		return i;
 	}
 
-	//排名: 按等级、声望、建立先后
+	//排名: 本区的商会中, 按等级、声望、建立先后
 	static int FamilyRank(SrvFamily f)
 	{
-		List<SrvFamily> all = new List<SrvFamily>(families);
+		List<SrvFamily> all = families.FindAll(x => x.Zone == f.Zone);
 		all.Sort((a, b) => a.Level != b.Level ? b.Level.CompareTo(a.Level) : a.Credit != b.Credit ? b.Credit.CompareTo(a.Credit) : a.Id.CompareTo(b.Id));
 		return all.IndexOf(f) + 1;
 	}

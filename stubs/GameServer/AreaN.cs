@@ -114,7 +114,7 @@ public partial class SrvGate
 		h.Playername = foe.Name;
 		h.ucIsAttack = 2;
 		h.ucWin = (byte)(win ? 2 : 1);	//客户端 (Item_AreanHistroy) 以 2 为胜, 与结果的 ucResult 一样
-		h.ucChange = win && at < self ? 1 : 3;
+		h.ucChange = win && at < self ? self - at : 0;	//升了几名 (客户端 Item_AreanHistroy 读名次的升降, 0 为不变)
 		h.nLevel = (uint)foe.Level;
 		h.headID = foe.Head;
 		h.nTime = NowSec();
@@ -196,8 +196,41 @@ public partial class SrvGate
 	public const int DUEL_MAP = 1601;
 	const int DUEL_FIND = 3, DUEL_READY = 3, DUEL_TIME = 8, DUEL_WIN = 20, DUEL_LOSE = 5;
 	static readonly Dictionary<uint, SrvArenaEntry> s_duels = new Dictionary<uint, SrvArenaEntry>();	//决斗中的角色 -> 对手
-	static readonly Dictionary<uint, int> s_honour = new Dictionary<uint, int>();	//军勋
+	static readonly Dictionary<uint, int> s_honour = new Dictionary<uint, int>();	//本周的军勋
+	static Dictionary<uint, int> s_lastWeekHonour = new Dictionary<uint, int>();	//上周的军勋
+	static long s_honourWeek = HonourWeekNow();
 	Timer duelTimer;
+
+	// 服务器时钟的第几周 (周一 0 点起, 1970-01-01 是周四)
+	static long HonourWeekNow()
+	{
+		return (SrvWorld.NowMs() / 86400000 + 3) / 7;
+	}
+
+	// N8 到了新的一周: 本周的军勋留作上周的 (隔了不止一周则上周无人), 本周从零算起
+	static void DuelWeek()
+	{
+		long week = HonourWeekNow();
+		if (week <= s_honourWeek)
+			return;
+		s_lastWeekHonour = week == s_honourWeek + 1 ? new Dictionary<uint, int>(s_honour) : new Dictionary<uint, int>();
+		s_honour.Clear();
+		s_honourWeek = week;
+	}
+
+	// N8 上周决斗的前三名 (本区; 军勋高者在前, 同分按战力), 奖品是圣殿令牌
+	TempleRankReward[] LastWeekTop3()
+	{
+		DuelWeek();
+		List<SrvRole> all = new List<SrvRole>();
+		foreach (SrvAccount a in SrvWorld.Accounts.Values)
+			all.AddRange(a.RolesIn(ticket.Zone.zoneid).FindAll(r => s_lastWeekHonour.ContainsKey(r.Id)));
+		all.Sort((x, y) => s_lastWeekHonour[x.Id] != s_lastWeekHonour[y.Id] ? s_lastWeekHonour[y.Id].CompareTo(s_lastWeekHonour[x.Id]) : RolePower(y).CompareTo(RolePower(x)));
+		TempleRankReward[] top = new TempleRankReward[Math.Min(3, all.Count)];
+		for (int i = 0; i < top.Length; i++)
+			top[i] = new TempleRankReward { rank = i + 1, rewardGoodsIndex = (uint)GoodsByName("圣殿令牌").Index, szName = all[i].Name, playerID = all[i].Id };
+		return top;
+	}
 
 	void DuelLater(int seconds, Action next)
 	{
@@ -252,6 +285,7 @@ public partial class SrvGate
 			return;
 		bool win = RolePower(role) >= foe.Power;
 		int honour;
+		DuelWeek();
 		s_honour.TryGetValue(role.Id, out honour);
 		s_honour[role.Id] = honour += win ? DUEL_WIN : DUEL_LOSE;
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_HONOUR, honour);

@@ -456,6 +456,7 @@ public partial class SrvGate
 				{
 					//决斗圣殿: 军勋 (s_honour) 高者在前; 战神: 神墓的层数 (s_godsRoles) 高者在前; 同分按战力. 值二为战力
 					bool duel = req.nType == (int)ERANKLIST.RANK_USER_PUBLICWAR;
+					DuelWeek();
 					Func<SrvRole, uint> score = r => duel ? (uint)s_honour[r.Id] : (uint)(GodsFloorOf(r) / 100);
 					List<SrvRole> all = new List<SrvRole>();
 					foreach (SrvAccount a in SrvWorld.Accounts.Values)
@@ -688,10 +689,10 @@ public partial class SrvGate
 				if (s_duelQueue.Remove(role.Id))
 					conn.Send(new MSGS2C_PUBLICWAR(1));	//PUBLICWAR_MATCHEND
 				return true;
-			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名; 这里没有打过的决斗, 没有上榜者
+			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名 (AreaN)
 				{
 					MSGS2C_PUBLICWAR_PREWEEKRANK m = new MSGS2C_PUBLICWAR_PREWEEKRANK();
-					m.reward = new TempleRankReward[0];
+					m.reward = LastWeekTop3();
 					conn.Send(m);
 					return true;
 				}

@@ -131,7 +131,8 @@ public class JobsNOTests : IDisposable
 
 	// N2 and N14: in the arena room the HUD turns to the fight against the opponent's copy (the foe's head shown; no
 	// function buttons, movement ring or chat), which fights with its skills; the quick end, once offered, brings the
-	// server's result and reward; a challenge in the cooldown that follows is refused: the arena window comes back
+	// server's result and reward; a challenge in the cooldown that follows is refused with a tip: the arena window and
+	// the leave button stay
 	[Fact]
 	public void N14_ArenaFightHud()
 	{
@@ -146,11 +147,12 @@ public class JobsNOTests : IDisposable
 		p.Until(() => (PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward") ?? "").StartsWith("Rank: "));
 		Assert.Contains("Gold: ", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
 		p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
-		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5" && GameHost.Find(Ui + "/Anchor(TopRight)/AreanBtn") != null);
 		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox5/AtackIcon5");
 		p.Run("click " + Arena + "/MessageTip/btn_OK");
-		p.Run("wait 1");
-		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "4/5");
+		p.Until(() => p.Show(Tip).Contains("The arena is cooling down"));
+		Assert.Equal("4/5", PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel"));
+		Assert.NotNull(GameHost.Find(Ui + "/Anchor(TopRight)/AreanBtn"));
 		Assert.Null(GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea"));
 	}
 
@@ -421,8 +423,9 @@ public class JobsNOTests : IDisposable
 	}
 
 	// N4: the fight history reads a fight lost to a role of level 20 just above on the ladder, then (the player of
-	// level 20 too by a GM line, back after the cooldown by the server's clock) a fight won against it; the arena's
-	// ladder button shows the arena ranking: the ladder's first place on top, and the player's own place as the arena gave it
+	// level 20 too by a GM line, back after the cooldown by the server's clock) a fight won against it, each with the places
+	// gained (none for the loss); the arena's ladder button shows the arena ranking: the ladder's first place on top, and
+	// the player's own place as the arena gave it
 	[Fact]
 	public void N4_ArenaLadder()
 	{
@@ -455,6 +458,8 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + ArenaMain + "/Btn_FightHistroy");
 		p.Until(() => p.Show(ArenaMain + "/RecentRecord/Item_FightHis1").Contains("sprite=win_icon"));
 		Assert.Contains("sprite=lose_icon", p.Show(ArenaMain + "/RecentRecord/Item_FightHis2"));
+		Assert.Equal("1", PlayerSession.Label(ArenaMain + "/RecentRecord/Item_FightHis1/Label_Rank"));	//the places gained
+		Assert.Equal("", PlayerSession.Label(ArenaMain + "/RecentRecord/Item_FightHis2/Label_Rank"));
 		string rank = PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel").Substring("Current rank: ".Length);
 		p.Run("click " + ArenaMain + "/Btn");
 		p.Until(() => PlayerSession.Label(Rank + "/RankList/Grid/rItem00/labName") == "张文远");
@@ -462,7 +467,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked,
-	// after a duel (lost) the player is ranked with the honour won
+	// after a duel (lost) the player is ranked with the honour won; a week later on the server's clock the honour starts
+	// anew and the player is among last week's top 3
 	[Fact]
 	public void N8_DuelRanking()
 	{
@@ -491,6 +497,12 @@ public class JobsNOTests : IDisposable
 			if (PlayerSession.Label(Temple + "/RankList/Grid/rItem" + i.ToString("00") + "/labName") == p.Account)
 				row = Temple + "/RankList/Grid/rItem" + i.ToString("00");
 		Assert.Equal("5", PlayerSession.Label(row + "/labHonorValue"));
+		GameServerFixture.Command("clock 604800");
+		open();
+		p.Run("click " + Duel + "/Btn_Rank");
+		p.Until(() => PlayerSession.Label(Temple + "/Lable_myrank") == "Not ranked");
+		p.Until(() => p.Show(Temple + "/Reward").Contains("labRankName label=\"" + p.Account + "\""));
+		GameServerFixture.Command("clock reset");
 	}
 
 	// O10: the world boss, joined from the activity calendar, takes the player to the boss's battlefield:

@@ -164,7 +164,7 @@ public class UIAreanTips : UIWindow
 
                     }
 
-                    if ((info.nPerDayMaxAttackCount + buynum * 5) - faultnum >= 1 && info.nNextCanAttackTime < UnitySingleton<GameApp>.Instance.ServerTime)
+                    if ((info.nPerDayMaxAttackCount + buynum * 5) - faultnum >= 1 && info.nNextCanAttackTime < UnitySingleton<GameApp>.Instance.ServerTime / 1000)
                     {
                         if (UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetEquipment(10) != null)
                         {
@@ -180,6 +180,11 @@ public class UIAreanTips : UIWindow
                             UnitySingleton<UIManager>.Instance.CreateTip(true, 100214);
                         }
 
+                    }
+                    else
+                    {
+                        UnitySingleton<UIManager>.Instance.CreateTip(true, 100090);//冷却中: 不挑战, 留在竞技场
+                        break;
                     }
 
 
