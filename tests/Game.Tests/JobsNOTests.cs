@@ -356,8 +356,8 @@ public class JobsNOTests : IDisposable
 			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
 			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
 			p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null);
+			GameServerFixture.Command("clock 601");	//before the arena window comes back with the cooldown's end
 			p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
-			GameServerFixture.Command("clock 601");
 		}
 		GameServerFixture.Command("clock reset");
 		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Below/NumLabel") == "0/5");
