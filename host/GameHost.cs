@@ -71,12 +71,20 @@ public class GameHost
 		return true;
 	}
 
-	// the children a window's prefab holds that its code counts rather than finds: the express window's envoy slots
+	// the children a window's prefab holds that its code counts rather than finds: the express window's envoy slots;
+	// and the wiring it saved: a treasure card's position tween, stopped until the card plays it, calls the card's MoveEnd
 	static void FillPrefab(GameObject go, Type type)
 	{
 		if (type == typeof(UIExpress))
 			for (int i = 0; i < 10; i++)
 				go.transform.Find("Envoys/Envoy" + i).gameObject.AddComponent<UIEnvoy>();
+		if (type == typeof(BuriedItem))
+		{
+			TweenPosition move = go.AddComponent<TweenPosition>();
+			move.enabled = false;
+			move.eventReceiver = go;
+			move.callWhenFinished = "MoveEnd";
+		}
 	}
 
 	// a map scene holds its camera (perspective, tagged MainCamera) and its walkable ground (layer "Walk")

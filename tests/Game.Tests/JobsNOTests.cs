@@ -655,7 +655,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O12: a treasure map used from the bag walks the player to the treasure (the bottom bar offers the way there);
-	// there it is dug up: the map is used up, the six cards show with three picks, and the free first pick goes into the bag
+	// there it is dug up: the map is used up, the six cards show with three picks, and the free first pick goes into the bag;
+	// the second pick, confirmed, takes its 10 gems; the third (20 gems) is refused without them
 	[Fact]
 	public void O12_BuriedTreasure()
 	{
@@ -664,6 +665,7 @@ public class JobsNOTests : IDisposable
 		p.EnterWorld();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Gm("give 藏宝图 1", () => me.GetSameGoodsNum("藏宝图") == 1);
+		p.Gm("addgem 10", () => me.pGem == 10);
 		p.Run("click " + PlayerSession.Hud);
 		p.Until(() => GameHost.Find(Bag + "/Package_Box/Box_PackageItem4/Icon") != null
 			&& GameHost.Find(Bag + "/Package_Box/Box_PackageItem4/Icon").GetComponent<UISprite>().spriteName == "item_treasure_map");
@@ -677,6 +679,18 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Card);
 		p.Until(() => PlayerSession.Label(Buried + "/Label_TimeNum") == "Picks left: 2");
 		p.Until(() => System.Linq.Enumerable.Sum(Array.ConvertAll(prizes, me.GetSameGoodsNum)) > had);
+		Action<int> pay = i =>
+		{
+			p.Until(() => GameHost.Find(Buried + "/Item_Reward" + i).GetComponent<BuriedItem>().bCanClick);
+			p.Run("click " + Buried + "/Item_Reward" + i);
+			p.Until(() => p.Show(Tip).Contains("Open a treasure for " + i * 10 + "\u00a0gems?"));	//the language row's " gems" is a no-break space
+			p.Run("click " + Tip + "/btn_OK");
+		};
+		pay(1);
+		p.Until(() => PlayerSession.Label(Buried + "/Label_TimeNum") == "Picks left: 1" && me.pGem == 0);
+		pay(2);
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal("Picks left: 1", PlayerSession.Label(Buried + "/Label_TimeNum"));
 	}
 
 	const string Express = Ui + "/Anchor(Center)/UIExpress";
