@@ -460,12 +460,23 @@ public partial class SrvGate
 	// C17: 离开副本或世界 BOSS 战场 (AreaNO 记着角色在哪), 回到原来的地图 (BOSS 战场则回出生地图); 三处记录都清掉
 	bool LeaveRoom()
 	{
-		if (!(s_inRoom.Remove(role.Id) | s_bossPlayers.Remove(role.Id) | s_robs.Remove(role.Id)))
+		if (!OutOfRooms())
 			return true;
-		if (role.MapId == WORLD_BOSS_MAP)
-			role.MapId = SrvWorld.StartMap;
 		Program.Log("gate", role.Name + " leaves the dungeon for map " + role.MapId);
 		SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
+		return true;
+	}
+
+	// 三处记录清掉, 角色记回原来的地方 (没通关的副本: 进副本前的地方); 登录时也是 (进的是房间外的世界). 有过记录为 true
+	bool OutOfRooms()
+	{
+		SrvDungeonRun run;
+		if (s_runs.TryGetValue(role.Id, out run))
+			DungeonLeft(run);
+		if (!(s_inRoom.Remove(role.Id) | s_bossPlayers.Remove(role.Id) | s_robs.Remove(role.Id)))
+			return false;
+		if (role.MapId == WORLD_BOSS_MAP)
+			role.MapId = SrvWorld.StartMap;
 		return true;
 	}
 

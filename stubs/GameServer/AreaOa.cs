@@ -21,7 +21,7 @@ public partial class SrvGate
 	const int ROOM_CARDS = 6;
 	static readonly Dictionary<uint, SrvDungeonRun> s_runs = new Dictionary<uint, SrvDungeonRun>();
 
-	// AreaNO 之后: 杀怪后看副本是否通关, 翻牌/查看全部奖励, 副本外 (AreaC 已送出副本) 的收尾
+	// AreaNO 之后: 杀怪后看副本是否通关, 翻牌/查看全部奖励
 	void AreaOa(byte package, byte[] body, ref bool handled)
 	{
 		switch (package)
@@ -50,9 +50,6 @@ public partial class SrvGate
 				handled = RoomCards(body);
 				break;
 		}
-		SrvDungeonRun run;
-		if (s_runs.TryGetValue(role.Id, out run) && !s_inRoom.ContainsKey(role.Id))
-			DungeonLeft(run);
 	}
 
 	// 进副本 (EnterRoom): 角色到副本的地图, 副本里的怪都活着
@@ -73,7 +70,7 @@ public partial class SrvGate
 				hps.Remove(s.Id);
 	}
 
-	// 没通关就离开: AreaC 把角色送回了他所在的 (副本) 地图, 改送回进副本前的地方
+	// 离开副本 (AreaC OutOfRooms): 没通关的, 角色记回进副本前的地方
 	void DungeonLeft(SrvDungeonRun run)
 	{
 		s_runs.Remove(role.Id);
@@ -82,7 +79,6 @@ public partial class SrvGate
 		role.MapId = run.ReturnMap;
 		role.X = run.ReturnX;
 		role.Z = run.ReturnZ;
-		SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
 	}
 
 	// 副本的怪全倒下: 通关动画, 星级 (用时越短越高) 与可翻的牌; 角色的位置记回副本外 (离开时回去)

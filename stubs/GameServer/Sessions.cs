@@ -541,6 +541,7 @@ public partial class SrvGate
 	{
 		bool first = role == null;
 		role = r;
+		OutOfRooms();	//登录进的是房间外的世界 (AreaC)
 		Program.Log("gate", "role " + r.Id + " '" + r.Name + "' enters map " + r.MapId);
 		SendGameTime();
 		//先发主角数据 (进图时 UIManager.OnLoginGame 就要用主角), 再进图

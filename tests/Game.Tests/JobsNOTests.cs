@@ -67,12 +67,23 @@ public class JobsNOTests : IDisposable
 
 	void OpenDungeons()
 	{
-		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Room");
+		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room");
 		p.Until(() => PlayerSession.Label(Room + "/RoomNameLabel") != null);
 	}
 
+	// the dungeon's leave button, confirmed: the player is back in the village, whose HUD offers the dungeon list
+	void LeaveDungeon()
+	{
+		const string Leave = Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom";
+		p.Until(() => GameHost.Find(Leave) != null);
+		p.Run("click " + Leave);
+		p.Until(() => p.Show(Tip).Contains("Leave the dungeon?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101 && GameHost.Find(Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room") != null);
+	}
+
 	// O1: the dungeon list shows the dungeons of the table with the chosen one's cost and entries; entering,
-	// confirmed, costs stamina and counts an entry (the list shows both when opened again)
+	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left)
 	[Fact]
 	public void O1_DungeonListAndSoloEntry()
 	{
@@ -88,8 +99,8 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
 		p.Until(() => p.Show(Tip).Contains("Enter 黄巾营寨 for 10 stamina?"));
 		p.Run("click " + Tip + "/btn_OK");
-		p.Until(() => GameHost.Find(Room) == null);
-		p.Run("wait 1");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001);
+		LeaveDungeon();
 		OpenDungeons();
 		p.Until(() => PlayerSession.Label(Room + "/RoomInfo/Numlabel") == "90/60");
 		Assert.Equal("[1eff00]1/3[-]", PlayerSession.Label(Room + "/RoomInfo/EnterNumLable"));
@@ -819,18 +830,25 @@ public class JobsNOTests : IDisposable
 		Assert.Equal(lilian + 1, me.LifeExp);
 	}
 
-	// O4: the dungeon's bandit felled, the server ends the dungeon: the result shows the stars and one card to
-	// turn; the card turned puts its loot into the bag, and "show all" turns the other cards
-	[Fact]
-	public void O4_DungeonResultAndLootCard()
+	// the first dungeon of the list entered from the village, confirmed: the player stands in it by its bandit
+	void EnterDungeon()
 	{
-		const string Result = Ui + "/Anchor(Center)/UIDuplicateResult(Clone)";
-		p.EnterWithSword();
 		OpenDungeons();
 		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
 		p.Until(() => p.Show(Tip).Contains("Enter 黄巾营寨 for 10 stamina?"));
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001 && GameHost.Find("DynamicObject/M_1001001") != null);
+	}
+
+	// O4: the dungeon's bandit felled, the server ends the dungeon: the result shows the stars and one card to
+	// turn; the card turned puts its loot into the bag, and "show all" turns the other cards; the leave button,
+	// confirmed, takes the player back to the village, from where he enters the dungeon again
+	[Fact]
+	public void O4_DungeonResultAndLootCard()
+	{
+		const string Result = Ui + "/Anchor(Center)/UIDuplicateResult(Clone)";
+		p.EnterWithSword();
+		EnterDungeon();
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => PlayerSession.Label(Result + "/Label_CanSelect") == "1", 90);
 		Assert.Equal("3", PlayerSession.Label(Result + "/Label_Star"));
@@ -850,6 +868,9 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Result + "/Btn_ShowAll");
 		p.Until(() => PlayerSession.Label(Result + "/Card_5/Label") != "");
 		Assert.Equal(card, PlayerSession.Label(Result + "/Card_2/Label"));
+		LeaveDungeon();
+		EnterDungeon();
+		p.Until(() => me.PhyStrength == 80);
 	}
 
 	// O11: the world boss felled, the reward button shows; it brings the damage ranking (the player first,
