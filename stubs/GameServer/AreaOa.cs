@@ -180,7 +180,7 @@ public partial class SrvGate
 	}
 }
 
-// O11 世界BOSS 的奖励: BOSS 倒下时记下角色的输出, 可领奖 (脚本变量 leaderwar_reward); 领奖按钮要排名与奖励, 领取入包
+// O10/O11 世界BOSS 的输出与奖励: 出手时记下角色的输出, BOSS 倒下时可领奖 (脚本变量 leaderwar_reward); 领奖按钮要排名与奖励, 领取入包
 public partial class SrvGate
 {
 	static readonly Dictionary<SrvRole, uint> s_bossHurt = new Dictionary<SrvRole, uint>();
@@ -190,19 +190,38 @@ public partial class SrvGate
 		return SrvMaps.Shapes(WORLD_BOSS_MAP).FindAll(s => s.MonsterType == 0);
 	}
 
+	// O10: 出手后记下角色的输出, 战场上的人都看到输出榜 (MSGS2C_UPDATELEADERWARREGION); BOSS 倒下则他这场结束, 回排名 (BossRank)
 	void BossCheck()
 	{
 		Dictionary<uint, uint> hps;
-		uint hp;
-		if (role.MapId != WORLD_BOSS_MAP || s_bossHurt.ContainsKey(role) || !monsterHp.TryGetValue(role, out hps)
-			|| Bosses().Count == 0 || Bosses().Exists(s => !hps.TryGetValue(s.Id, out hp) || hp > 0))
+		uint hp, hurt = 0, was;
+		if (role.MapId != WORLD_BOSS_MAP || !monsterHp.TryGetValue(role, out hps) || Bosses().Count == 0)
 			return;
-		uint hurt = 0;
 		foreach (SrvShape s in Bosses())
-			hurt += s.MaxHp;	//这里 BOSS 的血量按角色各算: 全是他打掉的
+			hurt += hps.TryGetValue(s.Id, out hp) ? s.MaxHp - hp : 0;	//这里 BOSS 的血量按角色各算: 打掉的全是他的
+		if (hurt == 0 || s_bossHurt.TryGetValue(role, out was) && was == hurt)
+			return;
 		s_bossHurt[role] = hurt;
+		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
+			if (g.role != null && s_bossPlayers.ContainsKey(g.role.Id))
+				g.BossHurtUpdate();
+		if (Bosses().Exists(s => !hps.TryGetValue(s.Id, out hp) || hp > 0))
+			return;
 		Program.Log("gate", role.Name + " fells the world boss, damage " + hurt);
 		SetVar("leaderwar_reward", 1);
+		BossRank();
+	}
+
+	void BossHurtUpdate()
+	{
+		uint hurt;
+		MSGS2C_UPDATELEADERWARREGION m = new MSGS2C_UPDATELEADERWARREGION();
+		foreach (SrvShape s in Bosses())
+			m.leader_total_hp_value += s.MaxHp;
+		m.self_damageoutput_value = s_bossHurt.TryGetValue(role, out hurt) ? hurt : 0;
+		m.hurtInfo = BossRanks().ConvertAll(kv => new BossWarHurtUpdateInfo { uid = kv.Key.Id, damageoutput_value = kv.Value }).ToArray();
+		m.num = m.hurtInfo.Length;
+		conn.Send(m);
 	}
 
 	// 名次 (输出高者在前) 从 1 起, 不在榜上为 0
@@ -211,9 +230,12 @@ public partial class SrvGate
 		return ranks.FindIndex(kv => kv.Key == role) + 1;
 	}
 
+	// 输出榜: 本区在线的角色 (下线的不再上榜)
 	List<KeyValuePair<SrvRole, uint>> BossRanks()
 	{
 		List<KeyValuePair<SrvRole, uint>> l = new List<KeyValuePair<SrvRole, uint>>(s_bossHurt);
+		List<SrvGate> online = OnlineIn(ticket.Zone.zoneid);
+		l.RemoveAll(kv => !online.Exists(g => g.role == kv.Key));
 		l.Sort((a, b) => b.Value.CompareTo(a.Value));
 		return l;
 	}

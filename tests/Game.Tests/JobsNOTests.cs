@@ -505,15 +505,25 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O10: the world boss, joined from the activity calendar, takes the player to the boss's battlefield:
-	// the HUD turns to the fight (no quest track) and the player is among the fighters
+	// the HUD turns to the fight (no quest track) and the player is among the fighters; the boss struck, the damage
+	// ranking shows him with his damage; the boss felled, the fight's end shows the final ranking
 	[Fact]
 	public void O10_WorldBossEntry()
 	{
-		p.EnterWorld();
+		const string Boss = Ui + "/Anchor(Left)/UIBossResult", Ranking = Ui + "/Anchor(Center)/UIBossRewardResult";
+		p.EnterWithSword();
 		p.JoinActivity("世界BOSS");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP);
 		p.Until(() => UnitySingleton<DataManager>.Instance.leaderwarjoinplayers.ContainsValue(p.Account));
 		Assert.Equal(SCENETYPE.ROOM_USAGE_LEADERWAR, UnitySingleton<SceneManager>.Instance.CurSceneType);
+		p.Until(() => GameHost.Find("DynamicObject/M_1401001") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Boss + "/LabName/Label_Name0") == p.Account);
+		string hurt = PlayerSession.Label(Boss + "/LabHurt/Label_Hurt0").Substring("damage \n".Length);
+		Assert.Matches(@"^[1-9]\d*\(\d+\.\d\d%\)$", hurt);
+		Assert.Equal("My damage " + hurt, PlayerSession.Label(Boss + "/Label_MyHurt"));
+		p.Until(() => PlayerSession.Label(Ranking + "/LabHurt/Label_Hurt0") == "damage 150(100.00%)", 90);
+		Assert.Equal(p.Account, PlayerSession.Label(Ranking + "/LabName/Label_Name0"));
 	}
 
 	// O14: the envoy escort, joined from the activity calendar, shows the day's escorts left; choosing shows
