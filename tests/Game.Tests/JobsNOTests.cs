@@ -67,12 +67,23 @@ public class JobsNOTests : IDisposable
 
 	void OpenDungeons()
 	{
-		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Room");
+		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room");
 		p.Until(() => PlayerSession.Label(Room + "/RoomNameLabel") != null);
 	}
 
+	// the dungeon's leave button, confirmed: the player is back in the village, whose HUD offers the dungeon list
+	void LeaveDungeon()
+	{
+		const string Leave = Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom";
+		p.Until(() => GameHost.Find(Leave) != null);
+		p.Run("click " + Leave);
+		p.Until(() => p.Show(Tip).Contains("Leave the dungeon?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101 && GameHost.Find(Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room") != null);
+	}
+
 	// O1: the dungeon list shows the dungeons of the table with the chosen one's cost and entries; entering,
-	// confirmed, costs stamina and counts an entry (the list shows both when opened again)
+	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left)
 	[Fact]
 	public void O1_DungeonListAndSoloEntry()
 	{
@@ -88,8 +99,8 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
 		p.Until(() => p.Show(Tip).Contains("Enter 黄巾营寨 for 10 stamina?"));
 		p.Run("click " + Tip + "/btn_OK");
-		p.Until(() => GameHost.Find(Room) == null);
-		p.Run("wait 1");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001);
+		LeaveDungeon();
 		OpenDungeons();
 		p.Until(() => PlayerSession.Label(Room + "/RoomInfo/Numlabel") == "90/60");
 		Assert.Equal("[1eff00]1/3[-]", PlayerSession.Label(Room + "/RoomInfo/EnterNumLable"));
@@ -509,15 +520,25 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O10: the world boss, joined from the activity calendar, takes the player to the boss's battlefield:
-	// the HUD turns to the fight (no quest track) and the player is among the fighters
+	// the HUD turns to the fight (no quest track) and the player is among the fighters; the boss struck, the damage
+	// ranking shows him with his damage; the boss felled, the fight's end shows the final ranking
 	[Fact]
 	public void O10_WorldBossEntry()
 	{
-		p.EnterWorld();
+		const string Boss = Ui + "/Anchor(Left)/UIBossResult", Ranking = Ui + "/Anchor(Center)/UIBossRewardResult";
+		p.EnterWithSword();
 		p.JoinActivity("世界BOSS");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.WORLD_BOSS_MAP);
 		p.Until(() => UnitySingleton<DataManager>.Instance.leaderwarjoinplayers.ContainsValue(p.Account));
 		Assert.Equal(SCENETYPE.ROOM_USAGE_LEADERWAR, UnitySingleton<SceneManager>.Instance.CurSceneType);
+		p.Until(() => GameHost.Find("DynamicObject/M_1401001") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Boss + "/LabName/Label_Name0") == p.Account);
+		string hurt = PlayerSession.Label(Boss + "/LabHurt/Label_Hurt0").Substring("damage \n".Length);
+		Assert.Matches(@"^[1-9]\d*\(\d+\.\d\d%\)$", hurt);
+		Assert.Equal("My damage " + hurt, PlayerSession.Label(Boss + "/Label_MyHurt"));
+		p.Until(() => PlayerSession.Label(Ranking + "/LabHurt/Label_Hurt0") == "damage 150(100.00%)", 90);
+		Assert.Equal(p.Account, PlayerSession.Label(Ranking + "/LabName/Label_Name0"));
 	}
 
 	// O14: the envoy escort, joined from the activity calendar, shows the day's escorts left; choosing shows
@@ -733,7 +754,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O12: a treasure map used from the bag walks the player to the treasure (the bottom bar offers the way there);
-	// there it is dug up: the map is used up, the six cards show with three picks, and the free first pick goes into the bag
+	// there it is dug up: the map is used up, the six cards show with three picks, and the free first pick goes into the bag;
+	// the second pick, confirmed, takes its 10 gems; the third (20 gems) is refused without them
 	[Fact]
 	public void O12_BuriedTreasure()
 	{
@@ -742,6 +764,7 @@ public class JobsNOTests : IDisposable
 		p.EnterWorld();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Gm("give 藏宝图 1", () => me.GetSameGoodsNum("藏宝图") == 1);
+		p.Gm("addgem 10", () => me.pGem == 10);
 		p.Run("click " + PlayerSession.Hud);
 		p.Until(() => GameHost.Find(Bag + "/Package_Box/Box_PackageItem4/Icon") != null
 			&& GameHost.Find(Bag + "/Package_Box/Box_PackageItem4/Icon").GetComponent<UISprite>().spriteName == "item_treasure_map");
@@ -755,6 +778,18 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Card);
 		p.Until(() => PlayerSession.Label(Buried + "/Label_TimeNum") == "Picks left: 2");
 		p.Until(() => System.Linq.Enumerable.Sum(Array.ConvertAll(prizes, me.GetSameGoodsNum)) > had);
+		Action<int> pay = i =>
+		{
+			p.Until(() => GameHost.Find(Buried + "/Item_Reward" + i).GetComponent<BuriedItem>().bCanClick);
+			p.Run("click " + Buried + "/Item_Reward" + i);
+			p.Until(() => p.Show(Tip).Contains("Open a treasure for " + i * 10 + "\u00a0gems?"));	//the language row's " gems" is a no-break space
+			p.Run("click " + Tip + "/btn_OK");
+		};
+		pay(1);
+		p.Until(() => PlayerSession.Label(Buried + "/Label_TimeNum") == "Picks left: 1" && me.pGem == 0);
+		pay(2);
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		Assert.Equal("Picks left: 1", PlayerSession.Label(Buried + "/Label_TimeNum"));
 	}
 
 	const string Express = Ui + "/Anchor(Center)/UIExpress";
@@ -883,18 +918,25 @@ public class JobsNOTests : IDisposable
 		Assert.Equal(lilian + 1, me.LifeExp);
 	}
 
-	// O4: the dungeon's bandit felled, the server ends the dungeon: the result shows the stars and one card to
-	// turn; the card turned puts its loot into the bag, and "show all" turns the other cards
-	[Fact]
-	public void O4_DungeonResultAndLootCard()
+	// the first dungeon of the list entered from the village, confirmed: the player stands in it by its bandit
+	void EnterDungeon()
 	{
-		const string Result = Ui + "/Anchor(Center)/UIDuplicateResult(Clone)";
-		p.EnterWithSword();
 		OpenDungeons();
 		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
 		p.Until(() => p.Show(Tip).Contains("Enter 黄巾营寨 for 10 stamina?"));
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001 && GameHost.Find("DynamicObject/M_1001001") != null);
+	}
+
+	// O4: the dungeon's bandit felled, the server ends the dungeon: the result shows the stars and one card to
+	// turn; the card turned puts its loot into the bag, and "show all" turns the other cards; the leave button,
+	// confirmed, takes the player back to the village, from where he enters the dungeon again
+	[Fact]
+	public void O4_DungeonResultAndLootCard()
+	{
+		const string Result = Ui + "/Anchor(Center)/UIDuplicateResult(Clone)";
+		p.EnterWithSword();
+		EnterDungeon();
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => PlayerSession.Label(Result + "/Label_CanSelect") == "1", 90);
 		Assert.Equal("3", PlayerSession.Label(Result + "/Label_Star"));
@@ -914,6 +956,9 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Result + "/Btn_ShowAll");
 		p.Until(() => PlayerSession.Label(Result + "/Card_5/Label") != "");
 		Assert.Equal(card, PlayerSession.Label(Result + "/Card_2/Label"));
+		LeaveDungeon();
+		EnterDungeon();
+		p.Until(() => me.PhyStrength == 80);
 	}
 
 	// O11: the world boss felled, the reward button shows; it brings the damage ranking (the player first,
