@@ -262,6 +262,7 @@ public partial class SrvGate
 		}
 		finally
 		{
+			conn.Closed = true;	//客户端已走: 不再算在线
 			if (clock != null)
 				clock.Dispose();
 			lock (Live)

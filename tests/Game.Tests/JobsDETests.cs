@@ -423,6 +423,8 @@ public class JobsDETests : IDisposable
 		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal/RankList/Grid/rItem";
 		const string Role = Ui + "/Anchor(Center)/UICheckInfo/RolePanel";
 		p.EnterWorld();
+		p.Gm("addexp 177000");	// the top level: ranked among the first, whatever roles the server holds
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().byLevel == 40);
 		EngineHost.Reset();
 		string other = "b" + p.Account.Substring(1);
 		p.SignInAndEnterServer(other);

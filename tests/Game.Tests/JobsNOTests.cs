@@ -782,7 +782,7 @@ public class JobsNOTests : IDisposable
 		{
 			p.Until(() => GameHost.Find(Buried + "/Item_Reward" + i).GetComponent<BuriedItem>().bCanClick);
 			p.Run("click " + Buried + "/Item_Reward" + i);
-			p.Until(() => p.Show(Tip).Contains("Open a treasure for " + i * 10 + "\u00a0gems?"));	//the language row's " gems" is a no-break space
+			p.Until(() => p.Show(Tip).Contains("Open a treasure for " + i * 10 + " gems?"));
 			p.Run("click " + Tip + "/btn_OK");
 		};
 		pay(1);
