@@ -860,20 +860,24 @@ public partial class SrvGate
 	}
 
 	const float TRANSMIT_REACH = 1.5f;	//离传送点这么近算走到
+	static string transmitTable;	//xml_other_maptransmitinfo: 每步都查, 读一次
 	const int MAP_LEVEL_TOO_LOW = 100208;	//语言表: 等级不足 (客户端世界地图的传送用的同一提示, UIMap.ShowTransmit)
 
 	/// <summary>D7: 从 (fromX, fromZ) 走进本图的传送点 (xml_other_maptransmitinfo, camp 0 或本阵营) 就进下一张图, 站在其通回本图的
 	/// 传送点上, 进图消息同传送; 进入等级不够则提示等级不足</summary>
 	void Transmit(float fromX, float fromZ)
 	{
-		string table = File.ReadAllText(DataFile("xml_other_maptransmitinfo"));
+		string table = transmitTable ?? (transmitTable = File.ReadAllText(DataFile("xml_other_maptransmitinfo")));
 		foreach (Match item in TransmitItems(table, role.MapId))
 		{
 			float ex = GoodsAttr(item.Value, "posx"), ez = GoodsAttr(item.Value, "posz");
 			int next = GoodsAttr(item.Value, "nextid"), camp = GoodsAttr(item.Value, "camp"), from = role.MapId;
-			if ((camp != 0 && camp != role.Country) || !InReach(role.X, role.Z, ex, ez) || InReach(fromX, fromZ, ex, ez) || MapEnterLevel(next) < 0)
+			if ((camp != 0 && camp != role.Country) || !InReach(role.X, role.Z, ex, ez) || InReach(fromX, fromZ, ex, ez))
 				continue;
-			if (MapEnterLevel(next) > role.Level)
+			int level = MapEnterLevel(next);
+			if (level < 0)
+				continue;
+			if (level > role.Level)
 			{
 				Notify(MAP_LEVEL_TOO_LOW);
 				return;

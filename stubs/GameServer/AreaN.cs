@@ -222,10 +222,7 @@ public partial class SrvGate
 	TempleRankReward[] LastWeekTop3()
 	{
 		DuelWeek();
-		List<SrvRole> all = new List<SrvRole>();
-		foreach (SrvAccount a in SrvWorld.Accounts.Values)
-			all.AddRange(a.RolesIn(ticket.Zone.zoneid).FindAll(r => s_lastWeekHonour.ContainsKey(r.Id)));
-		all.Sort((x, y) => s_lastWeekHonour[x.Id] != s_lastWeekHonour[y.Id] ? s_lastWeekHonour[y.Id].CompareTo(s_lastWeekHonour[x.Id]) : RolePower(y).CompareTo(RolePower(x)));
+		List<SrvRole> all = ZoneRanked(r => s_lastWeekHonour.ContainsKey(r.Id), r => (uint)s_lastWeekHonour[r.Id]);
 		TempleRankReward[] top = new TempleRankReward[Math.Min(3, all.Count)];
 		for (int i = 0; i < top.Length; i++)
 			top[i] = new TempleRankReward { rank = i + 1, rewardGoodsIndex = (uint)GoodsByName("圣殿令牌").Index, szName = all[i].Name, playerID = all[i].Id };

@@ -424,6 +424,16 @@ public partial class SrvGate
 		return (uint)TotalPower(r);
 	}
 
+	// 本区有分的角色 (scored): 分高者在前, 同分按战力
+	List<SrvRole> ZoneRanked(Predicate<SrvRole> scored, Func<SrvRole, uint> score)
+	{
+		List<SrvRole> all = new List<SrvRole>();
+		foreach (SrvAccount a in SrvWorld.Accounts.Values)
+			all.AddRange(a.RolesIn(ticket.Zone.zoneid).FindAll(scored));
+		all.Sort((x, y) => score(x) != score(y) ? score(y).CompareTo(score(x)) : RolePower(y).CompareTo(RolePower(x)));
+		return all;
+	}
+
 	partial void Rank(byte param, byte[] body)
 	{
 		if (param != 1)
@@ -470,10 +480,7 @@ public partial class SrvGate
 					bool duel = req.nType == (int)ERANKLIST.RANK_USER_PUBLICWAR;
 					DuelWeek();
 					Func<SrvRole, uint> score = r => duel ? (uint)s_honour[r.Id] : (uint)(GodsFloorOf(r) / 100);
-					List<SrvRole> all = new List<SrvRole>();
-					foreach (SrvAccount a in SrvWorld.Accounts.Values)
-						all.AddRange(a.RolesIn(ticket.Zone.zoneid).FindAll(r => duel ? s_honour.ContainsKey(r.Id) : s_godsRoles.ContainsKey(r.Id)));
-					all.Sort((x, y) => score(x) != score(y) ? score(y).CompareTo(score(x)) : RolePower(y).CompareTo(RolePower(x)));
+					List<SrvRole> all = ZoneRanked(r => duel ? s_honour.ContainsKey(r.Id) : s_godsRoles.ContainsKey(r.Id), score);
 					ans.rank = all.IndexOf(role) + 1;
 					for (int i = 0; i < all.Count; i++)
 						if (i < RANK_MAX || all[i] == role)

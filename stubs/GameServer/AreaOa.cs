@@ -411,13 +411,8 @@ public partial class SrvGate
 		int level = Var("godcemetery_buff_level"), gem = (level + 1) * (level + 1) * 10;
 		if (!s_godsRun.ContainsKey(role.Id) || level >= GODS_BUFF_MAX)
 			return true;
-		if (role.Gem < gem)
-		{
-			Notify(160605);
+		if (!ExpressPay(gem))
 			return true;
-		}
-		role.Gem -= gem;
-		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
 		SetVar("godcemetery_buff_level", level + 1);
 		MSGS2C_MISCGODCENETERYBUFFBUY r = new MSGS2C_MISCGODCENETERYBUFFBUY();
 		r.nRet = 1;
