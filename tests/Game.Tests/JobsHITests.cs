@@ -54,6 +54,15 @@ public class JobsHITests : IDisposable
 		p.Run("click " + Talk + "/Second/" + button);
 	}
 
+	// the first quest accepted from the elder and handed in: its row leaves the tracker
+	void HandInMeetTheElder()
+	{
+		TalkAnd("1_1", "Btn_Accept");
+		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
+		TalkAnd("1_1", "Btn_Submit");
+		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
+	}
+
 	// H1 and H2: talking to the NPC lists its quest; the detail page accepts it, and the quest is in the
 	// player's list; talking again, the quest can be handed in, and the next quest of the chain is offered
 	[Fact]
@@ -106,10 +115,7 @@ public class JobsHITests : IDisposable
 	public void H3_H5_QuestLogAndGiveUp()
 	{
 		p.EnterWorld();
-		TalkAnd("1_1", "Btn_Accept");
-		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
-		TalkAnd("1_1", "Btn_Submit");
-		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
+		HandInMeetTheElder();
 		TalkAnd("1_2", "Btn_Accept");
 		p.Until(() => Active(Track + "/QuestTrackItem_00_1_2_0"));
 		p.Run("wait 2");	// the rest of the accept's answers arrive before the player opens the log
@@ -157,9 +163,7 @@ public class JobsHITests : IDisposable
 		Assert.False(Active(Menu));
 
 		// "go" on a quest in progress walks to its target, the bandits (18, 14)
-		TalkAnd("1_1", "Btn_Accept");
-		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
-		TalkAnd("1_1", "Btn_Submit");
+		HandInMeetTheElder();
 		TalkAnd("1_2", "Btn_Accept");
 		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(2, 1) != null);
 		OpenMainMenu();
@@ -558,10 +562,7 @@ public class JobsHITests : IDisposable
 	public void H8_ArtifactEventQuestReward()
 	{
 		p.EnterWorld();
-		TalkAnd("1_1", "Btn_Accept");
-		p.Until(() => Active(Track + "/QuestTrackItem_00_1_1_0"));
-		TalkAnd("1_1", "Btn_Submit");
-		p.Until(() => !Active(Track + "/QuestTrackItem_00_1_1_0"));
+		HandInMeetTheElder();
 		p.Run("click " + Ui + "/Anchor(TopRight)/Function/BtnList/Btn_EverQuest");
 		string row = Ui + "/Anchor(Center)/UIEverQuest(Clone)/Task/Item_task0";
 		p.Until(() => Active(row + "/Open/btn_Get"));
