@@ -18,7 +18,7 @@ public class SrvArenaEntry
 	public int Level { get { return Role != null ? Role.Level : BotLevel; } }
 	public byte Occ { get { return Role != null ? Role.Occupation : BotOcc; } }
 	public byte Head { get { return Role != null ? Role.Head : (byte)0; } }
-	public uint Power { get { return (uint)(Level * 100); } }
+	public uint Power { get { return Role != null ? (uint)SrvGate.TotalPower(Role) : (uint)(Level * 100); } }
 }
 
 /// <summary>角色在竞技场的记录</summary>
