@@ -119,6 +119,18 @@ public partial class SrvGate
 		h.headID = foe.Head;
 		h.nTime = NowSec();
 		s.History.Insert(0, h);
+		if (foe.Role != null)
+		{
+			//对手是角色: 他的战报记一条被挑战 (胜负、名次升降与挑战者相反)
+			h.nOtherPlayerID = role.Id;
+			h.Playername = role.Name;
+			h.ucIsAttack = 1;
+			h.ucWin = (byte)(win ? 1 : 2);
+			h.ucChange = -h.ucChange;
+			h.nLevel = (uint)role.Level;
+			h.headID = role.Head;
+			s_arena[foe.Id].History.Insert(0, h);
+		}
 		s.Target = 0;
 		s.NextAttack = NowSec() + ARENA_CD;
 		MSGS2C_LEVELARENA_RESULT r = new MSGS2C_LEVELARENA_RESULT();
