@@ -141,6 +141,7 @@ public partial class SrvGate
 		role.Money += (int)r.nRewardGold;
 		conn.Send(r);
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
+		AddPrestige((int)r.nRewardWeiWang);
 	}
 }
 

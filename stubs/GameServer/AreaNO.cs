@@ -138,6 +138,13 @@ public partial class SrvGate
 		conn.Send(m);
 	}
 
+	// 得威望: 角色留着 (进图的属性里带上), 客户端随即更新
+	void AddPrestige(int n)
+	{
+		role.Prestige += n;
+		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_WEIWANG, role.Prestige);
+	}
+
 	/// <summary>飘字提示: 语言表里的串</summary>
 	static uint NowSec()
 	{
@@ -827,6 +834,7 @@ public partial class SrvGate
 					role.Money += (int)end.nRewardGold;
 					conn.Send(end);
 					SendGold();
+					AddPrestige((int)end.nRewardWeiwang);
 					return true;
 				}
 		}

@@ -426,6 +426,7 @@ public partial class SrvGate
 			r.nWeiwang = e.nRobberyGetWeiwang;
 			role.Money += (int)r.nGold;
 			SendGold();
+			AddPrestige((int)r.nWeiwang);
 		}
 		conn.Send(r);
 		SrvGate g;

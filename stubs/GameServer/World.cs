@@ -21,6 +21,7 @@ public class SrvRole
 	public uint Hp = 200, Mp = 100, MaxHp = 200, MaxMp = 100;
 	public int Money = 1000, Gem = 0, LifeExp = 0, Strength = 100;
 	public int Vip;	//VIP 经验: 充值买到的宝石
+	public int Prestige;	//威望: 竞技场、劫镖、护送所得
 	public bool NeedRename;
 }
 
@@ -288,7 +289,7 @@ public class SrvBlob
 	static byte[] ArrayProperty(SrvRole r)
 	{
 		SrvBlob b = new SrvBlob();
-		b.Int(r.Money).Int(r.LifeExp).Int(0).Int(r.Gem);
+		b.Int(r.Money).Int(r.LifeExp).Int(r.Prestige).Int(r.Gem);
 		for (int i = 0; i < 8; i++)
 			b.Int(0);
 		b.Int(r.Strength).Int(SrvGate.Runes(r));
