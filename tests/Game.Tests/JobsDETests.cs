@@ -402,18 +402,45 @@ public class JobsDETests : IDisposable
 		Assert.Equal("2", PlayerSession.Label(Bless + "/BlessInfo/Label_BlessLv_"));
 	}
 
-	// D4: the sheet's title tab lists the titles; a new role rises to the first, which asks for no prestige
+	// D4: the sheet's title tab lists the titles; a new role rises to the first, which asks for no prestige; with the
+	// 100 prestige of two escorts of the best envoy (called and finished at once for gems), kept after signing in
+	// again, it rises to the second
 	[Fact]
 	public void D4_RiseToFirstTitle()
 	{
-		const string Title = Menu + "/UI_01Character/UITitle";
-		OpenMenu();
+		const string Title = Menu + "/UI_01Character/UITitle", Express = Ui + "/Anchor(Center)/UIExpress", Tip = "UIRoot/Camera/MessageTip(Clone)";
+		p.EnterWorld();
+		p.Gm("addgem 140", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 140);
+		p.JoinActivity("护送使者");
+		Wait("escort", () => PlayerSession.Label(Express + "/LNum") == "3");
+		for (int n = 1; n <= 2; n++)
+		{
+			p.Run("click " + Express + "/Choose");
+			Wait("envoy", () => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]信使");
+			p.Run("click " + Express + "/UIChoose/Call");
+			Wait("call", () => p.Show(Tip).Contains("Call 丞相 directly for 50 gems?"));
+			p.Run("click " + Tip + "/btn_OK");
+			Wait("called", () => PlayerSession.Label(Express + "/UIChoose/LName") == "[ff8000]Envoy: [-]丞相");
+			p.Run("click " + Express + "/UIChoose/Start");
+			Wait("started", () => GameHost.Find(Express + "/Finish") != null);
+			p.Run("click " + Express + "/Finish");
+			Wait("finish", () => p.Show(Tip).Contains("Finish the escort now for 20 gems?"));
+			p.Run("click " + Tip + "/btn_OK");
+			Wait("done", () => p.Show(Tip).Contains("Escort done: 5000 gold, 50 prestige"));
+			p.Run("click " + Tip + "/btn_Close");
+		}
+		p.EnterAgain();
+		p.Run("click " + Hud);
+		Wait("menu", () => Sprite(Slot(2) + "/Icon") == "item_mp_1");
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_Designation");
 		Wait("titles", () => PlayerSession.Label(Title + "/TitleList/TitlePanel/Grid/TitleItem01/Label") == "[ffffff]Sergeant[-]");
+		Assert.Equal("100", PlayerSession.Label(Title + "/PresLabel"));
 		p.Run("click " + Title + "/UpBtn");
 		Wait("risen", () => PlayerSession.Label(Title + "/CurTitle/titlelabel") == "Militia");
 		Assert.Equal("[6F6F6F]Militia[-]", PlayerSession.Label(Title + "/TitleList/TitlePanel/Grid/TitleItem00/Label"));
 		Assert.Equal("Sergeant", PlayerSession.Label(Title + "/CheckTitle/titlelabel"));
+		p.Run("click " + Title + "/UpBtn");
+		Wait("second", () => PlayerSession.Label(Title + "/CurTitle/titlelabel") == "Sergeant");
 	}
 
 	// D3: a second role finds the first in the fight-power ranking and inspects it: the window shows its name and class

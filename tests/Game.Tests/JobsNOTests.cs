@@ -438,19 +438,18 @@ public class JobsNOTests : IDisposable
 
 	// N4: the fight history reads a fight lost to a role of level 20 just above on the ladder, then (the player of
 	// level 20 too by a GM line, back after the cooldown by the server's clock) a fight won against it, each with the places
-	// gained (none for the loss); the arena's ladder button shows the arena ranking: the ladder's first place on top, and
-	// the player's own place as the arena gave it
+	// gained (none for the loss) and the prestige of both; the arena's ladder button shows the arena ranking: the ladder's
+	// first place on top, and the player's own place as the arena gave it. The other role, signed in again, reads both
+	// challenges in his own report (the loss with the place lost) and the player just above him at his power with the sword
 	[Fact]
 	public void N4_ArenaLadder()
 	{
 		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal", Result = Ui + "/Anchor(Center)/SkyFloorResult";
-		using (PlayerSession q = new PlayerSession())
-		{
-			q.EnterWorld();
-			q.Gm("addexp 40000", () => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
-			q.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
-			q.Until(() => PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel") != null);
-		}
+		PlayerSession q = new PlayerSession();
+		q.EnterWithSword();
+		q.Gm("addexp 40000", () => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
+		q.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+		q.Until(() => PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel") != null);
 		p.EnterWithSword();
 		for (int n = 0; n < 2; n++)
 		{
@@ -474,10 +473,20 @@ public class JobsNOTests : IDisposable
 		Assert.Contains("sprite=lose_icon", p.Show(ArenaMain + "/RecentRecord/Item_FightHis2"));
 		Assert.Equal("1", PlayerSession.Label(ArenaMain + "/RecentRecord/Item_FightHis1/Label_Rank"));	//the places gained
 		Assert.Equal("", PlayerSession.Label(ArenaMain + "/RecentRecord/Item_FightHis2/Label_Rank"));
+		Assert.Equal("Prestige: [ffffff]30[-]", PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/CachetlLabel"));
 		string rank = PlayerSession.Label(ArenaMain + "/LeftUI/PlayerInfo/RankingLabel").Substring("Current rank: ".Length);
 		p.Run("click " + ArenaMain + "/Btn");
 		p.Until(() => PlayerSession.Label(Rank + "/RankList/Grid/rItem00/labName") == "张文远");
 		Assert.Equal("My rank: " + rank, PlayerSession.Label(Rank + "/LMyRank"));
+		q.EnterAgain();
+		q.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+		q.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/NameLabel") == p.Account);
+		Assert.Equal("2010", PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox5/AtackLabel"));	//level 20 and the sword's 10
+		q.Run("click " + ArenaMain + "/Btn_FightHistroy");
+		q.Until(() => q.Show(ArenaMain + "/RecentRecord/Item_FightHis1").Contains("sprite=lose_icon"));
+		Assert.Equal("-1", PlayerSession.Label(ArenaMain + "/RecentRecord/Item_FightHis1/Label_Rank"));
+		Assert.Equal(p.Account, PlayerSession.Label(ArenaMain + "/RecentRecord/Item_FightHis1/Label_Name"));
+		Assert.Contains("sprite=win_icon", q.Show(ArenaMain + "/RecentRecord/Item_FightHis2"));
 	}
 
 	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked,
@@ -855,7 +864,8 @@ public class JobsNOTests : IDisposable
 			p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
 			p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
 			p.Until(() => PlayerSession.Label(Result + "/Label_Reward") == "Reward: Gold 200, prestige 2");
-			p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 200);
+			p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pMoney == money + 200
+				&& UnitySingleton<PlayerManager>.Instance.GetMainPlayer().Prestige == 2 * (n + 1));	//the robbery's prestige kept
 			p.Run("click " + Result + "/Btn_CloseResult");
 			p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
 		}
