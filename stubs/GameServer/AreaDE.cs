@@ -667,49 +667,53 @@ public partial class SrvGate
 		}
 	}
 
+	/// <summary>穿上背包里的一件装备 (身上那格的先卸回背包), 回 MSGS2C_EQUIP 与总战力; 穿不上为 false</summary>
+	bool Wear(SrvGoods g)
+	{
+		SrvBag b = DeBag;
+		if (g == null || g.Def.Type != 2 || g.Def.EquipType <= 0 || g.Def.LevelLimit > role.Level || (g.Def.OccLimit != 0 && g.Def.OccLimit != role.Occupation))
+			return false;
+		int slot = g.Def.EquipType;
+		SrvGoods old;
+		if (b.Equip.TryGetValue(slot, out old))
+		{
+			//身上的先卸回背包 (新装备腾出的格)
+			b.Equip.Remove(slot);
+			MSGS2C_UNEQUIP u = new MSGS2C_UNEQUIP();
+			u.nStatus = 1;
+			u.nID = (int)old.Id;
+			u.nPos = slot;
+			u.nBackPackIndex = -1;
+			conn.Send(u);
+		}
+		b.Items.Remove(g);
+		b.Equip[slot] = g;
+		MSGS2C_EQUIP r = new MSGS2C_EQUIP();
+		r.nStatus = (int)EQUIPNEW.EQUIPNEW_NULLWEAR;
+		r.nEquipID = (int)g.Id;
+		r.nRemoveBackPackPosIndex = g.Pos;
+		r.nEquipPosType = slot;
+		conn.Send(r);
+		if (old != null)
+		{
+			old.Pos = g.Pos;
+			b.Items.Add(old);
+			SendAddGoods(old);
+		}
+		SendTotalPower();
+		Program.Log("gate", role.Name + " equips " + g.Def.Name + " at " + slot);
+		return true;
+	}
+
 	void DeBackpackMsg(byte type, byte[] body, ref bool handled)
 	{
 		SrvBag b = DeBag;
 		switch (type)
 		{
 			case 1:	//MSGC2S_EQUIP
-				{
-					MSGC2S_EQUIP m = MySerializer.Deserialize<MSGC2S_EQUIP>(body);
-					SrvGoods g = b.Find((uint)m.nGoodID);
-					handled = true;
-					if (g == null || g.Def.Type != 2 || g.Def.EquipType <= 0 || g.Def.LevelLimit > role.Level || (g.Def.OccLimit != 0 && g.Def.OccLimit != role.Occupation))
-						break;
-					int slot = g.Def.EquipType;
-					SrvGoods old;
-					if (b.Equip.TryGetValue(slot, out old))
-					{
-						//身上的先卸回背包 (新装备腾出的格)
-						b.Equip.Remove(slot);
-						MSGS2C_UNEQUIP u = new MSGS2C_UNEQUIP();
-						u.nStatus = 1;
-						u.nID = (int)old.Id;
-						u.nPos = slot;
-						u.nBackPackIndex = -1;
-						conn.Send(u);
-					}
-					b.Items.Remove(g);
-					b.Equip[slot] = g;
-					MSGS2C_EQUIP r = new MSGS2C_EQUIP();
-					r.nStatus = (int)EQUIPNEW.EQUIPNEW_NULLWEAR;
-					r.nEquipID = (int)g.Id;
-					r.nRemoveBackPackPosIndex = g.Pos;
-					r.nEquipPosType = slot;
-					conn.Send(r);
-					if (old != null)
-					{
-						old.Pos = g.Pos;
-						b.Items.Add(old);
-						SendAddGoods(old);
-					}
-					SendTotalPower();
-					Program.Log("gate", role.Name + " equips " + g.Def.Name + " at " + slot);
-					break;
-				}
+				handled = true;
+				Wear(b.Find((uint)MySerializer.Deserialize<MSGC2S_EQUIP>(body).nGoodID));
+				break;
 			case 7:	//MSGC2S_OPEN_DEPOT: 仓库的格数与物品
 				{
 					handled = true;

@@ -535,7 +535,7 @@ public partial class SrvGate
 		return true;
 	}
 
-	// F2: 锻造: 金钱够则扣费, 物品变成所得物品 (强化等级不保留时降 5 级), 回新物品
+	// F2: 锻造: 金钱够则扣费, 物品变成所得物品 (强化等级不保留时降 5 级), 回新物品与总战力
 	bool MakeGoods(MSGC2S_MACHININGGOODS m)
 	{
 		SrvGoods g = FgGoods(m.goodid);
@@ -544,7 +544,8 @@ public partial class SrvGate
 		MSGS2C_MACHININGRET a = new MSGS2C_MACHININGRET();
 		a.opttype = m.opttype;
 		a.data = new byte[0];
-		if (target == null || gold > role.Money || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)))
+		//客户端把所得物品显示在身上: 背包里的先穿上 (同穿装备的回复), 穿不上不锻造
+		if (target == null || gold > role.Money || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)) || (DeBag.Find(g.Id) != null && !Wear(g)))
 		{
 			if (target != null && gold > role.Money)
 				Notify(NOT_ENOUGH_MONEY);
@@ -563,6 +564,7 @@ public partial class SrvGate
 		a.data = StrengthenedBlob(g);
 		a.num = a.data.Length;
 		conn.Send(a);
+		SendTotalPower();
 		return true;
 	}
 

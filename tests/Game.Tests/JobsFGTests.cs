@@ -170,6 +170,7 @@ public class JobsFGTests : IDisposable
 	}
 
 	const string Forge = Menu + "/UI_05EquipForge";
+	const string Power = Ui + "/Anchor(TopLeft)/Btn_PowerSplit/Lab_Power";
 
 	// (in the world) the sword worn, the forge open on its first tab; the forge's bag lists the worn gear
 	void OpenForge()
@@ -212,7 +213,8 @@ public class JobsFGTests : IDisposable
 	}
 
 	// F2: the worn Novice Sword put into the forge shows what it becomes (its MakeGoodsIndex, the Iron Sword)
-	// and the price (its UpLevelGold); forging takes the gold and the role wears the Iron Sword
+	// and the price (its UpLevelGold); forging takes the gold and the role wears the Iron Sword, the HUD its power;
+	// a sword of the bag made is worn: bag, slot and HUD agree, also after equipping
 	[Fact]
 	public void F2_ForgeEquipment()
 	{
@@ -228,6 +230,26 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10) != null && Me.GetEquipment(10).OrgName == "sword_iron");
 		Assert.Equal(700, Me.pMoney);
 		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "");
+		p.Until(() => PlayerSession.Label(Power) == "126");	// the HUD's total follows the make
+		// a Novice Sword of the bag is worn, then made (the Iron Sword worn before goes to the bag); equipping that one swaps them back
+		p.Gm("give sword_novice 1", () => Me.GetSameGoodsNum("sword_novice") == 1);
+		uint first = Me.GetEquipment(10).ID;
+		p.Run("click " + Bag + "/CheckType/Btn_ShowPackage");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "300");
+		p.Run("wait 3");	// the window sends one make in 3 seconds
+		p.Run("click " + make + "/Btn_Make");
+		p.Until(() => Me.pMoney == 400 && Me.GetEquipment(10).ID != first);
+		Assert.Equal(0, Me.GetSameGoodsNum("sword_novice"));
+		Assert.Equal(1, Me.GetSameGoodsNum("sword_iron"));
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => Me.GetEquipment(10).ID == first);
+		Assert.Equal("sword_iron", Me.GetEquipment(10).OrgName);
+		Assert.Equal(1, Me.GetSameGoodsNum("sword_iron"));
+		Assert.Equal("126", PlayerSession.Label(Power));
 	}
 
 	const string Cube = Menu + "/UIMagicCube";
