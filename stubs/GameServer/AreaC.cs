@@ -533,8 +533,17 @@ public partial class SrvGate
 			role.Gem -= RELIVE_GEM;
 			SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
 		}
-		else
+		role.Hp = role.MaxHp;
+		role.Mp = role.MaxMp;
+		MSGS2C_RELIVE r = new MSGS2C_RELIVE();
+		r.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		r.nTargetID = (int)role.Id;
+		r.nHP = (int)role.Hp;
+		r.nMP = (int)role.Mp;
+		conn.Send(r);
+		if (m.nReturn != 1)
 		{
+			//复活在前: 客户端的 Player.UpdatePos 丢掉死人的强制移动
 			MSGS2C_FORCEMOVE f = new MSGS2C_FORCEMOVE();
 			f.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
 			f.nTargetID = (int)role.Id;
@@ -546,14 +555,6 @@ public partial class SrvGate
 			conn.Send(f);
 			SendAround();
 		}
-		role.Hp = role.MaxHp;
-		role.Mp = role.MaxMp;
-		MSGS2C_RELIVE r = new MSGS2C_RELIVE();
-		r.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-		r.nTargetID = (int)role.Id;
-		r.nHP = (int)role.Hp;
-		r.nMP = (int)role.Mp;
-		conn.Send(r);
 		Program.Log("gate", role.Name + " revives (" + m.nReturn + ")");
 		return true;
 	}
