@@ -589,6 +589,7 @@ public partial class SrvGate
 			conn.Send(u);
 			SendRestore();	//升级回满
 			SendTotalPower();
+			DaimonLevelUp(role.Level - 1);
 			Program.Log("gate", role.Name + " reaches level " + role.Level);
 		}
 	}

@@ -59,10 +59,38 @@ public partial class SrvGate
 	public static byte[] DaimonData(SrvRole r)
 	{
 		PqrState s = PqrOf(r);
-		SrvBlob b = new SrvBlob().Byte((byte)(r.Level >= 30 ? 1 : 0)).Byte(30).Byte(s.Altar).Byte(80).Byte(s.Space).Byte((byte)s.Daimons.Count);
+		int next, slots = DaimonSlots(r.Level, out next);
+		SrvBlob b = new SrvBlob().Byte((byte)slots).Byte((byte)next).Byte(s.Altar).Byte(80).Byte(s.Space).Byte((byte)s.Daimons.Count);
 		foreach (int[] d in s.Daimons)
 			b.Int(d[0]).Int(d[1]).Int(d[2]).Int(d[3]).Byte(0).Byte((byte)d[4]);
 		return b.ToArray();
+	}
+
+	// Q2: 角色等级开放的魔灵格数与下一格的等级 (xml_other_daimonLevel; 全开为 0)
+	static int DaimonSlots(int level, out int next)
+	{
+		int n = 0;
+		next = 0;
+		string file = SrvMaps.DataFile("xml_other_daimonLevel");
+		if (File.Exists(file))
+			foreach (Match m in Regex.Matches(File.ReadAllText(file), "<Level pos=\"\\d+\" level=\"(\\d+)\""))
+				if (int.Parse(m.Groups[1].Value) <= level)
+					n++;
+				else if (next == 0)
+					next = int.Parse(m.Groups[1].Value);
+		return n;
+	}
+
+	// Q2: 升级开了新的魔灵格: MSGS2C_DAIMON_UPDATEUNLOCKNUM
+	void DaimonLevelUp(int from)
+	{
+		int next, was, slots = DaimonSlots(role.Level, out next);
+		if (slots == DaimonSlots(from, out was))
+			return;
+		MSGS2C_DAIMON_UPDATEUNLOCKNUM a = new MSGS2C_DAIMON_UPDATEUNLOCKNUM();
+		a.nUnlockNum = slots;
+		a.nNextUnLockLevel = (byte)next;
+		conn.Send(a);
 	}
 
 	// 进图时玩家数据的宠物段, 如 Player.DeserializePet 所读; 属性按等级
@@ -218,15 +246,18 @@ public partial class SrvGate
 		PqrState s = Pqr;
 		switch (MySerializer.Deserialize<MSGC2S_DAIMON>(body).msgtype)
 		{
-			case 1:	// Q2 装备魔灵: 30 级开一格; 已装备的数目不超过开放的格数
+			case 1:	// Q2 装备魔灵: 放进第一个空格; 已装备的数目不超过开放的格数
 			case 2:	// Q2 卸下魔灵
 				{
 					int id = MySerializer.Deserialize<MSGC2S_DAIMON_EQUIP>(body).id;	//卸下 (UNEQUIP) 的字段相同
 					bool on = MySerializer.Deserialize<MSGC2S_DAIMON>(body).msgtype == 1;
 					int[] d = s.Daimons.Find(x => x[0] == id);
-					if (d == null || (on && s.Daimons.FindAll(x => x[4] != 0).Count >= (role.Level >= 30 ? 1 : 0)))
+					int next, pos = 1;
+					if (d == null || (on && s.Daimons.FindAll(x => x[4] != 0).Count >= DaimonSlots(role.Level, out next)))
 						return true;
-					d[4] = on ? 1 : 0;
+					while (on && s.Daimons.Exists(x => x[4] == pos))
+						pos++;
+					d[4] = on ? pos : 0;
 					MSGS2C_DAIMON_EQUIPUPDATELIST a = new MSGS2C_DAIMON_EQUIPUPDATELIST();
 					a.data = s.Daimons.FindAll(x => x[4] != 0).ConvertAll(x => new DaimonPosInfo { ID = x[0], pos = (byte)x[4] }).ToArray();
 					a.num = a.data.Length;

@@ -465,21 +465,21 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => me.MyDaimonList.Count == 26);
 	}
 
-	// Q2: at level 30 (EXP by a GM line) the first daimon slot is open: a daimon clicked on the owned page
-	// is equipped in it, clicked again it is taken off
+	// Q2: at level 30 (EXP by a GM line) the first daimon slot opens at once (xml_other_daimonLevel; the next at 32):
+	// a daimon clicked on the owned page is equipped in it, clicked again it is taken off; the slots come again
+	// with the role's data
 	[Fact]
 	public void Q2_EquipAndUnequipDaimon()
 	{
 		p.EnterWorld();
 		p.Gm("addexp 90000");
 		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Lv") == "30");
-		// the slots come with the role's data: enter the world again
-		p.EnterAgain();
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
-		Assert.Equal(1, me.UnlockDaimonNum);
 		OpenMainMenu();
 		p.Run("click " + Menu + "/CheckButtons/Check_Character");
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_MagicSoul");
+		p.Until(() => PlayerSession.Label(Daimon + "/RoleInfo/NextLevelLabel") == "Next level at role level 32");
+		Assert.Equal(1, me.UnlockDaimonNum);
 		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
 		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
 		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
@@ -490,6 +490,9 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => me.MyDaimonList[0].pos == 1);
 		p.Run("click " + Daimon + "/RightPanel/Grid/MagicItem00");
 		p.Until(() => me.MyDaimonList[0].pos == 0);
+		p.EnterAgain();
+		Assert.Equal(1, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().UnlockDaimonNum);
+		Assert.Equal(32, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().NextNeedLevel);
 	}
 
 	// P5: a skill stone (given by a GM line) rerolls the chosen pet's skill: the server's new skill is shown,
