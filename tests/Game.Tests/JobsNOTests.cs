@@ -83,11 +83,12 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O1: the dungeon list shows the dungeons of the table with the chosen one's cost and entries; entering,
-	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left)
+	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left);
+	// at level 20 虎牢关 is entered, cleared and left as well
 	[Fact]
 	public void O1_DungeonListAndSoloEntry()
 	{
-		p.EnterWorld();
+		p.EnterWithSword();
 		OpenDungeons();
 		Assert.Equal("黄巾营寨", PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel"));
 		Assert.Equal("虎牢关", PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem001/nameLabel"));
@@ -101,9 +102,18 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001);
 		LeaveDungeon();
+		p.Gm("addexp 40000", () => PlayerSession.LastChatLine().Contains("level 20"));
 		OpenDungeons();
 		p.Until(() => PlayerSession.Label(Room + "/RoomInfo/Numlabel") == "90/60");
 		Assert.Equal("[1eff00]1/3[-]", PlayerSession.Label(Room + "/RoomInfo/EnterNumLable"));
+		p.Run("click " + Room + "/RoomPanel/Grid/RoomItem001");
+		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
+		p.Until(() => p.Show(Tip).Contains("Enter 虎牢关 for 12 stamina?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1002 && GameHost.Find("DynamicObject/M_1002001") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIDuplicateResult(Clone)/Label_CanSelect") == "1", 90);
+		LeaveDungeon();
 	}
 
 	// O1: a dungeon above the player's level is refused with a tip and the list closes
