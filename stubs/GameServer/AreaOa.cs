@@ -308,6 +308,7 @@ public class SrvGodsRun
 	public int Pending;		//已过、等领奖的层 (0 无)
 	public bool Last;		//那是最后一层
 	public float X, Z;		//每层的入口: 开始这一趟的地方
+	public uint Since;		//上次记入今日神墓时间 (GodsCemetery_Daily_Time) 的时刻
 }
 
 // O9 神墓里: 每层打倒一个怪即过层, 弹出本层奖励 (脚本 GODS_REWARD, 限时领取); 领了进下一层 (怪重生); 表里最后一层
@@ -344,6 +345,7 @@ public partial class SrvGate
 		run.Dead = DeadCount();
 		run.X = role.X;
 		run.Z = role.Z;
+		run.Since = NowSec();
 		s_godsRun[role.Id] = run;
 	}
 
@@ -354,6 +356,8 @@ public partial class SrvGate
 			return;
 		run.Pending = Math.Max(1, Var("GodsCemetery_Schedule") / 100);
 		run.Last = GodsFloor(run.Pending + 1) == null;
+		SetVar("GodsCemetery_Daily_Time", Var("GodsCemetery_Daily_Time") + (int)(NowSec() - run.Since));	//今日在神墓的秒数 (结束窗口读)
+		run.Since = NowSec();
 		SendMsgBox(GODS_SCRIPT, run.Last ? SCRIPT_SHOW_TYPE.MSG_TYPE_GODS_END : SCRIPT_SHOW_TYPE.MSG_TYPE_GODS_REWARD, 0, GODS_REWARD_TIME, null, string.Empty);
 		Program.Log("gate", role.Name + " clears floor " + run.Pending + " of the gods cemetery");
 	}

@@ -1030,13 +1030,14 @@ public class JobsNOTests : IDisposable
 
 	// O9: in the gods cemetery a floor is passed by felling a monster: its reward pops up, and taking it gives
 	// the floor's EXP, training and goods and leads to the next floor, where the monster stands again; the last
-	// floor passed ends the run, whose reward, as the end window shows it, is paid when taken
+	// floor passed ends the run, whose reward, as the end window shows it with the day's time in the cemetery, is paid when taken
 	[Fact]
 	public void O9_GodsCemeteryFloorsToTheEnd()
 	{
 		const string End = Ui + "/Anchor(Center)/UIGodsEnd";
 		p.EnterWithSword();
 		StartGodsRun();
+		GameServerFixture.Command("clock 600");	//ten minutes in the cemetery
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		int training = me.LifeExp;
 		FellGodsBandit(GodsReward + "/LabelFunction/LabelExp");
@@ -1050,6 +1051,7 @@ public class JobsNOTests : IDisposable
 			ClearGodsFloor(floor);
 		FellGodsBandit(End + "/LabelFunction/LabelTip");
 		Assert.Equal("150", PlayerSession.Label(End + "/LabelFunction/LabelExp"));	//the last floor's
+		Assert.Matches("^1[0-9] min$", PlayerSession.Label(End + "/LabelFunction/LabelTime"));
 		int life = int.Parse(PlayerSession.Label(End + "/LabelFunction/LabelLife"));
 		int potions = me.GetSameGoodsNum("mp_potion_small");
 		training = me.LifeExp;
