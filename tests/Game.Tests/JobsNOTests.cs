@@ -582,7 +582,8 @@ public class JobsNOTests : IDisposable
 		});
 		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
 		p.Until(() => PlayerSession.Label(Choose + "/LName") == "[ff8000]Envoy: [-]将军" && me.pGem == 70);
-		Assert.Equal("(VIP0: 0 free)", PlayerSession.Label(Choose + "/F5/label"));
+		Assert.Equal("VIP0: 0 free", PlayerSession.Label(Choose + "/F5/label"));
+		Assert.Equal("3(VIP0: 0 free)", PlayerSession.Label(Choose + "/LNum"));
 		p.Run("click " + Choose + "/Call");
 		p.Until(() => p.Show(Tip).Contains("Call 丞相 directly for 50 gems?"));
 		p.Run("click " + Tip + "/btn_OK");
@@ -1071,6 +1072,8 @@ public class JobsNOTests : IDisposable
 		p.Until(() => PlayerSession.Label(Buff + "/Label_Buff") == "LV.0" && PlayerSession.Label(Buff + "/Label_Gem") == "10");
 		p.Run("click " + GodsPanel + "/Button_Up");
 		p.Until(() => p.Show(Tip).Contains("Not enough gems"));
+		Assert.Equal("Recharge", PlayerSession.Label(Tip + "/btn_OK/Label"));
+		Assert.Equal("Close", PlayerSession.Label(Tip + "/btn_Cancel/Label"));
 		p.Run("click " + Tip + "/btn_Cancel");
 		p.Gm("addgem 10", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
 		p.Run("click " + GodsPanel + "/Button_Up");
