@@ -631,7 +631,7 @@ public class JobsNOTests : IDisposable
 			p.Run("click " + Express + "/AddNum");
 			p.Until(() => p.Show(Tip).Contains("Buy 1 more escorts for " + prices[i]));
 			p.Run("click " + Tip + "/btn_OK");
-			p.Until(() => me.GetIntData("ExpressBuyCount_Day") == i + 1);
+			p.Until(() => me.GetIntData("ExpressBuyCount_Day") == i + 1 && PlayerSession.Label(Express + "/LNum") == (3 + i).ToString());	//escorts left
 		}
 		Assert.Equal(0, me.pGem);
 		p.Run("click " + Express + "/AddNum");

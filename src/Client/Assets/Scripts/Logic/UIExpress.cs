@@ -449,10 +449,11 @@ public class UIExpress : UIWindow
         }
         this.Init();
         int useCount = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetIntData("ExpressUseCount_Day");
+        int buyCount = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetIntData("ExpressBuyCount_Day");
         int robCount = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetIntData("ExpressRobberyCount_Day");
-        this.uiNum.text = (this.dayNum + UnitySingleton<DataManager>.Instance.GetMyVipExpressNum() - useCount).ToString();
+        this.uiNum.text = (this.dayNum + UnitySingleton<DataManager>.Instance.GetMyVipExpressNum() + buyCount - useCount).ToString();
         this.uiRobNum.text = (this.dayRobNum - robCount).ToString();
-        this.uiChoose.SetNum(this.dayNum + UnitySingleton<DataManager>.Instance.GetMyVipExpressNum() - useCount);
+        this.uiChoose.SetNum(this.dayNum + UnitySingleton<DataManager>.Instance.GetMyVipExpressNum() + buyCount - useCount);
     }
 
     public override void OnMessageBox(int index, EBtnType btnType)
