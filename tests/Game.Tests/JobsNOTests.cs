@@ -83,11 +83,12 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O1: the dungeon list shows the dungeons of the table with the chosen one's cost and entries; entering,
-	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left)
+	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left);
+	// at level 20 虎牢关 is entered, cleared and left as well
 	[Fact]
 	public void O1_DungeonListAndSoloEntry()
 	{
-		p.EnterWorld();
+		p.EnterWithSword();
 		OpenDungeons();
 		Assert.Equal("黄巾营寨", PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel"));
 		Assert.Equal("虎牢关", PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem001/nameLabel"));
@@ -101,9 +102,18 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001);
 		LeaveDungeon();
+		p.Gm("addexp 40000", () => PlayerSession.LastChatLine().Contains("level 20"));
 		OpenDungeons();
 		p.Until(() => PlayerSession.Label(Room + "/RoomInfo/Numlabel") == "90/60");
 		Assert.Equal("[1eff00]1/3[-]", PlayerSession.Label(Room + "/RoomInfo/EnterNumLable"));
+		p.Run("click " + Room + "/RoomPanel/Grid/RoomItem001");
+		p.Run("click " + Room + "/RoomInfo/Btn_EnterRoom");
+		p.Until(() => p.Show(Tip).Contains("Enter 虎牢关 for 12 stamina?"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1002 && GameHost.Find("DynamicObject/M_1002001") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIDuplicateResult(Clone)/Label_CanSelect") == "1", 90);
+		LeaveDungeon();
 	}
 
 	// O1: a dungeon above the player's level is refused with a tip and the list closes
@@ -581,7 +591,8 @@ public class JobsNOTests : IDisposable
 		});
 		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
 		p.Until(() => PlayerSession.Label(Choose + "/LName") == "[ff8000]Envoy: [-]将军" && me.pGem == 70);
-		Assert.Equal("(VIP0: 0 free)", PlayerSession.Label(Choose + "/F5/label"));
+		Assert.Equal("VIP0: 0 free", PlayerSession.Label(Choose + "/F5/label"));
+		Assert.Equal("3(VIP0: 0 free)", PlayerSession.Label(Choose + "/LNum"));
 		p.Run("click " + Choose + "/Call");
 		p.Until(() => p.Show(Tip).Contains("Call 丞相 directly for 50 gems?"));
 		p.Run("click " + Tip + "/btn_OK");
@@ -629,7 +640,7 @@ public class JobsNOTests : IDisposable
 			p.Run("click " + Express + "/AddNum");
 			p.Until(() => p.Show(Tip).Contains("Buy 1 more escorts for " + prices[i]));
 			p.Run("click " + Tip + "/btn_OK");
-			p.Until(() => me.GetIntData("ExpressBuyCount_Day") == i + 1);
+			p.Until(() => me.GetIntData("ExpressBuyCount_Day") == i + 1 && PlayerSession.Label(Express + "/LNum") == (3 + i).ToString());	//escorts left
 		}
 		Assert.Equal(0, me.pGem);
 		p.Run("click " + Express + "/AddNum");
@@ -1030,13 +1041,14 @@ public class JobsNOTests : IDisposable
 
 	// O9: in the gods cemetery a floor is passed by felling a monster: its reward pops up, and taking it gives
 	// the floor's EXP, training and goods and leads to the next floor, where the monster stands again; the last
-	// floor passed ends the run, whose reward, as the end window shows it, is paid when taken
+	// floor passed ends the run, whose reward, as the end window shows it with the day's time in the cemetery, is paid when taken
 	[Fact]
 	public void O9_GodsCemeteryFloorsToTheEnd()
 	{
 		const string End = Ui + "/Anchor(Center)/UIGodsEnd";
 		p.EnterWithSword();
 		StartGodsRun();
+		GameServerFixture.Command("clock 600");	//ten minutes in the cemetery
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		int training = me.LifeExp;
 		FellGodsBandit(GodsReward + "/LabelFunction/LabelExp");
@@ -1050,6 +1062,7 @@ public class JobsNOTests : IDisposable
 			ClearGodsFloor(floor);
 		FellGodsBandit(End + "/LabelFunction/LabelTip");
 		Assert.Equal("150", PlayerSession.Label(End + "/LabelFunction/LabelExp"));	//the last floor's
+		Assert.Matches("^1[0-9] min$", PlayerSession.Label(End + "/LabelFunction/LabelTime"));
 		int life = int.Parse(PlayerSession.Label(End + "/LabelFunction/LabelLife"));
 		int potions = me.GetSameGoodsNum("mp_potion_small");
 		training = me.LifeExp;
@@ -1069,6 +1082,8 @@ public class JobsNOTests : IDisposable
 		p.Until(() => PlayerSession.Label(Buff + "/Label_Buff") == "LV.0" && PlayerSession.Label(Buff + "/Label_Gem") == "10");
 		p.Run("click " + GodsPanel + "/Button_Up");
 		p.Until(() => p.Show(Tip).Contains("Not enough gems"));
+		Assert.Equal("Recharge", PlayerSession.Label(Tip + "/btn_OK/Label"));
+		Assert.Equal("Close", PlayerSession.Label(Tip + "/btn_Cancel/Label"));
 		p.Run("click " + Tip + "/btn_Cancel");
 		p.Gm("addgem 10", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 10);
 		p.Run("click " + GodsPanel + "/Button_Up");
