@@ -431,7 +431,7 @@ public partial class SrvGate
 	//0 可用, 1 重复, 2 含关键字/不合法
 	int CheckName(string name)
 	{
-		if (name.Length == 0 || Encoding.UTF8.GetByteCount(name) > 24)
+		if (name.Length == 0 || CONST.MyEncoding.GetByteCount(name) > 24)
 			return 2;
 		foreach (char ch in name)
 			if (char.IsWhiteSpace(ch) || char.IsControl(ch) || "<>'\"\\/%&".IndexOf(ch) >= 0)

@@ -283,7 +283,7 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I12_I13_WriteSendAndReadMail()
 	{
-		string me = "m" + Guid.NewGuid().ToString("N").Substring(0, 6);
+		string me = "m" + Guid.NewGuid().ToString("N").Substring(0, 5);
 		p.SignInAndEnterServer(p.Account);
 		p.CreateRole(me);
 		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == me);
@@ -417,12 +417,17 @@ public class JobsHITests : IDisposable
 		p.Run("click " + Social + "/CheckBox_Social/" + tab);
 	}
 
-	// I2: a private chat to a role named in the private-name field opens the private channel to that role
+	// I2: a private chat to a role named in the private-name field opens the private channel to that role; its name
+	// has six letters, the most a name holds (24 bytes of the client's UTF-32): one of seven is refused at creation
 	[Fact]
 	public void I2_PrivateChatToNamedPlayer()
 	{
 		string other = PlayerSession.OtherRole();
-		p.EnterWorld();
+		p.SignInAndEnterServer(p.Account);
+		p.CreateRole(other + "x");
+		p.Until(() => p.Show("UIRoot").Contains("The role name contains forbidden words"));
+		p.CreateRole(p.Account);
+		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Name") == p.Account);
 		ClickHud(Ui + "/Anchor(Bottom)/Chat/Btn_Chat");
 		p.Until(() => Active(Chat + "/Input"));
 		p.Run("click " + Chat + "/C_Private");

@@ -130,7 +130,7 @@ public class JobsJKTests : IDisposable
 
 		EngineHost.Reset();
 		//names travel back in 32-byte fields of the 4-byte encoding: 8 letters
-		string applicant = "b" + leader.Substring(1, 7);
+		string applicant = "b" + leader.Substring(1);
 		p.SignInAndEnterServer(leader + "b");
 		p.CreateRole(applicant);
 		p.Until(() => Label(Hud + "/Label_Name") == applicant);
@@ -211,7 +211,7 @@ public class JobsJKTests : IDisposable
 	// makes a role of a new account (no union) and goes back to the role of the first account; gives the new role's name
 	string OtherRole()
 	{
-		string leader = p.Account, other = "b" + leader.Substring(1, 7);
+		string leader = p.Account, other = "b" + leader.Substring(1);
 		EngineHost.Reset();
 		p.SignInAndEnterServer(leader + "b", null, server);
 		p.CreateRole(other);
@@ -470,8 +470,8 @@ public class JobsJKTests : IDisposable
 
 		EngineHost.Reset();
 		p.SignInAndEnterServer(king + "b", null, server);
-		p.CreateRole("b" + king.Substring(1, 7));
-		p.Until(() => Label(Hud + "/Label_Name") == "b" + king.Substring(1, 7));
+		p.CreateRole("b" + king.Substring(1));
+		p.Until(() => Label(Hud + "/Label_Name") == "b" + king.Substring(1));
 		OpenWar();
 		p.Until(() => Label(War + "/CityJobs/UISanto/Info/Lab_Name") == king && Label(War + "/CityJobs/UISanto/Info/Lab_Num") == "Worshipped: 0");
 		p.Run("click " + War + "/Btn/Btn_Worship");

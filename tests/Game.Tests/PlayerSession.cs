@@ -14,7 +14,7 @@ public class PlayerSession : IDisposable
 
 	public readonly StringWriter Output = new StringWriter();
 	public GameHost Host;
-	public readonly string Account = "a" + Guid.NewGuid().ToString("N").Substring(0, 8);
+	public readonly string Account = "a" + Path.GetRandomFileName().Substring(0, 5);
 
 	public PlayerSession()
 	{
@@ -165,13 +165,13 @@ public class PlayerSession : IDisposable
 		return row;
 	}
 
-	// a new role of another account (a session of its own, offline afterwards), with that much EXP; a short name,
-	// as the 32-byte name fields of the relation/mail/team messages hold 8 characters; accid, id: its account and role
+	// a new role of another account (a session of its own, offline afterwards), with that much EXP; a name of six
+	// letters, the most a name holds (24 bytes of the client's UTF-32, as the server counts it); accid, id: its account and role
 	public static string OtherRole(out uint accid, out uint id, int exp = 0)
 	{
 		using (PlayerSession q = new PlayerSession())
 		{
-			string name = "f" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			string name = "f" + Path.GetRandomFileName().Substring(0, 5);
 			q.SignInAndEnterServer(q.Account);
 			q.CreateRole(name);
 			q.Until(() => Label(Hud + "/Label_Name") == name);
