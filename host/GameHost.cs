@@ -73,12 +73,15 @@ public class GameHost
 	}
 
 	// the children a window's prefab holds that its code counts rather than finds: the express window's envoy slots;
+	// what it saved in them: the area map's picture panel clips the room that UIMap.InitComponent reads (its code's own 640 x 500);
 	// and the wiring it saved: a treasure card's position tween, stopped until the card plays it, calls the card's MoveEnd
 	static void FillPrefab(GameObject go, Type type)
 	{
 		if (type == typeof(UIExpress))
 			for (int i = 0; i < 10; i++)
 				go.transform.Find("Envoys/Envoy" + i).gameObject.AddComponent<UIEnvoy>();
+		if (type == typeof(UIMap))
+			go.transform.Find("CurMap/UIMAP").gameObject.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 640f, 500f);
 		if (type == typeof(BuriedItem))
 		{
 			TweenPosition move = go.AddComponent<TweenPosition>();

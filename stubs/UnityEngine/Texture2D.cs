@@ -5,6 +5,9 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { mWidth = width; mHeight = height; }
 
+		// a blank one (its art missing) has the size of Unity's own stand-in for an image it cannot read (WWW.texture's 8 x 8 question mark)
+		Texture2D() : this(8, 8) { }
+
 		// Places the textures side by side in one row; returns each one's rectangle in 0..1 atlas units.
 		public Rect[] PackTextures(Texture2D[] textures, int padding)
 		{

@@ -311,12 +311,23 @@ public class JobsDETests : IDisposable
 		p.Until(() => GameHost.Find(WorldMap) != null);
 	}
 
-	// D7: the world map shows a map's name and safety; a map above the role's level is refused with a tip; once
+	// D7: a tap on the area map's picture (the 8 x 8 scene drawn in its 500 x 500 room) walks the role to the world point
+	// under it; the world map shows a map's name and safety; a map above the role's level is refused with a tip; once
 	// the level is reached, its way there walks the role into it
 	[Fact]
 	public void D7_WorldMap()
 	{
 		OpenWorldMap();
+		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_CurMap");
+		Vector3 at = UnitySingleton<UIManager>.Instance.uiCamera.WorldToScreenPoint(GameHost.Find(Ui + "/Anchor(Center)/UIMap/CurMap/UIMAP/UIMAP").transform.position);
+		float unit = 500f / 8 * UnitySingleton<GameApp>.Instance.ScreenScale;	// the screen pixels of a world unit
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		foreach (Vector2 to in new[] { new Vector2(2f, 1f), new Vector2(7f, 6f) })
+		{
+			p.Run("tap " + (at.x + (to.x - 4f) * unit) + " " + (at.y + (to.y - 4f) * unit));
+			Wait("walked", () => Vector2.Distance(new Vector2(me.GetPosition().x, me.GetPosition().z), to) < 0.5f);
+		}
+		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_World");
 		p.Run("click " + WorldMap + "/mapPanel/map101");
 		Wait("map101", () => PlayerSession.Label(WorldMap + "/minmap/MapNameLabel") == "Peach Garden Village");
 		Assert.Equal("Area: Safe", PlayerSession.Label(WorldMap + "/minmap/DescLabel"));
