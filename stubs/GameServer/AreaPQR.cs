@@ -256,7 +256,10 @@ public partial class SrvGate
 					if (s.Daimons.Count >= s.Space || (m.gettype == 2 ? role.Gem : role.Money) < cost)
 						return true;
 					if (m.gettype == 2)
+					{
 						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost);
+						SetVar("GemAltarCount", Var("GemAltarCount") + 1);	//今日的元宝祭祀次数 (祭坛窗口按它算剩余)
+					}
 					else
 						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
 					int[] d = { s.NextDaimon++, 10000 + s.Altar, 1, 0, 0 };

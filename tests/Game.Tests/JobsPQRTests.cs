@@ -193,11 +193,14 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => GameHost.Find(Daimon + "/HaveUI") != null);
 	}
 
-	// Q3: a summon for gold at the altar pays the altar's price, brings a daimon of its tier and raises the altar
+	// Q3: a summon for gold at the altar pays the altar's price, brings a daimon of its tier and raises the altar;
+	// the day's 15 gem prayers (asked once, the box ticked) count down on their button to the window's refusal
 	[Fact]
 	public void Q3_SummonDaimonAtTheAltar()
 	{
-		OpenDaimons();
+		p.EnterWorld();
+		p.Gm("addgem 450", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 450);
+		OpenDaimonWindow();
 		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
 		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGold/Label") == "100");
 		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGold");
@@ -205,6 +208,17 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => (PlayerSession.Label(Daimon + "/GetMagicUI/AltarDaimonInfo") ?? "").Contains("Fire Imp"));
 		Assert.Contains("LV.1 HP +10", PlayerSession.Label(Daimon + "/GetMagicUI/AltarDaimonInfo"));
 		Assert.Equal("900", PlayerSession.Label(Daimon + "/GetMagicUI/LableIntro/GoldLabel_"));
+		p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGem");
+		p.Until(() => p.Show("UIRoot/Camera/CheckTips(Clone)").Contains("Pray for 20 gems? (VIP0: 15 gem prayers left today; VIP0 adds 0 a day)"));
+		p.Run("check UIRoot/Camera/CheckTips(Clone)/Checkbox");
+		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
+		for (int left = 14; left >= 0; left--)
+		{
+			p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGem/Label1") == "(" + left + "/15)");
+			p.Run("click " + Daimon + "/GetMagicUI/Btn_NeedGem");
+		}
+		p.Until(() => p.Show("UIRoot").Contains("No gem prayers left today"));
+		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
 	}
 
 	// Q6: the runes a summon brings (kept for the role: the player signs in again) buy a daimon of the rune shop,
