@@ -66,18 +66,21 @@ public partial class SrvGate
 		return b.ToArray();
 	}
 
+	static string daimonLevelTable;	//xml_other_daimonLevel: 每次升级、装备都查, 读一次
+
 	// Q2: 角色等级开放的魔灵格数与下一格的等级 (xml_other_daimonLevel; 全开为 0)
 	static int DaimonSlots(int level, out int next)
 	{
 		int n = 0;
 		next = 0;
 		string file = SrvMaps.DataFile("xml_other_daimonLevel");
-		if (File.Exists(file))
-			foreach (Match m in Regex.Matches(File.ReadAllText(file), "<Level pos=\"\\d+\" level=\"(\\d+)\""))
-				if (int.Parse(m.Groups[1].Value) <= level)
-					n++;
-				else if (next == 0)
-					next = int.Parse(m.Groups[1].Value);
+		if (daimonLevelTable == null)
+			daimonLevelTable = File.Exists(file) ? File.ReadAllText(file) : "";
+		foreach (Match m in Regex.Matches(daimonLevelTable, "<Level pos=\"\\d+\" level=\"(\\d+)\""))
+			if (int.Parse(m.Groups[1].Value) <= level)
+				n++;
+			else if (next == 0)
+				next = int.Parse(m.Groups[1].Value);
 		return n;
 	}
 

@@ -455,7 +455,7 @@ public class JobsNOTests : IDisposable
 	public void N4_ArenaLadder()
 	{
 		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal", Result = Ui + "/Anchor(Center)/SkyFloorResult";
-		PlayerSession q = new PlayerSession();
+		using PlayerSession q = new PlayerSession();
 		q.EnterWithSword();
 		q.Gm("addexp 40000", () => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
 		q.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
