@@ -868,7 +868,7 @@ public partial class SrvGate
 	const int MAP_LEVEL_TOO_LOW = 100208;	//语言表: 等级不足 (客户端世界地图的传送用的同一提示, UIMap.ShowTransmit)
 
 	/// <summary>D7: 从 (fromX, fromZ) 走进本图的传送点 (xml_other_maptransmitinfo, camp 0 或本阵营) 就进下一张图, 站在其通回本图的
-	/// 传送点上, 进图消息同传送; 进入等级不够则提示等级不足</summary>
+	/// 传送点往图中心一步 (出了它的范围, 回去的路马上能走), 进图消息同传送; 进入等级不够则提示等级不足</summary>
 	void Transmit(float fromX, float fromZ)
 	{
 		string table = transmitTable ?? (transmitTable = File.ReadAllText(DataFile("xml_other_maptransmitinfo")));
@@ -893,6 +893,8 @@ public partial class SrvGate
 				{
 					role.X = GoodsAttr(back.Value, "posx");
 					role.Z = GoodsAttr(back.Value, "posz");
+					role.X += Math.Sign(SrvMaps.Size(next) / 2 - role.X) * 2 * TRANSMIT_REACH;
+					role.Z += Math.Sign(SrvMaps.Size(next) / 2 - role.Z) * 2 * TRANSMIT_REACH;
 				}
 			SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
 			Program.Log("gate", role.Name + " walks from map " + from + " into map " + next);

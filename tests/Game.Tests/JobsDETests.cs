@@ -311,20 +311,20 @@ public class JobsDETests : IDisposable
 		p.Until(() => GameHost.Find(WorldMap) != null);
 	}
 
-	// D7: a tap on the area map's picture (the 8 x 8 scene drawn in its 500 x 500 room) walks the role to the world point
+	// D7: a tap on the area map's picture (the 32 x 32 scene drawn in its 500 x 500 room) walks the role to the world point
 	// under it; the world map shows a map's name and safety; a map above the role's level is refused with a tip; once
-	// the level is reached, its way there walks the role into it
+	// the level is reached, its way there walks the role into it, and the way back at once out again
 	[Fact]
 	public void D7_WorldMap()
 	{
 		OpenWorldMap();
 		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_CurMap");
 		Vector3 at = UnitySingleton<UIManager>.Instance.uiCamera.WorldToScreenPoint(GameHost.Find(Ui + "/Anchor(Center)/UIMap/CurMap/UIMAP/UIMAP").transform.position);
-		float unit = 500f / 8 * UnitySingleton<GameApp>.Instance.ScreenScale;	// the screen pixels of a world unit
+		float unit = 500f / 32 * UnitySingleton<GameApp>.Instance.ScreenScale;	// the screen pixels of a world unit
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
-		foreach (Vector2 to in new[] { new Vector2(2f, 1f), new Vector2(7f, 6f) })
+		foreach (Vector2 to in new[] { new Vector2(2f, 1f), new Vector2(26f, 21f) })
 		{
-			p.Run("tap " + (at.x + (to.x - 4f) * unit) + " " + (at.y + (to.y - 4f) * unit));
+			p.Run("tap " + (at.x + (to.x - 16f) * unit) + " " + (at.y + (to.y - 16f) * unit));
 			Wait("walked", () => Vector2.Distance(new Vector2(me.GetPosition().x, me.GetPosition().z), to) < 0.5f);
 		}
 		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_World");
@@ -341,6 +341,13 @@ public class JobsDETests : IDisposable
 		Wait("map102", () => PlayerSession.Label(WorldMap + "/minmap/MapNameLabel") == "Yellow Turban Plains");
 		p.Run("click " + WorldMap + "/minmap/Btn_FindWay");
 		p.Until(() => MapId == 102 && PlayerSession.Label(Ui + "/Anchor(TopRight)/MapUI/MapName/Label_MapName") == "Yellow Turban Plains", 60);
+		// arrived a step off the exit back, whose way walks there and out
+		p.Run("click " + Ui + "/Anchor(TopRight)/MapUI");
+		p.Run("click " + Ui + "/Anchor(Center)/UIMap/Btn_World");
+		p.Run("click " + WorldMap + "/mapPanel/map101");
+		Wait("map101", () => PlayerSession.Label(WorldMap + "/minmap/MapNameLabel") == "Peach Garden Village");
+		p.Run("click " + WorldMap + "/minmap/Btn_FindWay");
+		p.Until(() => MapId == 101, 60);
 	}
 
 	// D8: teleporting from the world map: the free VIP teleport offers VIP to a role without it, and the

@@ -231,6 +231,9 @@ public class JobsFGTests : IDisposable
 		Assert.Equal(700, Me.pMoney);
 		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "");
 		p.Until(() => PlayerSession.Label(Power) == "126");	// the HUD's total follows the make
+		// the forge's list of the worn gear holds the made sword in its place, and its tooltip
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Base_Label") == "[1eff00]Iron Sword[-]");
 		// a Novice Sword of the bag is worn, then made (the Iron Sword worn before goes to the bag); equipping that one swaps them back
 		p.Gm("give sword_novice 1", () => Me.GetSameGoodsNum("sword_novice") == 1);
 		uint first = Me.GetEquipment(10).ID;
