@@ -812,19 +812,16 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " breaks down " + g.Def.Name);
 	}
 
-	static readonly Dictionary<uint, int> titles = new Dictionary<uint, int>();	//角色 -> 称号 (0 无)
-
 	/// <summary>称号升一级: 下一称号所需声望与累计功勋 (客户端的 xml_other_titlelist) 角色都够才升 (功勋本服无处可得, 为 0)</summary>
 	void DeTitleUp(ref bool handled)
 	{
 		handled = true;
 		string file = DataFile("xml_other_titlelist");
 		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
-		int cur;
-		titles.TryGetValue(role.Id, out cur);
+		int cur = role.Title;
 		if (cur >= list.Count || GoodsAttr(list[cur].Groups[1].Value, "Prestige") > role.Prestige || GoodsAttr(list[cur].Groups[1].Value, "totalExploit") > 0)
 			return;
-		titles[role.Id] = cur + 1;
+		role.Title = cur + 1;
 		MSGS2C_TITLE_UPGRADE r = new MSGS2C_TITLE_UPGRADE();
 		r.msgtype = (byte)EMTITLE.EMTITLE_TITLEUPGRADE;	//客户端 OnTitle 按 EMTITLE 分
 		r.nPlayerID = (int)role.Id;

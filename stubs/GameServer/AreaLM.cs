@@ -217,12 +217,10 @@ public partial class SrvGate
 		string data = Environment.GetEnvironmentVariable("GAME_DATA");
 		string file = Path.Combine(string.IsNullOrEmpty(data) ? Path.Combine(Program.SourceDir(), "..", "..", "data") : data, "Android", "xml_other_titlelist.unity3d");
 		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
-		int title;
-		titles.TryGetValue(role.Id, out title);
 		if (LM.TitlePaid || list.Count == 0)
 			return;
 		LM.TitlePaid = true;
-		role.Money += GoodsAttr(list[Math.Max(title, 1) - 1].Groups[1].Value, "RewardGold");
+		role.Money += GoodsAttr(list[Math.Max(role.Title, 1) - 1].Groups[1].Value, "RewardGold");
 		SendGold();
 		SendVar("title_reward_count_day", 1);
 	}

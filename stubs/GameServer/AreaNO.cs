@@ -732,6 +732,8 @@ public partial class SrvGate
 {
 	const int EXPRESS_TIME = 600;	//与 xml_other_express 的 totalNeedTime 一致
 	static readonly List<ExpressInfo> s_expresses = new List<ExpressInfo>();
+	static readonly List<ExpressInfo> s_expressDue = new List<ExpressInfo>();	//到时而主人不在线的使者
+	static System.Threading.Timer s_expressClock;
 	static readonly Dictionary<uint, uint[]> s_envoyChoice = new Dictionary<uint, uint[]>();	//角色 -> 选中的使者, 战力乘积 (出发后重来)
 
 	bool Express(byte[] body)
@@ -744,7 +746,7 @@ public partial class SrvGate
 		if (!s_envoyChoice.TryGetValue(role.Id, out choice))
 			s_envoyChoice[role.Id] = choice = new uint[] { 1, 100 };
 		uint envoy = choice[0], top = (uint)new List<XElement>(table.Element("Envoys").Elements("Envoy")).Count;
-		s_expresses.RemoveAll(e => e.nEndTime <= NowSec());
+		ExpressDue();
 		ExpressInfo mine = s_expresses.Find(e => e.nPlayerID == role.Id);
 		switch (body[14])
 		{
@@ -827,18 +829,41 @@ public partial class SrvGate
 						return true;
 					}
 					s_expresses.Remove(mine);
-					MSGS2C_EXPRESS_END end = new MSGS2C_EXPRESS_END();
-					end.nEnvoy = mine.nEnvoy;
-					end.nRewardGold = ExpressGold(mine.nEnvoy);
-					end.nRewardWeiwang = 10 * mine.nEnvoy;
-					role.Money += (int)end.nRewardGold;
-					conn.Send(end);
-					SendGold();
-					AddPrestige((int)end.nRewardWeiwang);
+					ExpressEnd(mine);
 					return true;
 				}
 		}
 		return false;
+	}
+
+	// 护送结束 (立即完成或到时): 主人得使者的奖励, 减去每次被劫走的 (nRobberyGetGold 与 nRobberyGetWeiwang)
+	void ExpressEnd(ExpressInfo mine)
+	{
+		MSGS2C_EXPRESS_END end = new MSGS2C_EXPRESS_END();
+		end.nEnvoy = mine.nEnvoy;
+		end.nRewardGold = ExpressGold(mine.nEnvoy) - mine.nBeRobberyCount * mine.nRobberyGetGold;
+		end.nRewardWeiwang = 10 * mine.nEnvoy - mine.nBeRobberyCount * mine.nRobberyGetWeiwang;
+		role.Money += (int)end.nRewardGold;
+		conn.Send(end);
+		SendGold();
+		AddPrestige((int)end.nRewardWeiwang);
+		Program.Log("gate", role.Name + "'s escort ends: " + end.nRewardGold + " gold, " + end.nRewardWeiwang + " prestige");
+	}
+
+	// 到时的使者 (每秒查一次, 也在每条护送消息前): 移出列表, 主人在线即结束护送, 不在线则等他下次进图
+	static void ExpressDue()
+	{
+		s_expressDue.AddRange(s_expresses.FindAll(e => e.nEndTime <= NowSec()));
+		s_expresses.RemoveAll(e => e.nEndTime <= NowSec());
+		foreach (ExpressInfo e in s_expressDue.ToArray())
+		{
+			SrvGate g;
+			if (online.TryGetValue(e.nPlayerID, out g) && !g.conn.Closed && g.role.Id == e.nPlayerID)
+			{
+				s_expressDue.Remove(e);
+				g.ExpressEnd(e);
+			}
+		}
 	}
 
 	// 角色出发护送这一等的使者: 记入本区的使者列表
@@ -853,6 +878,8 @@ public partial class SrvGate
 		e.nMaxRobberyCount = (uint)SrvRoom.Int(SrvRoom.Table("xml_other_express").Element("Count"), "maxBeRobberyCount");
 		e.nEndTime = NowSec() + EXPRESS_TIME;
 		s_expresses.Add(e);
+		if (s_expressClock == null)
+			s_expressClock = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) ExpressDue(); }, null, 1000, 1000);
 	}
 
 	void SendExpressSelf(ExpressInfo mine, uint[] choice)

@@ -373,7 +373,7 @@ public partial class SrvGate
 	/// <summary>另一个角色 (不在线, 由服务器代为操作) 出发护送第一等的使者</summary>
 	public static string ExpressFor(SrvRole r)
 	{
-		s_expresses.RemoveAll(e => e.nEndTime <= NowSec());
+		ExpressDue();
 		if (s_expresses.Exists(e => e.nPlayerID == r.Id))
 			return null;
 		StartExpress(r, 1);

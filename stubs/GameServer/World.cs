@@ -22,6 +22,7 @@ public class SrvRole
 	public int Money = 1000, Gem = 0, LifeExp = 0, Strength = 100;
 	public int Vip;	//VIP 经验: 充值买到的宝石
 	public int Prestige;	//威望: 竞技场、劫镖、护送所得
+	public int Title;	//称号: xml_other_titlelist 的第几级 (0 无)
 	public bool NeedRename;
 }
 
@@ -232,6 +233,7 @@ public class SrvBlob
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_QUEST, SrvGate.QuestData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PKDATA, SrvGate.PkData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_SCRIPTDATA, SrvGate.ScriptData(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_TITLE, new SrvBlob().UInt((uint)r.Title).ToArray());
 		//龙纹: 升级中的 id, 等级, 时间, 个数, 然后 9 × (id, 等级), 如 DragonState.SetData 所读
 		{ SrvBlob d = new SrvBlob().Int(0).Int(0).UInt(0).Int(9); for (int i = 1; i <= 9; i++) d.Int(i).Int(0); Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_BASE, d.ToArray()); }
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_DAIMON, SrvGate.DaimonData(r));

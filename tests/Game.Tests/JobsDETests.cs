@@ -415,7 +415,7 @@ public class JobsDETests : IDisposable
 
 	// D4: the sheet's title tab lists the titles; a new role rises to the first, which asks for no prestige; with the
 	// 100 prestige of two escorts of the best envoy (called and finished at once for gems), kept after signing in
-	// again, it rises to the second
+	// again, it rises to the second; signed in again, it holds the second (the third out of reach), whose salary it is paid
 	[Fact]
 	public void D4_RiseToFirstTitle()
 	{
@@ -440,10 +440,14 @@ public class JobsDETests : IDisposable
 			Wait("done", () => p.Show(Tip).Contains("Escort done: 5000 gold, 50 prestige"));
 			p.Run("click " + Tip + "/btn_Close");
 		}
-		p.EnterAgain();
-		p.Run("click " + Hud);
-		Wait("menu", () => Sprite(Slot(2) + "/Icon") == "item_mp_1");
-		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_Designation");
+		Action titles = () =>	//signed in again, the sheet's title tab
+		{
+			p.EnterAgain();
+			p.Run("click " + Hud);
+			Wait("menu", () => Sprite(Slot(2) + "/Icon") == "item_mp_1");
+			p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_Designation");
+		};
+		titles();
 		Wait("titles", () => PlayerSession.Label(Title + "/TitleList/TitlePanel/Grid/TitleItem01/Label") == "[ffffff]Sergeant[-]");
 		Assert.Equal("100", PlayerSession.Label(Title + "/PresLabel"));
 		p.Run("click " + Title + "/UpBtn");
@@ -452,6 +456,17 @@ public class JobsDETests : IDisposable
 		Assert.Equal("Sergeant", PlayerSession.Label(Title + "/CheckTitle/titlelabel"));
 		p.Run("click " + Title + "/UpBtn");
 		Wait("second", () => PlayerSession.Label(Title + "/CurTitle/titlelabel") == "Sergeant");
+		titles();
+		Wait("kept", () => PlayerSession.Label(Title + "/CurTitle/titlelabel") == "Sergeant");
+		Assert.Equal("[6F6F6F]Sergeant[-]", PlayerSession.Label(Title + "/TitleList/TitlePanel/Grid/TitleItem01/Label"));
+		Assert.Equal("Btn_02_1_gray", Sprite(Title + "/UpBtn/bg"));
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		int money = me.pMoney;
+		string salary = Ui + "/Anchor(Center)/UIExercise/Reward/Task/Grid/0Item_Task12";
+		p.Run("click " + Title + "/GetBtn");
+		Wait("salary", () => PlayerSession.Label(salary + "/GoodsNumLabel") == "200");
+		p.Run("click " + salary + "/btn_Get");
+		Wait("paid", () => me.pMoney == money + 200);
 	}
 
 	// D3: a second role finds the first in the fight-power ranking and inspects it: the window shows its name and class

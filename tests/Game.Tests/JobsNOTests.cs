@@ -608,7 +608,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O15: finishing an escort at once asks for its gem price; confirmed without the gems it is refused
-	// and the escort goes on; with gems the robbery cooldown is cleared and the day's extra escorts are bought
+	// and the escort goes on; with gems the robbery cooldown is cleared and the day's extra escorts are bought;
+	// its time up (the server's clock), the escort ends as a finished one, its gold and prestige paid
 	[Fact]
 	public void O15_FinishEscortWithoutGemsIsRefused()
 	{
@@ -645,6 +646,11 @@ public class JobsNOTests : IDisposable
 		Assert.Equal(0, me.pGem);
 		p.Run("click " + Express + "/AddNum");
 		p.Until(() => p.Show("UIRoot").Contains("No more escorts to buy today"));
+		int money = me.pMoney;
+		GameServerFixture.Command("clock 601");
+		p.Until(() => p.Show(Tip).Contains("Escort done: 1000 gold, 10 prestige"));
+		GameServerFixture.Command("clock reset");	//the tests after it run on the real time
+		p.Until(() => me.pMoney == money + 1000 && me.Prestige == 10 && GameHost.Find(Express + "/Choose") != null);
 	}
 
 	// O6: the nightmare tab lists the nightmare dungeons; entering one above the player's power is refused
