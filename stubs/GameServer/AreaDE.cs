@@ -582,9 +582,17 @@ public partial class SrvGate
 			SrvRole other = RoleById((uint)MySerializer.Deserialize<MSGC2S_PLAYER_INFO>(body).playerid);
 			if (other == null)
 				return;
+			//他身上的装备: 件数, 再每件的装备位与物品 (Player.DeserializeEquipment 所读); 进图的主角数据里仍是空的 (自己的另行下发)
+			SrvBlob worn = new SrvBlob();
+			SrvBag b;
+			bags.TryGetValue(other.Id, out b);
+			worn.Int(b == null ? 0 : b.Equip.Count);
+			if (b != null)
+				foreach (KeyValuePair<int, SrvGoods> e in b.Equip)
+					worn.Int(e.Key).Bytes(GoodsBlob(e.Value));
 			MSGS2C_PLAYER_INFO info = new MSGS2C_PLAYER_INFO();
 			info.playerid = other.Id;
-			info.data = SrvBlob.PlayerData(other);
+			info.data = SrvBlob.PlayerData(other, worn.ToArray());
 			info.num = info.data.Length;
 			conn.Send(info);
 			return;
@@ -599,16 +607,32 @@ public partial class SrvGate
 		conn.Send(r);
 	}
 
-	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上装备的附加属性值; 进图、竞技场同用</summary>
+	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 所算); 进图、竞技场同用</summary>
 	public static int TotalPower(SrvRole r)
 	{
 		int power = r.Level * 100;
 		SrvBag b;
 		if (bags.TryGetValue(r.Id, out b))
 			foreach (SrvGoods g in b.Equip.Values)
+			{
+				float atk = 0f;
 				foreach (int[] a in g.Def.Addons)
-					power += a[1];
+					atk += AddonPower(a[0], a[1], r.Occupation);
+				power += (int)atk;
+			}
 		return power;
+	}
+
+	//GoodsManager.GetAddonAtckValue 的权重 (类型 20-55; 物理的几项只算战士、猎手 (职业 1, 2), 法术的几项只算法师)
+	static readonly float[] AddonWeight = { 0.2f, 0.02f, 2, 0, 2, 0, 2, 2, 4, 4, 3, 3, 2, 2, 0.2f, 0.02f, 2, 2, 0, 0, 2, 2, 2, 2, 4, 4, 3, 3, 100, 40, 50, 100, 40, 50, 0.2f, 0.02f };
+	static readonly int[] PhyAddons = { 22, 32, 40, 48 }, EleAddons = { 24, 33, 41, 51 };
+
+	static float AddonPower(int type, int value, int occupation)
+	{
+		bool phy = occupation == 1 || occupation == 2;
+		if (type < 20 || type > 55 || Array.IndexOf(phy ? EleAddons : PhyAddons, type) >= 0)
+			return 0f;
+		return value * AddonWeight[type - 20];
 	}
 
 	/// <summary>总战力变了 (升级、穿脱装备): MSGS2C_TOTALFIGHTPOWER, 客户端 OnUpTotalPower 更新顶部战力</summary>

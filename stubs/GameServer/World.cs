@@ -220,14 +220,14 @@ public class SrvBlob
 	}
 
 	/// <summary>各段 (type, size, data) 依次排列, 外加 SerializeBinaryHeader(version, size, data) 与 LZW</summary>
-	public static byte[] PlayerData(SrvRole r)
+	public static byte[] PlayerData(SrvRole r, byte[] equipment = null)
 	{
 		SrvBlob all = new SrvBlob();
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_BATTLEPROPERTY, BattleProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_ARRAYPROPERT, ArrayProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PACKET, new SrvBlob().Int(48).Int(0).Int(0).ToArray());
-		Section(all, ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, new SrvBlob().Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, equipment ?? new SrvBlob().Int(0).ToArray());
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, SrvGate.SkillData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_QUEST, SrvGate.QuestData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PKDATA, SrvGate.PkData(r));

@@ -104,10 +104,12 @@ public class JobsDETests : IDisposable
 		Assert.Equal(potions, me.GetSameGoodsNum("hp_potion_small"));
 	}
 
-	// E4: the sword goes from the bag onto the weapon slot, and back
+	// E4: the sword goes from the bag onto the weapon slot, and back; a better sword given pops up with its attack
+	// (the Iron Sword's 20 against the Novice Sword's 10) and is worn from the pop-up, the HUD's total rising by as much
 	[Fact]
 	public void E4_EquipAndUnequip()
 	{
+		const string NewGoods = Ui + "/Anchor(Bottom)/UINewGoods", Power = Ui + "/Anchor(TopLeft)/Btn_PowerSplit/Lab_Power";
 		OpenMenu();
 		p.Run("click " + Slot(0));
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
@@ -117,6 +119,16 @@ public class JobsDETests : IDisposable
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
 		p.Until(() => Sprite(Slot(0) + "/Icon") == "equip_sword_1");
 		Assert.NotEqual("equip_sword_1", Sprite(Sheet + "/EquipBox_Group/Box_Equip_Weapon/Icon"));
+		p.Run("click " + Slot(0));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
+		Wait("hud", () => PlayerSession.Label(Power) == "110");
+		p.Gm("give sword_iron 1");
+		Wait("popup", () => PlayerSession.Label(NewGoods + "/ValueLabel") == "20");
+		Assert.Equal("equip_sword_2", Sprite(NewGoods + "/SprIcon"));
+		p.Run("click " + NewGoods + "/Btn_Equip");
+		Wait("better", () => PlayerSession.Label(Power) == "120");
+		Assert.Null(GameHost.Find(NewGoods));
+		Assert.Equal("sword_iron", UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetEquipment(10).OrgName);
 	}
 
 	// E10: the portable shop opens from the bag; buying a sword costs its price in gold and adds it to the bag
@@ -454,13 +466,13 @@ public class JobsDETests : IDisposable
 		Wait("second", () => PlayerSession.Label(Title + "/CurTitle/titlelabel") == "Sergeant");
 	}
 
-	// D3: a second role finds the first in the fight-power ranking and inspects it: the window shows its name and class
+	// D3: a second role finds the first in the fight-power ranking and inspects it: the window shows its name, class and the sword it wears
 	[Fact]
 	public void D3_InspectAnotherPlayerFromTheRanking()
 	{
 		const string Rank = Ui + "/Anchor(Center)/UIRank/RankNomal/RankList/Grid/rItem";
 		const string Role = Ui + "/Anchor(Center)/UICheckInfo/RolePanel";
-		p.EnterWorld();
+		p.EnterWithSword();
 		p.Gm("addexp 177000");	// the top level: ranked among the first, whatever roles the server holds
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().byLevel == 40);
 		EngineHost.Reset();
@@ -480,6 +492,7 @@ public class JobsDETests : IDisposable
 		p.Run("click " + row + "/BtnShow");
 		Wait("inspect", () => PlayerSession.Label(Role + "/NameLable") == p.Account);
 		Assert.Equal("Warrior", PlayerSession.Label(Role + "/Detail/Label_Profession"));
+		Assert.Equal("equip_sword_1", Sprite(Role + "/EquipBox_Group/Box_Equip_Weapon/Icon"));
 	}
 
 	// E15: the bottom bar's gift button shows the novice gift pack and the next one; opening it pays 200 gold,

@@ -230,7 +230,7 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10) != null && Me.GetEquipment(10).OrgName == "sword_iron");
 		Assert.Equal(700, Me.pMoney);
 		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "");
-		p.Until(() => PlayerSession.Label(Power) == "126");	// the HUD's total follows the make
+		p.Until(() => PlayerSession.Label(Power) == "120");	// the HUD's total follows the make (the Iron Sword's attack, 20)
 		// a Novice Sword of the bag is worn, then made (the Iron Sword worn before goes to the bag); equipping that one swaps them back
 		p.Gm("give sword_novice 1", () => Me.GetSameGoodsNum("sword_novice") == 1);
 		uint first = Me.GetEquipment(10).ID;
@@ -249,7 +249,7 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10).ID == first);
 		Assert.Equal("sword_iron", Me.GetEquipment(10).OrgName);
 		Assert.Equal(1, Me.GetSameGoodsNum("sword_iron"));
-		Assert.Equal("126", PlayerSession.Label(Power));
+		Assert.Equal("120", PlayerSession.Label(Power));
 	}
 
 	const string Cube = Menu + "/UIMagicCube";
