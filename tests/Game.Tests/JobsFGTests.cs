@@ -230,7 +230,7 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10) != null && Me.GetEquipment(10).OrgName == "sword_iron");
 		Assert.Equal(700, Me.pMoney);
 		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "");
-		p.Until(() => PlayerSession.Label(Power) == "126");	// the HUD's total follows the make
+		p.Until(() => PlayerSession.Label(Power) == "120");	// the HUD's total follows the make (the Iron Sword's attack, 20)
 		// the forge's list of the worn gear holds the made sword in its place, and its tooltip
 		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Base_Label") == "[1eff00]Iron Sword[-]");
@@ -252,7 +252,7 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10).ID == first);
 		Assert.Equal("sword_iron", Me.GetEquipment(10).OrgName);
 		Assert.Equal(1, Me.GetSameGoodsNum("sword_iron"));
-		Assert.Equal("126", PlayerSession.Label(Power));
+		Assert.Equal("120", PlayerSession.Label(Power));
 	}
 
 	const string Cube = Menu + "/UIMagicCube";
