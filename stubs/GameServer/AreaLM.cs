@@ -324,6 +324,7 @@ public partial class SrvGate
 		SendVar("OnlineRewardTime", OnlineElapsed);
 		MonthOffer();
 		ExpTip();
+		NewDay();
 		if (newDay)
 			SendSignInfo();
 	}
@@ -461,6 +462,7 @@ public partial class SrvGate
 			lmClock = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (conn.Closed) lmClock.Dispose(); else LMTick(); } }, null, LM_TICK_MS, LM_TICK_MS);
 			conn.Send(new MSGS2C_MISC((byte)STOC_MISC_SUBMSG.OPENALLFUNTIME));	//M9: 本服没有功能限制 (xml_other_functionuselimit 为空), 开启全部功能
 			MonthOffer();
+			NewDay();
 			if (Var("RechargeCount") > 0)
 			{
 				SetVar("RechargeCount", Var("RechargeCount"));

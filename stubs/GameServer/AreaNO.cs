@@ -128,6 +128,36 @@ public partial class SrvGate
 		conn.Send(m);
 	}
 
+	// 角色的每日次数所属之日 (服务器时钟的日子: 1970 年起的天数)
+	static readonly Dictionary<uint, long> s_varsDay = new Dictionary<uint, long>();
+	// 当日的次数: 名字以 _day 结尾、以 day_ 起头 (副本的进入次数) 的, 及客户端当作今日次数读的这几个
+	static readonly string[] DayVars = { "GemAltarCount", "GodsCemetery_Daily_Time", "Public_Arena_HonourNum", "yunbiaocishu" };
+
+	// 新的一天 (服务器时钟的日子不是角色次数之日): 当日的次数归零并告诉客户端, 占着天梯名次的角色以此名次领今日的竞技场俸禄;
+	// 进图后的第一条逻辑消息与在线时的定时推送 (AreaLM.cs) 时查看, 同签到的新的一天
+	void NewDay()
+	{
+		long today = SrvWorld.NowMs() / 86400000, day;
+		if (s_varsDay.TryGetValue(role.Id, out day) && day == today)
+			return;
+		s_varsDay[role.Id] = today;
+		foreach (KeyValuePair<string, int> v in new List<KeyValuePair<string, int>>(Mine(s_vars)))
+			if (v.Value != 0 && (v.Key.EndsWith("_day", StringComparison.OrdinalIgnoreCase) || v.Key.StartsWith("day_") || Array.IndexOf(DayVars, v.Key) >= 0))
+				SetVar(v.Key, 0);
+		int place = Ladder().FindIndex(e => e.Role == role) + 1;
+		if (place > 0)
+			SetVar("LevelArenaRewardRank", place);
+		SrvArenaState s = Arena();
+		s.Attacks = s.Bought = 0;
+		Sit().Seconds = 0;
+	}
+
+	// 服务器时钟的下一天之始 (秒)
+	static uint NextDaySec()
+	{
+		return (uint)((SrvWorld.NowMs() / 86400000 + 1) * 86400);
+	}
+
 	void SendPro(NotifyProChangeType type, int value)
 	{
 		MSGS2C_SCRIPT_CHANGE_PRO m = new MSGS2C_SCRIPT_CHANGE_PRO();
@@ -204,11 +234,35 @@ public partial class SrvGate
 				SendArenaInfo();
 				SendArenaOpponents();
 				return true;
+			case 5:	//MSGC2S_LARENA_GET_REWARD
+				ArenaSalary();
+				return true;
 			case 7:	//MSGC2S_LARENA_BUY_COUNT
 				ArenaBuy();
 				return true;
 		}
 		return false;
+	}
+
+	// M2 竞技场俸禄: 按今日之初的名次 (LevelArenaRewardRank) 发 xml_other_arenareward 该档的银两与威望, 每日一次
+	void ArenaSalary()
+	{
+		int place = Var("LevelArenaRewardRank");
+		if (place == 0 || Var("tianti_reward_count_day") != 0)
+			return;
+		foreach (XElement r in SrvRoom.Table("xml_other_arenareward").Descendants("DayReward"))
+			if (SrvRoom.Int(r, "minrank") <= place && place <= SrvRoom.Int(r, "maxrank"))
+			{
+				role.Money += SrvRoom.Int(r, "gold");
+				SendGold();
+				AddPrestige(SrvRoom.Int(r, "weiwang"));
+				SetVar("tianti_reward_count_day", 1);
+				MSGS2C_LEVELARENA_GET_REWARD m = new MSGS2C_LEVELARENA_GET_REWARD();
+				m.nGetGold = (uint)SrvRoom.Int(r, "gold");
+				m.nGetWeiwang = (uint)SrvRoom.Int(r, "weiwang");
+				m.nNextGetRewardTime = NextDaySec();
+				conn.Send(m);
+			}
 	}
 
 	// N3 买挑战次数: 今日的次数用完才能买, 每次花宝石多 5 次 (客户端按 LevelArenaBuyCount_Day x 5 算)
@@ -240,7 +294,7 @@ public partial class SrvGate
 		a.nPerDayMaxAttackCount = (byte)ARENA_DAY_ATTACKS;
 		a.nPerDayMaxBuyCount = (byte)ARENA_DAY_BUYS;
 		a.nNextCanAttackTime = s.NextAttack > NowSec() ? s.NextAttack : 0;
-		a.nNextGetRewardTime = (uint)(DateTimeOffset.UtcNow.Date.AddDays(1) - DateTimeOffset.UnixEpoch).TotalSeconds;
+		a.nNextGetRewardTime = NextDaySec();
 		a.data = s.History.ToArray();
 		a.nHistoryNum = (uint)a.data.Length;
 		conn.Send(a);

@@ -240,11 +240,16 @@ public class JobsLMTests : IDisposable
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Item_Gold/Label_Gold") == "2000");
 	}
 
-	// M2: the reward centre's daily salaries: the arena salary waits for an arena rank; the title salary is paid once a day
+	// M2: the reward centre's daily salaries: the arena salary waits for an arena rank; the title salary is paid once a day.
+	// A day after a fight in the arena (the server's clock), signed in again, the arena's attempts are whole again and the
+	// arena salary pays the gold and prestige of the place held, as the arena's rules window reads them
 	[Fact]
-	public void M2_DailyTitleSalary()
+	public void M2_DailySalaries()
 	{
-		OpenRewardCentre();
+		const string Arena = Center + "/UIArean", Main = Arena + "/MainUI/RightUI";
+		p.EnterWithSword();
+		p.Run("click " + BtnList + "/Btn_Reward");
+		p.Until(() => Active(Ex));
 		string tasks = Ex + "/Reward/Task/Grid/";
 		Tab("btn_Reward", tasks + "0Item_Task12");
 		Assert.Equal("Title salary", PlayerSession.Label(tasks + "0Item_Task12/NameLabel"));
@@ -254,6 +259,29 @@ public class JobsLMTests : IDisposable
 		p.Until(() => Active(tasks + "0Item_Task12/isGet"));
 		p.Run("click " + PlayerSession.Hud);
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Item_Gold/Label_Gold") == "1100");
+		p.Run("click " + Center + "/Btn_Arean");
+		p.Until(() => PlayerSession.Label(Main + "/Center/CheckBox5/NameLabel") != null);
+		p.Run("click " + Main + "/Center/CheckBox5/AtackIcon5");
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Bottom)/btnEndArea") != null);
+		p.Run("click " + Ui + "/Anchor(Bottom)/btnEndArea");
+		p.Until(() => GameHost.Find(Center + "/SkyFloorResult/Btn_CloseResult") != null);
+		p.Run("click " + Center + "/SkyFloorResult/Btn_CloseResult");
+		p.Until(() => PlayerSession.Label(Main + "/Below/NumLabel") == "4/5");
+		p.Run("click " + Arena + "/MainUI/Btn_Help");
+		p.Until(() => ("" + PlayerSession.Label(Main + "/Reward/Label_ReardName")).StartsWith("Daily reward for ranks"));
+		int gold = int.Parse(PlayerSession.Label(Main + "/Reward/Label_Gold")), prestige = int.Parse(PlayerSession.Label(Main + "/Reward/Label_Pristige"));
+		GameServerFixture.Command("clock 90000");
+		p.EnterAgain();
+		Player me = PlayerManager.Instance.GetMainPlayer();
+		int money = me.pMoney, had = me.Prestige;
+		p.Run("click " + Center + "/Btn_Arean");
+		p.Until(() => PlayerSession.Label(Main + "/Below/NumLabel") == "5/5");
+		p.Run("click " + BtnList + "/Btn_Reward");
+		Tab("btn_Reward", tasks + "0Item_Task10");
+		Assert.Equal(gold.ToString(), PlayerSession.Label(tasks + "0Item_Task10/GoodsNumLabel"));
+		p.Run("click " + tasks + "0Item_Task10/btn_Get");
+		p.Until(() => Active(tasks + "0Item_Task10/isGet") && me.pMoney == money + gold && me.Prestige == had + prestige);
 	}
 
 	// M3: signing in today completes the daily vitality task; claiming it adds 20 vitality, which opens the first stage chest

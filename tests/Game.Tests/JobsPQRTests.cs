@@ -194,7 +194,8 @@ public class JobsPQRTests : IDisposable
 	}
 
 	// Q3: a summon for gold at the altar pays the altar's price, brings a daimon of its tier and raises the altar;
-	// the day's 15 gem prayers (asked once, the box ticked) count down on their button to the window's refusal
+	// the day's 15 gem prayers (asked once, the box ticked) count down on their button to the window's refusal;
+	// a day later (the server's clock), signed in again, the day's 15 are there again
 	[Fact]
 	public void Q3_SummonDaimonAtTheAltar()
 	{
@@ -219,6 +220,12 @@ public class JobsPQRTests : IDisposable
 		}
 		p.Until(() => p.Show("UIRoot").Contains("No gem prayers left today"));
 		Assert.Equal(0, UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem);
+		GameServerFixture.Command("clock 90000");
+		p.EnterAgain();
+		OpenDaimonWindow();
+		p.Run("click " + Daimon + "/CheckBox_Type/Btn_Get");
+		p.Until(() => PlayerSession.Label(Daimon + "/GetMagicUI/Btn_NeedGem/Label1") == "(15/15)");
+		GameServerFixture.Command("clock reset");
 	}
 
 	// Q6: the runes a summon brings (kept for the role: the player signs in again) buy a daimon of the rune shop,
