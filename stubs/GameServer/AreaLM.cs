@@ -222,7 +222,7 @@ public partial class SrvGate
 		LM.TitlePaid = true;
 		role.Money += GoodsAttr(list[Math.Max(role.Title, 1) - 1].Groups[1].Value, "RewardGold");
 		SendGold();
-		SendVar("title_reward_count_day", 1);
+		SetVar("title_reward_count_day", 1);	//记在脚本变量里, 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
 	}
 
 	// M3 活跃度 (xml_other_achievement): 任务 1 = 今日签到, +20 活跃, 奖励 2 个小红药; 四个阶段宝箱
