@@ -22,7 +22,6 @@ public partial class SrvGate
 		public readonly Dictionary<int, int> Stages = new Dictionary<int, int>();	//活跃阶段宝箱: 0 可领, 1 已领
 		public int SignTotal;			//累计签到次数 (成就)
 		public int FirstSign = -1;		//成就 "第一次签到": -1 未达成, 0 可领, 1 已领
-		public bool TitlePaid;			//今日称号俸禄已领
 		public int PaidMonth = -1;		//最近一次充值的月份 (LMMonth)
 		public int OfferMonth = -1;		//每月首充优惠已确认的月份
 		public double ExpSince;			//计时经验: 本小时开始的时刻 (LMNow)
@@ -217,12 +216,11 @@ public partial class SrvGate
 		string data = Environment.GetEnvironmentVariable("GAME_DATA");
 		string file = Path.Combine(string.IsNullOrEmpty(data) ? Path.Combine(Program.SourceDir(), "..", "..", "data") : data, "Android", "xml_other_titlelist.unity3d");
 		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
-		if (LM.TitlePaid || list.Count == 0)
+		if (Var("title_reward_count_day") != 0 || list.Count == 0)
 			return;
-		LM.TitlePaid = true;
 		role.Money += GoodsAttr(list[Math.Max(role.Title, 1) - 1].Groups[1].Value, "RewardGold");
 		SendGold();
-		SetVar("title_reward_count_day", 1);	//记在脚本变量里, 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
+		SetVar("title_reward_count_day", 1);	//今日已领: 记在脚本变量里, 进图时随之下发, 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
 	}
 
 	// M3 活跃度 (xml_other_achievement): 任务 1 = 今日签到, +20 活跃, 奖励 2 个小红药; 四个阶段宝箱
@@ -388,7 +386,6 @@ public partial class SrvGate
 				s.Vitality = 0;
 				s.Tasks.Clear();
 				s.Stages.Clear();
-				s.TitlePaid = false;
 				Array.Clear(s.GiftCount, 0, s.GiftCount.Length);
 			}
 			return s;
@@ -469,8 +466,6 @@ public partial class SrvGate
 			}
 			SendSignInfo();
 			SendOnline();
-			if (LM.TitlePaid)
-				SendVar("title_reward_count_day", 1);
 		}
 		if (package == 77 && body.Length > 14 && (body[14] == 20 || body[14] == 26))	//MSGC2S_MISC_GETFIRSTRECHARGEREWARD, MSGC2S_MISC_TIPSUCCESS
 		{

@@ -907,8 +907,9 @@ public partial class SrvGate
 	// 到时的使者 (每秒查一次, 也在每条护送消息前): 移出列表, 主人在线即结束护送, 不在线则等他下次进图
 	static void ExpressDue()
 	{
-		s_expressDue.AddRange(s_expresses.FindAll(e => e.nEndTime <= NowSec()));
-		s_expresses.RemoveAll(e => e.nEndTime <= NowSec());
+		uint now = NowSec();
+		s_expressDue.AddRange(s_expresses.FindAll(e => e.nEndTime <= now));
+		s_expresses.RemoveAll(e => e.nEndTime <= now);
 		foreach (ExpressInfo e in s_expressDue.ToArray())
 		{
 			SrvGate g;
