@@ -213,8 +213,7 @@ public partial class SrvGate
 	// M2 称号俸禄 (MSGC2S_REWARDTITLE): 每日一次, 按当前称号 (无称号按第一级) 的 RewardGold 发银两 (xml_other_titlelist)
 	void TitleSalary()
 	{
-		string data = Environment.GetEnvironmentVariable("GAME_DATA");
-		string file = Path.Combine(string.IsNullOrEmpty(data) ? Path.Combine(Program.SourceDir(), "..", "..", "data") : data, "Android", "xml_other_titlelist.unity3d");
+		string file = DataFile("xml_other_titlelist");
 		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
 		if (Var("title_reward_count_day") != 0 || list.Count == 0)
 			return;
