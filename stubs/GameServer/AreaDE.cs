@@ -170,6 +170,15 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " opens " + (m.nType == 1 ? "the bag" : "the warehouse") + " to " + size + " slots for " + (m.nExpandType == 2 ? cost : 0) + " gems");
 	}
 
+	/// <summary>主角数据的背包段 (Player.DeserializePackeg): 格数, 计时开格的时刻 (秒, 不在计时为 0), 物品数 0 (物品进图后再发)</summary>
+	public static byte[] PacketData(SrvRole r)
+	{
+		SrvBag b;
+		if (!bags.TryGetValue(r.Id, out b))
+			b = new SrvBag();
+		return new SrvBlob().Int(b.Size).Int(b.UnlockPos == b.Size ? b.UnlockAt : 0).Int(0).ToArray();
+	}
+
 	static int GoodsAttr(string attrs, string name)
 	{
 		Match m = Regex.Match(attrs, "\\b" + name + "=\"(-?\\d+)\"");

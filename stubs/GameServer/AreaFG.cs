@@ -22,6 +22,7 @@ public class SrvRoleFG
 	public readonly Dictionary<uint, int> Suit = new Dictionary<uint, int>();	//物品 -> 套装 (熔炼所得)
 	public readonly Dictionary<int, int> Dragons = new Dictionary<int, int>();	//龙纹点 -> 等级
 	public int DragonUp;	//升级中的龙纹点
+	public uint DragonEnd;	//其升级结束的时刻 (秒)
 	public readonly Dictionary<uint, List<int[]>> Refined = new Dictionary<uint, List<int[]>>();	//物品 -> 洗练属性 (type, value)
 	public List<int[]> RefinePending;	//洗练预览, 待替换
 	public readonly Dictionary<uint, int> Stars = new Dictionary<uint, int>();	//物品 -> 升过的星级
@@ -485,6 +486,7 @@ public partial class SrvGate
 		a.nDragonID = id;
 		a.nCurLevel = lv;
 		a.nEndTime = (int)(SrvWorld.NowMs() / 1000) + secs;
+		FG.DragonEnd = (uint)a.nEndTime;
 		conn.Send(a);
 		int newLevel = fgRandom.Next(10000) < FgAttr(next, "baseratio") ? lv + 1 : lv;
 		Action end = () =>
@@ -502,6 +504,23 @@ public partial class SrvGate
 		else
 			FG.DragonTimer = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed) end(); } }, null, secs * 1000, System.Threading.Timeout.Infinite);
 		return true;
+	}
+
+	/// <summary>主角数据的龙纹段 (DragonState.SetData): 升级中的点, 其原等级, 结束时刻; 个数 9, 然后 9 × (点, 等级)</summary>
+	public static byte[] DragonData(SrvRole r)
+	{
+		SrvRoleFG s;
+		if (!fgState.TryGetValue(r.Id, out s))
+			s = new SrvRoleFG();
+		int lv;
+		s.Dragons.TryGetValue(s.DragonUp, out lv);
+		SrvBlob d = new SrvBlob().Int(s.DragonUp).Int(lv).UInt(s.DragonUp != 0 ? s.DragonEnd : 0).Int(9);
+		for (int i = 1; i <= 9; i++)
+		{
+			s.Dragons.TryGetValue(i, out lv);
+			d.Int(i).Int(lv);
+		}
+		return d.ToArray();
 	}
 
 	/// <summary>锻造 (opttype 0, MakeGoodsIndex) / 进阶 (1, MakeGoodsIndex2, 要强化 +1 与 1 星) 所得的物品; 费用为原物品的 UpLevelGold</summary>

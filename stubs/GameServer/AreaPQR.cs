@@ -167,7 +167,9 @@ public partial class SrvGate
 	public static byte[] RideData(SrvRole r)
 	{
 		PqrState s = PqrOf(r);
-		return new SrvBlob().UInt(s.WingLv).UInt(s.WingExp).Byte(0).Int((int)s.Illusion).ToArray();
+		byte state;
+		flying.TryGetValue(r.Id, out state);	//C14 Fly() 所记的展开/收起
+		return new SrvBlob().UInt(s.WingLv).UInt(s.WingExp).Byte(state).Int((int)s.Illusion).ToArray();
 	}
 
 	// 已拥有的神翼幻化, 如 Player.DeserializeRideIllusion 所读: 个数, (幻化, 续费项 -1 = 永久, 到期秒; 已到期为 0)

@@ -227,15 +227,14 @@ public class SrvBlob
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_BATTLEPROPERTY, BattleProperty(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_ARRAYPROPERT, ArrayProperty(r));
-		Section(all, ECBINARYDATAWITHCLIENT.ECB_PACKET, new SrvBlob().Int(48).Int(0).Int(0).ToArray());
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_PACKET, SrvGate.PacketData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_EQUIPMENT, equipment ?? new SrvBlob().Int(0).ToArray());
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_SKILL, SrvGate.SkillData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_QUEST, SrvGate.QuestData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PKDATA, SrvGate.PkData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_SCRIPTDATA, SrvGate.ScriptData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_TITLE, new SrvBlob().UInt((uint)r.Title).ToArray());
-		//龙纹: 升级中的 id, 等级, 时间, 个数, 然后 9 × (id, 等级), 如 DragonState.SetData 所读
-		{ SrvBlob d = new SrvBlob().Int(0).Int(0).UInt(0).Int(9); for (int i = 1; i <= 9; i++) d.Int(i).Int(0); Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_BASE, d.ToArray()); }
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_BASE, SrvGate.DragonData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_DAIMON, SrvGate.DaimonData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PET, SrvGate.PetData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PETSKILL, SrvGate.PetSkillData(r));

@@ -220,6 +220,13 @@ public class JobsCTests : IDisposable
 		p.Until(() => p.Show(fly).Contains("wing_open"));
 		p.Run("click " + fly);
 		p.Until(() => p.Show(fly).Contains("wing_close"));
+		// opened again, they are open at the next entry, and the first tap closes them
+		p.Run("click " + fly);
+		p.Until(() => p.Show(fly).Contains("wing_open"));
+		p.EnterAgain();
+		p.Until(() => p.Show(fly).Contains("wing_open"));
+		p.Run("click " + fly);
+		p.Until(() => p.Show(fly).Contains("wing_close"));
 	}
 
 	// C17: on the world boss's battlefield (joined from the activity calendar as O10 does), the leave button

@@ -283,11 +283,23 @@ public class JobsDETests : IDisposable
 			p.Run("click " + Bag + "/Btn_Page_Right");
 		p.Run("click " + Slot(0));
 		Wait("expand", () => PlayerSession.Label(Bag + "/Package_Content/Label_Capacity") == "4/49");
+		// the next one opens in time: the slot counts down
+		p.Run("click " + Slot(1));
+		Wait("timed", () => (PlayerSession.Label(Slot(1) + "/num") ?? "").Contains(":"));
 		p.Run("click " + Slot(2));
 		Wait("ask", () => p.Show("UIRoot").Contains("Open 2 more slots for 20 gems?"));
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
 		Wait("refused", () => p.Show("UIRoot").Contains("Not enough gems"));
 		Assert.Equal("4/49", PlayerSession.Label(Bag + "/Package_Content/Label_Capacity"));
+		// signed in again: the slot opened, the count down and the price from there are kept
+		p.EnterAgain();
+		p.Run("click " + Hud);
+		Wait("menu", () => Sprite(Slot(2) + "/Icon") == "item_mp_1");
+		for (int i = 0; i < 3; i++)
+			p.Run("click " + Bag + "/Btn_Page_Right");
+		Wait("kept", () => PlayerSession.Label(Bag + "/Package_Content/Label_Capacity") == "4/49" && (PlayerSession.Label(Slot(1) + "/num") ?? "").Contains(":"));
+		p.Run("click " + Slot(2));
+		Wait("ask again", () => p.Show("UIRoot").Contains("Open 2 more slots for 20 gems?"));
 	}
 
 	// E12: the mall lists the potions for gems; buying two asks 4 gems, which a new role lacks: the bag stays as it was

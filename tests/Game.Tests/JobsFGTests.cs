@@ -139,6 +139,12 @@ public class JobsFGTests : IDisposable
 		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "Vermilion Dragon Point LV.0");
 		Assert.Equal(1, UnitySingleton<DataManager>.Instance.dragonState.GetDragonInfo(1).DragonLv);
 		Assert.Equal("900", PlayerSession.Label(dragon + "/Label_Gold"));
+		// the level is kept: signed in again, the window is on the next point
+		p.EnterAgain();
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Skill");
+		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_DragonDesign");
+		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "Vermilion Dragon Point LV.0");
 	}
 
 	const string Bag = Menu + "/UI_Package";
