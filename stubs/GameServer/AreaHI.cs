@@ -35,6 +35,8 @@ public class SrvRoleHI
 	public readonly Dictionary<long, SrvQuestState> Quests = new Dictionary<long, SrvQuestState>();
 	public readonly HashSet<long> Done = new HashSet<long>();
 	public readonly byte[] Bounty = new byte[9];	//悬赏榜 9 格的状态: 0 可接, 1 进行中, 2 完成
+	public readonly byte[] BountyQuality = { 1, 2, 3, 4, 5, 1, 2, 3, 4 };	//各格的品质 (刷新时重掷可接的格)
+	public int BountyKills;		//进行中的悬赏已杀的山贼
 }
 
 public partial class SrvGate
@@ -390,6 +392,8 @@ public partial class SrvGate
 	// 打倒怪物: 以它为目标的进行中任务计数加一, 数够了可以交 (客户端 OnQuestComplete)
 	void QuestKill(string monster)
 	{
+		if (Array.IndexOf(HI.Bounty, (byte)1) >= 0 && string.Equals(monster, "bandit", StringComparison.OrdinalIgnoreCase) && HI.BountyKills < BountyNeed)
+			HI.BountyKills++;	//进行中的悬赏 (H7) 也算
 		foreach (SrvQuestState q in HI.Quests.Values)
 		{
 			if (q.State != EQuestState.QUEST_STATE_ACTIVE || !string.Equals(q.Def.Target, monster, StringComparison.OrdinalIgnoreCase))
@@ -1138,41 +1142,37 @@ public partial class SrvGate
 		return r.Name + " " + act;
 	}
 
-	// H7: 每日悬赏榜: 9 格, 每格一个杀 5 个山贼的悬赏 (任务组 900, 任务号 = 格号), 品质按格轮转; 同时只能进行一个
-	const int BountyGroup = 900, BountyNeed = 5;
+	// H7: 每日悬赏榜: 9 格, 每格一个杀山贼的悬赏 (任务组 900, 任务号 = 格号), 按格的品质给经验与金钱; 同时只能进行一个.
+	// 地图上的山贼一只 (倒下不再来), 副本里各一只: 一个悬赏杀一只
+	const int BountyGroup = 900, BountyNeed = 1, BountyRefreshGems = 20;
+	const float BountyExtraRate = 0.5f;	//额外奖励: 当日完成的悬赏之奖励的比例
 
 	bool BountyMsg(byte type, byte[] body)
 	{
 		byte[] board = HI.Bounty;
+		int doing = Array.IndexOf(board, (byte)1);	//进行中的格 (0 起)
 		switch (type)
 		{
 			case 1:	//MSGC2S_QUERYREWARDQUESTLIST
-				{
-					SrvBlob b = new SrvBlob();
-					for (int pos = 1; pos <= board.Length; pos++)
-						b.Int(pos).Byte((byte)((pos - 1) % 5 + 1)).UInt(BountyGroup).UInt((uint)pos).Byte(board[pos - 1]);
-					MSGS2C_QUERYREWARDQUESTLIST l = new MSGS2C_QUERYREWARDQUESTLIST();
-					l.data = b.ToArray();
-					l.num = l.data.Length;
-					conn.Send(l);
-					return true;
-				}
+				SendBountyList();
+				return true;
 			case 3:	//MSGC2S_QUERYREWARDQUESTDETAIL: Quest.DaySetData 的布局
 				{
 					int pos = MySerializer.Deserialize<MSGC2S_QUERYREWARDQUESTDETAIL>(body).nPosID;
 					if (pos < 1 || pos > board.Length)
 						return true;
-					int quality = (pos - 1) % 5 + 1;
+					int quality = HI.BountyQuality[pos - 1];
 					SrvBlob b = new SrvBlob();
 					b.Int(pos).Int(role.Level).Int(0).Int(0).Str("930101").Str("930101").Str("930102");
 					b.Int((int)EQuestType.QUESTTYPE_NEW_COMMON).Int(board[pos - 1]).Int(1).ULong(0).ULong(0).Byte(1).Byte(1).Int(0);
 					b.Byte(1).Int(0).Int(0).Int(2).Int(1).Int(100 * quality).Int(2).Int(200 * quality);	//奖励: 经验, 金钱
-					b.Int(1).Str("bandit").Str("930103").Int(board[pos - 1] == 2 ? BountyNeed : 0).Int(BountyNeed);
+					b.Int(1).Str("bandit").Str("930103").Int(board[pos - 1] == 2 ? BountyNeed : board[pos - 1] == 1 ? HI.BountyKills : 0).Int(BountyNeed);
 					MSGS2C_QUERYREWARDQUESTDETAIL d = new MSGS2C_QUERYREWARDQUESTDETAIL();
 					d.nPosID = pos;
 					d.nGroupID = BountyGroup;
 					d.nQuestID = (uint)pos;
 					d.nRate = 1f;
+					d.extrarate = BountyExtraRate;
 					d.nQfinshGems = 5 * quality;
 					d.data = b.ToArray();
 					d.num = d.data.Length;
@@ -1184,17 +1184,133 @@ public partial class SrvGate
 					int pos = MySerializer.Deserialize<MSGC2S_ACCEPTREWARDQUEST>(body).nPosID;
 					MSGS2C_ACCEPTREWARDQUEST a = new MSGS2C_ACCEPTREWARDQUEST();
 					a.nPosID = pos;
-					if (pos >= 1 && pos <= board.Length && board[pos - 1] == 0 && Array.IndexOf(board, (byte)1) < 0)
+					if (pos >= 1 && pos <= board.Length && board[pos - 1] == 0 && doing < 0)
 					{
 						board[pos - 1] = 1;
+						HI.BountyKills = 0;
 						SetVar("reward_quest_accept_day", Var("reward_quest_accept_day") + 1);
 						a.ret = 1;
 					}
 					conn.Send(a);
 					return true;
 				}
+			case 4:	//MSGC2S_SHELLOUTREWARDQUEST: 交进行中的悬赏, 杀够了才可交
+				if (doing >= 0 && HI.BountyKills >= BountyNeed)
+				{
+					MSGS2C_SHELLOUTREWARDQUEST o = new MSGS2C_SHELLOUTREWARDQUEST();
+					o.nPosID = doing + 1;
+					BountyDone(doing, o);
+				}
+				return true;
+			case 7:	//MSGC2S_QFINSHREWARDQUEST: 付详情的 nQfinshGems 元宝, 进行中的悬赏立即完成
+				if (doing >= 0)
+				{
+					if (role.Gem < 5 * HI.BountyQuality[doing])
+					{
+						Notify(160605);	//元宝不足
+						return true;
+					}
+					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= 5 * HI.BountyQuality[doing]);
+					MSGS2C_QFINSHREWARDQUEST q = new MSGS2C_QFINSHREWARDQUEST();
+					q.nPosID = doing + 1;
+					BountyDone(doing, q);
+				}
+				return true;
+			case 6:	//MSGC2S_REFRESHREWARDQUESTLIST: 重掷可接各格的品质; 每天免费 5 次 (VIP 加 gemOfferReward 次), 之后每次 20 元宝
+				{
+					int used = Var("refresh_reward_quest_list_day"), free = 5;
+					foreach (System.Text.RegularExpressions.Match m in VipRows())
+						if (GoodsAttr(m.Groups[1].Value, "viplevel") == VipLevel())
+							free += GoodsAttr(m.Groups[1].Value, "gemOfferReward");
+					if (used >= free && role.Gem < BountyRefreshGems)
+					{
+						Notify(160605);
+						return true;
+					}
+					if (used >= free)
+						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= BountyRefreshGems);
+					for (int i = 0; i < board.Length; i++)
+						if (board[i] == 0)
+							HI.BountyQuality[i] = (byte)SrvWorld.Rand.Next(1, 6);
+					SetVar("refresh_reward_quest_list_day", used + 1);
+					MSGS2C_REFRESHREWARDQUESTLIST r = new MSGS2C_REFRESHREWARDQUESTLIST();
+					r.ret = 1;
+					conn.Send(r);	//客户端随即等新的列表 (UpDateList)
+					SendBountyList();
+					return true;
+				}
+			case 5:	//MSGC2S_SHELLOUTREWARDQUESTEXTRA: 当日九个悬赏都完成了, 额外奖励领一次
+				if (Array.TrueForAll(board, x => x == 2) && Var("reward_quest_shellout_extra_day") == 0)
+				{
+					int[] extra = BountyExtra();
+					AddExp(extra[0]);
+					role.Money += extra[1];
+					SendMoneyHI();
+					SetVar("reward_quest_shellout_extra_day", 1);
+					conn.Send(new MSGS2C_QUERYREWARDQUESTEXTRA());	//客户端读类型 7 为已领 (收起按钮)
+					Program.Log("gate", role.Name + " claims the bounty extra " + extra[0] + " exp, " + extra[1] + " gold");
+				}
+				return true;
 		}
 		return false;
+	}
+
+	// 悬赏榜的列表, 及额外奖励之数
+	void SendBountyList()
+	{
+		SrvBlob b = new SrvBlob();
+		for (int pos = 1; pos <= HI.Bounty.Length; pos++)
+			b.Int(pos).Byte(HI.BountyQuality[pos - 1]).UInt(BountyGroup).UInt((uint)pos).Byte(HI.Bounty[pos - 1]);
+		MSGS2C_QUERYREWARDQUESTLIST l = new MSGS2C_QUERYREWARDQUESTLIST();
+		l.data = b.ToArray();
+		l.num = l.data.Length;
+		conn.Send(l);
+		SendBountyExtra();
+	}
+
+	// 额外奖励之数: 客户端读类型 5 为 MSGS2C_QUERYREWARDQUESTEXTRA 的布局 (InitOtherDesc)
+	void SendBountyExtra()
+	{
+		int[] extra = BountyExtra();
+		MSGS2C_QUERYREWARDQUESTEXTRA e = new MSGS2C_QUERYREWARDQUESTEXTRA();
+		e.msgtype = 5;
+		e.nExp = (uint)extra[0];
+		e.nGold = (uint)extra[1];
+		conn.Send(e);
+	}
+
+	// 额外奖励: 当日完成的悬赏之经验与金钱的 BountyExtraRate
+	int[] BountyExtra()
+	{
+		int q = 0;
+		for (int i = 0; i < HI.Bounty.Length; i++)
+			if (HI.Bounty[i] == 2)
+				q += HI.BountyQuality[i];
+		return new[] { (int)(100 * q * BountyExtraRate), (int)(200 * q * BountyExtraRate) };
+	}
+
+	// 悬赏完成 (交了或立即完成): 按品质给详情所示的经验与金钱, 回客户端
+	void BountyDone(int slot, MSGS2C_REWARDQUEST answer)
+	{
+		int quality = HI.BountyQuality[slot];
+		HI.Bounty[slot] = 2;
+		AddExp(100 * quality);
+		role.Money += 200 * quality;
+		SendMoneyHI();
+		conn.Send(answer);
+		Program.Log("gate", role.Name + " completes bounty " + (slot + 1) + " for " + 100 * quality + " exp, " + 200 * quality + " gold");
+		SendBountyExtra();
+	}
+
+	// 新的一天 (AreaNO NewDay): 悬赏榜换新, 告诉客户端
+	void BountyNewDay()
+	{
+		SrvRoleHI s = HI;
+		Array.Clear(s.Bounty, 0, s.Bounty.Length);
+		for (int i = 0; i < s.BountyQuality.Length; i++)
+			s.BountyQuality[i] = (byte)(i % 5 + 1);
+		s.BountyKills = 0;
+		SendBountyList();
 	}
 
 	// I4: 别人开的组队匹配 (按开者的角色 id), 聊天链接加入

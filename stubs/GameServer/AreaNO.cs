@@ -144,6 +144,7 @@ public partial class SrvGate
 		foreach (KeyValuePair<string, int> v in new List<KeyValuePair<string, int>>(Mine(s_vars)))
 			if (v.Value != 0 && (v.Key.EndsWith("_day", StringComparison.OrdinalIgnoreCase) || v.Key.StartsWith("day_") || Array.IndexOf(DayVars, v.Key) >= 0))
 				SetVar(v.Key, 0);
+		BountyNewDay();	//悬赏榜换新 (AreaHI)
 		int place = Ladder().FindIndex(e => e.Role == role) + 1;
 		if (place > 0)
 			SetVar("LevelArenaRewardRank", place);

@@ -22,6 +22,7 @@ public class JobsHITests : IDisposable
 	public void Dispose()
 	{
 		PublisherSdk.FacebookFriends = null;
+		GameServerFixture.Command("clock reset");	//H7 moves the server's clock to the next day
 		p.Dispose();
 	}
 
@@ -382,14 +383,18 @@ public class JobsHITests : IDisposable
 	}
 
 	// H7: the activity calendar's bounty tasks open the bounty board; the first bounty's detail shows its
-	// target and rewards; accepting it marks it in progress, counts one of the day's nine and offers to finish it now
+	// target and rewards; accepting it marks it in progress, counts one of the day's nine and offers to finish it now;
+	// the bandit felled counts and it is handed in for the gold its detail shows; the second is finished now for its
+	// gems (refused without them); a refresh takes one of the day's five free ones; the next day the board is fresh
 	[Fact]
 	public void H7_AcceptDailyBounty()
 	{
 		const string Board = Ui + "/Anchor(Center)/UIDailyTasks/QuestPanel";
-		p.EnterWorld();
+		const string Msg = "UIRoot/Camera/MessageTip(Clone)";
+		p.EnterWithSword();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.JoinActivity("Bounty tasks");
-		p.Until(() => PlayerSession.Label(Board + "/Desclabel") == "Bandits slain(0 / 5 )");
+		p.Until(() => PlayerSession.Label(Board + "/Desclabel") == "Bandits slain(0 / 1 )");
 		Assert.Equal("100", PlayerSession.Label(Board + "/Explabel"));
 		Assert.Equal("200", PlayerSession.Label(Board + "/Goldlabel"));
 		Assert.Equal("9", PlayerSession.Label(Board + "/Numlabel"));
@@ -397,6 +402,42 @@ public class JobsHITests : IDisposable
 		p.Until(() => PlayerSession.Label(Board + "/BtnItem0/Label") == "(In progress)");
 		Assert.Equal("8", PlayerSession.Label(Board + "/Numlabel"));
 		Assert.Equal("Finish now", PlayerSession.Label(Board + "/Btn_Quest/label"));
+
+		p.Run("click " + Ui + "/Anchor(Center)/UIDailyTasks/Btn_Close");
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") == null, 60);
+		p.JoinActivity("Bounty tasks");
+		p.Until(() => PlayerSession.Label(Board + "/Btn_Quest/label") == "Claim");
+		int money = me.pMoney;
+		p.Run("click " + Board + "/Btn_Quest");
+		p.Until(() => PlayerSession.Label(Board + "/BtnItem0/Label") == "(Complete)" && me.pMoney == money + 200);
+
+		p.Run("click " + Board + "/BtnItem1");
+		p.Until(() => PlayerSession.Label(Board + "/Goldlabel") == "400");
+		p.Run("click " + Board + "/Btn_Quest");
+		p.Until(() => PlayerSession.Label(Board + "/Btn_Quest/label") == "Finish now");
+		p.Run("click " + Board + "/Btn_Quest");
+		p.Until(() => PlayerSession.Label(Msg + "/SpritLabel") == "Not enough gems");
+		p.Run("click " + Msg + "/btn_Cancel");
+		p.Run("click " + Ui + "/Anchor(Center)/UIDailyTasks/Btn_Close");
+		p.Gm("addgem 15", () => me.pGem == 15);
+		p.JoinActivity("Bounty tasks");
+		p.Until(() => PlayerSession.Label(Board + "/Btn_Quest/label") == "Finish now" && PlayerSession.Label(Board + "/Goldlabel") == "400");
+		p.Run("click " + Board + "/Btn_Quest");
+		p.Until(() => PlayerSession.Label(Msg + "/SpritLabel") == "Finish it now for 10 gems?");
+		p.Run("click " + Msg + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Board + "/BtnItem1/Label") == "(Complete)" && me.pGem == 5 && me.pMoney == money + 600);
+
+		p.Run("click " + Board + "/Btn_UpData");
+		p.Until(() => PlayerSession.Label(Board + "/UpNumlabel") == "4(VIP0: +0)");
+		GameServerFixture.Command("clock 86400");
+		p.Until(() => PlayerSession.Label(Board + "/Numlabel") == "9" && PlayerSession.Label(Board + "/BtnItem1/Label") == "");
+		Assert.Equal("5(VIP0: +0)", PlayerSession.Label(Board + "/UpNumlabel"));
+		p.EnterAgain();
+		p.JoinActivity("Bounty tasks");
+		p.Until(() => PlayerSession.Label(Board + "/Desclabel") == "Bandits slain(0 / 1 )");
+		Assert.Equal("9", PlayerSession.Label(Board + "/Numlabel"));
+		Assert.Equal("", PlayerSession.Label(Board + "/BtnItem0/Label"));
 	}
 
 	void ClickOk(string button, string text)
