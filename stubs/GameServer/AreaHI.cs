@@ -26,6 +26,8 @@ public class SrvMail
 	public string From, Title, Text, Time;
 	public int State = 1;		//1 新, 2 已读
 	public long DelTime;
+	public SrvGoodsDef Goods;	//附件 (系统邮件), null 为无
+	public int Amount;
 }
 
 public class SrvRoleHI
@@ -101,6 +103,7 @@ public partial class SrvGate
 			hiListsSent = true;
 			for (int t = 1; t <= 3; t++)
 				SendRelationList(t);
+			SendRelationUpdate();
 			SendMailList();
 			SendEverQuests();
 		}
@@ -838,6 +841,30 @@ public partial class SrvGate
 		conn.Send(l);
 	}
 
+	/// <summary>上线/下线: 告诉名单里有本角色的每个在线角色 (在线, 地图, 等级)</summary>
+	void SendRelationUpdate()
+	{
+		FriendInfo f = Info(role, null);
+		MSGS2C_NRELATION_UPDATE u = new MSGS2C_NRELATION_UPDATE();
+		u.id = f.id;
+		u.level = f.level;
+		u.occupation = f.occupation;
+		u.camp = f.camp;
+		u.mapid = f.mapid;
+		u.bLine = f.bLine;
+		foreach (SrvGate g in online.Values)
+		{
+			SrvRoleHI o;
+			if (g != this && !g.conn.Closed && hiState.TryGetValue(g.role.Id, out o))
+				foreach (List<uint> l in o.Relations.Values)
+					if (l.Contains(role.Id))
+					{
+						g.conn.Send(u);
+						break;
+					}
+		}
+	}
+
 	void RemoveRelation(int type, uint id)
 	{
 		if (!Relation(type).Remove(id))
@@ -949,6 +976,7 @@ public partial class SrvGate
 	// ---------------- I: mail ----------------
 
 	static uint nextMail = 1;
+	const uint MAIL_SYSTEM = 100127;	//语言表: 系统 (系统邮件的发件人)
 
 	static Email ToEmail(SrvMail m)
 	{
@@ -957,11 +985,46 @@ public partial class SrvGate
 		e.delTime = (uint)m.DelTime;
 		e.nState = m.State;
 		e.nType = 0;
-		e.szfromName = m.From;
+		e.accessory = (ushort)(m.Goods == null ? 0 : 1);
+		e.szfromName = m.From ?? string.Empty;
 		e.szsendtime = m.Time;
 		e.sztitle = m.Title;
-		e.fromID = 0;
+		e.fromID = m.From == null ? MAIL_SYSTEM : 0;
 		return e;
+	}
+
+	/// <summary>系统邮件 (带附件): 存入角色的邮箱, 在线即到</summary>
+	void SendSystemMail(string title, string text, SrvGoodsDef goods, int amount)
+	{
+		SrvMail mail = new SrvMail();
+		mail.Id = nextMail++;
+		mail.Title = title;
+		mail.Text = text;
+		mail.Goods = goods;
+		mail.Amount = amount;
+		mail.Time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
+		mail.DelTime = SrvWorld.NowMs() / 1000 + 30 * 24 * 3600;
+		HI.Mails.Add(mail);
+		MSGS2C_MAILRECORD_ADD a = new MSGS2C_MAILRECORD_ADD();
+		a.data = ToEmail(mail);
+		conn.Send(a);
+	}
+
+	/// <summary>邮件内容; 附件按 UIEmail.SetEmailInfo 的布局: 个数, 每件 类型, 编号, Goods.SetBaseInfo</summary>
+	void SendMailContent(SrvMail mail)
+	{
+		MSGS2C_MAILRECORD_CONTENT c = new MSGS2C_MAILRECORD_CONTENT();
+		c.mailid = mail.Id;
+		c.sztext = mail.Text;
+		c.data = new byte[0];
+		if (mail.Goods != null)
+		{
+			SrvBlob b = new SrvBlob();
+			b.Int(1).Int(1).Int(mail.Goods.Index).Bytes(GoodsBlob(new SrvGoods { Id = mail.Id, Def = mail.Goods, Amount = mail.Amount }));
+			c.data = b.ToArray();
+		}
+		c.num = c.data.Length;
+		conn.Send(c);
 	}
 
 	void SendMailList()
@@ -1019,12 +1082,36 @@ public partial class SrvGate
 					if (mail == null)
 						return true;
 					mail.State = 2;
-					MSGS2C_MAILRECORD_CONTENT c = new MSGS2C_MAILRECORD_CONTENT();
-					c.mailid = mail.Id;
-					c.sztext = mail.Text;
-					c.data = new byte[0];
-					c.num = 0;
-					conn.Send(c);
+					SendMailContent(mail);
+					return true;
+				}
+			case 4:	//MSGC2S_MAILRECORD_GETITEM: 附件入包; 包满则拒绝, 放下一部分则余下留在邮件里
+				{
+					SrvMail mail = s.Mails.Find(x => x.Id == MySerializer.Deserialize<MSGC2S_MAILRECORD_GETITEM>(body).mailid);
+					if (mail == null || mail.Goods == null)
+						return true;
+					int left = BagGive(DeBag, mail.Goods, mail.Amount, true);
+					Program.Log("gate", role.Name + " takes " + (mail.Amount - left) + " " + mail.Goods.Name + " from mail " + mail.Id);
+					if (left > 0)
+					{
+						Notify(BAG_FULL);
+						if (left < mail.Amount)
+						{
+							mail.Amount = left;
+							SendMailContent(mail);
+						}
+						return true;
+					}
+					mail.Goods = null;
+					MSGS2C_MAILRECORD_REMOVE rm = new MSGS2C_MAILRECORD_REMOVE();
+					rm.mailid = mail.Id;
+					conn.Send(rm);
+					MSGS2C_MAILRECORD_UPDATE u = new MSGS2C_MAILRECORD_UPDATE();
+					u.mailid = mail.Id;
+					u.delTime = (uint)mail.DelTime;
+					u.accessory = 0;
+					u.readflag = (ushort)mail.State;
+					conn.Send(u);
 					return true;
 				}
 			case 3:	//MSGC2S_MAILRECORD_DELQUEST: 1 全部, 2 已读, 3 单封
@@ -1222,7 +1309,7 @@ public partial class SrvGate
 		return true;
 	}
 
-	/// <summary>GM 脚本: addmoney N, addgem N, addexp N, give 物品 N, as 角色 动作; 结果以系统频道消息回给 GM</summary>
+	/// <summary>GM 脚本: addmoney N, addgem N, addexp N, give 物品 N, mail 物品 N, as 角色 动作; 结果以系统频道消息回给 GM</summary>
 	bool RunScript(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -1257,6 +1344,11 @@ public partial class SrvGate
 			if (got > 0)
 				conn.Send(tip);
 			result = "given " + got + " " + def.Name;
+		}
+		else if (w.Length == 3 && w[0].Equals("mail", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[2], out n) && n > 0 && GoodsByName(w[1]) != null)
+		{
+			SendSystemMail("GM", "Goods attached: " + n + " " + w[1], GoodsByName(w[1]), n);	//系统邮件, 附件由收件人取 (I12)
+			result = "mailed " + n + " " + w[1];
 		}
 		else if (w.Length == 2 && w[0].Equals("addexp", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n) && n > 0)
 		{

@@ -269,7 +269,11 @@ public partial class SrvGate
 				Live.Remove(conn);
 			if (role != null)
 				lock (SrvWorld.Lock)
+				{
 					offlineAt[role.Id] = (uint)(SrvWorld.NowMs() / 1000);
+					if (hiListsSent)
+						SendRelationUpdate();	//名单里有本角色的在线角色: 已下线 (AreaHI)
+				}
 			Program.Log("gate", "client closed");
 		}
 	}

@@ -18,10 +18,13 @@ public class JobsHITests : IDisposable
 	const string Track = PlayerSession.Track;
 
 	readonly PlayerSession p = new PlayerSession();
+	System.Diagnostics.Process second;
 
 	public void Dispose()
 	{
 		PublisherSdk.FacebookFriends = null;
+		if (second != null && !second.HasExited)
+			second.Kill();
 		p.Dispose();
 	}
 
@@ -244,8 +247,11 @@ public class JobsHITests : IDisposable
 	[Fact]
 	public void I6_I9_AddFriendByNameThenBlacklist()
 	{
-		string other = PlayerSession.OtherRole();
+		string other;
+		using (PlayerSession q = new PlayerSession())
+			other = q.EnterWorld().Account;
 		p.EnterWorld();
+		Gm("addgem 10", "gems 10");
 		OpenMainMenu();
 		p.Until(() => Active(Menu));
 		p.Run("click " + Menu + "/CheckButtons/Check_Social");
@@ -259,6 +265,24 @@ public class JobsHITests : IDisposable
 		p.Until(() => PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/NameLbabel") == other);
 		Assert.Equal("LV.1", PlayerSession.Label(Friends + "/FrendPanel/Grid/Frend_Item00/LevelLbabel"));
 		Assert.Equal("1/50", PlayerSession.Label(Friends + "/NumLabel"));
+
+		// I6 and I7: the friend signing in on a player of his own shows online (his map), and Btn_Help takes the player to
+		// him; signed in again, the player sees him online, then offline when he quits
+		string state = Friends + "/FrendPanel/Grid/Frend_Item00/StateLbabel";
+		Assert.Equal("Offline", PlayerSession.Label(state));
+		SecondPlayer(other);
+		p.Until(() => PlayerSession.Label(state) == "Peach Garden Village");
+		p.Run("click " + Friends + "/FrendPanel/Grid/Frend_Item00");
+		p.Until(() => Active(Friends + "/BtnList"));
+		p.Run("click " + Friends + "/BtnList/Btn_Help");
+		p.Until(() => Active("UIRoot/Camera/CheckTips(Clone)/SpritLabel"));
+		p.Run("click UIRoot/Camera/CheckTips(Clone)/Btn_OK");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 0);
+		p.EnterAgain();
+		OpenSocial("Btn_Friend");
+		p.Until(() => PlayerSession.Label(state) == "Peach Garden Village");
+		second.StandardInput.WriteLine("quit");
+		p.Until(() => PlayerSession.Label(state) == "Offline");
 
 		// I6 and I9: the friend's menu moves them to the blacklist (after the confirm): gone from the friends, listed there
 		p.Run("click " + Friends + "/FrendPanel/Grid/Frend_Item00");
@@ -276,6 +300,45 @@ public class JobsHITests : IDisposable
 		p.Until(() => Active(Social));
 		p.Run("click " + Social + "/CheckBox_Social/Btn_BlackList");
 		p.Until(() => PlayerSession.Label(Social + "/UIBlack/BlackPanel/Grid/Frend_Item00/NameLbabel") == other);
+	}
+
+	// a second player at once: the host program in a process of its own (the README's start) with the same persistent
+	// folder, whose sign-in offers the server the role was made on; each button is clicked once its screen shows
+	void SecondPlayer(string account)
+	{
+		System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
+		psi.ArgumentList.Add(System.IO.Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+		psi.Environment["GAME_HOSTS"] = GameHost.CdnHost + "=127.0.0.1:" + GameServerFixture.CdnPort;
+		psi.Environment["GAME_SDK_ACCOUNT"] = account + "|secret1";
+		psi.Environment["GAME_PERSISTENT"] = EngineHost.PersistentDataPath;
+		psi.RedirectStandardInput = psi.RedirectStandardOutput = true;
+		second = System.Diagnostics.Process.Start(psi);
+		System.Text.StringBuilder seen = new System.Text.StringBuilder();
+		second.OutputDataReceived += (o, e) => { lock (seen) seen.Append('\n').Append(e.Data); };
+		second.BeginOutputReadLine();
+		const string L = PlayerSession.LoginPanel;
+		string[] steps = { L + "/Login/Center/btn_FacebookLogin", "", "click " + L + "/Login/Center/btn_FacebookLogin",
+			L + "/ServerUI/Panel_MinServer/Grid/server0/Label", " label=", "click " + L + "/ServerUI/Btn_EnterServer",
+			L + "/EnterGameUI/Bottom/RoleName/label_name", " label=\"" + account, "click " + L + "/Btn_EnterGame",
+			PlayerSession.Hud + "/Label_Name", " label=\"" + account, "" };
+		for (int i = 0; i < steps.Length; i += 3)
+		{
+			int from = seen.Length;
+			DateTime next = DateTime.Now;
+			string shown = "\n" + steps[i].Substring(steps[i].LastIndexOf('/') + 1) + steps[i + 1];
+			p.Until(() =>
+			{
+				if (DateTime.Now >= next)
+				{
+					next = DateTime.Now.AddSeconds(1);
+					second.StandardInput.WriteLine("wait 1");
+					second.StandardInput.WriteLine("show " + steps[i]);
+				}
+				lock (seen)
+					return seen.ToString(from, seen.Length - from).Contains(shown);
+			}, 90);
+			second.StandardInput.WriteLine(steps[i + 2]);
+		}
 	}
 
 	// I13 and I12: a mail written to a role (here the player's own) is sent; it arrives in the inbox, and
@@ -317,6 +380,24 @@ public class JobsHITests : IDisposable
 		p.Run("click " + Mail + "/Tips/Btn_OK");
 		p.Until(() => PlayerSession.Label(Mail + "/ReadEmailInfo/NumLabel") == "Mails: 0");
 		Assert.False(Active(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00"));
+
+		// I12: a system mail with goods (a GM line) shows them when read; Btn_Get puts them in the bag (the HUD's potions)
+		// and off the mail; with the bag full it is refused and the goods stay, also after signing in again
+		const string Goods = Mail + "/ReadEmailInfo/ReadInfo/Btn_Goods";
+		Gm("mail hp_potion_small 2", "mailed 2");
+		p.Run("click " + Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00");
+		p.Until(() => PlayerSession.Label(Goods + "/NumLable") == "2");
+		p.Run("click " + Mail + "/ReadEmailInfo/ReadInfo/Btn_Get");
+		p.Until(() => !Active(Goods) && PlayerSession.Label(Ui + "/Anchor(BottomRight)/Btn_Drug1/Lable_Num") == "7");
+		Gm("give sword_novice 50", "given 44");
+		Gm("mail gift_lv1 1", "mailed 1");
+		p.Run("click " + Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00");
+		p.Until(() => Active(Goods));
+		p.Run("click " + Mail + "/ReadEmailInfo/ReadInfo/Btn_Get");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Your bag is full");
+		p.EnterAgain(me);
+		p.Run("click " + Ui + "/Anchor(TopRight)/Btn_Email");
+		p.Until(() => Active(Goods) && Active(Mail + "/ReadEmailInfo/EmailPanel/Grid/EmailItem00/sp"));
 	}
 
 	// H3 and H6: the NPC quest list (asked on entering the map) fills the "can accept" tab of the quest log;
