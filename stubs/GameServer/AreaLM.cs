@@ -17,7 +17,6 @@ public partial class SrvGate
 		public int OnlineId;			//下一档在线奖励 (0..5, 5 = 全部领完)
 		public double OnlineSince;		//本档开始计时的时刻 (LMNow; 进图时按已在线的秒数往前推)
 		public int OnlineHeld, ExpHeld;	//本档在线奖励与本小时计时经验已在线的秒数 (下线后保留, 只计在线的时间)
-		public int Vitality;			//今日活跃度
 		public readonly Dictionary<int, int> Tasks = new Dictionary<int, int>();	//活跃任务: 0 达成可领, 1 已领
 		public readonly Dictionary<int, int> Stages = new Dictionary<int, int>();	//活跃阶段宝箱: 0 可领, 1 已领
 		public int SignTotal;			//累计签到次数 (成就)
@@ -238,6 +237,26 @@ public partial class SrvGate
 		conn.Send(m);
 	}
 
+	// 进图: ACHIEVEMENT 族的状态, 同领取时所发: 今日达成与已领的活跃任务、阶段宝箱, 达成与已领的成就
+	void SendAchievements()
+	{
+		LMState s = LM;
+		foreach (KeyValuePair<int, int> t in s.Tasks)
+			if (t.Value == 0)
+				conn.Send(new MSGS2C_VITALITY_REACH { nAchieveID = t.Key });
+			else
+				conn.Send(new MSGS2C_VITALITY_REWARD { nAchieveID = t.Key });
+		foreach (KeyValuePair<int, int> t in s.Stages)
+			if (t.Value == 0)
+				conn.Send(new MSGS2C_VITALITY_STAGE_REACH { nStageID = t.Key });
+			else
+				conn.Send(new MSGS2C_VITALITY_STAGE_REWARD { nStageID = t.Key });
+		if (s.FirstSign == 0)
+			conn.Send(new MSGS2C_ACHIEVEMENT_REACH { nScriptIdx = 1, nIdx = 1 });
+		else if (s.FirstSign == 1)
+			conn.Send(new MSGS2C_ACHIEVEMENT_REWARD { nScriptIdx = 1, nIdx = 1 });
+	}
+
 	// ACHIEVEMENT 族: 成就与活跃度的领取
 	void Achievement(byte[] body)
 	{
@@ -261,13 +280,12 @@ public partial class SrvGate
 				return;
 			s.Tasks[task] = 1;
 			BagGive(DeBag, GoodsByName("hp_potion_small"), 2, true);
-			s.Vitality += VIT_SIGN_VALUE;
-			SendVar("vitality_reward_count_day", s.Vitality);
+			SetVar("vitality_reward_count_day", Var("vitality_reward_count_day") + VIT_SIGN_VALUE);	//今日活跃度: 进图时随脚本变量下发, 新的一天归零 (AreaNO.cs NewDay)
 			MSGS2C_VITALITY_REWARD r = new MSGS2C_VITALITY_REWARD();
 			r.nAchieveID = task;
 			conn.Send(r);
 			for (int i = 0; i < VitStageGoal.Length; i++)
-				if (s.Vitality >= VitStageGoal[i] && !s.Stages.ContainsKey(i + 1))
+				if (Var("vitality_reward_count_day") >= VitStageGoal[i] && !s.Stages.ContainsKey(i + 1))
 				{
 					s.Stages[i + 1] = 0;
 					MSGS2C_VITALITY_STAGE_REACH m = new MSGS2C_VITALITY_STAGE_REACH();
@@ -382,9 +400,9 @@ public partial class SrvGate
 			{
 				s.SignDay = today;
 				s.SignedToday = false;
-				s.Vitality = 0;
 				s.Tasks.Clear();
 				s.Stages.Clear();
+				conn.Send(new MSGS2C_VITALITY_CLEAR());	//今日的活跃任务与阶段宝箱清零, 告诉客户端
 				Array.Clear(s.GiftCount, 0, s.GiftCount.Length);
 			}
 			return s;
@@ -465,6 +483,7 @@ public partial class SrvGate
 			}
 			SendSignInfo();
 			SendOnline();
+			SendAchievements();
 		}
 		if (package == 77 && body.Length > 14 && (body[14] == 20 || body[14] == 26))	//MSGC2S_MISC_GETFIRSTRECHARGEREWARD, MSGC2S_MISC_TIPSUCCESS
 		{

@@ -313,8 +313,24 @@ public class JobsLMTests : IDisposable
 		});
 		Assert.Equal("20/100", PlayerSession.Label(act + "/Title2/Liveness"));
 		Assert.False(Active(act + "/Title2/IsGet/IsGet1"));
+		// signed in again the same day: the day's vitality, the task claimed and the chest still to take
+		p.EnterAgain();
+		p.Run("click " + BtnList + "/Btn_Reward");
+		Tab("btn_Active", act + "/Title2/Effect/effect_Active_Tip_blue1");
+		Assert.Equal("20/100", PlayerSession.Label(act + "/Title2/Liveness"));
+		Assert.True(Active(row + "1Item_Active1001/isGet"));
 		p.Run("click " + act + "/Title2/reward1");
 		p.Until(() => Active(act + "/Title2/IsGet/IsGet1"));
+		// the server's next day while online: no vitality, the task to do and the chest closed again
+		GameServerFixture.Command("clock 86400");
+		p.Until(() =>
+		{
+			p.Run("click " + Ex + "/CheckBox/btn_Sign");
+			p.Run("click " + Ex + "/CheckBox/btn_Active");
+			return PlayerSession.Label(act + "/Title2/Liveness") == "0/100" && Active(row + "Item_Active1001");
+		});
+		Assert.Equal("Go", PlayerSession.Label(row + "Item_Active1001/btn_Get/Label"));
+		Assert.False(Active(act + "/Title2/IsGet/IsGet1"));
 	}
 
 	// M4: the first sign-in reaches the achievement "Sign in for the first time"; its reward is claimed once
@@ -339,6 +355,12 @@ public class JobsLMTests : IDisposable
 		p.Run("click " + tasks + "0Item_Task1/btn_Get");
 		p.Until(() => Active(tasks + "0Item_Task1/isGet"));
 		Assert.False(Active(tasks + "0Item_Task1/btn_Get"));
+		// signed in again, it reads claimed
+		p.EnterAgain();
+		p.Run("click " + BtnList + "/Btn_Reward");
+		Tab("btn_Reward", rw + "/Reward/Grid/Item_Reward2");
+		p.Until(() => { p.Run("click " + rw + "/Reward/Grid/Item_Reward2"); return Active(tasks + "Item_Task21/isGet"); });
+		Assert.Equal("Completed", PlayerSession.Label(tasks + "Item_Task21/CompletLabel"));
 	}
 
 	// M8: the coupon button of the top-right function list opens the publisher platform's coupon screen for the server

@@ -50,16 +50,20 @@ public class JobsPQRTests : IDisposable
 		Assert.False(Checked(Setting + "/HSC"));
 	}
 
-	// R2: "escape" is answered by the server with its cooldown; the save button then counts it down
+	// R2: "escape" moves the player back to the map's start point; the server answers with its cooldown, which the save button then counts down
 	[Fact]
 	public void R2_EscapeStartsItsCooldown()
 	{
 		LocalSetting.SysSetting.lastSettingTime = 0;
 		p.EnterWorld();
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Run("tap 100 0 1");
+		p.Until(() => me.GetPosition().x > 8f);
 		p.Run("click " + BtnSetting);
 		p.Until(() => GameHost.Find(Setting + "/BtnToSave/label") != null);
 		p.Run("click " + Setting + "/BtnToSave");
 		p.Until(() => LocalSetting.SysSetting.lastSettingTime > 0);
+		p.Until(() => me.GetPosition().x < 6f && me.GetPosition().z < 6f);	//back at the map's start point
 		p.Run("click " + Setting + "/BtnClose");
 		p.Run("click " + BtnSetting);
 		p.Until(() => PlayerSession.Label(Setting + "/BtnToSave/label") != null);
