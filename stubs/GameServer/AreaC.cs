@@ -544,19 +544,25 @@ public partial class SrvGate
 		if (m.nReturn != 1)
 		{
 			//复活在前: 客户端的 Player.UpdatePos 丢掉死人的强制移动
-			MSGS2C_FORCEMOVE f = new MSGS2C_FORCEMOVE();
-			f.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-			f.nTargetID = (int)role.Id;
-			f.fStartX = role.X;
-			f.fStartY = role.Z;
-			f.fDestX = role.X = new SrvRole().X;
-			f.fDestY = role.Z = new SrvRole().Z;
-			f.unTime = 1;	//1 毫秒: 当即放到出生点 (0 则客户端按 6 米/秒滑过去, 路上还在出招)
-			conn.Send(f);
-			SendAround();
+			MoveToStart();
 		}
 		Program.Log("gate", role.Name + " revives (" + m.nReturn + ")");
 		return true;
+	}
+
+	// 回到本图的出生点 (回城复活, R2 脱困)
+	void MoveToStart()
+	{
+		MSGS2C_FORCEMOVE f = new MSGS2C_FORCEMOVE();
+		f.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		f.nTargetID = (int)role.Id;
+		f.fStartX = role.X;
+		f.fStartY = role.Z;
+		f.fDestX = role.X = new SrvRole().X;
+		f.fDestY = role.Z = new SrvRole().Z;
+		f.unTime = 1;	//1 毫秒: 当即放到出生点 (0 则客户端按 6 米/秒滑过去, 路上还在出招)
+		conn.Send(f);
+		SendAround();
 	}
 
 	// C19: 杀怪得经验 (怪物表的 Exp); 经验表 (xml_other_playerexp) 里下一级的经验到了就升级

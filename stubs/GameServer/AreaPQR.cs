@@ -224,16 +224,7 @@ public partial class SrvGate
 		{
 			s.EscapeUntil = now + ESCAPE_CD;
 			Program.Log("gate", role.Name + " escapes; next escape in " + ESCAPE_CD + "s");
-			MSGS2C_FORCEMOVE f = new MSGS2C_FORCEMOVE();	//回到本图的出生点, 同回城复活 (AreaC.cs Revive)
-			f.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-			f.nTargetID = (int)role.Id;
-			f.fStartX = role.X;
-			f.fStartY = role.Z;
-			f.fDestX = role.X = new SrvRole().X;
-			f.fDestY = role.Z = new SrvRole().Z;
-			f.unTime = 1;
-			conn.Send(f);
-			SendAround();
+			MoveToStart();	//回到本图的出生点, 同回城复活 (AreaC.cs Revive)
 		}
 		MSGS2C_SYSSETTING_ESCAPE a = new MSGS2C_SYSSETTING_ESCAPE();
 		a.nLeftsysEscapeTime = s.EscapeUntil;
