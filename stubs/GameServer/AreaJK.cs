@@ -7,6 +7,7 @@ public class SrvFamilyMember
 	public uint RoleId;
 	public byte Job;	//0 成员, 1 副手, 2 会长 (FAMILYJOB)
 	public uint Contribute;
+	public uint Contributed;	//最近一次贡献的时刻 (秒)
 }
 
 public class SrvFamily
@@ -55,8 +56,6 @@ public partial class SrvGate
 	//邀请: 被邀请者 -> (军团, 邀请者); 不在线则在其下次进入时送达
 	static readonly Dictionary<uint, KeyValuePair<uint, uint>> familyInvites = new Dictionary<uint, KeyValuePair<uint, uint>>();
 	static uint nextFamily = 1;
-	//祈福: 角色 -> (日, 当日已祈福的类型)
-	static readonly Dictionary<uint, KeyValuePair<int, HashSet<byte>>> familyPrays = new Dictionary<uint, KeyValuePair<int, HashSet<byte>>>();
 	//军团领地: 在领地里的角色; 军团 -> (日, 当日已召唤的首领)
 	public const int FAMILY_REGION_MAP = 3001;
 	static readonly HashSet<uint> inFamilyRegion = new HashSet<uint>();
@@ -66,14 +65,6 @@ public partial class SrvGate
 	static T NewMsg<T>()
 	{
 		return (T)Activator.CreateInstance(typeof(T), true);
-	}
-
-	static MSGS2C_UPDATESCRIPTVAR FamilyVar(string name, bool set)
-	{
-		MSGS2C_UPDATESCRIPTVAR v = new MSGS2C_UPDATESCRIPTVAR();
-		v.szVarName = name;
-		v.szValue = set ? "1" : "0";
-		return v;
 	}
 
 	static SrvFamily FamilyOf(uint roleId)
@@ -241,7 +232,6 @@ public partial class SrvGate
 		m.RoleId = r.Id;
 		m.Job = JOB_MASS;
 		f.Members.Add(m);
-		AddLog(f, r.Name, 0);
 		Program.Log("gate", r.Name + " joins union '" + f.Name + "'");
 		foreach (SrvFamilyMember o in f.Members)
 		{
@@ -292,10 +282,6 @@ public partial class SrvGate
 			if (me.Job != JOB_MASS && f.Applicants.Count > 0)
 				conn.Send(ApplyList(f));
 		}
-		KeyValuePair<int, HashSet<byte>> done;
-		if (familyPrays.TryGetValue(role.Id, out done) && done.Key == (int)(SrvWorld.NowMs() / 86400000))
-			foreach (byte t in done.Value)
-				conn.Send(FamilyVar(prayVars[t - 1], true));
 	}
 
 	void SendInvite(uint familyId, uint inviterId)
@@ -412,6 +398,7 @@ public partial class SrvGate
 						return;
 					}
 					role.Money -= FAMILY_CREATE_GOLD;
+					SendGold();
 					SrvFamily nf = new SrvFamily();
 					nf.Id = nextFamily++;
 					nf.Zone = ticket.Zone.zoneid;
@@ -420,7 +407,6 @@ public partial class SrvGate
 					leader.RoleId = role.Id;
 					leader.Job = JOB_SHAIKH;
 					nf.Members.Add(leader);
-					AddLog(nf, role.Name, 0);
 					families.Add(nf);
 					foreach (SrvFamily f in families)
 						f.Applicants.Remove(role.Id);
@@ -552,12 +538,15 @@ public partial class SrvGate
 					MSGS2C_FAMILY_CONTRIBUTELOG l = new MSGS2C_FAMILY_CONTRIBUTELOG();
 					List<stFCLog> list = new List<stFCLog>();
 					stFCLog own = new stFCLog();
-					own.time = (uint)(SrvWorld.NowMs() / 1000);
+					own.time = me.Contributed;
 					own.szRoleName = role.Name;
 					own.credit = me.Contribute;
-					list.Add(own);
+					if (own.credit > 0)	//贡献过才有自己的一条
+						list.Add(own);
 					list.AddRange(mine.Log);
-					l.data = list.ToArray();
+					//客户端读的时间是距今的秒数 (Item_TradeLog.getTimes)
+					uint now = (uint)(SrvWorld.NowMs() / 1000);
+					l.data = list.ConvertAll(e => new stFCLog { time = now - e.time, szRoleName = e.szRoleName, credit = e.credit }).ToArray();
 					l.num = l.data.Length;
 					conn.Send(l);
 					break;
@@ -653,20 +642,18 @@ public partial class SrvGate
 			case 26:	//MSGC2S_FAMILY_PRAY: 每日每种一次, 得声望 (军团经验与个人贡献)
 				{
 					MSGC2S_FAMILY_PRAY m = MySerializer.Deserialize<MSGC2S_FAMILY_PRAY>(body);
-					int today = (int)(SrvWorld.NowMs() / 86400000);
-					KeyValuePair<int, HashSet<byte>> done;
-					if (!familyPrays.TryGetValue(role.Id, out done) || done.Key != today)
-						familyPrays[role.Id] = done = new KeyValuePair<int, HashSet<byte>>(today, new HashSet<byte>());
-					if (me == null || m.prayType < 1 || m.prayType > 3 || !done.Value.Add(m.prayType))
+					//当日已祈福的类型记在脚本变量里: 进图时随之下发, 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
+					if (me == null || m.prayType < 1 || m.prayType > 3 || Var(prayVars[m.prayType - 1]) != 0)
 						return;
 					uint prestige = (uint)(Math.Max(10, 100 + 15 * (role.Level - 21)) * (m.prayType == 1 ? 1 : m.prayType == 2 ? 5 : 10));
 					me.Contribute += prestige;
+					me.Contributed = (uint)(SrvWorld.NowMs() / 1000);
 					mine.Credit += prestige;
 					AddLog(mine, role.Name, prestige);
 					Program.Log("gate", role.Name + " prays (" + m.prayType + ") for union '" + mine.Name + "': +" + prestige);
 					foreach (SrvFamilyMember o in mine.Members)
 						SendTo(o.RoleId, FamilyInfo(mine, o.RoleId));
-					conn.Send(FamilyVar(prayVars[m.prayType - 1], true));
+					SetVar(prayVars[m.prayType - 1], 1);
 					break;
 				}
 			case 27:	//MSGC2S_FAMILY_ENTERRSELFEGION: 进入本军团的领地
@@ -708,13 +695,14 @@ public partial class SrvGate
 		{
 			if (type != 0 && t != type)
 				continue;
-			MSGS2C_UPDATESCRIPTVAR v = FamilyVar("ghbs" + t, done.Value.Contains(t));
+			//各人的脚本变量: 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
+			SrvGate g;
 			if (type == 0)
-				conn.Send(v);
+				SetVar("ghbs" + t, done.Value.Contains(t) ? 1 : 0);
 			else
 				foreach (SrvFamilyMember m in f.Members)
-					if (inFamilyRegion.Contains(m.RoleId))
-						SendTo(m.RoleId, v);
+					if (inFamilyRegion.Contains(m.RoleId) && online.TryGetValue(m.RoleId, out g) && !g.conn.Closed)
+						g.SetVar("ghbs" + t, 1);
 		}
 	}
 

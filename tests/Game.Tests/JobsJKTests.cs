@@ -75,8 +75,8 @@ public class JobsJKTests : IDisposable
 		return null;
 	}
 
-	// J2 and J4: a role without a union sees the union list, founds a union for its price, and then sees
-	// the union's overview with itself as the only member
+	// J2 and J4: a role without a union sees the union list, founds a union for its price (the HUD's gold
+	// goes down by it), and then sees the union's overview with itself as the only member
 	[Fact]
 	public void J2_J4_CreateUnionShowsItsOverview()
 	{
@@ -93,6 +93,7 @@ public class JobsJKTests : IDisposable
 		Assert.False(Active(List));
 		Assert.Equal("1", Label(Detail + "/Label_Lv"));
 		Assert.Equal("1 / 15", Label(Detail + "/Label_Nums"));
+		p.Until(() => Label(Hud + "/Label_gold") == (1000 - SrvGate.FAMILY_CREATE_GOLD).ToString());
 	}
 
 	// the first row of a grid whose label (under the row) reads the text
@@ -191,21 +192,34 @@ public class JobsJKTests : IDisposable
 		Assert.Equal(0u, UnitySingleton<DataManager>.Instance.MyTradeInfo.unFamilyID);
 	}
 
-	// J6: the union's log lists the leader's own record and the founding
+	// J6: the union's log holds the contributions (not the founding): after the free prayer the leader's own
+	// record and the prayer, each with the time since it (two hours later of the server's clock: "2 h ago")
 	[Fact]
 	public void J6_UnionLogListsTheFounding()
 	{
 		p.EnterWorld();
 		CreateUnion(UnionName());
-		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Log");
 		string grid = Manage + "/MemberLog/LogPanel/Grid";
-		p.Until(() => Active(Manage + "/MemberLog") && RowWith(grid, "Label_Name", p.Account) != null);
-		int rows = 0;
-		GameObject g = GameHost.Find(grid);
-		for (int i = 0; i < g.transform.childCount; i++)
-			if (g.transform.GetChild(i).gameObject.activeSelf)
-				rows++;
-		Assert.Equal(2, rows);
+		Func<string, int> rows = time =>	//the log asked again: its rows at that time
+		{
+			p.Run("click " + Manage + "/BtnCheck_/Checkbox_Member");
+			p.Run("click " + Manage + "/BtnCheck_/Checkbox_Log");
+			p.Until(() => RowWith(grid, "Label_Name", p.Account) != null);
+			int n = 0;
+			GameObject g = GameHost.Find(grid);
+			for (int i = 0; i < g.transform.childCount; i++)
+				if (g.transform.GetChild(i).gameObject.activeSelf && Label(grid + "/" + g.transform.GetChild(i).name + "/Label_Time").EndsWith(time))
+					n++;
+			return n;
+		};
+		OpenPray();
+		Pray("10 / 1000");
+		p.Run("click " + Manage + "/Btn_CloseActivityUI");
+		Assert.Equal(2, rows(""));
+		Assert.Equal(2, rows(" s ago"));
+		Assert.NotNull(RowWith(grid, "Label_SomeThing", "Donated 10 and got 10 credit"));
+		GameServerFixture.Command("clock 7200");
+		Assert.Equal(2, rows("2 h ago"));
 	}
 
 	// makes a role of a new account (no union) and goes back to the role of the first account; gives the new role's name
@@ -292,27 +306,49 @@ public class JobsJKTests : IDisposable
 		p.Until(() => !Active(bless));
 	}
 
-	// J12 and J13: the union's activities list the union region and the prayer; the leader opens the prayer and
-	// makes the day's free prayer: the union gains prestige and no free prayer is left; a second one is refused
-	[Fact]
-	public void J12_J13_UnionActivitiesAndPrayer()
+	const string PrayWin = Manage + "/UIPray";
+
+	// the union's activities list the union region and the prayer, whose window opens
+	void OpenPray()
 	{
-		p.EnterWorld();
-		CreateUnion(UnionName());
 		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Acive");
 		string grid = Manage + "/TradeActive/ActivePanel/Grid";
 		p.Until(() => RowWith(grid, "Label_ActivityName", "Pray to the union god") != null);
 		Assert.NotNull(RowWith(grid, "Label_ActivityName", "Union region"));
 		p.Run("click " + RowWith(grid, "Label_ActivityName", "Pray to the union god"));
-		string pray = Manage + "/UIPray";
-		p.Until(() => Active(pray) && Label(pray + "/Btn_Nomal/Label_NormalTip") == "1 free prayer today");
-		Assert.Equal("0 / 1000", Label(pray + "/Label_TradeExp"));
-		p.Run("click " + pray + "/Btn_Nomal");
-		p.Until(() => Label(pray + "/Btn_Nomal/Label_NormalTip") == "No prayers left today");
-		p.Until(() => Label(pray + "/Label_TradeExp") == "10 / 1000");
-		p.Run("click " + pray + "/Btn_Nomal");
+		p.Until(() => Active(PrayWin));
+	}
+
+	// the day's free prayer made in the prayer window: none is left, the union's prestige reads exp
+	void Pray(string exp)
+	{
+		p.Until(() => Label(PrayWin + "/Btn_Nomal/Label_NormalTip") == "1 free prayer today", 60);
+		p.Run("click " + PrayWin + "/Btn_Nomal");
+		p.Until(() => Label(PrayWin + "/Btn_Nomal/Label_NormalTip") == "No prayers left today" && Label(PrayWin + "/Label_TradeExp") == exp);
+	}
+
+	// J12 and J13: the union's activities list the union region and the prayer; the leader opens the prayer and
+	// makes the day's free prayer: the union gains prestige and no free prayer is left; a second one is refused.
+	// On the next day of the server's clock the free prayer is back while online; made, it stays made after signing in again
+	[Fact]
+	public void J12_J13_UnionActivitiesAndPrayer()
+	{
+		p.EnterWorld();
+		CreateUnion(UnionName());
+		OpenPray();
+		Assert.Equal("0 / 1000", Label(PrayWin + "/Label_TradeExp"));
+		Pray("10 / 1000");
+		p.Run("click " + PrayWin + "/Btn_Nomal");
 		p.Run("wait 1");
-		Assert.Equal("10 / 1000", Label(pray + "/Label_TradeExp"));
+		Assert.Equal("10 / 1000", Label(PrayWin + "/Label_TradeExp"));
+		GameServerFixture.Command("clock 86400");
+		Pray("20 / 1000");
+		ReEnter(p.Account, p.Account);
+		OpenTrade();
+		p.Until(() => Active(Manage));
+		OpenPray();
+		p.Until(() => Label(PrayWin + "/Label_TradeExp") == "20 / 1000");
+		Assert.Equal("No prayers left today", Label(PrayWin + "/Btn_Nomal/Label_NormalTip"));
 	}
 
 	// J12 and K5: the leader enters the union region from the union's activities after confirming; there the
