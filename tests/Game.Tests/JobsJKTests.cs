@@ -195,7 +195,7 @@ public class JobsJKTests : IDisposable
 	// J6: the union's log holds the contributions (not the founding): after the free prayer the leader's own
 	// record and the prayer, each with the time since it (two hours later of the server's clock: "2 h ago")
 	[Fact]
-	public void J6_UnionLogListsTheFounding()
+	public void J6_UnionLogListsTheContributions()
 	{
 		p.EnterWorld();
 		CreateUnion(UnionName());
