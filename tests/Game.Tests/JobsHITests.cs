@@ -485,6 +485,7 @@ public class JobsHITests : IDisposable
 		Assert.Equal("Finish now", PlayerSession.Label(Board + "/Btn_Quest/label"));
 
 		p.Run("click " + Ui + "/Anchor(Center)/UIDailyTasks/Btn_Close");
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);	// the bandit stands in the world
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => GameHost.Find("DynamicObject/M_101002") == null, 60);
 		p.JoinActivity("Bounty tasks");
