@@ -243,17 +243,24 @@ public partial class SrvGate
 		return amount;
 	}
 
-	/// <summary>Goods.SetBaseInfo 的布局</summary>
-	static byte[] GoodsBlob(SrvGoods g)
+	/// <summary>Goods.SetBaseInfo (与 Goods.GoodsUpdate) 的布局: 物品自身的附加属性 (GoodsAddons); s: 物主的 F/G 状态</summary>
+	static byte[] GoodsBlob(SrvGoods g, SrvRoleFG s)
 	{
 		SrvBlob b = new SrvBlob();
 		b.Int((int)BaseObject.OBJECT_TYPE.NTYPE_GOODS).UInt(g.Id).Int(0).Str(g.Def.Name);
 		b.Int(0).Int(0).Float(0f).Float(0f).Float(0f).Int(g.Pos).Float(0f).Short(0).Short(0);
 		b.UInt((uint)g.Def.Index).Int(g.Amount).ULong(g.Id);
-		b.Int(g.Def.Addons.Count);
-		foreach (int[] a in g.Def.Addons)
+		List<int[]> addons = GoodsAddons(g, s);
+		b.Int(addons.Count);
+		foreach (int[] a in addons)
 			b.Int(a[0]).Int(a[1]).Int(a[2]);
 		return b.ToArray();
+	}
+
+	/// <summary>本角色的一件物品</summary>
+	byte[] GoodsBlob(SrvGoods g)
+	{
+		return GoodsBlob(g, FgOf(role.Id));
 	}
 
 	void SendAddGoods(SrvGoods g)
@@ -589,7 +596,7 @@ public partial class SrvGate
 			worn.Int(b == null ? 0 : b.Equip.Count);
 			if (b != null)
 				foreach (KeyValuePair<int, SrvGoods> e in b.Equip)
-					worn.Int(e.Key).Bytes(GoodsBlob(e.Value));
+					worn.Int(e.Key).Bytes(GoodsBlob(e.Value, FgOf(other.Id)));
 			MSGS2C_PLAYER_INFO info = new MSGS2C_PLAYER_INFO();
 			info.playerid = other.Id;
 			info.data = SrvBlob.PlayerData(other, worn.ToArray());
@@ -607,7 +614,7 @@ public partial class SrvGate
 		conn.Send(r);
 	}
 
-	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 所算); 进图、竞技场同用</summary>
+	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 按物品自身的附加属性所算); 进图、竞技场同用</summary>
 	public static int TotalPower(SrvRole r)
 	{
 		int power = r.Level * 100;
@@ -616,7 +623,7 @@ public partial class SrvGate
 			foreach (SrvGoods g in b.Equip.Values)
 			{
 				float atk = 0f;
-				foreach (int[] a in g.Def.Addons)
+				foreach (int[] a in GoodsAddons(g, FgOf(r.Id)))
 					atk += AddonPower(a[0], a[1], r.Occupation);
 				power += (int)atk;
 			}
@@ -640,6 +647,45 @@ public partial class SrvGate
 	{
 		MSGS2C_TOTALFIGHTPOWER m = (MSGS2C_TOTALFIGHTPOWER)Activator.CreateInstance(typeof(MSGS2C_TOTALFIGHTPOWER), true);
 		m.nTotalFightPower = TotalPower(role);
+		conn.Send(m);
+	}
+
+	/// <summary>主角数据的战斗属性 (Player.SetFightBaseInfo, MaxHp/MaxMp 之后): 物理攻击下限、上限, 法术攻击下限、上限, 护甲, 抗性, 命中, 闪避,
+	/// 暴击, 韧性; 攻击加上身上装备的攻击附加属性 (GoodsAddons)</summary>
+	public static int[] Battle(SrvRole r)
+	{
+		int atk = 10 + r.Level * 2;
+		int[] v = { atk, atk + 5, atk, atk + 5, 5 + r.Level, 5 + r.Level, 50, 20, 10, 10 };
+		SrvBag b;
+		if (bags.TryGetValue(r.Id, out b))
+			foreach (SrvGoods g in b.Equip.Values)
+				foreach (int[] a in GoodsAddons(g, FgOf(r.Id)))
+					if (Array.IndexOf(AtkAddons, a[0]) >= 0)
+						v[Array.IndexOf(AtkAddons, a[0])] += a[1];
+		return v;
+	}
+
+	static readonly int[] AtkAddons = { 23, 22, 25, 24 };	//攻击附加属性: 物理下限、上限, 法术下限、上限 (Battle 的前 4 项)
+	static readonly PlayerUpdatePropType[] BattleProps = { PlayerUpdatePropType.PropPhyMinAtk, PlayerUpdatePropType.PropPhyMaxAtk, PlayerUpdatePropType.PropEleMinAtk, PlayerUpdatePropType.PropEleMaxAtk,
+		PlayerUpdatePropType.PropBattleArmor, PlayerUpdatePropType.PropResist, PlayerUpdatePropType.PropHitValue, PlayerUpdatePropType.PropDodgeValue, PlayerUpdatePropType.PropCtValue, PlayerUpdatePropType.PropTenValue };
+	int[] battleSent;	//告诉过客户端的战斗属性 (Battle)
+
+	/// <summary>身上的装备变了: 总战力, 然后变了的战斗属性 (MSGS2C_PROPERTIESCHANGED, isShow 1: 客户端飘字, 打开的角色页的战力随之更新)</summary>
+	void SendGearChanged()
+	{
+		SendTotalPower();
+		int[] now = Battle(role);
+		List<MSGS2C_PROPERTIESCHANGED.S_Proper> changed = new List<MSGS2C_PROPERTIESCHANGED.S_Proper>();
+		for (int i = 0; i < now.Length; i++)
+			if (battleSent == null || now[i] != battleSent[i])
+				changed.Add(new MSGS2C_PROPERTIESCHANGED.S_Proper { type = (int)BattleProps[i], _value = now[i] });
+		battleSent = now;
+		MSGS2C_PROPERTIESCHANGED m = new MSGS2C_PROPERTIESCHANGED();
+		m.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		m.nTargetID = (int)role.Id;
+		m.isShow = 1;
+		m.data = changed.ToArray();
+		m.num = m.data.Length;
 		conn.Send(m);
 	}
 
@@ -724,7 +770,7 @@ public partial class SrvGate
 			b.Items.Add(old);
 			SendAddGoods(old);
 		}
-		SendTotalPower();
+		SendGearChanged();
 		Program.Log("gate", role.Name + " equips " + g.Def.Name + " at " + slot);
 		return true;
 	}
@@ -817,7 +863,7 @@ public partial class SrvGate
 					r.nStatus = 1;
 					r.nBackPackIndex = pos;
 					conn.Send(r);
-					SendTotalPower();
+					SendGearChanged();
 					Program.Log("gate", role.Name + " unequips " + g.Def.Name + " to " + pos);
 					break;
 				}
@@ -939,6 +985,7 @@ public partial class SrvGate
 		if (bagSentFor != role.Id)
 		{
 			bagSentFor = role.Id;
+			battleSent = Battle(role);	//进图的主角数据里的
 			foreach (SrvGoods g in DeBag.Items)
 				SendAddGoods(g);
 			//身上的装备 (主角数据里也是空的): 先入包再穿上

@@ -345,33 +345,39 @@ public partial class SrvGate
 		return true;
 	}
 
-	/// <summary>下发装备的新属性 (强化、套装、洗练、宝石之后)</summary>
+	/// <summary>下发装备的新属性 (强化、套装、洗练、宝石之后); 身上的, 再发总战力与战斗属性</summary>
 	void SendGoodsPro(SrvGoods g)
 	{
 		MSGS2C_UPDATEGOODSPRO u = new MSGS2C_UPDATEGOODSPRO();
 		u.nPlayerID = role.Id;
 		u.nGoodsID = g.Id;
-		u.data = StrengthenedBlob(g);
+		u.data = GoodsBlob(g);
 		u.num = u.data.Length;
 		conn.Send(u);
+		if (DeBag.Equip.ContainsValue(g))
+			SendGearChanged();
 	}
 
-	/// <summary>Goods.GoodsUpdate 的布局 (同 GoodsBlob): 基础属性按强化表逐级提升, 加上强化等级</summary>
-	byte[] StrengthenedBlob(SrvGoods g)
+	/// <summary>一个角色的 F/G 状态 (没有的为空状态, 不记下)</summary>
+	static SrvRoleFG FgOf(uint id)
 	{
-		int level = StrengthenLevel(g.Id), suit;
-		FG.Suit.TryGetValue(g.Id, out suit);
-		SrvBlob b = new SrvBlob();
-		b.Int((int)BaseObject.OBJECT_TYPE.NTYPE_GOODS).UInt(g.Id).Int(0).Str(g.Def.Name);
-		b.Int(0).Int(0).Float(0f).Float(0f).Float(0f).Int(g.Pos).Float(0f).Short(0).Short(0);
-		b.UInt((uint)g.Def.Index).Int(g.Amount).ULong(g.Id);
+		SrvRoleFG s;
+		return fgState.TryGetValue(id, out s) ? s : new SrvRoleFG();
+	}
+
+	/// <summary>物品自身的附加属性 (GoodsBlob 所写, Goods.GoodsUpdate 所读): 基础属性按强化表逐级提升, 装备加上强化等级、套装、洗练属性、孔里的宝石; s: 物主的 F/G 状态</summary>
+	static List<int[]> GoodsAddons(SrvGoods g, SrvRoleFG s)
+	{
+		int level, suit;
+		s.Strengthen.TryGetValue(g.Id, out level);
+		s.Suit.TryGetValue(g.Id, out suit);
 		List<int[]> refined;
-		if (!FG.Refined.TryGetValue(g.Id, out refined))
+		if (!s.Refined.TryGetValue(g.Id, out refined))
 			refined = new List<int[]>();
 		int[] holes;
-		if (!FG.Holes.TryGetValue(g.Id, out holes))
+		if (!s.Holes.TryGetValue(g.Id, out holes))
 			holes = new int[5];
-		b.Int(g.Def.Addons.Count + (suit > 0 ? 2 : 1) + refined.Count + Array.FindAll(holes, h => h != 0).Length);
+		List<int[]> addons = new List<int[]>();
 		foreach (int[] a in g.Def.Addons)
 		{
 			int add = 0;
@@ -384,18 +390,20 @@ public partial class SrvGate
 							add += (int)(a[1] * pr.Value);
 			}
 			if (a[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE || a[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_SEAL_OPEN_HOLE)
-				add = OpenHoles(g) - a[1];
-			b.Int(a[0]).Int(a[0] == (int)EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS ? Star(g) : a[1] + add).Int(a[2]);
+				add = OpenHoles(g, s) - a[1];
+			addons.Add(new int[] { a[0], a[0] == (int)EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS ? Star(g, s) : a[1] + add, a[2] });
 		}
-		b.Int((int)EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL).Int(level).Int(0);
+		if (g.Def.Type != 2)
+			return addons;
+		addons.Add(new int[] { (int)EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL, level, 0 });
 		if (suit > 0)
-			b.Int((int)EGOODS_ADDON_PRO.EGAP_SUIT_AVAILABLE).Int(suit).Int(0);
+			addons.Add(new int[] { (int)EGOODS_ADDON_PRO.EGAP_SUIT_AVAILABLE, suit, 0 });
 		foreach (int[] r in refined)
-			b.Int(r[0]).Int(r[1]).Int(0);
+			addons.Add(new int[] { r[0], r[1], 0 });
 		for (int i = 0; i < holes.Length; i++)
 			if (holes[i] != 0)
-				b.Int((int)EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1 + i).Int(holes[i]).Int(0);
-		return b.ToArray();
+				addons.Add(new int[] { (int)EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1 + i, holes[i], 0 });
+		return addons;
 	}
 
 	static string suitTable;
@@ -561,10 +569,10 @@ public partial class SrvGate
 		if (!m.iskeep)
 			FG.Strengthen[g.Id] = Math.Max(0, StrengthenLevel(g.Id) - 5);
 		a.nState = 2;
-		a.data = StrengthenedBlob(g);
+		a.data = GoodsBlob(g);
 		a.num = a.data.Length;
 		conn.Send(a);
-		SendTotalPower();
+		SendGearChanged();
 		return true;
 	}
 
@@ -743,8 +751,13 @@ public partial class SrvGate
 	/// <summary>装备的洗练星级: 升过的, 否则物品表的 EGAP_RANDOMPROP_CLASS</summary>
 	int Star(SrvGoods g)
 	{
+		return Star(g, FG);
+	}
+
+	static int Star(SrvGoods g, SrvRoleFG s)
+	{
 		int star;
-		if (FG.Stars.TryGetValue(g.Id, out star))
+		if (s.Stars.TryGetValue(g.Id, out star))
 			return star;
 		int[] a = g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS);
 		return a == null ? 0 : a[1];
@@ -855,8 +868,13 @@ public partial class SrvGate
 	/// <summary>装备打开的孔: 打过孔的, 否则物品表的 EGAP_INLAY_OPEN_HOLE</summary>
 	int OpenHoles(SrvGoods g)
 	{
+		return OpenHoles(g, FG);
+	}
+
+	static int OpenHoles(SrvGoods g, SrvRoleFG s)
+	{
 		int open;
-		if (FG.Opened.TryGetValue(g.Id, out open))
+		if (s.Opened.TryGetValue(g.Id, out open))
 			return open;
 		int[] a = g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE);
 		return a == null ? 0 : a[1];

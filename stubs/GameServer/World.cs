@@ -280,8 +280,8 @@ public class SrvBlob
 	{
 		SrvBlob b = new SrvBlob();
 		b.UInt(r.MaxHp).UInt(r.MaxMp);
-		int atk = 10 + r.Level * 2;
-		b.Int(atk).Int(atk + 5).Int(atk).Int(atk + 5).Int(5 + r.Level).Int(5 + r.Level).Int(50).Int(20).Int(10).Int(10);
+		foreach (int v in SrvGate.Battle(r))
+			b.Int(v);
 		for (int i = 0; i < 7; i++)
 			b.Float(0f);
 		return b.ToArray();

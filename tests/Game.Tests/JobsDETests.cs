@@ -236,6 +236,16 @@ public class JobsDETests : IDisposable
 		Assert.Null(GameHost.Find(Sheet));
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_EquipInfo");
 		Wait("equiptab", () => PlayerSession.Label(Sheet + "/Label_name") == p.Account);
+		// the sword worn with the sheet open: the sheet's power follows (100 -> 110) and the attack its addons (12 - 17 -> 15 - 22), also signed in again
+		p.Run("click " + Slot(0));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
+		Wait("power", () => PlayerSession.Label(Sheet + "/Btn_BgPower/Label_power") == "110");
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
+		Wait("attack", () => PlayerSession.Label(Detail + "/Group02/Label_PhyAtk") == "15 - 22");
+		p.EnterAgain();
+		p.Run("click " + Hud);
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
+		Wait("again", () => PlayerSession.Label(Detail + "/Group02/Label_PhyAtk") == "15 - 22");
 	}
 
 	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn
@@ -497,6 +507,12 @@ public class JobsDETests : IDisposable
 		p.EnterWithSword();
 		p.Gm("addexp 177000");	// the top level: ranked among the first, whatever roles the server holds
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().byLevel == 40);
+		p.Run("click " + Menu + "/CheckButtons/Check_Forge");	// the sword strengthened to +1, which the inspector sees
+		p.Run("click " + Slot(0));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
+		Wait("strengthen", () => PlayerSession.Label(Menu + "/UI_05EquipForge/01EquipStreng/Label_StrengLv") == "0/40");
+		p.Run("click " + Menu + "/UI_05EquipForge/01EquipStreng/Buttons/Btn_Start");
+		Wait("strengthened", () => PlayerSession.Label(Slot(0) + "/Label_Strength") == "+1");
 		EngineHost.Reset();
 		string other = "b" + p.Account.Substring(1);
 		p.SignInAndEnterServer(other);
@@ -515,6 +531,7 @@ public class JobsDETests : IDisposable
 		Wait("inspect", () => PlayerSession.Label(Role + "/NameLable") == p.Account);
 		Assert.Equal("Warrior", PlayerSession.Label(Role + "/Detail/Label_Profession"));
 		Assert.Equal("equip_sword_1", Sprite(Role + "/EquipBox_Group/Box_Equip_Weapon/Icon"));
+		Assert.Equal(" [00ff00]+1[-]", PlayerSession.Label(Role + "/EquipBox_Group/Box_Equip_Weapon/Strenglevel"));
 	}
 
 	// E15: the bottom bar's gift button shows the novice gift pack and the next one; opening it pays 200 gold,

@@ -167,6 +167,27 @@ public class JobsFGTests : IDisposable
 		// at the role's level the window says so instead of offering the button
 		Assert.Null(GameHost.Find(Streng + "/Buttons/Btn_Start"));
 		Assert.NotNull(GameHost.Find(Streng + "/Label_Tip"));
+		// an Iron Sword worn and strengthened: its attack (10 -> 11) reaches the HUD's total (120 -> 122)
+		p.Gm("give sword_iron 1", () => Me.GetSameGoodsNum("sword_iron") == 1);
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Power) == "120");
+		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "0/1");
+		p.Run("click " + Streng + "/Buttons/Btn_Start");
+		p.Until(() => PlayerSession.Label(Power) == "122");
+		// signed in again, the sword keeps its +1 and the total its share
+		p.EnterAgain();
+		p.Until(() => PlayerSession.Label(Power) == "122");
+		OpenMainMenu();
+		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_Name") == "[1eff00]Iron Sword[-]+1");
+		Assert.Equal("+1", PlayerSession.Label(Bag + "/Package_Box/Box_PackageItem0/Label_Strength"));
 	}
 
 	const string Forge = Menu + "/UI_05EquipForge";
