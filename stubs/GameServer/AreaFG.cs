@@ -359,6 +359,25 @@ public partial class SrvGate
 			SendGearChanged();
 	}
 
+	/// <summary>物品换了物品号 (进出仓库): 它的强化、套装、洗练、星级、宝石与孔随之</summary>
+	void FgMove(uint from, uint to)
+	{
+		SrvRoleFG s = FG;
+		FgMove(s.Strengthen, from, to);
+		FgMove(s.Suit, from, to);
+		FgMove(s.Refined, from, to);
+		FgMove(s.Stars, from, to);
+		FgMove(s.Holes, from, to);
+		FgMove(s.Opened, from, to);
+	}
+
+	static void FgMove<T>(Dictionary<uint, T> d, uint from, uint to)
+	{
+		T v;
+		if (d.Remove(from, out v))
+			d[to] = v;
+	}
+
 	/// <summary>一个角色的 F/G 状态 (没有的为空状态, 不记下)</summary>
 	static SrvRoleFG FgOf(uint id)
 	{

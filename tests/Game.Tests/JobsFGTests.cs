@@ -194,6 +194,14 @@ public class JobsFGTests : IDisposable
 		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
 		p.Until(() => PlayerSession.Label(Streng + "/Label_Name") == "[1eff00]Iron Sword[-]+1");
 		Assert.Equal("+1", PlayerSession.Label(Bag + "/Package_Box/Box_PackageItem0/Label_Strength"));
+		// the Novice Sword taken off keeps its +1 in the warehouse
+		const string Depot = Menu + "/UI_01Character/UI_Storage";
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Bag + "/Btn_FastStorage");
+		p.Until(() => PlayerSession.Label(Depot + "/Label_Capacity") == "0/48");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Depot + "/Package_Box/Box_PackageItem0/StrengthLevel") == " [00ff00]+1[-]");
 	}
 
 	const string Forge = Menu + "/UI_05EquipForge";
