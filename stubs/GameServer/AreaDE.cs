@@ -813,11 +813,7 @@ public partial class SrvGate
 					if (g == null || m.nNum <= 0)
 						break;
 					int n = Math.Min(m.nNum, g.Amount);
-					uint id = g.Def.MaxNum == 1 ? b.NextId : g.Id;	//不叠的 (装备) 在仓库里是新物品号: 强化、宝石等随之
-					FgMove(g.Id, id);
-					int left = DepotStore(b, g.Def, n);
-					if (left > 0)
-						FgMove(id, g.Id);
+					int left = FgCarry(g, b.NextId, () => DepotStore(b, g.Def, n));
 					if (n - left > 0)
 						BagTake(g, n - left);
 					Program.Log("gate", role.Name + " deposits " + (n - left) + " " + g.Def.Name);
@@ -831,14 +827,9 @@ public partial class SrvGate
 					if (g == null || m.bNum <= 0)
 						break;
 					int n = Math.Min(m.bNum, g.Amount);
-					uint id = g.Def.MaxNum == 1 ? b.NextId : g.Id;	//同存入: 回到背包的新物品号
-					FgMove(g.Id, id);
-					int moved = n - BagGive(b, g.Def, n, true);
+					int moved = n - FgCarry(g, b.NextId, () => BagGive(b, g.Def, n, true));
 					if (moved <= 0)
-					{
-						FgMove(id, g.Id);
 						break;
-					}
 					g.Amount -= moved;
 					if (g.Amount > 0)
 						SendAmount(DE_DEPOT, g);

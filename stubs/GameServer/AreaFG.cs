@@ -371,6 +371,17 @@ public partial class SrvGate
 		FgMove(s.Opened, from, to);
 	}
 
+	/// <summary>放进另一个容器 (put 返回放不下的数量): 不叠的 (装备) 在那里是新物品号 (容器的下一个), 它的强化、宝石等随之; 放不下则留在原号</summary>
+	int FgCarry(SrvGoods g, uint nextId, Func<int> put)
+	{
+		uint id = g.Def.MaxNum == 1 ? nextId : g.Id;
+		FgMove(g.Id, id);
+		int left = put();
+		if (left > 0)
+			FgMove(id, g.Id);
+		return left;
+	}
+
 	static void FgMove<T>(Dictionary<uint, T> d, uint from, uint to)
 	{
 		T v;
@@ -536,9 +547,7 @@ public partial class SrvGate
 	/// <summary>主角数据的龙纹段 (DragonState.SetData): 升级中的点, 其原等级, 结束时刻; 个数 9, 然后 9 × (点, 等级)</summary>
 	public static byte[] DragonData(SrvRole r)
 	{
-		SrvRoleFG s;
-		if (!fgState.TryGetValue(r.Id, out s))
-			s = new SrvRoleFG();
+		SrvRoleFG s = FgOf(r.Id);
 		int lv;
 		s.Dragons.TryGetValue(s.DragonUp, out lv);
 		SrvBlob d = new SrvBlob().Int(s.DragonUp).Int(lv).UInt(s.DragonUp != 0 ? s.DragonEnd : 0).Int(9);

@@ -1001,17 +1001,30 @@ public partial class SrvGate
 	void SendSystemMail(string title, string text, SrvGoodsDef goods, int amount)
 	{
 		SrvMail mail = new SrvMail();
-		mail.Id = nextMail++;
 		mail.Title = title;
 		mail.Text = text;
 		mail.Goods = goods;
 		mail.Amount = amount;
+		Deliver(role.Id, mail);
+	}
+
+	/// <summary>投递: 编号, 时刻, 30 天后删; 存入收件人的邮箱, 在线即到</summary>
+	static void Deliver(uint to, SrvMail mail)
+	{
+		mail.Id = nextMail++;
 		mail.Time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
 		mail.DelTime = SrvWorld.NowMs() / 1000 + 30 * 24 * 3600;
-		HI.Mails.Add(mail);
-		MSGS2C_MAILRECORD_ADD a = new MSGS2C_MAILRECORD_ADD();
-		a.data = ToEmail(mail);
-		conn.Send(a);
+		SrvRoleHI dest;
+		if (!hiState.TryGetValue(to, out dest))
+			hiState[to] = dest = new SrvRoleHI();
+		dest.Mails.Add(mail);
+		SrvGate g;
+		if (online.TryGetValue(to, out g) && !g.conn.Closed)
+		{
+			MSGS2C_MAILRECORD_ADD a = new MSGS2C_MAILRECORD_ADD();
+			a.data = ToEmail(mail);
+			g.conn.Send(a);
+		}
 	}
 
 	/// <summary>邮件内容; 附件按 UIEmail.SetEmailInfo 的布局: 个数, 每件 类型, 编号, Goods.SetBaseInfo</summary>
@@ -1058,25 +1071,12 @@ public partial class SrvGate
 						return true;
 					}
 					SrvMail mail = new SrvMail();
-					mail.Id = nextMail++;
 					mail.From = role.Name;
 					mail.Title = title;
 					mail.Text = text;
-					mail.Time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
-					mail.DelTime = SrvWorld.NowMs() / 1000 + 30 * 24 * 3600;
-					SrvRoleHI dest;
-					if (!hiState.TryGetValue(to.Id, out dest))
-						hiState[to.Id] = dest = new SrvRoleHI();
-					dest.Mails.Add(mail);
 					conn.Send(res);
 					Program.Log("gate", role.Name + " mails '" + title + "' to " + to.Name);
-					SrvGate g;
-					if (online.TryGetValue(to.Id, out g) && !g.conn.Closed)
-					{
-						MSGS2C_MAILRECORD_ADD a = new MSGS2C_MAILRECORD_ADD();
-						a.data = ToEmail(mail);
-						g.conn.Send(a);
-					}
+					Deliver(to.Id, mail);
 					return true;
 				}
 			case 2:	//MSGC2S_MAILRECORD_REQUEST: 内容, 标为已读
@@ -1292,12 +1292,13 @@ public partial class SrvGate
 			case 7:	//MSGC2S_QFINSHREWARDQUEST: 付详情的 nQfinshGems 元宝, 进行中的悬赏立即完成
 				if (doing >= 0)
 				{
-					if (role.Gem < 5 * HI.BountyQuality[doing])
+					int gems = 5 * HI.BountyQuality[doing];
+					if (role.Gem < gems)
 					{
 						Notify(160605);	//元宝不足
 						return true;
 					}
-					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= 5 * HI.BountyQuality[doing]);
+					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= gems);
 					MSGS2C_QFINSHREWARDQUEST q = new MSGS2C_QFINSHREWARDQUEST();
 					q.nPosID = doing + 1;
 					BountyDone(doing, q);

@@ -280,12 +280,13 @@ public partial class SrvGate
 				return;
 			s.Tasks[task] = 1;
 			BagGive(DeBag, GoodsByName("hp_potion_small"), 2, true);
-			SetVar("vitality_reward_count_day", Var("vitality_reward_count_day") + VIT_SIGN_VALUE);	//今日活跃度: 进图时随脚本变量下发, 新的一天归零 (AreaNO.cs NewDay)
+			int vitality = Var("vitality_reward_count_day") + VIT_SIGN_VALUE;
+			SetVar("vitality_reward_count_day", vitality);	//今日活跃度: 进图时随脚本变量下发, 新的一天归零 (AreaNO.cs NewDay)
 			MSGS2C_VITALITY_REWARD r = new MSGS2C_VITALITY_REWARD();
 			r.nAchieveID = task;
 			conn.Send(r);
 			for (int i = 0; i < VitStageGoal.Length; i++)
-				if (Var("vitality_reward_count_day") >= VitStageGoal[i] && !s.Stages.ContainsKey(i + 1))
+				if (vitality >= VitStageGoal[i] && !s.Stages.ContainsKey(i + 1))
 				{
 					s.Stages[i + 1] = 0;
 					MSGS2C_VITALITY_STAGE_REACH m = new MSGS2C_VITALITY_STAGE_REACH();
