@@ -653,6 +653,7 @@ public partial class SrvGate
 					Program.Log("gate", role.Name + " prays (" + m.prayType + ") for union '" + mine.Name + "': +" + prestige);
 					foreach (SrvFamilyMember o in mine.Members)
 						SendTo(o.RoleId, FamilyInfo(mine, o.RoleId));
+					SendToFamily(mine, MemberUpdate(mine, me));	//成员表里他的贡献
 					SetVar(prayVars[m.prayType - 1], 1);
 					break;
 				}

@@ -12,6 +12,7 @@ public partial class SrvGate
 		public int SignCount;
 		public bool SignedToday;
 		public int SignDay = -1;
+		public int SignMonth = -1;		//签到次数, 补签与累计奖励所属的月份 (LMMonth)
 		public int ExtraCount = 1;	//可补签次数
 		public readonly HashSet<int> ExtraGot = new HashSet<int>();
 		public int OnlineId;			//下一档在线奖励 (0..5, 5 = 全部领完)
@@ -331,7 +332,7 @@ public partial class SrvGate
 	// 定时推送 (每 LM_TICK_MS): 记下已在线的秒数, 推送在线时长, 到时的计时经验与每月首充; 服务器时钟进入新的一天时推送签到信息
 	void LMTick()
 	{
-		bool newDay = Mine(lmStates).SignDay != LMDate.DayOfYear;
+		bool newDay = Mine(lmStates).SignDay != LMDate.DayOfYear || Mine(lmStates).SignMonth != LMMonth;
 		LMState s = LM;
 		s.OnlineHeld = OnlineElapsed;
 		s.ExpHeld = (int)(LMNow - s.ExpSince);
@@ -405,6 +406,13 @@ public partial class SrvGate
 				s.Stages.Clear();
 				conn.Send(new MSGS2C_VITALITY_CLEAR());	//今日的活跃任务与阶段宝箱清零, 告诉客户端
 				Array.Clear(s.GiftCount, 0, s.GiftCount.Length);
+			}
+			if (s.SignMonth != LMMonth)	//新的一月: 签到次数, 补签次数与累计签到奖励重新开始
+			{
+				s.SignMonth = LMMonth;
+				s.SignCount = 0;
+				s.ExtraCount = 1;
+				s.ExtraGot.Clear();
 			}
 			return s;
 		}
@@ -563,6 +571,8 @@ public partial class SrvGate
 								Notify(160605);	//元宝不足
 								return;
 							}
+							if (s.SignCount >= LMDate.Day - (s.SignedToday ? 0 : 1))
+								return;	//本月已过去的日子都已签到, 没有可补的
 							s.ExtraCount--;
 							SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= SIGN_FILL_COST);
 							type = 1;

@@ -76,7 +76,8 @@ public class JobsJKTests : IDisposable
 	}
 
 	// J2 and J4: a role without a union sees the union list, founds a union for its price (the HUD's gold
-	// goes down by it), and then sees the union's overview with itself as the only member
+	// goes down by it), and then sees the union's overview with itself as the only member, whose devotion in
+	// the member list follows his prayer
 	[Fact]
 	public void J2_J4_CreateUnionShowsItsOverview()
 	{
@@ -94,6 +95,12 @@ public class JobsJKTests : IDisposable
 		Assert.Equal("1", Label(Detail + "/Label_Lv"));
 		Assert.Equal("1 / 15", Label(Detail + "/Label_Nums"));
 		p.Until(() => Label(Hud + "/Label_gold") == (1000 - SrvGate.FAMILY_CREATE_GOLD).ToString());
+		Assert.Equal("0", Label(MemberRow(p.Account) + "/Label_TradeDevote"));
+		OpenPray();
+		Pray("10 / 1000");
+		p.Run("click " + Manage + "/Btn_CloseActivityUI");
+		p.Run("click " + Manage + "/BtnCheck_/Checkbox_Member");
+		p.Until(() => MemberRow(p.Account) != null && Label(MemberRow(p.Account) + "/Label_TradeDevote") == "10");
 	}
 
 	// the first row of a grid whose label (under the row) reads the text

@@ -49,6 +49,16 @@ public class JobsLMTests : IDisposable
 		p.Until(() => PlayerSession.Label(Ex + "/Sign/Label/SignCountLabel") == "1");
 	}
 
+	// the server's clock (at: its time now) moved on to 01:00 of the next month's first day, and the sign-in tab
+	// asked again until it shows that month; gives that time
+	DateTime NextMonth(DateTime at)
+	{
+		DateTime first = new DateTime(at.Year, at.Month, 1, 1, 0, 0, DateTimeKind.Utc).AddMonths(1);
+		GameServerFixture.Command("clock " + (long)(first - at).TotalSeconds);
+		p.Until(() => { Tab("btn_Sign", Ex + "/Sign"); return PlayerSession.Label(Ex + "/Sign/Label/TimeLabel").StartsWith(first.ToString("yyyy-MM-dd")); });
+		return first;
+	}
+
 	// first-charge offer → recharge window with the offer list; buying the first offer
 	void OpenRechargeAndBuy()
 	{
@@ -143,14 +153,15 @@ public class JobsLMTests : IDisposable
 	}
 
 	// M1, M5: reward centre → monthly sign-in; signing in counts one day and brings the day's reward (two HP
-	// potions), once a day; the next day (the server's clock) reaches the role in the world, which signs again
+	// potions), once a day; the next day (the server's clock) reaches the role in the world, which signs again;
+	// the next month starts the count afresh, with no day ticked
 	[Fact]
 	public void M5_MonthlySignIn()
 	{
 		OpenRewardCentre();
 		Player me = PlayerManager.Instance.GetMainPlayer();
 		string sign = Ex + "/Sign";
-		Tab("btn_Sign", sign);
+		DateTime first = NextMonth(DateTime.UtcNow);
 		Assert.Equal("0", PlayerSession.Label(sign + "/Label/SignCountLabel"));
 		Assert.Equal("1", PlayerSession.Label(sign + "/Label/NoSignCountLabel"));
 		p.Run("click " + sign + "/Btn/Btn_Sign");
@@ -162,15 +173,21 @@ public class JobsLMTests : IDisposable
 		GameServerFixture.Command("clock 86400");
 		p.Until(() => { p.Run("click " + sign + "/Btn/Btn_Sign"); return PlayerSession.Label(sign + "/Label/SignCountLabel") == "2"; });
 		p.Until(() => me.GetSameGoodsNum("mp_potion_small") == 5);
+		NextMonth(first.AddDays(1));
+		Assert.Equal("0", PlayerSession.Label(sign + "/Label/SignCountLabel"));
+		Assert.False(Active(sign + "/SignReward/RewardGoods00/Sprite_hook"));
+		p.Run("click " + sign + "/Btn/Btn_Sign");
+		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1");
 	}
 
-	// M5: making up a missed day costs gems; the player confirms, and a new role without gems is refused
+	// M5: making up a missed day costs gems; the player confirms, and a new role without gems is refused; on the
+	// month's first day there is no day to make up: refused, nothing taken; two days on, the missed day is made up
 	[Fact]
 	public void M5_MakeUpSignInRefusedWithoutGems()
 	{
 		OpenRewardCentre();
 		string sign = Ex + "/Sign";
-		Tab("btn_Sign", sign);
+		NextMonth(DateTime.UtcNow);
 		p.Run("click " + sign + "/Btn/Btn_FillSign");
 		p.Until(() => p.Show("UIRoot").Contains("Make up a missed sign-in for 20 gems?"));
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
@@ -181,7 +198,12 @@ public class JobsLMTests : IDisposable
 		p.Gm("addgem 20", () => PlayerManager.Instance.GetMainPlayer().pGem == 20);
 		p.Run("click " + sign + "/Btn/Btn_FillSign");
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
-		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1" && PlayerManager.Instance.GetMainPlayer().pGem == 0);
+		p.Run("click " + sign + "/Btn/Btn_Sign");
+		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1" && PlayerManager.Instance.GetMainPlayer().pGem == 20);
+		GameServerFixture.Command("clock " + 2 * 86400);
+		p.Run("click " + sign + "/Btn/Btn_FillSign");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "2" && PlayerManager.Instance.GetMainPlayer().pGem == 0);
 	}
 
 	// M6: online-time reward: the window shows each tier's reward and counts down to the first; a claim before it is
