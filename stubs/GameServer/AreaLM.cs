@@ -332,7 +332,7 @@ public partial class SrvGate
 	// 定时推送 (每 LM_TICK_MS): 记下已在线的秒数, 推送在线时长, 到时的计时经验与每月首充; 服务器时钟进入新的一天时推送签到信息
 	void LMTick()
 	{
-		bool newDay = Mine(lmStates).SignDay != LMDate.DayOfYear || Mine(lmStates).SignMonth != LMMonth;
+		bool newDay = Mine(lmStates).SignDay != LMDate.DayOfYear;
 		LMState s = LM;
 		s.OnlineHeld = OnlineElapsed;
 		s.ExpHeld = (int)(LMNow - s.ExpSince);
