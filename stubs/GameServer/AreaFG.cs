@@ -123,6 +123,15 @@ public partial class SrvGate
 		conn.Send(m);
 	}
 
+	/// <summary>费用 cost 金钱 (gem: 元宝) 不够: 同强化, 提示金钱不足 (元宝不足)</summary>
+	bool Lacks(int cost, bool gem = false)
+	{
+		if (cost <= (gem ? role.Gem : role.Money))
+			return false;
+		Notify(gem ? NOT_ENOUGH_GEM : NOT_ENOUGH_MONEY);
+		return true;
+	}
+
 	partial void AreaFG(byte package, byte[] body, ref bool handled)
 	{
 		//进图后第一条逻辑消息 (及升级后): 下发已掌握的技能
@@ -472,7 +481,7 @@ public partial class SrvGate
 		SrvGoods have = DeBag.Items.Find(x => x.Def.Index == stuff && x.Amount >= count);
 		MSGS2C_SUIT_RECAST a = new MSGS2C_SUIT_RECAST();
 		a.nGoodid = id;
-		if (!cost.Success || suits.Count == 0 || gold > role.Money || (count > 0 && have == null))
+		if (!cost.Success || suits.Count == 0 || (count > 0 && have == null) || Lacks(gold))
 		{
 			Program.Log("gate", role.Name + " can't smelt " + g.Def.Name);
 			conn.Send(a);
@@ -646,6 +655,8 @@ public partial class SrvGate
 			times = Math.Min(times, (gem ? role.Gem : role.Money) / cost);
 		if (times < 1 || have < 4 * times)
 		{
+			if (have >= 4)
+				Lacks(cost, gem);
 			Program.Log("gate", role.Name + " can't compose " + from.Name);
 			return true;
 		}
@@ -752,7 +763,7 @@ public partial class SrvGate
 		MSGS2C_RECASTPRE a = new MSGS2C_RECASTPRE();
 		a.nGoodid = m.goodid;
 		a.data = new byte[0];
-		if (props.Count == 0 || cost > (m.type == 0 ? role.Money : role.Gem))
+		if (props.Count == 0 || Lacks(cost, m.type != 0))
 		{
 			Program.Log("gate", role.Name + " can't refine " + m.goodid);
 			conn.Send(a);
@@ -810,17 +821,24 @@ public partial class SrvGate
 		return a == null ? 0 : a[1];
 	}
 
-	// F5: 升星: 下一星 (2..5) 要洗练表价格行的元宝, 且洗练表有那一星; 扣元宝后升星, 下发物品与升星结果
+	// F5: 升星: 下一星 (2..5) 要洗练表价格行的元宝, 且洗练表有那一星; 扣元宝后升星, 下发物品与升星结果; 不升则回失败 (元宝不够另有提示)
 	bool AddStar(MSGC2S_RECASTUPGRADESTARGOODS m)
 	{
 		SrvGoods g = FgGoods(m.goodid);
 		int[] price = g == null ? null : RefinePrice(g);
-		if (price == null || m.slevel != Star(g) + 1 || m.slevel < 2 || m.slevel > 5 || price[m.slevel] > role.Gem)
+		MSGS2C_RECASTUPGRADESTARTRET a = new MSGS2C_RECASTUPGRADESTARTRET();
+		a.nGoodid = m.goodid;
+		a.data = new byte[0];
+		if (price == null || m.slevel != Star(g) + 1 || m.slevel < 2 || m.slevel > 5 || Lacks(price[m.slevel], true))
+		{
+			conn.Send(a);
 			return true;
+		}
 		FG.Stars[g.Id] = m.slevel;
 		if (RecastProps(g).Count == 0)
 		{
 			FG.Stars[g.Id] = m.slevel - 1;
+			conn.Send(a);
 			return true;
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= price[m.slevel]);
@@ -829,9 +847,7 @@ public partial class SrvGate
 		List<int[]> refined;
 		if (!FG.Refined.TryGetValue(g.Id, out refined))
 			refined = new List<int[]>();
-		MSGS2C_RECASTUPGRADESTARTRET a = new MSGS2C_RECASTUPGRADESTARTRET();
 		a.nState = 1;
-		a.nGoodid = g.Id;
 		a.nSLevel = m.slevel;
 		a.nGoldNums = price[0];
 		a.nGemNums = price[1];
@@ -852,7 +868,7 @@ public partial class SrvGate
 		if (!FG.Holes.TryGetValue(g.Id, out holes))
 			FG.Holes[g.Id] = holes = new int[5];
 		int free = Array.IndexOf(holes, 0), cost = FgAttr(GoodsRow(stone.Def.Index), "InlayGold"), kind = FgAttr(GoodsRow(stone.Def.Index), "StoneType");
-		if (free < 0 || free >= OpenHoles(g) || cost > role.Money || Array.Exists(holes, h => h != 0 && FgAttr(GoodsRow(h), "StoneType") == kind))
+		if (free < 0 || free >= OpenHoles(g) || Array.Exists(holes, h => h != 0 && FgAttr(GoodsRow(h), "StoneType") == kind) || Lacks(cost))
 		{
 			Program.Log("gate", role.Name + " can't inlay " + stone.Def.Name + " into " + g.Def.Name);
 			return true;
@@ -875,7 +891,7 @@ public partial class SrvGate
 		if (g != null && FG.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length)
 			GoodsTable.TryGetValue(holes[m.nHolePos - 1], out stone);
 		int cost = stone == null ? 0 : FgAttr(GoodsRow(stone.Index), "UnInlayGold");
-		if (stone == null || cost > role.Money || DeBag.FreePos(DeBag.Items, DeBag.Size) < 0)
+		if (stone == null || DeBag.FreePos(DeBag.Items, DeBag.Size) < 0 || Lacks(cost))
 		{
 			Program.Log("gate", role.Name + " can't take a gem out of hole " + m.nHolePos);
 			return true;
@@ -898,7 +914,7 @@ public partial class SrvGate
 		if (g != null && FG.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length && GoodsTable.TryGetValue(holes[m.nHolePos - 1], out from))
 			GoodsTable.TryGetValue(FgAttr(GoodsRow(from.Index), "UpLevelID"), out to);
 		int have = BagCount(x => x.Def == from), cost = from == null ? 0 : FgAttr(GoodsRow(from.Index), "UpLevelGold");
-		if (to == null || have < 3 || cost > role.Money)
+		if (to == null || have < 3 || Lacks(cost))
 		{
 			Program.Log("gate", role.Name + " can't upgrade the gem in hole " + m.nHolePos);
 			return true;
@@ -927,19 +943,23 @@ public partial class SrvGate
 		return a == null ? 0 : a[1];
 	}
 
-	// F8: 打孔: 打开下一个孔 (不超过 EGAP_INLAY_MAX_HOLE), 用打孔锥 (xml_other_goodsinlay 该孔的 cotnum 个)
+	// F8: 打孔: 打开下一个孔 (不超过 EGAP_INLAY_MAX_HOLE), 用打孔锥 (xml_other_goodsinlay 该孔的 cotnum 个), 缺的每个收 goodsprice 元宝
 	bool PunchHole(MSGC2S_PUNCHHOLE m)
 	{
 		SrvGoods g = FgGoods(m.nEquipID);
 		int[] max = g == null ? null : g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_MAX_HOLE);
-		MatchCollection costs = Regex.Matches(File.ReadAllText(DataFile("xml_other_goodsinlay")), "<Cost\\b([^>]*)>");
+		string table = File.ReadAllText(DataFile("xml_other_goodsinlay"));
+		MatchCollection costs = Regex.Matches(table, "<Cost\\b([^>]*)>");
 		int need = m.nHolePos >= 1 && m.nHolePos <= costs.Count ? FgAttr(costs[m.nHolePos - 1].Groups[1].Value, "cotnum") : 0, have = BagCount(x => x.Def.Name == "打孔锥");
-		if (max == null || m.nHolePos != OpenHoles(g) + 1 || m.nHolePos > max[1] || need == 0 || have < need)
+		int gems = Math.Max(0, need - have) * FgAttr(table, "goodsprice");
+		if (max == null || m.nHolePos != OpenHoles(g) + 1 || m.nHolePos > max[1] || need == 0 || Lacks(gems, true))
 		{
 			Program.Log("gate", role.Name + " can't open hole " + m.nHolePos);
 			return true;
 		}
-		BagTake(x => x.Def.Name == "打孔锥", need);
+		BagTake(x => x.Def.Name == "打孔锥", Math.Min(need, have));
+		if (gems > 0)
+			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= gems);
 		FG.Opened[g.Id] = m.nHolePos;
 		Program.Log("gate", role.Name + " opens hole " + m.nHolePos + " of " + g.Def.Name);
 		SendGoodsPro(g);
