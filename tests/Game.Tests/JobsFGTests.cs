@@ -202,6 +202,16 @@ public class JobsFGTests : IDisposable
 		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
 		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
 		p.Until(() => PlayerSession.Label(Depot + "/Package_Box/Box_PackageItem0/StrengthLevel") == " [00ff00]+1[-]");
+		// at level 5 the Iron Sword goes on past +3 (200 + 300 + 400 + 500 gold) up to the role's level
+		p.Gm("addexp 2400", () => PlayerSession.LastChatLine().Contains("level 5"));
+		p.Run("click " + Menu + "/CheckButtons/Check_Forge");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "1/5");
+		p.Gm("addmoney 600", () => Me.pMoney == 1000 - 100 - 100 + 600);
+		p.Run("click " + Streng + "/Buttons/Btn_Auto");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "5/5");
+		Assert.Equal(0, Me.pMoney);
 	}
 
 	const string Forge = Menu + "/UI_05EquipForge";
@@ -439,6 +449,21 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS) == 2);
 		p.Until(() => GameHost.Find(Refine + "/Startgroup/ start1/Foreground") != null);
 		Assert.Equal(0, Me.pGem);
+		// star 3 is refused without its 30 gems, then stars 3 to 5 are given for 30 + 40 + 50
+		p.Run("click " + Refine + "/BtnAddStart");
+		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Spend 30 gems to add a star?");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		p.Gm("addgem 120", () => Me.pGem == 120);
+		for (int star = 3; star <= 5; star++)
+		{
+			p.Run("click " + Refine + "/BtnAddStart");
+			p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Spend " + star * 10 + " gems to add a star?");
+			p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+			p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS) == star);
+		}
+		p.Until(() => GameHost.Find(Refine + "/Startgroup/ start4/Foreground") != null);
+		Assert.Equal(0, Me.pGem);
 	}
 
 	const string Inlay = Cube + "/UIInlay";
@@ -486,6 +511,11 @@ public class JobsFGTests : IDisposable
 		Assert.Equal(30001, Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_INLAY_HOLE_1));
 		Assert.Equal(0, Me.GetSameGoodsNum("gem_ruby_1"));
 		Assert.Equal(1000 - 10 - 300 - 10, Me.pMoney);
+		// a Ruby Lv2 is of the ruby's kind (StoneType): refused beside it
+		p.Gm("give gem_ruby_2 1", () => Me.GetSameGoodsNum("gem_ruby_2") == 1);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => p.Show("UIRoot").Contains("A gem of this kind is already inlaid"));
 	}
 
 	// F9: the socketed ruby's tip in the inlay window offers its removal; after the confirm (UnInlayGold 5) the
@@ -536,6 +566,18 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE) == 2);
 		p.Until(() => GameHost.Find(Inlay + "/Btn_1/GoodsIcon") == null);
 		Assert.Equal(0, Me.GetSameGoodsNum("打孔锥"));
+		// socket 3 with 1 drill of 3: the 2 missing cost 4 gems each (goodsprice), refused without them
+		p.Gm("give 打孔锥 1", () => Me.GetSameGoodsNum("打孔锥") == 1);
+		p.Run("click " + Inlay + "/Btn_Bore");
+		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "You lack drills: spend 8 gems to bore?");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => p.Show("UIRoot").Contains("Not enough gems"));
+		p.Gm("addgem 8", () => Me.pGem == 8);
+		p.Run("click " + Inlay + "/Btn_Bore");
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE) == 3);
+		Assert.Equal(0, Me.GetSameGoodsNum("打孔锥"));
+		Assert.Equal(0, Me.pGem);
 	}
 
 	// F3: the Iron Sword (star 1) strengthened to +1 meets the Lorder needs shown in the Lorder tab (+1, 1 star);
