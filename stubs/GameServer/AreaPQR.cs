@@ -109,6 +109,32 @@ public partial class SrvGate
 		return b.ToArray();
 	}
 
+	// P13 队首的宠物跟在角色身边: 换阵容时告诉客户端显示它 (0: 收回)
+	static MSGS2C_SHOWNEWPET LeadPet(SrvRole r)
+	{
+		PqrState s = PqrOf(r);
+		SrvPet lead = s.Pets.Find(x => x.Id == s.Squad[0]);
+		MSGS2C_SHOWNEWPET show = new MSGS2C_SHOWNEWPET();
+		show.nPlayerID = r.Id;
+		show.nPetID = s.Squad[0];
+		show.nShowNameIndex = lead == null ? 0 : 938100 + (int)lead.Index;
+		show.szName = string.Empty;
+		show.modelid = lead == null ? 0 : 9000 + (int)lead.Index;	//模型不能是 0: 客户端把 0 当作已显示的同一只
+		show.quality = 1;
+		show.fCubage = 1f;
+		return show;
+	}
+
+	// 进图时玩家数据的宠物显示段 (ECB_PETSHOW), 如 Player.DeserializePetShow 所读: 同换阵容时的队首宠物
+	public static byte[] PetShowData(SrvRole r)
+	{
+		MSGS2C_SHOWNEWPET m = LeadPet(r);
+		SrvBlob b = new SrvBlob().UInt(m.nPetID);
+		if (m.nPetID != 0)
+			b.Int(m.nShowNameIndex).Str(m.szName).Int(m.modelid).Float(m.fCubage).Int(m.quality).Int(m.rank);
+		return b.ToArray();
+	}
+
 	// 进图时玩家数据的宠物技能段, 如 Player.DeserializePetSkill 所读: 每只 (id, 个数, (技能, 等级 1, 类型 1 主将))
 	public static byte[] PetSkillData(SrvRole r)
 	{
@@ -383,17 +409,7 @@ public partial class SrvGate
 					MSGS2C_PUTOUTNEWPET a = new MSGS2C_PUTOUTNEWPET();
 					a.pos = (uint[])s.Squad.Clone();
 					conn.Send(a);
-					// P13 队首的宠物跟在角色身边: 告诉客户端显示它 (0: 收回)
-					SrvPet lead = s.Pets.Find(x => x.Id == s.Squad[0]);
-					MSGS2C_SHOWNEWPET show = new MSGS2C_SHOWNEWPET();
-					show.nPlayerID = role.Id;
-					show.nPetID = s.Squad[0];
-					show.nShowNameIndex = lead == null ? 0 : 938100 + (int)lead.Index;
-					show.szName = string.Empty;
-					show.modelid = lead == null ? 0 : 9000 + (int)lead.Index;	//模型不能是 0: 客户端把 0 当作已显示的同一只
-					show.quality = 1;
-					show.fCubage = 1f;
-					conn.Send(show);
+					conn.Send(LeadPet(role));
 					return true;
 				}
 			case 5:	// P6 预览喂养的结果

@@ -238,6 +238,7 @@ public class SrvBlob
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_DAIMON, SrvGate.DaimonData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PET, SrvGate.PetData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PETSKILL, SrvGate.PetSkillData(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_PETSHOW, SrvGate.PetShowData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_RIDE, SrvGate.RideData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_WINGSILLUSION, SrvGate.IllusionData(r));
 		byte[] members = all.ToArray();

@@ -424,14 +424,18 @@ public class JobsPQRTests : IDisposable
 		Assert.Equal(0, me.m_nWingsIllusionState);
 	}
 
-	// P13: the pet deployed first in the squad comes out into the world beside the role
+	// P13: the pet deployed first in the squad comes out into the world beside the role; signed in again, it is
+	// there at the entry (ECB_PETSHOW)
 	[Fact]
 	public void P13_DeployedPetFollowsInTheWorld()
 	{
 		OpenPets();
 		Player me = DeployFirstPet();
-		Assert.Equal(me.curUsePet[0], me.GEtPetShowData().PetID);
-		Assert.StartsWith("Little ", PetManager.Instance.GetPetByID(me.curUsePet[0]).DisName);
+		uint pet = me.curUsePet[0];
+		Assert.Equal(pet, me.GEtPetShowData().PetID);
+		Assert.StartsWith("Little ", PetManager.Instance.GetPetByID(pet).DisName);
+		p.EnterAgain();
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GEtPetShowData().PetID == pet && PetManager.Instance.InPetList(pet));
 	}
 
 	// the bag's first pet deployed from the open pet tab; it comes out into the world
