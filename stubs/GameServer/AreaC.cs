@@ -56,6 +56,8 @@ public partial class SrvGate
 						SendAround();
 						TellAround();
 						SendSkillBar();
+						if (backClock == null)	//此后每秒看倒下的怪物是否该站起
+							backClock = new Timer(_ => { lock (SrvWorld.Lock) { if (conn.Closed) backClock.Dispose(); else if (StandAgain()) SendAround(); } }, null, 1000, 1000);
 						break;
 					case (byte)stMessageGameServerToClient.REQ_USEGOOD:
 						Restore(MySerializer.Deserialize<MSGC2S_USEGOOD>(body));	//用掉药水由 AreaDE 回
@@ -112,6 +114,7 @@ public partial class SrvGate
 	// 客户端只留主角周围 3x3 格 (地图表 AREA_WIDTH) 里的形象, 其外的当即删掉: 只预告这些格里活着的 (怪物与其他玩家)
 	void SendAround()
 	{
+		StandAgain();
 		Dictionary<uint, uint> hps;
 		monsterHp.TryGetValue(role, out hps);
 		List<SrvShape> shapes = SrvMaps.Shapes(role.MapId).FindAll(x => SrvMaps.Cell(role.MapId, x.X, x.Z, role.X, role.Z) <= 1
@@ -313,6 +316,28 @@ public partial class SrvGate
 	// 每个角色眼中的怪物血量 (怪物表的 MaxHP 起算)
 	static readonly Dictionary<SrvRole, Dictionary<uint, uint>> monsterHp = new Dictionary<SrvRole, Dictionary<uint, uint>>();
 
+	// 刷怪区域里倒下的怪物过一会儿 (服务器时钟) 满血站起: 每个角色眼中各记站起的时刻 (毫秒); 在副本, 世界 BOSS 战场
+	// 与神墓的一趟里不站起 (那里倒下的怪由 AreaOa 清点, 进副本与神墓的下一层时全部站起)
+	const int MONSTER_BACK_SECONDS = 30;
+	static readonly Dictionary<SrvRole, Dictionary<uint, long>> monsterBack = new Dictionary<SrvRole, Dictionary<uint, long>>();
+	Timer backClock;
+
+	// 到时的怪物站起 (血量记录删掉, 回到怪物表的 MaxHP); 有则为 true, 由 SendAround 告诉角色
+	bool StandAgain()
+	{
+		Dictionary<uint, long> back;
+		Dictionary<uint, uint> hps;
+		if (!monsterBack.TryGetValue(role, out back) || !monsterHp.TryGetValue(role, out hps) || s_inRoom.ContainsKey(role.Id) || s_bossPlayers.ContainsKey(role.Id) || s_godsRun.ContainsKey(role.Id))
+			return false;
+		List<uint> up = new List<uint>(back.Keys).FindAll(id => back[id] <= SrvWorld.NowMs());
+		foreach (uint id in up)
+		{
+			back.Remove(id);
+			hps.Remove(id);
+		}
+		return up.Count > 0;
+	}
+
 	// 放技能: 对怪物在射程内 (按服务器记下的角色位置) 就开始技能并回伤害结果, 血量扣到 0 则怪物死亡; 对玩家见 HitPlayer
 	bool OnUseSkill(MSGC2S_USESKILL m)
 	{
@@ -324,11 +349,12 @@ public partial class SrvGate
 		SrvShape s = null;
 		if (m.nTargetType == (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER)
 			return HitPlayer(m);
+		float reach = SkillRange(m.nSkillID);
 		if (m.nTargetType == (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER)
 			s = SrvMaps.Find(role.MapId, (uint)m.nTargetID);
-		else if (m.nTargetType == 0)	//不选目标的技能 (普攻): 打角色近旁最近的活着的怪物
+		else if (m.nTargetType == 0)	//不选目标的技能 (普攻): 打射程内最近的活着的怪物
 		{
-			float best = 4f * 4f;
+			float best = (reach + 1f) * (reach + 1f);
 			foreach (SrvShape c in SrvMaps.Shapes(role.MapId))
 			{
 				float cx = role.X - c.X, cz = role.Z - c.Z;
@@ -351,7 +377,7 @@ public partial class SrvGate
 		if (leader != 0)
 			hp = (uint)(WorldTree()[leader] * (long)s.MaxHp / 10000);
 		float dx = role.X - s.X, dz = role.Z - s.Z;
-		if (hp == 0 || dx * dx + dz * dz > 6f * 6f)
+		if (hp == 0 || dx * dx + dz * dz > (reach + 3f) * (reach + 3f))
 			return true;
 		uint hurt = Math.Min(hp, (uint)(10 + 5 * role.Level));
 		hps[s.Id] = hp -= hurt;
@@ -365,6 +391,12 @@ public partial class SrvGate
 			StrikeBack(s);
 		else
 		{
+			if (leader == 0)	//世界之树的首领不站起 (血量是本区一份)
+			{
+				if (!monsterBack.ContainsKey(role))
+					monsterBack[role] = new Dictionary<uint, long>();
+				monsterBack[role][s.Id] = SrvWorld.NowMs() + MONSTER_BACK_SECONDS * 1000L;
+			}
 			AddExp(s.Exp);
 			QuestKill(s.Name);
 			Drop(s);
@@ -372,6 +404,17 @@ public partial class SrvGate
 		}
 		EndSkill(m.nSkillID);
 		return true;
+	}
+
+	// 技能的射程: 本职业技能表 (xml_skill_skill_*) 里它第一级的 RangeMax (没有则 3 米). 服务器按它记下的位置判断,
+	// 余量同战士 3 米的技能原有的: 不选目标时 +1 米找怪, 选了目标 (怪物或玩家) +3 米
+	static readonly string[] SkillFiles = { null, "warrior", "archer", "mage" };
+
+	float SkillRange(int skill)
+	{
+		string file = DataFile("xml_skill_skill_" + SkillFiles[Math.Min(role.Occupation, SkillFiles.Length - 1)]);
+		Match m = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : string.Empty, "SKILL_ID=\"" + skill + "\"[\\s\\S]*?RangeMax=\"([\\d.]+)\"");
+		return m.Success ? float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : 3f;
 	}
 
 	// 目标被施法者打倒
@@ -430,8 +473,8 @@ public partial class SrvGate
 		pkStates.TryGetValue(role.Id, out mode);
 		if (t == null || mode == 0 || t.Hp == 0)
 			return true;
-		float dx = m.fCastPosX - t.X, dz = m.fCastPosZ - t.Z;
-		if (dx * dx + dz * dz > 6f * 6f)
+		float dx = m.fCastPosX - t.X, dz = m.fCastPosZ - t.Z, reach = SkillRange(m.nSkillID) + 3f;
+		if (dx * dx + dz * dz > reach * reach)
 			return true;
 		uint hurt = Math.Min(t.Hp, (uint)(10 + 5 * role.Level));
 		t.Hp -= hurt;

@@ -108,15 +108,28 @@ public class JobsCTests : IDisposable
 		p.Until(() => PlayerSession.Label(Hud + "/Label_Lv") != "1" && Bar(Hud + "/Slider_Hp") == 1f);
 	}
 
-	// C8 refusal: with no weapon on, the skill is refused with a tip and nothing is sent
+	// C8 refusal: with no weapon on, an archer's skill is refused with a tip and nothing is sent; with the bow on
+	// (from the bag, as EnterWithSword takes the sword) it strikes the bandit from afar, within the bow's 10 m
 	[Fact]
 	public void C8_NoWeaponNoSkill()
 	{
-		p.EnterWorld();
-		p.Until(() => GameHost.Find(Bandit) != null);
+		p.SignInAndEnterServer(p.Account);
+		p.CreateRole(p.Account, "Btn_Hunter");
+		p.Until(() => GameHost.Find(Bandit) != null && GameHost.Find(Skills + "/Item_Skill1/Sprit_Icon") != null);
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => PlayerSession.Label(Tip) == "Equip a weapon first");
 		Assert.False(Me.bAutoMove);
+		p.Run("click " + Hud);
+		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0/Icon") != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => Me.GetEquipment(10) != null);
+		p.Run("click " + Ui + "/Anchor(Center)/UIMainMenu/Btn_CloseMenu");
+		p.TapAt(new Vector3(11f, 0f, 9f));
+		p.Until(() => !Me.bAutoMove && Me.GetPosition().x > 10f);
+		p.Run("click " + Skills + "/Item_Skill1");
+		p.Until(() => TargetHp() < 1f);
+		Assert.True(Vector3.Distance(Me.GetPosition(), GameHost.Find(Bandit).transform.position) > 6f);
 	}
 
 	// C9: the auto-fight button switches the player to fighting on his own (he seeks out the bandit and

@@ -466,7 +466,7 @@ public class JobsHITests : IDisposable
 	// H7: the activity calendar's bounty tasks open the bounty board; the first bounty's detail shows its
 	// target and rewards; accepting it marks it in progress, counts one of the day's nine and offers to finish it now;
 	// the bandit felled counts and it is handed in for the gold its detail shows; the second is finished now for its
-	// gems (refused without them); a refresh takes one of the day's five free ones; the next day the board is fresh
+	// gems (refused without them); the felled bandit stands again for a second kill, which hands in the third; a refresh takes one of the day's five free ones; the next day the board is fresh
 	[Fact]
 	public void H7_AcceptDailyBounty()
 	{
@@ -509,6 +509,20 @@ public class JobsHITests : IDisposable
 		p.Until(() => PlayerSession.Label(Msg + "/SpritLabel") == "Finish it now for 10 gems?");
 		p.Run("click " + Msg + "/btn_OK");
 		p.Until(() => PlayerSession.Label(Board + "/BtnItem1/Label") == "(Complete)" && me.pGem == 5 && me.pMoney == money + 600);
+		// the felled bandit stands again a while later (the server's clock): the third bounty is handed in by a second kill
+		p.Run("click " + Board + "/BtnItem2");
+		p.Until(() => PlayerSession.Label(Board + "/Goldlabel") == "600");
+		p.Run("click " + Board + "/Btn_Quest");
+		p.Until(() => PlayerSession.Label(Board + "/BtnItem2/Label") == "(In progress)");
+		p.Run("click " + Ui + "/Anchor(Center)/UIDailyTasks/Btn_Close");
+		GameServerFixture.Command("clock 60");
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") != null);
+		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+		p.Until(() => GameHost.Find("DynamicObject/M_101002") == null, 60);
+		p.JoinActivity("Bounty tasks");
+		p.Until(() => PlayerSession.Label(Board + "/Btn_Quest/label") == "Claim");
+		p.Run("click " + Board + "/Btn_Quest");
+		p.Until(() => PlayerSession.Label(Board + "/BtnItem2/Label") == "(Complete)" && me.pMoney == money + 1200);
 
 		p.Run("click " + Board + "/Btn_UpData");
 		p.Until(() => PlayerSession.Label(Board + "/UpNumlabel") == "4(VIP0: +0)");
