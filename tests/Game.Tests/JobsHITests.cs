@@ -466,7 +466,8 @@ public class JobsHITests : IDisposable
 	// H7: the activity calendar's bounty tasks open the bounty board; the first bounty's detail shows its
 	// target and rewards; accepting it marks it in progress, counts one of the day's nine and offers to finish it now;
 	// the bandit felled counts and it is handed in for the gold its detail shows; the second is finished now for its
-	// gems (refused without them); the felled bandit stands again for a second kill, which hands in the third; a refresh takes one of the day's five free ones; the next day the board is fresh
+	// gems (refused without them); the felled bandit stands again for a second kill, which hands in the third; a
+	// refresh takes one of the day's five free ones; the next day the board is fresh
 	[Fact]
 	public void H7_AcceptDailyBounty()
 	{
