@@ -406,15 +406,12 @@ public partial class SrvGate
 		return true;
 	}
 
-	// 技能的射程: 本职业技能表 (xml_skill_skill_*) 里它第一级的 RangeMax (没有则 3 米). 服务器按它记下的位置判断,
+	// 技能的射程: 本职业技能表 (SkillTable) 里它第一级的 RangeMax (别的职业的技能或没有则 3 米). 服务器按它记下的位置判断,
 	// 余量同战士 3 米的技能原有的: 不选目标时 +1 米找怪, 选了目标 (怪物或玩家) +3 米
-	static readonly string[] SkillFiles = { null, "warrior", "archer", "mage" };
-
 	float SkillRange(int skill)
 	{
-		string file = DataFile("xml_skill_skill_" + SkillFiles[Math.Min(role.Occupation, SkillFiles.Length - 1)]);
-		Match m = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : string.Empty, "SKILL_ID=\"" + skill + "\"[\\s\\S]*?RangeMax=\"([\\d.]+)\"");
-		return m.Success ? float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : 3f;
+		SrvSkillDef d;
+		return SkillTable.TryGetValue(skill, out d) && d.Occupation == role.Occupation ? d.Range : 3f;
 	}
 
 	// 目标被施法者打倒

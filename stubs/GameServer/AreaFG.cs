@@ -10,6 +10,7 @@ public class SrvSkillDef
 	public int Id;
 	public int Occupation;
 	public readonly List<int[]> Levels = new List<int[]>();	//LevelLimit, MoneyCost, LilianCost
+	public float Range = 3f;	//第一级的射程 RangeMax (没有则 3 米)
 }
 
 /// <summary>一个角色在 F/G 区的状态: 已掌握的技能</summary>
@@ -81,6 +82,9 @@ public partial class SrvGate
 					d.Occupation = FgAttr(s.Groups[1].Value, "SkillOcc");
 					foreach (Match lv in Regex.Matches(s.Groups[2].Value, "<SKILL_LV\\b([^>]*)>"))
 						d.Levels.Add(new int[] { FgAttr(lv.Groups[1].Value, "LevelLimit"), FgAttr(lv.Groups[1].Value, "MoneyCost"), FgAttr(lv.Groups[1].Value, "LilianCost") });
+					Match range = Regex.Match(s.Groups[2].Value, "<SKILL_LV\\b[^>]*\\bRangeMax=\"([\\d.]+)\"");
+					if (range.Success)
+						d.Range = float.Parse(range.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 					skillTable[d.Id] = d;
 				}
 			}
