@@ -613,10 +613,8 @@ public partial class SrvGate
 		a.opttype = m.opttype;
 		a.data = new byte[0];
 		//客户端把所得物品显示在身上: 背包里的先穿上 (同穿装备的回复), 穿不上不锻造
-		if (target == null || gold > role.Money || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)) || (DeBag.Find(g.Id) != null && !Wear(g)))
+		if (target == null || Lacks(gold) || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)) || (DeBag.Find(g.Id) != null && !Wear(g)))
 		{
-			if (target != null && gold > role.Money)
-				Notify(NOT_ENOUGH_MONEY);
 			Program.Log("gate", role.Name + " can't forge " + m.goodid);
 			a.nState = 1;
 			conn.Send(a);
@@ -686,11 +684,8 @@ public partial class SrvGate
 			return true;
 		int have = BagCount(x => x.Def == from), cost = FgAttr(GoodsRow(to.Index), "TransformGold");
 		int times = m.nNum == 2 ? have : 1;
-		if (times >= 1 && role.Money < cost * times)
-		{
-			Notify(NOT_ENOUGH_MONEY);	//全部转换的钱不够: 整个不做 (同强化)
-			return true;
-		}
+		if (times >= 1 && Lacks(cost * times))
+			return true;	//全部转换的钱不够: 整个不做 (同强化)
 		if (times < 1 || have < times)
 		{
 			Program.Log("gate", role.Name + " can't transform " + from.Name);
