@@ -409,7 +409,8 @@ public partial class SrvGate
 		return fgState.TryGetValue(id, out s) ? s : new SrvRoleFG();
 	}
 
-	/// <summary>物品自身的附加属性 (GoodsBlob 所写, Goods.GoodsUpdate 所读): 基础属性按强化表逐级提升, 装备加上强化等级、套装、洗练属性、孔里的宝石; s: 物主的 F/G 状态</summary>
+	/// <summary>物品自身的附加属性 (GoodsBlob 所写, Goods.GoodsUpdate 所读): 基础属性按强化表逐级提升 (每级为当前值加基础值 x 比例, 向上取整, 如强化窗口
+	/// UI_GoodsStrengthen.SetUpProperty 所算), 装备加上强化等级、套装、洗练属性、孔里的宝石; s: 物主的 F/G 状态</summary>
 	static List<int[]> GoodsAddons(SrvGoods g, SrvRoleFG s)
 	{
 		int level, suit;
@@ -431,7 +432,7 @@ public partial class SrvGate
 				if (UpgradeTable.TryGetValue(l, out d))
 					foreach (KeyValuePair<int, float> pr in d.Props)
 						if (pr.Key == a[0])
-							add += (int)(a[1] * pr.Value);
+							add = (int)Math.Ceiling(a[1] + add + a[1] * pr.Value) - a[1];
 			}
 			if (a[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_OPEN_HOLE || a[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_SEAL_OPEN_HOLE)
 				add = OpenHoles(g, s) - a[1];

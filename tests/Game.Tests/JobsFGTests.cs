@@ -151,7 +151,8 @@ public class JobsFGTests : IDisposable
 	const string Streng = Menu + "/UI_05EquipForge/01EquipStreng";
 
 	// F1: the worn sword, put into the strengthen window, shows its level and price (xml_other_goodsupgrade);
-	// Btn_Start raises it to +1 for 100 gold, and the window and the bag slot show the new level
+	// Btn_Start raises it to +1 for 100 gold, and the window and the bag slot show the new level; the sword then
+	// has the attack the window promised (3 - 5 -> 4 - 6)
 	[Fact]
 	public void F1_StrengthenEquipment()
 	{
@@ -164,8 +165,12 @@ public class JobsFGTests : IDisposable
 		Assert.Equal("[ffffff]Novice Sword[-]", PlayerSession.Label(Streng + "/Label_Name"));
 		Assert.Equal("100", PlayerSession.Label(Streng + "/Label_Money"));
 		Assert.Equal("1000", PlayerSession.Label(Bag + "/Item_Gold/Label_Gold"));
+		string promised = PlayerSession.Label(Streng + "/Label_NextState");
+		Assert.Equal("Physical attack4 — 6", promised);
 		p.Run("click " + Streng + "/Buttons/Btn_Start");
 		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "1/1");
+		p.Until(() => "Physical attack" + Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ATK_PHY_MIN_VALUE_ADD) + " — "
+			+ Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ATK_PHY_MAX_VALUE_ADD) == promised);
 		Assert.Equal("[ffffff]Novice Sword[-]+1", PlayerSession.Label(Streng + "/Label_Name"));
 		Assert.Equal("900", PlayerSession.Label(Bag + "/Item_Gold/Label_Gold"));
 		Assert.Equal("+1", PlayerSession.Label(Bag + "/Package_Box/Box_PackageItem0/Label_Strength"));
