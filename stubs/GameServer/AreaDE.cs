@@ -623,7 +623,7 @@ public partial class SrvGate
 		conn.Send(r);
 	}
 
-	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 按物品自身的附加属性所算); 进图、竞技场同用</summary>
+	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 按物品自身与孔里宝石的附加属性所算); 进图、竞技场同用</summary>
 	public static int TotalPower(SrvRole r)
 	{
 		int power = r.Level * 100;
@@ -632,7 +632,7 @@ public partial class SrvGate
 			foreach (SrvGoods g in b.Equip.Values)
 			{
 				float atk = 0f;
-				foreach (int[] a in GoodsAddons(g, FgOf(r.Id)))
+				foreach (int[] a in WornAddons(g, FgOf(r.Id)))
 					atk += AddonPower(a[0], a[1], r.Occupation);
 				power += (int)atk;
 			}
@@ -660,7 +660,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>主角数据的战斗属性 (Player.SetFightBaseInfo, MaxHp/MaxMp 之后): 物理攻击下限、上限, 法术攻击下限、上限, 护甲, 抗性, 命中, 闪避,
-	/// 暴击, 韧性; 攻击加上身上装备的攻击附加属性 (GoodsAddons)</summary>
+	/// 暴击, 韧性; 各加上身上装备与其孔里宝石的该项附加属性 (WornAddons)</summary>
 	public static int[] Battle(SrvRole r)
 	{
 		int atk = 10 + r.Level * 2;
@@ -668,13 +668,13 @@ public partial class SrvGate
 		SrvBag b;
 		if (bags.TryGetValue(r.Id, out b))
 			foreach (SrvGoods g in b.Equip.Values)
-				foreach (int[] a in GoodsAddons(g, FgOf(r.Id)))
-					if (Array.IndexOf(AtkAddons, a[0]) >= 0)
-						v[Array.IndexOf(AtkAddons, a[0])] += a[1];
+				foreach (int[] a in WornAddons(g, FgOf(r.Id)))
+					if (Array.IndexOf(BattleAddons, a[0]) >= 0)
+						v[Array.IndexOf(BattleAddons, a[0])] += a[1];
 		return v;
 	}
 
-	static readonly int[] AtkAddons = { 23, 22, 25, 24 };	//攻击附加属性: 物理下限、上限, 法术下限、上限 (Battle 的前 4 项)
+	static readonly int[] BattleAddons = { 23, 22, 25, 24, 40, 41, 28, 29, 30, 31 };	//Battle 各项的附加属性: 物理下限、上限, 法术下限、上限, 护甲, 抗性, 命中, 闪避, 暴击, 韧性
 	static readonly PlayerUpdatePropType[] BattleProps = { PlayerUpdatePropType.PropPhyMinAtk, PlayerUpdatePropType.PropPhyMaxAtk, PlayerUpdatePropType.PropEleMinAtk, PlayerUpdatePropType.PropEleMaxAtk,
 		PlayerUpdatePropType.PropBattleArmor, PlayerUpdatePropType.PropResist, PlayerUpdatePropType.PropHitValue, PlayerUpdatePropType.PropDodgeValue, PlayerUpdatePropType.PropCtValue, PlayerUpdatePropType.PropTenValue };
 	int[] battleSent;	//告诉过客户端的战斗属性 (Battle)

@@ -451,6 +451,19 @@ public partial class SrvGate
 		return addons;
 	}
 
+	/// <summary>身上一件装备计入战斗属性与战力的附加属性: 它自身的 (GoodsAddons), 再加孔里每颗宝石在物品表里的 (如 Goods.GetAttackValue 加上 GetInlayAtackValue)</summary>
+	static List<int[]> WornAddons(SrvGoods g, SrvRoleFG s)
+	{
+		List<int[]> addons = GoodsAddons(g, s);
+		int[] holes;
+		SrvGoodsDef gem;
+		if (s.Holes.TryGetValue(g.Id, out holes))
+			foreach (int h in holes)
+				if (GoodsTable.TryGetValue(h, out gem))
+					addons.AddRange(gem.Addons);
+		return addons;
+	}
+
 	static string suitTable;
 	static readonly Random fgRandom = new Random();
 

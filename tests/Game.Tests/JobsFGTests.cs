@@ -521,6 +521,13 @@ public class JobsFGTests : IDisposable
 		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
 		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
 		p.Until(() => p.Show("UIRoot").Contains("A gem of this kind is already inlaid"));
+		// the sword's tooltip shows the ruby's Critical +5, and the power follows it (120 -> 135), also signed in again
+		p.Until(() => PlayerSession.Label(Power) == "135");
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Menu + "/UI_01Character/UI_CharacterEquip/EquipBox_Group/Box_Equip_Weapon");
+		p.Until(() => (PlayerSession.Label(Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/InfoPanel/Table/Inlay/propLabel") ?? "").StartsWith("[ffffff]Critical +5[-]"));
+		p.EnterAgain();
+		p.Until(() => PlayerSession.Label(Power) == "135");
 	}
 
 	// F9: the socketed ruby's tip in the inlay window offers its removal; after the confirm (UnInlayGold 5) the
