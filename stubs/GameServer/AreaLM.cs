@@ -586,6 +586,7 @@ public partial class SrvGate
 						}
 						s.SignCount++;
 						BagGive(DeBag, GoodsByName(SignGoods[(s.SignCount - 1) % 2]), SIGN_DAY_COUNT, true);
+						SendSignInfo();	//签到信息与今日已签/补签次数先到: 客户端在 DONE 时数红点, 打开的签到窗口重新显示时读到的也是本服的
 						MSGS2C_MONTHSIGN_DONE d = new MSGS2C_MONTHSIGN_DONE();
 						d.ucType = m.ucType;	//请求的类别: 1 签到, 2 补签
 						d.ucSignCount = (byte)s.SignCount;
@@ -600,7 +601,6 @@ public partial class SrvGate
 							a.nScriptIdx = a.nIdx = 1;
 							conn.Send(a);
 						}
-						SendVar(type == 0 ? "NewMonthSignFlag_DAY" : "MonthSign_ExtraCount", type == 0 ? 1 : s.ExtraCount);
 						break;
 					}
 				case 5:	//MSGC2S_MONTHSIGN_GETEXTRAREWARD: 累计签到达到天数才可领, 每档一次
@@ -614,6 +614,7 @@ public partial class SrvGate
 						r.ucCount = m.ucCount;
 						r.ucIsGet = 1;
 						conn.Send(r);
+						SendSignInfo();	//打开的签到窗口重新显示时读到已领
 						break;
 					}
 				default:

@@ -153,7 +153,8 @@ public class JobsLMTests : IDisposable
 	}
 
 	// M1, M5: reward centre → monthly sign-in; signing in counts one day and brings the day's reward (two HP
-	// potions), once a day; the next day (the server's clock) reaches the role in the world, which signs again;
+	// potions), once a day; the next day (the server's clock) reaches the role in the world, which signs again in
+	// the window left open: the red dot counts the make-up left, and the tab shown again reads both days;
 	// the next month starts the count afresh, with no day ticked
 	[Fact]
 	public void M5_MonthlySignIn()
@@ -173,6 +174,10 @@ public class JobsLMTests : IDisposable
 		GameServerFixture.Command("clock 86400");
 		p.Until(() => { p.Run("click " + sign + "/Btn/Btn_Sign"); return PlayerSession.Label(sign + "/Label/SignCountLabel") == "2"; });
 		p.Until(() => me.GetSameGoodsNum("mp_potion_small") == 5);
+		Assert.Equal("1", PlayerSession.Label(Ex + "/CheckBox/btn_Sign/LabelRewardNum"));
+		p.Run("click " + Ex + "/CheckBox/btn_Sign");
+		Assert.Equal("2", PlayerSession.Label(sign + "/Label/SignCountLabel"));
+		Assert.True(Active(sign + "/SignReward/RewardGoods01/Sprite_hook"));
 		NextMonth(first.AddDays(1));
 		Assert.Equal("0", PlayerSession.Label(sign + "/Label/SignCountLabel"));
 		Assert.False(Active(sign + "/SignReward/RewardGoods00/Sprite_hook"));
@@ -182,6 +187,7 @@ public class JobsLMTests : IDisposable
 
 	// M5: making up a missed day costs gems; the player confirms, and a new role without gems is refused; on the
 	// month's first day there is no day to make up: refused, nothing taken; two days on, the missed day is made up
+	// in the window left open: the red dot counts only today's sign-in left, and the tab shown again reads it
 	[Fact]
 	public void M5_MakeUpSignInRefusedWithoutGems()
 	{
@@ -201,9 +207,14 @@ public class JobsLMTests : IDisposable
 		p.Run("click " + sign + "/Btn/Btn_Sign");
 		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "1" && PlayerManager.Instance.GetMainPlayer().pGem == 20);
 		GameServerFixture.Command("clock " + 2 * 86400);
+		p.Until(() => GameHost.Find(sign + "/Btn/Btn_Sign/Background").GetComponent<UISlicedSprite>().spriteName == "Btn_02_1");	// the new day reached the open window
 		p.Run("click " + sign + "/Btn/Btn_FillSign");
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
 		p.Until(() => PlayerSession.Label(sign + "/Label/SignCountLabel") == "2" && PlayerManager.Instance.GetMainPlayer().pGem == 0);
+		Assert.Equal("1", PlayerSession.Label(Ex + "/CheckBox/btn_Sign/LabelRewardNum"));	// today's sign-in left
+		p.Run("click " + Ex + "/CheckBox/btn_Sign");
+		Assert.Equal("2", PlayerSession.Label(sign + "/Label/SignCountLabel"));
+		Assert.Equal("0", PlayerSession.Label(sign + "/Label/NoSignCountLabel"));
 	}
 
 	// M6: online-time reward: the window shows each tier's reward and counts down to the first; a claim before it is
