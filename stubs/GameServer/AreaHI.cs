@@ -2,10 +2,10 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>一个任务 (服务器的任务表): 由哪个 NPC 发放/收取, 前置任务, 目标 (杀怪数), 奖励金钱</summary>
+/// <summary>一个任务 (服务器的任务表): 由哪个 NPC 发放/收取, 前置任务, 目标 (杀怪数), 奖励金钱 (与经验)</summary>
 public class SrvQuestDef
 {
-	public int Group, Id, Npc, Level = 1, Name, Desc, Money;
+	public int Group, Id, Npc, Level = 1, Name, Desc, Money, Exp;
 	public string Title, Text, Target;
 	public int Need;			// 目标数量, 0 = 接了即可交
 	public int TargetName;		// 目标名 (语言表 id)
@@ -48,7 +48,7 @@ public partial class SrvGate
 	public static readonly List<SrvQuestDef> QuestTable = new List<SrvQuestDef>
 	{
 		new SrvQuestDef { Group = 1, Id = 1, Npc = NPC_ELDER, Name = 930003, Desc = 930004, Title = "Meet the Elder", Text = "Talk to the village elder", Money = 100 },
-		new SrvQuestDef { Group = 1, Id = 2, Npc = NPC_ELDER, Name = 930005, Desc = 930006, Title = "Clear the Fields", Text = "Drive the bandits out", Target = "bandit", TargetName = 930008, Need = 5, Money = 300, PreGroup = 1, PreId = 1 },
+		new SrvQuestDef { Group = 1, Id = 2, Npc = NPC_ELDER, Name = 930005, Desc = 930006, Title = "Clear the Fields", Text = "Drive the bandits out", Target = "bandit", TargetName = 930008, Need = 5, Money = 300, Exp = 200, PreGroup = 1, PreId = 1 },
 		new SrvQuestDef { Group = 2, Id = 7, Npc = NPC_ELDER, Name = 930009, Desc = 930010, Title = "Bandit Scout", Text = "Fell a bandit near the village", Target = "bandit", TargetName = 930008, Need = 1, Money = 200, PreGroup = 1, PreId = 1 },
 	};
 	static readonly Dictionary<uint, SrvRoleHI> hiState = new Dictionary<uint, SrvRoleHI>();
@@ -259,7 +259,9 @@ public partial class SrvGate
 			b.Int(1).Int(q.Def.PreGroup).Int(q.Def.PreId);
 		else
 			b.Int(0);
-		b.Byte(1).Int(0).Int(0).Int(1).Int(1).Int(q.Def.Money);	//奖励: 无物品, 金钱
+		b.Byte(1).Int(0).Int(0).Int(q.Def.Exp > 0 ? 2 : 1).Int(1).Int(q.Def.Money);	//奖励: 无物品, 金钱 (类型 1), 有则经验 (类型 0)
+		if (q.Def.Exp > 0)
+			b.Int(0).Int(q.Def.Exp);
 		if (q.Def.Need > 0)
 			b.Int(1).Str(q.Def.Target).Str(q.Def.TargetName.ToString()).Int(q.Value).Int(q.Def.Need);
 		else
@@ -352,6 +354,8 @@ public partial class SrvGate
 					o.nQuestID = q.Def.Id;
 					conn.Send(o);
 					SendMoneyHI();
+					if (q.Def.Exp > 0)
+						AddExp(q.Def.Exp);
 					SendEverQuestChange();
 					Program.Log("gate", role.Name + " hands in quest " + q.Def.Group + "/" + q.Def.Id);
 					return true;

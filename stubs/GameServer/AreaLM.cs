@@ -386,10 +386,10 @@ public partial class SrvGate
 	const int SIGN_FILL_COST = 20;	//补签花费宝石 (xml_other_sign SignCost)
 	static readonly int[] SignExtraDays = { 3, 7, 15 };
 	// 签到奖励 (签到表只有补签花费, 奖励是本服自己的): 第 n 次签到, 单数得小红药, 双数得小蓝药, 各 SIGN_DAY_COUNT 个;
-	// 累计 3/7/15 天另得 SignExtraCount 个小红药
+	// 累计 3/7/15 天另得 SignExtraCount 个小红药与 SignExtraGold 金钱 (奖励格里是物品表代表金钱的 GOLD_GOODS)
 	static readonly string[] SignGoods = { "hp_potion_small", "mp_potion_small" };
-	const int SIGN_DAY_COUNT = 2;
-	static readonly int[] SignExtraCount = { 5, 10, 20 };
+	const int SIGN_DAY_COUNT = 2, GOLD_GOODS = 33000;
+	static readonly int[] SignExtraCount = { 5, 10, 20 }, SignExtraGold = { 500, 1000, 2000 };
 	static readonly Dictionary<uint, LMState> lmStates = new Dictionary<uint, LMState>();
 
 	LMState LM
@@ -463,6 +463,8 @@ public partial class SrvGate
 				e.RewardGoodsList[k] = new ExtraRewardGoods();
 			e.RewardGoodsList[0].nGoodsIndex = (uint)GoodsByName(SignGoods[0]).Index;
 			e.RewardGoodsList[0].nGoodsNum = (uint)SignExtraCount[i];
+			e.RewardGoodsList[1].nGoodsIndex = GOLD_GOODS;
+			e.RewardGoodsList[1].nGoodsNum = (uint)SignExtraGold[i];
 			m.data[i] = e;
 		}
 		m.num = m.data.Length;
@@ -610,6 +612,8 @@ public partial class SrvGate
 							return;
 						s.ExtraGot.Add(m.ucCount);
 						BagGive(DeBag, GoodsByName(SignGoods[0]), SignExtraCount[Array.IndexOf(SignExtraDays, (int)m.ucCount)], true);
+						role.Money += SignExtraGold[Array.IndexOf(SignExtraDays, (int)m.ucCount)];
+						SendGold();
 						MSGS2C_MONTHSIGN_GETEXTRAREWARD r = new MSGS2C_MONTHSIGN_GETEXTRAREWARD();
 						r.ucCount = m.ucCount;
 						r.ucIsGet = 1;

@@ -131,6 +131,15 @@ public class JobsHITests : IDisposable
 		p.Until(() => Active(item));
 		Assert.Equal("Clear the Fields(Accepted)", PlayerSession.Label(item + "/Label_DescState"));
 		Assert.Equal("Bandit(0 / 5 )", PlayerSession.Label(Log + "/QuestDetail/QuestTarget/Label_Target"));
+		// its rewards, 200 EXP and 300 gold, each in a slot with its icon and number (goods 33016 and 33000)
+		string[] shown = { "Icon_0033", "200", "Icon_0032", "300" };
+		for (int i = 0; i < 2; i++)
+		{
+			string slot = Log + "/QuestDetail/QuestReward/Item_good" + (i + 1);
+			Assert.True(Active(slot + "/spr_Icon"), slot);
+			Assert.Equal(shown[2 * i], GameHost.Find(slot + "/spr_Icon").GetComponent<UISlicedSprite>().spriteName);
+			Assert.Equal(shown[2 * i + 1], PlayerSession.Label(slot + "/Label_Num"));
+		}
 
 		p.Run("click " + Log + "/QuestDetail/Btn_GiveUp");
 		p.Until(() => UnitySingleton<QuestManager>.Instance.GetQuestByID(2, 1) == null);
