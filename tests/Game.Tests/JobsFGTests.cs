@@ -449,6 +449,26 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS) == 2);
 		p.Until(() => GameHost.Find(Refine + "/Startgroup/ start1/Foreground") != null);
 		Assert.Equal(0, Me.pGem);
+		// refined (its stars show beside the refined attributes), the sword's tooltip shows its two stars as the refine
+		// window does, at +0 and at +6 (a level-6 role strengthens it for 100 + ... + 600 gold)
+		p.Run("click " + Refine + "/Btn_Refine");
+		p.Until(() => PlayerSession.Label(Refine + "/LabelNew") != "");
+		p.Run("click " + Refine + "/CheckBtn/Btn_Replace");
+		p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ADDTION_ATK_PHY_VALUE_ADD) > 0);
+		Assert.Equal(2, TipStars("[1eff00]Iron Sword[-]"));
+		p.Gm("addexp 3500", () => PlayerSession.LastChatLine().Contains("level 6"));
+		p.Gm("addmoney 1500", () => Me.pMoney == 2100);
+		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Strengthen");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "0/6");
+		p.Run("click " + Streng + "/Buttons/Btn_Auto");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "6/6");
+		Assert.Equal(2, TipStars("[1eff00]Iron Sword[-] [00ff00]+6[-]"));
+		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Wash");
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Refine + "/LabelName") == "[1eff00]Iron Sword[-]");
 		// star 3 is refused without its 30 gems, then stars 3 to 5 are given for 30 + 40 + 50
 		p.Run("click " + Refine + "/BtnAddStart");
 		p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Spend 30 gems to add a star?");
@@ -464,6 +484,22 @@ public class JobsFGTests : IDisposable
 		}
 		p.Until(() => GameHost.Find(Refine + "/Startgroup/ start4/Foreground") != null);
 		Assert.Equal(0, Me.pGem);
+	}
+
+	// the forge bag's first item's tooltip, once it shows that name: its lit stars
+	int TipStars(string name)
+	{
+		const string tip = Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo";
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Until(() => PlayerSession.Label(tip + "/Base_Label") == name);
+		int lit = 0;
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject star = GameHost.Find(tip + "/InfoPanel/Table/Startgroup/ start" + i);
+			if (star != null && star.activeInHierarchy && star.GetComponent<UISlider>().sliderValue == 1f)
+				lit++;
+		}
+		return lit;
 	}
 
 	const string Inlay = Cube + "/UIInlay";

@@ -888,7 +888,7 @@ public class UIGoodsComper : UIWindow {
 	/// <param name="stratnum">星星数目</param>
 	void SetStart(int stratnum)
 	{
-		for (int i = 0; i < stratnum && i < MaxStrat; ++i)
+		for (int i = 0; i < stratnum; ++i)
 		{
 			Strat[i].sliderValue = 1f;
 		}

@@ -1945,7 +1945,7 @@ public class UIGoodsTips : UIWindow
             }
         }
 
-        for (int i = 0; i < stratnum && i < MaxStrat; i++)
+        for (int i = 0; i < stratnum; i++)
         {
             Strat[i].sliderValue = 1;
         }
