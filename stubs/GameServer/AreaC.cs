@@ -435,7 +435,7 @@ public partial class SrvGate
 		b.nCasterID = role.Id;
 		b.nTargetType = targetType;
 		b.nTargetID = targetId;
-		b.nSkillUseTime = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		b.nSkillUseTime = (ulong)SrvWorld.NowMs();	//服务器的时钟: 客户端的 ServerTime 随它
 		conn.Send(b);
 
 		MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
@@ -479,7 +479,7 @@ public partial class SrvGate
 		EndSkill(m.nSkillID);
 		MSGS2C_PKDATA_ADDTEMPKILLER k = new MSGS2C_PKDATA_ADDTEMPKILLER();
 		k.nKillerID = role.Id;
-		k.nBeginTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		k.nBeginTime = (uint)(SrvWorld.NowMs() / 1000);
 		k.nTimeout = TEMP_KILLER_SECONDS;
 		conn.Send(k);
 		Program.Log("gate", role.Name + " hits " + t.Name + " for " + hurt + " and turns red for " + TEMP_KILLER_SECONDS + " s");

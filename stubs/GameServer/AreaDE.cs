@@ -1159,7 +1159,7 @@ public partial class SrvGate
 			return b.Int(0).ToArray();
 		b.Int(s.Skills.Count);
 		foreach (KeyValuePair<int, int> k in s.Skills)
-			b.Int(k.Key).Int(k.Value).Int(0).ULong(0);
+			b.Int(k.Key).Int(k.Value).Int(SkillTable[k.Key].Levels[k.Value - 1][3]).ULong(0);
 		return b.ToArray();
 	}
 

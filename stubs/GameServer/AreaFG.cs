@@ -9,7 +9,7 @@ public class SrvSkillDef
 {
 	public int Id;
 	public int Occupation;
-	public readonly List<int[]> Levels = new List<int[]>();	//LevelLimit, MoneyCost, LilianCost
+	public readonly List<int[]> Levels = new List<int[]>();	//LevelLimit, MoneyCost, LilianCost, CoolDownTime (毫秒)
 	public float Range = 3f;	//第一级的射程 RangeMax (没有则 3 米)
 }
 
@@ -81,7 +81,7 @@ public partial class SrvGate
 					d.Id = FgAttr(s.Groups[1].Value, "SKILL_ID");
 					d.Occupation = FgAttr(s.Groups[1].Value, "SkillOcc");
 					foreach (Match lv in Regex.Matches(s.Groups[2].Value, "<SKILL_LV\\b([^>]*)>"))
-						d.Levels.Add(new int[] { FgAttr(lv.Groups[1].Value, "LevelLimit"), FgAttr(lv.Groups[1].Value, "MoneyCost"), FgAttr(lv.Groups[1].Value, "LilianCost") });
+						d.Levels.Add(new int[] { FgAttr(lv.Groups[1].Value, "LevelLimit"), FgAttr(lv.Groups[1].Value, "MoneyCost"), FgAttr(lv.Groups[1].Value, "LilianCost"), FgAttr(lv.Groups[1].Value, "CoolDownTime") });
 					Match range = Regex.Match(s.Groups[2].Value, "<SKILL_LV\\b[^>]*\\bRangeMax=\"([\\d.]+)\"");
 					if (range.Success)
 						d.Range = float.Parse(range.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
@@ -112,6 +112,7 @@ public partial class SrvGate
 			MSGS2C_PLAYERADDSKILL a = new MSGS2C_PLAYERADDSKILL();
 			a.nSkillID = d.Id;
 			a.nSkillLevel = 1;
+			a.nSkillCD = d.Levels[0][3];
 			conn.Send(a);
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -109,7 +110,8 @@ public class JobsCTests : IDisposable
 	}
 
 	// C8 refusal: with no weapon on, an archer's skill is refused with a tip and nothing is sent; with the bow on
-	// (from the bag, as EnterWithSword takes the sword) it strikes the bandit from afar, within the bow's 10 m
+	// (from the bag, as EnterWithSword takes the sword) it strikes the bandit from afar, within the bow's 10 m, and
+	// the bow's own normal attack follows the shot at the bandit it selected, from there, until it falls
 	[Fact]
 	public void C8_NoWeaponNoSkill()
 	{
@@ -130,18 +132,32 @@ public class JobsCTests : IDisposable
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => TargetHp() < 1f);
 		Assert.True(Vector3.Distance(Me.GetPosition(), GameHost.Find(Bandit).transform.position) > 6f);
+		p.Until(() => GameHost.Find(Bandit) == null, 60);
 	}
 
 	// C9: the auto-fight button switches the player to fighting on his own (he seeks out the bandit and
-	// fells it) and its label to "Stop"; a second tap stops it
+	// fells it) and its label to "Stop"; a second tap stops it. Its strikes wait out the skill's cooldown (1 s in
+	// the skill table) as the server's clock stamps them, also on the server's next day
 	[Fact]
 	public void C9_AutoFightToggle()
 	{
+		GameServerFixture.Command("clock 86400");	// entered on the server's next day
 		EnterWithSword();
 		const string auto = Ui + "/Anchor(Bottom)/Btn_AutoFight";
 		p.Run("click " + auto);
 		Assert.Equal("Stop", PlayerSession.Label(auto + "/Label"));
-		p.Until(() => GameHost.Find(Bandit) == null, 60);
+		List<ulong> casts = new List<ulong>();
+		p.Until(() =>
+		{
+			ulong at = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime;
+			if (at != 0 && (casts.Count == 0 || casts[casts.Count - 1] != at))
+				casts.Add(at);
+			return GameHost.Find(Bandit) == null;
+		}, 60);
+		GameServerFixture.Command("clock reset");
+		Assert.True(casts.Count > 2, string.Join(" ", casts));
+		for (int i = 1; i < casts.Count; i++)
+			Assert.True(casts[i] - casts[i - 1] >= 1000, string.Join(" ", casts));
 		p.Run("click " + auto);
 		Assert.Equal("Auto", PlayerSession.Label(auto + "/Label"));
 		Assert.False(Me.bAutoFight);
