@@ -515,7 +515,7 @@ public class DataManager : UnitySingleton<DataManager>, IManager
         int noNormal = 0;
         if (byOccupation == 2)
         {
-            noNormal = this.SkillPointInfo[0].ZS;
+            noNormal = this.SkillPointInfo[0].LS;
         }
         if (byOccupation == 3)
         {
@@ -523,7 +523,7 @@ public class DataManager : UnitySingleton<DataManager>, IManager
         }
         if (byOccupation == 1)
         {
-            noNormal = this.SkillPointInfo[0].LS;
+            noNormal = this.SkillPointInfo[0].ZS;
         }
         foreach (int skillIndex in this.mianPlayerSkillIndex.Keys)
         {
