@@ -236,6 +236,8 @@ public class JobsDETests : IDisposable
 		Assert.Null(GameHost.Find(Sheet));
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_EquipInfo");
 		Wait("equiptab", () => PlayerSession.Label(Sheet + "/Label_name") == p.Account);
+		Wait("count", () => PlayerSession.Label(Sheet + "/Btn_BgPower/Label_power") == "100");	// the tab's power counted up (1 s), and its count
+		p.Run("wait 0.1");	// ended (its next fixed step) before the sword changes it
 		// the sword worn with the sheet open: the sheet's power follows (100 -> 110) and the attack its addons (12 - 17 -> 15 - 22), also signed in again
 		p.Run("click " + Slot(0));
 		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
