@@ -405,6 +405,14 @@ public class JobsFGTests : IDisposable
 		p.Until(() => Me.GetEquipment(10) != null && Me.GetEquipment(10).OrgName == "sword_iron");
 	}
 
+	// the forge's tab of that button, and the worn sword, first in the forge's bag, put into it from its tooltip
+	void PutSword(string tab)
+	{
+		p.Run("click " + Forge + "/CheckBox_EquipForge/" + tab);
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+	}
+
 	// the Iron Sword (quality 2, star 1) forged, then put into the refine window
 	void OpenRefineOnIronSword()
 	{
@@ -463,16 +471,12 @@ public class JobsFGTests : IDisposable
 		Assert.Equal(2, TipStars("[1eff00]Iron Sword[-]"));
 		p.Gm("addexp 3500", () => PlayerSession.LastChatLine().Contains("level 6"));
 		p.Gm("addmoney 1500", () => Me.pMoney == 2100);
-		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Strengthen");
-		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		PutSword("Btn_Strengthen");
 		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "0/6");
 		p.Run("click " + Streng + "/Buttons/Btn_Auto");
 		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "6/6");
 		Assert.Equal(2, TipStars("[1eff00]Iron Sword[-] [00ff00]+6[-]"));
-		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Wash");
-		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		PutSword("Btn_Wash");
 		p.Until(() => PlayerSession.Label(Refine + "/LabelName") == "[1eff00]Iron Sword[-]");
 		// star 3 is refused without its 30 gems, then stars 3 to 5 are given for 30 + 40 + 50
 		p.Run("click " + Refine + "/BtnAddStart");
@@ -635,16 +639,12 @@ public class JobsFGTests : IDisposable
 	{
 		p.EnterWorld();
 		ForgeIronSword();
-		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Strengthen");
-		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		PutSword("Btn_Strengthen");
 		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "0/1");
 		p.Run("click " + Streng + "/Buttons/Btn_Start");
 		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "1/1");
 		const string make = Forge + "/02EquipMake";
-		p.Run("click " + Forge + "/CheckBox_EquipForge/Btn_Lorder");
-		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		PutSword("Btn_Lorder");
 		p.Until(() => PlayerSession.Label(make + "/Label_Money") == "500");
 		Assert.Contains("Dragon Sword", PlayerSession.Label(make + "/Label_EquipName_After"));
 		Assert.EndsWith("[1eff00]1/1[-]", PlayerSession.Label(make + "/Label_LV/Label_StrengLv"));
