@@ -608,11 +608,12 @@ public partial class SrvGate
 				case 5:	//MSGC2S_MONTHSIGN_GETEXTRAREWARD: 累计签到达到天数才可领, 每档一次
 					{
 						MSGC2S_MONTHSIGN_GETEXTRAREWARD m = MySerializer.Deserialize<MSGC2S_MONTHSIGN_GETEXTRAREWARD>(body);
-						if (Array.IndexOf(SignExtraDays, (int)m.ucCount) < 0 || s.SignCount < m.ucCount || s.ExtraGot.Contains(m.ucCount))
+						int tier = Array.IndexOf(SignExtraDays, (int)m.ucCount);
+						if (tier < 0 || s.SignCount < m.ucCount || s.ExtraGot.Contains(m.ucCount))
 							return;
 						s.ExtraGot.Add(m.ucCount);
-						BagGive(DeBag, GoodsByName(SignGoods[0]), SignExtraCount[Array.IndexOf(SignExtraDays, (int)m.ucCount)], true);
-						role.Money += SignExtraGold[Array.IndexOf(SignExtraDays, (int)m.ucCount)];
+						BagGive(DeBag, GoodsByName(SignGoods[0]), SignExtraCount[tier], true);
+						role.Money += SignExtraGold[tier];
 						SendGold();
 						MSGS2C_MONTHSIGN_GETEXTRAREWARD r = new MSGS2C_MONTHSIGN_GETEXTRAREWARD();
 						r.ucCount = m.ucCount;
