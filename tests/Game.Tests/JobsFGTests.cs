@@ -120,7 +120,8 @@ public class JobsFGTests : IDisposable
 	}
 
 	// G4: with the guard active the dragon tab shows the first dragon point and its price (xml_other_dragongrain);
-	// refining it costs 100 gold and raises it to level 1, and the window moves on to the next point
+	// refining it costs 100 gold and raises it to level 1, and the window moves on to the next point; the first
+	// stage (that point at level 1) shows active with its property and target, and the slider 1 of the age's 9 levels
 	[Fact]
 	public void G4_DragonSoulRefine()
 	{
@@ -139,6 +140,11 @@ public class JobsFGTests : IDisposable
 		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "Vermilion Dragon Point LV.0");
 		Assert.Equal(1, UnitySingleton<DataManager>.Instance.dragonState.GetDragonInfo(1).DragonLv);
 		Assert.Equal("900", PlayerSession.Label(dragon + "/Label_Gold"));
+		p.Run("click " + dragon + "/StageList/Btn_Stage1");
+		Assert.Equal("Stage 1[00ff00] (active)[-]", PlayerSession.Label(dragon + "/UIInfo/Label_Name"));
+		Assert.Equal("HP +100\n", PlayerSession.Label(dragon + "/UIInfo/Label_Property"));
+		Assert.Equal("Reach Azure Dragon Point LV.1 to activate", PlayerSession.Label(dragon + "/UIInfo/Label_Dist"));
+		Assert.Equal(1f / 9, GameHost.Find(dragon + "/LevelSlider").GetComponent<UISlider>().sliderValue, 3);
 		// the level is kept: signed in again, the window is on the next point
 		p.EnterAgain();
 		OpenMainMenu();
