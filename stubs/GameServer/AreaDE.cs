@@ -619,12 +619,13 @@ public partial class SrvGate
 		MSGS2C_GETFIGHTPOWER r = (MSGS2C_GETFIGHTPOWER)Activator.CreateInstance(typeof(MSGS2C_GETFIGHTPOWER), true);
 		r.nRoleBaseFightPower = role.Level * 100;
 		r.nTotalFightPower = TotalPower(role);
-		r.nEquipBaseFightPower = r.nTotalFightPower - r.nRoleBaseFightPower;
+		r.nEquipInlayFightPower = r.nTotalFightPower - TotalPower(role, false);	//孔里宝石的一份
+		r.nEquipBaseFightPower = r.nTotalFightPower - r.nRoleBaseFightPower - r.nEquipInlayFightPower;
 		conn.Send(r);
 	}
 
 	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 按物品自身与孔里宝石的附加属性所算); 进图、竞技场同用</summary>
-	public static int TotalPower(SrvRole r)
+	public static int TotalPower(SrvRole r, bool gems = true)
 	{
 		int power = r.Level * 100;
 		SrvBag b;
@@ -632,7 +633,7 @@ public partial class SrvGate
 			foreach (SrvGoods g in b.Equip.Values)
 			{
 				float atk = 0f;
-				foreach (int[] a in WornAddons(g, FgOf(r.Id)))
+				foreach (int[] a in gems ? WornAddons(g, FgOf(r.Id)) : GoodsAddons(g, FgOf(r.Id)))	//gems: 算上孔里的宝石 (D2 的装备一项不算)
 					atk += AddonPower(a[0], a[1], r.Occupation);
 				power += (int)atk;
 			}

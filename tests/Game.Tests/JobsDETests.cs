@@ -251,7 +251,8 @@ public class JobsDETests : IDisposable
 	}
 
 	// D2: the fight-power button asks for the breakdown; the window shows the total, which grows with the sword worn
-	// (and the HUD's total with it), and its rows the share of the role and of the equipment
+	// (and the HUD's total with it), and its rows the share of the role and of the equipment; an Iron Sword worn (20)
+	// with a Ruby Lv1 inlaid in the cube (15) shows in the Equipment row and the Gems row
 	[Fact]
 	public void D2_FightPowerBreakdown()
 	{
@@ -270,6 +271,25 @@ public class JobsDETests : IDisposable
 		string rows = p.Show(Ui + "/Anchor(Center)/UIAttackValueShow/ItemList/Grid");
 		Assert.Contains("AttackValueLabel label=\"+100\"\n    NameLabel label=\"Role\"", rows);
 		Assert.Contains("AttackValueLabel label=\"+10\"\n    NameLabel label=\"Equipment\"", rows);
+		p.Gm("give sword_iron 1");
+		Wait("popup", () => PlayerSession.Label(Ui + "/Anchor(Bottom)/UINewGoods/ValueLabel") == "20");
+		p.Run("click " + Ui + "/Anchor(Bottom)/UINewGoods/Btn_Equip");
+		p.Gm("give gem_ruby_1 1", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetSameGoodsNum("gem_ruby_1") == 1);
+		p.Run("click " + Menu + "/CheckButtons/Check_Shop");
+		p.Run("click " + Slot(0));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
+		Wait("inlay", () => Sprite(Menu + "/UIMagicCube/UIInlay/Btn_Goods/GoodsIcon") == "equip_sword_2");
+		p.Run("click " + Bag + "/CheckTyep/Btn_MagicStone");
+		p.Run("click " + Slot(0));
+		p.Run("click " + Tips + "/UIGoodsInfo/Bottom/Btn_2");
+		Wait("confirm", () => GameHost.Find("UIRoot/Camera/MessageTip(Clone)/btn_OK") != null);
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("hud2", () => PlayerSession.Label(Power + "/Lab_Power") == "135");
+		p.Run("click " + Power);
+		Wait("power3", () => PlayerSession.Label(Total) == "135");
+		rows = p.Show(Ui + "/Anchor(Center)/UIAttackValueShow/ItemList/Grid");
+		Assert.Contains("AttackValueLabel label=\"+20\"\n    NameLabel label=\"Equipment\"", rows);
+		Assert.Contains("AttackValueLabel label=\"+15\"\n    NameLabel label=\"Gems\"", rows);
 	}
 
 	// D5: the sheet's strengthen-activation button lists the set bonuses of the table; a new role's bare gear has none active
