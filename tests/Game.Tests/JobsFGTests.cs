@@ -217,6 +217,21 @@ public class JobsFGTests : IDisposable
 		p.Run("click " + Streng + "/Buttons/Btn_Auto");
 		p.Until(() => PlayerSession.Label(Streng + "/Label_StrengLv") == "5/5");
 		Assert.Equal(0, Me.pMoney);
+		// a new mage's Novice Staff (element attack) gets what the window promised (3 - 5 -> 4 - 6), the HUD's total its share
+		EngineHost.Reset();
+		string mage = "m" + p.Account.Substring(1);
+		p.SignInAndEnterServer(mage);
+		p.CreateRole(mage, "Btn_Wizard");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(BottomRight)/Skills/Item_Skill1/Sprit_Icon") != null);
+		OpenForge();
+		p.Run("click " + Bag + "/Package_Box/Box_PackageItem0");
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => PlayerSession.Label(Streng + "/Label_Name") == "[ffffff]Novice Staff[-]");
+		promised = PlayerSession.Label(Streng + "/Label_NextState");
+		Assert.Equal("Element attack4 — 6", promised);
+		p.Run("click " + Streng + "/Buttons/Btn_Start");
+		p.Until(() => "Element attack" + Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ATK_ELE_MIN_VALUE_ADD) + " — "
+			+ Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ATK_ELE_MAX_VALUE_ADD) == promised && PlayerSession.Label(Power) == "112");
 	}
 
 	const string Forge = Menu + "/UI_05EquipForge";
