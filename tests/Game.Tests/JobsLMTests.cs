@@ -273,7 +273,7 @@ public class JobsLMTests : IDisposable
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Item_Gold/Label_Gold") == "2000");
 	}
 
-	// M2: the reward centre's daily salaries: the arena salary waits for an arena rank; the title salary is paid once a day.
+	// M2: the reward centre's daily salaries, each showing the gold's icon: the arena salary waits for an arena rank; the title salary is paid once a day.
 	// A day after a fight in the arena (the server's clock), signed in again, the arena's attempts are whole again and the
 	// arena salary pays the gold and prestige of the place held, as the arena's rules window reads them
 	[Fact]
@@ -287,6 +287,7 @@ public class JobsLMTests : IDisposable
 		Tab("btn_Reward", tasks + "0Item_Task12");
 		Assert.Equal("Title salary", PlayerSession.Label(tasks + "0Item_Task12/NameLabel"));
 		Assert.Equal("100", PlayerSession.Label(tasks + "0Item_Task12/GoodsNumLabel"));
+		Assert.Equal("Icon_0032", GameHost.Find(tasks + "0Item_Task12/IconSpr").GetComponent<UISlicedSprite>().spriteName);	// the gold goods (33000)
 		Assert.Equal("0 / 1", PlayerSession.Label(tasks + "Item_Task10/CompletLabel"));
 		p.Run("click " + tasks + "0Item_Task12/btn_Get");
 		p.Until(() => Active(tasks + "0Item_Task12/isGet"));
@@ -313,6 +314,7 @@ public class JobsLMTests : IDisposable
 		p.Run("click " + BtnList + "/Btn_Reward");
 		Tab("btn_Reward", tasks + "0Item_Task10");
 		Assert.Equal(gold.ToString(), PlayerSession.Label(tasks + "0Item_Task10/GoodsNumLabel"));
+		Assert.Equal("Icon_0032", GameHost.Find(tasks + "0Item_Task10/IconSpr").GetComponent<UISlicedSprite>().spriteName);
 		p.Run("click " + tasks + "0Item_Task10/btn_Get");
 		p.Until(() => Active(tasks + "0Item_Task10/isGet") && me.pMoney == money + gold && me.Prestige == had + prestige);
 	}
@@ -485,7 +487,8 @@ public class JobsLMTests : IDisposable
 		Assert.True(GameHost.Find(grid + "Spr_Active02").GetComponent<UICheckbox>().isChecked);
 	}
 
-	// M12: every full hour online the server offers the timed experience bonus; OK claims it
+	// M12: every full hour online the server offers the timed experience bonus, its key slot showing the key's icon and
+	// number; OK claims it
 	[Fact]
 	public void M12_TimedExperienceBonus()
 	{
@@ -493,6 +496,9 @@ public class JobsLMTests : IDisposable
 		GameServerFixture.Command("clock 3600");
 		string tip = Center + "/UITimegoExp(Clone)";
 		p.Until(() => Active(tip + "/Spr_Timekey"));
+		Assert.True(Active(tip + "/Spr_Timekey/spr_Icon"), "the key's icon (goods 34276)");
+		Assert.Equal("item_time_key", GameHost.Find(tip + "/Spr_Timekey/spr_Icon").GetComponent<UISlicedSprite>().spriteName);
+		Assert.Equal("1", PlayerSession.Label(tip + "/Spr_Timekey/Label_Num"));
 		p.Run("click " + tip + "/Btn_OK");
 		p.Until(() => PlayerSession.Label(PlayerSession.Hud + "/Label_Lv") != "1");
 		Assert.False(Active(tip));
