@@ -154,6 +154,15 @@ public partial class SrvGate
 				g.SendAround();
 	}
 
+	/// <summary>控制台的 clock: 服务器时钟拨到 shift, 各区在线的角色当即得知游戏时间 (同 GM 的 GmClock)</summary>
+	public static void ConsoleClock(long shift)
+	{
+		SrvWorld.ClockShiftMs = shift;
+		foreach (ServerInfo z in SrvWorld.Zones)
+			foreach (SrvGate g in OnlineIn(z.zoneid))
+				g.SendGameTime();
+	}
+
 	// 客户端按 id 索要形象: 每个回一条 RGNADDSHAPE (Monster.SetBaseInfo 的布局, LZW)
 	void OnQuestShape(MSGC2S_QUESTSHAPEINFO m)
 	{
@@ -342,6 +351,8 @@ public partial class SrvGate
 	bool OnUseSkill(MSGC2S_USESKILL m)
 	{
 		Program.Log("gate", role.Name + " uses skill " + m.nSkillID + " on " + m.nTargetType + "/" + m.nTargetID + " from (" + m.fCastPosX + ", " + m.fCastPosZ + ") at (" + m.nTargetX + ", " + m.nTargetY + ")");
+		if (role.Hp == 0 || Cooling(m.nSkillID))	//倒下的角色不出手; 冷却未过的技能不回
+			return true;
 		Dictionary<uint, uint> hps;
 		if (!monsterHp.TryGetValue(role, out hps))
 			monsterHp[role] = hps = new Dictionary<uint, uint>();
@@ -406,6 +417,20 @@ public partial class SrvGate
 		return true;
 	}
 
+	// C8: 各角色放出 (Strike) 各技能的时刻 (服务器的时钟); 本级的 CoolDownTime 未过, 再放则不回
+	static readonly Dictionary<uint, Dictionary<int, long>> skillUsed = new Dictionary<uint, Dictionary<int, long>>();
+
+	bool Cooling(int skill)
+	{
+		Dictionary<int, long> used;
+		long at;
+		int level;
+		if (!skillUsed.TryGetValue(role.Id, out used) || !used.TryGetValue(skill, out at) || !FG.Skills.TryGetValue(skill, out level))
+			return false;
+		long since = SrvWorld.NowMs() - at;
+		return since >= 0 && since < SkillTable[skill].Levels[level - 1][3];	//时钟拨回 (clock reset) 则不算
+	}
+
 	// 技能的射程: 本职业技能表 (SkillTable) 里它第一级的 RangeMax (别的职业的技能或没有则 3 米). 服务器按它记下的位置判断,
 	// 余量同战士 3 米的技能原有的: 不选目标时 +1 米找怪, 选了目标 (怪物或玩家) +3 米
 	float SkillRange(int skill)
@@ -437,6 +462,9 @@ public partial class SrvGate
 		b.nTargetID = targetId;
 		b.nSkillUseTime = (ulong)SrvWorld.NowMs();	//服务器的时钟: 客户端的 ServerTime 随它
 		conn.Send(b);
+		if (!skillUsed.ContainsKey(role.Id))
+			skillUsed[role.Id] = new Dictionary<int, long>();
+		skillUsed[role.Id][skill] = (long)b.nSkillUseTime;
 
 		MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
 		h.nCasterType = b.nCasterType;
@@ -617,13 +645,17 @@ public partial class SrvGate
 		a.AddExp = exp;
 		conn.Send(a);
 		Program.Log("gate", role.Name + " gains " + exp + " exp, " + role.Exp);
+		int from = role.Level;
 		while (role.Level + 1 < table.Length && role.Exp >= table[role.Level + 1])
 		{
 			role.Level++;
 			role.MaxHp += 20;
 			role.MaxMp += 10;
-			role.Hp = role.MaxHp;
-			role.Mp = role.MaxMp;
+			if (role.Hp > 0)	//倒下的角色升级不站起: 等死亡框的复活
+			{
+				role.Hp = role.MaxHp;
+				role.Mp = role.MaxMp;
+			}
 			MSGS2C_PLAYERLEVELUP u = new MSGS2C_PLAYERLEVELUP();
 			u.nPlayerID = role.Id;
 			u.ucChangeLevel = (byte)role.Level;
@@ -634,10 +666,11 @@ public partial class SrvGate
 			u.usBaseMaxMp = (ushort)role.MaxMp;
 			conn.Send(u);
 			SendRestore();	//升级回满
-			SendTotalPower();
 			DaimonLevelUp(role.Level - 1);
 			Program.Log("gate", role.Name + " reaches level " + role.Level);
 		}
+		if (role.Level > from)
+			SendGearChanged();	//总战力与随等级变了的战斗属性 (Battle): 打开的角色页随之更新
 	}
 
 	static ulong[] expTable;

@@ -43,7 +43,7 @@ public static class Program
 	static void ReadCommands()
 	{
 		//标准输入的管理命令: drop = 断开所有网关连接 (看客户端的断线重连); rename NAME = 该角色下次进游戏前须改名;
-		//clock SECONDS = 服务器时钟前进 (在线的角色随定时推送知道), clock reset = 回到真实时间;
+		//clock SECONDS = 服务器时钟前进 (在线的角色当即得知), clock reset = 回到真实时间;
 		//charged ACCOUNT ARGS = 发行商的支付服务确认了一笔付款 (ARGS: "服务器|分|SKU|0", 同 unityToSDK 的 pay)
 		string cmd;
 		int seconds;
@@ -58,13 +58,13 @@ public static class Program
 			else if (cmd == "clock reset")
 			{
 				lock (SrvWorld.Lock)
-					SrvWorld.ClockShiftMs = 0;
+					SrvGate.ConsoleClock(0);
 				answer = "real time";
 			}
 			else if (cmd.StartsWith("clock ") && int.TryParse(cmd.Substring(6), out seconds))
 			{
 				lock (SrvWorld.Lock)
-					SrvWorld.ClockShiftMs += seconds * 1000L;
+					SrvGate.ConsoleClock(SrvWorld.ClockShiftMs + seconds * 1000L);
 				answer = "clock moved";
 			}
 			else if (cmd.StartsWith("charged ") && cmd.Split(' ').Length == 3)

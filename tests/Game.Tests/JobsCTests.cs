@@ -89,29 +89,57 @@ public class JobsCTests : IDisposable
 		return GameHost.Find(path).GetComponent<UISlider>().sliderValue;
 	}
 
+	// the skill's strikes as the server's clock stamps them (its last use, SkillLastTime), until done (with their count):
+	// more than one, each at least the skill's cooldown (1 s in the skill table) after the one before
+	void StrikesWaitTheCooldown(int skill, Func<int, bool> done)
+	{
+		ulong last = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(skill).SkillLastTime;
+		List<ulong> casts = new List<ulong>();
+		p.Until(() =>
+		{
+			ulong at = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(skill).SkillLastTime;
+			if (at != last)
+				casts.Add(last = at);
+			return done(casts.Count);
+		}, 60);
+		Assert.True(casts.Count > 1, string.Join(" ", casts));
+		for (int i = 1; i < casts.Count; i++)
+			Assert.True(casts[i] - casts[i - 1] >= 1000, string.Join(" ", casts));
+	}
+
+	// the days the game's time (from the server's clock) stands ahead of the real time
+	static long DaysAhead()
+	{
+		return (long)Math.Round(((long)UnitySingleton<GameApp>.Instance.ServerTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) / 86400000.0);
+	}
+
 	// C8, C19 and C12: the first skill of the bar picks the nearest monster, walks up to it and strikes
 	// (MSGC2S_USESKILL); the server's hurt results bring the target's HP bar down, the bandit strikes back,
-	// normal attacks follow until it falls, its EXP fills the bar (20 of the 300 to level 2), and the
-	// HP potion it drops at the player's feet is picked up (MSGC2S_PICKUP) onto the bag's stack
+	// normal attacks follow, no faster than their cooldown, until it falls, its EXP fills the bar (20 of the 300 to level 2),
+	// and the HP potion it drops at the player's feet is picked up (MSGC2S_PICKUP) onto the bag's stack
 	[Fact]
 	public void C8_C19_C12_SkillFellsTheNearestMonster()
 	{
 		EnterWithSword();
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => TargetHp() < 1f, 60);
-		p.Until(() => GameHost.Find(Bandit) == null, 60);
+		StrikesWaitTheCooldown(1001, n => GameHost.Find(Bandit) == null);
 		p.Until(() => Bar(Ui + "/Anchor(Bottom)/Slider_Exp") > 0.06f);
 		Assert.True(Bar(Hud + "/Slider_Hp") < 1f);
 		Assert.Equal("1", PlayerSession.Label(Hud + "/Label_Lv"));
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(BottomRight)/Btn_Drug1/Lable_Num") == "6");
-		// C19: the next level fills the HP bar again
+		// C19: the next level fills the HP bar again, and the sheet shows level 3's attack and armour (12 - 17 and 6 at level 1, the sword's addons on them)
 		p.Gm("addexp 1000", () => PlayerSession.LastChatLine().Contains("level"));
 		p.Until(() => PlayerSession.Label(Hud + "/Label_Lv") != "1" && Bar(Hud + "/Slider_Hp") == 1f);
+		const string detail = Ui + "/Anchor(Center)/UIMainMenu/UI_01Character/UI_002CharactercDetail/Attribute_Common/Group02";
+		p.Run("click " + Hud);
+		p.Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
+		p.Until(() => PlayerSession.Label(detail + "/Label_PhyAtk") == "19 - 26" && PlayerSession.Label(detail + "/Label_PhyDef") == "8");
 	}
 
 	// C8 refusal: with no weapon on, an archer's skill is refused with a tip and nothing is sent; with the bow on
 	// (from the bag, as EnterWithSword takes the sword) it strikes the bandit from afar, within the bow's 10 m, and
-	// the bow's own normal attack follows the shot at the bandit it selected, from there, until it falls
+	// the bow's own normal attack follows the shot at the bandit it selected, from there, no faster than its cooldown, until it falls
 	[Fact]
 	public void C8_NoWeaponNoSkill()
 	{
@@ -132,12 +160,13 @@ public class JobsCTests : IDisposable
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => TargetHp() < 1f);
 		Assert.True(Vector3.Distance(Me.GetPosition(), GameHost.Find(Bandit).transform.position) > 6f);
-		p.Until(() => GameHost.Find(Bandit) == null, 60);
+		StrikesWaitTheCooldown(2001, n => GameHost.Find(Bandit) == null);
 	}
 
 	// C9: the auto-fight button switches the player to fighting on his own (he seeks out the bandit and
 	// fells it) and its label to "Stop"; a second tap stops it. Its strikes wait out the skill's cooldown (1 s in
-	// the skill table) as the server's clock stamps them, also on the server's next day
+	// the skill table) as the server's clock stamps them, also on the server's next day, and when the server's clock
+	// is moved on (the bandit) or back (the wolf next to it) while he is online: the game's time follows it at once
 	[Fact]
 	public void C9_AutoFightToggle()
 	{
@@ -146,18 +175,12 @@ public class JobsCTests : IDisposable
 		const string auto = Ui + "/Anchor(Bottom)/Btn_AutoFight";
 		p.Run("click " + auto);
 		Assert.Equal("Stop", PlayerSession.Label(auto + "/Label"));
-		List<ulong> casts = new List<ulong>();
-		p.Until(() =>
-		{
-			ulong at = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime;
-			if (at != 0 && (casts.Count == 0 || casts[casts.Count - 1] != at))
-				casts.Add(at);
-			return GameHost.Find(Bandit) == null;
-		}, 60);
+		GameServerFixture.Command("clock 86400");
+		p.Until(() => DaysAhead() == 2, 10);
+		StrikesWaitTheCooldown(1001, n => GameHost.Find(Bandit) == null);
 		GameServerFixture.Command("clock reset");
-		Assert.True(casts.Count > 2, string.Join(" ", casts));
-		for (int i = 1; i < casts.Count; i++)
-			Assert.True(casts[i] - casts[i - 1] >= 1000, string.Join(" ", casts));
+		p.Until(() => DaysAhead() == 0, 10);
+		StrikesWaitTheCooldown(1001, n => n == 3);
 		p.Run("click " + auto);
 		Assert.Equal("Auto", PlayerSession.Label(auto + "/Label"));
 		Assert.False(Me.bAutoFight);
@@ -210,8 +233,8 @@ public class JobsCTests : IDisposable
 
 	// C6 and C15: once the bandit has fallen, the change-target button picks the wolf nearby and shows its
 	// head (name, full HP). The wolf is too strong for a new warrior: he falls and the death box names the
-	// killer; reviving here costs gems he lacks (refused with a tip), reviving at the start point puts him
-	// back there alive at once (the server keeps him there)
+	// killer; levelled up while dead (a GM line) he stays dead; reviving here costs gems he lacks (refused with a tip),
+	// reviving at the start point puts him back there alive at once (the server keeps him there), and he walks
 	[Fact]
 	public void C6_C15_TheWolfKillsThePlayerWhoRevivesAtTheStart()
 	{
@@ -227,12 +250,15 @@ public class JobsCTests : IDisposable
 		p.Until(() => GameHost.Find(death + "/btn_BackRelive") != null, 90);
 		Assert.Equal("Killed by Wolf", PlayerSession.Label(death + "/Tips_Word/label_Death"));
 		Assert.False(Me.IsAlive);
+		p.Gm("addexp 2000", () => PlayerSession.LastChatLine().Contains("level"));
 		p.Run("click " + death + "/btn_nowRelive");
 		p.Until(() => PlayerSession.Label(Tip) == "Not enough gems");
 		p.Run("click " + death + "/btn_BackRelive");
 		p.Until(() => GameHost.Find(death) == null && Me.IsAlive);
 		p.Until(() => Bar(Hud + "/Slider_Hp") > 0.5f && Me.GetPosition().x < 8f && Me.GetPosition().z < 8f);
-		// placed there at once, no strike on the way: signed in again he stands at the start, unhurt
+		p.Until(() => { p.TapAt(new Vector3(7f, 0f, 3f)); return Me.bAutoMove; });	// (a tap while the client still puts him there is dropped)
+		p.Until(() => !Me.bAutoMove && Me.GetPosition().x > 6.5f && Me.GetPosition().z < 3.5f);
+		// placed there at once, no strike on the way: signed in again he stands by the start, where he walked, unhurt
 		p.EnterAgain();
 		Assert.True(Me.GetPosition().x < 8f && Me.GetPosition().z < 8f, Me.GetPosition().ToString());
 		Assert.Equal(1f, Bar(Hud + "/Slider_Hp"));
