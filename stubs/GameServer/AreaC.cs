@@ -154,8 +154,8 @@ public partial class SrvGate
 				g.SendAround();
 	}
 
-	/// <summary>控制台的 clock: 服务器时钟拨到 shift, 各区在线的角色当即得知游戏时间 (同 GM 的 GmClock)</summary>
-	public static void ConsoleClock(long shift)
+	/// <summary>服务器时钟拨到 shift (控制台的 clock, GM 的 tradewar): 各区在线的角色当即得知游戏时间</summary>
+	public static void MoveClock(long shift)
 	{
 		SrvWorld.ClockShiftMs = shift;
 		foreach (ServerInfo z in SrvWorld.Zones)

@@ -867,13 +867,6 @@ public partial class SrvGate
 		return i;
 	}
 
-	void GmClock(long shift)
-	{
-		SrvWorld.ClockShiftMs = shift;
-		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
-			g.SendGameTime();
-	}
-
 	/// <summary>GM: tradewar 把服务器时钟拨到下一场商会战开始; tradewar end 拨过它的结束 (立城主) 再拨回真实时间</summary>
 	public string TradeWarGm(string arg)
 	{
@@ -882,14 +875,14 @@ public partial class SrvGate
 		{
 			if (w.Start == 0)
 				return "no union war";
-			GmClock(SrvWorld.ClockShiftMs + w.Start + WarTime()[3] * 1000L + 1000 - SrvWorld.NowMs());
+			MoveClock(SrvWorld.ClockShiftMs + w.Start + WarTime()[3] * 1000L + 1000 - SrvWorld.NowMs());
 			CityWar();
-			GmClock(0);
+			MoveClock(0);
 			SrvFamily f = FamilyById(w.City);
 			return "union war over, city held by " + (f == null ? "nobody" : f.Name);
 		}
 		if (w.Start == 0)
-			GmClock(SrvWorld.ClockShiftMs + WarStart(SrvWorld.NowMs()) + 1000 - SrvWorld.NowMs());
+			MoveClock(SrvWorld.ClockShiftMs + WarStart(SrvWorld.NowMs()) + 1000 - SrvWorld.NowMs());
 		CityWar();
 		return "union war open";
 	}

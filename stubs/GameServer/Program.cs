@@ -58,13 +58,13 @@ public static class Program
 			else if (cmd == "clock reset")
 			{
 				lock (SrvWorld.Lock)
-					SrvGate.ConsoleClock(0);
+					SrvGate.MoveClock(0);
 				answer = "real time";
 			}
 			else if (cmd.StartsWith("clock ") && int.TryParse(cmd.Substring(6), out seconds))
 			{
 				lock (SrvWorld.Lock)
-					SrvGate.ConsoleClock(SrvWorld.ClockShiftMs + seconds * 1000L);
+					SrvGate.MoveClock(SrvWorld.ClockShiftMs + seconds * 1000L);
 				answer = "clock moved";
 			}
 			else if (cmd.StartsWith("charged ") && cmd.Split(' ').Length == 3)
