@@ -18,14 +18,11 @@ public class JobsHITests : IDisposable
 	const string Track = PlayerSession.Track;
 
 	readonly PlayerSession p = new PlayerSession();
-	System.Diagnostics.Process second;
 
 	public void Dispose()
 	{
 		PublisherSdk.FacebookFriends = null;
 		GameServerFixture.Command("clock reset");	//H7 moves the server's clock to the next day
-		if (second != null && !second.HasExited)
-			second.Kill();
 		p.Dispose();
 	}
 
@@ -280,7 +277,7 @@ public class JobsHITests : IDisposable
 		// him; signed in again, the player sees him online, then offline when he quits
 		string state = Friends + "/FrendPanel/Grid/Frend_Item00/StateLbabel";
 		Assert.Equal("Offline", PlayerSession.Label(state));
-		SecondPlayer(other);
+		p.SecondPlayer(other);
 		p.Until(() => PlayerSession.Label(state) == "Peach Garden Village");
 		p.Run("click " + Friends + "/FrendPanel/Grid/Frend_Item00");
 		p.Until(() => Active(Friends + "/BtnList"));
@@ -291,7 +288,7 @@ public class JobsHITests : IDisposable
 		p.EnterAgain();
 		OpenSocial("Btn_Friend");
 		p.Until(() => PlayerSession.Label(state) == "Peach Garden Village");
-		second.StandardInput.WriteLine("quit");
+		p.Second.StandardInput.WriteLine("quit");
 		p.Until(() => PlayerSession.Label(state) == "Offline");
 
 		// I6 and I9: the friend's menu moves them to the blacklist (after the confirm): gone from the friends, listed there
@@ -310,45 +307,6 @@ public class JobsHITests : IDisposable
 		p.Until(() => Active(Social));
 		p.Run("click " + Social + "/CheckBox_Social/Btn_BlackList");
 		p.Until(() => PlayerSession.Label(Social + "/UIBlack/BlackPanel/Grid/Frend_Item00/NameLbabel") == other);
-	}
-
-	// a second player at once: the host program in a process of its own (the README's start) with the same persistent
-	// folder, whose sign-in offers the server the role was made on; each button is clicked once its screen shows
-	void SecondPlayer(string account)
-	{
-		System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
-		psi.ArgumentList.Add(System.IO.Path.Combine(AppContext.BaseDirectory, "Host.dll"));
-		psi.Environment["GAME_HOSTS"] = GameHost.CdnHost + "=127.0.0.1:" + GameServerFixture.CdnPort;
-		psi.Environment["GAME_SDK_ACCOUNT"] = account + "|secret1";
-		psi.Environment["GAME_PERSISTENT"] = EngineHost.PersistentDataPath;
-		psi.RedirectStandardInput = psi.RedirectStandardOutput = true;
-		second = System.Diagnostics.Process.Start(psi);
-		System.Text.StringBuilder seen = new System.Text.StringBuilder();
-		second.OutputDataReceived += (o, e) => { lock (seen) seen.Append('\n').Append(e.Data); };
-		second.BeginOutputReadLine();
-		const string L = PlayerSession.LoginPanel;
-		string[] steps = { L + "/Login/Center/btn_FacebookLogin", "", "click " + L + "/Login/Center/btn_FacebookLogin",
-			L + "/ServerUI/Panel_MinServer/Grid/server0/Label", " label=", "click " + L + "/ServerUI/Btn_EnterServer",
-			L + "/EnterGameUI/Bottom/RoleName/label_name", " label=\"" + account, "click " + L + "/Btn_EnterGame",
-			PlayerSession.Hud + "/Label_Name", " label=\"" + account, "" };
-		for (int i = 0; i < steps.Length; i += 3)
-		{
-			int from = seen.Length;
-			DateTime next = DateTime.Now;
-			string shown = "\n" + steps[i].Substring(steps[i].LastIndexOf('/') + 1) + steps[i + 1];
-			p.Until(() =>
-			{
-				if (DateTime.Now >= next)
-				{
-					next = DateTime.Now.AddSeconds(1);
-					second.StandardInput.WriteLine("wait 1");
-					second.StandardInput.WriteLine("show " + steps[i]);
-				}
-				lock (seen)
-					return seen.ToString(from, seen.Length - from).Contains(shown);
-			}, 90);
-			second.StandardInput.WriteLine(steps[i + 2]);
-		}
 	}
 
 	// I13 and I12: a mail written to a role (here the player's own) is sent; it arrives in the inbox, and

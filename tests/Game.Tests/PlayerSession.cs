@@ -24,8 +24,54 @@ public class PlayerSession : IDisposable
 
 	public void Dispose()
 	{
+		if (Second != null && !Second.HasExited)
+			Second.Kill();
 		PublisherSdk.Account = null;
 		EngineHost.Reset();
+	}
+
+	// a second player at once: the host program in a process of its own (the README's start) with the same persistent
+	// folder, whose sign-in offers the server the role was made on; each button is clicked once its screen shows
+	public System.Diagnostics.Process Second;
+	readonly System.Text.StringBuilder seen = new System.Text.StringBuilder();
+
+	public void SecondPlayer(string account)
+	{
+		System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
+		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+		psi.Environment["GAME_HOSTS"] = GameHost.CdnHost + "=127.0.0.1:" + GameServerFixture.CdnPort;
+		psi.Environment["GAME_SDK_ACCOUNT"] = account + "|secret1";
+		psi.Environment["GAME_PERSISTENT"] = EngineHost.PersistentDataPath;
+		psi.RedirectStandardInput = psi.RedirectStandardOutput = true;
+		Second = System.Diagnostics.Process.Start(psi);
+		Second.OutputDataReceived += (o, e) => { lock (seen) seen.Append('\n').Append(e.Data); };
+		Second.BeginOutputReadLine();
+		SecondWhen(LoginPanel + "/Login/Center/btn_FacebookLogin", "", "click " + LoginPanel + "/Login/Center/btn_FacebookLogin");
+		SecondWhen(LoginPanel + "/ServerUI/Panel_MinServer/Grid/server0/Label", " label=", "click " + LoginPanel + "/ServerUI/Btn_EnterServer");
+		SecondWhen(LoginPanel + "/EnterGameUI/Bottom/RoleName/label_name", " label=\"" + account, "click " + LoginPanel + "/Btn_EnterGame");
+		SecondWhen(Hud + "/Label_Name", " label=\"" + account, "");
+	}
+
+	// types command at the second player's host once its screen (`show path`) shows the last part of path followed by shown
+	public void SecondWhen(string path, string shown, string command, double seconds = 90)
+	{
+		int from;
+		lock (seen)
+			from = seen.Length;
+		DateTime next = DateTime.Now;
+		shown = "\n" + path.Substring(path.LastIndexOf('/') + 1) + shown;
+		Until(() =>
+		{
+			if (DateTime.Now >= next)
+			{
+				next = DateTime.Now.AddSeconds(1);
+				Second.StandardInput.WriteLine("wait 1");
+				Second.StandardInput.WriteLine("show " + path);
+			}
+			lock (seen)
+				return seen.ToString(from, seen.Length - from).Contains(shown);
+		}, seconds);
+		Second.StandardInput.WriteLine(command);
 	}
 
 	public static string Label(string path)
