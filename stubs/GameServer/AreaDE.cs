@@ -620,11 +620,12 @@ public partial class SrvGate
 		r.nRoleBaseFightPower = role.Level * 100;
 		r.nTotalFightPower = TotalPower(role);
 		r.nEquipInlayFightPower = r.nTotalFightPower - TotalPower(role, false);	//孔里宝石的一份
-		r.nEquipBaseFightPower = r.nTotalFightPower - r.nRoleBaseFightPower - r.nEquipInlayFightPower;
+		r.nDragonFightPower = DragonPower(role);
+		r.nEquipBaseFightPower = r.nTotalFightPower - r.nRoleBaseFightPower - r.nEquipInlayFightPower - r.nDragonFightPower;
 		conn.Send(r);
 	}
 
-	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 按物品自身与孔里宝石的附加属性所算); 进图、竞技场同用</summary>
+	/// <summary>总战力 (D2 分项之和): 角色基础 (等级 x 100) + 身上每件装备的攻击值 (Goods.GetAttackValue 按物品自身与孔里宝石的附加属性所算) + 龙纹 (DragonPower); 进图、竞技场同用</summary>
 	public static int TotalPower(SrvRole r, bool gems = true)
 	{
 		int power = r.Level * 100;
@@ -637,7 +638,19 @@ public partial class SrvGate
 					atk += AddonPower(a[0], a[1], r.Occupation);
 				power += (int)atk;
 			}
-		return power;
+		return power + DragonPower(r);
+	}
+
+	static readonly int[] DragonAddons = { 20, 21, 22, 24, 26, 27, 28, 29, 30, 31 };	//龙纹合计的 HP ... 韧性 (DragonTotals 的前 10 项) 按装备的哪种附加属性算战力
+
+	/// <summary>龙纹的战力 (D2 的龙纹一项): 其合计按装备附加属性的权重 (AddonPower)</summary>
+	static int DragonPower(SrvRole r)
+	{
+		float[] t = DragonTotals(FgOf(r.Id));
+		float atk = 0f;
+		for (int i = 0; i < DragonAddons.Length; i++)
+			atk += AddonPower(DragonAddons[i], (int)t[i], r.Occupation);
+		return (int)atk;
 	}
 
 	//GoodsManager.GetAddonAtckValue 的权重 (类型 20-55; 物理的几项只算战士、猎手 (职业 1, 2), 法术的几项只算法师)
@@ -672,10 +685,14 @@ public partial class SrvGate
 				foreach (int[] a in WornAddons(g, FgOf(r.Id)))
 					if (Array.IndexOf(BattleAddons, a[0]) >= 0)
 						v[Array.IndexOf(BattleAddons, a[0])] += a[1];
+		float[] dragon = DragonTotals(FgOf(r.Id));	//龙纹的合计: 攻击加到物理、法术的上下限
+		for (int i = 0; i < v.Length; i++)
+			v[i] += (int)dragon[DragonBattle[i]];
 		return v;
 	}
 
 	static readonly int[] BattleAddons = { 23, 22, 25, 24, 40, 41, 28, 29, 30, 31 };	//Battle 各项的附加属性: 物理下限、上限, 法术下限、上限, 护甲, 抗性, 命中, 闪避, 暴击, 韧性
+	static readonly int[] DragonBattle = { 2, 2, 3, 3, 4, 5, 6, 7, 8, 9 };	//Battle 各项所加的龙纹合计 (DragonFight) 的项
 	static readonly PlayerUpdatePropType[] BattleProps = { PlayerUpdatePropType.PropPhyMinAtk, PlayerUpdatePropType.PropPhyMaxAtk, PlayerUpdatePropType.PropEleMinAtk, PlayerUpdatePropType.PropEleMaxAtk,
 		PlayerUpdatePropType.PropBattleArmor, PlayerUpdatePropType.PropResist, PlayerUpdatePropType.PropHitValue, PlayerUpdatePropType.PropDodgeValue, PlayerUpdatePropType.PropCtValue, PlayerUpdatePropType.PropTenValue };
 	int[] battleSent;	//告诉过客户端的战斗属性 (Battle)

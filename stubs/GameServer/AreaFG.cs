@@ -558,12 +558,14 @@ public partial class SrvGate
 		Action end = () =>
 		{
 			FG.DragonUp = 0;
+			float[] was = DragonTotals(FG);
 			FG.Dragons[id] = newLevel;
 			Program.Log("gate", role.Name + " dragon point " + id + " now " + newLevel);
 			MSGS2C_DRAGON_UPGRADE_END e = new MSGS2C_DRAGON_UPGRADE_END();
 			e.nDragonID = id;
 			e.nNewLevel = newLevel;
 			conn.Send(e);
+			SendDragonTotals(was);
 		};
 		if (secs <= 0)
 			end();
@@ -585,6 +587,68 @@ public partial class SrvGate
 			d.Int(i).Int(lv);
 		}
 		return d.ToArray();
+	}
+
+	//DragonFight 各项 (10 个整数, 7 个小数) 所加的效果种类 (DRAGON_EFFECT_ADD_*): 全属性攻击加到物理与法术攻击
+	static readonly string[] DragonKinds = { "HP", "MP", "ALL_ATTACK", "ALL_ATTACK", "ARMOR", "RESIST", "HIT", "DODGE", "CRIT", "TEN",
+		"PHY_PEN", "ELE_PEN", "PHY_REDUCE", "ELE_REDUCE", "PHY_REBOUND", "ELE_REBOUND", "CTPOWER" };
+
+	/// <summary>龙纹的合计 (DragonFight 的布局): 每个点当前等级的效果 (详情的当前一栏) 与已激活的阶段 (Show 的 Dist: 其点到了其等级) 的效果, 按种类相加</summary>
+	static float[] DragonTotals(SrvRoleFG s)
+	{
+		string table = File.ReadAllText(DataFile("xml_other_dragongrain"));
+		List<string> effects = new List<string>();
+		int lv;
+		foreach (Match g in Regex.Matches(table, "<Grain\\b([^>]*)>(.*?)</Grain>", RegexOptions.Singleline))
+		{
+			MatchCollection levels = Regex.Matches(g.Groups[2].Value, "<LevelInfo\\b[^>]*>(.*?)</LevelInfo>", RegexOptions.Singleline);
+			if (s.Dragons.TryGetValue(FgAttr(g.Groups[1].Value, "id"), out lv) && lv > 0 && lv <= levels.Count)
+				effects.Add(levels[lv - 1].Groups[1].Value);
+		}
+		foreach (Match d in Regex.Matches(table, "<Dist\\b([^>]*)>(.*?)</Dist>", RegexOptions.Singleline))
+			if (s.Dragons.TryGetValue(FgAttr(d.Groups[1].Value, "type"), out lv) && lv >= FgAttr(d.Groups[1].Value, "level"))
+				effects.Add(d.Groups[2].Value);
+		float[] t = new float[DragonKinds.Length];
+		foreach (string e in effects)
+			foreach (Match m in Regex.Matches(e, "<Effect\\b[^>]*\\btype=\"DRAGON_EFFECT_ADD_(\\w+)\"[^>]*\\bvalue=\"([-\\d.]+)\""))
+				for (int i = 0; i < t.Length; i++)
+					if (DragonKinds[i] == m.Groups[1].Value)
+						t[i] += float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture);
+		return t;
+	}
+
+	/// <summary>主角数据的龙纹合计段 (ECB_DRAGONS_FIGHT), 亦为 MSGS2C_DRAGON_FIGHT_VALUE_CHANGE 的 data (DragonFight.SetData)</summary>
+	public static byte[] DragonFightData(SrvRole r)
+	{
+		float[] t = DragonTotals(FgOf(r.Id));
+		SrvBlob b = new SrvBlob();
+		for (int i = 0; i < t.Length; i++)
+			if (i < 10)
+				b.Int((int)t[i]);
+			else
+				b.Float(t[i]);
+		return b.ToArray();
+	}
+
+	/// <summary>炼魂结束: 新的合计 (DRAGON_FIGHT_VALUE_CHANGE); 最大 HP/MP 加上其增量, 战力与战斗属性 (Battle) 随之 (SendGearChanged); was: 之前的合计</summary>
+	void SendDragonTotals(float[] was)
+	{
+		float[] now = DragonTotals(FG);
+		MSGS2C_DRAGON_FIGHT_VALUE_CHANGE v = new MSGS2C_DRAGON_FIGHT_VALUE_CHANGE();
+		v.data = DragonFightData(role);
+		v.num = (uint)v.data.Length;
+		conn.Send(v);
+		role.MaxHp += (uint)(now[0] - was[0]);
+		role.MaxMp += (uint)(now[1] - was[1]);
+		MSGS2C_PROPERTIESCHANGED m = new MSGS2C_PROPERTIESCHANGED();
+		m.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		m.nTargetID = (int)role.Id;
+		m.isShow = 1;
+		m.data = new MSGS2C_PROPERTIESCHANGED.S_Proper[] { new MSGS2C_PROPERTIESCHANGED.S_Proper { type = (int)PlayerUpdatePropType.PropMaxHp, _value = role.MaxHp },
+			new MSGS2C_PROPERTIESCHANGED.S_Proper { type = (int)PlayerUpdatePropType.PropMaxMp, _value = role.MaxMp } };
+		m.num = m.data.Length;
+		conn.Send(m);
+		SendGearChanged();
 	}
 
 	/// <summary>锻造 (opttype 0, MakeGoodsIndex) / 进阶 (1, MakeGoodsIndex2, 要强化 +1 与 1 星) 所得的物品; 费用为原物品的 UpLevelGold</summary>

@@ -235,6 +235,7 @@ public class SrvBlob
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_SCRIPTDATA, SrvGate.ScriptData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_TITLE, new SrvBlob().UInt((uint)r.Title).ToArray());
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_BASE, SrvGate.DragonData(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_DRAGONS_FIGHT, SrvGate.DragonFightData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_DAIMON, SrvGate.DaimonData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PET, SrvGate.PetData(r));
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_PETSKILL, SrvGate.PetSkillData(r));

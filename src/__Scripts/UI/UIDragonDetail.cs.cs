@@ -185,6 +185,7 @@ public class UIDragonDetail : UIController {
 			DragonLevel dv = t.dragonLevels[curLv];
 			upGem = dv.Gem;
 			labnext.text = DragonLvEffect(dv);
+			objDragonUp.SetActive(true);
 			
 			ShowNeed(dv);
 		}
