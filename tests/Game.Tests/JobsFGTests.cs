@@ -121,7 +121,8 @@ public class JobsFGTests : IDisposable
 
 	// G4: with the guard active the dragon tab shows the first dragon point and its price (xml_other_dragongrain);
 	// refining it costs 100 gold and raises it to level 1, and the window moves on to the next point; the first
-	// stage (that point at level 1) shows active with its property and target, and the slider 1 of the age's 9 levels
+	// stage (that point at level 1) shows active with its property and target, and the slider 1 of the age's 9 levels;
+	// refining on past a point's top level, the totals panel, the sheet's HP and the HUD's power count the points and stages
 	[Fact]
 	public void G4_DragonSoulRefine()
 	{
@@ -145,12 +146,29 @@ public class JobsFGTests : IDisposable
 		Assert.Equal("HP +100\n", PlayerSession.Label(dragon + "/UIInfo/Label_Property"));
 		Assert.Equal("Reach Azure Dragon Point LV.1 to activate", PlayerSession.Label(dragon + "/UIInfo/Label_Dist"));
 		Assert.Equal(1f / 9, GameHost.Find(dragon + "/LevelSlider").GetComponent<UISlider>().sliderValue, 3);
-		// the level is kept: signed in again, the window is on the next point
+		// refined on past the first point's top level (LV.2): the button stays for each next point
+		p.Gm("addmoney 400", () => Me.pMoney == 1300);
+		string[] next = { "White", "Black", "Yellow", "Golden", "Silver", "Jade", "Pearl", "Azure", "Vermilion", "White" };
+		for (int i = 0; i < next.Length; i++)
+		{
+			p.Run("click " + dragon + "/UIDragonDesignDetail/Btn_Active");
+			p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == next[i] + " Dragon Point LV." + (i < 7 ? 0 : 1));
+		}
+		// the totals: the points (2 x 100 and 7 x 50 HP) and stages 1, 2 (100 HP, 20 armour), in the sheet's HP and the HUD's power
+		const string total = dragon + "/UIDragonDesignDetail/Panel_Total/Grid";
+		const string health = Menu + "/UI_01Character/UI_002CharactercDetail/Attribute_Common/Group02/Label_Health";
+		p.Until(() => PlayerSession.Label(total + "/Label_Value") == "Max HP +650\n" && PlayerSession.Label(total + "/Label_Value1") == "Armor +20\n");
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
+		p.Until(() => PlayerSession.Label(health) == "200 / 850" && PlayerSession.Label(Power) == "270");
+		// kept: signed in again, the window is on the next point, with the same totals, HP and power
 		p.EnterAgain();
 		OpenMainMenu();
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
+		p.Until(() => PlayerSession.Label(health) == "200 / 850" && PlayerSession.Label(Power) == "270");
 		p.Run("click " + Menu + "/CheckButtons/Check_Skill");
 		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_DragonDesign");
-		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "Vermilion Dragon Point LV.0");
+		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "White Dragon Point LV.1" && PlayerSession.Label(total + "/Label_Value") == "Max HP +650\n");
 	}
 
 	const string Bag = Menu + "/UI_Package";
