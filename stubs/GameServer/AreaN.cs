@@ -14,6 +14,8 @@ public partial class SrvGate
 	{
 		if (package == 73 && body.Length > 14 && body[14] == 1 && s_duelQueue.Contains(role.Id))
 			DuelLater(DUEL_FIND, DuelFound);	//报名了决斗 (AreaNO): 稍后配上对手
+		if (package == CMD.MSG_C2LOGIC_BASEMSG && body.Length > 14 && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT)
+			DuelRank();	//进图 (决斗完回来也是): 决斗圣殿的排名
 		if (handled || body.Length < 15)
 			return;
 		if (package == (byte)stMessageGameServerToClient.MOVE_LEVELARENA)
@@ -211,6 +213,7 @@ public partial class SrvGate
 	static readonly Dictionary<uint, SrvArenaEntry> s_duels = new Dictionary<uint, SrvArenaEntry>();	//决斗中的角色 -> 对手
 	static readonly Dictionary<uint, int> s_honour = new Dictionary<uint, int>();	//本周的军勋
 	static Dictionary<uint, int> s_lastWeekHonour = new Dictionary<uint, int>();	//上周的军勋
+	static readonly Dictionary<uint, int[]> s_duelRecord = new Dictionary<uint, int[]>();	//决斗的胜, 负, 连胜
 	static long s_honourWeek = HonourWeekNow();
 	Timer duelTimer;
 
@@ -229,6 +232,25 @@ public partial class SrvGate
 		s_lastWeekHonour = week == s_honourWeek + 1 ? new Dictionary<uint, int>(s_honour) : new Dictionary<uint, int>();
 		s_honour.Clear();
 		s_honourWeek = week;
+	}
+
+	// 进图的属性 (World.cs BaseProperty, ArrayProperty) 里的本周军勋, 胜, 负, 连胜
+	public static int[] DuelData(SrvRole r)
+	{
+		int honour;
+		int[] record;
+		DuelWeek();
+		s_honour.TryGetValue(r.Id, out honour);
+		if (!s_duelRecord.TryGetValue(r.Id, out record))
+			record = new int[3];
+		return new int[] { honour, record[0], record[1], record[2] };
+	}
+
+	// 决斗圣殿的 "我的排名" (publicwar_self_rank): 本周决斗排行 (AreaNO Rank) 里的名次, 不在榜上为 0
+	void DuelRank()
+	{
+		DuelWeek();
+		SetVar("publicwar_self_rank", ZoneRanked(r => s_honour.ContainsKey(r.Id), r => (uint)s_honour[r.Id]).IndexOf(role) + 1);
 	}
 
 	// N8 上周决斗的前三名 (本区; 军勋高者在前, 同分按战力), 奖品是圣殿令牌
@@ -269,10 +291,22 @@ public partial class SrvGate
 	{
 		if (!s_duelQueue.Remove(role.Id))
 			return;
+		SrvGate other = OnlineIn(ticket.Zone.zoneid).Find(g => s_duelQueue.Remove(g.role.Id));	//同区还在排队的角色, 两人都出队
+		if (other != null)
+		{
+			other.DuelMatched(new SrvArenaEntry { Role = role });
+			DuelMatched(new SrvArenaEntry { Role = other.role });
+			return;
+		}
 		SrvArenaEntry foe = null;
 		foreach (SrvArenaEntry e in Ladder())
 			if (e.Role == null && (foe == null || Math.Abs(e.Level - role.Level) < Math.Abs(foe.Level - role.Level)))
 				foe = e;
+		DuelMatched(foe);
+	}
+
+	void DuelMatched(SrvArenaEntry foe)
+	{
 		s_duels[role.Id] = foe;
 		MSGS2C_PUBLICWAR_SUCCES m = new MSGS2C_PUBLICWAR_SUCCES();
 		m.nType = 1;
@@ -293,11 +327,16 @@ public partial class SrvGate
 		SrvArenaEntry foe;
 		if (!s_duels.TryGetValue(role.Id, out foe))
 			return;
-		bool win = RolePower(role) >= foe.Power;
+		bool win = RolePower(role) > foe.Power || RolePower(role) == foe.Power && (foe.Role == null || role.Id < foe.Id);	//两个角色战力相同: 先建的胜
 		int honour;
+		int[] record;
 		DuelWeek();
 		s_honour.TryGetValue(role.Id, out honour);
 		s_honour[role.Id] = honour += win ? DUEL_WIN : DUEL_LOSE;
+		if (!s_duelRecord.TryGetValue(role.Id, out record))
+			s_duelRecord[role.Id] = record = new int[3];
+		record[win ? 0 : 1]++;
+		record[2] = win ? record[2] + 1 : 0;
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_HONOUR, honour);
 		MSGS2C_PUBLICWAR_RESULT r = new MSGS2C_PUBLICWAR_RESULT();
 		r.nResult = win ? 1 : 0;

@@ -744,7 +744,7 @@ public partial class SrvGate
 // N6 决斗圣殿: 报名后进入匹配 (30 秒倒计时, 己方队伍先只有自己); 取消报名结束匹配
 public partial class SrvGate
 {
-	const int DUEL_MATCH_TIME = 30;
+	const int DUEL_MATCH_TIME = 30, DUEL_SALARY_LEVEL = 30;
 	static readonly HashSet<uint> s_duelQueue = new HashSet<uint>();
 
 	bool Duel(byte[] body)
@@ -769,6 +769,9 @@ public partial class SrvGate
 				if (s_duelQueue.Remove(role.Id))
 					conn.Send(new MSGS2C_PUBLICWAR(1));	//PUBLICWAR_MATCHEND
 				return true;
+			case 4:	//MSGC2S_PUBLICWAR_REWARD: 军勋俸禄
+				DuelSalary();
+				return true;
 			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名 (AreaN)
 				{
 					MSGS2C_PUBLICWAR_PREWEEKRANK m = new MSGS2C_PUBLICWAR_PREWEEKRANK();
@@ -778,6 +781,24 @@ public partial class SrvGate
 				}
 		}
 		return false;
+	}
+
+	// M2 军勋俸禄: 30 级起 (xml_other_achievement 这一行的 level) 每日一次, 银两按本周军勋的军阶 (xml_other_militaryrankconfig) 与等级,
+	// 同奖励中心这一行所示 (Item_Task.SetDayData); 今日已领记在 honour_reward_count_day, 新的一天归零 (NewDay)
+	void DuelSalary()
+	{
+		int honour = DuelData(role)[0], rank = 0;
+		if (role.Level < DUEL_SALARY_LEVEL || Var("honour_reward_count_day") != 0)
+			return;
+		foreach (XElement m in SrvRoom.Table("xml_other_militaryrankconfig").Elements("MilitaryRank"))
+		{
+			rank = SrvRoom.Int(m, "level");
+			if (honour <= SrvRoom.Int(m, "limitHonour"))
+				break;
+		}
+		role.Money += (int)((rank / 70.0f) * 5000.0f * 20.0f + role.Level / 20.0f * 1000.0f);
+		SendGold();
+		SetVar("honour_reward_count_day", 1);
 	}
 }
 

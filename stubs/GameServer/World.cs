@@ -271,7 +271,7 @@ public class SrvBlob
 		for (int i = 0; i < 32; i++)
 			b.UInt(SrvGate.SavedHotKey(r.Id, i));
 		b.UInt(r.MaxHp).UInt(r.MaxMp).Byte(r.Country).Byte(r.Head).Byte(r.Stature).Byte(r.Constellation);
-		b.Int(r.Vip).Byte(0).Int(0).Int(SrvGate.TotalPower(r));
+		b.Int(r.Vip).Byte(0).Int(SrvGate.DuelData(r)[0]).Int(SrvGate.TotalPower(r));	//军勋
 		return b.ToArray();
 	}
 
@@ -292,8 +292,10 @@ public class SrvBlob
 	{
 		SrvBlob b = new SrvBlob();
 		b.Int(r.Money).Int(r.LifeExp).Int(r.Prestige).Int(r.Gem);
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < 4; i++)
 			b.Int(0);
+		foreach (int v in SrvGate.DuelData(r))	//军勋, 决斗的胜, 负, 连胜
+			b.Int(v);
 		b.Int(r.Strength).Int(SrvGate.Runes(r));
 		for (int i = 0; i < 4; i++)
 			b.Int(0);
