@@ -757,6 +757,7 @@ public partial class SrvGate
 				{
 					if (!s_duelQueue.Add(role.Id))
 						return true;
+					Program.Log("gate", role.Name + " queued for a duel");
 					MSGS2C_PUBLICWAR_SUCCES m = new MSGS2C_PUBLICWAR_SUCCES();
 					m.nType = 0;
 					m.lefttime = DUEL_MATCH_TIME;

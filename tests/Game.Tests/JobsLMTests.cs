@@ -275,7 +275,8 @@ public class JobsLMTests : IDisposable
 
 	// M2: the reward centre's daily salaries, each showing the gold's icon: the arena salary waits for an arena rank; the title salary is paid once a day.
 	// A day after a fight in the arena (the server's clock), signed in again, the arena's attempts are whole again and the
-	// arena salary pays the gold and prestige of the place held, as the arena's rules window reads them
+	// arena salary pays the gold and prestige of the place held, as the arena's rules window reads them; at level 30 the duel
+	// honour salary pays the gold its row shows
 	[Fact]
 	public void M2_DailySalaries()
 	{
@@ -317,6 +318,14 @@ public class JobsLMTests : IDisposable
 		Assert.Equal("Icon_0032", GameHost.Find(tasks + "0Item_Task10/IconSpr").GetComponent<UISlicedSprite>().spriteName);
 		p.Run("click " + tasks + "0Item_Task10/btn_Get");
 		p.Until(() => Active(tasks + "0Item_Task10/isGet") && me.pMoney == money + gold && me.Prestige == had + prestige);
+		p.Gm("addexp 90000", () => PlayerSession.LastChatLine().Contains(" level 30, "));	//the duel honour salary from level 30
+		money = me.pMoney;
+		p.Run("click " + BtnList + "/Btn_Reward");
+		Tab("btn_Reward", tasks + "0Item_Task11");
+		Assert.Equal("Duel honour salary", PlayerSession.Label(tasks + "0Item_Task11/NameLabel"));
+		int salary = int.Parse(PlayerSession.Label(tasks + "0Item_Task11/GoodsNumLabel"));
+		p.Run("click " + tasks + "0Item_Task11/btn_Get");
+		p.Until(() => Active(tasks + "0Item_Task11/isGet") && me.pMoney == money + salary);
 	}
 
 	// M3: signing in today completes the daily vitality task; claiming it adds 20 vitality, which opens the first stage chest

@@ -430,12 +430,18 @@ public class JobsNOTests : IDisposable
 	}
 
 	// N6: the duel temple, joined from the activity calendar, shows the player and the day's challenges;
-	// starting the match counts down while the server looks for opponents, and pressing again cancels it
+	// starting the match counts down while the server looks for opponents, and pressing again cancels it.
+	// Two players (the other on a host of his own) starting the match at once meet each other: the player sees the other's
+	// level 1 (no arena bot is of level 1) and, the stronger at level 7, wins +20; the duel ranking has the other's loss, +5
 	[Fact]
 	public void N6_DuelTempleMatchingAndCancel()
 	{
-		const string Duel = Ui + "/Anchor(Center)/UI_DuelTemple";
+		const string Duel = Ui + "/Anchor(Center)/UI_DuelTemple", Result = Ui + "/Anchor(Center)/UIDuelResult";
+		string other;
+		using (PlayerSession q = new PlayerSession())
+			other = q.EnterWorld().Account;
 		p.EnterWorld();
+		p.Gm("addexp 5000", () => PlayerSession.LastChatLine().EndsWith("level 7, exp 5100"));
 		p.JoinActivity("决斗圣殿");
 		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
 		Assert.Equal("15 challenges left today", PlayerSession.Label(Duel + "/Label_FightNum"));
@@ -444,6 +450,26 @@ public class JobsNOTests : IDisposable
 		p.Until(() => ("" + PlayerSession.Label(Duel + "/Btn_StartMate/Label")).StartsWith("Matching("));
 		p.Run("click " + Duel + "/Btn_StartMate");
 		p.Until(() => PlayerSession.Label(Duel + "/Btn_StartMate/Label") == "Start matching");
+		p.SecondPlayer(other);
+		p.SecondWhen(Ui + "/Anchor(TopRight)/Function/Btn_Active1", "", "click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		p.SecondWhen(Calendar + "/TwoPanel/Grid/Spr_Active01/NameLabel", " label=\"决斗圣殿", "click " + Calendar + "/TwoPanel/Grid/Spr_Active01\nclick " + Calendar + "/JoinActiveCheck");
+		p.SecondWhen(Duel + "/Btn_StartMate/Label", " label=\"Start matching", "click " + Duel + "/Btn_StartMate");
+		GameServerFixture.Expect(other + " queued for a duel");
+		p.Run("click " + Duel + "/Btn_StartMate");
+		p.Until(() => PlayerSession.Label(Duel + "/TeamTwo/Label_Lv") == "1");
+		p.Until(() => GameHost.Find(Result + "/Btn_OK") != null);
+		Assert.Contains("sprite=win_pic", p.Show(Result + "/Spr_Win"));
+		Assert.Equal("+20", PlayerSession.Label(Result + "/Label_Honour"));
+		p.Run("click " + Result + "/Btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u && GameHost.Find(Ui + "/Anchor(BottomLeft)") != null);
+		p.Run("wait 2");	//the world map loaded again
+		p.JoinActivity("决斗圣殿");
+		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
+		p.Run("click " + Duel + "/Btn_Rank");
+		p.Until(() => ("" + PlayerSession.Label(Ui + "/Anchor(Center)/UIRank/UITempleRank/Lable_myrank")).StartsWith("My rank: "));
+		string ranking = p.Show(Ui + "/Anchor(Center)/UIRank/UITempleRank/RankList");
+		Assert.Contains("labName label=\"" + p.Account + "\"\n      labHonorValue label=\"20\"", ranking);
+		Assert.Contains("labName label=\"" + other + "\"\n      labHonorValue label=\"5\"", ranking);	//the other's own result
 	}
 
 	// N4: the fight history reads a fight lost to a role of level 20 just above on the ladder, then (the player of
@@ -500,8 +526,8 @@ public class JobsNOTests : IDisposable
 	}
 
 	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked,
-	// after a duel (lost) the player is ranked with the honour won; a week later on the server's clock the honour starts
-	// anew and the player is among last week's top 3
+	// after a duel (lost) the player is ranked with the honour won, and signed in again the temple reads the same honour, place
+	// and record; a week later on the server's clock the honour starts anew and the player is among last week's top 3
 	[Fact]
 	public void N8_DuelRanking()
 	{
@@ -530,6 +556,12 @@ public class JobsNOTests : IDisposable
 			if (PlayerSession.Label(Temple + "/RankList/Grid/rItem" + i.ToString("00") + "/labName") == p.Account)
 				row = Temple + "/RankList/Grid/rItem" + i.ToString("00");
 		Assert.Equal("5", PlayerSession.Label(row + "/labHonorValue"));
+		string rank = PlayerSession.Label(Temple + "/Lable_myrank").Substring("My rank: ".Length);
+		p.EnterAgain();	//signed in again, the temple reads the honour, the record and the place of the ranking
+		open();
+		Assert.Equal("5", PlayerSession.Label(Duel + "/Label_Credit"));
+		Assert.Equal(rank, PlayerSession.Label(Duel + "/Label_rank"));
+		Assert.Equal("1 fights 0 fights 0%", PlayerSession.Label(Duel + "/TeamOne/Label_FightInfo"));
 		GameServerFixture.Command("clock 604800");
 		open();
 		p.Run("click " + Duel + "/Btn_Rank");
