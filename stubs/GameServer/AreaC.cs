@@ -440,18 +440,33 @@ public partial class SrvGate
 	}
 
 	// 目标被施法者打倒
-	void SendDead(BaseObject.OBJECT_TYPE casterType, uint caster, BaseObject.OBJECT_TYPE targetType, uint target)
+	void SendDead(BaseObject.OBJECT_TYPE casterType, uint caster, BaseObject.OBJECT_TYPE targetType, uint target, List<SrvGate> seen = null)
 	{
 		MSGS2C_SKILLATKDEAD d = new MSGS2C_SKILLATKDEAD();
 		d.nCasterType = (int)casterType;
 		d.nCasterID = caster;
 		d.nTargetType = (int)targetType;
 		d.nTargetID = target;
-		conn.Send(d);
+		SendSeen(d, seen);
+	}
+
+	// 本连接与 seen (看得见主角的在线玩家, 打玩家时) 都得知
+	void SendSeen(object m, List<SrvGate> seen)
+	{
+		conn.Send(m);
+		if (seen != null)
+			foreach (SrvGate g in seen)
+				g.conn.Send(m);
+	}
+
+	// 看得见主角的在线玩家 (同区, 主角在他们的周围格里)
+	List<SrvGate> Watchers()
+	{
+		return OnlineIn(ticket.Zone.zoneid).FindAll(g => g != this && g.role != null && g.PlayersAround().Contains(role));
 	}
 
 	// 主角的技能打中目标: 开始技能与伤害结果 (目标余下 hp)
-	void Strike(int skill, int targetType, uint targetId, uint hp, uint hurt)
+	void Strike(int skill, int targetType, uint targetId, uint hp, uint hurt, List<SrvGate> seen = null)
 	{
 		MSGS2C_BEGINSKILL b = new MSGS2C_BEGINSKILL();
 		b.nSkillID = skill;
@@ -461,7 +476,7 @@ public partial class SrvGate
 		b.nTargetType = targetType;
 		b.nTargetID = targetId;
 		b.nSkillUseTime = (ulong)SrvWorld.NowMs();	//服务器的时钟: 客户端的 ServerTime 随它
-		conn.Send(b);
+		SendSeen(b, seen);
 		if (!skillUsed.ContainsKey(role.Id))
 			skillUsed[role.Id] = new Dictionary<int, long>();
 		skillUsed[role.Id][skill] = (long)b.nSkillUseTime;
@@ -475,20 +490,21 @@ public partial class SrvGate
 		h.nSkillID = skill;
 		h.nSkillLevel = 1;
 		h.nHpHurt = (int)hurt;	//客户端以 (uint) 读它, 前面自加 "-"
-		conn.Send(h);
+		SendSeen(h, seen);
 	}
 
-	void EndSkill(int skill)
+	void EndSkill(int skill, List<SrvGate> seen = null)
 	{
 		MSGS2C_SKILLEND e = new MSGS2C_SKILLEND();
 		e.nSkillID = skill;
 		e.nSkillLevel = 1;
 		e.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
 		e.nCasterID = role.Id;
-		conn.Send(e);
+		SendSeen(e, seen);
 	}
 
-	// N13: 非和平模式下打别的玩家 (射程内才中): 扣他的血, 打人者成为一时的凶手 (红名), 时限内头像闪烁
+	// N13: 非和平模式下打别的玩家 (射程内才中): 扣他的血, 打人者成为一时的凶手 (红名), 时限内头像闪烁; 被打的与周围的
+	// 玩家也看见这一击, 血扣到 0 则他倒下, 弹出死亡框 (凶手是打人者)
 	const uint TEMP_KILLER_SECONDS = 10;
 
 	bool HitPlayer(MSGC2S_USESKILL m)
@@ -503,8 +519,16 @@ public partial class SrvGate
 			return true;
 		uint hurt = Math.Min(t.Hp, (uint)(10 + 5 * role.Level));
 		t.Hp -= hurt;
-		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER, t.Id, t.Hp, hurt);
-		EndSkill(m.nSkillID);
+		List<SrvGate> seen = Watchers();
+		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER, t.Id, t.Hp, hurt, seen);
+		if (t.Hp == 0)
+		{
+			SendDead(BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.Id, BaseObject.OBJECT_TYPE.NTYPE_PLAYER, t.Id, seen);
+			SrvGate victim = seen.Find(g => g.role == t);	//GM 代为行动的角色不在线: 没有死亡框
+			if (victim != null)
+				victim.DeathBox(role.Name);
+		}
+		EndSkill(m.nSkillID, seen);
 		MSGS2C_PKDATA_ADDTEMPKILLER k = new MSGS2C_PKDATA_ADDTEMPKILLER();
 		k.nKillerID = role.Id;
 		k.nBeginTime = (uint)(SrvWorld.NowMs() / 1000);
@@ -580,8 +604,14 @@ public partial class SrvGate
 	void Die(SrvShape s)
 	{
 		SendDead(BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.Id);
-		SendMsgBox(DEATH_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_DEATH, 0, 30, new int[] { 1, 1, 1, RELIVE_GEM, 0 }, s.Name);	//可回城, 显示凶手, 复活丹 1 个, 元宝
-		Program.Log("gate", role.Name + " is killed by " + s.Name);
+		DeathBox(s.Name);
+	}
+
+	// 死亡框, 写着凶手 (怪物或别的玩家)
+	void DeathBox(string killer)
+	{
+		SendMsgBox(DEATH_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_DEATH, 0, 30, new int[] { 1, 1, 1, RELIVE_GEM, 0 }, killer);	//可回城, 显示凶手, 复活丹 1 个, 元宝
+		Program.Log("gate", role.Name + " is killed by " + killer);
 	}
 
 	// 死亡框的回答: 1 原地复活 (元宝不够则提示), 2 回出生点复活
@@ -670,7 +700,11 @@ public partial class SrvGate
 			Program.Log("gate", role.Name + " reaches level " + role.Level);
 		}
 		if (role.Level > from)
+		{
 			SendGearChanged();	//总战力与随等级变了的战斗属性 (Battle): 打开的角色页随之更新
+			foreach (SrvGate g in Watchers())	//周围的玩家眼中的等级: 形象重发 (客户端的 PLAYERLEVELUP 只管主角)
+				g.SendShape(role.Id, (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.X, role.Z, 5f, SrvBlob.ShapeData(role));
+		}
 	}
 
 	static ulong[] expTable;

@@ -246,11 +246,12 @@ public class SrvBlob
 		return Lzw(header);
 	}
 
-	// 别的玩家眼中的角色 (RGNADDSHAPE 的形象): 只有基础属性
+	// 别的玩家眼中的角色 (RGNADDSHAPE 的形象): 基础属性与 PK 数据 (所选的模式: 杀戮等模式下名字红色)
 	public static byte[] ShapeData(SrvRole r)
 	{
 		SrvBlob all = new SrvBlob();
 		Section(all, ECBINARYDATAWITHCLIENT.ECB_BASEPROPERTY, BaseProperty(r));
+		Section(all, ECBINARYDATAWITHCLIENT.ECB_PKDATA, SrvGate.PkData(r));
 		byte[] members = all.ToArray();
 		return Lzw(new SrvBlob().UInt(1).UInt((uint)members.Length).Bytes(members).ToArray());
 	}

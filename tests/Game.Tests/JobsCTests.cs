@@ -412,22 +412,45 @@ public class JobsCTests : IDisposable
 	}
 
 	// N13: in Slaughter mode the player selects another role (as in C7) and strikes it with his first skill: its HP
-	// drops, and he is a temporary killer: his head portrait flashes until the server's red-name time runs out
+	// drops, and he is a temporary killer: his head portrait flashes until the server's red-name time runs out.
+	// The other role is online at once (a host of its own): her screen shows his name in red; struck at the skill's
+	// pace she falls at 0 HP on his screen and hers, where the death box names him, and she revives at the start
 	[Fact]
 	public void N13_StrikingAPlayerTurnsRed()
 	{
-		string other = PlayerSession.OtherRole(30000);	// level 17: past the new players' protection (level 15)
+		string other;
+		using (PlayerSession q = new PlayerSession())
+		{
+			other = q.EnterWorld().Account;
+			q.Gm("addexp 30000", () => PlayerSession.LastChatLine().Contains("level"));	// level 17: past the new players' protection (level 15)
+		}
 		EnterWithSword();
 		p.Until(() => Camera.main != null);
 		ChooseSlaughter();
 		p.Until(() => Me.bAttackModel == 3);
+		p.SecondPlayer(other);
 		p.GoTrack("3_31");	// the Trial's row: from the elder to its bandits, by the start where the other stands
 		p.Until(() => !Me.bAutoMove);
 		SelectOther(other);
+		p.SecondWhen("DynamicObject/P_" + Me.ID + "/Bind/Up/Billboard/HUDHead/Label1", " label=\"[FF0000]" + p.Account + "[-]\"", "");
 		Assert.False(Me.bAttackState);
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => Me.bAttackState && TargetHp() < 1f, 60);
 		Assert.True(GameHost.Find(Hud + "/Icon_Prof").GetComponent<TweenColor>().enabled);
+		Player her = UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Find(x => !x.IsMain && x.DisName == other);
+		DateTime next = DateTime.Now;
+		p.Until(() =>
+		{
+			if (DateTime.Now >= next)	// strikes at the skill's pace until she falls on his screen
+			{
+				next = DateTime.Now.AddSeconds(1);
+				p.Run("click " + Skills + "/Item_Skill1");
+			}
+			return !her.IsAlive;
+		}, 90);
+		const string death = Ui + "/Anchor(Center)/UI_DeathTip";
+		p.SecondWhen(death + "/Tips_Word/label_Death", " label=\"Killed by " + p.Account + "\"", "click " + death + "/btn_BackRelive");
+		GameServerFixture.Expect(other + " revives (2)");
 		p.Until(() => !Me.bAttackState && !GameHost.Find(Hud + "/Icon_Prof").GetComponent<TweenColor>().enabled, 30);
 	}
 
