@@ -417,7 +417,7 @@ public partial class SrvGate
 					MSGS2C_PLAYERUSEGOOD r = new MSGS2C_PLAYERUSEGOOD();
 					r.nPlayerID = (int)role.Id;
 					int n = Math.Max(1, m.num);
-					if (g == null || g.Def.Type != 1 || g.Amount < n || g.Def.LevelLimit > role.Level)
+					if (g == null || g.Def.Type != 1 || g.Amount < n || g.Def.LevelLimit > role.Level || role.Hp == 0)	//倒下的角色不用 (C15)
 					{
 						r.cResult = 1;
 						if (g != null && g.Def.LevelLimit > role.Level)

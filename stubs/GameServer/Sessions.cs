@@ -551,6 +551,13 @@ public partial class SrvGate
 		role = r;
 		OutOfRooms();	//登录进的是房间外的世界 (AreaC)
 		Program.Log("gate", "role " + r.Id + " '" + r.Name + "' enters map " + r.MapId);
+		if (r.Hp == 0)	//C15: 倒下时退出的角色如死亡框倒数完回城复活: 出生点, 满血满蓝
+		{
+			r.Hp = r.MaxHp;
+			r.Mp = r.MaxMp;
+			r.X = new SrvRole().X;
+			r.Z = new SrvRole().Z;
+		}
 		SendGameTime();
 		//先发主角数据 (进图时 UIManager.OnLoginGame 就要用主角), 再进图
 		MSGS2C_PLAYERDATAANSWER data = (MSGS2C_PLAYERDATAANSWER)Activator.CreateInstance(typeof(MSGS2C_PLAYERDATAANSWER), true);

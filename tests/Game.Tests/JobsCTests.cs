@@ -187,11 +187,14 @@ public class JobsCTests : IDisposable
 	}
 
 	// C10: the auto-fight settings: ticking "HP potion" and starting saves the settings on the server
-	// (MSGC2S_SETHOTKEY 6..12) and starts auto-fight; after signing in again the window shows them ticked
+	// (MSGC2S_SETHOTKEY 6..12) and starts auto-fight; the fight brings HP below 75%, and a small HP potion (the
+	// settings' potions, xml_other_OtherSetting) is drunk: the bag's count drops; after signing in again the window
+	// shows the settings ticked
 	[Fact]
 	public void C10_AutoFightSettings()
 	{
 		const string set = Ui + "/Anchor(Center)/UIAutoFight";
+		const string drug = Ui + "/Anchor(BottomRight)/Btn_Drug1/Lable_Num";
 		EnterWithSword();
 		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Function");
 		p.Run("click " + Ui + "/Anchor(TopRight)/Function/BtnList/Btn_AutoFightSet");
@@ -201,6 +204,10 @@ public class JobsCTests : IDisposable
 		p.Run("click " + set + "/Btn_OK");
 		p.Until(() => Me.HotKey[6] == 1);
 		Assert.True(Me.bAutoFight);
+		int held = 0;
+		p.Until(() => Bar(Hud + "/Slider_Hp") < 0.75f && (held = int.Parse(PlayerSession.Label(drug))) > 0, 60);
+		p.Until(() => int.Parse(PlayerSession.Label(drug)) < held);
+		GameServerFixture.Expect(p.Account + " uses 1 hp_potion_small");
 
 		p.EnterAgain();
 		p.Run("click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Function");
@@ -233,12 +240,15 @@ public class JobsCTests : IDisposable
 
 	// C6 and C15: once the bandit has fallen, the change-target button picks the wolf nearby and shows its
 	// head (name, full HP). The wolf is too strong for a new warrior: he falls and the death box names the
-	// killer; levelled up while dead (a GM line) he stays dead; reviving here costs gems he lacks (refused with a tip),
-	// reviving at the start point puts him back there alive at once (the server keeps him there), and he walks
+	// killer; a potion is refused to the dead (the bag keeps it); quitting during the box's countdown, he signs in
+	// again alive at the start point, full HP, and walks. Felled again (the wolf finished off and, standing again,
+	// fought once more): levelled up while dead (a GM line) he stays dead; reviving here costs gems he lacks (refused
+	// with a tip), reviving at the start point puts him back there alive at once (the server keeps him there), and he walks
 	[Fact]
 	public void C6_C15_TheWolfKillsThePlayerWhoRevivesAtTheStart()
 	{
 		const string death = Ui + "/Anchor(Center)/UI_DeathTip";
+		const string drug = Ui + "/Anchor(BottomRight)/Btn_Drug1";
 		EnterWithSword();
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => GameHost.Find(Bandit) == null, 60);
@@ -250,6 +260,24 @@ public class JobsCTests : IDisposable
 		p.Until(() => GameHost.Find(death + "/btn_BackRelive") != null, 90);
 		Assert.Equal("Killed by Wolf", PlayerSession.Label(death + "/Tips_Word/label_Death"));
 		Assert.False(Me.IsAlive);
+		string held = PlayerSession.Label(drug + "/Lable_Num");
+		p.Run("click " + drug);
+		p.Run("click " + death + "/btn_nowRelive");	//its answer comes after the potion's
+		p.Until(() => PlayerSession.Label(Tip) == "Not enough gems");
+		Assert.Equal(held, PlayerSession.Label(drug + "/Lable_Num"));
+		p.EnterAgain();
+		Assert.True(Me.IsAlive);
+		Assert.Null(GameHost.Find(death));
+		Assert.Equal(1f, Bar(Hud + "/Slider_Hp"));
+		Assert.Equal(held, PlayerSession.Label(drug + "/Lable_Num"));
+		Assert.True(Me.GetPosition().x < 8f && Me.GetPosition().z < 8f, Me.GetPosition().ToString());
+		p.Until(() => { p.TapAt(new Vector3(7f, 0f, 3f)); return Me.bAutoMove; });
+		p.Until(() => !Me.bAutoMove && Me.GetPosition().x > 6.5f && Me.GetPosition().z < 3.5f);
+		FightTheWolf();
+		p.Until(() => GameHost.Find(Wolf) == null, 60);
+		p.Until(() => GameHost.Find(Wolf) != null, 60);
+		FightTheWolf();
+		p.Until(() => GameHost.Find(death + "/btn_BackRelive") != null, 90);
 		p.Gm("addexp 2000", () => PlayerSession.LastChatLine().Contains("level"));
 		p.Run("click " + death + "/btn_nowRelive");
 		p.Until(() => PlayerSession.Label(Tip) == "Not enough gems");
@@ -262,6 +290,18 @@ public class JobsCTests : IDisposable
 		p.EnterAgain();
 		Assert.True(Me.GetPosition().x < 8f && Me.GetPosition().z < 8f, Me.GetPosition().ToString());
 		Assert.Equal(1f, Bar(Hud + "/Slider_Hp"));
+	}
+
+	// the change-target button picks the wolf (the bandit may stand too), the first skill strikes it
+	void FightTheWolf()
+	{
+		p.Until(() => !Me.bAutoMove);
+		p.Until(() =>
+		{
+			p.Run("click " + Ui + "/Anchor(BottomRight)/Btn_ChangeTarget");
+			return PlayerSession.Label(Target) != null && PlayerSession.Label(Target).Contains("Wolf");
+		});
+		p.Run("click " + Skills + "/Item_Skill1");
 	}
 
 	// C14: the wings button spreads the wings (MSGC2S_CHANGEWINGSTATE): the button shows them open; a second

@@ -706,6 +706,18 @@ public class JobsDETests : IDisposable
 		Assert.Null(UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetGoods("33时空之匙"));
 		p.Run("click " + Key);
 		Wait("inside", () => p.Show("UIRoot").Contains("You are already in the Time-Space Rift"));
+		// from level 40 the button takes the 41 key: signed in again once the rift has closed (the server's clock
+		// past its time), it opens the rift again with that key
+		Gm("addexp 30000", "level 40, exp 167100");
+		GameServerFixture.Command("clock 600");
+		p.EnterAgain();
+		GameServerFixture.Command("clock reset");
+		Wait("closed", () => MapId == 101 && GameHost.Find(Key) != null);
+		Gm("give 41时空之匙 1", "given 1 41时空之匙");
+		p.Run("click " + Key);
+		Wait("ask 41", () => p.Show("UIRoot").Contains("Enter the Time-Space Rift with a Time-Space Key?"));
+		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
+		Wait("rift 41", () => MapId == 600 && UnitySingleton<PlayerManager>.Instance.GetMainPlayer().GetGoods("41时空之匙") == null);
 	}
 
 	// C1: the opening cut-scene (a GM line plays it again): the movie screen tells the story and offers a skip button;
