@@ -27,6 +27,10 @@ public partial class SrvGate
 					ArenaEnd();
 					handled = true;
 					break;
+				case 10:	//MSGC2S_LARENA_BASESKILLUSE: 竞技场与劫镖的战斗里的一下
+					CopyStrike(MySerializer.Deserialize<MSGC2S_LARENA_BASESKILLUSE>(body));
+					handled = true;
+					break;
 				case 9:	//MSGC2S_LARENA_LEAVE_ROOM
 					if (s_arenaRoom.Remove(role.Id))
 						SendRgnEnter(role.MapId, role.X, role.Z, 0, 0);
@@ -74,6 +78,7 @@ public partial class SrvGate
 		s.Target = foe;
 		s.TargetRank = (uint)(at + 1);
 		s_arenaRoom.Add(role.Id);
+		CopyFight(l[at], ArenaEnd);
 		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_LEVELARENA, 0);
 		MSGS2C_LEVELARENAARENAINFO m = new MSGS2C_LEVELARENAARENAINFO();
 		m.data = WarInfo(l[at]);
@@ -85,7 +90,7 @@ public partial class SrvGate
 	static byte[] WarInfo(SrvArenaEntry f)
 	{
 		SrvBlob b = new SrvBlob().UInt(f.Id).Str(f.Name).Byte((byte)f.Level).Byte(f.Occ).Byte(1);
-		b.UInt((uint)(100 + f.Level * 20)).UInt((uint)(50 + f.Level * 10)).UInt(0).Byte(f.Head).Byte(0);
+		b.UInt(CopyHp(f)).UInt((uint)(50 + f.Level * 10)).UInt(0).Byte(f.Head).Byte(0);
 		List<SrvSkillDef> skills = new List<SrvSkillDef>(SkillTable.Values).FindAll(d => d.Occupation == f.Occ && d.Levels.Count > 0 && d.Levels[0][0] <= f.Level);
 		b.Int(0).Int(skills.Count);
 		foreach (SrvSkillDef d in skills)
@@ -93,7 +98,7 @@ public partial class SrvGate
 		return b.ToArray();
 	}
 
-	// 结束挑战: 战力高者胜 (同战力挑战者胜), 胜则与对手互换名次; 记入双方战报, 进入冷却, 发奖
+	// 结束挑战: 倒下的一方输 (CopyStrike), 都没倒下则战力高者胜 (同战力挑战者胜), 胜则与对手互换名次; 记入双方战报, 进入冷却, 发奖
 	void ArenaEnd()
 	{
 		SrvArenaState s = Arena();
@@ -102,7 +107,7 @@ public partial class SrvGate
 		if (s.Target == 0 || at < 0)
 			return;
 		SrvArenaEntry foe = l[at];
-		bool win = RolePower(role) >= foe.Power;
+		bool win = EndCopyFight(RolePower(role) >= foe.Power);
 		if (win && at < self)
 		{
 			l[at] = l[self];
@@ -142,6 +147,114 @@ public partial class SrvGate
 		conn.Send(r);
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
 		AddPrestige((int)r.nRewardWeiWang);
+	}
+
+	// N2/O16 与对手影像之战 (竞技场、劫镖): 影像与它的血量 (WarInfo 下发的), 主角在战中的血量 (从满血打起, 同客户端
+	// SceneManager.EnterSceneWar), 影像各技能放出的时刻, 结束之法 (ArenaEnd/RobEnd; 打完为 null); 开打起顶上倒计时的 30 秒
+	// (Player.beginAutoWar 的 ShowTopDuel) 到了则按战力结束
+	const int COPY_FIGHT_SECONDS = 30;
+	SrvArenaEntry copy;
+	uint copyHp, fightHp;
+	readonly Dictionary<int, long> copyUsed = new Dictionary<int, long>();
+	Action copyEnd;
+	Timer copyTimer;
+
+	static uint CopyHp(SrvArenaEntry f)
+	{
+		return (uint)(100 + f.Level * 20);
+	}
+
+	void CopyFight(SrvArenaEntry f, Action end)
+	{
+		if (copyTimer != null)
+			copyTimer.Dispose();
+		copyTimer = null;
+		copy = f;
+		copyHp = CopyHp(f);
+		fightHp = role.MaxHp;
+		copyUsed.Clear();
+		copyEnd = end;
+	}
+
+	// 打完: 倒下的一方输, 都没倒下 (时限到了, 提前结束) 则按战力 (stronger: 主角的战力不低于对手)
+	bool EndCopyFight(bool stronger)
+	{
+		copyEnd = null;
+		return copyHp == 0 || fightHp > 0 && stronger;
+	}
+
+	// 一下: nSelf 1 为主角打影像, 0 为影像打主角; 同世界里放技能 (开始技能、伤害结果、技能结束), 本级的 CoolDownTime 未过则不回
+	// (主角的冷却同世界里的, 见 Cooling; 影像的另记, 它的技能等级是那个角色的, 守擂者为 1). 一方倒下则打完, 主角倒下则随后站起
+	void CopyStrike(MSGC2S_LARENA_BASESKILLUSE m)
+	{
+		SrvSkillDef d;
+		SrvRoleFG fg;
+		int level;
+		long at;
+		if (copyEnd == null || !SkillTable.TryGetValue(m.nSkillID, out d))
+			return;
+		if (copyTimer == null)
+		{
+			SrvRole who = role;
+			Action end = copyEnd;
+			copyTimer = new Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed && role == who && copyEnd == end) end(); } }, null, COPY_FIGHT_SECONDS * 1000, Timeout.Infinite);
+		}
+		int player = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		if (m.nSelf == 1)
+		{
+			if (Cooling(m.nSkillID))
+				return;
+			uint hurt = Math.Min(copyHp, (uint)(10 + 5 * role.Level));
+			copyHp -= hurt;
+			Strike(m.nSkillID, player, copy.Id, copyHp, hurt);
+			EndSkill(m.nSkillID);
+		}
+		else
+		{
+			if (!fgState.TryGetValue(copy.Id, out fg) || !fg.Skills.TryGetValue(m.nSkillID, out level))
+				level = 1;
+			if (copyUsed.TryGetValue(m.nSkillID, out at) && SrvWorld.NowMs() - at >= 0 && SrvWorld.NowMs() - at < d.Levels[level - 1][3])
+				return;
+			uint hurt = Math.Min(fightHp, (uint)(10 + 5 * copy.Level));
+			fightHp -= hurt;
+			MSGS2C_BEGINSKILL b = new MSGS2C_BEGINSKILL();
+			b.nSkillID = m.nSkillID;
+			b.nSkillLevel = level;
+			b.nCasterType = b.nTargetType = player;
+			b.nCasterID = copy.Id;
+			b.nTargetID = role.Id;
+			b.nSkillUseTime = (ulong)SrvWorld.NowMs();
+			conn.Send(b);
+			copyUsed[m.nSkillID] = (long)b.nSkillUseTime;
+			MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
+			h.nCasterType = h.nTargetType = player;
+			h.nCasterID = copy.Id;
+			h.nTargetID = role.Id;
+			h.nFinalHP = fightHp;
+			h.nSkillID = m.nSkillID;
+			h.nSkillLevel = level;
+			h.nHpHurt = (int)hurt;
+			conn.Send(h);
+			MSGS2C_SKILLEND e = new MSGS2C_SKILLEND();
+			e.nSkillID = m.nSkillID;
+			e.nSkillLevel = level;
+			e.nCasterType = player;
+			e.nCasterID = copy.Id;
+			conn.Send(e);
+		}
+		Program.Log("gate", (m.nSelf == 1 ? role.Name + " hits " + copy.Name : copy.Name + " hits " + role.Name) + " with skill " + m.nSkillID + ", hp " + fightHp + " : " + copyHp);
+		if (copyHp > 0 && fightHp > 0)
+			return;
+		SendDead(BaseObject.OBJECT_TYPE.NTYPE_PLAYER, m.nSelf == 1 ? role.Id : copy.Id, BaseObject.OBJECT_TYPE.NTYPE_PLAYER, m.nSelf == 1 ? copy.Id : role.Id);
+		copyEnd();
+		if (fightHp > 0)
+			return;
+		MSGS2C_RELIVE r = new MSGS2C_RELIVE();
+		r.nTargType = player;
+		r.nTargetID = (int)role.Id;
+		r.nHP = (int)role.Hp;
+		r.nMP = (int)role.Mp;
+		conn.Send(r);
 	}
 }
 

@@ -381,7 +381,7 @@ public partial class SrvGate
 	}
 
 	// O16 劫镖: 每日次数 (xml_other_express) 内, 对还能被劫的使者开战: 进劫镖房间 (竞技场的地图), 下发使者主人的影像;
-	// 结束时战力高者胜 (同战力劫镖者胜), 胜则得使者的劫镖奖励; 双方都得知结果; 离开房间回原来的地图
+	// 打倒对方者胜 (同竞技场, AreaN 的 CopyStrike), 结束时都没倒下则战力高者胜 (同战力劫镖者胜), 胜则得使者的劫镖奖励; 双方都得知结果; 离开房间回原来的地图
 	static readonly Dictionary<uint, uint> s_robs = new Dictionary<uint, uint>();	//劫镖中的角色 -> 使者主人 (结束后为 0)
 
 	void Rob(uint player)
@@ -398,7 +398,8 @@ public partial class SrvGate
 		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_EXPRESS, 0);
 		SrvRobInfo m = new SrvRobInfo();
 		m.playerid = player;
-		m.data = WarInfo(new SrvArenaEntry { Role = owner });
+		CopyFight(new SrvArenaEntry { Role = owner }, RobEnd);
+		m.data = WarInfo(copy);
 		m.num = m.data.Length;
 		conn.Send(m);
 	}
@@ -412,7 +413,7 @@ public partial class SrvGate
 		ExpressInfo e = s_expresses.Find(x => x.nPlayerID == player);
 		SrvAccount account;
 		SrvRole owner = FindRoleById(player, out account);
-		bool win = e != null && RolePower(role) >= RolePower(owner);
+		bool win = EndCopyFight(RolePower(role) >= RolePower(owner)) && e != null;
 		MSGS2C_EXPRESS_ADD_FIGHT_RESULT r = new MSGS2C_EXPRESS_ADD_FIGHT_RESULT();
 		r.nSrcPlayerID = role.Id;
 		r.nDstPlayerID = player;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -53,16 +54,48 @@ public class JobsNOTests : IDisposable
 		}
 	}
 
-	// N2: challenging an opponent asks first; confirmed without a weapon, the fight is refused with a tip
+	// N2: challenging an opponent asks first; confirmed without a weapon, the fight is refused with a tip. With the sword
+	// on, the fight is fought: the player's normal attack lands at its cooldown's pace and the copy strikes back (both HP
+	// bars fall) until one side falls, before the top timer runs out; the result follows the fall (a win moves the player
+	// up), and a fallen player stands again
 	[Fact]
-	public void N2_ChallengeWithoutWeaponIsRefused()
+	public void N2_ChallengeFoughtToAFall()
 	{
+		const string Package = Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0";
 		OpenArena();
 		string foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel");
 		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
 		p.Until(() => p.Show(Arena + "/MessageTip").Contains(foe));
 		p.Run("click " + Arena + "/MessageTip/btn_OK");
 		p.Until(() => p.Show(Tip).Contains("Equip a weapon before entering the arena"));
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Run("click " + PlayerSession.Hud);
+		p.Until(() => GameHost.Find(Package + "/Icon") != null);
+		p.Run("click " + Package);
+		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
+		p.Until(() => me.GetEquipment(10) != null);
+		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == foe);
+		float mine = 1f, its = 1f;
+		string left = null;
+		ulong last = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime;
+		List<ulong> casts = new List<ulong>();
+		p.Until(() =>
+		{
+			mine = Math.Min(mine, GameHost.Find(PlayerSession.Hud + "/Slider_Hp").GetComponent<UISlider>().sliderValue);
+			its = Math.Min(its, GameHost.Find(Ui + "/Anchor(TopRight)/OtherHeadUI/Slider_Hp").GetComponent<UISlider>().sliderValue);
+			left = PlayerSession.Label(Ui + "/Anchor(Top)/UIDuelTopTime/NumSprite") ?? left;
+			if (UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime != last)
+				casts.Add(last = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime);
+			return GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null;
+		}, 90);
+		Assert.True(mine < 1f && its < 1f && casts.Count > 1 && int.Parse(left) > 3, mine + " " + its + " " + left + " " + string.Join(" ", casts));
+		for (int i = 1; i < casts.Count; i++)
+			Assert.True(casts[i] - casts[i - 1] >= 1000, string.Join(" ", casts));
+		bool won = UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<SceneManager>.Instance.FoeId).Hp == 0;
+		Assert.StartsWith(won ? "Rank: now" : "Rank: unchanged", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
+		p.Until(() => me.IsAlive);
 	}
 
 	void OpenDungeons()
