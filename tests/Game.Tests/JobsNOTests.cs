@@ -62,7 +62,10 @@ public class JobsNOTests : IDisposable
 	public void N2_ChallengeFoughtToAFall()
 	{
 		const string Package = Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0";
-		OpenArena();
+		p.EnterWorld();
+		p.Gm("addexp 2400", () => PlayerSession.LastChatLine().Contains("level 5"));	//a fight of a few strikes, whoever the five are
+		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel") != null);
 		string foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel");
 		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
 		p.Until(() => p.Show(Arena + "/MessageTip").Contains(foe));
