@@ -529,8 +529,8 @@ public class JobsFGTests : IDisposable
 			p.Until(() => PlayerSession.Label("UIRoot/Camera/MessageTip(Clone)/SpritLabel") == "Spend " + star * 10 + " gems to add a star?");
 			p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_OK");
 			p.Until(() => Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_RANDOMPROP_CLASS) == star);
+			p.Until(() => GameHost.Find(Refine + "/Startgroup/ start" + (star - 1) + "/Foreground") != null);	//the window's star count (the next price) follows its own answer
 		}
-		p.Until(() => GameHost.Find(Refine + "/Startgroup/ start4/Foreground") != null);
 		Assert.Equal(0, Me.pGem);
 	}
 
