@@ -103,10 +103,7 @@ public partial class SrvGate
 		m.nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
 		m.nTargetID = (int)role.Id;
 		m.cPKState = state;
-		conn.Send(m);
-		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
-			if (g != this && g.role != null && g.PlayersAround().Contains(role))
-				g.conn.Send(m);
+		SendSeen(m, Watchers());
 		Program.Log("gate", role.Name + " sets PK mode " + state);
 		return true;
 	}
@@ -423,9 +420,15 @@ public partial class SrvGate
 	bool Cooling(int skill)
 	{
 		Dictionary<int, long> used;
-		long at;
 		int level;
-		if (!skillUsed.TryGetValue(role.Id, out used) || !used.TryGetValue(skill, out at) || !FG.Skills.TryGetValue(skill, out level))
+		return skillUsed.TryGetValue(role.Id, out used) && FG.Skills.TryGetValue(skill, out level) && Cooling(used, skill, level);
+	}
+
+	// 该级的技能在 used (放出的时刻) 里的冷却未过
+	static bool Cooling(Dictionary<int, long> used, int skill, int level)
+	{
+		long at;
+		if (!used.TryGetValue(skill, out at))
 			return false;
 		long since = SrvWorld.NowMs() - at;
 		return since >= 0 && since < SkillTable[skill].Levels[level - 1][3];	//时钟拨回 (clock reset) 则不算
@@ -468,38 +471,49 @@ public partial class SrvGate
 	// 主角的技能打中目标: 开始技能与伤害结果 (目标余下 hp)
 	void Strike(int skill, int targetType, uint targetId, uint hp, uint hurt, List<SrvGate> seen = null)
 	{
+		if (!skillUsed.ContainsKey(role.Id))
+			skillUsed[role.Id] = new Dictionary<int, long>();
+		skillUsed[role.Id][skill] = Strike(role.Id, 1, skill, targetType, targetId, hp, hurt, seen);
+	}
+
+	// 玩家 caster 该级的技能打中目标: 开始技能与伤害结果; 放出的时刻
+	long Strike(uint caster, int level, int skill, int targetType, uint targetId, uint hp, uint hurt, List<SrvGate> seen)
+	{
 		MSGS2C_BEGINSKILL b = new MSGS2C_BEGINSKILL();
 		b.nSkillID = skill;
-		b.nSkillLevel = 1;
+		b.nSkillLevel = level;
 		b.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-		b.nCasterID = role.Id;
+		b.nCasterID = caster;
 		b.nTargetType = targetType;
 		b.nTargetID = targetId;
 		b.nSkillUseTime = (ulong)SrvWorld.NowMs();	//服务器的时钟: 客户端的 ServerTime 随它
 		SendSeen(b, seen);
-		if (!skillUsed.ContainsKey(role.Id))
-			skillUsed[role.Id] = new Dictionary<int, long>();
-		skillUsed[role.Id][skill] = (long)b.nSkillUseTime;
 
 		MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
 		h.nCasterType = b.nCasterType;
-		h.nCasterID = role.Id;
+		h.nCasterID = caster;
 		h.nTargetType = targetType;
 		h.nTargetID = targetId;
 		h.nFinalHP = hp;
 		h.nSkillID = skill;
-		h.nSkillLevel = 1;
+		h.nSkillLevel = level;
 		h.nHpHurt = (int)hurt;	//客户端以 (uint) 读它, 前面自加 "-"
 		SendSeen(h, seen);
+		return (long)b.nSkillUseTime;
 	}
 
 	void EndSkill(int skill, List<SrvGate> seen = null)
 	{
+		EndSkill(role.Id, 1, skill, seen);
+	}
+
+	void EndSkill(uint caster, int level, int skill, List<SrvGate> seen)
+	{
 		MSGS2C_SKILLEND e = new MSGS2C_SKILLEND();
 		e.nSkillID = skill;
-		e.nSkillLevel = 1;
+		e.nSkillLevel = level;
 		e.nCasterType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-		e.nCasterID = role.Id;
+		e.nCasterID = caster;
 		SendSeen(e, seen);
 	}
 

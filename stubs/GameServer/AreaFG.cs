@@ -523,7 +523,7 @@ public partial class SrvGate
 	// 扣费后开始 (DRAGON_UPGRADE), 成功率 baseratio/10000, uplvtime 秒后结束 (DRAGON_UPGRADE_END)
 	bool DragonUpgrade(int id)
 	{
-		Match point = Regex.Match(File.ReadAllText(DataFile("xml_other_dragongrain")), "<Grain\\b[^>]*\\bid=\"" + id + "\"[^>]*>(.*?)</Grain>", RegexOptions.Singleline);
+		Match point = Regex.Match(DragonGrain.Value, "<Grain\\b[^>]*\\bid=\"" + id + "\"[^>]*>(.*?)</Grain>", RegexOptions.Singleline);
 		MatchCollection levels = Regex.Matches(point.Groups[1].Value, "<LevelInfo\\b([^>]*)>");
 		int lv, pre;
 		FG.Dragons.TryGetValue(id, out lv);
@@ -589,6 +589,9 @@ public partial class SrvGate
 		return d.ToArray();
 	}
 
+	//龙纹表 (xml_other_dragongrain), 读一次: 合计在战力、形象、排行里都要算
+	static readonly Lazy<string> DragonGrain = new Lazy<string>(() => File.ReadAllText(DataFile("xml_other_dragongrain")));
+
 	//DragonFight 各项 (10 个整数, 7 个小数) 所加的效果种类 (DRAGON_EFFECT_ADD_*): 全属性攻击加到物理与法术攻击
 	static readonly string[] DragonKinds = { "HP", "MP", "ALL_ATTACK", "ALL_ATTACK", "ARMOR", "RESIST", "HIT", "DODGE", "CRIT", "TEN",
 		"PHY_PEN", "ELE_PEN", "PHY_REDUCE", "ELE_REDUCE", "PHY_REBOUND", "ELE_REBOUND", "CTPOWER" };
@@ -596,7 +599,7 @@ public partial class SrvGate
 	/// <summary>龙纹的合计 (DragonFight 的布局): 每个点当前等级的效果 (详情的当前一栏) 与已激活的阶段 (Show 的 Dist: 其点到了其等级) 的效果, 按种类相加</summary>
 	static float[] DragonTotals(SrvRoleFG s)
 	{
-		string table = File.ReadAllText(DataFile("xml_other_dragongrain"));
+		string table = DragonGrain.Value;
 		List<string> effects = new List<string>();
 		int lv;
 		foreach (Match g in Regex.Matches(table, "<Grain\\b([^>]*)>(.*?)</Grain>", RegexOptions.Singleline))

@@ -189,11 +189,9 @@ public partial class SrvGate
 	// (主角的冷却同世界里的, 见 Cooling; 影像的另记, 它的技能等级是那个角色的, 守擂者为 1). 一方倒下则打完, 主角倒下则随后站起
 	void CopyStrike(MSGC2S_LARENA_BASESKILLUSE m)
 	{
-		SrvSkillDef d;
 		SrvRoleFG fg;
 		int level;
-		long at;
-		if (copyEnd == null || !SkillTable.TryGetValue(m.nSkillID, out d))
+		if (copyEnd == null || !SkillTable.ContainsKey(m.nSkillID))
 			return;
 		if (copyTimer == null)
 		{
@@ -215,34 +213,12 @@ public partial class SrvGate
 		{
 			if (!fgState.TryGetValue(copy.Id, out fg) || !fg.Skills.TryGetValue(m.nSkillID, out level))
 				level = 1;
-			if (copyUsed.TryGetValue(m.nSkillID, out at) && SrvWorld.NowMs() - at >= 0 && SrvWorld.NowMs() - at < d.Levels[level - 1][3])
+			if (Cooling(copyUsed, m.nSkillID, level))
 				return;
 			uint hurt = Math.Min(fightHp, (uint)(10 + 5 * copy.Level));
 			fightHp -= hurt;
-			MSGS2C_BEGINSKILL b = new MSGS2C_BEGINSKILL();
-			b.nSkillID = m.nSkillID;
-			b.nSkillLevel = level;
-			b.nCasterType = b.nTargetType = player;
-			b.nCasterID = copy.Id;
-			b.nTargetID = role.Id;
-			b.nSkillUseTime = (ulong)SrvWorld.NowMs();
-			conn.Send(b);
-			copyUsed[m.nSkillID] = (long)b.nSkillUseTime;
-			MSGS2C_SKILLHURTRESULT h = new MSGS2C_SKILLHURTRESULT();
-			h.nCasterType = h.nTargetType = player;
-			h.nCasterID = copy.Id;
-			h.nTargetID = role.Id;
-			h.nFinalHP = fightHp;
-			h.nSkillID = m.nSkillID;
-			h.nSkillLevel = level;
-			h.nHpHurt = (int)hurt;
-			conn.Send(h);
-			MSGS2C_SKILLEND e = new MSGS2C_SKILLEND();
-			e.nSkillID = m.nSkillID;
-			e.nSkillLevel = level;
-			e.nCasterType = player;
-			e.nCasterID = copy.Id;
-			conn.Send(e);
+			copyUsed[m.nSkillID] = Strike(copy.Id, level, m.nSkillID, player, role.Id, fightHp, hurt, null);
+			EndSkill(copy.Id, level, m.nSkillID, null);
 		}
 		Program.Log("gate", (m.nSelf == 1 ? role.Name + " hits " + copy.Name : copy.Name + " hits " + role.Name) + " with skill " + m.nSkillID + ", hp " + fightHp + " : " + copyHp);
 		if (copyHp > 0 && fightHp > 0)
