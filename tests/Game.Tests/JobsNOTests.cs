@@ -61,7 +61,6 @@ public class JobsNOTests : IDisposable
 	[Fact]
 	public void N2_ChallengeFoughtToAFall()
 	{
-		const string Package = Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0";
 		p.EnterWorld();
 		p.Gm("addexp 2400", () => PlayerSession.LastChatLine().Contains("level 5"));	//a fight of a few strikes, whoever the five are
 		p.Run("click " + Ui + "/Anchor(Center)/Btn_Arean");
@@ -72,11 +71,7 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Arena + "/MessageTip/btn_OK");
 		p.Until(() => p.Show(Tip).Contains("Equip a weapon before entering the arena"));
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
-		p.Run("click " + PlayerSession.Hud);
-		p.Until(() => GameHost.Find(Package + "/Icon") != null);
-		p.Run("click " + Package);
-		p.Run("click " + Ui + "/Anchor(Center)/UI_GoodsTips/UIGoodsInfo/Bottom/Btn_2");
-		p.Until(() => me.GetEquipment(10) != null);
+		p.WearSword();
 		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
 		p.Run("click " + Arena + "/MessageTip/btn_OK");
 		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == foe);

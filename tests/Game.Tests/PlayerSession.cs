@@ -266,6 +266,12 @@ public class PlayerSession : IDisposable
 	public PlayerSession EnterWithSword()
 	{
 		EnterWorld();
+		return WearSword();
+	}
+
+	// the starting sword (the bag's first item) worn from the bag
+	public PlayerSession WearSword()
+	{
 		Run("click " + Hud);
 		Until(() => GameHost.Find(Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0/Icon") != null);
 		Run("click " + Ui + "/Anchor(Center)/UIMainMenu/UI_Package/Package_Box/Box_PackageItem0");
