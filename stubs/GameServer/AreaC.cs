@@ -652,7 +652,7 @@ public partial class SrvGate
 		r.nTargetID = (int)role.Id;
 		r.nHP = (int)role.Hp;
 		r.nMP = (int)role.Mp;
-		conn.Send(r);
+		SendSeen(r, Watchers());
 		if (m.nReturn != 1)
 		{
 			//复活在前: 客户端的 Player.UpdatePos 丢掉死人的强制移动
@@ -665,6 +665,7 @@ public partial class SrvGate
 	// 回到本图的出生点 (回城复活, R2 脱困)
 	void MoveToStart()
 	{
+		List<SrvGate> seen = Watchers();	//在原地看得见主角的玩家
 		MSGS2C_FORCEMOVE f = new MSGS2C_FORCEMOVE();
 		f.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
 		f.nTargetID = (int)role.Id;
@@ -673,7 +674,7 @@ public partial class SrvGate
 		f.fDestX = role.X = new SrvRole().X;
 		f.fDestY = role.Z = new SrvRole().Z;
 		f.unTime = 1;	//1 毫秒: 当即放到出生点 (0 则客户端按 6 米/秒滑过去, 路上还在出招)
-		conn.Send(f);
+		SendSeen(f, seen);
 		SendAround();
 	}
 

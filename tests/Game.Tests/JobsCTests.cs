@@ -431,9 +431,15 @@ public class JobsCTests : IDisposable
 		p.Until(() => PlayerSession.Label(fn + "/Label") == "PK mode is open");
 		p.Run("click " + fn);
 		p.Until(() => PlayerSession.Label(PkButton + "/Label") == "[ffffff]Peace[-]");
+		PkMode(2);
+	}
+
+	// the mode chooser opened from the PK button: its mode n taken (0 Peace, 2 Slaughter)
+	void PkMode(int n)
+	{
 		p.Run("click " + PkButton);
-		p.Until(() => GameHost.Find(Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)/Btn_Choise2") != null);
-		p.Run("click " + Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)/Btn_Choise2");
+		p.Until(() => GameHost.Find(Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)/Btn_Choise" + n) != null);
+		p.Run("click " + Ui + "/Anchor(TopLeft)/UI_ChoisePKState(Clone)/Btn_Choise" + n);
 	}
 
 	// C13: the PK mode button appears with the Trial of Arms; the chosen "Slaughter" comes back from the server as
@@ -453,8 +459,10 @@ public class JobsCTests : IDisposable
 
 	// N13: in Slaughter mode the player selects another role (as in C7) and strikes it with his first skill: its HP
 	// drops, and he is a temporary killer: his head portrait flashes until the server's red-name time runs out.
-	// The other role is online at once (a host of its own): her screen shows his name in red; struck at the skill's
-	// pace she falls at 0 HP on his screen and hers, where the death box names him, and she revives at the start
+	// The other role is online at once (a host of its own): her screen shows his name in red, plain when he switches to
+	// Peace and red again at Slaughter; struck at the skill's pace she falls at 0 HP on his screen and hers, where the
+	// death box names him, and she revives at the start, where his screen shows her standing; his Peace after the red
+	// time shows plain on hers
 	[Fact]
 	public void N13_StrikingAPlayerTurnsRed()
 	{
@@ -472,7 +480,13 @@ public class JobsCTests : IDisposable
 		p.GoTrack("3_31");	// the Trial's row: from the elder to its bandits, by the start where the other stands
 		p.Until(() => !Me.bAutoMove);
 		SelectOther(other);
-		p.SecondWhen("DynamicObject/P_" + Me.ID + "/Bind/Up/Billboard/HUDHead/Label1", " label=\"[FF0000]" + p.Account + "[-]\"", "");
+		string name = "DynamicObject/P_" + Me.ID + "/Bind/Up/Billboard/HUDHead/Label1";
+		p.SecondWhen(name, " label=\"[FF0000]" + p.Account + "[-]\"", "");
+		PkMode(0);	// switched while she watches
+		p.SecondWhen(name, " label=\"" + p.Account + "\"", "");
+		PkMode(2);
+		p.SecondWhen(name, " label=\"[FF0000]" + p.Account + "[-]\"", "");
+		p.Until(() => Me.bAttackModel == 3);
 		Assert.False(Me.bAttackState);
 		p.Run("click " + Skills + "/Item_Skill1");
 		p.Until(() => Me.bAttackState && TargetHp() < 1f, 60);
@@ -491,7 +505,10 @@ public class JobsCTests : IDisposable
 		const string death = Ui + "/Anchor(Center)/UI_DeathTip";
 		p.SecondWhen(death + "/Tips_Word/label_Death", " label=\"Killed by " + p.Account + "\"", "click " + death + "/btn_BackRelive");
 		GameServerFixture.Expect(other + " revives (2)");
+		p.Until(() => her.IsAlive);	// standing on his screen
 		p.Until(() => !Me.bAttackState && !GameHost.Find(Hud + "/Icon_Prof").GetComponent<TweenColor>().enabled, 30);
+		PkMode(0);
+		p.SecondWhen(name, " label=\"" + p.Account + "\"", "");
 	}
 
 	// N13 refusal: a role of level 15 or below is under the new players' protection: the strike is refused with a

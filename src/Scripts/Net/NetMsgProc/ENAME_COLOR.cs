@@ -1,4 +1,4 @@
 public enum ENAME_COLOR
 {
-	NC_ALLY = 0,
+	NC_ALLY = 3,
 }
