@@ -514,7 +514,7 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
 
     IEnumerator WaitInit()
     {
-        while (!UnitySingleton<UIManager>.Instance.IsMainScene)
+        while (!UnitySingleton<UIManager>.Instance.IsMainScene || isLoadingScene)//同一地图再进 (竞技场房间里再挑战): 等 OnEnterMap 重置了界面
         {
             yield return 8;
         }

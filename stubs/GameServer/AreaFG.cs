@@ -9,6 +9,7 @@ public class SrvSkillDef
 {
 	public int Id;
 	public int Occupation;
+	public int Type;	//SkillType: 5 为被动技能
 	public readonly List<int[]> Levels = new List<int[]>();	//LevelLimit, MoneyCost, LilianCost, CoolDownTime (毫秒)
 	public float Range = 3f;	//第一级的射程 RangeMax (没有则 3 米)
 }
@@ -80,6 +81,7 @@ public partial class SrvGate
 					SrvSkillDef d = new SrvSkillDef();
 					d.Id = FgAttr(s.Groups[1].Value, "SKILL_ID");
 					d.Occupation = FgAttr(s.Groups[1].Value, "SkillOcc");
+					d.Type = FgAttr(s.Groups[1].Value, "SkillType");
 					foreach (Match lv in Regex.Matches(s.Groups[2].Value, "<SKILL_LV\\b([^>]*)>"))
 						d.Levels.Add(new int[] { FgAttr(lv.Groups[1].Value, "LevelLimit"), FgAttr(lv.Groups[1].Value, "MoneyCost"), FgAttr(lv.Groups[1].Value, "LilianCost"), FgAttr(lv.Groups[1].Value, "CoolDownTime") });
 					Match range = Regex.Match(s.Groups[2].Value, "<SKILL_LV\\b[^>]*\\bRangeMax=\"([\\d.]+)\"");

@@ -191,7 +191,7 @@ public partial class SrvGate
 	{
 		SrvRoleFG fg;
 		int level;
-		if (copyEnd == null || !SkillTable.ContainsKey(m.nSkillID))
+		if (copyEnd == null || !SkillTable.ContainsKey(m.nSkillID) || SkillTable[m.nSkillID].Type == 5)	//被动技能不出手
 			return;
 		if (copyTimer == null)
 		{

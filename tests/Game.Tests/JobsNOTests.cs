@@ -57,7 +57,8 @@ public class JobsNOTests : IDisposable
 	// N2: challenging an opponent asks first; confirmed without a weapon, the fight is refused with a tip. With the sword
 	// on, the fight is fought: the player's normal attack lands at its cooldown's pace and the copy strikes back (both HP
 	// bars fall) until one side falls, before the top timer runs out; the result follows the fall (a win moves the player
-	// up), and a fallen player stands again
+	// up), and a fallen player stands again. The result closed, the player stays in the arena room, whose window comes
+	// back: a second challenge from there (the cooldown over) shows the opponent's head, and is fought to a fall as well
 	[Fact]
 	public void N2_ChallengeFoughtToAFall()
 	{
@@ -92,6 +93,28 @@ public class JobsNOTests : IDisposable
 		for (int i = 1; i < casts.Count; i++)
 			Assert.True(casts[i] - casts[i - 1] >= 1000, string.Join(" ", casts));
 		bool won = UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<SceneManager>.Instance.FoeId).Hp == 0;
+		Assert.StartsWith(won ? "Rank: now" : "Rank: unchanged", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
+		p.Until(() => me.IsAlive);
+
+		GameServerFixture.Command("clock 601");	//the cooldown over before the arena window comes back
+		p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
+		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel") != null);
+		foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel");
+		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
+		p.Run("click " + Arena + "/MessageTip/btn_OK");
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == foe);
+		mine = its = 1f;
+		left = null;
+		p.Until(() =>
+		{
+			mine = Math.Min(mine, GameHost.Find(PlayerSession.Hud + "/Slider_Hp").GetComponent<UISlider>().sliderValue);
+			its = Math.Min(its, GameHost.Find(Ui + "/Anchor(TopRight)/OtherHeadUI/Slider_Hp").GetComponent<UISlider>().sliderValue);
+			left = PlayerSession.Label(Ui + "/Anchor(Top)/UIDuelTopTime/NumSprite") ?? left;
+			return GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null;
+		}, 90);
+		GameServerFixture.Command("clock reset");
+		Assert.True(mine < 1f && its < 1f && int.Parse(left) > 3, mine + " " + its + " " + left);
+		won = UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<SceneManager>.Instance.FoeId).Hp == 0;
 		Assert.StartsWith(won ? "Rank: now" : "Rank: unchanged", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
 		p.Until(() => me.IsAlive);
 	}
