@@ -382,8 +382,8 @@ public partial class SrvGate
 		int leader = LeaderCamp(s);	//世界之树的首领: 血量是本区一份, 只有敌方阵营能打 (AreaN)
 		if (leader != 0 && leader == role.Country)
 			return true;
-		if (leader != 0)
-			hp = (uint)(WorldTree()[leader] * (long)s.MaxHp / 10000);
+		if (leader != 0)	//一方首领倒下, 当天的胜负已分: 另一方首领不再挨打
+			hp = WorldTree()[3 - leader] == 0 ? 0 : (uint)(WorldTree()[leader] * (long)s.MaxHp / 10000);
 		float dx = role.X - s.X, dz = role.Z - s.Z;
 		if (hp == 0 || dx * dx + dz * dz > (reach + 3f) * (reach + 3f))
 			return true;
@@ -399,12 +399,9 @@ public partial class SrvGate
 			StrikeBack(s);
 		else
 		{
-			if (leader == 0)	//世界之树的首领不站起 (血量是本区一份)
-			{
-				if (!monsterBack.ContainsKey(role))
-					monsterBack[role] = new Dictionary<uint, long>();
-				monsterBack[role][s.Id] = SrvWorld.NowMs() + MONSTER_BACK_SECONDS * 1000L;
-			}
+			if (!monsterBack.ContainsKey(role))
+				monsterBack[role] = new Dictionary<uint, long>();
+			monsterBack[role][s.Id] = leader == 0 ? SrvWorld.NowMs() + MONSTER_BACK_SECONDS * 1000L : NextDaySec() * 1000L;	//世界之树的首领新的一天才站起 (血量是本区一份)
 			AddExp(s.Exp);
 			QuestKill(s.Name);
 			Drop(s);

@@ -240,13 +240,15 @@ public partial class SrvGate
 public partial class SrvGate
 {
 	public const int WORLD_TREE_MAP = 1301;
-	static readonly Dictionary<int, int[]> s_worldTree = new Dictionary<int, int[]>();	//区 -> 阵营 1, 2 首领的血量 (万分比)
+	static readonly Dictionary<int, int[]> s_worldTree = new Dictionary<int, int[]>();	//区 -> 当天 (服务器时钟的第几天), 阵营 1, 2 首领的血量 (万分比)
 
+	// 当天的一场 (活动表里每天都有): 新的一天两首领满血站起
 	int[] WorldTree()
 	{
 		int[] hp;
-		if (!s_worldTree.TryGetValue(ticket.Zone.zoneid, out hp))
-			s_worldTree[ticket.Zone.zoneid] = hp = new int[] { 0, 10000, 10000 };
+		int today = (int)(SrvWorld.NowMs() / 86400000);
+		if (!s_worldTree.TryGetValue(ticket.Zone.zoneid, out hp) || hp[0] != today)
+			s_worldTree[ticket.Zone.zoneid] = hp = new int[] { today, 10000, 10000 };
 		return hp;
 	}
 

@@ -246,23 +246,14 @@ public class JobsNOTests : IDisposable
 
 	// N11: a role of a camp (chosen at level 20, as D10 does) joins the world-tree war from the invitation: it is taken
 	// to the world tree, whose war report shows both camps' leaders at full health, its own camp's leader named so;
-	// the report's button walks it to the enemy's leader, whose health falls when struck
+	// the report's button walks it to the enemy's leader, whose health falls when struck, until it falls: the war is won,
+	// the win mark shown. A role of the other camp, joining after, can't fell its enemy's leader that day (it stays at
+	// full health, the win mark where it was); on the server's next day both leaders stand again
 	[Fact]
 	public void N11_WorldTreeWar()
 	{
 		const string Report = Ui + "/Anchor(Center)/UIWorldWarReport(Clone)";
-		p.EnterWithSword();
-		p.Gm("addexp 40000");
-		p.Until(() => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
-		EngineHost.Reset();
-		p.SignInAndEnterServer(p.Account, p.Account);
-		p.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
-		p.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)") != null);
-		p.Run("click " + Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)/Camp_01");
-		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == 2);
-		p.JoinActivity("世界之树");
-		p.Until(() => GameHost.Find(WorldWar) != null);
-		p.Run("click " + WorldWar + "/Btn_Join");
+		JoinWorldTree(p, "Camp_01", 2);
 		p.Until(() => PlayerSession.Label(Report + "/Lab_Clan") == "100%");
 		Assert.Equal((uint)SrvGate.WORLD_TREE_MAP, UnitySingleton<SceneManager>.Instance.CurMapID);
 		Assert.Equal(SCENETYPE.ROOM_USAGE_WORLDTREE, UnitySingleton<SceneManager>.Instance.CurSceneType);
@@ -273,8 +264,45 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
 		p.Until(() => PlayerSession.Label(Report + "/Lab_Clan") != "100%", 60);
 		Assert.Equal("100%", PlayerSession.Label(Report + "/Lab_Alliance"));
-		p.Run("click " + Report + "/Btn_Re");
-		p.Until(() => GameHost.Find(Report) == null);
+		p.Until(() => PlayerSession.Label(Report + "/Lab_Clan") == "0%" && GameHost.Find(Report + "/spr_win") != null, 60);
+		Vector3 win = GameHost.Find(Report + "/spr_win").transform.localPosition;
+		EngineHost.Reset();
+		using (PlayerSession q = new PlayerSession())
+		{
+			JoinWorldTree(q, "Camp_02", 1);
+			q.Until(() => PlayerSession.Label(Report + "/Lab_Clan") == "0%" && PlayerSession.Label(Report + "/Lab_Alliance") == "100%");
+			q.Run("click " + Report + "/Btn_Alliance");
+			q.Until(() => !UnitySingleton<PlayerManager>.Instance.GetMainPlayer().bAutoMove && GameHost.Find("DynamicObject/M_1301002") != null, 60);
+			q.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+			GameServerFixture.Expect(q.Account + " uses skill 1001 on 300/1301002");
+			q.Gm("addgem 1", () => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().pGem == 1);	// answered after the strike
+			Assert.Equal("100%", PlayerSession.Label(Report + "/Lab_Alliance"));
+			Assert.Equal(win, GameHost.Find(Report + "/spr_win").transform.localPosition);
+			GameServerFixture.Command("clock 86400");
+			q.EnterAgain();
+			GameServerFixture.Command("clock reset");
+			q.Until(() => PlayerSession.Label(Report + "/Lab_Clan") == "100%" && PlayerSession.Label(Report + "/Lab_Alliance") == "100%");
+			Assert.Null(GameHost.Find(Report + "/spr_win"));
+			q.Run("click " + Report + "/Btn_Re");
+			q.Until(() => GameHost.Find(Report) == null);
+		}
+	}
+
+	// a new warrior with the starting sword, at level 20 and signed in again, chooses that camp and joins the world-tree war
+	void JoinWorldTree(PlayerSession s, string camp, int id)
+	{
+		s.EnterWithSword();
+		s.Gm("addexp 40000");
+		s.Until(() => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
+		EngineHost.Reset();
+		s.SignInAndEnterServer(s.Account, s.Account);
+		s.Run("click " + PlayerSession.LoginPanel + "/Btn_EnterGame");
+		s.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)") != null);
+		s.Run("click " + Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)/" + camp);
+		s.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == id);
+		s.JoinActivity("世界之树");
+		s.Until(() => GameHost.Find(WorldWar) != null);
+		s.Run("click " + WorldWar + "/Btn_Join");
 	}
 
 	// N7: the duel's matching finds an opponent (with nobody else waiting, the copy of the arena defender nearest in
