@@ -133,14 +133,25 @@ public partial class SrvGate
 	// 本连接的 GM 代为行动过的角色
 	readonly List<SrvRole> played = new List<SrvRole>();
 
-	// 同区同图、相邻格里的其他玩家: 在线的, 以及这位 GM 代为行动的
+	// 同区同图、客户端所示的地图也相同、相邻格里的其他玩家: 在线的, 以及这位 GM 代为行动的; 决斗场里只有配上的对手,
+	// 不论两人站在哪 (对手是影像则无人)
 	List<SrvRole> PlayersAround()
 	{
 		List<SrvRole> list = new List<SrvRole>(played);
 		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
 			if (g.role != null && !list.Contains(g.role))
 				list.Add(g.role);
-		return list.FindAll(r => r != role && r.MapId == role.MapId && SrvMaps.Cell(role.MapId, r.X, r.Z, role.X, role.Z) <= 1);
+		SrvArenaEntry foe;
+		if (s_duels.TryGetValue(role.Id, out foe) && clientMap == DUEL_MAP)
+			return list.FindAll(r => r == foe.Role && ShownMap(r) == DUEL_MAP);
+		return list.FindAll(r => r != role && r.MapId == role.MapId && ShownMap(r) == clientMap && SrvMaps.Cell(role.MapId, r.X, r.Z, role.X, role.Z) <= 1);
+	}
+
+	// 角色的客户端所示的地图 (进房间不换角色的地图, 见 SendRgnEnter); 不在线的 (GM 代为行动的) 为角色的地图
+	static int ShownMap(SrvRole r)
+	{
+		SrvGate g;
+		return online.TryGetValue(r.Id, out g) && !g.conn.Closed && g.role == r ? g.clientMap : r.MapId;
 	}
 
 	// 主角进图或走进别的格: 周围在线的玩家也重新得知他们周围有谁
@@ -169,7 +180,7 @@ public partial class SrvGate
 		{
 			SrvRole other = q != null && q.nTargType == (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER ? PlayersAround().Find(x => x.Id == (uint)q.nTargetID) : null;
 			if (other != null)
-				SendShape(other.Id, q.nTargType, other.X, other.Z, 5f, SrvBlob.ShapeData(other));
+				SendShape(other.Id, q.nTargType, clientMap == DUEL_MAP ? DUEL_AT : other.X, clientMap == DUEL_MAP ? DUEL_AT : other.Z, 5f, SrvBlob.ShapeData(other));	//决斗的对手站在进场之处
 			if (q == null || q.nTargType != (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER)
 				continue;
 			SrvShape s = clientMap == role.MapId ? SrvMaps.Find(role.MapId, (uint)q.nTargetID) : null;	//换图前要的形象, 到了房间里不答

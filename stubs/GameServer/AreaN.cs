@@ -299,6 +299,7 @@ public partial class SrvGate
 {
 	public const int DUEL_MAP = 1601;
 	const int DUEL_FIND = 3, DUEL_READY = 3, DUEL_TIME = 8, DUEL_WIN = 20, DUEL_LOSE = 5;
+	const float DUEL_AT = 10f;	//进决斗场之处
 	static readonly Dictionary<uint, SrvArenaEntry> s_duels = new Dictionary<uint, SrvArenaEntry>();	//决斗中的角色 -> 对手
 	static readonly Dictionary<uint, int> s_honour = new Dictionary<uint, int>();	//本周的军勋
 	static Dictionary<uint, int> s_lastWeekHonour = new Dictionary<uint, int>();	//上周的军勋
@@ -406,7 +407,7 @@ public partial class SrvGate
 		DuelLater(DUEL_READY, () =>
 		{
 			SetVar("Public_Arena_HonourNum", Var("Public_Arena_HonourNum") + 1);
-			SendRgnEnter(DUEL_MAP, 10f, 10f, (uint)SCENETYPE.ROOM_USAGE_ARENAPUBLIC, 0);
+			SendRgnEnter(DUEL_MAP, DUEL_AT, DUEL_AT, (uint)SCENETYPE.ROOM_USAGE_ARENAPUBLIC, 0);
 			DuelLater(DUEL_TIME, DuelEnd);
 		});
 	}
@@ -426,6 +427,7 @@ public partial class SrvGate
 			s_duelRecord[role.Id] = record = new int[3];
 		record[win ? 0 : 1]++;
 		record[2] = win ? record[2] + 1 : 0;
+		SetVar("publicwar_winnum_daily", win ? Var("publicwar_winnum_daily") + 1 : 0);	//今日连胜 (AreaNO DayVars: 新的一天归零)
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_HONOUR, honour);
 		MSGS2C_PUBLICWAR_RESULT r = new MSGS2C_PUBLICWAR_RESULT();
 		r.nResult = win ? 1 : 0;

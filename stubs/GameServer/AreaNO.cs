@@ -131,7 +131,7 @@ public partial class SrvGate
 	// 角色的每日次数所属之日 (服务器时钟的日子: 1970 年起的天数)
 	static readonly Dictionary<uint, long> s_varsDay = new Dictionary<uint, long>();
 	// 当日的次数: 名字以 _day 结尾、以 day_ 起头 (副本的进入次数) 的, 及客户端当作今日次数读的这几个
-	static readonly string[] DayVars = { "GemAltarCount", "GodsCemetery_Daily_Time", "Public_Arena_HonourNum", "yunbiaocishu", "ghbs1", "ghbs2", "ghbs3" };
+	static readonly string[] DayVars = { "GemAltarCount", "GodsCemetery_Daily_Time", "Public_Arena_HonourNum", "publicwar_winnum_daily", "yunbiaocishu", "ghbs1", "ghbs2", "ghbs3" };
 
 	// 新的一天 (服务器时钟的日子不是角色次数之日): 当日的次数归零并告诉客户端, 占着天梯名次的角色以此名次领今日的竞技场俸禄;
 	// 进图后的第一条逻辑消息与在线时的定时推送 (AreaLM.cs) 时查看, 同签到的新的一天

@@ -575,7 +575,14 @@ public partial class SrvGate
 
 	void SendRgnEnter(int map, float x, float z, uint usage, int loginType)
 	{
+		MSGS2C_RGNDELSHAPE gone = new MSGS2C_RGNDELSHAPE();	//看得见他的玩家不再看见他, 换了图看得见他的 (AreaC PlayersAround) 重新得知周围有谁
+		gone.nTargetID = (int)role.Id;
+		gone.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
+		foreach (SrvGate g in Watchers())
+			g.conn.Send(gone);
 		clientMap = map;
+		foreach (SrvGate g in Watchers())
+			g.SendAround();
 		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
 		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = map;
 		enter.nMaxLevelControl = 200;
