@@ -463,7 +463,8 @@ public class JobsNOTests : IDisposable
 	// N6: the duel temple, joined from the activity calendar, shows the player and the day's challenges;
 	// starting the match counts down while the server looks for opponents, and pressing again cancels it.
 	// Two players (the other on a host of his own) starting the match at once meet each other: the player sees the other's
-	// level 1 (no arena bot is of level 1) and, the stronger at level 7, wins +20; the duel ranking has the other's loss, +5
+	// level 1 (no arena bot is of level 1) and, walked away from him before, sees him on the duel ground; the stronger at level 7,
+	// he wins +20 and the temple reads today's wins as 1; the duel ranking has the other's loss, +5
 	[Fact]
 	public void N6_DuelTempleMatchingAndCancel()
 	{
@@ -473,6 +474,7 @@ public class JobsNOTests : IDisposable
 			other = q.EnterWorld().Account;
 		p.EnterWorld();
 		p.Gm("addexp 5000", () => PlayerSession.LastChatLine().EndsWith("level 7, exp 5100"));
+		p.Run("tap 100 0 4");	//the joystick: east, two cells away from the other
 		p.JoinActivity("决斗圣殿");
 		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
 		Assert.Equal("15 challenges left today", PlayerSession.Label(Duel + "/Label_FightNum"));
@@ -488,6 +490,7 @@ public class JobsNOTests : IDisposable
 		GameServerFixture.Expect(other + " queued for a duel");
 		p.Run("click " + Duel + "/Btn_StartMate");
 		p.Until(() => PlayerSession.Label(Duel + "/TeamTwo/Label_Lv") == "1");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.DUEL_MAP && p.Show("DynamicObject").Contains("Label1 label=\"" + other + "\""));
 		p.Until(() => GameHost.Find(Result + "/Btn_OK") != null);
 		Assert.Contains("sprite=win_pic", p.Show(Result + "/Spr_Win"));
 		Assert.Equal("+20", PlayerSession.Label(Result + "/Label_Honour"));
@@ -496,6 +499,7 @@ public class JobsNOTests : IDisposable
 		p.Run("wait 2");	//the world map loaded again
 		p.JoinActivity("决斗圣殿");
 		p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
+		Assert.Equal("X 1", PlayerSession.Label(Duel + "/Label_WinDayNum"));
 		p.Run("click " + Duel + "/Btn_Rank");
 		p.Until(() => ("" + PlayerSession.Label(Ui + "/Anchor(Center)/UIRank/UITempleRank/Lable_myrank")).StartsWith("My rank: "));
 		string ranking = p.Show(Ui + "/Anchor(Center)/UIRank/UITempleRank/RankList");
