@@ -641,7 +641,7 @@ public partial class SrvGate
 		return power + DragonPower(r);
 	}
 
-	static readonly int[] DragonAddons = { 20, 21, 22, 24, 26, 27, 28, 29, 30, 31 };	//龙纹合计的 HP ... 韧性 (DragonTotals 的前 10 项) 按装备的哪种附加属性算战力
+	static readonly int[] DragonAddons = { 20, 21, 22, 24, 26, 27, 28, 29, 30, 31, 48, 51, 49, 52, 50, 53 };	//龙纹合计的 HP ... 韧性, 物理、法术的穿透、减免、反弹 (DragonTotals 的前 16 项) 按装备的哪种附加属性算战力
 
 	/// <summary>龙纹的战力 (D2 的龙纹一项): 其合计按装备附加属性的权重 (AddonPower)</summary>
 	static int DragonPower(SrvRole r)
@@ -649,7 +649,7 @@ public partial class SrvGate
 		float[] t = DragonTotals(FgOf(r.Id));
 		float atk = 0f;
 		for (int i = 0; i < DragonAddons.Length; i++)
-			atk += AddonPower(DragonAddons[i], (int)t[i], r.Occupation);
+			atk += AddonPower(DragonAddons[i], (int)(i < 10 ? t[i] : Math.Round(t[i] * 100)), r.Occupation);	//小数 0.05 即装备的 5 (%)
 		return (int)atk;
 	}
 

@@ -404,7 +404,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>一个角色的 F/G 状态 (没有的为空状态, 不记下)</summary>
-	static SrvRoleFG FgOf(uint id)
+	public static SrvRoleFG FgOf(uint id)
 	{
 		SrvRoleFG s;
 		return fgState.TryGetValue(id, out s) ? s : new SrvRoleFG();
@@ -597,7 +597,7 @@ public partial class SrvGate
 		"PHY_PEN", "ELE_PEN", "PHY_REDUCE", "ELE_REDUCE", "PHY_REBOUND", "ELE_REBOUND", "CTPOWER" };
 
 	/// <summary>龙纹的合计 (DragonFight 的布局): 每个点当前等级的效果 (详情的当前一栏) 与已激活的阶段 (Show 的 Dist: 其点到了其等级) 的效果, 按种类相加</summary>
-	static float[] DragonTotals(SrvRoleFG s)
+	public static float[] DragonTotals(SrvRoleFG s)
 	{
 		string table = DragonGrain.Value;
 		List<string> effects = new List<string>();
@@ -633,7 +633,7 @@ public partial class SrvGate
 		return b.ToArray();
 	}
 
-	/// <summary>炼魂结束: 新的合计 (DRAGON_FIGHT_VALUE_CHANGE); 最大 HP/MP 加上其增量, 战力与战斗属性 (Battle) 随之 (SendGearChanged); was: 之前的合计</summary>
+	/// <summary>炼魂结束: 新的合计 (DRAGON_FIGHT_VALUE_CHANGE); 最大 HP/MP 加上其增量, 变了的小数 (穿透 ... 暴击威力), 战力与战斗属性 (Battle) 随之 (SendGearChanged); was: 之前的合计</summary>
 	void SendDragonTotals(float[] was)
 	{
 		float[] now = DragonTotals(FG);
@@ -647,8 +647,12 @@ public partial class SrvGate
 		m.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
 		m.nTargetID = (int)role.Id;
 		m.isShow = 1;
-		m.data = new MSGS2C_PROPERTIESCHANGED.S_Proper[] { new MSGS2C_PROPERTIESCHANGED.S_Proper { type = (int)PlayerUpdatePropType.PropMaxHp, _value = role.MaxHp },
+		List<MSGS2C_PROPERTIESCHANGED.S_Proper> props = new List<MSGS2C_PROPERTIESCHANGED.S_Proper> { new MSGS2C_PROPERTIESCHANGED.S_Proper { type = (int)PlayerUpdatePropType.PropMaxHp, _value = role.MaxHp },
 			new MSGS2C_PROPERTIESCHANGED.S_Proper { type = (int)PlayerUpdatePropType.PropMaxMp, _value = role.MaxMp } };
+		for (int i = 10; i < now.Length; i++)	//合计的 7 个小数, 次序同 PropPhyPen ... PropCtPowerValue
+			if (now[i] != was[i])
+				props.Add(new MSGS2C_PROPERTIESCHANGED.S_Proper { type = (int)PlayerUpdatePropType.PropPhyPen + i - 10, _value = now[i] });
+		m.data = props.ToArray();
 		m.num = m.data.Length;
 		conn.Send(m);
 		SendGearChanged();
