@@ -122,7 +122,8 @@ public class JobsFGTests : IDisposable
 	// G4: with the guard active the dragon tab shows the first dragon point and its price (xml_other_dragongrain);
 	// refining it costs 100 gold and raises it to level 1, and the window moves on to the next point; the first
 	// stage (that point at level 1) shows active with its property and target, and the slider 1 of the age's 9 levels;
-	// refining on past a point's top level, the totals panel, the sheet's HP and the HUD's power count the points and stages
+	// refining on past a point's top level, the totals panel, the sheet's HP and the HUD's power count the points and stages,
+	// up to stage 4, whose physical reduction the sheet reads
 	[Fact]
 	public void G4_DragonSoulRefine()
 	{
@@ -161,14 +162,28 @@ public class JobsFGTests : IDisposable
 		p.Run("click " + Menu + "/CheckButtons/Check_Character");
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
 		p.Until(() => PlayerSession.Label(health) == "200 / 850" && PlayerSession.Label(Power) == "270");
-		// kept: signed in again, the window is on the next point, with the same totals, HP and power
+		// stage 4 (the ninth point at LV.2): physical reduction 5% in the sheet and in the power (5 x 40), beside 7 x 50 HP and stage 3's 20 attack
+		p.Gm("addmoney 1300", () => Me.pMoney == 1400);
+		p.Run("click " + Menu + "/CheckButtons/Check_Skill");
+		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_DragonDesign");
+		string[] last = { "Black", "Yellow", "Golden", "Silver", "Jade", "Pearl", "Azure" };
+		for (int i = 0; i < last.Length; i++)
+		{
+			p.Run("click " + dragon + "/UIDragonDesignDetail/Btn_Active");
+			p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == last[i] + " Dragon Point LV." + (i < 6 ? 1 : 2));
+		}
+		const string reduce = Menu + "/UI_01Character/UI_002CharactercDetail/Attribute_Fight/07_Atr_PhyDecrease/Label_Camp";
+		p.Run("click " + Menu + "/CheckButtons/Check_Character");
+		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
+		p.Until(() => PlayerSession.Label(reduce) == "5%" && PlayerSession.Label(health) == "200 / 1200" && PlayerSession.Label(Power) == "580");
+		// kept: signed in again, the window is on the next point, with the same totals, HP, reduction and power
 		p.EnterAgain();
 		OpenMainMenu();
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
-		p.Until(() => PlayerSession.Label(health) == "200 / 850" && PlayerSession.Label(Power) == "270");
+		p.Until(() => PlayerSession.Label(reduce) == "5%" && PlayerSession.Label(health) == "200 / 1200" && PlayerSession.Label(Power) == "580");
 		p.Run("click " + Menu + "/CheckButtons/Check_Skill");
 		p.Run("click " + Menu + "/UI_06Skill/CheckBox_ChaType/Btn_DragonDesign");
-		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "White Dragon Point LV.1" && PlayerSession.Label(total + "/Label_Value") == "Max HP +650\n");
+		p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == "Azure Dragon Point LV.2" && PlayerSession.Label(total + "/Label_Value") == "Max HP +1000\nElement attack +20\nPhysical reduction +5%\n");
 	}
 
 	const string Bag = Menu + "/UI_Package";
