@@ -73,50 +73,40 @@ public class JobsNOTests : IDisposable
 		p.Until(() => p.Show(Tip).Contains("Equip a weapon before entering the arena"));
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.WearSword();
-		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
-		p.Run("click " + Arena + "/MessageTip/btn_OK");
-		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == foe);
-		float mine = 1f, its = 1f;
-		string left = null;
-		ulong last = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime;
-		List<ulong> casts = new List<ulong>();
-		p.Until(() =>
+		for (int fight = 0; fight < 2; fight++)
 		{
-			mine = Math.Min(mine, GameHost.Find(PlayerSession.Hud + "/Slider_Hp").GetComponent<UISlider>().sliderValue);
-			its = Math.Min(its, GameHost.Find(Ui + "/Anchor(TopRight)/OtherHeadUI/Slider_Hp").GetComponent<UISlider>().sliderValue);
-			left = PlayerSession.Label(Ui + "/Anchor(Top)/UIDuelTopTime/NumSprite") ?? left;
-			if (UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime != last)
-				casts.Add(last = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime);
-			return GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null;
-		}, 90);
-		Assert.True(mine < 1f && its < 1f && casts.Count > 1 && int.Parse(left) > 3, mine + " " + its + " " + left + " " + string.Join(" ", casts));
-		for (int i = 1; i < casts.Count; i++)
-			Assert.True(casts[i] - casts[i - 1] >= 1000, string.Join(" ", casts));
-		bool won = UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<SceneManager>.Instance.FoeId).Hp == 0;
-		Assert.StartsWith(won ? "Rank: now" : "Rank: unchanged", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
-		p.Until(() => me.IsAlive);
-
-		GameServerFixture.Command("clock 601");	//the cooldown over before the arena window comes back
-		p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
-		p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel") != null);
-		foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel");
-		p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
-		p.Run("click " + Arena + "/MessageTip/btn_OK");
-		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == foe);
-		mine = its = 1f;
-		left = null;
-		p.Until(() =>
-		{
-			mine = Math.Min(mine, GameHost.Find(PlayerSession.Hud + "/Slider_Hp").GetComponent<UISlider>().sliderValue);
-			its = Math.Min(its, GameHost.Find(Ui + "/Anchor(TopRight)/OtherHeadUI/Slider_Hp").GetComponent<UISlider>().sliderValue);
-			left = PlayerSession.Label(Ui + "/Anchor(Top)/UIDuelTopTime/NumSprite") ?? left;
-			return GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null;
-		}, 90);
-		GameServerFixture.Command("clock reset");
-		Assert.True(mine < 1f && its < 1f && int.Parse(left) > 3, mine + " " + its + " " + left);
-		won = UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<SceneManager>.Instance.FoeId).Hp == 0;
-		Assert.StartsWith(won ? "Rank: now" : "Rank: unchanged", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
-		p.Until(() => me.IsAlive);
+			if (fight == 1)	//the result closed, the arena window comes back in the room: challenged again from there
+			{
+				GameServerFixture.Command("clock 601");	//the cooldown over before the arena window comes back
+				p.Run("click " + Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult");
+				p.Until(() => PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel") != null);
+				foe = PlayerSession.Label(ArenaMain + "/RightUI/Center/CheckBox1/NameLabel");
+			}
+			p.Run("click " + ArenaMain + "/RightUI/Center/CheckBox1/AtackIcon1");
+			p.Run("click " + Arena + "/MessageTip/btn_OK");
+			p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == foe);
+			float mine = 1f, its = 1f;
+			string left = null;
+			ulong last = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime;
+			List<ulong> casts = new List<ulong>();
+			p.Until(() =>
+			{
+				mine = Math.Min(mine, GameHost.Find(PlayerSession.Hud + "/Slider_Hp").GetComponent<UISlider>().sliderValue);
+				its = Math.Min(its, GameHost.Find(Ui + "/Anchor(TopRight)/OtherHeadUI/Slider_Hp").GetComponent<UISlider>().sliderValue);
+				left = PlayerSession.Label(Ui + "/Anchor(Top)/UIDuelTopTime/NumSprite") ?? left;
+				if (UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime != last)
+					casts.Add(last = UnitySingleton<DataManager>.Instance.GetMainPlayerSkill(1001).SkillLastTime);
+				return GameHost.Find(Ui + "/Anchor(Center)/SkyFloorResult/Btn_CloseResult") != null;
+			}, 90);
+			if (fight == 1)
+				GameServerFixture.Command("clock reset");
+			Assert.True(mine < 1f && its < 1f && casts.Count > 1 && int.Parse(left) > 3, mine + " " + its + " " + left + " " + string.Join(" ", casts));
+			for (int i = 1; i < casts.Count; i++)
+				Assert.True(casts[i] - casts[i - 1] >= 1000, string.Join(" ", casts));
+			bool won = UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<SceneManager>.Instance.FoeId).Hp == 0;
+			Assert.StartsWith(won ? "Rank: now" : "Rank: unchanged", PlayerSession.Label(Ui + "/Anchor(Center)/SkyFloorResult/Label_Reward"));
+			p.Until(() => me.IsAlive);
+		}
 	}
 
 	void OpenDungeons()
