@@ -471,7 +471,8 @@ public class JobsJKTests : IDisposable
 		uint map = UnitySingleton<SceneManager>.Instance.CurMapID;
 		JoinWar(union);
 		Assert.Equal((uint)SrvGate.TRADEWAR_MAP, UnitySingleton<SceneManager>.Instance.CurMapID);
-		p.Until(() => System.Text.RegularExpressions.Regex.IsMatch(Label(WarInfo + "/Label7") ?? "", "^(29|30):[0-5][0-9]$"));
+		//the war's remaining time: at most its 30 minutes (the GM opens the next war at its start, or joins the weekly one already on)
+		p.Until(() => System.Text.RegularExpressions.Regex.IsMatch(Label(WarInfo + "/Label7") ?? "", "^([0-2][0-9]|30):[0-5][0-9]$"));
 		Gm("tradewar end", null);
 		p.Until(() => !InWar && UnitySingleton<SceneManager>.Instance.CurMapID == map);
 		OpenWar();
