@@ -144,14 +144,28 @@ public partial class SrvGate
 		SrvArenaEntry foe;
 		if (s_duels.TryGetValue(role.Id, out foe) && clientMap == DUEL_MAP)
 			return list.FindAll(r => r == foe.Role && ShownMap(r) == DUEL_MAP);
-		return list.FindAll(r => r != role && r.MapId == role.MapId && ShownMap(r) == clientMap && SrvMaps.Cell(role.MapId, r.X, r.Z, role.X, role.Z) <= 1);
+		return list.FindAll(r => r != role && r.MapId == role.MapId && ShownMap(r) == clientMap && CopyRunOf(r) == copyRun && SrvMaps.Cell(role.MapId, r.X, r.Z, role.X, role.Z) <= 1);
 	}
 
 	// 角色的客户端所示的地图 (进房间不换角色的地图, 见 SendRgnEnter); 不在线的 (GM 代为行动的) 为角色的地图
 	static int ShownMap(SrvRole r)
 	{
+		SrvGate g = ClientOf(r);
+		return g != null ? g.clientMap : r.MapId;
+	}
+
+	// 角色的客户端所在的那一趟副本; 不在线的在世界里 (null)
+	static object CopyRunOf(SrvRole r)
+	{
+		SrvGate g = ClientOf(r);
+		return g != null ? g.copyRun : null;
+	}
+
+	// 角色在线的连接 (不在线的为 null)
+	static SrvGate ClientOf(SrvRole r)
+	{
 		SrvGate g;
-		return online.TryGetValue(r.Id, out g) && !g.conn.Closed && g.role == r ? g.clientMap : r.MapId;
+		return online.TryGetValue(r.Id, out g) && !g.conn.Closed && g.role == r ? g : null;
 	}
 
 	// 主角进图或走进别的格: 周围在线的玩家也重新得知他们周围有谁

@@ -81,7 +81,7 @@ public partial class SrvGate
 		s.TargetRank = (uint)(at + 1);
 		s_arenaRoom.Add(role.Id);
 		CopyFight(l[at], ArenaEnd);
-		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_LEVELARENA, 0);
+		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_LEVELARENA, 0, new object());
 		MSGS2C_LEVELARENAARENAINFO m = new MSGS2C_LEVELARENAARENAINFO();
 		m.data = WarInfo(l[at]);
 		typeof(MSGS2C_LEVELARENAARENAINFO).GetField("num", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, m.data.Length);

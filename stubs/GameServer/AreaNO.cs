@@ -379,7 +379,7 @@ public partial class SrvGate
 			SetVar(r.EnterNumScript, Var(r.EnterNumScript) + 1);
 		s_inRoom[role.Id] = id;
 		Program.Log("gate", role.Name + " enters dungeon " + id + " (map " + r.Map + ")");
-		SendRgnEnter(r.Map, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_ONEPLAYE, 0);
+		SendRgnEnter(r.Map, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_ONEPLAYE, 0, new object());
 		DungeonStart(r);
 		MSGS2C_COPYROOM_INFO info = new MSGS2C_COPYROOM_INFO();
 		info.endtime = NowSec() + ROOM_LIFETIME;

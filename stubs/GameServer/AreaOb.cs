@@ -395,7 +395,7 @@ public partial class SrvGate
 			return;
 		SetVar("ExpressRobberyCount_Day", used + 1);
 		s_robs[role.Id] = player;
-		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_EXPRESS, 0);
+		SendRgnEnter(ARENA_MAP, 20f, 23f, (uint)SCENETYPE.ROOM_USAGE_EXPRESS, 0, new object());
 		SrvRobInfo m = new SrvRobInfo();
 		m.playerid = player;
 		CopyFight(new SrvArenaEntry { Role = owner }, RobEnd);

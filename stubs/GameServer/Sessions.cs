@@ -572,8 +572,9 @@ public partial class SrvGate
 
 	// 进图 (地图 map 的 x, z; usage: 房间用途), 角色所在阵营随之下发
 	int clientMap;	//客户端所在的地图 (最近一次 RGNENTER)
+	object copyRun;	//客户端所在的那一趟副本 (单人副本, 竞技场, 劫镖, 队伍的一趟): 里面只看得见同一趟的角色; 世界与共用的房间为 null
 
-	void SendRgnEnter(int map, float x, float z, uint usage, int loginType)
+	void SendRgnEnter(int map, float x, float z, uint usage, int loginType, object run = null)
 	{
 		MSGS2C_RGNDELSHAPE gone = new MSGS2C_RGNDELSHAPE();	//看得见他的玩家不再看见他, 换了图看得见他的 (AreaC PlayersAround) 重新得知周围有谁
 		gone.nTargetID = (int)role.Id;
@@ -581,6 +582,7 @@ public partial class SrvGate
 		foreach (SrvGate g in Watchers())
 			g.conn.Send(gone);
 		clientMap = map;
+		copyRun = run;
 		foreach (SrvGate g in Watchers())
 			g.SendAround();
 		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
