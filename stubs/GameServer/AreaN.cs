@@ -307,6 +307,7 @@ public partial class SrvGate
 	static Dictionary<uint, int> s_lastWeekHonour = new Dictionary<uint, int>();	//上周的军勋
 	static readonly Dictionary<uint, int[]> s_duelRecord = new Dictionary<uint, int[]>();	//决斗的胜, 负, 连胜
 	static long s_honourWeek = HonourWeekNow();
+	static readonly Dictionary<int, long> s_templePrizeWeek = new Dictionary<int, long>();	//各区已发过上周奖品的那一周
 	Timer duelTimer;
 
 	// 服务器时钟的第几周 (周一 0 点起, 1970-01-01 是周四)
@@ -343,9 +344,11 @@ public partial class SrvGate
 	{
 		DuelWeek();
 		SetVar("publicwar_self_rank", ZoneRanked(r => s_honour.ContainsKey(r.Id), r => (uint)s_honour[r.Id]).IndexOf(role) + 1);
+		LastWeekTop3();	//新的一周: 上周的奖品
 	}
 
-	// N8 上周决斗的前三名 (本区; 军勋高者在前, 同分按战力), 奖品是圣殿令牌
+	// N8 上周决斗的前三名 (本区; 军勋高者在前, 同分按战力), 奖品是圣殿令牌;
+	// 本区本周头一回算出时 (进图或看排行) 各按名次的奖品发一封系统邮件, 每周一次
 	TempleRankReward[] LastWeekTop3()
 	{
 		DuelWeek();
@@ -353,6 +356,12 @@ public partial class SrvGate
 		TempleRankReward[] top = new TempleRankReward[Math.Min(3, all.Count)];
 		for (int i = 0; i < top.Length; i++)
 			top[i] = new TempleRankReward { rank = i + 1, rewardGoodsIndex = (uint)GoodsByName("圣殿令牌").Index, szName = all[i].Name, playerID = all[i].Id };
+		long given;
+		if (s_templePrizeWeek.TryGetValue(ticket.Zone.zoneid, out given) && given == s_honourWeek)
+			return top;
+		s_templePrizeWeek[ticket.Zone.zoneid] = s_honourWeek;
+		foreach (TempleRankReward t in top)
+			Deliver(t.playerID, new SrvMail { Title = "Duel temple", Text = "Place " + t.rank + " of last week's duel ranking: your prize is attached.", Goods = GoodsTable[(int)t.rewardGoodsIndex], Amount = 1 });
 		return top;
 	}
 

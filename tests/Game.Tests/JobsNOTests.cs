@@ -603,11 +603,12 @@ public class JobsNOTests : IDisposable
 
 	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked,
 	// after a duel (lost) the player is ranked with the honour won, and signed in again the temple reads the same honour, place
-	// and record; a week later on the server's clock the honour starts anew and the player is among last week's top 3
+	// and record; a week later on the server's clock the honour starts anew and the player is among last week's top 3,
+	// whose prize, the temple token, comes to him by mail
 	[Fact]
 	public void N8_DuelRanking()
 	{
-		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank", Duel = Ui + "/Anchor(Center)/UI_DuelTemple";
+		const string Temple = Ui + "/Anchor(Center)/UIRank/UITempleRank", Duel = Ui + "/Anchor(Center)/UI_DuelTemple", Mail = Ui + "/Anchor(Center)/UIEmail/ReadEmailInfo";
 		Action open = () =>
 		{
 			p.JoinActivity("决斗圣殿");
@@ -643,6 +644,11 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Duel + "/Btn_Rank");
 		p.Until(() => PlayerSession.Label(Temple + "/Lable_myrank") == "Not ranked");
 		p.Until(() => p.Show(Temple + "/Reward").Contains("labRankName label=\"" + p.Account + "\""));
+		p.Run("click " + Temple + "/Btn_Close");
+		p.Run("click " + Ui + "/Anchor(TopRight)/Btn_Email");	//the prize of last week's place came by mail: the temple token
+		p.Until(() => PlayerSession.Label(Mail + "/EmailPanel/Grid/EmailItem00/DescLabel") == "Duel temple");
+		p.Run("click " + Mail + "/EmailPanel/Grid/EmailItem00");
+		p.Until(() => p.Show(Mail + "/ReadInfo/Btn_Goods").Contains("Icon sprite=item_temple_token"));
 		GameServerFixture.Command("clock reset");
 	}
 
