@@ -53,6 +53,7 @@ public partial class SrvGate
 						break;
 					case (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT:
 						//进图完成: 预告周围的怪物与 NPC (其余照常由网关处理)
+						loading = false;
 						SendAround();
 						TellAround();
 						SendSkillBar();
@@ -108,15 +109,23 @@ public partial class SrvGate
 		return true;
 	}
 
-	// 客户端只留主角周围 3x3 格 (地图表 AREA_WIDTH) 里的形象, 其外的当即删掉: 只预告这些格里活着的 (怪物与其他玩家)
+	// 客户端只留主角周围 3x3 格 (地图表 AREA_WIDTH) 里的形象, 其外的当即删掉: 只预告这些格里活着的 (怪物与其他玩家);
+	// 上次名单里有、这次没有的玩家 (走远了, 换了图或副本) 从客户端删掉
 	void SendAround()
 	{
+		if (loading)
+			return;
 		StandAgain();
 		Dictionary<uint, uint> hps;
 		monsterHp.TryGetValue(role, out hps);
 		List<SrvShape> shapes = SrvMaps.Shapes(role.MapId).FindAll(x => SrvMaps.Cell(role.MapId, x.X, x.Z, role.X, role.Z) <= 1
-			&& (hps == null || !hps.ContainsKey(x.Id) || hps[x.Id] > 0));
+			&& (hps == null || !hps.ContainsKey(x.Id) || hps[x.Id] > 0) && (LeaderCamp(x) == 0 || WorldTree()[LeaderCamp(x)] > 0));	//倒下的世界之树首领当天谁也看不见
 		List<SrvRole> players = PlayersAround();
+		foreach (uint id in shown)
+			if (!players.Exists(r => r.Id == id))
+				conn.Send(new MSGS2C_RGNDELSHAPE { nTargetID = (int)id, nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER });
+		shown.Clear();
+		players.ForEach(r => shown.Add(r.Id));
 		MSGS2C_ADDSHAPEINDEXARROUND a = new MSGS2C_ADDSHAPEINDEXARROUND();
 		a.type = (sbyte)RoleManager.GRID_TYPE.GRID_3X3;
 		a.data = new AroundRole[shapes.Count + players.Count];
@@ -168,11 +177,11 @@ public partial class SrvGate
 		return online.TryGetValue(r.Id, out g) && !g.conn.Closed && g.role == r ? g : null;
 	}
 
-	// 主角进图或走进别的格: 周围在线的玩家也重新得知他们周围有谁
+	// 主角进图或走进别的格: 原先与现在看得见他的在线玩家也重新得知他们周围有谁
 	void TellAround()
 	{
 		foreach (SrvGate g in OnlineIn(ticket.Zone.zoneid))
-			if (g != this && g.role != null && g.role.MapId == role.MapId && SrvMaps.Cell(role.MapId, g.role.X, g.role.Z, role.X, role.Z) <= 2)
+			if (g != this && g.role != null && (g.shown.Contains(role.Id) || g.PlayersAround().Contains(role)))
 				g.SendAround();
 	}
 
@@ -188,7 +197,7 @@ public partial class SrvGate
 	// 客户端按 id 索要形象: 每个回一条 RGNADDSHAPE (Monster.SetBaseInfo 的布局, LZW)
 	void OnQuestShape(MSGC2S_QUESTSHAPEINFO m)
 	{
-		if (m.data == null)
+		if (m.data == null || loading)
 			return;
 		foreach (QuestData q in m.data)
 		{
@@ -244,12 +253,16 @@ public partial class SrvGate
 					MSGC2S_C2LOGIC_SHAPEMOVE m = MySerializer.Deserialize<MSGC2S_C2LOGIC_SHAPEMOVE>(body);
 					SetRolePos(m.fStartX, m.fStartZ);
 					role.Dir = m.fFaceDir;
+					foreach (SrvGate g in Watchers())	//看得见他的玩家看他起步/转向
+						g.conn.Send(new MSGS2C_LOGIC2C_SHAPEMOVE { nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER, nTargetID = (int)role.Id, fStartX = role.X, fStartZ = role.Z, fFaceDir = m.fFaceDir, fMoveDir = m.fMoveDir });
 					return true;
 				}
 			case 2:	//MSGC2S_C2LOGIC_SHAPEMOVE_STOP
 				{
 					MSGC2S_C2LOGIC_SHAPEMOVE_STOP m = MySerializer.Deserialize<MSGC2S_C2LOGIC_SHAPEMOVE_STOP>(body);
 					SetRolePos(m.fEndX, m.fEndZ);
+					foreach (SrvGate g in Watchers())
+						g.conn.Send(new MSGS2C_LOGIC2C_SHAPEMOVE_STOP { nTargetType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER, nTargetID = (int)role.Id, fEndX = role.X, fEndZ = role.Z });
 					return true;
 				}
 			case 6:	//MSGC2S_MOVESTEP: 寻路的一段
@@ -282,6 +295,8 @@ public partial class SrvGate
 	{
 		float x = role.X, z = role.Z, len = Math.Max(1f, (float)Math.Sqrt((toX - x) * (toX - x) + (toZ - z) * (toZ - z)));
 		int map = role.MapId;
+		foreach (SrvGate g in Watchers())	//看得见他的玩家看他走这一段
+			g.conn.Send(new MSGS2C_MOVESTEP { nTargetID = (int)role.Id, nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER, fStartX = x, fStartZ = z, fDestX = toX, fDestZ = toZ });
 		DateTime start = DateTime.UtcNow;
 		Timer t = null;
 		walk = t = new Timer(_ =>
@@ -430,7 +445,7 @@ public partial class SrvGate
 			AddExp(s.Exp);
 			QuestKill(s.Name);
 			Drop(s);
-			SendDead(BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.Id, BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id);
+			SendDead(BaseObject.OBJECT_TYPE.NTYPE_PLAYER, role.Id, BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, leader == 0 ? null : LeaderWatchers(s));
 		}
 		EndSkill(m.nSkillID);
 		return true;

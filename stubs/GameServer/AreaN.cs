@@ -280,6 +280,12 @@ public partial class SrvGate
 				g.conn.Send(m);
 	}
 
+	// 世界之树里看得见首领 s (在它周围格里) 的其他在线角色: 首领倒下, 他们也看见
+	List<SrvGate> LeaderWatchers(SrvShape s)
+	{
+		return OnlineIn(ticket.Zone.zoneid).FindAll(g => g != this && g.clientMap == WORLD_TREE_MAP && !g.loading && SrvMaps.Cell(WORLD_TREE_MAP, g.role.X, g.role.Z, s.X, s.Z) <= 1);
+	}
+
 	void WorldTreeJoin()
 	{
 		if (role.Country != 1 && role.Country != 2)

@@ -309,7 +309,10 @@ public partial class SrvGate
 		s_inRoom[role.Id] = r.Id;
 		s_demonChapter[role.Id] = 1;
 		Program.Log("gate", role.Name + " enters the demon invasion " + r.Id);
-		SendRgnEnter(r.Map, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_DOTA, 0);
+		List<uint> team;	//同队进场的看得见彼此 (同一趟); 角色到房间的地图, 离开时回到原处 (如副本)
+		s_teams.TryGetValue(m.matchindex, out team);
+		SendRgnEnter(r.Map, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_DOTA, 0, team ?? new object());
+		DungeonStart(r);
 		return true;
 	}
 

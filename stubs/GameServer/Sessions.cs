@@ -573,18 +573,16 @@ public partial class SrvGate
 	// 进图 (地图 map 的 x, z; usage: 房间用途), 角色所在阵营随之下发
 	int clientMap;	//客户端所在的地图 (最近一次 RGNENTER)
 	object copyRun;	//客户端所在的那一趟副本 (单人副本, 竞技场, 劫镖, 队伍的一趟): 里面只看得见同一趟的角色; 世界与共用的房间为 null
+	readonly HashSet<uint> shown = new HashSet<uint>();	//客户端所示的其他玩家 (最近一次周围名单, AreaC SendAround)
+	bool loading;	//客户端在载入地图 (RGNENTER 到 REQ_LOADRES_CLIENT): 不发周围名单与形象, 载完再发
 
 	void SendRgnEnter(int map, float x, float z, uint usage, int loginType, object run = null)
 	{
-		MSGS2C_RGNDELSHAPE gone = new MSGS2C_RGNDELSHAPE();	//看得见他的玩家不再看见他, 换了图看得见他的 (AreaC PlayersAround) 重新得知周围有谁
-		gone.nTargetID = (int)role.Id;
-		gone.nTargType = (int)BaseObject.OBJECT_TYPE.NTYPE_PLAYER;
-		foreach (SrvGate g in Watchers())
-			g.conn.Send(gone);
 		clientMap = map;
 		copyRun = run;
-		foreach (SrvGate g in Watchers())
-			g.SendAround();
+		loading = true;
+		shown.Clear();
+		TellAround();	//原先与现在看得见他的玩家重新得知周围有谁 (不再看见的收到 RGNDELSHAPE)
 		MSGS2C_RGNENTER enter = new MSGS2C_RGNENTER();
 		enter.nMapID = enter.nMapResID = enter.nRegionID = enter.nRegionResID = map;
 		enter.nMaxLevelControl = 200;

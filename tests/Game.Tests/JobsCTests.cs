@@ -53,10 +53,15 @@ public class JobsCTests : IDisposable
 		Assert.Equal(there, OpenMapPos());
 	}
 
-	// C5: once the map is loaded, the monsters the server names around the player stand in the world
+	// C5: once the map is loaded, the monsters the server names around the player stand in the world. Another role online
+	// at once (a host of its own) by the start walks east on the joystick: the player's screen shows her walk; walked on two
+	// cells away, she is gone from it
 	[Fact]
 	public void C5_MonstersAroundAppear()
 	{
+		string other;
+		using (PlayerSession q = new PlayerSession())
+			other = q.EnterWorld().Account;
 		p.EnterWorld();
 		p.Until(() =>
 		{
@@ -65,6 +70,14 @@ public class JobsCTests : IDisposable
 					return true;
 			return false;
 		});
+		p.SecondPlayer(other);
+		Player her = null;
+		p.Until(() => (her = UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Find(x => !x.IsMain && x.DisName == other)) != null);
+		float from = her.GetPosition().x;
+		p.SecondWhen(Hud + "/Label_Name", " label=\"" + other, "tap 100 0 1");
+		p.Until(() => her.GetPosition().x > from + 3f);
+		p.SecondWhen(Hud + "/Label_Name", " label=\"" + other, "tap 100 0 3");
+		p.Until(() => !UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Exists(x => x.DisName == other));
 	}
 
 	const string Skills = Ui + "/Anchor(BottomRight)/Skills";

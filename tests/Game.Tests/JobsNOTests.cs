@@ -127,11 +127,15 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O1: the dungeon list shows the dungeons of the table with the chosen one's cost and entries; entering,
-	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left);
+	// confirmed, costs stamina and counts an entry (the list shows both when opened again, the dungeon left); another role
+	// online at once (a host of its own) entering 黄巾营寨 too is in a run of her own: the player's screen shows nobody else;
 	// at level 20 虎牢关 is entered, cleared and left as well
 	[Fact]
 	public void O1_DungeonListAndSoloEntry()
 	{
+		string other;
+		using (PlayerSession q = new PlayerSession())
+			other = q.EnterWorld().Account;
 		p.EnterWithSword();
 		OpenDungeons();
 		Assert.Equal("黄巾营寨", PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel"));
@@ -145,6 +149,13 @@ public class JobsNOTests : IDisposable
 		p.Until(() => p.Show(Tip).Contains("Enter 黄巾营寨 for 10 stamina?"));
 		p.Run("click " + Tip + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001);
+		p.SecondPlayer(other);
+		p.SecondWhen(Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room", "", "click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room");
+		p.SecondWhen(Room + "/RoomInfo/Btn_EnterRoom", "", "click " + Room + "/RoomInfo/Btn_EnterRoom");
+		p.SecondWhen(Tip + "/btn_OK", "", "click " + Tip + "/btn_OK");
+		p.SecondWhen(Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom", "", "");	// she is in her run, its map loaded
+		p.Run("wait 2");
+		Assert.DoesNotContain(UnitySingleton<PlayerManager>.Instance.GetAllPlayer(), x => !x.IsMain);
 		LeaveDungeon();
 		p.Gm("addexp 40000", () => PlayerSession.LastChatLine().Contains("level 20"));
 		OpenDungeons();
@@ -504,7 +515,7 @@ public class JobsNOTests : IDisposable
 	// N6: the duel temple, joined from the activity calendar, shows the player and the day's challenges;
 	// starting the match counts down while the server looks for opponents, and pressing again cancels it.
 	// Two players (the other on a host of his own) starting the match at once meet each other: the player sees the other's
-	// level 1 (no arena bot is of level 1) and, walked away from him before, sees him on the duel ground; the stronger at level 7,
+	// level 1 (no arena bot is of level 1) and, walked away from him before, sees him on the duel ground, each reading the other's head; the stronger at level 7,
 	// he wins +20 and the temple reads today's wins as 1; the duel ranking has the other's loss, +5
 	[Fact]
 	public void N6_DuelTempleMatchingAndCancel()
@@ -532,6 +543,8 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Duel + "/Btn_StartMate");
 		p.Until(() => PlayerSession.Label(Duel + "/TeamTwo/Label_Lv") == "1");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == (uint)SrvGate.DUEL_MAP && p.Show("DynamicObject").Contains("Label1 label=\"" + other + "\""));
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name") == other);	// each dueller's opponent head
+		p.SecondWhen(Ui + "/Anchor(TopRight)/OtherHeadUI/Label_Name", " label=\"" + p.Account, "");
 		p.Until(() => GameHost.Find(Result + "/Btn_OK") != null);
 		Assert.Contains("sprite=win_pic", p.Show(Result + "/Spr_Win"));
 		Assert.Equal("+20", PlayerSession.Label(Result + "/Label_Honour"));
