@@ -353,7 +353,7 @@ public partial class SrvGate
 		return false;
 	}
 
-	void EnterRoom(int id)
+	void EnterRoom(int id, object run = null)	//run: 队伍的那一趟 (O2), 单人为新的一趟
 	{
 		SrvRoom r = SrvRoom.Find(id);
 		if (r == null || r.Map == 0 || s_inRoom.ContainsKey(role.Id))
@@ -379,7 +379,7 @@ public partial class SrvGate
 			SetVar(r.EnterNumScript, Var(r.EnterNumScript) + 1);
 		s_inRoom[role.Id] = id;
 		Program.Log("gate", role.Name + " enters dungeon " + id + " (map " + r.Map + ")");
-		SendRgnEnter(r.Map, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_ONEPLAYE, 0, new object());
+		SendRgnEnter(r.Map, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_ONEPLAYE, 0, run ?? new object());
 		DungeonStart(r);
 		MSGS2C_COPYROOM_INFO info = new MSGS2C_COPYROOM_INFO();
 		info.endtime = NowSec() + ROOM_LIFETIME;
@@ -690,11 +690,16 @@ public partial class SrvGate
 	}
 }
 
-// O2 组队副本匹配: 报名后进入匹配队列, 同步匹配信息 (人数); 取消则结束匹配
+// O2 组队副本匹配: 报名后进入该副本的匹配队列, 队列里的角色都得知人数; 这一轮的匹配时间 (客户端数的 40 秒, 按服务器时钟) 到了,
+// 队列里两人以上成队: 各自确认后一同进这个副本的同一趟 (花费同单人进入); 只一人则匹配失败, 可单人进入; 都离开队列. 取消则结束匹配
 public partial class SrvGate
 {
+	const int MATCH_TIME = 40;
 	// 在匹配中的角色: 副本号
 	static readonly Dictionary<uint, int> s_matching = new Dictionary<uint, int>();
+	static readonly Dictionary<int, long> s_matchSince = new Dictionary<int, long>();	//副本 -> 这一轮匹配开始之时 (毫秒)
+	static readonly Dictionary<uint, KeyValuePair<int, object>> s_matched = new Dictionary<uint, KeyValuePair<int, object>>();	//成队待确认的角色 -> 副本, 队伍的那一趟
+	static System.Threading.Timer s_matchClock;
 
 	bool Match(byte[] body)
 	{
@@ -706,7 +711,7 @@ public partial class SrvGate
 				{
 					int index = MySerializer.Deserialize<MSGC2S_CREATEMATCH>(body).index;
 					SrvRoom r = SrvRoom.Find(index);
-					if (r == null || s_matching.ContainsKey(role.Id) || s_inRoom.ContainsKey(role.Id))
+					if (r == null || s_inRoom.ContainsKey(role.Id))
 						return true;
 					if (role.Level < r.Levellimit)
 					{
@@ -719,25 +724,98 @@ public partial class SrvGate
 						return true;
 					}
 					s_matching[role.Id] = index;
-					int number = 0;
-					foreach (int i in s_matching.Values)
-						if (i == index)
-							number++;
-					MSGS2C_SYNCMATCHINFO m = new MSGS2C_SYNCMATCHINFO();
-					m.index = index;
-					m.number = number;
-					conn.Send(m);
+					Program.Log("gate", role.Name + " matches for room " + index);
+					if (!s_matchSince.ContainsKey(index))
+						s_matchSince[index] = SrvWorld.NowMs();
+					if (s_matchClock == null)
+						s_matchClock = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) MatchDue(); }, null, 1000, 1000);
+					SyncMatch(index);
+					return true;
+				}
+			case 3:	//MSGC2S_MATCHROOM_ENTER_ACK (魔族入侵的在 AreaOb): 确认 (1) 则进队伍的那一趟
+				{
+					MSGC2S_MATCHROOM_ENTER_ACK m = MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_ACK>(body);
+					KeyValuePair<int, object> team;
+					if (s_matched.TryGetValue(role.Id, out team) && s_matched.Remove(role.Id) && team.Key == m.index && m.result == 1)
+						EnterRoom(team.Key, team.Value);
 					return true;
 				}
 			case 4:	//MSGC2S_MATCHROOM_CANCEL
 				{
-					if (!s_matching.Remove(role.Id))
+					int index;
+					if (!s_matching.TryGetValue(role.Id, out index))
 						return true;
+					s_matching.Remove(role.Id);
 					conn.Send(new MSGS2C_ENDMATCHROOM());
+					SyncMatch(index);
+					return true;
+				}
+			case 5:	//MSGC2S_MATCHROOM_ENTER_SINGLE: 匹配失败后单人进入 (1), 否则作罢
+				{
+					MSGC2S_MATCHROOM_ENTER_SINGLE m = MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_SINGLE>(body);
+					if (m.oper == 1)
+						EnterRoom(m.index);
 					return true;
 				}
 		}
 		return false;
+	}
+
+	// 队列里的角色都得知人数与这一轮已匹配的秒数; 没人了这一轮就结束
+	static void SyncMatch(int index)
+	{
+		List<uint> queue = new List<uint>(s_matching.Keys).FindAll(id => s_matching[id] == index);
+		long since;
+		if (queue.Count == 0 || !s_matchSince.TryGetValue(index, out since))	//魔族入侵的队伍另计 (AreaOb)
+		{
+			s_matchSince.Remove(index);
+			return;
+		}
+		foreach (uint id in queue)
+		{
+			SrvGate g;
+			if (!online.TryGetValue(id, out g) || g.conn.Closed)
+				continue;
+			MSGS2C_SYNCMATCHINFO m = new MSGS2C_SYNCMATCHINFO();
+			m.index = index;
+			m.time = (int)((SrvWorld.NowMs() - since) / 1000);
+			m.number = queue.Count;
+			g.conn.Send(m);
+		}
+	}
+
+	// 匹配时间到了的副本 (每秒查一次): 队列里的角色都离开队列, 在线的两人以上成队, 各自被问是否进入; 只一人则匹配失败
+	static void MatchDue()
+	{
+		foreach (KeyValuePair<int, long> due in new List<KeyValuePair<int, long>>(s_matchSince))
+		{
+			if (SrvWorld.NowMs() - due.Value < MATCH_TIME * 1000L)
+				continue;
+			s_matchSince.Remove(due.Key);
+			List<SrvGate> team = new List<SrvGate>();
+			foreach (uint id in new List<uint>(s_matching.Keys).FindAll(id => s_matching[id] == due.Key))
+			{
+				SrvGate g;
+				s_matching.Remove(id);
+				if (online.TryGetValue(id, out g) && !g.conn.Closed)
+					team.Add(g);
+			}
+			foreach (SrvGate g in team)
+			{
+				if (team.Count < 2)
+				{
+					g.conn.Send(new MSGS2C_MATCHROOM_FAIL());
+					continue;
+				}
+				s_matched[g.role.Id] = new KeyValuePair<int, object>(due.Key, team);
+				MSGS2C_MATCHROOM_ENTER_SYN m = new MSGS2C_MATCHROOM_ENTER_SYN();
+				m.index = due.Key;
+				m.matchindex = (int)team[0].role.Id;
+				g.conn.Send(m);
+				g.conn.Send(new MSGS2C_ENDMATCHROOM());	//匹配结束 (客户端的匹配状态清掉), 进不进由确认定
+			}
+			Program.Log("gate", "match for room " + due.Key + " ends: " + team.Count + " role(s)");
+		}
 	}
 }
 

@@ -464,11 +464,16 @@ public class JobsNOTests : IDisposable
 	}
 
 	// O2: team entry, confirmed, joins the dungeon's matching queue: the match window shows the dungeon
-	// and the players found; cancelling leaves the queue
+	// and the players found; cancelling leaves the queue. Another player (on a host of his own) matching it too, the window
+	// counts both; the match time over by the server's clock, both are asked in and, confirmed, enter one run of the
+	// dungeon together, where they see each other; left, the dungeon list opens again with the entry's stamina paid
 	[Fact]
 	public void O2_TeamMatchingAndCancel()
 	{
-		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
+		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo", Ask = Ui + "/Anchor(Center)/MessageMatchTip";
+		string other;
+		using (PlayerSession q = new PlayerSession())
+			other = q.EnterWorld().Account;
 		p.EnterWorld();
 		OpenDungeons();
 		p.Run("click " + Room + "/RoomInfo/Btn_TeamEnterRoom");
@@ -480,6 +485,26 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Match + "/btn_Cancel");
 		p.Until(() => UnitySingleton<DataManager>.Instance.matchState == 0);
 		Assert.DoesNotContain("MessageMatchInfo", p.Show(Ui + "/Anchor(Center)"));
+		p.SecondPlayer(other);
+		p.SecondWhen(Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room", "", "click " + Ui + "/Anchor(TopRight)/ActiveList/BtnList/Btn_Room");
+		p.SecondWhen(Room + "/RoomNameLabel", " label=\"黄巾营寨", "click " + Room + "/RoomInfo/Btn_TeamEnterRoom");
+		p.SecondWhen(Tip + "/SpritLabel", " label=\"Match a team for 黄巾营寨", "click " + Tip + "/btn_OK");
+		GameServerFixture.Expect(other + " matches for room 1001");
+		OpenDungeons();
+		p.Run("click " + Room + "/RoomInfo/Btn_TeamEnterRoom");
+		p.Until(() => p.Show(Tip).Contains("黄巾营寨"));
+		p.Run("click " + Tip + "/btn_OK");
+		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelNum") == "2 / 4");
+		p.SecondWhen(Match + "/LabelFunction/LabelNum", " label=\"2 / 4", "");
+		GameServerFixture.Command("clock 40");
+		p.SecondWhen(Ask + "/Label_Tips", " label=\"Matched! Entering...", "click " + Ask + "/btn_OK");
+		p.Until(() => p.Show(Ask).Contains("Matched! Entering..."));
+		p.Run("click " + Ask + "/btn_OK");
+		p.SecondWhen(Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom", "", "");	//the other in the dungeon
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 1001 && p.Show("DynamicObject").Contains("Label1 label=\"" + other + "\""));
+		LeaveDungeon();
+		OpenDungeons();
+		p.Until(() => PlayerSession.Label(Room + "/RoomInfo/Numlabel") == "90/60");
 	}
 
 	const string Calendar = PlayerSession.Calendar;
