@@ -548,7 +548,7 @@ public partial class SrvGate
 		SrvRole t = PlayersAround().Find(x => x.Id == (uint)m.nTargetID);
 		byte mode;
 		pkStates.TryGetValue(role.Id, out mode);
-		if (t == null || mode == 0 || t.Hp == 0)
+		if (t == null || (mode == 0 && !CampFoe(t)) || t.Hp == 0)	//阵营战场里另一阵营的是敌人 (AreaNb)
 			return true;
 		float dx = m.fCastPosX - t.X, dz = m.fCastPosZ - t.Z, reach = SkillRange(m.nSkillID) + 3f;
 		if (dx * dx + dz * dz > reach * reach)
@@ -563,6 +563,7 @@ public partial class SrvGate
 			SrvGate victim = seen.Find(g => g.role == t);	//GM 代为行动的角色不在线: 没有死亡框
 			if (victim != null)
 				victim.DeathBox(role.Name);
+			CampKill(t);
 		}
 		EndSkill(m.nSkillID, seen);
 		MSGS2C_PKDATA_ADDTEMPKILLER k = new MSGS2C_PKDATA_ADDTEMPKILLER();

@@ -56,6 +56,9 @@ public partial class SrvGate
 			case 67:	//MSGC2S_MATCHROOM
 				handled = Match(body);
 				break;
+			case 75:	//MSGC2S_CAMPBATTLE (AreaNb)
+				handled = CampBattle(body);
+				break;
 			case 73:	//MSGC2S_PUBLICWAR
 				handled = Duel(body);
 				break;
@@ -415,7 +418,7 @@ public partial class SrvGate
 /// <summary>副本表 (与客户端同一份 xml_other_RoomConfigure) 里服务器要用的几列</summary>
 public class SrvRoom
 {
-	public int Id, Type, Levellimit, Costpower, Enternumlimit, Map;
+	public int Id, Type, Levellimit, Costpower, Enternumlimit, Map, LastTime;
 	public string EnterNumScript, ScriptName;
 	public readonly List<int[]> Goods = new List<int[]>();
 
@@ -458,6 +461,7 @@ public class SrvRoom
 			r.Levellimit = Int(e, "Levellimit");
 			r.Costpower = Int(e, "Costpower");
 			r.Enternumlimit = Int(e, "Enternumlimit");
+			r.LastTime = Int(e, "LastTime");
 			r.EnterNumScript = (string)e.Attribute("EnterNumScript") ?? string.Empty;
 			r.ScriptName = (string)e.Attribute("ScriptName") ?? string.Empty;
 			//副本的场景: 与副本同号的地图
@@ -711,7 +715,7 @@ public partial class SrvGate
 				{
 					int index = MySerializer.Deserialize<MSGC2S_CREATEMATCH>(body).index;
 					SrvRoom r = SrvRoom.Find(index);
-					if (r == null || s_inRoom.ContainsKey(role.Id))
+					if (r == null || s_inRoom.ContainsKey(role.Id) || CampRefused(r))
 						return true;
 					if (role.Level < r.Levellimit)
 					{
@@ -736,7 +740,11 @@ public partial class SrvGate
 				{
 					MSGC2S_MATCHROOM_ENTER_ACK m = MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_ACK>(body);
 					KeyValuePair<int, object> team;
-					if (s_matched.TryGetValue(role.Id, out team) && s_matched.Remove(role.Id) && team.Key == m.index && m.result == 1)
+					if (!s_matched.TryGetValue(role.Id, out team) || !s_matched.Remove(role.Id) || team.Key != m.index || m.result != 1)
+						return true;
+					if (SrvRoom.Find(team.Key).Type == CAMP_ROOM_TYPE)
+						CampEnter(SrvRoom.Find(team.Key), team.Value);
+					else
 						EnterRoom(team.Key, team.Value);
 					return true;
 				}
@@ -784,7 +792,7 @@ public partial class SrvGate
 		}
 	}
 
-	// 匹配时间到了的副本 (每秒查一次): 队列里的角色都离开队列, 在线的两人以上成队, 各自被问是否进入; 只一人则匹配失败
+	// 匹配时间到了的副本 (每秒查一次, 阵营战场的战斗也是): 队列里的角色都离开队列, 在线的两人以上成队, 各自被问是否进入; 只一人则匹配失败
 	static void MatchDue()
 	{
 		foreach (KeyValuePair<int, long> due in new List<KeyValuePair<int, long>>(s_matchSince))
@@ -800,9 +808,10 @@ public partial class SrvGate
 				if (online.TryGetValue(id, out g) && !g.conn.Closed)
 					team.Add(g);
 			}
+			bool ready = CampReady(SrvRoom.Find(due.Key), team);	//阵营战场: 两个阵营都有人 (AreaNb)
 			foreach (SrvGate g in team)
 			{
-				if (team.Count < 2)
+				if (!ready)
 				{
 					g.conn.Send(new MSGS2C_MATCHROOM_FAIL());
 					continue;
@@ -816,6 +825,7 @@ public partial class SrvGate
 			}
 			Program.Log("gate", "match for room " + due.Key + " ends: " + team.Count + " role(s)");
 		}
+		CampDue();
 	}
 }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -305,6 +306,15 @@ public class JobsNOTests : IDisposable
 	void JoinWorldTree(PlayerSession s, string camp, int id)
 	{
 		s.EnterWithSword();
+		ChooseCamp(s, camp, id);
+		s.JoinActivity("世界之树");
+		s.Until(() => GameHost.Find(WorldWar) != null);
+		s.Run("click " + WorldWar + "/Btn_Join");
+	}
+
+	// a role with the starting sword, at level 20 and signed in again, chooses that camp
+	PlayerSession ChooseCamp(PlayerSession s, string camp, int id)
+	{
 		s.Gm("addexp 40000");
 		s.Until(() => PlayerSession.LastChatLine().EndsWith("level 20, exp 40100"));
 		EngineHost.Reset();
@@ -313,9 +323,7 @@ public class JobsNOTests : IDisposable
 		s.Until(() => GameHost.Find(Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)") != null);
 		s.Run("click " + Ui + "/Anchor(Center)/UI_ChoiseCamp(Clone)/" + camp);
 		s.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_btCamp == id);
-		s.JoinActivity("世界之树");
-		s.Until(() => GameHost.Find(WorldWar) != null);
-		s.Run("click " + WorldWar + "/Btn_Join");
+		return s;
 	}
 
 	// N7: the duel's matching finds an opponent (with nobody else waiting, the copy of the arena defender nearest in
@@ -510,20 +518,46 @@ public class JobsNOTests : IDisposable
 	const string Calendar = PlayerSession.Calendar;
 
 	// opens the activity calendar and joins the activity of that name
-	// N10: the activity calendar lists the camp battlefield (open all day); joining it opens the battlefield
-	// list, and entering the war queues the player: the match window counts the players of the 5-against-5
+	// N10: the activity calendar lists the camp battlefield (open all day); joining it opens the battlefield list, where a
+	// role without a camp is refused. A role of each camp (the other on a host of his own) queued, the match window counts
+	// both; the match time over by the server's clock, both are asked in and enter the battlefield, which shows its time left
 	[Fact]
 	public void N10_CampBattlefieldFromCalendar()
 	{
-		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo";
-		p.EnterWorld();
-		p.JoinActivity("阵营战场");
+		const string Match = Ui + "/Anchor(Center)/MessageMatchInfo", Ask = Ui + "/Anchor(Center)/MessageMatchTip";
+		const string Info = Ui + "/Anchor(Left)/UIFightInfo";
+		string other;
+		using (PlayerSession q = new PlayerSession())
+		{
+			q.EnterWithSword();
+			q.JoinActivity("阵营战场");
+			q.Until(() => PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel") == "阵营战场");
+			q.Run("click " + Room + "/CampWar/Btn_EnterWar");
+			q.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Join a camp first");
+			other = ChooseCamp(q, "Camp_02", 1).Account;
+		}
+		EngineHost.Reset();
+		ChooseCamp(p.EnterWithSword(), "Camp_01", 2);
+		p.Run("click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		string row = null;	//the calendar's row of the battlefield, the same on the other's screen
+		p.Until(() => (row = new[] { "00", "01", "02", "03", "04", "05", "06", "07" }.FirstOrDefault(i => PlayerSession.Label(Calendar + "/TwoPanel/Grid/Spr_Active" + i + "/NameLabel") == "阵营战场")) != null);
+		row = Calendar + "/TwoPanel/Grid/Spr_Active" + row;
+		p.Run("click " + row);
+		p.Run("click " + Calendar + "/JoinActiveCheck");
+		p.SecondPlayer(other);
+		p.SecondWhen(Ui + "/Anchor(TopRight)/Function/Btn_Active1", "", "click " + Ui + "/Anchor(TopRight)/Function/Btn_Active1");
+		p.SecondWhen(row + "/NameLabel", " label=\"阵营战场", "click " + row + "\nclick " + Calendar + "/JoinActiveCheck");
+		p.SecondWhen(Room + "/RoomPanel/Grid/RoomItem000/nameLabel", " label=\"阵营战场", "click " + Room + "/CampWar/Btn_EnterWar");
+		GameServerFixture.Expect(other + " matches for room 3001");
 		p.Until(() => PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel") == "阵营战场");
 		p.Run("click " + Room + "/CampWar/Btn_EnterWar");
-		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelRoom") == "阵营战场");
-		Assert.Equal("1/10", PlayerSession.Label(Match + "/LabelFunction/LabelNum"));
-		p.Run("click " + Match + "/btn_Cancel");
-		p.Until(() => UnitySingleton<DataManager>.Instance.matchState == 0);
+		p.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelNum") == "2/10");
+		GameServerFixture.Command("clock 40");
+		p.SecondWhen(Ask + "/Label_Tips", " label=\"The team for 阵营战场 is ready, enter?", "click " + Ask + "/btn_OK");
+		p.Until(() => p.Show(Ask).Contains("The team for 阵营战场 is ready, enter?"));
+		p.Run("click " + Ask + "/btn_OK");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurSceneType == SCENETYPE.ROOM_USAGE_CAMPBATTLE);
+		p.Until(() => ("" + PlayerSession.Label(Info + "/TimeLabel")).StartsWith("29:"));	//the room's 30 minutes
 	}
 
 	// N6: the duel temple, joined from the activity calendar, shows the player and the day's challenges;
