@@ -563,7 +563,7 @@ public partial class SrvGate
 		SrvRole t = PlayersAround().Find(x => x.Id == (uint)m.nTargetID);
 		byte mode;
 		pkStates.TryGetValue(role.Id, out mode);
-		if (t == null || (mode == 0 && !CampFoe(t)) || t.Hp == 0)	//阵营战场里另一阵营的是敌人 (AreaNb)
+		if (t == null || mode == 0 || t.Hp == 0)
 			return true;
 		float dx = m.fCastPosX - t.X, dz = m.fCastPosZ - t.Z, reach = SkillRange(m.nSkillID) + 3f;
 		if (dx * dx + dz * dz > reach * reach)

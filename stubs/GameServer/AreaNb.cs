@@ -10,6 +10,7 @@ public partial class SrvGate
 	const int CAMP_ROOM_TYPE = 5, CAMP_KILL_SCORE = 10;
 	static readonly Dictionary<object, long> s_campEnd = new Dictionary<object, long>();	//一场 (队伍的那一趟) -> 结束之时 (毫秒)
 	static readonly Dictionary<uint, uint[]> s_campStats = new Dictionary<uint, uint[]>();	//角色 -> 击杀, 助攻, 死亡, 积分
+	static readonly Dictionary<uint, byte> s_campPk = new Dictionary<uint, byte>();	//在战场里的角色 -> 进场前的 PK 模式
 
 	// 报名: 没有阵营的拒绝 (同世界之树); 是则 true
 	bool CampRefused(SrvRoom r)
@@ -43,6 +44,8 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " enters the camp battle " + r.Id + " (camp " + role.Country + ")");
 		SendRgnEnter(r.Map, 5f, 5f, (uint)SCENETYPE.ROOM_USAGE_CAMPBATTLE, 0, battle);
 		DungeonStart(r);
+		s_campPk[role.Id] = PkData(role)[0];
+		SetPkState(1);	//战场里是阵营模式: 另一阵营的可打 (客户端的 UseSkill 看 PK 模式与阵营)
 	}
 
 	List<SrvGate> CampMates()
@@ -72,6 +75,7 @@ public partial class SrvGate
 		{
 			object battle = copyRun;
 			LeaveRoom();
+			SetPkState(s_campPk[role.Id]);	//回到进场前的 PK 模式
 			CampCheck(battle, true);
 		}
 		return true;
@@ -147,6 +151,7 @@ public partial class SrvGate
 			r.nScore = r.selfExploit = (int)s_campStats[g.role.Id][3];
 			r.playerlist = players.ToArray();
 			r.num = r.playerlist.Length;
+			g.SendCampReward();	//结果窗口 (UICampWar.Open) 也读个人战绩
 			g.conn.Send(r);
 		}
 		Program.Log("gate", "the camp battle ends: " + left.Count + " role(s) in it");

@@ -569,6 +569,36 @@ public class JobsNOTests : IDisposable
 		p.Run("click " + Ask + "/btn_OK");
 		p.Until(() => UnitySingleton<SceneManager>.Instance.CurSceneType == SCENETYPE.ROOM_USAGE_CAMPBATTLE);
 		p.Until(() => ("" + PlayerSession.Label(Info + "/TimeLabel")).StartsWith("29:"));	//the room's 30 minutes
+		// in the battle the other camp is the enemy (camp mode): the player strikes the other down, the kill counts on both
+		// screens; the other, revived, leaves, and with his camp gone the result lists both, its OK takes the player back
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer(), her = null;
+		p.SecondWhen(Info + "/TimeLabel", " label=\"29:", "");	// the other's battle loaded too
+		p.Until(() => (her = UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Find(x => !x.IsMain && x.DisName == other)) != null && me.bAttackModel == 1);
+		p.TapAt(her.transform.position + new Vector3(0f, 0f, 3f));	// a step away from her (both came in at one point), then taps her
+		p.Until(() => !me.bAutoMove && Vector3.Distance(me.GetPosition(), her.GetPosition()) > 2f);
+		p.TapAt(her.transform.position + Vector3.up);
+		p.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/NpcHeadUI/Name") == other);
+		DateTime next = DateTime.Now;
+		p.Until(() =>
+		{
+			if (DateTime.Now >= next)	// strikes at the skill's pace until the other falls
+			{
+				next = DateTime.Now.AddSeconds(1);
+				p.Run("click " + Ui + "/Anchor(BottomRight)/Skills/Item_Skill1");
+			}
+			return !her.IsAlive;
+		}, 90);
+		p.Until(() => PlayerSession.Label(Info + "/KillNumLabel") == "1");
+		const string death = Ui + "/Anchor(Center)/UI_DeathTip", tip = "UIRoot/Camera/MessageTip(Clone)";
+		p.SecondWhen(Info + "/DieNumLabel", " label=\"1", "click " + death + "/btn_BackRelive");
+		p.SecondWhen(Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom", "", "click " + Ui + "/Anchor(TopRight)/Function/Btn_Leaveroom");
+		p.SecondWhen(tip + "/btn_OK", "", "click " + tip + "/btn_OK");
+		const string Result = Ui + "/Anchor(Center)/UICampWar";
+		p.Until(() => PlayerSession.Label(Result + "/MyKillLabel") == "1");
+		Assert.Contains("NameLabel label=\"" + other + "\"", p.Show(Result));
+		Assert.Contains("NameLabel label=\"" + p.Account + "\"", p.Show(Result));
+		p.Run("click " + Result + "/Btn_Ok");
+		p.Until(() => UnitySingleton<SceneManager>.Instance.CurMapID == 101u);
 	}
 
 	// N6: the duel temple, joined from the activity calendar, shows the player and the day's challenges;
