@@ -706,7 +706,8 @@ public class JobsNOTests : IDisposable
 	// N8: the duel temple's ranking button shows the weekly duel ranking; a player without duels is not ranked,
 	// after a duel (lost) the player is ranked with the honour won, and signed in again the temple reads the same honour, place
 	// and record; a week later on the server's clock the honour starts anew and the player is among last week's top 3,
-	// whose prize, the temple token, comes to him by mail
+	// whose prize, the temple token, comes to him by mail. The player duels in a week of the server's clock two weeks on,
+	// past the weeks of the other tests' duels (the server's week does not go back with its clock)
 	[Fact]
 	public void N8_DuelRanking()
 	{
@@ -717,6 +718,7 @@ public class JobsNOTests : IDisposable
 			p.Until(() => PlayerSession.Label(Duel + "/Label_Name") == p.Account);
 		};
 		p.EnterWorld();
+		GameServerFixture.Command("clock 1209600");
 		open();
 		p.Run("click " + Duel + "/Btn_Rank");
 		p.Until(() => PlayerSession.Label(Temple + "/Lable_myrank") == "Not ranked");
