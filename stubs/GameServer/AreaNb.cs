@@ -48,15 +48,15 @@ public partial class SrvGate
 		SetPkState(1);	//战场里是阵营模式: 另一阵营的可打 (客户端的 UseSkill 看 PK 模式与阵营)
 	}
 
-	List<SrvGate> CampMates()
+	// 这一场里还在的角色 (没断线, 没离开)
+	static List<SrvGate> InBattle(object battle)
 	{
-		return copyRun != null && s_campEnd.ContainsKey(copyRun) ? ((List<SrvGate>)copyRun).FindAll(g => !g.conn.Closed && g.copyRun == copyRun) : new List<SrvGate>();
+		return ((List<SrvGate>)battle).FindAll(g => !g.conn.Closed && g.copyRun == battle);
 	}
 
-	// 打的是另一阵营的、同一场里的角色
-	bool CampFoe(SrvRole t)
+	List<SrvGate> CampMates()
 	{
-		return CampMates().Exists(g => g.role == t && t.Country != role.Country);
+		return copyRun != null && s_campEnd.ContainsKey(copyRun) ? InBattle(copyRun) : new List<SrvGate>();
 	}
 
 	bool CampBattle(byte[] body)
@@ -85,7 +85,7 @@ public partial class SrvGate
 	void CampKill(SrvRole t)
 	{
 		List<SrvGate> mates = CampMates();
-		if (!CampFoe(t))
+		if (!mates.Exists(g => g.role == t && t.Country != role.Country))	//打的是另一阵营的、同一场里的角色
 			return;
 		uint[] me = s_campStats[role.Id], foe = s_campStats[t.Id];
 		me[0]++;
@@ -134,7 +134,7 @@ public partial class SrvGate
 		long end;
 		if (battle == null || !s_campEnd.TryGetValue(battle, out end))
 			return;
-		List<SrvGate> left = ((List<SrvGate>)battle).FindAll(g => !g.conn.Closed && g.copyRun == battle);
+		List<SrvGate> left = InBattle(battle);
 		if (SrvWorld.NowMs() < end && (!leaving || (left.Exists(g => g.role.Country == 1) && left.Exists(g => g.role.Country == 2))))
 			return;
 		s_campEnd.Remove(battle);
