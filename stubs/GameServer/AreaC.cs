@@ -714,6 +714,7 @@ public partial class SrvGate
 		f.unTime = 1;	//1 毫秒: 当即放到出生点 (0 则客户端按 6 米/秒滑过去, 路上还在出招)
 		SendSeen(f, seen);
 		SendAround();
+		TellAround();	//出生点周围的玩家看见他 (如走进别的格)
 	}
 
 	// C19: 杀怪得经验 (怪物表的 Exp); 经验表 (xml_other_playerexp) 里下一级的经验到了就升级

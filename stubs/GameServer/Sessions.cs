@@ -273,6 +273,7 @@ public partial class SrvGate
 					offlineAt[role.Id] = (uint)(SrvWorld.NowMs() / 1000);
 					if (hiListsSent)
 						SendRelationUpdate();	//名单里有本角色的在线角色: 已下线 (AreaHI)
+					TellAround();	//看得见他的玩家不再看见他 (RGNDELSHAPE)
 				}
 			Program.Log("gate", "client closed");
 		}

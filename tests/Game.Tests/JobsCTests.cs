@@ -55,7 +55,7 @@ public class JobsCTests : IDisposable
 
 	// C5: once the map is loaded, the monsters the server names around the player stand in the world. Another role online
 	// at once (a host of its own) by the start walks east on the joystick: the player's screen shows her walk; walked on two
-	// cells away, she is gone from it
+	// cells away, she is gone from it. The player walks east after her and sees her again; she signs off and is gone again
 	[Fact]
 	public void C5_MonstersAroundAppear()
 	{
@@ -77,6 +77,10 @@ public class JobsCTests : IDisposable
 		p.SecondWhen(Hud + "/Label_Name", " label=\"" + other, "tap 100 0 1");
 		p.Until(() => her.GetPosition().x > from + 3f);
 		p.SecondWhen(Hud + "/Label_Name", " label=\"" + other, "tap 100 0 3");
+		p.Until(() => !UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Exists(x => x.DisName == other));
+		p.Run("tap 100 0 4");
+		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Exists(x => x.DisName == other));
+		p.SecondWhen(Hud + "/Label_Name", " label=\"" + other, "quit");
 		p.Until(() => !UnitySingleton<PlayerManager>.Instance.GetAllPlayer().Exists(x => x.DisName == other));
 	}
 
