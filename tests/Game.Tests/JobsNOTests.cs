@@ -530,7 +530,8 @@ public class JobsNOTests : IDisposable
 
 	// opens the activity calendar and joins the activity of that name
 	// N10: the activity calendar lists the camp battlefield (open all day); joining it opens the battlefield list, where a
-	// role without a camp is refused. A role of each camp (the other on a host of his own) queued, the match window counts
+	// role without a camp is refused; with his camp alone queued, the match time over, the match fails and its window closes.
+	// A role of each camp (the other on a host of his own) queued, the match window counts
 	// both; the match time over by the server's clock, both are asked in and enter the battlefield, which shows its time left
 	[Fact]
 	public void N10_CampBattlefieldFromCalendar()
@@ -546,6 +547,13 @@ public class JobsNOTests : IDisposable
 			q.Run("click " + Room + "/CampWar/Btn_EnterWar");
 			q.Until(() => PlayerSession.Label(Ui + "/Anchor(Top)/UINormalTip/Label_Tip") == "Join a camp first");
 			other = ChooseCamp(q, "Camp_02", 1).Account;
+			q.JoinActivity("阵营战场");
+			q.Until(() => PlayerSession.Label(Room + "/RoomPanel/Grid/RoomItem000/nameLabel") == "阵营战场");
+			q.Run("click " + Room + "/CampWar/Btn_EnterWar");
+			q.Until(() => PlayerSession.Label(Match + "/LabelFunction/LabelNum") == "1/10");
+			GameServerFixture.Command("clock 40");
+			q.Until(() => PlayerSession.Label(Ask + "/Label_Tips") == "Matching failed. Try again later.");
+			Assert.Null(GameHost.Find(Match));
 		}
 		EngineHost.Reset();
 		ChooseCamp(p.EnterWithSword(), "Camp_01", 2);

@@ -78,6 +78,7 @@ public class UIMessageMatchTip : UIWindow
                 UnitySingleton<DataManager>.Instance.matchState = 0;
                 UnitySingleton<UIManager>.Instance.SetMateState(false);
                 UnitySingleton<DataManager>.Instance.MatchTime = 0;
+                UnitySingleton<UIManager>.Instance.HideEnterCheck(2);
                 if (UnitySingleton<DataManager>.Instance.MatchType == 3)
                 {
                     UnitySingleton<UIManager>.Instance.ShowDemonBtn(false);
