@@ -1218,6 +1218,7 @@ public partial class SrvGate
 					if (!int.TryParse(rest, out index) || SrvRoom.Find(index) == null)
 						return "no such room: " + rest;
 					s_teams[(int)r.Id] = new List<uint> { r.Id };
+					s_teamSince[(int)r.Id] = SrvWorld.NowMs();
 					MSGS2C_MATCHROOM_CREATENOTIFY n = new MSGS2C_MATCHROOM_CREATENOTIFY();
 					n.msgtype = (byte)ESHOW_MATCH_MSG.SHOW_ROOM_SYS;
 					n.index = index;
@@ -1407,6 +1408,7 @@ public partial class SrvGate
 
 	// I4: 别人开的组队匹配 (按开者的角色 id), 聊天链接加入
 	static readonly Dictionary<int, List<uint>> s_teams = new Dictionary<int, List<uint>>();
+	static readonly Dictionary<int, long> s_teamSince = new Dictionary<int, long>();	//队伍开出匹配的时刻
 
 	bool JoinMatch(MSGC2S_MATCHROOM_JOIN m)
 	{
@@ -1422,10 +1424,18 @@ public partial class SrvGate
 		{
 			team.Add(role.Id);
 			s_matching[role.Id] = m.index;
-			MSGS2C_SYNCMATCHINFO a = new MSGS2C_SYNCMATCHINFO();
-			a.index = m.index;
-			a.number = team.Count;
-			conn.Send(a);
+			foreach (uint id in team)	//队里还在匹配的在线角色都得知人数与已匹配的秒数 (如 AreaNO SyncMatch)
+			{
+				SrvGate g;
+				int index;
+				if (!online.TryGetValue(id, out g) || g.conn.Closed || !s_matching.TryGetValue(id, out index) || index != m.index)
+					continue;
+				MSGS2C_SYNCMATCHINFO a = new MSGS2C_SYNCMATCHINFO();
+				a.index = m.index;
+				a.time = (int)((SrvWorld.NowMs() - s_teamSince[m.matchindex]) / 1000);
+				a.number = team.Count;
+				g.conn.Send(a);
+			}
 		}
 		return true;
 	}
