@@ -1424,18 +1424,8 @@ public partial class SrvGate
 		{
 			team.Add(role.Id);
 			s_matching[role.Id] = m.index;
-			foreach (uint id in team)	//队里还在匹配的在线角色都得知人数与已匹配的秒数 (如 AreaNO SyncMatch)
-			{
-				SrvGate g;
-				int index;
-				if (!online.TryGetValue(id, out g) || g.conn.Closed || !s_matching.TryGetValue(id, out index) || index != m.index)
-					continue;
-				MSGS2C_SYNCMATCHINFO a = new MSGS2C_SYNCMATCHINFO();
-				a.index = m.index;
-				a.time = (int)((SrvWorld.NowMs() - s_teamSince[m.matchindex]) / 1000);
-				a.number = team.Count;
-				g.conn.Send(a);
-			}
+			//队里还在匹配的在线角色都得知人数与已匹配的秒数 (如 AreaNO SyncMatch)
+			TellMatch(team.FindAll(id => s_matching.ContainsKey(id) && s_matching[id] == m.index), m.index, s_teamSince[m.matchindex], team.Count);
 		}
 		return true;
 	}

@@ -779,7 +779,13 @@ public partial class SrvGate
 			s_matchSince.Remove(index);
 			return;
 		}
-		foreach (uint id in queue)
+		TellMatch(queue, index, since, queue.Count);
+	}
+
+	// 这些角色中在线的得知副本 index 的匹配人数 number 与自 since 起已匹配的秒数
+	static void TellMatch(List<uint> ids, int index, long since, int number)
+	{
+		foreach (uint id in ids)
 		{
 			SrvGate g;
 			if (!online.TryGetValue(id, out g) || g.conn.Closed)
@@ -787,7 +793,7 @@ public partial class SrvGate
 			MSGS2C_SYNCMATCHINFO m = new MSGS2C_SYNCMATCHINFO();
 			m.index = index;
 			m.time = (int)((SrvWorld.NowMs() - since) / 1000);
-			m.number = queue.Count;
+			m.number = number;
 			g.conn.Send(m);
 		}
 	}
