@@ -159,6 +159,8 @@ public class JobsFGTests : IDisposable
 		const string total = dragon + "/UIDragonDesignDetail/Panel_Total/Grid";
 		const string health = Menu + "/UI_01Character/UI_002CharactercDetail/Attribute_Common/Group02/Label_Health";
 		p.Until(() => PlayerSession.Label(total + "/Label_Value") == "Max HP +650\n" && PlayerSession.Label(total + "/Label_Value1") == "Armor +20\n");
+		// the power comes after the properties: the sheet reads the role when it opens, so it opens on the new values
+		p.Until(() => PlayerSession.Label(Power) == "270");
 		p.Run("click " + Menu + "/CheckButtons/Check_Character");
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
 		p.Until(() => PlayerSession.Label(health) == "200 / 850" && PlayerSession.Label(Power) == "270");
@@ -173,6 +175,7 @@ public class JobsFGTests : IDisposable
 			p.Until(() => PlayerSession.Label(detail + "/Label_PointName") == last[i] + " Dragon Point LV." + (i < 6 ? 1 : 2));
 		}
 		const string reduce = Menu + "/UI_01Character/UI_002CharactercDetail/Attribute_Fight/07_Atr_PhyDecrease/Label_Camp";
+		p.Until(() => PlayerSession.Label(Power) == "580");
 		p.Run("click " + Menu + "/CheckButtons/Check_Character");
 		p.Run("click " + Menu + "/UI_01Character/CheckBox_ChaType/Btn_DetailInfo");
 		p.Until(() => PlayerSession.Label(reduce) == "5%" && PlayerSession.Label(health) == "200 / 1200" && PlayerSession.Label(Power) == "580");
