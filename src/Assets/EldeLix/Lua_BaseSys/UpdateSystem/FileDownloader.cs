@@ -10,6 +10,7 @@ class FileDownloader : MonoBehaviour
     public System.Action<Byte[], string> m_result_callback_ex;
 
     WWW m_www;
+    Coroutine m_load_coroutine;
 
     public void Awake()
     {
@@ -48,7 +49,7 @@ class FileDownloader : MonoBehaviour
         m_timer = 20;
         m_pre_progress = 0f;
 
-        StartCoroutine(_loadByWWW(_url));
+        m_load_coroutine = StartCoroutine(_loadByWWW(_url));
         Utility.Log.Error("DownloadSomething!");
     }
 
@@ -66,7 +67,7 @@ class FileDownloader : MonoBehaviour
         m_timer = 20;
         m_pre_progress = 0f;
 
-        StartCoroutine(_loadByWWW(_url,nSize));
+        m_load_coroutine = StartCoroutine(_loadByWWW(_url,nSize));
     }
 
     void Update()
@@ -77,11 +78,15 @@ class FileDownloader : MonoBehaviour
                 if(m_www.progress - m_pre_progress < 0.01f){
                     UIGameStart.Instance.ShowDownloadFailTip();
                     Utility.Log.Error("m_www.progress: {0},m_pre_progress:{1}", m_www.progress, m_pre_progress);
-                    StopCoroutine("_loadByWWW");
+                    if (m_load_coroutine != null)
+                        StopCoroutine(m_load_coroutine);
+                    m_load_coroutine = null;
                     if (null != m_result_callback)
                         m_result_callback(null, "Network Not Reachable");
                     if (null != m_result_callback_ex)
                         m_result_callback_ex(null, "Network Not Reachable");
+                    m_result_callback = null;
+                    m_result_callback_ex = null;
                     if (null != m_www)
                         m_www.Dispose();
                     m_www = null;
@@ -111,7 +116,9 @@ class FileDownloader : MonoBehaviour
         if (0 == SDKManager.Instance.SDKNetworkConnected && GameApp.Instance.Gameconfigure!=null)
         {
             UIGameStart.Instance.ShowDownloadFailTip();
-            StopCoroutine("_loadByWWW");
+            if (m_load_coroutine != null)
+                StopCoroutine(m_load_coroutine);
+            m_load_coroutine = null;
 
             if (null != m_result_callback)
             {
