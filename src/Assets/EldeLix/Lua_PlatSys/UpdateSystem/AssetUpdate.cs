@@ -102,7 +102,6 @@ public class AssetUpdate : MonoBehaviour
             else
             {
                 Utility.Log.Error("Streaming AssetConfig.unity3d 读取失败！ error_msg: {0}", www.error);
-                yield break;
             }
         }
 
@@ -289,6 +288,7 @@ public class AssetUpdate : MonoBehaviour
         GameApp.Instance.bHaveUp = true;
         m_progress_bar.SetActive(true);
 
+        GameApp.Instance.eventUpdate -= _onUpdate;
         GameApp.Instance.eventUpdate += _onUpdate;
         m_is_downloading = true;
     }
@@ -351,8 +351,10 @@ public class AssetUpdate : MonoBehaviour
                 Utility.Log.Error("从OBB {0}中解压Asset: {1} 失败, 该资源将使用其他更新渠道获得", _is_main ? "Main" : "Patch", node.Value.Name);
                 node = node.Next;
             }
+            GameApp.Instance.eventUpdate -= _onUpdate;
             GameApp.Instance.eventUpdate += _onUpdate;
         }
+        GameApp.Instance.eventUpdate -= _onUpdate;
         GameApp.Instance.eventUpdate += _onUpdate;
         if (_is_main)
         {
@@ -507,6 +509,10 @@ public class AssetUpdate : MonoBehaviour
             {
                 m_update_list.AddLast(m_current_downloading.Value);
                 listcount++;
+                if (m_first_error_asset == null)
+                {
+                    m_first_error_asset = m_current_downloading.Value;
+                }
             }
         }
         else
