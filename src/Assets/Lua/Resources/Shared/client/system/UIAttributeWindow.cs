@@ -106,8 +106,8 @@ public class UICharacterMessage : UIWindow
 
 
             HpSlider = transform.Find("Attribute_Common/Group02/HpSlider").GetComponent<UISlider>();
-            MpSlider = transform.Find("Attribute_Common/Group02/ExpSlider").GetComponent<UISlider>();
-            ExpSlider = transform.Find("Attribute_Common/Group02/MpSlider").GetComponent<UISlider>();
+            MpSlider = transform.Find("Attribute_Common/Group02/MpSlider").GetComponent<UISlider>();
+            ExpSlider = transform.Find("Attribute_Common/Group02/ExpSlider").GetComponent<UISlider>();
 
         }
     }
