@@ -75,6 +75,7 @@ public class UIFashion : UIWindow
         {
             for (int k = 0; k < listdata.Count; k++)
             {
+                ItemList[k].gameObject.SetActive(true);
                 ItemList[k].InitData(listdata[k]);
             }
             for (int l = listdata.Count; l < ItemList.Count; l++)
