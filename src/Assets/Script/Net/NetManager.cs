@@ -445,7 +445,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         if (role.IsMain)
         {
             if (UnitySingleton<SceneManager>.Instance.CurSceneType != SCENETYPE.ROOM_USAGE_LEVELARENA
-             || UnitySingleton<SceneManager>.Instance.CurSceneType != SCENETYPE.ROOM_USAGE_EXPRESS)
+             && UnitySingleton<SceneManager>.Instance.CurSceneType != SCENETYPE.ROOM_USAGE_EXPRESS)
             {
                 if (UnitySingleton<UIManager>.Instance.SelectObject == null && !casterRole.isMain)
                 {
