@@ -214,7 +214,7 @@ public class MSGC2S_QUESTJOINLIST: MSGC2S_FAMILY
 //升级
 public class MSGC2S_UPFAMILYLEVEL: MSGC2S_FAMILY
 {    
-    private MSGC2S_UPFAMILYLEVEL()
+    public MSGC2S_UPFAMILYLEVEL()
         : base(20)
     {
     }
