@@ -503,6 +503,7 @@ public class BaseObject : MonoBehaviour
                 if (MainModel == null)
                 {
                     Helper.LogError("没有找到怪物模型 ===>" + OrgName);
+                    this.bCreatiing = false;
                     yield break;
                 }
                 MainModel.SetActive(false);
@@ -903,7 +904,11 @@ public class BaseObject : MonoBehaviour
 			{
 				case OBJECT_TYPE.NTYPE_MONSTER:
 				{
-					fh += DataManager.Instance.GetMonster(this.OrgName).baseProperty.NameOffset;
+					MonsterBase monsterBase = DataManager.Instance.GetMonster(this.OrgName);
+					if (monsterBase != null)
+					{
+						fh += monsterBase.baseProperty.NameOffset;
+					}
 				}
 				break;
 				case OBJECT_TYPE.NTYPE_PLAYER:
