@@ -164,7 +164,7 @@ public class GameApp : UnitySingleton<GameApp>, IManager {
 
     public bool IsGuestConnected
     {
-        get { return m_is_facebook_connected; }
+        get { return m_is_Guest_connected; }
         set {
             if (IsGameCenterConnected ||IsGooglePlayConnected || IsFacebookConnected)
             {
@@ -174,6 +174,7 @@ public class GameApp : UnitySingleton<GameApp>, IManager {
             {
                 value = true;
             }
+            m_is_Guest_connected = value;
             Log.Info("IsGuestConnected: {0}",value);
         }
     }
@@ -655,11 +656,6 @@ public class GameApp : UnitySingleton<GameApp>, IManager {
 
     private void UpdateTimer(float perTimer)
     {
-        foreach (MyTimerInfo myTimerInfo in timerList.Values)
-        {
-            myTimerInfo.tempTime -= perTimer;
-        }
-
         for (int i = 0; i < removeList.Count; i++)
         {
             
@@ -668,6 +664,12 @@ public class GameApp : UnitySingleton<GameApp>, IManager {
                 timerList.Remove(removeList[i]);
             }
 
+        }
+        removeList.Clear();
+
+        foreach (MyTimerInfo myTimerInfo in timerList.Values)
+        {
+            myTimerInfo.tempTime -= perTimer;
         }
     }
 
