@@ -382,6 +382,7 @@ public class UIShop : UIWindow
                 }
                 else
                 {
+                    SellList[i].Sellgoods = null;
                     return false;
                 }
             }
