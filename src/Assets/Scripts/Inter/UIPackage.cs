@@ -1946,13 +1946,13 @@ public class UIPackage : UIWindow
     {
         UnitySingleton<UIManager>.Instance.ShowDrugGoods.Clear();
         Init();
-        SetShowGoods();
-        for (int i = 0; i < ShowGoods.Count; ++i)
+        List<Goods> packGoods = new List<Goods>(UnitySingleton<PlayerManager>.Instance.GetMainPlayer().PackegGoods.ToArray());
+        for (int i = 0; i < packGoods.Count; ++i)
         {
-            GoodsData goods = UnitySingleton<GoodsManager>.Instance.GetGoods(ShowGoods[i].OrgName);
+            GoodsData goods = UnitySingleton<GoodsManager>.Instance.GetGoods(packGoods[i].OrgName);
             if (goods != null && goods.UseType == 3 && UnitySingleton<PlayerManager>.Instance.GetMainPlayer().byLevel >= goods.LevelLimit && goods.GoodIndex != 50001)
             {
-                UnitySingleton<UIManager>.Instance.ShowDrugGoods.Add(ShowGoods[i]);
+                UnitySingleton<UIManager>.Instance.ShowDrugGoods.Add(packGoods[i]);
             }
         }
     }
