@@ -7,6 +7,7 @@ public class Item_ObnenixRow : MonoBehaviour
 {
     private GameObject[] friend = new GameObject[12];
     private bool bInit = false;
+    private string[] headUrl = new string[12];
 
     private void InitCompent()
     {
@@ -33,6 +34,7 @@ public class Item_ObnenixRow : MonoBehaviour
             friend[j].transform.FindChild("headicon").GetComponent<UITexture>().enabled = false;
             friend[j].transform.FindChild("sprHead").GetComponent<UISprite>().enabled = false;
             friend[j].transform.GetComponent<UICheckbox>().isChecked = false;
+            headUrl[j] = null;
         }
 
         for (int i = 0; i < list.Count; ++i)
@@ -56,6 +58,7 @@ public class Item_ObnenixRow : MonoBehaviour
         //头像
         if (!string.IsNullOrEmpty(info.profile_image_url))
         {
+            headUrl[count] = info.profile_image_url;
             GameApp.Instance.StartCoroutine(downHead(count, info.profile_image_url));
         }
         else
@@ -131,7 +134,7 @@ public class Item_ObnenixRow : MonoBehaviour
         WWW wwwHead = new WWW(url);
         yield return wwwHead;
 
-        if (wwwHead.error == null)
+        if (wwwHead.error == null && url == headUrl[count])
         {
             friend[count].transform.FindChild("headicon").GetComponent<UITexture>().mainTexture = wwwHead.texture;
             if (!friend[count].transform.FindChild("sprHead").GetComponent<UISprite>().enabled)
