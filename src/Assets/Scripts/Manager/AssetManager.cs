@@ -85,7 +85,7 @@ public class AssetManager : UnitySingleton<AssetManager>, IManager
                 return;
             }
 
-            if ((resources[asset] as WWW).assetBundle != null)
+            if (resources[asset] is WWW && (resources[asset] as WWW).assetBundle != null)
             {
                 (resources[asset] as WWW).assetBundle.Unload(false);
             }
