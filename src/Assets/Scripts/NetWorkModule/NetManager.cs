@@ -621,6 +621,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
                 pstrPassword = passWD
             };
             this.loginNet.SendNoCRC(MySerializer.Serialize(regMsg));
+            yield break;
         }
         while (this.loginNet.IsConnecting)
         {
