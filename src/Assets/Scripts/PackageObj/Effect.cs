@@ -234,7 +234,7 @@ public class Effect : BaseObject
     void updateDriction()
     {
         myTransform.position += Time.deltaTime * speed * dirction.normalized;
-        if (Mathf.Abs(Vector3.Distance(myTransform.localPosition, startPos)) > maxDistance)
+        if (maxDistance > 0 && Mathf.Abs(Vector3.Distance(myTransform.localPosition, startPos)) > maxDistance)
         {
             UnitySingleton<EffectManager>.Instance.DestroyEffectInIndex(effectIndex);
         }
