@@ -327,7 +327,6 @@ public class UIDaimonProtect : UIWindow
 			addNum = (float)updateExp / 50f;
 			lasttime = 1f;
 			curLevel++;
-			newlevel--;
 			CurMainExp = 0f;
 			slider.sliderValue = CurMainExp / (float)CurDaimon.daimoninfo.LevelList[curLevel - 1].NeedExp;
 		}
@@ -349,7 +348,7 @@ public class UIDaimonProtect : UIWindow
 				CurMainExp += addNum;
 				curExpLable.text = (int)CurMainExp + "/" + CurDaimon.daimoninfo.LevelList[curLevel - 1].NeedExp;
 				slider.sliderValue = CurMainExp / (float)CurDaimon.daimoninfo.LevelList[curLevel - 1].NeedExp;
-				if (slider.sliderValue >= 1f && newlevel > 1)
+				if (slider.sliderValue >= 1f && curLevel < newlevel)
 				{
 					UpdateSlider();
 				}
