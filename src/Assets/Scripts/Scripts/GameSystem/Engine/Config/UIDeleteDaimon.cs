@@ -7,7 +7,8 @@ public class UIDeleteDaimon : MonoBehaviour
 	private void DeleteDaimon()
 	{
 		Object.Destroy(base.gameObject);
-		if (uigetdamon.ObjList.Count != 0)
+		uigetdamon = Object.FindObjectOfType<UIGetDaimon>();
+		if (uigetdamon != null && uigetdamon.ObjList.Count != 0)
 		{
 			uigetdamon.ObjList.Remove(uigetdamon.ObjList[0]);
 		}
