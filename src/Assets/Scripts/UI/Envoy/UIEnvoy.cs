@@ -155,6 +155,7 @@ public class UIEnvoy : MonoBehaviour
     /// </summary>
     public void SpeedUp(float time)
     {
+        targetTime = remainingTime - time;
         temp = 0;
         bUpdateSpeed = true;
     }
