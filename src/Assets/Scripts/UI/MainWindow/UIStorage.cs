@@ -104,7 +104,10 @@ public class UIStorage : UIWindow
                 bs = null;
                 AddGoods(goods);
                 goods = null;
-				BoxNumLabel.text = UnitySingleton<DataManager>.Instance.StorageGoods.Count.ToString() + "/" + UnitySingleton<DataManager>.Instance.MaxStorageNum.ToString();
+				if (bInit)
+				{
+					BoxNumLabel.text = UnitySingleton<DataManager>.Instance.StorageGoods.Count.ToString() + "/" + UnitySingleton<DataManager>.Instance.MaxStorageNum.ToString();
+				}
                 break;
             case 4:
                 MSGS2C_AMOUNTCHANGED AC = MySerializer.Deserialize<MSGS2C_AMOUNTCHANGED>(cmd.body);
@@ -151,8 +154,11 @@ public class UIStorage : UIWindow
                 {
                     UnitySingleton<DataManager>.Instance.DeleteStorageGoods(RE.nID);
                     DeleteGoods(RE.nID);
-                    BoxNumLabel.text = UnitySingleton<DataManager>.Instance.StorageGoods.Count.ToString() + "/" +
-                                       UnitySingleton<DataManager>.Instance.MaxStorageNum.ToString();
+                    if (bInit)
+                    {
+                        BoxNumLabel.text = UnitySingleton<DataManager>.Instance.StorageGoods.Count.ToString() + "/" +
+                                           UnitySingleton<DataManager>.Instance.MaxStorageNum.ToString();
+                    }
                 }
                 break;
             case 122:
@@ -263,7 +269,10 @@ public class UIStorage : UIWindow
             int pos = maxpos - ((CurPage - 1)*16);
             int leftTime = UnitySingleton<DataManager>.Instance.nUnlockRemainTime -
                            (int) (UnitySingleton<GameApp>.Instance.ServerTime/1000);
-            this.GoodsItem[pos].SetGridTime(leftTime);
+            if (pos >= 0 && pos < 16)
+            {
+                this.GoodsItem[pos].SetGridTime(leftTime);
+            }
         }
     }
 
