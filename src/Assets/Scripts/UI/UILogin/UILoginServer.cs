@@ -78,6 +78,7 @@ public class UILoginServer : UIWindow
             {
                 largeZoneTable.transform.name = "BegServer" + i;
                 largeZoneTable.transform.FindChild("BegServer" + i.ToString()).FindChild("label_setver").GetComponent<UILabel>().LanguageKeyID = (100001 + i);
+                largeZoneTable.transform.FindChild("BegServer" + i.ToString()).gameObject.SetActive(true);
                 largeZoneTable.transform.FindChild("BegServer" + i.ToString()).GetComponent<UICheckbox>().isChecked = false;
             }
             for (int i = keys.Count; i < largeZoneTable.transform.childCount; i++)
