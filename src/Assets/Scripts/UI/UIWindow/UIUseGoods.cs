@@ -119,6 +119,7 @@ public class UIUseGoods : UIWindow
                 {
                     MaxNum = goods.Amount;
                 }
+                MaxNum = Mathf.Min(MaxNum, goods.Amount);
 
                 InNum.text = MaxNum.ToString();
                 useGoods = goods;
