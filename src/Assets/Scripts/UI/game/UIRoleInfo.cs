@@ -195,7 +195,7 @@ public class UIRoleInfo : UIWindow
                 GoodsData g_data = UnitySingleton<GoodsManager>.Instance.GetGoods(aa.OrgName);
 
                 //时装赋值
-                if (i == 13)
+                if (i == 13 && g_data != null)
                 {
                     //判断是否过期
                     if (aa.GetAddValue2(EGOODS_ADDON_PRO.EGAP_FASHION_ACTUAL_TIMEOUT_VALUE_ADD) > 0)
@@ -223,7 +223,7 @@ public class UIRoleInfo : UIWindow
                     break;
                 }
                 
-                tmpEquipment.CharEuipID[i] = g_data.GoodIndex;
+                tmpEquipment.CharEuipID[i] = g_data != null ? g_data.GoodIndex : 0;
                 if (g_data != null)
                 {
                     Icon[i].spriteName = g_data.IconName;
