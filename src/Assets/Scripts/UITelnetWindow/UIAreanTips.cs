@@ -178,6 +178,7 @@ public class UIAreanTips : UIWindow
                         else
                         {
                             UnitySingleton<UIManager>.Instance.CreateTip(true, 100214);
+                            break;
                         }
 
                     }
