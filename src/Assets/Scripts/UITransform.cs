@@ -138,6 +138,10 @@ public class UITransform : UIWindow
             NumLabel.gameObject.SetActive(true);
 
             NewGoods.ClearInfo();
+            for (int k = 0; k < 8; ++k)
+            {
+                TragetItem[k].ClearInfo();
+            }
 
             int itemnum = 0;
             for (int i = 0; i < UnitySingleton<DataManager>.Instance.TransformInfo.transgroup.Count; ++i)
