@@ -91,5 +91,5 @@ public class MSGS2C_UPGRADERESULT : MSGS2C_UPGRADE
     [Member(1)]
     public uint nGoodsID;
     [Member(2)]
-	private int nResult;
+	public int nResult;
 }
