@@ -230,6 +230,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         else
         {
             UnitySingleton<DataManager>.Instance.EverQuestList.Add(0, new EverQuestList());
+            UnitySingleton<DataManager>.Instance.EverQuestList[0].nState = msg.nTotalRewardsState;
             UnitySingleton<DataManager>.Instance.EverQuestList[0].goods = msg.goods;
         }
         for (int i = 0; i < msg.num; i++)
