@@ -361,6 +361,10 @@ public class TestUI : MonoBehaviour
             {
                 textures.Add(smr.renderer.material.mainTexture as Texture2D);
             }
+            else
+            {
+                textures.Add(new Texture2D(1, 1));
+            }
 
 
             CombineInstance c = new CombineInstance();
@@ -378,7 +382,7 @@ public class TestUI : MonoBehaviour
 
         for (int i = 0; i < bones.Count; i++)
         {
-            bindposes.Add(bones[i].worldToLocalMatrix * transform.worldToLocalMatrix);
+            bindposes.Add(bones[i].worldToLocalMatrix * transform.localToWorldMatrix);
 
         }
 
@@ -398,14 +402,14 @@ public class TestUI : MonoBehaviour
         int a = 0; int ta = 0;
         for (int i = 0; i < uvsnew.Length; i++)
         {
-            uvsnew[i].x = Mathf.Lerp(rect[a].xMin, rect[a].xMax, uvs[i].x);
-            uvsnew[i].y = Mathf.Lerp(rect[a].yMin, rect[a].yMax, uvs[i].y);
-
             if (i >= index[a] + ta)
             {
                 ta += index[a];
                 a++;
             }
+
+            uvsnew[i].x = Mathf.Lerp(rect[a].xMin, rect[a].xMax, uvs[i].x);
+            uvsnew[i].y = Mathf.Lerp(rect[a].yMin, rect[a].yMax, uvs[i].y);
         }
 
         Material ma = new Material(Shader.Find("Diffuse"));
