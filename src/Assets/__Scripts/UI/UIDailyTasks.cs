@@ -390,6 +390,7 @@ public class UIDailyTasks : UIWindow
 
 		QuestDescLabel.text = str;
 
+        ExpLabel.text = GoldLabel.text = Exe_Label.text = String.Empty;
         for (int i = 0; i < info.quest.m_pQuestPay.questReward.Count; i++)
         {
             switch (info.quest.m_pQuestPay.questReward[i].type)
