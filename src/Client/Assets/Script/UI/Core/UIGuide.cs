@@ -495,8 +495,8 @@ public class UIGuide : UIWindow
         if ((this.tran != null) && (this.instan != null))
         {
             float num = this.tran.position.x - this.instan.position.x;
-            float num2 = this.tran.position.x - this.instan.position.x;
-            if (((num > 0.01f) || (num2 < -0.01f)) || (this.tran.lossyScale != this.instan.lossyScale))
+            float num2 = this.tran.position.y - this.instan.position.y;
+            if (((Mathf.Abs(num) > 0.01f) || (Mathf.Abs(num2) > 0.01f)) || (this.tran.lossyScale != this.instan.lossyScale))
             {
                 this.instan.parent = null;
                 this.instan.position = this.tran.position;
