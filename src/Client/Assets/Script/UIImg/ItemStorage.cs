@@ -37,6 +37,7 @@ public class ItemStorage : UIWindow
             LevelIcon.gameObject.SetActive(false);
             slideItem.sliderValue = 0;
             GoodsNum.text = string.Empty;
+            GoodsNum.gameObject.SetActive(true);
             StrengthLable.text = string.Empty;
             bGridTime = false;
             return;
