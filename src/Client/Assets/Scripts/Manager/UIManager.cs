@@ -91,6 +91,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
         case EUIType.Unknow: continue;
         case EUIType.UINPCTalk: continue;
       }
+      if (!uiList.Contains(key[i])) continue;   //已随前面的窗口一起隐藏
       ((UIWindow)uiList[key[i]]).Hide();
     }
     key = null;
@@ -2083,7 +2084,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
 
   //tip
   public void showServerGoods(MSGS2C_SCRIPT_GETGOODSTIP showInfo, CmdInfo cmd) {
-      if (IsMainScene || uiCamera == null) {
+      if (IsMainScene && (uiCamera != null || tranWingCamera != null)) {
           if (uiMessageGoodsTip == null) {
               uiMessageGoodsTip = ((GameObject)GameObject.Instantiate(Resources.Load("MessageGoodsTip"))).GetComponent<UIMessageGoodsTip>();
           }
@@ -2101,7 +2102,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
 
   //tip of the vip
   public void showVipGoods(int preLevel, int nextLevel) {
-    if (IsMainScene || uiCamera == null)
+    if (IsMainScene && (uiCamera != null || tranWingCamera != null))
     {
       if (uiMessageGoodsTip == null)
       {
@@ -2118,7 +2119,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
   }
   //TIP of the Daily
   public void ShowEverQuestGoods(int id, EverQuestList goodsInfo) {
-    if (IsMainScene || uiCamera == null) {
+    if (IsMainScene && (uiCamera != null || tranWingCamera != null)) {
       if (uiMessageGoodsTip == null) {
         uiMessageGoodsTip = ((GameObject)GameObject.Instantiate(Resources.Load("MessageGoodsTip"))).GetComponent<UIMessageGoodsTip>();
       }
@@ -2711,10 +2712,11 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
         } else if (myCamp != player.m_btCamp) {
           notEnemy = false;
           foundEnemy = true;
+          minDistance = float.MaxValue;
         }
       }
       float distance = Vector3.Distance(pos, player.transform.position);
-      if (distance < minDistance || !notEnemy) {
+      if (distance < minDistance) {
         minDistance = distance;
         nearest = player;
       }
@@ -3623,6 +3625,7 @@ public class UIManager : UnitySingleton<UIManager>, IManager {
         case EUIType.Unknow: continue;
         case EUIType.UINPCTalk: continue;
       }
+      if (!uiList.Contains(key[i])) continue;   //已随前面的窗口一起隐藏
       Helper.LogError("Hide ui windows: " + key[i]);
       ((UIWindow)uiList[key[i]]).SetHideState();
       ((UIWindow)uiList[key[i]]).Hide();
