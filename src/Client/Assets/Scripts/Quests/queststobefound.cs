@@ -111,7 +111,10 @@ public class NpcQuestInfo
             {
                 _NpcQuestInfo npcInfo = _NpcQuestInfo.SetData(bin, info.groupID);
                 info.npcQusetLists.Add(npcInfo);
-                qids.Add(npcInfo.QuestID, npcName);
+                if (!qids.ContainsKey(npcInfo.QuestID))
+                {
+                    qids.Add(npcInfo.QuestID, npcName);
+                }
             }
         }
         else
