@@ -1785,7 +1785,7 @@ public class Helper : MySingleton<Helper>
 
     public static AndroidJavaObject DictToJavaProperties(Dictionary<string, string> dict)
     {
-        AndroidJavaObject properties = new AndroidJavaObject("java.util.Map");
+        AndroidJavaObject properties = new AndroidJavaObject("java.util.Properties");
         IntPtr method_Put = AndroidJNIHelper.GetMethodID(properties.GetRawClass(), "setProperty", "(Ljava/lang/String;Ljava/lang/String;)Ljava/lang/Object;");
 
         object[] args = new object[2];
