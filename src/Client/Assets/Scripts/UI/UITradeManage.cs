@@ -208,6 +208,7 @@ public class UITradeManage : UIController
 
         InitCompnent();
         showIntype(1);
+        ClearTradeMember();
         showMember();
     }
 
@@ -365,6 +366,7 @@ public class UITradeManage : UIController
             item.transform.localPosition = Vector3.zero;
             auditIndex[addP.szApplyerName] = item.gameObject;
             item.gameObject.SetActive(true);
+            gridAudit.Reposition();
         }
     }
 
@@ -429,7 +431,7 @@ public class UITradeManage : UIController
 
     void clearIniviteList()
     {
-        for (int i = 0; i < gridInvite.transform.childCount; ++i)
+        for (int i = 0; i < gridInvite.transform.childCount; )
         {
             gridInvite.transform.GetChild(0).gameObject.SetActive(false);
             UnitySingleton<PoolManager>.Instance.BackPool("ItemTradeInvite", gridInvite.transform.GetChild(0).gameObject);
