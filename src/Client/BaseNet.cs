@@ -278,6 +278,7 @@ public class BaseNet
             catch (Exception ex)
             {
                 Helper.LogError.Invoke(string.Format("Error on EndReceive: {0}", ex.Message));
+                Quit();
             }
         }
         catch (Exception ex)
@@ -582,6 +583,7 @@ public class BaseNet
         catch (Exception e)
         {
             TestLog.Print("Exception SendCallback: " + e.Data);
+            sendDone.Set();
 
             Quit();
         }
