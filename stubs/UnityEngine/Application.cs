@@ -7,6 +7,7 @@ namespace UnityEngine
 	public sealed class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isEditor { get { return false; } }
 		public static string streamingAssetsPath { get { return EngineHost.StreamingAssetsPath; } }
 		public static string dataPath { get { return EngineHost.StreamingAssetsPath; } }
 		public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }

@@ -273,7 +273,7 @@ public class UIEnterGame : UIWindow
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Alpha0))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.Alpha0))
             DelPlayer();
     }
 }
