@@ -502,6 +502,20 @@ public class JobsFGTests : IDisposable
 		p.Until(() => PlayerSession.Label(Refine + "/LabelOld") == rolled);
 	}
 
+	// F4: giving up the preview discards it and pays nothing: the window can refine again, the sword keeps its values
+	[Fact]
+	public void F4_GiveUpDiscardsThePreview()
+	{
+		p.EnterWorld();
+		OpenRefineOnIronSword();
+		p.Run("click " + Refine + "/Btn_Refine");
+		p.Until(() => PlayerSession.Label(Refine + "/LabelNew") != "");
+		p.Run("click " + Refine + "/CheckBtn/Btn_GiveUp");
+		p.Until(() => PlayerSession.Label(Refine + "/LabelNew") == "" && GameHost.Find(Refine + "/Btn_Refine") != null);
+		p.Gm("addmoney 1", () => Me.pMoney == 601);
+		Assert.Equal(0, Me.GetEquipment(10).GetAddValue(EGOODS_ADDON_PRO.EGAP_ADDTION_ATK_PHY_VALUE_ADD));
+	}
+
 	// F5: a star more for the Iron Sword (star 1) costs 20 gems after the confirm; the sword and the window show star 2
 	[Fact]
 	public void F5_AddStar()

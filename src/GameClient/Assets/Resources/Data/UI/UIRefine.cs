@@ -175,13 +175,12 @@ public class UIRefine : UIWindow
                 if (!PropNew.text.Equals(string.Empty))
                 {
                     //发送放弃
-                    MSGC2S_RECASTGOODS msg = new MSGC2S_RECASTGOODS();
-                    msg.goodid = showgoods.ID;
-                    if (CheckMoney.isChecked)
-                        msg.type = 0;
-                    else if (CheckGem.isChecked)
-                        msg.type = 1;
+                    MSGC2S_RECASTGOODSSURE msg = new MSGC2S_RECASTGOODSSURE();
+                    msg.type = 0;
                     UnitySingleton<NetManager>.Instance.GetGameNet().Send(MySerializer.Serialize(msg));
+                    PropNew.text = string.Empty;
+                    RefineBtn.SetActive(true);
+                    CheckBtn.SetActive(false);
                 }
                 break;
             //按下替换
