@@ -78,7 +78,7 @@ public class MSGS2C_UPDATELEADERWARREGION : MSGS2C_LEADERWARREGION
     [Member(1)]
     public uint self_damageoutput_value;  //个人输出 
 
-    [Member(2, "data")]
+    [Member(2, "hurtInfo")]
     public int num;
     [Member(3)]
     public BossWarHurtUpdateInfo[] hurtInfo;
