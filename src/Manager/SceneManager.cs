@@ -239,6 +239,7 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
             else
             {
                 Helper.LogError("Not found this mapinfo: nMapResID=" + msgScene.nMapResID);
+                isLoadingScene = false;
             }
         }        
     }
@@ -365,6 +366,14 @@ public class SceneManager : UnitySingleton<SceneManager>, IManager
             if (map_www.error != null)
             {
                 Helper.LogError(map_www.error);
+                if (isRealScene)
+                {
+                    isLoadingScene = false;
+                    if (sceneList.Count > 0)
+                    {
+                        LoadScene(sceneList.Dequeue());
+                    }
+                }
                 yield break;
             }
 
