@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public class SoundController : MonoBehaviour
 {
     List<AudioSource> m_sources = new List<AudioSource>();
+    List<AudioSource> m_paused = new List<AudioSource>();
 
     void Awake()
     {
@@ -64,7 +65,10 @@ public class SoundController : MonoBehaviour
         for (int i = 0; i < m_sources.Count; i++)
         {
             if (m_sources[i] != null && m_sources[i].isPlaying)
+            {
                 m_sources[i].Pause();
+                m_paused.Add(m_sources[i]);
+            }
         }
     }
 
@@ -72,9 +76,10 @@ public class SoundController : MonoBehaviour
     {
         for (int i = 0; i < m_sources.Count; i++)
         {
-            if (m_sources[i] != null && m_sources[i].clip != null && !m_sources[i].isPlaying)
+            if (m_sources[i] != null && m_sources[i].clip != null && !m_sources[i].isPlaying && m_paused.Contains(m_sources[i]))
                 m_sources[i].Play();
         }
+        m_paused.Clear();
     }
 
     public void StopAllSound()
@@ -84,5 +89,6 @@ public class SoundController : MonoBehaviour
             if (m_sources[i] != null)
                 m_sources[i].Stop();
         }
+        m_paused.Clear();
     }
 }
