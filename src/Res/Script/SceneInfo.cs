@@ -86,12 +86,12 @@ public class SceneInfo {
 	}
 	public int GetI(Vector3 pos)
 	{
-		return Helper.DoubleToInt(pos.x - topLeft.x);
+		return Helper.DoubleToInt((pos.x - topLeft.x) / guidSize);
 	}
 	public int GetJ(Vector3 pos)
 	{
 
-		return Helper.DoubleToInt(pos.z - topLeft.z);
+		return Helper.DoubleToInt((topLeft.z - pos.z) / guidSize);
 	}
 	public bool bInit = false;
 	public bool Init(string name)
