@@ -10,6 +10,7 @@ public class UINumSprite : MonoBehaviour
     int numCount;
     int mValue;
     bool bInit;
+    bool bShown;
 
     public UIWidget.Pivot pivot
     {
@@ -31,9 +32,10 @@ public class UINumSprite : MonoBehaviour
         }
         set
         {
-            if (mValue != value)
+            if (mValue != value || !bShown)
             {
                 mValue = value;
+                bShown = true;
                 SetValue();
             }
         }
