@@ -13,7 +13,7 @@ public class UISetting : MonoBehaviour {
         }
         else
         {
-            GameObject.Destroy(UnitySingleton<UIManager>.Instance.uiMainController.gameObject);
+            GameObject.Destroy(MainUI);
         }
         Destroy(this.gameObject);
 	}
