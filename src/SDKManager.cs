@@ -239,6 +239,11 @@ public class SDKManager : MonoBehaviour
 
             Utility.Log.Debug("Send Login message userid " + UnitySingleton<GameApp>.Instance.UserID);
         }
+        else
+        {
+            UnitySingleton<UIManager>.Instance.ShowServerWait(false);
+            Utility.Log.Error("Invalid login reply " + _www.text);
+        }
     }
 
     private string GetAgent(string userid)
