@@ -531,6 +531,9 @@ public class UIEmail : UIWindow
 				{
 					EmailList[i].TitelLabel.text = DataManager.Instance.EmailList[index].sztitle;
 				}
+				string title = EmailList[i].TitelLabel.text;
+				MySingleton<Helper>.Instance.CheckWords(title, out title);
+				EmailList[i].TitelLabel.text = title;
 				if (DataManager.Instance.EmailList[index].accessory == 1)
 				{
 					EmailList[i].Sp.SetActive(true);
