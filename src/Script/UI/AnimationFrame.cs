@@ -24,7 +24,9 @@ public class AnimationFrame : MonoBehaviour
 	/// </summary>
 	public void Destroy()
 	{
+		start = false;
 		textures = null;
+		UnityEngine.Object.Destroy(this);
 	}
 
 	#endregion
