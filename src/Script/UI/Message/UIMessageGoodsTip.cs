@@ -60,6 +60,7 @@ public class UIMessageGoodsTip : UIController
         InitCompent();
         gameObject.SetActive(true);
         labBtnTip.text = UnitySingleton<DataManager>.Instance.GetString(110204);
+        showType = 0;
         int num = showInfo.num;
         if(showInfo.nTitleID != 0)
             labTipName.text = UnitySingleton<DataManager>.Instance.GetString(showInfo.nTitleID);
