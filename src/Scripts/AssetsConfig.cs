@@ -654,7 +654,7 @@ public class DragonState
         int count = _reader.ReadInt();
         dragonInfo = new List<PlayerDragonInfo>();
         dragonInfoIndex = new Dictionary<int, PlayerDragonInfo>();
-        for (int i = 0; i < 9; ++i)
+        for (int i = 0; i < count; ++i)
         {
             PlayerDragonInfo temp = new PlayerDragonInfo();
             temp.DragonID = _reader.ReadInt();
