@@ -159,7 +159,7 @@ public partial class NetManager : UnitySingleton<NetManager>, IManager
         MSGS2C_DELETETEAMMEMBER msg = MySerializer.Deserialize<MSGS2C_DELETETEAMMEMBER>(cmd.body);
         for (int i = 0; i < UnitySingleton<DataManager>.Instance.teamMember.Count; i++)
         {
-            if (UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<DataManager>.Instance.teamMember[i].dwUserID) != null)
+            if (msg.id == UnitySingleton<PlayerManager>.Instance.GetMainUserID() && UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<DataManager>.Instance.teamMember[i].dwUserID) != null)
             {
                 UnitySingleton<PlayerManager>.Instance.GetPlayer(UnitySingleton<DataManager>.Instance.teamMember[i].dwUserID).UpdateNameColor(UnitySingleton<DataManager>.Instance.teamMember[i].szName, 2);
             }
