@@ -110,7 +110,7 @@ public class Item_RideInfo : MonoBehaviour
     IEnumerator ShowBridModel(int ModelID, Transform tranWing, float scale)
     {
         string strMod = DataManager.Instance.GetModelName(ModelID);
-        for (int i = 0; i < tranWing.childCount; i++)
+        for (int i = tranWing.childCount - 1; i >= 0; i--)
         {
             if (tranWing.GetChild(i).name == strMod)
             {
@@ -118,9 +118,9 @@ public class Item_RideInfo : MonoBehaviour
                 SetWinAnimator(tranWing.GetChild(i).gameObject);
                 yield break;
             }
-            else
+            else if (tranWing.GetChild(i).name != "suo")
             {
-                PoolManager.Instance.BackPool(tranWing.GetChild(0).name, tranWing.GetChild(0).gameObject);
+                PoolManager.Instance.BackPool(tranWing.GetChild(i).name, tranWing.GetChild(i).gameObject);
             }
         }
 
@@ -569,7 +569,7 @@ public class Item_RideInfo : MonoBehaviour
                 movTime = (ItemDis - Mathf.Abs(movDis)) / onceMovDis;
 
                 bMov = true;
-                if (transform.parent.localPosition.x - movTargetX <= 0.1f)
+                if (Mathf.Abs(transform.parent.localPosition.x - movTargetX) <= 0.1f)
                 {
                     if (movType == 1)
                     {
