@@ -79,16 +79,17 @@ public class UIGodsRewards : UIWindow
         }
         else
         {
-            for (int i = 0; i < PageItemNum; i++)
+            int start = Mathf.Max(0, ShowList.Count - PageItemNum);
+            for (int i = 0; i < ShowList.Count - start; i++)
             {
                 rewardList[i].Show();
-                rewardList[i].InitData(ShowList[i + ShowList.Count - PageItemNum]);
+                rewardList[i].InitData(ShowList[i + start]);
             }
-            for (int i = 5; i < rewardList.Count; i++)
+            for (int i = ShowList.Count - start; i < rewardList.Count; i++)
             {
                 rewardList[i].Hide();
             }
-            drag.Init(ShowList.Count, PageItemNum, ShowList.Count - PageItemNum);
+            drag.Init(ShowList.Count, PageItemNum, start);
         }
 
         grid.repositionNow = true;
