@@ -240,9 +240,9 @@ public class UIRoom : UIWindow
         {
             SetRoomInfo(ShowRoomInfo[0]);
             RoomList[0].Check.isChecked = true;
+            PowerValue = RoomList[0].power;
+            levelLimit = RoomList[0].level;
         }
-        PowerValue = RoomList[0].power;
-        levelLimit = RoomList[0].level;
     }
     private IEnumerator ShowMap(RoomInfo info)
     {
@@ -533,6 +533,7 @@ public class UIRoom : UIWindow
             {
                 SetRoomInfo(ShowRoomInfo[i]);
                  
+                levelLimit = RoomList[i].level;
                 int pos = i;
                 if (i>ShowRoomInfo.Count-4)
                 {
