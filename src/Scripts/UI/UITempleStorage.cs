@@ -49,7 +49,10 @@ public class UITempleStorage : UIWindow
                 {
                     UnitySingleton<DataManager>.Instance.DeleteTempleGoods(goodinfo.nID);
                     DeleteGoods(goodinfo.nID);
-                    BoxNumLabel.text = UnitySingleton<DataManager>.Instance.templeStorageGoods.Count + "/" + packnum;
+                    if (bInit)
+                    {
+                        BoxNumLabel.text = UnitySingleton<DataManager>.Instance.templeStorageGoods.Count + "/" + packnum;
+                    }
                 }
                 break;
 
