@@ -53,7 +53,7 @@ public class Item_AreanHistroy : MonoBehaviour
         {
             sprUp.enabled = true;
             sprUp.spriteName = "arrow_green";
-            sprUp.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            sprUp.transform.localRotation = Quaternion.identity;
             labUp.color = Color.green;
            
         }
