@@ -330,7 +330,10 @@ public class UI_GoodsStrengthen : UIWindow
         labMoney.text = goods.nPrice.ToString();
         int level = gd.GetAddValue(EGOODS_ADDON_PRO.EGAP_UPGRADE_LEVEL);
 
-        labName.text = UnitySingleton<DataManager>.Instance.GetNameColor(equip.Quality) + gd.DisName + "[-]";
+        if (equip != null)
+            labName.text = UnitySingleton<DataManager>.Instance.GetNameColor(equip.Quality) + gd.DisName + "[-]";
+        else
+            labName.text = gd.DisName;
         if (level > 0)
             labName.text += "+" + level.ToString();
         labSuccessRate.text = ShowRate(goods.nBaseOdds);
