@@ -105,6 +105,7 @@ public class UIPetAndRide : UIWindow
 		{
 			InitCompent();
 			base.Show();
+			showType = 1;
 			uiRide.ShowIllusion();
 			checkRide.isChecked = true;
 		}
