@@ -65,7 +65,10 @@ public class Monster : Role
 		int buffCount = binarySerializer.ReadInt();
 		for (int i = 0; i < buffCount; i++)
 		{
-			base.ClearBuff();
+			if (i == 0)
+			{
+				base.ClearBuff();
+			}
 			int type = binarySerializer.ReadInt();
 			int buffId = binarySerializer.ReadInt();
 			int leftTime = binarySerializer.ReadInt();
