@@ -611,7 +611,7 @@ public class UIBottom : UIWindow
 			{
 				if (UnitySingleton<GameApp>.Instance.ServerTime - this.flygoodslist[i].begintime >= 2200uL)
 				{
-					UnitySingleton<PoolManager>.Instance.BackPool("F_Goods", this.flygoodslist[i].tranObj);
+					UnitySingleton<PoolManager>.Instance.BackPool("FlyGoods", this.flygoodslist[i].tranObj);
 					this.flygoodslist.RemoveAt(i);
 				}
 				else
