@@ -268,7 +268,7 @@ public class UICampWar : UIWindow
                 }
             }
         }
-        return 1;
+        return 0;
     }
     
     public override EUIType GetUIType()
