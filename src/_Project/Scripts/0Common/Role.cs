@@ -832,7 +832,8 @@ public class Role : ShapObject
 			}
 		}
 
-        StartCoroutine(SendSkillAttaks(skillInfo.SKILL_ID, skillInfo.skilllvSet.skill_lv[lv - 1], AttackRole));
+        if (isMain || AutoPlay)
+            StartCoroutine(SendSkillAttaks(skillInfo.SKILL_ID, skillInfo.skilllvSet.skill_lv[lv - 1], AttackRole));
 
         int actionindex = 0;
 
@@ -923,7 +924,7 @@ public class Role : ShapObject
 
                 actionindex = skillindex;
 
-                if (((Player)this).byOccupation == 1)
+                if (this is Player && ((Player)this).byOccupation == 1)
                 {
                     if (isMain || UnitySingleton<SceneManager>.Instance.InFightShow)
                     {
