@@ -851,6 +851,7 @@ public class UIGoodsComper : UIWindow {
 		if (goodsdata.UseType == 6 || goodsdata.UseType == 5 || goodsdata.UseType == 9)
 		{
 			JingLevel.spriteName= "Icon_00" + (34 + goodsdata.GoodLevel);
+            JingLevel.gameObject.SetActive(true);
             JingLevel.MakePixelPerfect();
 		}
 		else
