@@ -140,7 +140,7 @@ public class MonsterManager : UnitySingleton<MonsterManager>, IManager
 
 	public Monster GetMonster(string oldname, int type)
 	{
-		if (this.oldID != 0u && this.GetMonster(this.oldID) != null && type == 3)
+		if (this.oldID != 0u && this.GetMonster(this.oldID) != null && type == 3 && this.GetMonster(this.oldID).OrgName.Equals(oldname))
 		{
 			return this.GetMonster(this.oldID);
 		}
