@@ -1,5 +1,5 @@
 public class EUIForgeType
 {
-	public const int Make = 0;
-	public const int Lorder = 1;
+	public const int Make = 3;
+	public const int Lorder = 4;
 }

@@ -338,6 +338,7 @@ public class UI_Forging : UIWindow
         checkMake.isChecked = true;
         uiStrengh.Hide();
         uiforge.Show();
+        uiforge.ChangeLable(EUIForgeType.Make);
         uiRefine.Hide();
         uiSmelt.Hide();
         UnitySingleton<UIManager>.Instance.ShowPackage(MenuLeftType.UIMAKE);
