@@ -1920,6 +1920,7 @@ public class UIGoodsTips : UIWindow
             || goodsdata.UseType == 9 || goodsdata.UseType == 8/*披风*/)
         {
             JingLevel.spriteName = "Icon_00" + (34 + goodsdata.GoodLevel).ToString();
+            JingLevel.gameObject.SetActive(true);
             JingLevel.MakePixelPerfect();          
         }
         else
