@@ -1006,7 +1006,8 @@ public class Role : ShapObject
                     curSkillAction = 0;
 
 
-                    ((Player)this).UseSkillRandom();
+                    if (this is Player)
+                        ((Player)this).UseSkillRandom();
                 }
                 else
                 {
