@@ -258,7 +258,7 @@ public class Monster : Role
 	{
 		if (this.bInitEnd && !this.bAttack)
 		{
-			if (this.m_MonsterType == 0u || UnitySingleton<DataManager>.Instance.GetMonster(base.OrgName).baseProperty.CanMove == 1)
+			if (this.m_MonsterType == 0u || (UnitySingleton<DataManager>.Instance.GetMonster(base.OrgName) != null && UnitySingleton<DataManager>.Instance.GetMonster(base.OrgName).baseProperty.CanMove == 1))
 			{
 				if (!this.bSkillDo || this.bSkillMove)
 				{
