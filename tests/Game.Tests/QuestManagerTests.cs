@@ -28,12 +28,12 @@ public class QuestManagerTests : IDisposable
 		Assert.Same(qm, UnitySingleton<QuestManager>.Instance);
 
 		// ECB_QUEST: group 5 with quest 3 (doing, kill 0/10) and quest 4 (already complete); logs
-		W w = new W().I(1);
-		w.I(5).S("group5").UL(1000).I(2);
+		BlobWriter w = new BlobWriter().Int(1);
+		w.Int(5).Text("group5").ULong(1000).Int(2);
 		Quest(w, 3, EQuestState.QUEST_STATE_DOING, 1000, ("kill", 0, 10));
 		Quest(w, 4, EQuestState.QUEST_STATE_COMPLETE, 1000);
-		w.I(1).I(2).I(7).I(1).UL(10).UL(20);   // quest log: group 2 quest 7 done once
-		w.I(1).I(9).I(2);                      // group 9 done twice
+		w.Int(1).Int(2).Int(7).Int(1).ULong(10).ULong(20);   // quest log: group 2 quest 7 done once
+		w.Int(1).Int(9).Int(2);                      // group 9 done twice
 		qm.ClearAllData();
 		qm.SetData(w.Bytes);
 
@@ -52,7 +52,7 @@ public class QuestManagerTests : IDisposable
 		Assert.Single(qm.NowQuestList);
 
 		// QUESTADD
-		W add = new W();
+		BlobWriter add = new BlobWriter();
 		Quest(add, 8, EQuestState.QUEST_STATE_ACTIVE, 4242);
 		qm.AddQuest(add.Bytes, 6, out int questID);
 		Assert.Equal(8, questID);
@@ -97,29 +97,29 @@ public class QuestManagerTests : IDisposable
 	{
 		NetManager net = new GameObject("NetManager").AddComponent<NetManager>();
 
-		W w = new W().I(2);
-		w.I(2).S("g2").UL(0).I(1);
+		BlobWriter w = new BlobWriter().Int(2);
+		w.Int(2).Text("g2").ULong(0).Int(1);
 		Quest(w, 20, EQuestState.QUEST_STATE_DOING, 0);
-		w.I(4).S("g4").UL(0).I(1);
+		w.Int(4).Text("g4").ULong(0).Int(1);
 		Quest(w, 40, EQuestState.QUEST_STATE_CANDILIVER, 0);
-		w.I(2).I(1).I(1).I(1).UL(0).UL(0)     // log: quest 1 of group 1 done
-			.I(5).I(50).I(1).UL(0).UL(0);     // log: quest 50 of group 5 done once
-		w.I(1).I(3).I(1);                     // group 3 done once
+		w.Int(2).Int(1).Int(1).Int(1).ULong(0).ULong(0)     // log: quest 1 of group 1 done
+			.Int(5).Int(50).Int(1).ULong(0).ULong(0);     // log: quest 50 of group 5 done once
+		w.Int(1).Int(3).Int(1);                     // group 3 done once
 		qm.SetData(w.Bytes);
 		qm.SetGroupLimitNum(3, new QuestGruopInfo { GroupID = 3, m_nGroupNumLimit = 1 });
 
-		W npc = new W().I(3);
-		npc.S("chief").I(1);
+		BlobWriter npc = new BlobWriter().Int(3);
+		npc.Text("chief").Int(1);
 		Group(npc, 1, Info(2, "q2", pre: (1, 1)), Info(3, "q3", pre: (1, 9)));
-		npc.I(1);
+		npc.Int(1);
 		Group(npc, 2, Info(20, "q20"));
-		npc.S("merchant").I(1);
+		npc.Text("merchant").Int(1);
 		Group(npc, 3, Info(30, "q30"));           // group limit reached
-		npc.I(1);
+		npc.Int(1);
 		Group(npc, 4, Info(40, "q40"));
-		npc.S("guard").I(1);
+		npc.Text("guard").Int(1);
 		Group(npc, 5, Info(50, "q50", redo: 1));  // done once, once a day
-		npc.I(0);
+		npc.Int(0);
 		byte[] raw = npc.Bytes;
 		MSGS2C_NPCLISTANSWER msg = new MSGS2C_NPCLISTANSWER { data = new LZW().lzw_encode(raw, (uint)raw.Length) };
 		net.OnNpcQuestList(new CmdInfo(MySerializer.Serialize(msg)));
@@ -140,7 +140,7 @@ public class QuestManagerTests : IDisposable
 		Assert.Equal(QuestManager.NPC_QUEST_NONE, qm.GetNPCQuestShow("nobody"));
 
 		// accepting quest 2 takes it off the can-get list; the chief then only has quest 20 in progress
-		W add = new W();
+		BlobWriter add = new BlobWriter();
 		Quest(add, 2, EQuestState.QUEST_STATE_ACTIVE, 0);
 		qm.AddQuest(add.Bytes, 1, out _);
 		Assert.Empty(qm.QuestCanGetList);
@@ -149,42 +149,42 @@ public class QuestManagerTests : IDisposable
 
 	// ---- server data blocks, in the layout Quest/QuestGroup/NpcQuestInfo.SetData read ----
 
-	static void Quest(W w, int id, EQuestState state, ulong start, params (string name, int cur, int fin)[] vars)
+	static void Quest(BlobWriter w, int id, EQuestState state, ulong start, params (string name, int cur, int fin)[] vars)
 	{
-		w.I(id).I(10).I(0).I(32).S("q" + id).S("desc").S("dist").I((int)EQuestType.QUESTTYPE_NEW_COMMON).I((int)state).I(1)
-			.UL(start).UL(0).B(1).B(1).I(0).B(0).I(vars.Length);
+		w.Int(id).Int(10).Int(0).Int(32).Text("q" + id).Text("desc").Text("dist").Int((int)EQuestType.QUESTTYPE_NEW_COMMON).Int((int)state).Int(1)
+			.ULong(start).ULong(0).Byte(1).Byte(1).Int(0).Byte(0).Int(vars.Length);
 		foreach (var v in vars)
-			w.S(v.name).S("var").I(v.cur).I(v.fin);
+			w.Text(v.name).Text("var").Int(v.cur).Int(v.fin);
 	}
 
-	static Action<W> Info(int id, string name, (int g, int q)? pre = null, int redo = 0)
+	static Action<BlobWriter> Info(int id, string name, (int g, int q)? pre = null, int redo = 0)
 	{
 		return w =>
 		{
-			w.I(id).B(10).B((byte)EQuestType.QUESTTYPE_NEW_COMMON).B(32).B(33).B(1).I(redo).S(name);
+			w.Int(id).Byte(10).Byte((byte)EQuestType.QUESTTYPE_NEW_COMMON).Byte(32).Byte(33).Byte(1).Int(redo).Text(name);
 			if (pre.HasValue)
-				w.I(1).I(pre.Value.g).I(pre.Value.q);
+				w.Int(1).Int(pre.Value.g).Int(pre.Value.q);
 			else
-				w.I(0);
-			w.I(0);
+				w.Int(0);
+			w.Int(0);
 		};
 	}
 
 	// NetManager reads the group id, then NpcQuestInfo.SetData reads it again, then the count
-	static void Group(W w, int groupID, params Action<W>[] infos)
+	static void Group(BlobWriter w, int groupID, params Action<BlobWriter>[] infos)
 	{
-		w.I(groupID).I(groupID).I(infos.Length);
-		foreach (Action<W> info in infos)
+		w.Int(groupID).Int(groupID).Int(infos.Length);
+		foreach (Action<BlobWriter> info in infos)
 			info(w);
 	}
 
-	class W
+	class BlobWriter
 	{
 		readonly List<byte> buf = new List<byte>();
 		public byte[] Bytes { get { return buf.ToArray(); } }
-		public W I(int v) { buf.AddRange(BitConverter.GetBytes(v)); return this; }
-		public W UL(ulong v) { buf.AddRange(BitConverter.GetBytes(v)); return this; }
-		public W B(byte v) { buf.Add(v); return this; }
-		public W S(string s) { byte[] b = CONST.MyEncoding.GetBytes(s); I(b.Length); buf.AddRange(b); return this; }
+		public BlobWriter Int(int v) { buf.AddRange(BitConverter.GetBytes(v)); return this; }
+		public BlobWriter ULong(ulong v) { buf.AddRange(BitConverter.GetBytes(v)); return this; }
+		public BlobWriter Byte(byte v) { buf.Add(v); return this; }
+		public BlobWriter Text(string s) { byte[] b = CONST.MyEncoding.GetBytes(s); Int(b.Length); buf.AddRange(b); return this; }
 	}
 }
