@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: more answers to the jobs of area N (PvP): the arena fight in its room, the duel's end, the world-tree war.
+// Stand-in for the game's servers: more answers for PvP: the arena fight in its room, the duel's end, the world-tree war.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -9,11 +9,11 @@ public partial class SrvGate
 	public const int ARENA_MAP = 1501;
 	static readonly HashSet<uint> s_arenaRoom = new HashSet<uint>();	//在竞技场房间里的角色
 
-	// 分给本文件的消息 (由 AreaNO 转来)
-	void AreaN(byte package, byte[] body, ref bool handled)
+	// 分给本文件的消息 (由 PvpAndPve 转来)
+	void ArenaDuelAndTreeWar(byte package, byte[] body, ref bool handled)
 	{
 		if (package == 73 && body.Length > 14 && body[14] == 1 && s_duelQueue.Contains(role.Id))
-			DuelLater(DUEL_FIND, DuelFound);	//报名了决斗 (AreaNO): 稍后配上对手
+			DuelLater(DUEL_FIND, DuelFound);	//报名了决斗 (PvpAndPve): 稍后配上对手
 		if (package == CMD.MSG_C2LOGIC_BASEMSG && body.Length > 14 && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT)
 			DuelRank();	//进图 (决斗完回来也是): 决斗圣殿的排名
 		if (handled || body.Length < 15)
@@ -345,7 +345,7 @@ public partial class SrvGate
 		return new int[] { honour, record[0], record[1], record[2] };
 	}
 
-	// 决斗圣殿的 "我的排名" (publicwar_self_rank): 本周决斗排行 (AreaNO Rank) 里的名次, 不在榜上为 0
+	// 决斗圣殿的 "我的排名" (publicwar_self_rank): 本周决斗排行 (PvpAndPve.cs Rank) 里的名次, 不在榜上为 0
 	void DuelRank()
 	{
 		DuelWeek();
@@ -444,7 +444,7 @@ public partial class SrvGate
 			s_duelRecord[role.Id] = record = new int[3];
 		record[win ? 0 : 1]++;
 		record[2] = win ? record[2] + 1 : 0;
-		SetVar("publicwar_winnum_daily", win ? Var("publicwar_winnum_daily") + 1 : 0);	//今日连胜 (AreaNO DayVars: 新的一天归零)
+		SetVar("publicwar_winnum_daily", win ? Var("publicwar_winnum_daily") + 1 : 0);	//今日连胜 (PvpAndPve.cs DayVars: 新的一天归零)
 		SendPro(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_HONOUR, honour);
 		MSGS2C_PUBLICWAR_RESULT r = new MSGS2C_PUBLICWAR_RESULT();
 		r.nResult = win ? 1 : 0;

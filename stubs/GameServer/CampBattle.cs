@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the camp battlefield of area N (N10): the battle's match (both camps), entry, kills, countdown, result and leaving.
+// Stand-in for the game's servers: the camp battlefield (N10): the battle's match (both camps), entry, kills, countdown, result and leaving.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers to the jobs of areas D (character, info, maps) and E (bag, items, storage, shops).
+// Stand-in for the game's servers: the answers for the character, info and maps, and for the bag, items, storage and shops.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -1006,7 +1006,7 @@ public partial class SrvGate
 		return (x - ex) * (x - ex) + (z - ez) * (z - ez) <= TRANSMIT_REACH * TRANSMIT_REACH;
 	}
 
-	partial void AreaDE(byte package, byte[] body, ref bool handled)
+	partial void CharacterAndBag(byte package, byte[] body, ref bool handled)
 	{
 		//进图后第一条逻辑消息时下发背包 (主角数据里的背包是空的)
 		if (bagSentFor != role.Id)
@@ -1168,7 +1168,7 @@ public partial class SrvGate
 		conn.Send(c);
 	}
 
-	/// <summary>主角数据里的技能 (Player.SetSkillInfo): 重新登录的客户端只从这里知道已掌握的技能 (技能由 AreaFG 授予)</summary>
+	/// <summary>主角数据里的技能 (Player.SetSkillInfo): 重新登录的客户端只从这里知道已掌握的技能 (技能由 EquipmentAndSkills.cs 授予)</summary>
 	public static byte[] SkillData(SrvRole r)
 	{
 		SrvRoleFG s;

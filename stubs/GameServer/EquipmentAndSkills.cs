@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers to the jobs of areas F (equipment enhancement) and G (skills & soul-refine).
+// Stand-in for the game's servers: the answers for equipment enhancement and for skills & soul-refine.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -139,7 +139,7 @@ public partial class SrvGate
 		return true;
 	}
 
-	partial void AreaFG(byte package, byte[] body, ref bool handled)
+	partial void EquipmentAndSkills(byte package, byte[] body, ref bool handled)
 	{
 		//进图后第一条逻辑消息 (及升级后): 下发已掌握的技能
 		if (!fgState.ContainsKey(role.Id) || FG.SkillsKnownAtLevel != role.Level)
@@ -204,7 +204,7 @@ public partial class SrvGate
 		}
 	}
 
-	// G2: 技能栏 (快捷键 0..4, AreaC 的 skillBars): 放已掌握的技能或清空; 其他快捷键照存
+	// G2: 技能栏 (快捷键 0..4, WorldAndCombat.cs 的 skillBars): 放已掌握的技能或清空; 其他快捷键照存
 	bool SetHotKey(MSGC2S_SETHOTKEY m)
 	{
 		if (m.ucIndex < 5)
@@ -481,7 +481,7 @@ public partial class SrvGate
 		return FgAttr(GoodsRow(index), "Quality");
 	}
 
-	/// <summary>物品表里一件物品的属性 (AreaDE 的 SrvGoodsDef 之外的列)</summary>
+	/// <summary>物品表里一件物品的属性 (CharacterAndBag.cs 的 SrvGoodsDef 之外的列)</summary>
 	static string GoodsRow(int index)
 	{
 		return Regex.Match(File.ReadAllText(DataFile("xml_goods_goods")), "<GoodAttr\\b[^>]*\\bIndex=\"" + index + "\"[^>]*>").Value;

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers to the jobs of area O that end a fight: O4 dungeon result and loot cards,
+// Stand-in for the game's servers: the answers that end a PvE fight: O4 dungeon result and loot cards,
 // O9 gods cemetery floors and buff, O11 world-boss rank and reward.
 using System;
 using System.Collections.Generic;
@@ -21,13 +21,13 @@ public partial class SrvGate
 	const int ROOM_CARDS = 6;
 	static readonly Dictionary<uint, SrvDungeonRun> s_runs = new Dictionary<uint, SrvDungeonRun>();
 
-	// AreaNO 之后: 杀怪后看副本是否通关, 翻牌/查看全部奖励
-	void AreaOa(byte package, byte[] body, ref bool handled)
+	// PvpAndPve 之后: 杀怪后看副本是否通关, 翻牌/查看全部奖励
+	void FightRewards(byte package, byte[] body, ref bool handled)
 	{
 		switch (package)
 		{
 			case (byte)stMessageGameServerToClient.MOVE_SKILL:
-				if (body.Length >= 15 && body[14] == 1)	//MSGC2S_USESKILL: AreaC 已算过伤害
+				if (body.Length >= 15 && body[14] == 1)	//MSGC2S_USESKILL: WorldAndCombat.cs 已算过伤害
 				{
 					DungeonCheck();
 					BossCheck();
@@ -70,7 +70,7 @@ public partial class SrvGate
 				hps.Remove(s.Id);
 	}
 
-	// 离开副本 (AreaC OutOfRooms): 没通关的, 角色记回进副本前的地方
+	// 离开副本 (WorldAndCombat.cs OutOfRooms): 没通关的, 角色记回进副本前的地方
 	void DungeonLeft(SrvDungeonRun run)
 	{
 		s_runs.Remove(role.Id);
@@ -338,7 +338,7 @@ public partial class SrvGate
 		return null;
 	}
 
-	// GodsBegin (AreaNO) 开始了一趟
+	// GodsBegin (PvpAndPve) 开始了一趟
 	void GodsRunStart()
 	{
 		SrvGodsRun run = new SrvGodsRun();

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers of job areas P (pets & wings), Q (daimons) and R (settings, support, GM).
+// Stand-in for the game's servers: the answers for pets & wings, for daimons and for settings, support and GM.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -217,7 +217,7 @@ public partial class SrvGate
 	//符文兑换魔灵的价格 (魔灵索引 → 符文), 同 xml_other_daimonshop
 	static readonly Dictionary<int, int> DAIMON_SHOP = new Dictionary<int, int> { { 10001, 10 }, { 10003, 30 }, { 10005, 50 } };
 
-	partial void AreaPQR(byte package, byte[] body, ref bool handled)
+	partial void PetsDaimonsAndSettings(byte package, byte[] body, ref bool handled)
 	{
 		if (body.Length < 3)
 			return;
@@ -250,7 +250,7 @@ public partial class SrvGate
 		{
 			s.EscapeUntil = now + ESCAPE_CD;
 			Program.Log("gate", role.Name + " escapes; next escape in " + ESCAPE_CD + "s");
-			MoveToStart();	//回到本图的出生点, 同回城复活 (AreaC.cs Revive)
+			MoveToStart();	//回到本图的出生点, 同回城复活 (WorldAndCombat.cs Revive)
 		}
 		MSGS2C_SYSSETTING_ESCAPE a = new MSGS2C_SYSSETTING_ESCAPE();
 		a.nLeftsysEscapeTime = s.EscapeUntil;

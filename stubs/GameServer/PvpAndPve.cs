@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers to the jobs of areas N (PvP: arena, duel, camp war, ranking) and O (PvE: dungeons, events, escort, economy).
+// Stand-in for the game's servers: the answers for PvP (arena, duel, camp war, ranking) and PvE (dungeons, events, escort, economy).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,9 +42,9 @@ public partial class SrvGate
 	static readonly Dictionary<int, List<SrvArenaEntry>> s_ladders = new Dictionary<int, List<SrvArenaEntry>>();
 	static readonly Dictionary<uint, SrvArenaState> s_arena = new Dictionary<uint, SrvArenaState>();
 
-	partial void AreaNO(byte package, byte[] body, ref bool handled)
+	partial void PvpAndPve(byte package, byte[] body, ref bool handled)
 	{
-		AreaOb(package, body, ref handled);
+		TreasureMeditationDemonsAndRobbery(package, body, ref handled);
 		switch (package)
 		{
 			case (byte)stMessageGameServerToClient.MOVE_LEVELARENA:
@@ -56,7 +56,7 @@ public partial class SrvGate
 			case 67:	//MSGC2S_MATCHROOM
 				handled = Match(body);
 				break;
-			case 75:	//MSGC2S_CAMPBATTLE (AreaNb)
+			case 75:	//MSGC2S_CAMPBATTLE (CampBattle)
 				handled = CampBattle(body);
 				break;
 			case 73:	//MSGC2S_PUBLICWAR
@@ -94,8 +94,8 @@ public partial class SrvGate
 					handled = handled || ConvoyAnswer(MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body));
 				break;
 		}
-		AreaOa(package, body, ref handled);	//O4/O9/O11: AreaOa.cs
-		AreaN(package, body, ref handled);	//N5/N7/N11/N14: AreaN.cs
+		FightRewards(package, body, ref handled);	//O4/O9/O11: FightRewards.cs
+		ArenaDuelAndTreeWar(package, body, ref handled);	//N5/N7/N11/N14: ArenaDuelAndTreeWar.cs
 	}
 
 	// 角色的脚本变量 (每日次数等), 与客户端 Player.ScriptData 同名
@@ -137,7 +137,7 @@ public partial class SrvGate
 	static readonly string[] DayVars = { "GemAltarCount", "GodsCemetery_Daily_Time", "Public_Arena_HonourNum", "publicwar_winnum_daily", "yunbiaocishu", "ghbs1", "ghbs2", "ghbs3" };
 
 	// 新的一天 (服务器时钟的日子不是角色次数之日): 当日的次数归零并告诉客户端, 占着天梯名次的角色以此名次领今日的竞技场俸禄;
-	// 进图后的第一条逻辑消息与在线时的定时推送 (AreaLM.cs) 时查看, 同签到的新的一天
+	// 进图后的第一条逻辑消息与在线时的定时推送 (RechargeAndRewards.cs) 时查看, 同签到的新的一天
 	void NewDay()
 	{
 		long today = SrvWorld.NowMs() / 86400000, day;
@@ -147,7 +147,7 @@ public partial class SrvGate
 		foreach (KeyValuePair<string, int> v in new List<KeyValuePair<string, int>>(Mine(s_vars)))
 			if (v.Value != 0 && (v.Key.EndsWith("_day", StringComparison.OrdinalIgnoreCase) || v.Key.StartsWith("day_") || Array.IndexOf(DayVars, v.Key) >= 0))
 				SetVar(v.Key, 0);
-		BountyNewDay();	//悬赏榜换新 (AreaHI)
+		BountyNewDay();	//悬赏榜换新 (QuestsAndSocial)
 		int place = Ladder().FindIndex(e => e.Role == role) + 1;
 		if (place > 0)
 			SetVar("LevelArenaRewardRank", place);
@@ -736,7 +736,7 @@ public partial class SrvGate
 					SyncMatch(index);
 					return true;
 				}
-			case 3:	//MSGC2S_MATCHROOM_ENTER_ACK (魔族入侵的在 AreaOb): 确认 (1) 则进队伍的那一趟
+			case 3:	//MSGC2S_MATCHROOM_ENTER_ACK (魔族入侵的在 TreasureMeditationDemonsAndRobbery.cs): 确认 (1) 则进队伍的那一趟
 				{
 					MSGC2S_MATCHROOM_ENTER_ACK m = MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_ACK>(body);
 					KeyValuePair<int, object> team;
@@ -774,7 +774,7 @@ public partial class SrvGate
 	{
 		List<uint> queue = new List<uint>(s_matching.Keys).FindAll(id => s_matching[id] == index);
 		long since;
-		if (queue.Count == 0 || !s_matchSince.TryGetValue(index, out since))	//魔族入侵的队伍另计 (AreaOb)
+		if (queue.Count == 0 || !s_matchSince.TryGetValue(index, out since))	//魔族入侵的队伍另计 (TreasureMeditationDemonsAndRobbery)
 		{
 			s_matchSince.Remove(index);
 			return;
@@ -814,7 +814,7 @@ public partial class SrvGate
 				if (online.TryGetValue(id, out g) && !g.conn.Closed)
 					team.Add(g);
 			}
-			bool ready = CampReady(SrvRoom.Find(due.Key), team);	//阵营战场: 两个阵营都有人 (AreaNb)
+			bool ready = CampReady(SrvRoom.Find(due.Key), team);	//阵营战场: 两个阵营都有人 (CampBattle)
 			foreach (SrvGate g in team)
 			{
 				if (!ready)
@@ -867,7 +867,7 @@ public partial class SrvGate
 			case 4:	//MSGC2S_PUBLICWAR_REWARD: 军勋俸禄
 				DuelSalary();
 				return true;
-			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名 (AreaN)
+			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名 (ArenaDuelAndTreeWar)
 				{
 					MSGS2C_PUBLICWAR_PREWEEKRANK m = new MSGS2C_PUBLICWAR_PREWEEKRANK();
 					m.reward = LastWeekTop3();

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers to the jobs of areas H and I (quests & NPCs; chat, friends, mail, team).
+// Stand-in for the game's servers: the answers for quests & NPCs and for chat, friends, mail and team.
 using System;
 using System.Collections.Generic;
 
@@ -94,7 +94,7 @@ public partial class SrvGate
 
 	bool hiListsSent;	//本连接已发过角色的关系、邮件与永久任务列表
 
-	partial void AreaHI(byte package, byte[] body, ref bool handled)
+	partial void QuestsAndSocial(byte package, byte[] body, ref bool handled)
 	{
 		if (body.Length < 15)
 			return;
@@ -1210,7 +1210,7 @@ public partial class SrvGate
 				if (!Invite(r, role, act == "join"))
 					return "refused";
 				break;
-			case "express":	//出发护送使者 (O16, AreaOb)
+			case "express":	//出发护送使者 (O16, TreasureMeditationDemonsAndRobbery)
 				return ExpressFor(r) ?? "refused";
 			case "room":	//开组队副本的匹配: 全区聊天里出现加入链接 (I4)
 				{
@@ -1395,7 +1395,7 @@ public partial class SrvGate
 		SendBountyExtra();
 	}
 
-	// 新的一天 (AreaNO NewDay): 悬赏榜换新, 告诉客户端
+	// 新的一天 (PvpAndPve.cs NewDay): 悬赏榜换新, 告诉客户端
 	void BountyNewDay()
 	{
 		SrvRoleHI s = HI;
@@ -1424,7 +1424,7 @@ public partial class SrvGate
 		{
 			team.Add(role.Id);
 			s_matching[role.Id] = m.index;
-			//队里还在匹配的在线角色都得知人数与已匹配的秒数 (如 AreaNO SyncMatch)
+			//队里还在匹配的在线角色都得知人数与已匹配的秒数 (如 PvpAndPve.cs SyncMatch)
 			TellMatch(team.FindAll(id => s_matching.ContainsKey(id) && s_matching[id] == m.index), m.index, s_teamSince[m.matchindex], team.Count);
 		}
 		return true;
@@ -1473,15 +1473,15 @@ public partial class SrvGate
 		}
 		else if (w.Length == 2 && w[0].Equals("addexp", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n) && n > 0)
 		{
-			AddExp(n);	//同杀怪得经验: 经验, 升级 (AreaC); 升级后够等级的技能 (AreaFG)
+			AddExp(n);	//同杀怪得经验: 经验, 升级 (WorldAndCombat); 升级后够等级的技能 (EquipmentAndSkills)
 			GrantSkills();
-			PetShareExp(n);	//出战的宠物同得经验 (AreaPQR)
+			PetShareExp(n);	//出战的宠物同得经验 (PetsDaimonsAndSettings)
 			result = "level " + role.Level + ", exp " + role.Exp;
 		}
 		else if (w.Length <= 2 && w.Length > 0 && w[0].Equals("tradewar", StringComparison.OrdinalIgnoreCase) && (w.Length == 1 || w[1] == "end"))
-			result = TradeWarGm(w.Length == 1 ? string.Empty : "end");	//商会战的时钟 (AreaJK)
+			result = TradeWarGm(w.Length == 1 ? string.Empty : "end");	//商会战的时钟 (TradeUnion)
 		else if (w.Length == 1 && w[0].Equals("movie", StringComparison.OrdinalIgnoreCase))
-			result = PlayOpening();	//开场剧情 (AreaDE)
+			result = PlayOpening();	//开场剧情 (CharacterAndBag)
 		else if (w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase))
 			result = ActAs(w[1], w[2].ToLowerInvariant(), line.Substring(line.IndexOf(w[2]) + w[2].Length).Trim());
 		else

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: answers of job areas L (recharge, VIP, paid offers) and M (daily rewards, sign-in, activities).
+// Stand-in for the game's servers: answers for recharge, VIP and paid offers, and for daily rewards, sign-in and activities.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -219,7 +219,7 @@ public partial class SrvGate
 			return;
 		role.Money += GoodsAttr(list[Math.Max(role.Title, 1) - 1].Groups[1].Value, "RewardGold");
 		SendGold();
-		SetVar("title_reward_count_day", 1);	//今日已领: 记在脚本变量里, 进图时随之下发, 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
+		SetVar("title_reward_count_day", 1);	//今日已领: 记在脚本变量里, 进图时随之下发, 新的一天同其他当日次数归零 (PvpAndPve.cs NewDay)
 	}
 
 	// M3 活跃度 (xml_other_achievement): 任务 1 = 今日签到, +20 活跃, 奖励 2 个小红药; 四个阶段宝箱
@@ -282,7 +282,7 @@ public partial class SrvGate
 			s.Tasks[task] = 1;
 			BagGive(DeBag, GoodsByName("hp_potion_small"), 2, true);
 			int vitality = Var("vitality_reward_count_day") + VIT_SIGN_VALUE;
-			SetVar("vitality_reward_count_day", vitality);	//今日活跃度: 进图时随脚本变量下发, 新的一天归零 (AreaNO.cs NewDay)
+			SetVar("vitality_reward_count_day", vitality);	//今日活跃度: 进图时随脚本变量下发, 新的一天归零 (PvpAndPve.cs NewDay)
 			MSGS2C_VITALITY_REWARD r = new MSGS2C_VITALITY_REWARD();
 			r.nAchieveID = task;
 			conn.Send(r);
@@ -473,7 +473,7 @@ public partial class SrvGate
 		SendVar("MonthSign_ExtraCount", s.ExtraCount);
 	}
 
-	partial void AreaLM(byte package, byte[] body, ref bool handled)
+	partial void RechargeAndRewards(byte package, byte[] body, ref bool handled)
 	{
 		//进图后客户端的第一条逻辑消息 (如 NPC 列表请求): 每次进图推送功能开放、充值优惠、本月签到信息与在线时长, 起动定时推送 (不占用此消息, 其他部分照常回答)
 		if (!lmEntered)

@@ -272,7 +272,7 @@ public partial class SrvGate
 				{
 					offlineAt[role.Id] = (uint)(SrvWorld.NowMs() / 1000);
 					if (hiListsSent)
-						SendRelationUpdate();	//名单里有本角色的在线角色: 已下线 (AreaHI)
+						SendRelationUpdate();	//名单里有本角色的在线角色: 已下线 (QuestsAndSocial)
 					TellAround();	//看得见他的玩家不再看见他 (RGNDELSHAPE)
 				}
 			Program.Log("gate", "client closed");
@@ -297,7 +297,7 @@ public partial class SrvGate
 			HandleTimer(param, body);
 		else if (cmd == CMD.MSG_C2LOGIC && keyed && role != null)
 			HandleLogic(param, body);
-		else if (cmd == 85 && param == 3 && keyed && role != null)	//stUserRechargeVerify (AreaLM)
+		else if (cmd == 85 && param == 3 && keyed && role != null)	//stUserRechargeVerify (RechargeAndRewards)
 			RechargeVerify(MySerializer.Deserialize<stUserRechargeVerify>(body));
 		else if (cmd == CMD.CMD_FEEDBACK && keyed && role != null)
 			Feedback(body);
@@ -550,7 +550,7 @@ public partial class SrvGate
 	{
 		bool first = role == null;
 		role = r;
-		OutOfRooms();	//登录进的是房间外的世界 (AreaC)
+		OutOfRooms();	//登录进的是房间外的世界 (WorldAndCombat)
 		Program.Log("gate", "role " + r.Id + " '" + r.Name + "' enters map " + r.MapId);
 		if (r.Hp == 0)	//C15: 倒下时退出的角色如死亡框倒数完回城复活: 出生点, 满血满蓝
 		{
@@ -574,7 +574,7 @@ public partial class SrvGate
 	// 进图 (地图 map 的 x, z; usage: 房间用途), 角色所在阵营随之下发
 	int clientMap;	//客户端所在的地图 (最近一次 RGNENTER)
 	object copyRun;	//客户端所在的那一趟副本 (单人副本, 竞技场, 劫镖, 队伍的一趟): 里面只看得见同一趟的角色; 世界与共用的房间为 null
-	readonly HashSet<uint> shown = new HashSet<uint>();	//客户端所示的其他玩家 (最近一次周围名单, AreaC SendAround)
+	readonly HashSet<uint> shown = new HashSet<uint>();	//客户端所示的其他玩家 (最近一次周围名单, WorldAndCombat.cs SendAround)
 	bool loading;	//客户端在载入地图 (RGNENTER 到 REQ_LOADRES_CLIENT): 不发周围名单与形象, 载完再发
 
 	void SendRgnEnter(int map, float x, float z, uint usage, int loginType, object run = null)
@@ -640,28 +640,28 @@ public partial class SrvGate
 		}
 	}
 
-	// the answers of each area of jobs stand in a file of their own (Area*.cs), as a part of this class
-	partial void AreaC(byte package, byte[] body, ref bool handled);
-	partial void AreaDE(byte package, byte[] body, ref bool handled);
-	partial void AreaFG(byte package, byte[] body, ref bool handled);
-	partial void AreaHI(byte package, byte[] body, ref bool handled);
-	partial void AreaJK(byte package, byte[] body, ref bool handled);
-	partial void AreaLM(byte package, byte[] body, ref bool handled);
-	partial void AreaNO(byte package, byte[] body, ref bool handled);
-	partial void AreaPQR(byte package, byte[] body, ref bool handled);
-	partial void Rank(byte param, byte[] body);	// the ranking requests (cmd 59), answered in AreaNO.cs
+	// the answers of each part of the game stand in a file of their own (named for what they answer), as a part of this class
+	partial void WorldAndCombat(byte package, byte[] body, ref bool handled);
+	partial void CharacterAndBag(byte package, byte[] body, ref bool handled);
+	partial void EquipmentAndSkills(byte package, byte[] body, ref bool handled);
+	partial void QuestsAndSocial(byte package, byte[] body, ref bool handled);
+	partial void TradeUnion(byte package, byte[] body, ref bool handled);
+	partial void RechargeAndRewards(byte package, byte[] body, ref bool handled);
+	partial void PvpAndPve(byte package, byte[] body, ref bool handled);
+	partial void PetsDaimonsAndSettings(byte package, byte[] body, ref bool handled);
+	partial void Rank(byte param, byte[] body);	// the ranking requests (cmd 59), answered in PvpAndPve.cs
 
 	void HandleLogic(byte package, byte[] body)
 	{
 		bool handled = false;
-		AreaC(package, body, ref handled);
-		AreaDE(package, body, ref handled);
-		AreaFG(package, body, ref handled);
-		AreaHI(package, body, ref handled);
-		AreaJK(package, body, ref handled);
-		AreaLM(package, body, ref handled);
-		AreaNO(package, body, ref handled);
-		AreaPQR(package, body, ref handled);
+		WorldAndCombat(package, body, ref handled);
+		CharacterAndBag(package, body, ref handled);
+		EquipmentAndSkills(package, body, ref handled);
+		QuestsAndSocial(package, body, ref handled);
+		TradeUnion(package, body, ref handled);
+		RechargeAndRewards(package, body, ref handled);
+		PvpAndPve(package, body, ref handled);
+		PetsDaimonsAndSettings(package, body, ref handled);
 		if (handled || package != CMD.MSG_C2LOGIC_BASEMSG || body.Length < 15)
 			return;
 		MSGC2S_BASEMSG m = MySerializer.Deserialize<MSGC2S_BASEMSG>(body);

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers to the jobs of areas J (trade union / family) and K (union war, union boss).
+// Stand-in for the game's servers: the answers for the trade union / family and for the union war and union boss.
 using System;
 using System.Collections.Generic;
 
@@ -333,7 +333,7 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + ": " + text);
 	}
 
-	partial void AreaJK(byte package, byte[] body, ref bool handled)
+	partial void TradeUnion(byte package, byte[] body, ref bool handled)
 	{
 		FamilyGreet();
 		//资源加载完 (主场景已起): 送上离线时收到的邀请
@@ -642,7 +642,7 @@ public partial class SrvGate
 			case 26:	//MSGC2S_FAMILY_PRAY: 每日每种一次, 得声望 (军团经验与个人贡献)
 				{
 					MSGC2S_FAMILY_PRAY m = MySerializer.Deserialize<MSGC2S_FAMILY_PRAY>(body);
-					//当日已祈福的类型记在脚本变量里: 进图时随之下发, 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
+					//当日已祈福的类型记在脚本变量里: 进图时随之下发, 新的一天同其他当日次数归零 (PvpAndPve.cs NewDay)
 					if (me == null || m.prayType < 1 || m.prayType > 3 || Var(prayVars[m.prayType - 1]) != 0)
 						return;
 					uint prestige = (uint)(Math.Max(10, 100 + 15 * (role.Level - 21)) * (m.prayType == 1 ? 1 : m.prayType == 2 ? 5 : 10));
@@ -696,7 +696,7 @@ public partial class SrvGate
 		{
 			if (type != 0 && t != type)
 				continue;
-			//各人的脚本变量: 新的一天同其他当日次数归零 (AreaNO.cs NewDay)
+			//各人的脚本变量: 新的一天同其他当日次数归零 (PvpAndPve.cs NewDay)
 			SrvGate g;
 			if (type == 0)
 				SetVar("ghbs" + t, done.Value.Contains(t) ? 1 : 0);

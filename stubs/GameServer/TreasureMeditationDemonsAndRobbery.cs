@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: more answers to the jobs of area O (PvE: events, escort, economy): buried treasure, meditation, demon invasion, robbing envoys.
+// Stand-in for the game's servers: more answers for PvE (events, escort, economy): buried treasure, meditation, demon invasion, robbing envoys.
 using System;
 using System.Collections.Generic;
 
@@ -21,8 +21,8 @@ public partial class SrvGate
 	static readonly uint[] TreasurePickGem = { 0, 10, 20 };
 	static readonly Dictionary<uint, SrvTreasure> s_treasure = new Dictionary<uint, SrvTreasure>();
 
-	// 分给本文件的消息 (由 AreaNO 转来)
-	void AreaOb(byte package, byte[] body, ref bool handled)
+	// 分给本文件的消息 (由 PvpAndPve 转来)
+	void TreasureMeditationDemonsAndRobbery(byte package, byte[] body, ref bool handled)
 	{
 		SitActed(package);
 		if (body.Length < 15)
@@ -41,7 +41,7 @@ public partial class SrvGate
 			TreasurePick(MySerializer.Deserialize<MSGC2S_TREASURE_SELECT_REWARD>(body).nPos);
 			handled = true;
 		}
-		else if (package == 67 && body[14] == 6)	//MSGC2S_MATCHROOM_JOIN (AreaHI 入队后)
+		else if (package == 67 && body[14] == 6)	//MSGC2S_MATCHROOM_JOIN (QuestsAndSocial.cs 入队后)
 			DemonMatchWait(MySerializer.Deserialize<MSGC2S_MATCHROOM_JOIN>(body).matchindex);
 		else if (package == 67 && body[14] == 3)	//MSGC2S_MATCHROOM_ENTER_ACK
 			handled = DemonEnter(MySerializer.Deserialize<MSGC2S_MATCHROOM_ENTER_ACK>(body)) || handled;
@@ -384,7 +384,7 @@ public partial class SrvGate
 	}
 
 	// O16 劫镖: 每日次数 (xml_other_express) 内, 对还能被劫的使者开战: 进劫镖房间 (竞技场的地图), 下发使者主人的影像;
-	// 打倒对方者胜 (同竞技场, AreaN 的 CopyStrike), 结束时都没倒下则战力高者胜 (同战力劫镖者胜), 胜则得使者的劫镖奖励; 双方都得知结果; 离开房间回原来的地图
+	// 打倒对方者胜 (同竞技场, ArenaDuelAndTreeWar.cs 的 CopyStrike), 结束时都没倒下则战力高者胜 (同战力劫镖者胜), 胜则得使者的劫镖奖励; 双方都得知结果; 离开房间回原来的地图
 	static readonly Dictionary<uint, uint> s_robs = new Dictionary<uint, uint>();	//劫镖中的角色 -> 使者主人 (结束后为 0)
 
 	void Rob(uint player)

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the answers to the jobs of area C (world, HUD, movement and combat).
+// Stand-in for the game's servers: the answers for the world, HUD, movement and combat.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,7 +7,7 @@ using System.Threading;
 
 public partial class SrvGate
 {
-	partial void AreaC(byte package, byte[] body, ref bool handled)
+	partial void WorldAndCombat(byte package, byte[] body, ref bool handled)
 	{
 		if (!QuestTable.Contains(PkQuest))
 			QuestTable.Add(PkQuest);
@@ -43,7 +43,7 @@ public partial class SrvGate
 				{
 					case (byte)stMessageGameServerToClient.MSGC2S_RUNSCRIPT:
 						{
-							//GM 的 "as 角色 ...": 服务器代为行动的角色 (AreaHI) 站到这位 GM 的世界里
+							//GM 的 "as 角色 ...": 服务器代为行动的角色 (QuestsAndSocial) 站到这位 GM 的世界里
 							string[] w = SrvWorld.Text(MySerializer.Deserialize<MSGC2S_RUNSCRIPT>(body).szContent).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 							SrvAccount owner;
 							SrvRole r = w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase) ? FindRoleIn(ticket.Zone.zoneid, w[1], out owner) : null;
@@ -61,7 +61,7 @@ public partial class SrvGate
 							backClock = new Timer(_ => { lock (SrvWorld.Lock) { if (conn.Closed) backClock.Dispose(); else if (StandAgain()) SendAround(); } }, null, 1000, 1000);
 						break;
 					case (byte)stMessageGameServerToClient.REQ_USEGOOD:
-						Restore(MySerializer.Deserialize<MSGC2S_USEGOOD>(body));	//用掉药水由 AreaDE 回
+						Restore(MySerializer.Deserialize<MSGC2S_USEGOOD>(body));	//用掉药水由 CharacterAndBag.cs 回
 						break;
 					case (byte)stMessageGameServerToClient.REQ_PICKUPGOODS:
 						PickUp(MySerializer.Deserialize<MSGC2S_PICKUP>(body));
@@ -240,7 +240,7 @@ public partial class SrvGate
 			SendAround();	//走进了别的格
 			TellAround();
 		}
-		Transmit(x, z);	//AreaDE: 走到传送点换图
+		Transmit(x, z);	//CharacterAndBag: 走到传送点换图
 		return r;
 	}
 
@@ -331,7 +331,7 @@ public partial class SrvGate
 		if (!skillBars.TryGetValue(role.Id, out bar))
 		{
 			skillBars[role.Id] = bar = new uint[5];
-			GrantSkills();	//AreaFG: 先让客户端知道已掌握的技能
+			GrantSkills();	//EquipmentAndSkills: 先让客户端知道已掌握的技能
 			foreach (int id in FG.Skills.Keys)
 				if (bar[0] == 0 || id < bar[0])
 					bar[0] = (uint)id;
@@ -348,7 +348,7 @@ public partial class SrvGate
 		}
 	}
 
-	// 主角数据里的快捷键 (World.cs BaseProperty): 存下的挂机设置、快捷药等 (AreaFG 的 HotKeys); 技能栏 0..4 在
+	// 主角数据里的快捷键 (World.cs BaseProperty): 存下的挂机设置、快捷药等 (EquipmentAndSkills.cs 的 HotKeys); 技能栏 0..4 在
 	// 客户端知道技能之前不能给 (UIMainController.SetSkill 按已掌握的技能找), 由 SendSkillBar 进图后下发
 	public static uint SavedHotKey(uint roleId, int index)
 	{
@@ -363,7 +363,7 @@ public partial class SrvGate
 	static readonly Dictionary<SrvRole, Dictionary<uint, uint>> monsterHp = new Dictionary<SrvRole, Dictionary<uint, uint>>();
 
 	// 刷怪区域里倒下的怪物过一会儿 (服务器时钟) 满血站起: 每个角色眼中各记站起的时刻 (毫秒); 在副本, 世界 BOSS 战场
-	// 与神墓的一趟里不站起 (那里倒下的怪由 AreaOa 清点, 进副本与神墓的下一层时全部站起)
+	// 与神墓的一趟里不站起 (那里倒下的怪由 FightRewards.cs 清点, 进副本与神墓的下一层时全部站起)
 	const int MONSTER_BACK_SECONDS = 30;
 	static readonly Dictionary<SrvRole, Dictionary<uint, long>> monsterBack = new Dictionary<SrvRole, Dictionary<uint, long>>();
 	Timer backClock;
@@ -419,7 +419,7 @@ public partial class SrvGate
 			return false;
 		if (!hps.TryGetValue(s.Id, out hp))
 			hp = s.MaxHp;
-		int leader = LeaderCamp(s);	//世界之树的首领: 血量是本区一份, 只有敌方阵营能打 (AreaN)
+		int leader = LeaderCamp(s);	//世界之树的首领: 血量是本区一份, 只有敌方阵营能打 (ArenaDuelAndTreeWar)
 		if (leader != 0 && leader == role.Country)
 			return true;
 		if (leader != 0)	//一方首领倒下, 当天的胜负已分: 另一方首领不再挨打
@@ -434,7 +434,7 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " hits " + s.Name + " with skill " + m.nSkillID + " for " + hurt + ", hp " + hp + "/" + s.MaxHp);
 
 		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, hp, hurt);
-		PetFights();	//出战的宠物随战 (AreaPQR)
+		PetFights();	//出战的宠物随战 (PetsDaimonsAndSettings)
 		if (hp > 0)
 			StrikeBack(s);
 		else
@@ -611,7 +611,7 @@ public partial class SrvGate
 			Die(s);
 	}
 
-	// C17: 离开副本或世界 BOSS 战场 (AreaNO 记着角色在哪), 回到原来的地图 (BOSS 战场则回出生地图); 三处记录都清掉
+	// C17: 离开副本或世界 BOSS 战场 (PvpAndPve.cs 记着角色在哪), 回到原来的地图 (BOSS 战场则回出生地图); 三处记录都清掉
 	bool LeaveRoom()
 	{
 		if (!OutOfRooms())
@@ -634,7 +634,7 @@ public partial class SrvGate
 		return true;
 	}
 
-	// C14: 展开/收起翅膀 (新角色已有一阶神翼, 见 AreaPQR), 倒下时不能飞
+	// C14: 展开/收起翅膀 (新角色已有一阶神翼, 见 PetsDaimonsAndSettings.cs), 倒下时不能飞
 	static readonly Dictionary<uint, byte> flying = new Dictionary<uint, byte>();
 
 	bool Fly()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs of areas D (character, info, maps) and E (bag, items, storage, shops), run as a player runs them.
-// A new warrior starts with a novice sword, 5 small HP potions, 3 small MP potions and a novice gift pack (server stand-in, AreaDE.cs).
+// A new warrior starts with a novice sword, 5 small HP potions, 3 small MP potions and a novice gift pack (server stand-in, CharacterAndBag.cs).
 [Collection("engine")]
 public class JobsDETests : IDisposable
 {
