@@ -189,7 +189,7 @@ public partial class SrvGate
 	// (主角的冷却同世界里的, 见 Cooling; 影像的另记, 它的技能等级是那个角色的, 守擂者为 1). 一方倒下则打完, 主角倒下则随后站起
 	void CopyStrike(MSGC2S_LARENA_BASESKILLUSE m)
 	{
-		SrvRoleFG fg;
+		SrvRoleSkillsAndGear state;
 		int level;
 		if (copyEnd == null || !SkillTable.ContainsKey(m.nSkillID) || SkillTable[m.nSkillID].Type == 5)	//被动技能不出手
 			return;
@@ -211,7 +211,7 @@ public partial class SrvGate
 		}
 		else
 		{
-			if (!fgState.TryGetValue(copy.Id, out fg) || !fg.Skills.TryGetValue(m.nSkillID, out level))
+			if (!skillsAndGearState.TryGetValue(copy.Id, out state) || !state.Skills.TryGetValue(m.nSkillID, out level))
 				level = 1;
 			if (Cooling(copyUsed, m.nSkillID, level))
 				return;

@@ -253,7 +253,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>Goods.SetBaseInfo (与 Goods.GoodsUpdate) 的布局: 物品自身的附加属性 (GoodsAddons); s: 物主的 F/G 状态</summary>
-	static byte[] GoodsBlob(SrvGoods g, SrvRoleFG s)
+	static byte[] GoodsBlob(SrvGoods g, SrvRoleSkillsAndGear s)
 	{
 		SrvBlob b = new SrvBlob();
 		b.Int((int)BaseObject.OBJECT_TYPE.NTYPE_GOODS).UInt(g.Id).Int(0).Str(g.Def.Name);
@@ -269,7 +269,7 @@ public partial class SrvGate
 	/// <summary>本角色的一件物品</summary>
 	byte[] GoodsBlob(SrvGoods g)
 	{
-		return GoodsBlob(g, FgOf(role.Id));
+		return GoodsBlob(g, SkillsAndGearOf(role.Id));
 	}
 
 	void SendAddGoods(SrvGoods g)
@@ -605,7 +605,7 @@ public partial class SrvGate
 			worn.Int(b == null ? 0 : b.Equip.Count);
 			if (b != null)
 				foreach (KeyValuePair<int, SrvGoods> e in b.Equip)
-					worn.Int(e.Key).Bytes(GoodsBlob(e.Value, FgOf(other.Id)));
+					worn.Int(e.Key).Bytes(GoodsBlob(e.Value, SkillsAndGearOf(other.Id)));
 			MSGS2C_PLAYER_INFO info = new MSGS2C_PLAYER_INFO();
 			info.playerid = other.Id;
 			info.data = SrvBlob.PlayerData(other, worn.ToArray());
@@ -634,7 +634,7 @@ public partial class SrvGate
 			foreach (SrvGoods g in b.Equip.Values)
 			{
 				float atk = 0f;
-				foreach (int[] a in gems ? WornAddons(g, FgOf(r.Id)) : GoodsAddons(g, FgOf(r.Id)))	//gems: 算上孔里的宝石 (D2 的装备一项不算)
+				foreach (int[] a in gems ? WornAddons(g, SkillsAndGearOf(r.Id)) : GoodsAddons(g, SkillsAndGearOf(r.Id)))	//gems: 算上孔里的宝石 (D2 的装备一项不算)
 					atk += AddonPower(a[0], a[1], r.Occupation);
 				power += (int)atk;
 			}
@@ -646,7 +646,7 @@ public partial class SrvGate
 	/// <summary>龙纹的战力 (D2 的龙纹一项): 其合计按装备附加属性的权重 (AddonPower)</summary>
 	static int DragonPower(SrvRole r)
 	{
-		float[] t = DragonTotals(FgOf(r.Id));
+		float[] t = DragonTotals(SkillsAndGearOf(r.Id));
 		float atk = 0f;
 		for (int i = 0; i < DragonAddons.Length; i++)
 			atk += AddonPower(DragonAddons[i], (int)(i < 10 ? t[i] : Math.Round(t[i] * 100)), r.Occupation);	//小数 0.05 即装备的 5 (%)
@@ -682,10 +682,10 @@ public partial class SrvGate
 		SrvBag b;
 		if (bags.TryGetValue(r.Id, out b))
 			foreach (SrvGoods g in b.Equip.Values)
-				foreach (int[] a in WornAddons(g, FgOf(r.Id)))
+				foreach (int[] a in WornAddons(g, SkillsAndGearOf(r.Id)))
 					if (Array.IndexOf(BattleAddons, a[0]) >= 0)
 						v[Array.IndexOf(BattleAddons, a[0])] += a[1];
-		float[] dragon = DragonTotals(FgOf(r.Id));	//龙纹的合计: 攻击加到物理、法术的上下限
+		float[] dragon = DragonTotals(SkillsAndGearOf(r.Id));	//龙纹的合计: 攻击加到物理、法术的上下限
 		for (int i = 0; i < v.Length; i++)
 			v[i] += (int)dragon[DragonBattle[i]];
 		return v;
@@ -831,7 +831,7 @@ public partial class SrvGate
 					if (g == null || m.nNum <= 0)
 						break;
 					int n = Math.Min(m.nNum, g.Amount);
-					int left = FgCarry(g, b.NextId, () => DepotStore(b, g.Def, n));
+					int left = PutWithEnhancements(g, b.NextId, () => DepotStore(b, g.Def, n));
 					if (n - left > 0)
 						BagTake(g, n - left);
 					Program.Log("gate", role.Name + " deposits " + (n - left) + " " + g.Def.Name);
@@ -845,7 +845,7 @@ public partial class SrvGate
 					if (g == null || m.bNum <= 0)
 						break;
 					int n = Math.Min(m.bNum, g.Amount);
-					int moved = n - FgCarry(g, b.NextId, () => BagGive(b, g.Def, n, true));
+					int moved = n - PutWithEnhancements(g, b.NextId, () => BagGive(b, g.Def, n, true));
 					if (moved <= 0)
 						break;
 					g.Amount -= moved;
@@ -1171,9 +1171,9 @@ public partial class SrvGate
 	/// <summary>主角数据里的技能 (Player.SetSkillInfo): 重新登录的客户端只从这里知道已掌握的技能 (技能由 EquipmentAndSkills.cs 授予)</summary>
 	public static byte[] SkillData(SrvRole r)
 	{
-		SrvRoleFG s;
+		SrvRoleSkillsAndGear s;
 		SrvBlob b = new SrvBlob();
-		if (!fgState.TryGetValue(r.Id, out s))
+		if (!skillsAndGearState.TryGetValue(r.Id, out s))
 			return b.Int(0).ToArray();
 		b.Int(s.Skills.Count);
 		foreach (KeyValuePair<int, int> k in s.Skills)

@@ -15,7 +15,7 @@ public class SrvSkillDef
 }
 
 /// <summary>一个角色在 F/G 区的状态: 已掌握的技能</summary>
-public class SrvRoleFG
+public class SrvRoleSkillsAndGear
 {
 	public readonly Dictionary<int, int> Skills = new Dictionary<int, int>();	//技能 -> 等级
 	public int SkillsKnownAtLevel;	//按此角色等级发过新技能
@@ -44,7 +44,7 @@ public class SrvUpgradeDef
 
 public partial class SrvGate
 {
-	static readonly Dictionary<uint, SrvRoleFG> fgState = new Dictionary<uint, SrvRoleFG>();
+	static readonly Dictionary<uint, SrvRoleSkillsAndGear> skillsAndGearState = new Dictionary<uint, SrvRoleSkillsAndGear>();
 	static Dictionary<int, SrvSkillDef> skillTable;
 
 	static string DataFile(string bundle)
@@ -55,7 +55,7 @@ public partial class SrvGate
 		return Path.Combine(data, "Android", bundle + ".unity3d");
 	}
 
-	static int FgAttr(string attrs, string name)
+	static int IntAttr(string attrs, string name)
 	{
 		Match m = Regex.Match(attrs, "\\b" + name + "=\"(-?\\d+)\"");
 		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
@@ -79,11 +79,11 @@ public partial class SrvGate
 				foreach (Match s in Regex.Matches(File.ReadAllText(file), "<SKILL\\b([^>]*)>(.*?)</SKILL>", RegexOptions.Singleline))
 				{
 					SrvSkillDef d = new SrvSkillDef();
-					d.Id = FgAttr(s.Groups[1].Value, "SKILL_ID");
-					d.Occupation = FgAttr(s.Groups[1].Value, "SkillOcc");
-					d.Type = FgAttr(s.Groups[1].Value, "SkillType");
+					d.Id = IntAttr(s.Groups[1].Value, "SKILL_ID");
+					d.Occupation = IntAttr(s.Groups[1].Value, "SkillOcc");
+					d.Type = IntAttr(s.Groups[1].Value, "SkillType");
 					foreach (Match lv in Regex.Matches(s.Groups[2].Value, "<SKILL_LV\\b([^>]*)>"))
-						d.Levels.Add(new int[] { FgAttr(lv.Groups[1].Value, "LevelLimit"), FgAttr(lv.Groups[1].Value, "MoneyCost"), FgAttr(lv.Groups[1].Value, "LilianCost"), FgAttr(lv.Groups[1].Value, "CoolDownTime") });
+						d.Levels.Add(new int[] { IntAttr(lv.Groups[1].Value, "LevelLimit"), IntAttr(lv.Groups[1].Value, "MoneyCost"), IntAttr(lv.Groups[1].Value, "LilianCost"), IntAttr(lv.Groups[1].Value, "CoolDownTime") });
 					Match range = Regex.Match(s.Groups[2].Value, "<SKILL_LV\\b[^>]*\\bRangeMax=\"([\\d.]+)\"");
 					if (range.Success)
 						d.Range = float.Parse(range.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
@@ -94,15 +94,15 @@ public partial class SrvGate
 		}
 	}
 
-	SrvRoleFG FG
+	SrvRoleSkillsAndGear SkillsAndGear
 	{
-		get { return Mine(fgState); }
+		get { return Mine(skillsAndGearState); }
 	}
 
 	/// <summary>角色等级够了的本职业技能自动掌握 (1 级), 逐个通知客户端</summary>
 	void GrantSkills()
 	{
-		SrvRoleFG s = FG;
+		SrvRoleSkillsAndGear s = SkillsAndGear;
 		if (s.SkillsKnownAtLevel == role.Level && s.Skills.Count > 0)
 			return;
 		s.SkillsKnownAtLevel = role.Level;
@@ -142,7 +142,7 @@ public partial class SrvGate
 	partial void EquipmentAndSkills(byte package, byte[] body, ref bool handled)
 	{
 		//进图后第一条逻辑消息 (及升级后): 下发已掌握的技能
-		if (!fgState.ContainsKey(role.Id) || FG.SkillsKnownAtLevel != role.Level)
+		if (!skillsAndGearState.ContainsKey(role.Id) || SkillsAndGear.SkillsKnownAtLevel != role.Level)
 			GrantSkills();
 		if (body.Length < 15)
 			return;
@@ -212,12 +212,12 @@ public partial class SrvGate
 			uint[] bar;
 			if (!skillBars.TryGetValue(role.Id, out bar))
 				skillBars[role.Id] = bar = new uint[5];
-			if (m.unKeyVal != 0 && !FG.Skills.ContainsKey((int)m.unKeyVal))
+			if (m.unKeyVal != 0 && !SkillsAndGear.Skills.ContainsKey((int)m.unKeyVal))
 				return true;
 			bar[m.ucIndex] = m.unKeyVal;
 		}
 		else
-			FG.HotKeys[m.ucIndex] = m.unKeyVal;
+			SkillsAndGear.HotKeys[m.ucIndex] = m.unKeyVal;
 		Program.Log("gate", role.Name + " hotkey " + m.ucIndex + " = " + m.unKeyVal);
 		MSGS2C_SETHOTKEY a = new MSGS2C_SETHOTKEY();
 		a.cResult = 1;
@@ -232,7 +232,7 @@ public partial class SrvGate
 	{
 		SrvSkillDef d;
 		int level;
-		if (!SkillTable.TryGetValue(m.nSkillID, out d) || !FG.Skills.TryGetValue(m.nSkillID, out level))
+		if (!SkillTable.TryGetValue(m.nSkillID, out d) || !SkillsAndGear.Skills.TryGetValue(m.nSkillID, out level))
 			return true;
 		if (level >= d.Levels.Count)
 			return true;
@@ -254,7 +254,7 @@ public partial class SrvGate
 			role.LifeExp -= next[2];
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_LILIAN, role.LifeExp);
 		}
-		FG.Skills[d.Id] = level + 1;
+		SkillsAndGear.Skills[d.Id] = level + 1;
 		Program.Log("gate", role.Name + " raises skill " + d.Id + " to " + (level + 1));
 		MSGS2C_LEARN_SKILL a = new MSGS2C_LEARN_SKILL();
 		a.nSkillID = d.Id;
@@ -278,8 +278,8 @@ public partial class SrvGate
 			foreach (Match m in Regex.Matches(File.ReadAllText(file), "<GoodsUpgrade\\b([^>]*?)(/>|>(.*?)</GoodsUpgrade>)", RegexOptions.Singleline))
 			{
 				SrvUpgradeDef d = new SrvUpgradeDef();
-				d.Level = FgAttr(m.Groups[1].Value, "level");
-				d.Price = FgAttr(m.Groups[1].Value, "price");
+				d.Level = IntAttr(m.Groups[1].Value, "level");
+				d.Price = IntAttr(m.Groups[1].Value, "price");
 				foreach (Match pr in Regex.Matches(m.Groups[3].Value, "<Property\\b[^>]*\\bname=\"(\\w+)\"[^>]*\\bpropup=\"([\\d.]+)\""))
 				{
 					EGOODS_ADDON_PRO t;
@@ -293,7 +293,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>背包或身上的一件物品</summary>
-	SrvGoods FgGoods(uint id)
+	SrvGoods HeldGoods(uint id)
 	{
 		SrvGoods g = DeBag.Find(id);
 		if (g == null)
@@ -306,13 +306,13 @@ public partial class SrvGate
 	int StrengthenLevel(uint id)
 	{
 		int lv;
-		return FG.Strengthen.TryGetValue(id, out lv) ? lv : 0;
+		return SkillsAndGear.Strengthen.TryGetValue(id, out lv) ? lv : 0;
 	}
 
 	// F1: 查询强化: 下一级的费用与提升的属性 (强化表), 不需要强化石, 成功率 100%
 	bool UpgradeInfo(uint id)
 	{
-		SrvGoods g = FgGoods(id);
+		SrvGoods g = HeldGoods(id);
 		if (g == null || g.Def.Type != 2)
 			return true;
 		int level = StrengthenLevel(id);
@@ -342,7 +342,7 @@ public partial class SrvGate
 	// F1: 强化: 不超过角色等级, 下一级在表里且金钱够, 扣费后升一级并下发物品的新属性
 	bool UpgradeGoods(MSGC2S_UPGRADEGOODS m)
 	{
-		SrvGoods g = FgGoods(m.goodid);
+		SrvGoods g = HeldGoods(m.goodid);
 		if (g == null || g.Def.Type != 2)
 			return true;
 		int level = StrengthenLevel(m.goodid);
@@ -356,7 +356,7 @@ public partial class SrvGate
 		}
 		role.Money -= next.Price;
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
-		FG.Strengthen[g.Id] = level + 1;
+		SkillsAndGear.Strengthen[g.Id] = level + 1;
 		Program.Log("gate", role.Name + " strengthens " + g.Def.Name + " to " + (level + 1));
 		SendGoodsPro(g);
 		return true;
@@ -376,29 +376,29 @@ public partial class SrvGate
 	}
 
 	/// <summary>物品换了物品号 (进出仓库): 它的强化、套装、洗练、星级、宝石与孔随之</summary>
-	void FgMove(uint from, uint to)
+	void MoveEnhancements(uint from, uint to)
 	{
-		SrvRoleFG s = FG;
-		FgMove(s.Strengthen, from, to);
-		FgMove(s.Suit, from, to);
-		FgMove(s.Refined, from, to);
-		FgMove(s.Stars, from, to);
-		FgMove(s.Holes, from, to);
-		FgMove(s.Opened, from, to);
+		SrvRoleSkillsAndGear s = SkillsAndGear;
+		MoveEnhancements(s.Strengthen, from, to);
+		MoveEnhancements(s.Suit, from, to);
+		MoveEnhancements(s.Refined, from, to);
+		MoveEnhancements(s.Stars, from, to);
+		MoveEnhancements(s.Holes, from, to);
+		MoveEnhancements(s.Opened, from, to);
 	}
 
 	/// <summary>放进另一个容器 (put 返回放不下的数量): 不叠的 (装备) 在那里是新物品号 (容器的下一个), 它的强化、宝石等随之; 放不下则留在原号</summary>
-	int FgCarry(SrvGoods g, uint nextId, Func<int> put)
+	int PutWithEnhancements(SrvGoods g, uint nextId, Func<int> put)
 	{
 		uint id = g.Def.MaxNum == 1 ? nextId : g.Id;
-		FgMove(g.Id, id);
+		MoveEnhancements(g.Id, id);
 		int left = put();
 		if (left > 0)
-			FgMove(id, g.Id);
+			MoveEnhancements(id, g.Id);
 		return left;
 	}
 
-	static void FgMove<T>(Dictionary<uint, T> d, uint from, uint to)
+	static void MoveEnhancements<T>(Dictionary<uint, T> d, uint from, uint to)
 	{
 		T v;
 		if (d.Remove(from, out v))
@@ -406,15 +406,15 @@ public partial class SrvGate
 	}
 
 	/// <summary>一个角色的 F/G 状态 (没有的为空状态, 不记下)</summary>
-	public static SrvRoleFG FgOf(uint id)
+	public static SrvRoleSkillsAndGear SkillsAndGearOf(uint id)
 	{
-		SrvRoleFG s;
-		return fgState.TryGetValue(id, out s) ? s : new SrvRoleFG();
+		SrvRoleSkillsAndGear s;
+		return skillsAndGearState.TryGetValue(id, out s) ? s : new SrvRoleSkillsAndGear();
 	}
 
 	/// <summary>物品自身的附加属性 (GoodsBlob 所写, Goods.GoodsUpdate 所读): 基础属性按强化表逐级提升 (每级为当前值加基础值 x 比例, 向上取整, 如强化窗口
 	/// UI_GoodsStrengthen.SetUpProperty 所算), 装备加上强化等级、套装、洗练属性、孔里的宝石; s: 物主的 F/G 状态</summary>
-	static List<int[]> GoodsAddons(SrvGoods g, SrvRoleFG s)
+	static List<int[]> GoodsAddons(SrvGoods g, SrvRoleSkillsAndGear s)
 	{
 		int level, suit;
 		s.Strengthen.TryGetValue(g.Id, out level);
@@ -455,7 +455,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>身上一件装备计入战斗属性与战力的附加属性: 它自身的 (GoodsAddons), 再加孔里每颗宝石在物品表里的 (如 Goods.GetAttackValue 加上 GetInlayAtackValue)</summary>
-	static List<int[]> WornAddons(SrvGoods g, SrvRoleFG s)
+	static List<int[]> WornAddons(SrvGoods g, SrvRoleSkillsAndGear s)
 	{
 		List<int[]> addons = GoodsAddons(g, s);
 		int[] holes;
@@ -468,7 +468,7 @@ public partial class SrvGate
 	}
 
 	static string suitTable;
-	static readonly Random fgRandom = new Random();
+	static readonly Random enhanceRandom = new Random();
 
 	static string SuitTable
 	{
@@ -478,7 +478,7 @@ public partial class SrvGate
 	/// <summary>物品表里的品质 (Quality)</summary>
 	static int GoodsQuality(int index)
 	{
-		return FgAttr(GoodsRow(index), "Quality");
+		return IntAttr(GoodsRow(index), "Quality");
 	}
 
 	/// <summary>物品表里一件物品的属性 (CharacterAndBag.cs 的 SrvGoodsDef 之外的列)</summary>
@@ -490,15 +490,15 @@ public partial class SrvGate
 	// F6: 熔炼 (套装重铸): 按装备等级与品质的消耗 (套装表 Recast) 扣材料与金钱, 随机给一个含此部位的套装
 	bool SuitRecast(uint id)
 	{
-		SrvGoods g = FgGoods(id);
+		SrvGoods g = HeldGoods(id);
 		if (g == null || g.Def.Type != 2)
 			return true;
 		Match cost = Regex.Match(SuitTable, "<Recast\\b[^>]*\\bLevel=\"" + g.Def.LevelLimit + "\"[^>]*\\bQuality=\"" + GoodsQuality(g.Def.Index) + "\"[^>]*>");
 		List<int> suits = new List<int>();
 		foreach (Match su in Regex.Matches(SuitTable, "<Suit\\b([^>]*)>(.*?)</Suit>", RegexOptions.Singleline))
 			if (Regex.IsMatch(su.Groups[2].Value, "<Item\\b[^>]*\\bPos=\"" + g.Def.EquipType + "\""))
-				suits.Add(FgAttr(su.Groups[1].Value, "Index"));
-		int gold = FgAttr(cost.Value, "Gold"), stuff = FgAttr(cost.Value, "Stuffid"), count = FgAttr(cost.Value, "Stuffcount");
+				suits.Add(IntAttr(su.Groups[1].Value, "Index"));
+		int gold = IntAttr(cost.Value, "Gold"), stuff = IntAttr(cost.Value, "Stuffid"), count = IntAttr(cost.Value, "Stuffcount");
 		SrvGoods have = DeBag.Items.Find(x => x.Def.Index == stuff && x.Amount >= count);
 		MSGS2C_SUIT_RECAST a = new MSGS2C_SUIT_RECAST();
 		a.nGoodid = id;
@@ -512,11 +512,11 @@ public partial class SrvGate
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
 		if (count > 0)
 			BagTake(have, count);
-		FG.Suit[id] = suits[fgRandom.Next(suits.Count)];
-		Program.Log("gate", role.Name + " smelts " + g.Def.Name + " into suit " + FG.Suit[id]);
+		SkillsAndGear.Suit[id] = suits[enhanceRandom.Next(suits.Count)];
+		Program.Log("gate", role.Name + " smelts " + g.Def.Name + " into suit " + SkillsAndGear.Suit[id]);
 		SendGoodsPro(g);
 		a.nState = 1;
-		a.nSuitID = FG.Suit[id];
+		a.nSuitID = SkillsAndGear.Suit[id];
 		conn.Send(a);
 		return true;
 	}
@@ -528,40 +528,40 @@ public partial class SrvGate
 		Match point = Regex.Match(DragonGrain.Value, "<Grain\\b[^>]*\\bid=\"" + id + "\"[^>]*>(.*?)</Grain>", RegexOptions.Singleline);
 		MatchCollection levels = Regex.Matches(point.Groups[1].Value, "<LevelInfo\\b([^>]*)>");
 		int lv, pre;
-		FG.Dragons.TryGetValue(id, out lv);
+		SkillsAndGear.Dragons.TryGetValue(id, out lv);
 		uint guard;
-		FG.HotKeys.TryGetValue(14, out guard);
+		SkillsAndGear.HotKeys.TryGetValue(14, out guard);
 		string next = lv < levels.Count ? levels[lv].Groups[1].Value : null;
-		FG.Dragons.TryGetValue(FgAttr(next ?? "", "pretype"), out pre);
-		if (guard != 1 || next == null || FG.DragonUp != 0 || FgAttr(next, "playerlevel") > role.Level || pre < FgAttr(next, "prelevel")
-			|| FgAttr(next, "gold") > role.Money || FgAttr(next, "lilian") > role.LifeExp)
+		SkillsAndGear.Dragons.TryGetValue(IntAttr(next ?? "", "pretype"), out pre);
+		if (guard != 1 || next == null || SkillsAndGear.DragonUp != 0 || IntAttr(next, "playerlevel") > role.Level || pre < IntAttr(next, "prelevel")
+			|| IntAttr(next, "gold") > role.Money || IntAttr(next, "lilian") > role.LifeExp)
 		{
-			if (next != null && (FgAttr(next, "playerlevel") > role.Level || FgAttr(next, "gold") > role.Money))
-				Notify(FgAttr(next, "playerlevel") > role.Level ? LEVEL_TOO_LOW : NOT_ENOUGH_MONEY);
+			if (next != null && (IntAttr(next, "playerlevel") > role.Level || IntAttr(next, "gold") > role.Money))
+				Notify(IntAttr(next, "playerlevel") > role.Level ? LEVEL_TOO_LOW : NOT_ENOUGH_MONEY);
 			Program.Log("gate", role.Name + " can't raise dragon point " + id + " to " + (lv + 1));
 			return true;
 		}
-		role.Money -= FgAttr(next, "gold");
+		role.Money -= IntAttr(next, "gold");
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money);
-		if (FgAttr(next, "lilian") > 0)
+		if (IntAttr(next, "lilian") > 0)
 		{
-			role.LifeExp -= FgAttr(next, "lilian");
+			role.LifeExp -= IntAttr(next, "lilian");
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_LILIAN, role.LifeExp);
 		}
-		FG.DragonUp = id;
-		int secs = FgAttr(next, "uplvtime");
+		SkillsAndGear.DragonUp = id;
+		int secs = IntAttr(next, "uplvtime");
 		MSGS2C_DRAGON_UPGRADE a = new MSGS2C_DRAGON_UPGRADE();
 		a.nDragonID = id;
 		a.nCurLevel = lv;
 		a.nEndTime = (int)(SrvWorld.NowMs() / 1000) + secs;
-		FG.DragonEnd = (uint)a.nEndTime;
+		SkillsAndGear.DragonEnd = (uint)a.nEndTime;
 		conn.Send(a);
-		int newLevel = fgRandom.Next(10000) < FgAttr(next, "baseratio") ? lv + 1 : lv;
+		int newLevel = enhanceRandom.Next(10000) < IntAttr(next, "baseratio") ? lv + 1 : lv;
 		Action end = () =>
 		{
-			FG.DragonUp = 0;
-			float[] was = DragonTotals(FG);
-			FG.Dragons[id] = newLevel;
+			SkillsAndGear.DragonUp = 0;
+			float[] was = DragonTotals(SkillsAndGear);
+			SkillsAndGear.Dragons[id] = newLevel;
 			Program.Log("gate", role.Name + " dragon point " + id + " now " + newLevel);
 			MSGS2C_DRAGON_UPGRADE_END e = new MSGS2C_DRAGON_UPGRADE_END();
 			e.nDragonID = id;
@@ -572,14 +572,14 @@ public partial class SrvGate
 		if (secs <= 0)
 			end();
 		else
-			FG.DragonTimer = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed) end(); } }, null, secs * 1000, System.Threading.Timeout.Infinite);
+			SkillsAndGear.DragonTimer = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (!conn.Closed) end(); } }, null, secs * 1000, System.Threading.Timeout.Infinite);
 		return true;
 	}
 
 	/// <summary>主角数据的龙纹段 (DragonState.SetData): 升级中的点, 其原等级, 结束时刻; 个数 9, 然后 9 × (点, 等级)</summary>
 	public static byte[] DragonData(SrvRole r)
 	{
-		SrvRoleFG s = FgOf(r.Id);
+		SrvRoleSkillsAndGear s = SkillsAndGearOf(r.Id);
 		int lv;
 		s.Dragons.TryGetValue(s.DragonUp, out lv);
 		SrvBlob d = new SrvBlob().Int(s.DragonUp).Int(lv).UInt(s.DragonUp != 0 ? s.DragonEnd : 0).Int(9);
@@ -599,7 +599,7 @@ public partial class SrvGate
 		"PHY_PEN", "ELE_PEN", "PHY_REDUCE", "ELE_REDUCE", "PHY_REBOUND", "ELE_REBOUND", "CTPOWER" };
 
 	/// <summary>龙纹的合计 (DragonFight 的布局): 每个点当前等级的效果 (详情的当前一栏) 与已激活的阶段 (Show 的 Dist: 其点到了其等级) 的效果, 按种类相加</summary>
-	public static float[] DragonTotals(SrvRoleFG s)
+	public static float[] DragonTotals(SrvRoleSkillsAndGear s)
 	{
 		string table = DragonGrain.Value;
 		List<string> effects = new List<string>();
@@ -607,11 +607,11 @@ public partial class SrvGate
 		foreach (Match g in Regex.Matches(table, "<Grain\\b([^>]*)>(.*?)</Grain>", RegexOptions.Singleline))
 		{
 			MatchCollection levels = Regex.Matches(g.Groups[2].Value, "<LevelInfo\\b[^>]*>(.*?)</LevelInfo>", RegexOptions.Singleline);
-			if (s.Dragons.TryGetValue(FgAttr(g.Groups[1].Value, "id"), out lv) && lv > 0 && lv <= levels.Count)
+			if (s.Dragons.TryGetValue(IntAttr(g.Groups[1].Value, "id"), out lv) && lv > 0 && lv <= levels.Count)
 				effects.Add(levels[lv - 1].Groups[1].Value);
 		}
 		foreach (Match d in Regex.Matches(table, "<Dist\\b([^>]*)>(.*?)</Dist>", RegexOptions.Singleline))
-			if (s.Dragons.TryGetValue(FgAttr(d.Groups[1].Value, "type"), out lv) && lv >= FgAttr(d.Groups[1].Value, "level"))
+			if (s.Dragons.TryGetValue(IntAttr(d.Groups[1].Value, "type"), out lv) && lv >= IntAttr(d.Groups[1].Value, "level"))
 				effects.Add(d.Groups[2].Value);
 		float[] t = new float[DragonKinds.Length];
 		foreach (string e in effects)
@@ -625,7 +625,7 @@ public partial class SrvGate
 	/// <summary>主角数据的龙纹合计段 (ECB_DRAGONS_FIGHT), 亦为 MSGS2C_DRAGON_FIGHT_VALUE_CHANGE 的 data (DragonFight.SetData)</summary>
 	public static byte[] DragonFightData(SrvRole r)
 	{
-		float[] t = DragonTotals(FgOf(r.Id));
+		float[] t = DragonTotals(SkillsAndGearOf(r.Id));
 		SrvBlob b = new SrvBlob();
 		for (int i = 0; i < t.Length; i++)
 			if (i < 10)
@@ -638,7 +638,7 @@ public partial class SrvGate
 	/// <summary>炼魂结束: 新的合计 (DRAGON_FIGHT_VALUE_CHANGE); 最大 HP/MP 加上其增量, 变了的小数 (穿透 ... 暴击威力), 战力与战斗属性 (Battle) 随之 (SendGearChanged); was: 之前的合计</summary>
 	void SendDragonTotals(float[] was)
 	{
-		float[] now = DragonTotals(FG);
+		float[] now = DragonTotals(SkillsAndGear);
 		MSGS2C_DRAGON_FIGHT_VALUE_CHANGE v = new MSGS2C_DRAGON_FIGHT_VALUE_CHANGE();
 		v.data = DragonFightData(role);
 		v.num = (uint)v.data.Length;
@@ -664,14 +664,14 @@ public partial class SrvGate
 	SrvGoodsDef MakeTarget(SrvGoods g, byte opttype)
 	{
 		SrvGoodsDef d;
-		GoodsTable.TryGetValue(FgAttr(GoodsRow(g.Def.Index), opttype == 0 ? "MakeGoodsIndex" : "MakeGoodsIndex2"), out d);
+		GoodsTable.TryGetValue(IntAttr(GoodsRow(g.Def.Index), opttype == 0 ? "MakeGoodsIndex" : "MakeGoodsIndex2"), out d);
 		return d;
 	}
 
 	// F2: 查询锻造: 所得物品 (同 id, 同位置) 与费用, 不要材料
 	bool MakeInfo(MSGC2S_QUESTMACHININGINFO m)
 	{
-		SrvGoods g = FgGoods(m.goodid);
+		SrvGoods g = HeldGoods(m.goodid);
 		SrvGoodsDef target = g == null ? null : MakeTarget(g, m.opttype);
 		if (target == null)
 			return true;
@@ -683,7 +683,7 @@ public partial class SrvGate
 		MSGS2C_MACHININGINFO a = new MSGS2C_MACHININGINFO();
 		a.opttype = m.opttype;
 		a.nSrcgoodid = g.Id;
-		a.nGoldNums = FgAttr(GoodsRow(g.Def.Index), "UpLevelGold");
+		a.nGoldNums = IntAttr(GoodsRow(g.Def.Index), "UpLevelGold");
 		a.nNeedLevel = a.nNeedStar = m.opttype;
 		a.data = new SrvBlob().Bytes(GoodsBlob(made)).Int(0).ToArray();
 		a.num = a.data.Length;
@@ -694,9 +694,9 @@ public partial class SrvGate
 	// F2: 锻造: 金钱够则扣费, 物品变成所得物品 (强化等级不保留时降 5 级), 回新物品与总战力
 	bool MakeGoods(MSGC2S_MACHININGGOODS m)
 	{
-		SrvGoods g = FgGoods(m.goodid);
+		SrvGoods g = HeldGoods(m.goodid);
 		SrvGoodsDef target = g == null ? null : MakeTarget(g, m.opttype);
-		int gold = g == null ? 0 : FgAttr(GoodsRow(g.Def.Index), "UpLevelGold");
+		int gold = g == null ? 0 : IntAttr(GoodsRow(g.Def.Index), "UpLevelGold");
 		MSGS2C_MACHININGRET a = new MSGS2C_MACHININGRET();
 		a.opttype = m.opttype;
 		a.data = new byte[0];
@@ -713,7 +713,7 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " forges " + g.Def.Name + " into " + target.Name);
 		g.Def = target;
 		if (!m.iskeep)
-			FG.Strengthen[g.Id] = Math.Max(0, StrengthenLevel(g.Id) - 5);
+			SkillsAndGear.Strengthen[g.Id] = Math.Max(0, StrengthenLevel(g.Id) - 5);
 		a.nState = 2;
 		a.data = GoodsBlob(g);
 		a.num = a.data.Length;
@@ -735,11 +735,11 @@ public partial class SrvGate
 	bool ComposeStone(MSGC2S_COMPOSESTONE m)
 	{
 		SrvGoodsDef from, to;
-		if (!GoodsTable.TryGetValue((int)m.nBasePropIndex, out from) || !GoodsTable.TryGetValue(FgAttr(GoodsRow(from.Index), "UpLevelID"), out to))
+		if (!GoodsTable.TryGetValue((int)m.nBasePropIndex, out from) || !GoodsTable.TryGetValue(IntAttr(GoodsRow(from.Index), "UpLevelID"), out to))
 			return true;
 		string row = GoodsRow(to.Index);
-		bool gem = FgAttr(row, "ComposeType") == 2;
-		int have = BagCount(x => x.Def == from), cost = FgAttr(row, "ComposeGold");
+		bool gem = IntAttr(row, "ComposeType") == 2;
+		int have = BagCount(x => x.Def == from), cost = IntAttr(row, "ComposeGold");
 		int times = m.nNum == 2 ? have / 4 : 1;
 		if (cost > 0)
 			times = Math.Min(times, (gem ? role.Gem : role.Money) / cost);
@@ -770,7 +770,7 @@ public partial class SrvGate
 			sameGroup |= m.nSrcBasePropIndex != m.nTargetBasePropIndex && gr.Groups[1].Value.Contains("index=\"" + m.nSrcBasePropIndex + "\"") && gr.Groups[1].Value.Contains("index=\"" + m.nTargetBasePropIndex + "\"");
 		if (!sameGroup || !GoodsTable.TryGetValue((int)m.nSrcBasePropIndex, out from) || !GoodsTable.TryGetValue((int)m.nTargetBasePropIndex, out to))
 			return true;
-		int have = BagCount(x => x.Def == from), cost = FgAttr(GoodsRow(to.Index), "TransformGold");
+		int have = BagCount(x => x.Def == from), cost = IntAttr(GoodsRow(to.Index), "TransformGold");
 		int times = m.nNum == 2 ? have : 1;
 		if (times >= 1 && Lacks(cost * times))
 			return true;	//全部转换的钱不够: 整个不做 (同强化)
@@ -814,18 +814,18 @@ public partial class SrvGate
 	int[] RefinePrice(SrvGoods g)
 	{
 		Match row = Regex.Match(File.ReadAllText(DataFile("xml_other_Refine")), "<Price\\b[^>]*\\blevel=\"" + g.Def.LevelLimit + "\"[^>]*>");
-		return row.Success ? Array.ConvertAll(new[] { "Gold", "Gem", "Star2Gem", "Star3Gem", "Star4Gem", "Star5Gem" }, c => FgAttr(row.Value, c)) : null;
+		return row.Success ? Array.ConvertAll(new[] { "Gold", "Gem", "Star2Gem", "Star3Gem", "Star4Gem", "Star5Gem" }, c => IntAttr(row.Value, c)) : null;
 	}
 
 	// F4: 查询洗练: 品质 2 以上的装备, 费用按洗练表的价格行, 当前的洗练属性
 	bool RecastInfo(uint id)
 	{
-		SrvGoods g = FgGoods(id);
+		SrvGoods g = HeldGoods(id);
 		int[] price = g == null ? null : RefinePrice(g);
 		if (price == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 || RecastProps(g).Count == 0)
 			return true;
 		List<int[]> refined;
-		FG.Refined.TryGetValue(id, out refined);
+		SkillsAndGear.Refined.TryGetValue(id, out refined);
 		MSGS2C_RECASTINFO a = new MSGS2C_RECASTINFO();
 		a.ngoodid = id;
 		a.nGoldNums = price[0];
@@ -843,7 +843,7 @@ public partial class SrvGate
 	// F4: 洗练: 扣金钱 (type 0) 或元宝, 每条属性在 1..上限 间重洗, 回预览 (新值, 旧值)
 	bool RecastGoods(MSGC2S_RECASTGOODS m)
 	{
-		SrvGoods g = FgGoods(m.goodid);
+		SrvGoods g = HeldGoods(m.goodid);
 		int[] price = g == null ? null : RefinePrice(g);
 		List<int[]> props = price == null || g.Def.Type != 2 || GoodsQuality(g.Def.Index) < 2 ? new List<int[]>() : RecastProps(g);
 		int cost = price == null ? 0 : price[m.type == 0 ? 0 : 1];
@@ -861,11 +861,11 @@ public partial class SrvGate
 		else
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= cost);
 		foreach (int[] pr in props)
-			pr[1] = 1 + fgRandom.Next(pr[1]);
+			pr[1] = 1 + enhanceRandom.Next(pr[1]);
 		List<int[]> old;
-		FG.Refined.TryGetValue(g.Id, out old);
-		FG.RefinePending = props;
-		FG.RefineItem = g.Id;
+		SkillsAndGear.Refined.TryGetValue(g.Id, out old);
+		SkillsAndGear.RefinePending = props;
+		SkillsAndGear.RefineItem = g.Id;
 		Program.Log("gate", role.Name + " refines " + g.Def.Name);
 		a.nState = 1;
 		a.data = RefineData(props, old ?? new List<int[]>());
@@ -877,14 +877,14 @@ public partial class SrvGate
 	// F4: 替换 (type 1): 预览的属性成为装备的洗练属性, 下发物品的新属性; 否则放弃预览
 	bool RecastSure(byte type)
 	{
-		SrvGoods g = FgGoods(FG.RefineItem);
-		if (type != 1 || g == null || FG.RefinePending == null)
+		SrvGoods g = HeldGoods(SkillsAndGear.RefineItem);
+		if (type != 1 || g == null || SkillsAndGear.RefinePending == null)
 		{
-			FG.RefinePending = null;
+			SkillsAndGear.RefinePending = null;
 			return true;
 		}
-		FG.Refined[g.Id] = FG.RefinePending;
-		FG.RefinePending = null;
+		SkillsAndGear.Refined[g.Id] = SkillsAndGear.RefinePending;
+		SkillsAndGear.RefinePending = null;
 		SendGoodsPro(g);
 		MSGS2C_RECASTRET a = new MSGS2C_RECASTRET();
 		a.nState = 1;
@@ -896,10 +896,10 @@ public partial class SrvGate
 	/// <summary>装备的洗练星级: 升过的, 否则物品表的 EGAP_RANDOMPROP_CLASS</summary>
 	int Star(SrvGoods g)
 	{
-		return Star(g, FG);
+		return Star(g, SkillsAndGear);
 	}
 
-	static int Star(SrvGoods g, SrvRoleFG s)
+	static int Star(SrvGoods g, SrvRoleSkillsAndGear s)
 	{
 		int star;
 		if (s.Stars.TryGetValue(g.Id, out star))
@@ -911,7 +911,7 @@ public partial class SrvGate
 	// F5: 升星: 下一星 (2..5) 要洗练表价格行的元宝, 且洗练表有那一星; 扣元宝后升星, 下发物品与升星结果; 不升则回失败 (元宝不够另有提示)
 	bool AddStar(MSGC2S_RECASTUPGRADESTARGOODS m)
 	{
-		SrvGoods g = FgGoods(m.goodid);
+		SrvGoods g = HeldGoods(m.goodid);
 		int[] price = g == null ? null : RefinePrice(g);
 		MSGS2C_RECASTUPGRADESTARTRET a = new MSGS2C_RECASTUPGRADESTARTRET();
 		a.nGoodid = m.goodid;
@@ -921,10 +921,10 @@ public partial class SrvGate
 			conn.Send(a);
 			return true;
 		}
-		FG.Stars[g.Id] = m.slevel;
+		SkillsAndGear.Stars[g.Id] = m.slevel;
 		if (RecastProps(g).Count == 0)
 		{
-			FG.Stars[g.Id] = m.slevel - 1;
+			SkillsAndGear.Stars[g.Id] = m.slevel - 1;
 			conn.Send(a);
 			return true;
 		}
@@ -932,7 +932,7 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " raises " + g.Def.Name + " to star " + m.slevel);
 		SendGoodsPro(g);
 		List<int[]> refined;
-		if (!FG.Refined.TryGetValue(g.Id, out refined))
+		if (!SkillsAndGear.Refined.TryGetValue(g.Id, out refined))
 			refined = new List<int[]>();
 		a.nState = 1;
 		a.nSLevel = m.slevel;
@@ -948,14 +948,14 @@ public partial class SrvGate
 	// 收宝石的 InlayGold, 宝石从背包拿走, 下发装备的新属性
 	bool InlayStone(MSGC2S_INLAYSTONE m)
 	{
-		SrvGoods g = FgGoods(m.nEquipID), stone = DeBag.Find(m.nStoneID);
+		SrvGoods g = HeldGoods(m.nEquipID), stone = DeBag.Find(m.nStoneID);
 		if (g == null || stone == null || g.Def.Type != 2 || stone.Def.UseType != 6)
 			return true;
 		int[] holes;
-		if (!FG.Holes.TryGetValue(g.Id, out holes))
-			FG.Holes[g.Id] = holes = new int[5];
-		int free = Array.IndexOf(holes, 0), cost = FgAttr(GoodsRow(stone.Def.Index), "InlayGold"), kind = FgAttr(GoodsRow(stone.Def.Index), "StoneType");
-		if (free < 0 || free >= OpenHoles(g) || Array.Exists(holes, h => h != 0 && FgAttr(GoodsRow(h), "StoneType") == kind) || Lacks(cost))
+		if (!SkillsAndGear.Holes.TryGetValue(g.Id, out holes))
+			SkillsAndGear.Holes[g.Id] = holes = new int[5];
+		int free = Array.IndexOf(holes, 0), cost = IntAttr(GoodsRow(stone.Def.Index), "InlayGold"), kind = IntAttr(GoodsRow(stone.Def.Index), "StoneType");
+		if (free < 0 || free >= OpenHoles(g) || Array.Exists(holes, h => h != 0 && IntAttr(GoodsRow(h), "StoneType") == kind) || Lacks(cost))
 		{
 			Program.Log("gate", role.Name + " can't inlay " + stone.Def.Name + " into " + g.Def.Name);
 			return true;
@@ -972,19 +972,19 @@ public partial class SrvGate
 	// F9: 摘除: 孔 (1 起) 里的宝石回到背包, 收宝石的 UnInlayGold, 下发装备的新属性
 	bool ExtirStone(MSGC2S_EXTIRSTONE m)
 	{
-		SrvGoods g = FgGoods(m.nEquipID);
+		SrvGoods g = HeldGoods(m.nEquipID);
 		int[] holes;
 		SrvGoodsDef stone = null;
-		if (g != null && FG.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length)
+		if (g != null && SkillsAndGear.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length)
 			GoodsTable.TryGetValue(holes[m.nHolePos - 1], out stone);
-		int cost = stone == null ? 0 : FgAttr(GoodsRow(stone.Index), "UnInlayGold");
+		int cost = stone == null ? 0 : IntAttr(GoodsRow(stone.Index), "UnInlayGold");
 		if (stone == null || DeBag.FreePos(DeBag.Items, DeBag.Size) < 0 || Lacks(cost))
 		{
 			Program.Log("gate", role.Name + " can't take a gem out of hole " + m.nHolePos);
 			return true;
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
-		FG.Holes[g.Id][m.nHolePos - 1] = 0;
+		SkillsAndGear.Holes[g.Id][m.nHolePos - 1] = 0;
 		BagGive(DeBag, stone, 1, true);
 		Program.Log("gate", role.Name + " takes " + stone.Name + " out of " + g.Def.Name);
 		SendGoodsPro(g);
@@ -995,12 +995,12 @@ public partial class SrvGate
 	// F10: 升级孔里的宝石: 背包里再有 3 个同样的宝石, 收宝石的 UpLevelGold, 孔里换成高一级的宝石 (UpLevelID)
 	bool UpgradeStone(MSGC2S_UPGRADESTONE m)
 	{
-		SrvGoods g = FgGoods(m.nEquipID);
+		SrvGoods g = HeldGoods(m.nEquipID);
 		int[] holes;
 		SrvGoodsDef from = null, to = null;
-		if (g != null && FG.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length && GoodsTable.TryGetValue(holes[m.nHolePos - 1], out from))
-			GoodsTable.TryGetValue(FgAttr(GoodsRow(from.Index), "UpLevelID"), out to);
-		int have = BagCount(x => x.Def == from), cost = from == null ? 0 : FgAttr(GoodsRow(from.Index), "UpLevelGold");
+		if (g != null && SkillsAndGear.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length && GoodsTable.TryGetValue(holes[m.nHolePos - 1], out from))
+			GoodsTable.TryGetValue(IntAttr(GoodsRow(from.Index), "UpLevelID"), out to);
+		int have = BagCount(x => x.Def == from), cost = from == null ? 0 : IntAttr(GoodsRow(from.Index), "UpLevelGold");
 		if (to == null || have < 3 || Lacks(cost))
 		{
 			Program.Log("gate", role.Name + " can't upgrade the gem in hole " + m.nHolePos);
@@ -1008,7 +1008,7 @@ public partial class SrvGate
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
 		BagTake(x => x.Def == from, 3);
-		FG.Holes[g.Id][m.nHolePos - 1] = to.Index;
+		SkillsAndGear.Holes[g.Id][m.nHolePos - 1] = to.Index;
 		Program.Log("gate", role.Name + " upgrades the gem in " + g.Def.Name + " to " + to.Name);
 		SendGoodsPro(g);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_COMPOSE);
@@ -1018,10 +1018,10 @@ public partial class SrvGate
 	/// <summary>装备打开的孔: 打过孔的, 否则物品表的 EGAP_INLAY_OPEN_HOLE</summary>
 	int OpenHoles(SrvGoods g)
 	{
-		return OpenHoles(g, FG);
+		return OpenHoles(g, SkillsAndGear);
 	}
 
-	static int OpenHoles(SrvGoods g, SrvRoleFG s)
+	static int OpenHoles(SrvGoods g, SrvRoleSkillsAndGear s)
 	{
 		int open;
 		if (s.Opened.TryGetValue(g.Id, out open))
@@ -1033,12 +1033,12 @@ public partial class SrvGate
 	// F8: 打孔: 打开下一个孔 (不超过 EGAP_INLAY_MAX_HOLE), 用打孔锥 (xml_other_goodsinlay 该孔的 cotnum 个), 缺的每个收 goodsprice 元宝
 	bool PunchHole(MSGC2S_PUNCHHOLE m)
 	{
-		SrvGoods g = FgGoods(m.nEquipID);
+		SrvGoods g = HeldGoods(m.nEquipID);
 		int[] max = g == null ? null : g.Def.Addons.Find(x => x[0] == (int)EGOODS_ADDON_PRO.EGAP_INLAY_MAX_HOLE);
 		string table = File.ReadAllText(DataFile("xml_other_goodsinlay"));
 		MatchCollection costs = Regex.Matches(table, "<Cost\\b([^>]*)>");
-		int need = m.nHolePos >= 1 && m.nHolePos <= costs.Count ? FgAttr(costs[m.nHolePos - 1].Groups[1].Value, "cotnum") : 0, have = BagCount(x => x.Def.Name == "打孔锥");
-		int gems = Math.Max(0, need - have) * FgAttr(table, "goodsprice");
+		int need = m.nHolePos >= 1 && m.nHolePos <= costs.Count ? IntAttr(costs[m.nHolePos - 1].Groups[1].Value, "cotnum") : 0, have = BagCount(x => x.Def.Name == "打孔锥");
+		int gems = Math.Max(0, need - have) * IntAttr(table, "goodsprice");
 		if (max == null || m.nHolePos != OpenHoles(g) + 1 || m.nHolePos > max[1] || need == 0 || Lacks(gems, true))
 		{
 			Program.Log("gate", role.Name + " can't open hole " + m.nHolePos);
@@ -1047,7 +1047,7 @@ public partial class SrvGate
 		BagTake(x => x.Def.Name == "打孔锥", Math.Min(need, have));
 		if (gems > 0)
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= gems);
-		FG.Opened[g.Id] = m.nHolePos;
+		SkillsAndGear.Opened[g.Id] = m.nHolePos;
 		Program.Log("gate", role.Name + " opens hole " + m.nHolePos + " of " + g.Def.Name);
 		SendGoodsPro(g);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_INLAY);

@@ -284,7 +284,7 @@ public class SrvBlob
 		b.UInt(r.MaxHp).UInt(r.MaxMp);
 		foreach (int v in SrvGate.Battle(r))
 			b.Int(v);
-		float[] dragon = SrvGate.DragonTotals(SrvGate.FgOf(r.Id));	//7 个小数 (穿透、减免、反弹、暴击威力): 龙纹的合计
+		float[] dragon = SrvGate.DragonTotals(SrvGate.SkillsAndGearOf(r.Id));	//7 个小数 (穿透、减免、反弹、暴击威力): 龙纹的合计
 		for (int i = 10; i < dragon.Length; i++)
 			b.Float(dragon[i]);
 		return b.ToArray();

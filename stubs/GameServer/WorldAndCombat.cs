@@ -332,7 +332,7 @@ public partial class SrvGate
 		{
 			skillBars[role.Id] = bar = new uint[5];
 			GrantSkills();	//EquipmentAndSkills: 先让客户端知道已掌握的技能
-			foreach (int id in FG.Skills.Keys)
+			foreach (int id in SkillsAndGear.Skills.Keys)
 				if (bar[0] == 0 || id < bar[0])
 					bar[0] = (uint)id;
 		}
@@ -352,11 +352,11 @@ public partial class SrvGate
 	// 客户端知道技能之前不能给 (UIMainController.SetSkill 按已掌握的技能找), 由 SendSkillBar 进图后下发
 	public static uint SavedHotKey(uint roleId, int index)
 	{
-		SrvRoleFG fg;
+		SrvRoleSkillsAndGear state;
 		uint v;
-		if (index == (int)HOTKEY_FUNTION_INDEX.HOTKEY_INDEX_POTION_AUTO && (!fgState.TryGetValue(roleId, out fg) || !fg.HotKeys.ContainsKey(index)))
+		if (index == (int)HOTKEY_FUNTION_INDEX.HOTKEY_INDEX_POTION_AUTO && (!skillsAndGearState.TryGetValue(roleId, out state) || !state.HotKeys.ContainsKey(index)))
 			return (uint)GoodsByName("hp_potion_small").Index;	//快捷药: 新角色放小红药
-		return index >= 5 && fgState.TryGetValue(roleId, out fg) && fg.HotKeys.TryGetValue(index, out v) ? v : 0;
+		return index >= 5 && skillsAndGearState.TryGetValue(roleId, out state) && state.HotKeys.TryGetValue(index, out v) ? v : 0;
 	}
 
 	// 每个角色眼中的怪物血量 (怪物表的 MaxHP 起算)
@@ -458,7 +458,7 @@ public partial class SrvGate
 	{
 		Dictionary<int, long> used;
 		int level;
-		return skillUsed.TryGetValue(role.Id, out used) && FG.Skills.TryGetValue(skill, out level) && Cooling(used, skill, level);
+		return skillUsed.TryGetValue(role.Id, out used) && SkillsAndGear.Skills.TryGetValue(skill, out level) && Cooling(used, skill, level);
 	}
 
 	// 该级的技能在 used (放出的时刻) 里的冷却未过
