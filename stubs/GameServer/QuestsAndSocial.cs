@@ -30,7 +30,7 @@ public class SrvMail
 	public int Amount;
 }
 
-public class SrvRoleHI
+public class SrvRoleQuestsAndFriends
 {
 	public readonly List<SrvMail> Mails = new List<SrvMail>();
 	public readonly Dictionary<int, List<uint>> Relations = new Dictionary<int, List<uint>>();	//1 好友, 2 黑名单, 3 仇人
@@ -51,7 +51,7 @@ public partial class SrvGate
 		new SrvQuestDef { Group = 1, Id = 2, Npc = NPC_ELDER, Name = 930005, Desc = 930006, Title = "Clear the Fields", Text = "Drive the bandits out", Target = "bandit", TargetName = 930008, Need = 5, Money = 300, Exp = 200, PreGroup = 1, PreId = 1 },
 		new SrvQuestDef { Group = 2, Id = 7, Npc = NPC_ELDER, Name = 930009, Desc = 930010, Title = "Bandit Scout", Text = "Fell a bandit near the village", Target = "bandit", TargetName = 930008, Need = 1, Money = 200, PreGroup = 1, PreId = 1 },
 	};
-	static readonly Dictionary<uint, SrvRoleHI> hiState = new Dictionary<uint, SrvRoleHI>();
+	static readonly Dictionary<uint, SrvRoleQuestsAndFriends> questsAndFriendsState = new Dictionary<uint, SrvRoleQuestsAndFriends>();
 	/// <summary>在线的角色 (本网关连接)</summary>
 	static readonly Dictionary<uint, SrvGate> online = new Dictionary<uint, SrvGate>();
 	/// <summary>角色最后一次下线的时间 (秒)</summary>
@@ -74,9 +74,9 @@ public partial class SrvGate
 		return list;
 	}
 
-	SrvRoleHI HI
+	SrvRoleQuestsAndFriends QuestsAndFriends
 	{
-		get { return Mine(hiState); }
+		get { return Mine(questsAndFriendsState); }
 	}
 
 	static long QKey(int group, int id)
@@ -92,7 +92,7 @@ public partial class SrvGate
 		return null;
 	}
 
-	bool hiListsSent;	//本连接已发过角色的关系、邮件与永久任务列表
+	bool listsSent;	//本连接已发过角色的关系、邮件与永久任务列表
 
 	partial void QuestsAndSocial(byte package, byte[] body, ref bool handled)
 	{
@@ -100,9 +100,9 @@ public partial class SrvGate
 			return;
 		byte type = body[14];
 		online[role.Id] = this;
-		if (!hiListsSent)	//每次进图: 好友/黑名单/仇人, 邮件, 永久任务
+		if (!listsSent)	//每次进图: 好友/黑名单/仇人, 邮件, 永久任务
 		{
-			hiListsSent = true;
+			listsSent = true;
 			for (int t = 1; t <= 3; t++)
 				SendRelationList(t);
 			SendRelationUpdate();
@@ -177,7 +177,7 @@ public partial class SrvGate
 	/// <summary>NPC 的任务选项: 可接的 (前置已完成, 未接未做过) 与本 NPC 的进行中/可交的任务</summary>
 	List<SrvQuestState> NpcOptions(int npc)
 	{
-		SrvRoleHI s = HI;
+		SrvRoleQuestsAndFriends s = QuestsAndFriends;
 		List<SrvQuestState> list = new List<SrvQuestState>();
 		foreach (SrvQuestDef d in QuestTable)
 		{
@@ -272,9 +272,9 @@ public partial class SrvGate
 	/// <summary>进图的任务数据 (ECB_QUEST, QuestManager.SetData 的布局): 各组 (组号, 组名, 开始时间, 任务数, 各任务的 QuestBlob), 交过的任务记录, 组记录 (无)</summary>
 	public static byte[] QuestData(SrvRole r)
 	{
-		SrvRoleHI s;
-		if (!hiState.TryGetValue(r.Id, out s))
-			s = new SrvRoleHI();
+		SrvRoleQuestsAndFriends s;
+		if (!questsAndFriendsState.TryGetValue(r.Id, out s))
+			s = new SrvRoleQuestsAndFriends();
 		SrvBlob b = new SrvBlob();
 		List<int> groups = new List<int>();
 		foreach (SrvQuestState q in s.Quests.Values)
@@ -296,7 +296,7 @@ public partial class SrvGate
 
 	bool QuestMsg(byte type, byte[] body)
 	{
-		SrvRoleHI s = HI;
+		SrvRoleQuestsAndFriends s = QuestsAndFriends;
 		switch (type)
 		{
 			case 6:	//MSGC2S_TALKBOXSELECT: 选项序号从 1 起, para[0] = NPC
@@ -353,7 +353,7 @@ public partial class SrvGate
 					o.nGroupID = q.Def.Group;
 					o.nQuestID = q.Def.Id;
 					conn.Send(o);
-					SendMoneyHI();
+					SendMoney();
 					if (q.Def.Exp > 0)
 						AddExp(q.Def.Exp);
 					SendEverQuestChange();
@@ -399,9 +399,9 @@ public partial class SrvGate
 	// 打倒怪物: 以它为目标的进行中任务计数加一, 数够了可以交 (客户端 OnQuestComplete)
 	void QuestKill(string monster)
 	{
-		if (Array.IndexOf(HI.Bounty, (byte)1) >= 0 && string.Equals(monster, "bandit", StringComparison.OrdinalIgnoreCase) && HI.BountyKills < BountyNeed)
-			HI.BountyKills++;	//进行中的悬赏 (H7) 也算
-		foreach (SrvQuestState q in HI.Quests.Values)
+		if (Array.IndexOf(QuestsAndFriends.Bounty, (byte)1) >= 0 && string.Equals(monster, "bandit", StringComparison.OrdinalIgnoreCase) && QuestsAndFriends.BountyKills < BountyNeed)
+			QuestsAndFriends.BountyKills++;	//进行中的悬赏 (H7) 也算
+		foreach (SrvQuestState q in QuestsAndFriends.Quests.Values)
 		{
 			if (q.State != EQuestState.QUEST_STATE_ACTIVE || !string.Equals(q.Def.Target, monster, StringComparison.OrdinalIgnoreCase))
 				continue;
@@ -439,7 +439,7 @@ public partial class SrvGate
 	{
 		if (EverClaimed.Contains((int)q[0]))
 			return 3;
-		return (byte)(HI.Done.Contains(QKey((int)q[2], (int)q[3])) ? 2 : 1);
+		return (byte)(QuestsAndFriends.Done.Contains(QKey((int)q[2], (int)q[3])) ? 2 : 1);
 	}
 
 	byte EverTotalState()
@@ -617,7 +617,7 @@ public partial class SrvGate
 	/// <summary>待答复: (被邀请者/队长, 邀请者/申请者)</summary>
 	static readonly HashSet<KeyValuePair<uint, uint>> invites = new HashSet<KeyValuePair<uint, uint>>(), asks = new HashSet<KeyValuePair<uint, uint>>();
 
-	static void SendHI(uint id, object msg)
+	static void SendToOnline(uint id, object msg)
 	{
 		SrvGate g;
 		if (online.TryGetValue(id, out g) && !g.conn.Closed)
@@ -648,7 +648,7 @@ public partial class SrvGate
 		l.data = ms.ToArray();
 		l.num = (byte)l.data.Length;
 		foreach (uint id in t.Members)
-			SendHI(id, l);
+			SendToOnline(id, l);
 	}
 
 	/// <summary>入队: who 加入 leader 的队伍 (无队伍则新建)</summary>
@@ -677,14 +677,14 @@ public partial class SrvGate
 		MSGS2C_DELETETEAMMEMBER d = new MSGS2C_DELETETEAMMEMBER();
 		d.id = who;
 		foreach (uint id in t.Members)
-			SendHI(id, d);
+			SendToOnline(id, d);
 		t.Members.Remove(who);
 		teams.Remove(who);
 		if (t.Members.Count == 1)
 		{
 			MSGS2C_DELETETEAM x = new MSGS2C_DELETETEAM();
 			x.id = t.Members[0];
-			SendHI(t.Members[0], x);
+			SendToOnline(t.Members[0], x);
 			teams.Remove(t.Members[0]);
 		}
 		else if (t.Leader == who)
@@ -697,7 +697,7 @@ public partial class SrvGate
 		MSGS2C_CHANGETEAMLEADER c = new MSGS2C_CHANGETEAMLEADER();
 		c.nNewLeaderID = to;
 		foreach (uint id in t.Members)
-			SendHI(id, c);
+			SendToOnline(id, c);
 	}
 
 	/// <summary>from 邀请 to 入队 (from 为队长或无队伍), 或 from 申请加入 to 的队伍</summary>
@@ -716,14 +716,14 @@ public partial class SrvGate
 			MSGS2C_QUESTIFAGREED2LETMEIN q = new MSGS2C_QUESTIFAGREED2LETMEIN();
 			q.dwReqUserID = from.Id;
 			q.szName = from.Name;
-			SendHI(to.Id, q);
+			SendToOnline(to.Id, q);
 		}
 		else
 		{
 			MSGS2C_QUESTIFAGREED2JOINTEAM q = new MSGS2C_QUESTIFAGREED2JOINTEAM();
 			q.dwReqUserID = from.Id;
 			q.szName = from.Name;
-			SendHI(to.Id, q);
+			SendToOnline(to.Id, q);
 		}
 		return true;
 	}
@@ -811,8 +811,8 @@ public partial class SrvGate
 	List<uint> Relation(int type)
 	{
 		List<uint> l;
-		if (!HI.Relations.TryGetValue(type, out l))
-			HI.Relations[type] = l = new List<uint>();
+		if (!QuestsAndFriends.Relations.TryGetValue(type, out l))
+			QuestsAndFriends.Relations[type] = l = new List<uint>();
 		return l;
 	}
 
@@ -862,8 +862,8 @@ public partial class SrvGate
 		u.bLine = f.bLine;
 		foreach (SrvGate g in online.Values)
 		{
-			SrvRoleHI o;
-			if (g != this && !g.conn.Closed && hiState.TryGetValue(g.role.Id, out o))
+			SrvRoleQuestsAndFriends o;
+			if (g != this && !g.conn.Closed && questsAndFriendsState.TryGetValue(g.role.Id, out o))
 				foreach (List<uint> l in o.Relations.Values)
 					if (l.Contains(role.Id))
 					{
@@ -1018,9 +1018,9 @@ public partial class SrvGate
 		mail.Id = nextMail++;
 		mail.Time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
 		mail.DelTime = SrvWorld.NowMs() / 1000 + 30 * 24 * 3600;
-		SrvRoleHI dest;
-		if (!hiState.TryGetValue(to, out dest))
-			hiState[to] = dest = new SrvRoleHI();
+		SrvRoleQuestsAndFriends dest;
+		if (!questsAndFriendsState.TryGetValue(to, out dest))
+			questsAndFriendsState[to] = dest = new SrvRoleQuestsAndFriends();
 		dest.Mails.Add(mail);
 		SrvGate g;
 		if (online.TryGetValue(to, out g) && !g.conn.Closed)
@@ -1051,14 +1051,14 @@ public partial class SrvGate
 	void SendMailList()
 	{
 		MSGS2C_MAILRECORD_LIST l = new MSGS2C_MAILRECORD_LIST();
-		l.emaillist = HI.Mails.ConvertAll(ToEmail).ToArray();
+		l.emaillist = QuestsAndFriends.Mails.ConvertAll(ToEmail).ToArray();
 		l.num = l.emaillist.Length;
 		conn.Send(l);
 	}
 
 	bool MailMsg(byte type, byte[] body)
 	{
-		SrvRoleHI s = HI;
+		SrvRoleQuestsAndFriends s = QuestsAndFriends;
 		switch (type)
 		{
 			case 1:	//MSGC2S_MAILRECORD_SEND: 收件人为本区的角色; 在线则即时到达
@@ -1148,7 +1148,7 @@ public partial class SrvGate
 
 	// ---------------- I5: GM console (chat "//command args") ----------------
 
-	void SendMoneyHI()
+	void SendMoney()
 	{
 		MSGS2C_SCRIPT_CHANGE_PRO gold = new MSGS2C_SCRIPT_CHANGE_PRO();
 		gold.nTragType = (int)AroundRoleType.PLAYER;
@@ -1174,9 +1174,9 @@ public partial class SrvGate
 		{
 			case "addfriend":
 				{
-					SrvRoleHI o;
-					if (!hiState.TryGetValue(r.Id, out o))
-						hiState[r.Id] = o = new SrvRoleHI();
+					SrvRoleQuestsAndFriends o;
+					if (!questsAndFriendsState.TryGetValue(r.Id, out o))
+						questsAndFriendsState[r.Id] = o = new SrvRoleQuestsAndFriends();
 					List<uint> l;
 					if (!o.Relations.TryGetValue(1, out l))
 						o.Relations[1] = l = new List<uint>();
@@ -1241,7 +1241,7 @@ public partial class SrvGate
 
 	bool BountyMsg(byte type, byte[] body)
 	{
-		byte[] board = HI.Bounty;
+		byte[] board = QuestsAndFriends.Bounty;
 		int doing = Array.IndexOf(board, (byte)1);	//进行中的格 (0 起)
 		switch (type)
 		{
@@ -1253,12 +1253,12 @@ public partial class SrvGate
 					int pos = MySerializer.Deserialize<MSGC2S_QUERYREWARDQUESTDETAIL>(body).nPosID;
 					if (pos < 1 || pos > board.Length)
 						return true;
-					int quality = HI.BountyQuality[pos - 1];
+					int quality = QuestsAndFriends.BountyQuality[pos - 1];
 					SrvBlob b = new SrvBlob();
 					b.Int(pos).Int(role.Level).Int(0).Int(0).Str("930101").Str("930101").Str("930102");
 					b.Int((int)EQuestType.QUESTTYPE_NEW_COMMON).Int(board[pos - 1]).Int(1).ULong(0).ULong(0).Byte(1).Byte(1).Int(0);
 					b.Byte(1).Int(0).Int(0).Int(2).Int(1).Int(100 * quality).Int(2).Int(200 * quality);	//奖励: 经验, 金钱
-					b.Int(1).Str("bandit").Str("930103").Int(board[pos - 1] == 2 ? BountyNeed : board[pos - 1] == 1 ? HI.BountyKills : 0).Int(BountyNeed);
+					b.Int(1).Str("bandit").Str("930103").Int(board[pos - 1] == 2 ? BountyNeed : board[pos - 1] == 1 ? QuestsAndFriends.BountyKills : 0).Int(BountyNeed);
 					MSGS2C_QUERYREWARDQUESTDETAIL d = new MSGS2C_QUERYREWARDQUESTDETAIL();
 					d.nPosID = pos;
 					d.nGroupID = BountyGroup;
@@ -1279,7 +1279,7 @@ public partial class SrvGate
 					if (pos >= 1 && pos <= board.Length && board[pos - 1] == 0 && doing < 0)
 					{
 						board[pos - 1] = 1;
-						HI.BountyKills = 0;
+						QuestsAndFriends.BountyKills = 0;
 						SetVar("reward_quest_accept_day", Var("reward_quest_accept_day") + 1);
 						a.ret = 1;
 					}
@@ -1287,7 +1287,7 @@ public partial class SrvGate
 					return true;
 				}
 			case 4:	//MSGC2S_SHELLOUTREWARDQUEST: 交进行中的悬赏, 杀够了才可交
-				if (doing >= 0 && HI.BountyKills >= BountyNeed)
+				if (doing >= 0 && QuestsAndFriends.BountyKills >= BountyNeed)
 				{
 					MSGS2C_SHELLOUTREWARDQUEST o = new MSGS2C_SHELLOUTREWARDQUEST();
 					o.nPosID = doing + 1;
@@ -1297,7 +1297,7 @@ public partial class SrvGate
 			case 7:	//MSGC2S_QFINSHREWARDQUEST: 付详情的 nQfinshGems 元宝, 进行中的悬赏立即完成
 				if (doing >= 0)
 				{
-					int gems = 5 * HI.BountyQuality[doing];
+					int gems = 5 * QuestsAndFriends.BountyQuality[doing];
 					if (role.Gem < gems)
 					{
 						Notify(160605);	//元宝不足
@@ -1324,7 +1324,7 @@ public partial class SrvGate
 						SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= BountyRefreshGems);
 					for (int i = 0; i < board.Length; i++)
 						if (board[i] == 0)
-							HI.BountyQuality[i] = (byte)SrvWorld.Rand.Next(1, 6);
+							QuestsAndFriends.BountyQuality[i] = (byte)SrvWorld.Rand.Next(1, 6);
 					SetVar("refresh_reward_quest_list_day", used + 1);
 					MSGS2C_REFRESHREWARDQUESTLIST r = new MSGS2C_REFRESHREWARDQUESTLIST();
 					r.ret = 1;
@@ -1338,7 +1338,7 @@ public partial class SrvGate
 					int[] extra = BountyExtra();
 					AddExp(extra[0]);
 					role.Money += extra[1];
-					SendMoneyHI();
+					SendMoney();
 					SetVar("reward_quest_shellout_extra_day", 1);
 					conn.Send(new MSGS2C_QUERYREWARDQUESTEXTRA());	//客户端读类型 7 为已领 (收起按钮)
 					Program.Log("gate", role.Name + " claims the bounty extra " + extra[0] + " exp, " + extra[1] + " gold");
@@ -1352,8 +1352,8 @@ public partial class SrvGate
 	void SendBountyList()
 	{
 		SrvBlob b = new SrvBlob();
-		for (int pos = 1; pos <= HI.Bounty.Length; pos++)
-			b.Int(pos).Byte(HI.BountyQuality[pos - 1]).UInt(BountyGroup).UInt((uint)pos).Byte(HI.Bounty[pos - 1]);
+		for (int pos = 1; pos <= QuestsAndFriends.Bounty.Length; pos++)
+			b.Int(pos).Byte(QuestsAndFriends.BountyQuality[pos - 1]).UInt(BountyGroup).UInt((uint)pos).Byte(QuestsAndFriends.Bounty[pos - 1]);
 		MSGS2C_QUERYREWARDQUESTLIST l = new MSGS2C_QUERYREWARDQUESTLIST();
 		l.data = b.ToArray();
 		l.num = l.data.Length;
@@ -1376,20 +1376,20 @@ public partial class SrvGate
 	int[] BountyExtra()
 	{
 		int q = 0;
-		for (int i = 0; i < HI.Bounty.Length; i++)
-			if (HI.Bounty[i] == 2)
-				q += HI.BountyQuality[i];
+		for (int i = 0; i < QuestsAndFriends.Bounty.Length; i++)
+			if (QuestsAndFriends.Bounty[i] == 2)
+				q += QuestsAndFriends.BountyQuality[i];
 		return new[] { (int)(100 * q * BountyExtraRate), (int)(200 * q * BountyExtraRate) };
 	}
 
 	// 悬赏完成 (交了或立即完成): 按品质给详情所示的经验与金钱, 回客户端
 	void BountyDone(int slot, MSGS2C_REWARDQUEST answer)
 	{
-		int quality = HI.BountyQuality[slot];
-		HI.Bounty[slot] = 2;
+		int quality = QuestsAndFriends.BountyQuality[slot];
+		QuestsAndFriends.Bounty[slot] = 2;
 		AddExp(100 * quality);
 		role.Money += 200 * quality;
-		SendMoneyHI();
+		SendMoney();
 		conn.Send(answer);
 		Program.Log("gate", role.Name + " completes bounty " + (slot + 1) + " for " + 100 * quality + " exp, " + 200 * quality + " gold");
 		SendBountyExtra();
@@ -1398,7 +1398,7 @@ public partial class SrvGate
 	// 新的一天 (PvpAndPve.cs NewDay): 悬赏榜换新, 告诉客户端
 	void BountyNewDay()
 	{
-		SrvRoleHI s = HI;
+		SrvRoleQuestsAndFriends s = QuestsAndFriends;
 		Array.Clear(s.Bounty, 0, s.Bounty.Length);
 		for (int i = 0; i < s.BountyQuality.Length; i++)
 			s.BountyQuality[i] = (byte)(i % 5 + 1);
@@ -1439,7 +1439,7 @@ public partial class SrvGate
 		if (w.Length == 2 && w[0].Equals("addmoney", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n))
 		{
 			role.Money = Math.Max(0, role.Money + n);
-			SendMoneyHI();
+			SendMoney();
 			result = "money " + role.Money;
 		}
 		else if (w.Length == 2 && w[0].Equals("addgem", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n))

@@ -271,7 +271,7 @@ public partial class SrvGate
 				lock (SrvWorld.Lock)
 				{
 					offlineAt[role.Id] = (uint)(SrvWorld.NowMs() / 1000);
-					if (hiListsSent)
+					if (listsSent)
 						SendRelationUpdate();	//名单里有本角色的在线角色: 已下线 (QuestsAndSocial)
 					TellAround();	//看得见他的玩家不再看见他 (RGNDELSHAPE)
 				}
