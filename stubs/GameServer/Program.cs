@@ -69,7 +69,7 @@ public static class Program
 			}
 			else if (cmd.StartsWith("charged ") && cmd.Split(' ').Length == 3)
 			{
-				SrvGate.LMCharged(cmd.Split(' ')[1], cmd.Split(' ')[2]);
+				SrvGate.Charged(cmd.Split(' ')[1], cmd.Split(' ')[2]);
 				answer = "payment told";
 			}
 			if (answer != null)

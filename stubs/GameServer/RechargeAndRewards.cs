@@ -7,39 +7,39 @@ using System.Text.RegularExpressions;
 public partial class SrvGate
 {
 	// 每个角色的签到状态 (本月)
-	class LMState
+	class RewardState
 	{
 		public int SignCount;
 		public bool SignedToday;
 		public int SignDay = -1;
-		public int SignMonth = -1;		//签到次数, 补签与累计奖励所属的月份 (LMMonth)
+		public int SignMonth = -1;		//签到次数, 补签与累计奖励所属的月份 (ClockMonth)
 		public int ExtraCount = 1;	//可补签次数
 		public readonly HashSet<int> ExtraGot = new HashSet<int>();
 		public int OnlineId;			//下一档在线奖励 (0..5, 5 = 全部领完)
-		public double OnlineSince;		//本档开始计时的时刻 (LMNow; 进图时按已在线的秒数往前推)
+		public double OnlineSince;		//本档开始计时的时刻 (ClockSec; 进图时按已在线的秒数往前推)
 		public int OnlineHeld, ExpHeld;	//本档在线奖励与本小时计时经验已在线的秒数 (下线后保留, 只计在线的时间)
 		public readonly Dictionary<int, int> Tasks = new Dictionary<int, int>();	//活跃任务: 0 达成可领, 1 已领
 		public readonly Dictionary<int, int> Stages = new Dictionary<int, int>();	//活跃阶段宝箱: 0 可领, 1 已领
 		public int SignTotal;			//累计签到次数 (成就)
 		public int FirstSign = -1;		//成就 "第一次签到": -1 未达成, 0 可领, 1 已领
-		public int PaidMonth = -1;		//最近一次充值的月份 (LMMonth)
+		public int PaidMonth = -1;		//最近一次充值的月份 (ClockMonth)
 		public int OfferMonth = -1;		//每月首充优惠已确认的月份
-		public double ExpSince;			//计时经验: 本小时开始的时刻 (LMNow)
+		public double ExpSince;			//计时经验: 本小时开始的时刻 (ClockSec)
 		public bool ExpOffered;			//计时经验框已弹出, 等待领取
 		public readonly int[] GiftCount = new int[3];	//L10 今日各档充值礼包已买次数
 		public bool GuideSeen;			//L8 充值推荐已弹出过 (TIPSUCCESS 2)
 	}
 
-	bool lmEntered;	//本连接已进图 (首条逻辑消息已处理)
-	System.Threading.Timer lmClock;	//本连接的定时推送: 在线时长, 计时经验, 每月首充, 新的一天
-	const int LM_TICK_MS = 5000;
+	bool enteredWorld;	//本连接已进图 (首条逻辑消息已处理)
+	System.Threading.Timer rewardClock;	//本连接的定时推送: 在线时长, 计时经验, 每月首充, 新的一天
+	const int REWARD_TICK_MS = 5000;
 
 	// L1/L6 充值: 发行商的支付服务确认一笔付款后通知游戏服 (标准输入的 charged: 账号, "服务器|分|SKU|0")
-	public static void LMCharged(string account, string args)
+	public static void Charged(string account, string args)
 	{
 		string[] a = args.Split('|');
 		lock (SrvWorld.Lock)
-			foreach (SrvGate g in lmGates.Values)
+			foreach (SrvGate g in enteredGates.Values)
 				if (!g.conn.Closed && g.ticket.Owner.Name == account && g.ticket.Zone.zoneid.ToString() == a[0] && a.Length > 2)
 					g.Recharge(a[2], a.Length > 3 && a[3] == "1");
 	}
@@ -112,7 +112,7 @@ public partial class SrvGate
 		for (int i = 0; i < GiftSkus.Length; i++)
 		{
 			m.data[i].nRecharge = (uint)GoodsAttr(PayRow(GiftSkus[i]).Value, "costNum");
-			m.data[i].nRecCount = LM.GiftCount[i];
+			m.data[i].nRecCount = Rewards.GiftCount[i];
 			m.data[i].nLimitCount = 1;
 			m.data[i].goods = new RewardGoodsInfo[6];
 			m.data[i].goods[0].nGoodsIndex = MONTH_BONUS_GOODS;
@@ -123,13 +123,13 @@ public partial class SrvGate
 	}
 
 	const int MONTH_BONUS_GEM = 100, MONTH_BONUS_GOODS = 10001, MONTH_BONUS_COUNT = 5;	//L7 每月首充: 额外宝石与物品
-	static int LMMonth { get { DateTime t = LMDate; return t.Year * 12 + t.Month; } }
+	static int ClockMonth { get { DateTime t = ClockDate; return t.Year * 12 + t.Month; } }
 
 	// 按 xml_other_PayCost 的档位加宝石 (含赠送), 充值次数加一; 充过值的角色本月第一次充值另得每月首充奖励
 	void Recharge(string sku, bool gift)
 	{
 		Match row = PayRow(sku);
-		LMState s = LM;
+		RewardState s = Rewards;
 		int tier = Array.IndexOf(GiftSkus, sku);
 		if (!row.Success)
 			return;
@@ -143,12 +143,12 @@ public partial class SrvGate
 			conn.Send(u);
 		}
 		int gems = GoodsAttr(row.Value, "goodsNum") + GoodsAttr(row.Value, "rewardNum");
-		if (Var("RechargeCount") > 0 && s.PaidMonth != LMMonth)
+		if (Var("RechargeCount") > 0 && s.PaidMonth != ClockMonth)
 		{
 			gems += MONTH_BONUS_GEM;
 			BagGive(DeBag, GoodsTable[MONTH_BONUS_GOODS], MONTH_BONUS_COUNT, true);
 		}
-		s.PaidMonth = LMMonth;
+		s.PaidMonth = ClockMonth;
 		role.Gem += gems;
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
 		SetVar("RechargeCount", Var("RechargeCount") + 1);
@@ -170,8 +170,8 @@ public partial class SrvGate
 	// L7 每月首充优惠: 充过值而本月还没充的角色, 进图时与服务器时钟进入新的一月时推送; 客户端确认 (TIPSUCCESS 1) 后本月不再推
 	void MonthOffer()
 	{
-		LMState s = LM;
-		if (Var("RechargeCount") == 0 || s.PaidMonth == LMMonth || s.OfferMonth == LMMonth)
+		RewardState s = Rewards;
+		if (Var("RechargeCount") == 0 || s.PaidMonth == ClockMonth || s.OfferMonth == ClockMonth)
 			return;
 		MSGS2C_MISC_FIRSTRECHARGE_PERMONTH m = new MSGS2C_MISC_FIRSTRECHARGE_PERMONTH();
 		m.nGemNum = MONTH_BONUS_GEM;
@@ -183,7 +183,7 @@ public partial class SrvGate
 	// L8 充值推荐: 没充过值的角色接下任务组 2 的第 7 个时推送首充奖励 (xml_other_firstrecharge 的前三项); 客户端在任务完成或再进图时弹出
 	void RechargeGuide()
 	{
-		if (Var("RechargeCount") != 0 || LM.GuideSeen)
+		if (Var("RechargeCount") != 0 || Rewards.GuideSeen)
 			return;
 		MSGS2C_MISC_RECHARGEGUIDE m = new MSGS2C_MISC_RECHARGEGUIDE();
 		m.type = 1;
@@ -203,8 +203,8 @@ public partial class SrvGate
 
 	void ExpTip()
 	{
-		LMState s = LM;
-		if (s.ExpOffered || LMNow - s.ExpSince < 3600)
+		RewardState s = Rewards;
+		if (s.ExpOffered || ClockSec - s.ExpSince < 3600)
 			return;
 		s.ExpOffered = true;
 		SendMsgBox(EXP_SCRIPT, SCRIPT_SHOW_TYPE.MSG_TYPE_GOEXPTIP, 0, 0, null, string.Empty);
@@ -230,9 +230,9 @@ public partial class SrvGate
 
 	void VitalityReach(int task)
 	{
-		if (LM.Tasks.ContainsKey(task))
+		if (Rewards.Tasks.ContainsKey(task))
 			return;
-		LM.Tasks[task] = 0;
+		Rewards.Tasks[task] = 0;
 		MSGS2C_VITALITY_REACH m = new MSGS2C_VITALITY_REACH();
 		m.nAchieveID = task;
 		conn.Send(m);
@@ -241,7 +241,7 @@ public partial class SrvGate
 	// 进图: ACHIEVEMENT 族的状态, 同领取时所发: 今日达成与已领的活跃任务、阶段宝箱, 达成与已领的成就
 	void SendAchievements()
 	{
-		LMState s = LM;
+		RewardState s = Rewards;
 		foreach (KeyValuePair<int, int> t in s.Tasks)
 			if (t.Value == 0)
 				conn.Send(new MSGS2C_VITALITY_REACH { nAchieveID = t.Key });
@@ -261,7 +261,7 @@ public partial class SrvGate
 	// ACHIEVEMENT 族: 成就与活跃度的领取
 	void Achievement(byte[] body)
 	{
-		LMState s = LM;
+		RewardState s = Rewards;
 		int t;
 		if (body[14] == 1)	//MSGC2S_REWARDACHIEVEMENT: 成就 (1, 1) 第一次签到, 达成后领一次 3 个小红药
 		{
@@ -317,25 +317,25 @@ public partial class SrvGate
 		return rows;
 	}
 	// 服务器时钟 (秒)
-	static double LMNow { get { return SrvWorld.NowMs() / 1000.0; } }
-	static DateTime LMDate { get { return DateTimeOffset.FromUnixTimeSeconds((long)LMNow).UtcDateTime; } }
-	static readonly Dictionary<uint, SrvGate> lmGates = new Dictionary<uint, SrvGate>();
+	static double ClockSec { get { return SrvWorld.NowMs() / 1000.0; } }
+	static DateTime ClockDate { get { return DateTimeOffset.FromUnixTimeSeconds((long)ClockSec).UtcDateTime; } }
+	static readonly Dictionary<uint, SrvGate> enteredGates = new Dictionary<uint, SrvGate>();
 
-	int OnlineElapsed { get { return (int)(LMNow - LM.OnlineSince); } }
+	int OnlineElapsed { get { return (int)(ClockSec - Rewards.OnlineSince); } }
 
 	void SendOnline()
 	{
-		SendVar("OnlineRewardID", LM.OnlineId);
+		SendVar("OnlineRewardID", Rewards.OnlineId);
 		SendVar("OnlineRewardTime", OnlineElapsed);
 	}
 
-	// 定时推送 (每 LM_TICK_MS): 记下已在线的秒数, 推送在线时长, 到时的计时经验与每月首充; 服务器时钟进入新的一天时推送签到信息
-	void LMTick()
+	// 定时推送 (每 REWARD_TICK_MS): 记下已在线的秒数, 推送在线时长, 到时的计时经验与每月首充; 服务器时钟进入新的一天时推送签到信息
+	void RewardTick()
 	{
-		bool newDay = Mine(lmStates).SignDay != LMDate.DayOfYear;
-		LMState s = LM;
+		bool newDay = Mine(rewardStates).SignDay != ClockDate.DayOfYear;
+		RewardState s = Rewards;
 		s.OnlineHeld = OnlineElapsed;
-		s.ExpHeld = (int)(LMNow - s.ExpSince);
+		s.ExpHeld = (int)(ClockSec - s.ExpSince);
 		SendVar("OnlineRewardTime", OnlineElapsed);
 		MonthOffer();
 		ExpTip();
@@ -347,7 +347,7 @@ public partial class SrvGate
 	// MSGC2S_MISC_GETONLINEREWARD: 在线时长够了才发本档奖励, 进入下一档并重新计时
 	void GetOnlineReward()
 	{
-		LMState s = LM;
+		RewardState s = Rewards;
 		List<int[]> rows = OnlineRows();
 		if (s.OnlineId >= rows.Count || OnlineElapsed < rows[s.OnlineId][0])
 		{
@@ -357,7 +357,7 @@ public partial class SrvGate
 		}
 		BagGive(DeBag, GoodsTable[rows[s.OnlineId][1]], rows[s.OnlineId][2], true);
 		s.OnlineId++;
-		s.OnlineSince = LMNow;
+		s.OnlineSince = ClockSec;
 		s.OnlineHeld = 0;
 		SendOnline();
 	}
@@ -390,14 +390,14 @@ public partial class SrvGate
 	static readonly string[] SignGoods = { "hp_potion_small", "mp_potion_small" };
 	const int SIGN_DAY_COUNT = 2, GOLD_GOODS = 33000;
 	static readonly int[] SignExtraCount = { 5, 10, 20 }, SignExtraGold = { 500, 1000, 2000 };
-	static readonly Dictionary<uint, LMState> lmStates = new Dictionary<uint, LMState>();
+	static readonly Dictionary<uint, RewardState> rewardStates = new Dictionary<uint, RewardState>();
 
-	LMState LM
+	RewardState Rewards
 	{
 		get
 		{
-			LMState s = Mine(lmStates);
-			int today = LMDate.DayOfYear;
+			RewardState s = Mine(rewardStates);
+			int today = ClockDate.DayOfYear;
 			if (s.SignDay != today)
 			{
 				s.SignDay = today;
@@ -407,9 +407,9 @@ public partial class SrvGate
 				conn.Send(new MSGS2C_VITALITY_CLEAR());	//今日的活跃任务与阶段宝箱清零, 告诉客户端
 				Array.Clear(s.GiftCount, 0, s.GiftCount.Length);
 			}
-			if (s.SignMonth != LMMonth)	//新的一月: 签到次数, 补签次数与累计签到奖励重新开始
+			if (s.SignMonth != ClockMonth)	//新的一月: 签到次数, 补签次数与累计签到奖励重新开始
 			{
-				s.SignMonth = LMMonth;
+				s.SignMonth = ClockMonth;
 				s.SignCount = 0;
 				s.ExtraCount = 1;
 				s.ExtraGot.Clear();
@@ -428,15 +428,15 @@ public partial class SrvGate
 
 	static int DaysInMonth()
 	{
-		DateTime now = LMDate;
+		DateTime now = ClockDate;
 		return DateTime.DaysInMonth(now.Year, now.Month);
 	}
 
 	// 本月签到信息: 每日奖励与累计签到奖励
 	void SendSignInfo()
 	{
-		LMState s = LM;
-		DateTime now = LMDate;
+		RewardState s = Rewards;
+		DateTime now = ClockDate;
 		DateTime begin = new DateTime(now.Year, now.Month, 1, 0, 0, 0, DateTimeKind.Utc);
 		MSGS2C_MONTHSIGN_GETINFO m = new MSGS2C_MONTHSIGN_GETINFO();
 		m.szTitle = "Monthly sign-in";
@@ -476,13 +476,13 @@ public partial class SrvGate
 	partial void RechargeAndRewards(byte package, byte[] body, ref bool handled)
 	{
 		//进图后客户端的第一条逻辑消息 (如 NPC 列表请求): 每次进图推送功能开放、充值优惠、本月签到信息与在线时长, 起动定时推送 (不占用此消息, 其他部分照常回答)
-		if (!lmEntered)
+		if (!enteredWorld)
 		{
-			lmEntered = true;
-			lmGates[role.Id] = this;
-			LM.OnlineSince = LMNow - LM.OnlineHeld;
-			LM.ExpSince = LMNow - LM.ExpHeld;
-			lmClock = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (conn.Closed) lmClock.Dispose(); else LMTick(); } }, null, LM_TICK_MS, LM_TICK_MS);
+			enteredWorld = true;
+			enteredGates[role.Id] = this;
+			Rewards.OnlineSince = ClockSec - Rewards.OnlineHeld;
+			Rewards.ExpSince = ClockSec - Rewards.ExpHeld;
+			rewardClock = new System.Threading.Timer(_ => { lock (SrvWorld.Lock) { if (conn.Closed) rewardClock.Dispose(); else RewardTick(); } }, null, REWARD_TICK_MS, REWARD_TICK_MS);
 			conn.Send(new MSGS2C_MISC((byte)STOC_MISC_SUBMSG.OPENALLFUNTIME));	//M9: 本服没有功能限制 (xml_other_functionuselimit 为空), 开启全部功能
 			MonthOffer();
 			NewDay();
@@ -502,19 +502,19 @@ public partial class SrvGate
 			if (body[14] == 20)
 				FirstRechargeReward();
 			else if (MySerializer.Deserialize<MSGC2S_MISC_TIPSUCCESS>(body).type == 1)
-				LM.OfferMonth = LMMonth;
+				Rewards.OfferMonth = ClockMonth;
 			else if (MySerializer.Deserialize<MSGC2S_MISC_TIPSUCCESS>(body).type == 2)
-				LM.GuideSeen = true;
+				Rewards.GuideSeen = true;
 			return;
 		}
 		if (package == (byte)stMessageGameServerToClient.MOVE_SCRIPT && body.Length > 14 && body[14] == 1
 			&& MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body).nScriptID == EXP_SCRIPT)	//M12 领取计时经验
 		{
 			handled = true;
-			if (LM.ExpOffered && MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body).nReturn == 1)
+			if (Rewards.ExpOffered && MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body).nReturn == 1)
 			{
-				LM.ExpOffered = false;
-				LM.ExpSince = LMNow;
+				Rewards.ExpOffered = false;
+				Rewards.ExpSince = ClockSec;
 				AddExp(EXP_HOUR_BONUS);
 			}
 			return;
@@ -554,7 +554,7 @@ public partial class SrvGate
 		if (package == 49)	//SIGN
 		{
 			MSGC2S_SIGN sg = MySerializer.Deserialize<MSGC2S_SIGN>(body);
-			LMState s = LM;
+			RewardState s = Rewards;
 			handled = true;
 			switch (sg.msgtype)
 			{
@@ -573,7 +573,7 @@ public partial class SrvGate
 								Notify(160605);	//元宝不足
 								return;
 							}
-							if (s.SignCount >= LMDate.Day - (s.SignedToday ? 0 : 1))
+							if (s.SignCount >= ClockDate.Day - (s.SignedToday ? 0 : 1))
 								return;	//本月已过去的日子都已签到, 没有可补的
 							s.ExtraCount--;
 							SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= SIGN_FILL_COST);
