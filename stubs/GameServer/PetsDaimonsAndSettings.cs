@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 public partial class SrvGate
 {
 	//每个角色的设置状态: 脱机挂机 (escape) 冷却结束时间, 秒
-	class PqrState
+	class PetsAndDaimonsState
 	{
 		public uint EscapeUntil;
 		//魔灵: 当前祭坛 (1-5), 格子数, 下一个 id, 已有魔灵 {id, baseIndex, level, exp, pos}
@@ -34,31 +34,31 @@ public partial class SrvGate
 	}
 
 	const int ESCAPE_CD = 300;
-	static readonly Dictionary<uint, PqrState> pqr = new Dictionary<uint, PqrState>();
+	static readonly Dictionary<uint, PetsAndDaimonsState> petsAndDaimons = new Dictionary<uint, PetsAndDaimonsState>();
 
-	PqrState Pqr
+	PetsAndDaimonsState PetsAndDaimons
 	{
-		get { return PqrOf(role); }
+		get { return PetsAndDaimonsOf(role); }
 	}
 
-	static PqrState PqrOf(SrvRole r)
+	static PetsAndDaimonsState PetsAndDaimonsOf(SrvRole r)
 	{
-		PqrState s;
-		if (!pqr.TryGetValue(r.Id, out s))
-			pqr[r.Id] = s = new PqrState();
+		PetsAndDaimonsState s;
+		if (!petsAndDaimons.TryGetValue(r.Id, out s))
+			petsAndDaimons[r.Id] = s = new PetsAndDaimonsState();
 		return s;
 	}
 
 	// 进图时玩家数据的符文 (Player.pRune)
 	public static int Runes(SrvRole r)
 	{
-		return PqrOf(r).Rune;
+		return PetsAndDaimonsOf(r).Rune;
 	}
 
 	// 进图时玩家数据的魔灵段, 如 Player.DeserializeDaimon 所读
 	public static byte[] DaimonData(SrvRole r)
 	{
-		PqrState s = PqrOf(r);
+		PetsAndDaimonsState s = PetsAndDaimonsOf(r);
 		int next, slots = DaimonSlots(r.Level, out next);
 		SrvBlob b = new SrvBlob().Byte((byte)slots).Byte((byte)next).Byte(s.Altar).Byte(80).Byte(s.Space).Byte((byte)s.Daimons.Count);
 		foreach (int[] d in s.Daimons)
@@ -99,7 +99,7 @@ public partial class SrvGate
 	// 进图时玩家数据的宠物段, 如 Player.DeserializePet 所读; 属性按等级
 	public static byte[] PetData(SrvRole r)
 	{
-		PqrState s = PqrOf(r);
+		PetsAndDaimonsState s = PetsAndDaimonsOf(r);
 		SrvBlob b = new SrvBlob();
 		foreach (uint u in s.Squad)
 			b.UInt(u);
@@ -112,7 +112,7 @@ public partial class SrvGate
 	// P13 队首的宠物跟在角色身边: 换阵容时告诉客户端显示它 (0: 收回)
 	static MSGS2C_SHOWNEWPET LeadPet(SrvRole r)
 	{
-		PqrState s = PqrOf(r);
+		PetsAndDaimonsState s = PetsAndDaimonsOf(r);
 		SrvPet lead = s.Pets.Find(x => x.Id == s.Squad[0]);
 		MSGS2C_SHOWNEWPET show = new MSGS2C_SHOWNEWPET();
 		show.nPlayerID = r.Id;
@@ -138,7 +138,7 @@ public partial class SrvGate
 	// 进图时玩家数据的宠物技能段, 如 Player.DeserializePetSkill 所读: 每只 (id, 个数, (技能, 等级 1, 类型 1 主将))
 	public static byte[] PetSkillData(SrvRole r)
 	{
-		PqrState s = PqrOf(r);
+		PetsAndDaimonsState s = PetsAndDaimonsOf(r);
 		SrvBlob b = new SrvBlob().Int(s.Pets.Count);
 		foreach (SrvPet p in s.Pets)
 			b.UInt(p.Id).UInt(1).UInt(p.Skill).UInt(1).UInt(1);
@@ -161,7 +161,7 @@ public partial class SrvGate
 	// D9: 带着出战的宠物打中怪物, 宠物随战消耗体力, 告诉客户端 (MSGS2C_TIREDCHANGED; 到 0 时显示疲劳按钮)
 	void PetFights()
 	{
-		PqrState s = Pqr;
+		PetsAndDaimonsState s = PetsAndDaimons;
 		if (s.Squad[0] == 0 || s.Tired == 0)
 			return;
 		s.Tired = Math.Max(0, s.Tired - PET_TIRED_STRIKE);
@@ -171,7 +171,7 @@ public partial class SrvGate
 	}
 
 	// P6 喂养升级: 每只材料宠物给 100 × 其等级的经验, 每只 100 金钱; 升级需 100 × 等级
-	static int FeedExp(PqrState s, SrvPet main, uint[] mats, out int gold, out int level, out uint exp)
+	static int FeedExp(PetsAndDaimonsState s, SrvPet main, uint[] mats, out int gold, out int level, out uint exp)
 	{
 		int n = 0;
 		exp = main.Exp;
@@ -192,7 +192,7 @@ public partial class SrvGate
 	// 进图时玩家数据的骑乘 (神翼) 段, 如 Player.DeserializeRide 所读: 等级, 经验, 状态, 幻化
 	public static byte[] RideData(SrvRole r)
 	{
-		PqrState s = PqrOf(r);
+		PetsAndDaimonsState s = PetsAndDaimonsOf(r);
 		byte state;
 		flying.TryGetValue(r.Id, out state);	//C14 Fly() 所记的展开/收起
 		return new SrvBlob().UInt(s.WingLv).UInt(s.WingExp).Byte(state).Int((int)s.Illusion).ToArray();
@@ -201,10 +201,10 @@ public partial class SrvGate
 	// 已拥有的神翼幻化, 如 Player.DeserializeRideIllusion 所读: 个数, (幻化, 续费项 -1 = 永久, 到期秒; 已到期为 0)
 	public static byte[] IllusionData(SrvRole r)
 	{
-		return new SrvBlob().Int(2).UInt(1).Int(-1).UInt(0).UInt(2).Int(1).UInt(IllusionLeft(PqrOf(r))).ToArray();
+		return new SrvBlob().Int(2).UInt(1).Int(-1).UInt(0).UInt(2).Int(1).UInt(IllusionLeft(PetsAndDaimonsOf(r))).ToArray();
 	}
 
-	static uint IllusionLeft(PqrState s)
+	static uint IllusionLeft(PetsAndDaimonsState s)
 	{
 		return s.IllusionEnd > SrvWorld.NowMs() / 1000 ? s.IllusionEnd : 0;
 	}
@@ -244,7 +244,7 @@ public partial class SrvGate
 		MSGC2S_SYSSETTING m = MySerializer.Deserialize<MSGC2S_SYSSETTING>(body);
 		if (m.msgtype != (byte)ESYSSETTINGTYPE.TYPE_ESCAPE)
 			return false;
-		PqrState s = Pqr;
+		PetsAndDaimonsState s = PetsAndDaimons;
 		uint now = (uint)(SrvWorld.NowMs() / 1000);
 		if (s.EscapeUntil <= now)
 		{
@@ -275,7 +275,7 @@ public partial class SrvGate
 	// Q: 魔灵 (MSGC2S_DAIMON, 逻辑包 80)
 	bool Daimon(byte[] body)
 	{
-		PqrState s = Pqr;
+		PetsAndDaimonsState s = PetsAndDaimons;
 		switch (MySerializer.Deserialize<MSGC2S_DAIMON>(body).msgtype)
 		{
 			case 1:	// Q2 装备魔灵: 放进第一个空格; 已装备的数目不超过开放的格数
@@ -394,7 +394,7 @@ public partial class SrvGate
 	// P: 宠物 (MSGC2S_NEWPET, 逻辑包 85)
 	bool Pet(byte[] body)
 	{
-		PqrState s = Pqr;
+		PetsAndDaimonsState s = PetsAndDaimons;
 		byte type = MySerializer.Deserialize<MSGC2S_NEWPET>(body).PET_MSGTYPE;
 		switch (type)
 		{
@@ -585,7 +585,7 @@ public partial class SrvGate
 	// 角色得到经验时, 出战首位 (跟在身边) 的宠物得到同样的经验: 每级需 100 × 等级, 到等级上限为止
 	void PetShareExp(int n)
 	{
-		PqrState s = Pqr;
+		PetsAndDaimonsState s = PetsAndDaimons;
 		SrvPet pet = s.Pets.Find(x => x.Id == s.Squad[0]);
 		if (pet == null || pet.Level >= pet.MaxLevel)
 			return;
@@ -597,7 +597,7 @@ public partial class SrvGate
 	// P10 神翼强化: 每次 100 金钱 (或 10 元宝) 得 50 经验, 经验满 (100 × 等级, 同 xml_other_wingslist) 后待升星
 	bool Wings(byte[] body)
 	{
-		PqrState s = Pqr;
+		PetsAndDaimonsState s = PetsAndDaimons;
 		byte type = MySerializer.Deserialize<MSGC2S_WINGS>(body).msgtype;
 		if (type == 5)	// P11 佩戴 (0: 卸下) 已拥有且未到期的幻化, 广播给角色
 		{
