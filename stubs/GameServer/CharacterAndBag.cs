@@ -193,7 +193,7 @@ public partial class SrvGate
 		return null;
 	}
 
-	SrvBag DeBag
+	SrvBag Bag
 	{
 		get
 		{
@@ -326,7 +326,7 @@ public partial class SrvGate
 			SendAmount(1, g);
 		else
 		{
-			DeBag.Items.Remove(g);
+			Bag.Items.Remove(g);
 			SendRemove(1, g);
 		}
 	}
@@ -335,7 +335,7 @@ public partial class SrvGate
 	int BagCount(Predicate<SrvGoods> match)
 	{
 		int n = 0;
-		foreach (SrvGoods g in DeBag.Items)
+		foreach (SrvGoods g in Bag.Items)
 			if (match(g))
 				n += g.Amount;
 		return n;
@@ -346,7 +346,7 @@ public partial class SrvGate
 	{
 		for (int left = n; left > 0; )
 		{
-			SrvGoods g = DeBag.Items.Find(match);
+			SrvGoods g = Bag.Items.Find(match);
 			int k = Math.Min(left, g.Amount);
 			BagTake(g, k);
 			left -= k;
@@ -397,17 +397,17 @@ public partial class SrvGate
 		role.Money += (int)inside[0] * n;
 		SendGold();
 		for (int i = 1; i + 1 < inside.Length; i += 2)
-			BagGive(DeBag, GoodsByName((string)inside[i]), (int)inside[i + 1] * n, true);
+			BagGive(Bag, GoodsByName((string)inside[i]), (int)inside[i + 1] * n, true);
 	}
 
-	void DeBaseMsg(byte type, byte[] body, ref bool handled)
+	void GoodsBaseMsg(byte type, byte[] body, ref bool handled)
 	{
 		switch (type)
 		{
 			case (byte)stMessageGameServerToClient.REQ_USEGOOD:
 				{
 					MSGC2S_USEGOOD m = MySerializer.Deserialize<MSGC2S_USEGOOD>(body);
-					SrvGoods g = DeBag.Find((uint)m.nGoodID);
+					SrvGoods g = Bag.Find((uint)m.nGoodID);
 					if (g != null && g.Def.Name.EndsWith(RIFT_KEY) && g.Def.LevelLimit <= role.Level)
 					{
 						handled = true;
@@ -439,10 +439,10 @@ public partial class SrvGate
 			case (byte)stMessageGameServerToClient.REQ_CLEARUPPACKET:
 				{
 					MSGC2S_CLEARUPPACKET m = MySerializer.Deserialize<MSGC2S_CLEARUPPACKET>(body);
-					if (m.nType != 1 && m.nType != DE_DEPOT)
+					if (m.nType != 1 && m.nType != DEPOT_CONTAINER)
 						break;
 					//背包或仓库: 按物品类别、编号排, 依次占前面的格
-					List<SrvGoods> items = m.nType == 1 ? DeBag.Items : DeBag.Depot;
+					List<SrvGoods> items = m.nType == 1 ? Bag.Items : Bag.Depot;
 					items.Sort((x, y) => x.Def.Type != y.Def.Type ? x.Def.Type.CompareTo(y.Def.Type) : x.Def.Index != y.Def.Index ? x.Def.Index.CompareTo(y.Def.Index) : x.Pos.CompareTo(y.Pos));
 					SrvBlob data = new SrvBlob().Int(items.Count);
 					for (int i = 0; i < items.Count; i++)
@@ -498,7 +498,7 @@ public partial class SrvGate
 					}
 					if (m.nNpcID == -1)
 					{
-						int got = n - BagGive(DeBag, d, n, true);
+						int got = n - BagGive(Bag, d, n, true);
 						member.Contribute -= (uint)(d.Price * got);
 						Program.Log("gate", role.Name + " buys " + got + " " + d.Name + " in the union shop, contribution " + member.Contribute);
 						break;
@@ -509,7 +509,7 @@ public partial class SrvGate
 						Notify(NOT_ENOUGH_MONEY);
 						break;
 					}
-					int left = BagGive(DeBag, d, n, true);
+					int left = BagGive(Bag, d, n, true);
 					if (left == n)
 					{
 						Notify(BAG_FULL);
@@ -554,7 +554,7 @@ public partial class SrvGate
 						Notify(160605);	//元宝不足
 						break;
 					}
-					int got = n - BagGive(DeBag, d, n, true);
+					int got = n - BagGive(Bag, d, n, true);
 					if (got == 0)
 					{
 						Notify(BAG_FULL);
@@ -571,7 +571,7 @@ public partial class SrvGate
 					int gain = 0;
 					foreach (uint id in m.GoodsID)
 					{
-						SrvGoods g = id == 0 ? null : DeBag.Find(id);
+						SrvGoods g = id == 0 ? null : Bag.Find(id);
 						if (g == null)
 							continue;
 						gain += g.Def.Price * g.Amount;
@@ -590,7 +590,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>目标信息包 (64): 战斗力分项 = 角色基础 (等级 x 100) + 身上装备的附加属性值</summary>
-	void DeTargetMsg(byte type, byte[] body, ref bool handled)
+	void TargetInfoMsg(byte type, byte[] body, ref bool handled)
 	{
 		if (type == 1)	//MSGC2S_PLAYER_INFO: 查看他人, 回其主角数据 (进图时那份)
 		{
@@ -716,7 +716,7 @@ public partial class SrvGate
 		conn.Send(m);
 	}
 
-	const uint DE_DEPOT = 9;
+	const uint DEPOT_CONTAINER = 9;
 	const int NOT_ENOUGH_MONEY = 100960;	//语言表: 金钱不足
 	const int LEVEL_TOO_LOW = 100121;	//语言表: 等级不足
 	const int NOT_ENOUGH_CONTRIBUTION = 160990;	//语言表: 商会贡献不足
@@ -725,7 +725,7 @@ public partial class SrvGate
 	/// <summary>放入仓库: 先叠同类, 余下占空格; 返回放不下的数量</summary>
 	int DepotStore(SrvBag b, SrvGoodsDef def, int amount)
 	{
-		return Put(b.Depot, b.DepotSize, DE_DEPOT, b, def, amount, g =>
+		return Put(b.Depot, b.DepotSize, DEPOT_CONTAINER, b, def, amount, g =>
 		{
 			MSGS2C_DEPOT_ADDGOOD r = new MSGS2C_DEPOT_ADDGOOD();
 			r.girdIndex = (uint)g.Pos;
@@ -735,7 +735,7 @@ public partial class SrvGate
 		});
 	}
 
-	void DeMiscMsg(byte type, byte[] body, ref bool handled)
+	void DropOrGoHomeMsg(byte type, byte[] body, ref bool handled)
 	{
 		switch (type)
 		{
@@ -743,7 +743,7 @@ public partial class SrvGate
 				{
 					MSGC2S_MISC_GOODSDROP m = MySerializer.Deserialize<MSGC2S_MISC_GOODSDROP>(body);
 					handled = true;
-					SrvGoods g = DeBag.Find(m.nGoodsID);
+					SrvGoods g = Bag.Find(m.nGoodsID);
 					if (g == null)
 						break;
 					BagTake(g, g.Amount);
@@ -767,7 +767,7 @@ public partial class SrvGate
 	/// <summary>穿上背包里的一件装备 (身上那格的先卸回背包), 回 MSGS2C_EQUIP 与总战力; 穿不上为 false</summary>
 	bool Wear(SrvGoods g)
 	{
-		SrvBag b = DeBag;
+		SrvBag b = Bag;
 		if (g == null || g.Def.Type != 2 || g.Def.EquipType <= 0 || g.Def.LevelLimit > role.Level || (g.Def.OccLimit != 0 && g.Def.OccLimit != role.Occupation))
 			return false;
 		int slot = g.Def.EquipType;
@@ -802,9 +802,9 @@ public partial class SrvGate
 		return true;
 	}
 
-	void DeBackpackMsg(byte type, byte[] body, ref bool handled)
+	void BackpackMsg(byte type, byte[] body, ref bool handled)
 	{
-		SrvBag b = DeBag;
+		SrvBag b = Bag;
 		switch (type)
 		{
 			case 1:	//MSGC2S_EQUIP
@@ -850,11 +850,11 @@ public partial class SrvGate
 						break;
 					g.Amount -= moved;
 					if (g.Amount > 0)
-						SendAmount(DE_DEPOT, g);
+						SendAmount(DEPOT_CONTAINER, g);
 					else
 					{
 						b.Depot.Remove(g);
-						SendRemove(DE_DEPOT, g);
+						SendRemove(DEPOT_CONTAINER, g);
 					}
 					Program.Log("gate", role.Name + " withdraws " + moved + " " + g.Def.Name);
 					break;
@@ -865,7 +865,7 @@ public partial class SrvGate
 					handled = true;
 					if (m.nType == 1)
 						Expand(m, Grids("PacketGrids"), ref b.Size, ref b.UnlockPos, ref b.UnlockAt);
-					else if (m.nType == DE_DEPOT)
+					else if (m.nType == DEPOT_CONTAINER)
 						Expand(m, Grids("DepotGrids"), ref b.DepotSize, ref b.DepotUnlockPos, ref b.DepotUnlockAt);
 					break;
 				}
@@ -898,19 +898,19 @@ public partial class SrvGate
 	}
 
 	/// <summary>分解: 装备没了, 换回等级 / 10 颗一级红宝石</summary>
-	void DeReduce(MSGC2S_REDUCE_BEGIN m, ref bool handled)
+	void ReduceGoods(MSGC2S_REDUCE_BEGIN m, ref bool handled)
 	{
 		handled = true;
-		SrvGoods g = DeBag.Find((uint)m.nGoodID);
+		SrvGoods g = Bag.Find((uint)m.nGoodID);
 		if (g == null || g.Def.Type != 2 || g.Def.UseType != 1 || g.Def.LevelLimit < 20)
 			return;
 		BagTake(g, 1);
-		BagGive(DeBag, GoodsByName("gem_ruby_1"), g.Def.LevelLimit / 10, true);
+		BagGive(Bag, GoodsByName("gem_ruby_1"), g.Def.LevelLimit / 10, true);
 		Program.Log("gate", role.Name + " breaks down " + g.Def.Name);
 	}
 
 	/// <summary>称号升一级: 下一称号所需声望与累计功勋 (客户端的 xml_other_titlelist) 角色都够才升 (功勋本服无处可得, 为 0)</summary>
-	void DeTitleUp(ref bool handled)
+	void UpgradeTitle(ref bool handled)
 	{
 		handled = true;
 		string file = DataFile("xml_other_titlelist");
@@ -929,7 +929,7 @@ public partial class SrvGate
 
 	public const int TRANSPORT_GEMS = 5;	//元宝传送的价格
 
-	void DeTransport(MSGC2S_VIP_TRANSPROT m, ref bool handled)
+	void MapTransport(MSGC2S_VIP_TRANSPROT m, ref bool handled)
 	{
 		if (m.usetype != 1)
 			return;	//VIP 次数传送: VIP 由 L 区的服务处理
@@ -1013,10 +1013,10 @@ public partial class SrvGate
 		{
 			bagSentFor = role.Id;
 			battleSent = Battle(role);	//进图的主角数据里的
-			foreach (SrvGoods g in DeBag.Items)
+			foreach (SrvGoods g in Bag.Items)
 				SendAddGoods(g);
 			//身上的装备 (主角数据里也是空的): 先入包再穿上
-			foreach (KeyValuePair<int, SrvGoods> e in DeBag.Equip)
+			foreach (KeyValuePair<int, SrvGoods> e in Bag.Equip)
 			{
 				SendAddGoods(e.Value);
 				MSGS2C_EQUIP r = new MSGS2C_EQUIP();
@@ -1035,21 +1035,21 @@ public partial class SrvGate
 			RiftCountdown();
 		}
 		else if (package == (byte)stMessageGameServerToClient.MOVE_SCRIPT && body[14] == 1)	//MSGC2S_SCRIPT_MSGBOX
-			handled = ScriptAnswerDE(MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body));
+			handled = CharacterScriptAnswer(MySerializer.Deserialize<MSGC2S_SCRIPT_MSGBOX>(body));
 		else if (package == CMD.MSG_C2LOGIC_BASEMSG)
-			DeBaseMsg(body[14], body, ref handled);
+			GoodsBaseMsg(body[14], body, ref handled);
 		else if (package == (byte)stMessageGameServerToClient.MOVE_BACKPACK)
-			DeBackpackMsg(body[14], body, ref handled);
+			BackpackMsg(body[14], body, ref handled);
 		else if (package == 64)	//MSGC2S_TARGET_INFO
-			DeTargetMsg(body[14], body, ref handled);
+			TargetInfoMsg(body[14], body, ref handled);
 		else if (package == 77)	//MSGC2S_MISC
-			DeMiscMsg(body[14], body, ref handled);
+			DropOrGoHomeMsg(body[14], body, ref handled);
 		else if (package == 14 && body[14] == 2)	//MSGC2S_REDUCE_BEGIN: 分解 20 级以上的装备
-			DeReduce(MySerializer.Deserialize<MSGC2S_REDUCE_BEGIN>(body), ref handled);
+			ReduceGoods(MySerializer.Deserialize<MSGC2S_REDUCE_BEGIN>(body), ref handled);
 		else if (package == 66 && body[14] == 1)	//MSGC2S_UPGRADETITLE
-			DeTitleUp(ref handled);
+			UpgradeTitle(ref handled);
 		else if (package == 46 && body[14] == 6)	//MSGC2S_VIP_TRANSPROT: 世界地图传送 (usetype 1 花元宝)
-			DeTransport(MySerializer.Deserialize<MSGC2S_VIP_TRANSPROT>(body), ref handled);
+			MapTransport(MySerializer.Deserialize<MSGC2S_VIP_TRANSPROT>(body), ref handled);
 	}
 
 	// D10: 没有阵营的角色到 CAMP_LEVEL 级后进图, 服务器请其选阵营 (推荐本区人少的魏 1 / 蜀 2); 选定即入该阵营,
@@ -1074,7 +1074,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>脚本对话框的回答 (本区的脚本号), 其他的留给别的区</summary>
-	bool ScriptAnswerDE(MSGC2S_SCRIPT_MSGBOX m)
+	bool CharacterScriptAnswer(MSGC2S_SCRIPT_MSGBOX m)
 	{
 		if (m.nScriptID == OPENING_SCRIPT)
 		{
@@ -1119,7 +1119,7 @@ public partial class SrvGate
 	void EnterRift()
 	{
 		SrvRift r;
-		SrvGoods key = rifts.TryGetValue(role.Id, out r) && r.End == 0 ? DeBag.Find(r.Key) : null;
+		SrvGoods key = rifts.TryGetValue(role.Id, out r) && r.End == 0 ? Bag.Find(r.Key) : null;
 		if (key == null || role.MapId == RIFT_MAP)
 			return;
 		BagTake(key, 1);

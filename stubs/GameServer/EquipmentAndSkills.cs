@@ -295,9 +295,9 @@ public partial class SrvGate
 	/// <summary>背包或身上的一件物品</summary>
 	SrvGoods HeldGoods(uint id)
 	{
-		SrvGoods g = DeBag.Find(id);
+		SrvGoods g = Bag.Find(id);
 		if (g == null)
-			foreach (SrvGoods e in DeBag.Equip.Values)
+			foreach (SrvGoods e in Bag.Equip.Values)
 				if (e.Id == id)
 					g = e;
 		return g;
@@ -371,7 +371,7 @@ public partial class SrvGate
 		u.data = GoodsBlob(g);
 		u.num = u.data.Length;
 		conn.Send(u);
-		if (DeBag.Equip.ContainsValue(g))
+		if (Bag.Equip.ContainsValue(g))
 			SendGearChanged();
 	}
 
@@ -499,7 +499,7 @@ public partial class SrvGate
 			if (Regex.IsMatch(su.Groups[2].Value, "<Item\\b[^>]*\\bPos=\"" + g.Def.EquipType + "\""))
 				suits.Add(IntAttr(su.Groups[1].Value, "Index"));
 		int gold = IntAttr(cost.Value, "Gold"), stuff = IntAttr(cost.Value, "Stuffid"), count = IntAttr(cost.Value, "Stuffcount");
-		SrvGoods have = DeBag.Items.Find(x => x.Def.Index == stuff && x.Amount >= count);
+		SrvGoods have = Bag.Items.Find(x => x.Def.Index == stuff && x.Amount >= count);
 		MSGS2C_SUIT_RECAST a = new MSGS2C_SUIT_RECAST();
 		a.nGoodid = id;
 		if (!cost.Success || suits.Count == 0 || (count > 0 && have == null) || Lacks(gold))
@@ -701,7 +701,7 @@ public partial class SrvGate
 		a.opttype = m.opttype;
 		a.data = new byte[0];
 		//客户端把所得物品显示在身上: 背包里的先穿上 (同穿装备的回复), 穿不上不锻造
-		if (target == null || Lacks(gold) || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)) || (DeBag.Find(g.Id) != null && !Wear(g)))
+		if (target == null || Lacks(gold) || (m.opttype == 1 && (StrengthenLevel(g.Id) < 1 || Star(g) < 1)) || (Bag.Find(g.Id) != null && !Wear(g)))
 		{
 			Program.Log("gate", role.Name + " can't forge " + m.goodid);
 			a.nState = 1;
@@ -755,7 +755,7 @@ public partial class SrvGate
 		else
 			SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost * times);
 		BagTake(x => x.Def == from, 4 * times);
-		BagGive(DeBag, to, times, true);
+		BagGive(Bag, to, times, true);
 		Program.Log("gate", role.Name + " composes " + times + " " + to.Name);
 		CubeResult(InLayOperType.INLAYOPER_GOODSCOMPOSE);
 		return true;
@@ -781,7 +781,7 @@ public partial class SrvGate
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost * times);
 		BagTake(x => x.Def == from, times);
-		BagGive(DeBag, to, times, true);
+		BagGive(Bag, to, times, true);
 		Program.Log("gate", role.Name + " transforms " + times + " " + from.Name + " into " + to.Name);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_TRANSFORM);
 		return true;
@@ -948,7 +948,7 @@ public partial class SrvGate
 	// 收宝石的 InlayGold, 宝石从背包拿走, 下发装备的新属性
 	bool InlayStone(MSGC2S_INLAYSTONE m)
 	{
-		SrvGoods g = HeldGoods(m.nEquipID), stone = DeBag.Find(m.nStoneID);
+		SrvGoods g = HeldGoods(m.nEquipID), stone = Bag.Find(m.nStoneID);
 		if (g == null || stone == null || g.Def.Type != 2 || stone.Def.UseType != 6)
 			return true;
 		int[] holes;
@@ -978,14 +978,14 @@ public partial class SrvGate
 		if (g != null && SkillsAndGear.Holes.TryGetValue(g.Id, out holes) && m.nHolePos >= 1 && m.nHolePos <= holes.Length)
 			GoodsTable.TryGetValue(holes[m.nHolePos - 1], out stone);
 		int cost = stone == null ? 0 : IntAttr(GoodsRow(stone.Index), "UnInlayGold");
-		if (stone == null || DeBag.FreePos(DeBag.Items, DeBag.Size) < 0 || Lacks(cost))
+		if (stone == null || Bag.FreePos(Bag.Items, Bag.Size) < 0 || Lacks(cost))
 		{
 			Program.Log("gate", role.Name + " can't take a gem out of hole " + m.nHolePos);
 			return true;
 		}
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD, role.Money -= cost);
 		SkillsAndGear.Holes[g.Id][m.nHolePos - 1] = 0;
-		BagGive(DeBag, stone, 1, true);
+		BagGive(Bag, stone, 1, true);
 		Program.Log("gate", role.Name + " takes " + stone.Name + " out of " + g.Def.Name);
 		SendGoodsPro(g);
 		CubeResult(InLayOperType.INLAYOPER_TYPE_UNINLAY);

@@ -133,7 +133,7 @@ public partial class SrvGate
 				return true;
 			SrvGoodsDef def;
 			GoodsTable.TryGetValue(run.Cards[pos][0], out def);
-			if (def != null && BagGive(DeBag, def, run.Cards[pos][1], true) > 0)
+			if (def != null && BagGive(Bag, def, run.Cards[pos][1], true) > 0)
 			{
 				Notify(110240);	//背包已满
 				return true;
@@ -292,7 +292,7 @@ public partial class SrvGate
 		{
 			SrvGoodsDef def;
 			if (GoodsTable.TryGetValue((int)BossRewardIds[i], out def))
-				BagGive(DeBag, def, (int)BossRewardCount(place, i), true);
+				BagGive(Bag, def, (int)BossRewardCount(place, i), true);
 		}
 		SetVar("leaderwar_reward", 0);
 		m.nRet = 1;	//客户端以 1 为领取成功
@@ -380,7 +380,7 @@ public partial class SrvGate
 			{
 				SrvGoodsDef def;
 				if (GoodsTable.TryGetValue(SrvRoom.Int(g, "ID"), out def))
-					BagGive(DeBag, def, SrvRoom.Int(g, "Count"), true);
+					BagGive(Bag, def, SrvRoom.Int(g, "Count"), true);
 			}
 		}
 		if (run.Last)

@@ -457,7 +457,7 @@ public partial class SrvGate
 			case 7:	// P7 进化: 满级的宠物用 1 块技能石与 200 金钱 (xml_other_petlist 的 quality 2) 升一品; 缺材料则拒绝
 				{
 					SrvPet pet = s.Pets.Find(x => x.Id == MySerializer.Deserialize<MSGC2S_PETEVOLUTION>(body).nPetID);
-					SrvGoods stone = DeBag.Items.Find(x => x.Def.Name == "pet_stone");
+					SrvGoods stone = Bag.Items.Find(x => x.Def.Name == "pet_stone");
 					if (pet == null || pet.Level < pet.MaxLevel || pet.Quality >= 2)
 						return true;
 					MSGS2C_EVORESULT a = new MSGS2C_EVORESULT();
@@ -482,7 +482,7 @@ public partial class SrvGate
 					MSGC2S_DEVOURSTONE m = MySerializer.Deserialize<MSGC2S_DEVOURSTONE>(body);
 					foreach (RunesInfo r in m.data ?? new RunesInfo[0])
 					{
-						SrvGoods g = DeBag.Find(r.goodid);
+						SrvGoods g = Bag.Find(r.goodid);
 						if (g == null || g.Def.Name != "pet_rune" || r.goodnum <= 0 || g.Amount < r.goodnum)
 							continue;
 						BagTake(g, r.goodnum);
@@ -512,7 +512,7 @@ public partial class SrvGate
 				{
 					MSGC2S_PETSKILLRECAST m = MySerializer.Deserialize<MSGC2S_PETSKILLRECAST>(body);
 					SrvPet pet = s.Pets.Find(x => x.Id == m.nPetID);
-					SrvGoods stone = DeBag.Items.Find(x => x.Def.Name == "pet_stone");
+					SrvGoods stone = Bag.Items.Find(x => x.Def.Name == "pet_stone");
 					if (pet == null || m.nOldSkillID != pet.Skill)
 						return true;
 					if (stone == null)

@@ -1161,7 +1161,7 @@ public partial class SrvGate
 
 	void TempleDraw(int times)
 	{
-		SrvBag bag = DeBag;
+		SrvBag bag = Bag;
 		SrvGoods token = bag.Items.Find(g => g.Def.Name == "圣殿令牌");
 		MSGS2C_MISC_LOTTERY r = new MSGS2C_MISC_LOTTERY();
 		r.msgtype = (byte)STOC_MISC_SUBMSG.LOTTERY_DRAW;	//类里写的 21 是 NOTICE_LOTTERY_STATUS; 客户端按 23 读抽奖结果

@@ -530,7 +530,7 @@ public partial class SrvGate
 		}
 		else
 			return false;
-		if (BagGive(DeBag, GoodsByName(goods), n, true) == n)
+		if (BagGive(Bag, GoodsByName(goods), n, true) == n)
 			return true;	//背包满
 		EverClaimed.Add(id);
 		SendEverQuestChange();
@@ -1098,7 +1098,7 @@ public partial class SrvGate
 					SrvMail mail = s.Mails.Find(x => x.Id == MySerializer.Deserialize<MSGC2S_MAILRECORD_GETITEM>(body).mailid);
 					if (mail == null || mail.Goods == null)
 						return true;
-					int left = BagGive(DeBag, mail.Goods, mail.Amount, true);
+					int left = BagGive(Bag, mail.Goods, mail.Amount, true);
 					Program.Log("gate", role.Name + " takes " + (mail.Amount - left) + " " + mail.Goods.Name + " from mail " + mail.Id);
 					if (left > 0)
 					{
@@ -1457,7 +1457,7 @@ public partial class SrvGate
 		{
 			//物品入包, 再弹出"获得物品"框 (脚本的 GETGOODSTIP)
 			SrvGoodsDef def = GoodsByName(w[1]);
-			int got = n - BagGive(DeBag, def, n, true);
+			int got = n - BagGive(Bag, def, n, true);
 			MSGS2C_SCRIPT_GETGOODSTIP tip = new MSGS2C_SCRIPT_GETGOODSTIP();
 			tip.szTitle = "GM";
 			tip.data = new ServerShowGood[] { new ServerShowGood { nGoodsIndex = def.Index, nGoodsNum = got } };

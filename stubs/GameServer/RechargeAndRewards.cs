@@ -90,7 +90,7 @@ public partial class SrvGate
 			if (GoodsAttr(m.Groups[1].Value, "viplevel") == lv && Var("EVIP_" + lv) == 1)
 			{
 				SetVar("EVIP_" + lv, 0);
-				BagGive(DeBag, GoodsTable[GoodsAttr(m.Groups[1].Value, "rewardGoodsID")], 1, true);
+				BagGive(Bag, GoodsTable[GoodsAttr(m.Groups[1].Value, "rewardGoodsID")], 1, true);
 			}
 	}
 
@@ -136,7 +136,7 @@ public partial class SrvGate
 		if (gift && tier >= 0 && s.GiftCount[tier] < 1)	//L10 礼包档: 今日第一次买, 得礼品
 		{
 			s.GiftCount[tier]++;
-			BagGive(DeBag, GoodsTable[MONTH_BONUS_GOODS], GiftPotions[tier], true);
+			BagGive(Bag, GoodsTable[MONTH_BONUS_GOODS], GiftPotions[tier], true);
 			MSGS2C_MISC_RECHARGEGIFT_UPDATE_KOR u = new MSGS2C_MISC_RECHARGEGIFT_UPDATE_KOR();
 			u.nRecharge = (uint)GoodsAttr(row.Value, "costNum");
 			u.nRecCount = s.GiftCount[tier];
@@ -146,7 +146,7 @@ public partial class SrvGate
 		if (Var("RechargeCount") > 0 && s.PaidMonth != ClockMonth)
 		{
 			gems += MONTH_BONUS_GEM;
-			BagGive(DeBag, GoodsTable[MONTH_BONUS_GOODS], MONTH_BONUS_COUNT, true);
+			BagGive(Bag, GoodsTable[MONTH_BONUS_GOODS], MONTH_BONUS_COUNT, true);
 		}
 		s.PaidMonth = ClockMonth;
 		role.Gem += gems;
@@ -163,7 +163,7 @@ public partial class SrvGate
 			return;
 		foreach (Match m in Regex.Matches(File.ReadAllText(DataFile("xml_other_firstrecharge")), "<(Reward|equip)\\b([^>]*)"))
 			if (m.Groups[1].Value == "Reward" || GoodsAttr(m.Groups[2].Value, "occupation") == role.Occupation)
-				BagGive(DeBag, GoodsTable[GoodsAttr(m.Groups[2].Value, "Index")], GoodsAttr(m.Groups[2].Value, "Count"), true);
+				BagGive(Bag, GoodsTable[GoodsAttr(m.Groups[2].Value, "Index")], GoodsAttr(m.Groups[2].Value, "Count"), true);
 		SetVar("GetFirstRechargeReward", 1);
 	}
 
@@ -269,7 +269,7 @@ public partial class SrvGate
 			if (a.nScriptIdx != 1 || a.nIdx != 1 || s.FirstSign != 0)
 				return;
 			s.FirstSign = 1;
-			BagGive(DeBag, GoodsByName("hp_potion_small"), 3, true);
+			BagGive(Bag, GoodsByName("hp_potion_small"), 3, true);
 			MSGS2C_ACHIEVEMENT_REWARD r = new MSGS2C_ACHIEVEMENT_REWARD();
 			r.nScriptIdx = r.nIdx = 1;
 			conn.Send(r);
@@ -280,7 +280,7 @@ public partial class SrvGate
 			if (task != VIT_SIGN || !s.Tasks.TryGetValue(task, out t) || t != 0)
 				return;
 			s.Tasks[task] = 1;
-			BagGive(DeBag, GoodsByName("hp_potion_small"), 2, true);
+			BagGive(Bag, GoodsByName("hp_potion_small"), 2, true);
 			int vitality = Var("vitality_reward_count_day") + VIT_SIGN_VALUE;
 			SetVar("vitality_reward_count_day", vitality);	//今日活跃度: 进图时随脚本变量下发, 新的一天归零 (PvpAndPve.cs NewDay)
 			MSGS2C_VITALITY_REWARD r = new MSGS2C_VITALITY_REWARD();
@@ -301,7 +301,7 @@ public partial class SrvGate
 			if (!s.Stages.TryGetValue(stage, out t) || t != 0)
 				return;
 			s.Stages[stage] = 1;
-			BagGive(DeBag, GoodsByName(VitStageGoods[stage - 1]), VitStageCount[stage - 1], true);
+			BagGive(Bag, GoodsByName(VitStageGoods[stage - 1]), VitStageCount[stage - 1], true);
 			MSGS2C_VITALITY_STAGE_REWARD m = new MSGS2C_VITALITY_STAGE_REWARD();
 			m.nStageID = stage;
 			conn.Send(m);
@@ -355,7 +355,7 @@ public partial class SrvGate
 			SendOnline();
 			return;
 		}
-		BagGive(DeBag, GoodsTable[rows[s.OnlineId][1]], rows[s.OnlineId][2], true);
+		BagGive(Bag, GoodsTable[rows[s.OnlineId][1]], rows[s.OnlineId][2], true);
 		s.OnlineId++;
 		s.OnlineSince = ClockSec;
 		s.OnlineHeld = 0;
@@ -587,7 +587,7 @@ public partial class SrvGate
 							type = 0;
 						}
 						s.SignCount++;
-						BagGive(DeBag, GoodsByName(SignGoods[(s.SignCount - 1) % 2]), SIGN_DAY_COUNT, true);
+						BagGive(Bag, GoodsByName(SignGoods[(s.SignCount - 1) % 2]), SIGN_DAY_COUNT, true);
 						SendSignInfo();	//签到信息与今日已签/补签次数先到: 客户端在 DONE 时数红点, 打开的签到窗口重新显示时读到的也是本服的
 						MSGS2C_MONTHSIGN_DONE d = new MSGS2C_MONTHSIGN_DONE();
 						d.ucType = m.ucType;	//请求的类别: 1 签到, 2 补签
@@ -612,7 +612,7 @@ public partial class SrvGate
 						if (tier < 0 || s.SignCount < m.ucCount || s.ExtraGot.Contains(m.ucCount))
 							return;
 						s.ExtraGot.Add(m.ucCount);
-						BagGive(DeBag, GoodsByName(SignGoods[0]), SignExtraCount[tier], true);
+						BagGive(Bag, GoodsByName(SignGoods[0]), SignExtraCount[tier], true);
 						role.Money += SignExtraGold[tier];
 						SendGold();
 						MSGS2C_MONTHSIGN_GETEXTRAREWARD r = new MSGS2C_MONTHSIGN_GETEXTRAREWARD();

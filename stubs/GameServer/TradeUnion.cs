@@ -992,7 +992,7 @@ public partial class SrvGate
 						{
 							SrvGoodsDef def;
 							if (GoodsTable.TryGetValue((int)g.Attribute("Index"), out def))
-								BagGive(DeBag, def, 1, true);
+								BagGive(Bag, def, 1, true);
 						}
 						Program.Log("gate", role.Name + " collects the union war reward");
 					}

@@ -29,7 +29,7 @@ public partial class SrvGate
 			return;
 		if (package == CMD.MSG_C2LOGIC_BASEMSG && body[14] == (byte)stMessageGameServerToClient.REQ_USEGOOD)
 		{
-			SrvGoods g = DeBag.Find((uint)MySerializer.Deserialize<MSGC2S_USEGOOD>(body).nGoodID);
+			SrvGoods g = Bag.Find((uint)MySerializer.Deserialize<MSGC2S_USEGOOD>(body).nGoodID);
 			if (g != null && g.Def.Name == TREASURE_MAP)
 			{
 				UseTreasureMap(g);
@@ -154,7 +154,7 @@ public partial class SrvGate
 		t.Opened.Add(pos);
 		SrvGoodsDef def;
 		GoodsTable.TryGetValue(t.Cards[pos][0], out def);
-		BagGive(DeBag, def, t.Cards[pos][1], true);
+		BagGive(Bag, def, t.Cards[pos][1], true);
 		MSGS2C_TREASURE_SELECT_RESULT r = new MSGS2C_TREASURE_SELECT_RESULT();
 		r.nPos = pos;
 		r.nGoodsIndex = t.Cards[pos][0];

@@ -782,7 +782,7 @@ public partial class SrvGate
 	void Drop(SrvShape s)
 	{
 		SrvGoods g = new SrvGoods();
-		g.Id = DeBag.NextId++;
+		g.Id = Bag.NextId++;
 		g.Def = GoodsByName("hp_potion_small");
 		g.Amount = 1;
 		Mine(drops).Add(g);
@@ -799,7 +799,7 @@ public partial class SrvGate
 			SrvGoods d = list.Find(x => x.Id == (uint)id);
 			if (d == null)
 				continue;
-			SrvBag b = DeBag;
+			SrvBag b = Bag;
 			int before = b.Items.Count;
 			if (BagGive(b, d.Def, d.Amount, false) > 0)
 				continue;	//背包满
@@ -819,7 +819,7 @@ public partial class SrvGate
 	// C11: 药水按物品表的回复属性 (EGAP_RESTORE_HP/MP_VALUE_ADD) 回血回蓝
 	void Restore(MSGC2S_USEGOOD m)
 	{
-		SrvGoods g = DeBag.Find((uint)m.nGoodID);
+		SrvGoods g = Bag.Find((uint)m.nGoodID);
 		int n = Math.Max(1, m.num);
 		if (g == null || g.Def.Type != 1 || g.Amount < n || role.Hp == 0)
 			return;
