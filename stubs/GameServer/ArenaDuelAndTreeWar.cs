@@ -13,7 +13,7 @@ public partial class SrvGate
 	void ArenaDuelAndTreeWar(byte package, byte[] body, ref bool handled)
 	{
 		if (package == 73 && body.Length > 14 && body[14] == 1 && s_duelQueue.Contains(role.Id))
-			DuelLater(DUEL_FIND, DuelFound);	//报名了决斗 (PvpAndPve): 稍后配上对手
+			DuelLater(DUEL_FIND, DuelFound);	//报名了决斗: 稍后配上对手
 		if (package == CMD.MSG_C2LOGIC_BASEMSG && body.Length > 14 && body[14] == (byte)stMessageGameServerToClient.REQ_LOADRES_CLIENT)
 			DuelRank();	//进图 (决斗完回来也是): 决斗圣殿的排名
 		if (handled || body.Length < 15)

@@ -252,7 +252,7 @@ public partial class SrvGate
 		return amount;
 	}
 
-	/// <summary>Goods.SetBaseInfo (与 Goods.GoodsUpdate) 的布局: 物品自身的附加属性 (GoodsAddons); s: 物主的 F/G 状态</summary>
+	/// <summary>Goods.SetBaseInfo (与 Goods.GoodsUpdate) 的布局: 物品自身的附加属性 (GoodsAddons); s: 物主的技能与装备状态</summary>
 	static byte[] GoodsBlob(SrvGoods g, SrvRoleSkillsAndGear s)
 	{
 		SrvBlob b = new SrvBlob();
@@ -932,7 +932,7 @@ public partial class SrvGate
 	void MapTransport(MSGC2S_VIP_TRANSPROT m, ref bool handled)
 	{
 		if (m.usetype != 1)
-			return;	//VIP 次数传送: VIP 由 L 区的服务处理
+			return;	//VIP 次数传送: VIP 由 RechargeAndRewards.cs 的服务处理
 		handled = true;
 		int level = MapEnterLevel(m.nMapId);
 		if (level < 0 || m.nMapId == role.MapId || level > role.Level)
@@ -1073,7 +1073,7 @@ public partial class SrvGate
 		return n[1] <= n[2] ? 1 : 2;
 	}
 
-	/// <summary>脚本对话框的回答 (本区的脚本号), 其他的留给别的区</summary>
+	/// <summary>脚本对话框的回答 (本文件的脚本号), 其他的留给别的文件</summary>
 	bool CharacterScriptAnswer(MSGC2S_SCRIPT_MSGBOX m)
 	{
 		if (m.nScriptID == OPENING_SCRIPT)

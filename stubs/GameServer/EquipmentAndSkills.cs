@@ -14,7 +14,7 @@ public class SrvSkillDef
 	public float Range = 3f;	//第一级的射程 RangeMax (没有则 3 米)
 }
 
-/// <summary>一个角色在 F/G 区的状态: 已掌握的技能</summary>
+/// <summary>一个角色的技能与装备状态: 已掌握的技能</summary>
 public class SrvRoleSkillsAndGear
 {
 	public readonly Dictionary<int, int> Skills = new Dictionary<int, int>();	//技能 -> 等级
@@ -405,7 +405,7 @@ public partial class SrvGate
 			d[to] = v;
 	}
 
-	/// <summary>一个角色的 F/G 状态 (没有的为空状态, 不记下)</summary>
+	/// <summary>一个角色的技能与装备状态 (没有的为空状态, 不记下)</summary>
 	public static SrvRoleSkillsAndGear SkillsAndGearOf(uint id)
 	{
 		SrvRoleSkillsAndGear s;
@@ -413,7 +413,7 @@ public partial class SrvGate
 	}
 
 	/// <summary>物品自身的附加属性 (GoodsBlob 所写, Goods.GoodsUpdate 所读): 基础属性按强化表逐级提升 (每级为当前值加基础值 x 比例, 向上取整, 如强化窗口
-	/// UI_GoodsStrengthen.SetUpProperty 所算), 装备加上强化等级、套装、洗练属性、孔里的宝石; s: 物主的 F/G 状态</summary>
+	/// UI_GoodsStrengthen.SetUpProperty 所算), 装备加上强化等级、套装、洗练属性、孔里的宝石; s: 物主的技能与装备状态</summary>
 	static List<int[]> GoodsAddons(SrvGoods g, SrvRoleSkillsAndGear s)
 	{
 		int level, suit;

@@ -338,7 +338,7 @@ public partial class SrvGate
 		return null;
 	}
 
-	// GodsBegin (PvpAndPve) 开始了一趟
+	// GodsBegin 开始了一趟
 	void GodsRunStart()
 	{
 		SrvGodsRun run = new SrvGodsRun();

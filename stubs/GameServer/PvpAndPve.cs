@@ -56,7 +56,7 @@ public partial class SrvGate
 			case 67:	//MSGC2S_MATCHROOM
 				handled = Match(body);
 				break;
-			case 75:	//MSGC2S_CAMPBATTLE (CampBattle)
+			case 75:	//MSGC2S_CAMPBATTLE
 				handled = CampBattle(body);
 				break;
 			case 73:	//MSGC2S_PUBLICWAR
@@ -147,7 +147,7 @@ public partial class SrvGate
 		foreach (KeyValuePair<string, int> v in new List<KeyValuePair<string, int>>(Mine(s_vars)))
 			if (v.Value != 0 && (v.Key.EndsWith("_day", StringComparison.OrdinalIgnoreCase) || v.Key.StartsWith("day_") || Array.IndexOf(DayVars, v.Key) >= 0))
 				SetVar(v.Key, 0);
-		BountyNewDay();	//悬赏榜换新 (QuestsAndSocial)
+		BountyNewDay();	//悬赏榜换新
 		int place = Ladder().FindIndex(e => e.Role == role) + 1;
 		if (place > 0)
 			SetVar("LevelArenaRewardRank", place);
@@ -774,7 +774,7 @@ public partial class SrvGate
 	{
 		List<uint> queue = new List<uint>(s_matching.Keys).FindAll(id => s_matching[id] == index);
 		long since;
-		if (queue.Count == 0 || !s_matchSince.TryGetValue(index, out since))	//魔族入侵的队伍另计 (TreasureMeditationDemonsAndRobbery)
+		if (queue.Count == 0 || !s_matchSince.TryGetValue(index, out since))	//魔族入侵的队伍另计
 		{
 			s_matchSince.Remove(index);
 			return;
@@ -814,7 +814,7 @@ public partial class SrvGate
 				if (online.TryGetValue(id, out g) && !g.conn.Closed)
 					team.Add(g);
 			}
-			bool ready = CampReady(SrvRoom.Find(due.Key), team);	//阵营战场: 两个阵营都有人 (CampBattle)
+			bool ready = CampReady(SrvRoom.Find(due.Key), team);	//阵营战场: 两个阵营都有人
 			foreach (SrvGate g in team)
 			{
 				if (!ready)
@@ -867,7 +867,7 @@ public partial class SrvGate
 			case 4:	//MSGC2S_PUBLICWAR_REWARD: 军勋俸禄
 				DuelSalary();
 				return true;
-			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名 (ArenaDuelAndTreeWar)
+			case 5:	//MSGC2S_PUBLICWAR_PREWEEKRANK: 上周前三名
 				{
 					MSGS2C_PUBLICWAR_PREWEEKRANK m = new MSGS2C_PUBLICWAR_PREWEEKRANK();
 					m.reward = LastWeekTop3();

@@ -1210,7 +1210,7 @@ public partial class SrvGate
 				if (!Invite(r, role, act == "join"))
 					return "refused";
 				break;
-			case "express":	//出发护送使者 (O16, TreasureMeditationDemonsAndRobbery)
+			case "express":	//出发护送使者 (O16)
 				return ExpressFor(r) ?? "refused";
 			case "room":	//开组队副本的匹配: 全区聊天里出现加入链接 (I4)
 				{
@@ -1473,15 +1473,15 @@ public partial class SrvGate
 		}
 		else if (w.Length == 2 && w[0].Equals("addexp", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n) && n > 0)
 		{
-			AddExp(n);	//同杀怪得经验: 经验, 升级 (WorldAndCombat); 升级后够等级的技能 (EquipmentAndSkills)
+			AddExp(n);	//同杀怪得经验: 经验, 升级; 升级后够等级的技能
 			GrantSkills();
-			PetShareExp(n);	//出战的宠物同得经验 (PetsDaimonsAndSettings)
+			PetShareExp(n);	//出战的宠物同得经验
 			result = "level " + role.Level + ", exp " + role.Exp;
 		}
 		else if (w.Length <= 2 && w.Length > 0 && w[0].Equals("tradewar", StringComparison.OrdinalIgnoreCase) && (w.Length == 1 || w[1] == "end"))
-			result = TradeWarGm(w.Length == 1 ? string.Empty : "end");	//商会战的时钟 (TradeUnion)
+			result = TradeWarGm(w.Length == 1 ? string.Empty : "end");	//商会战的时钟
 		else if (w.Length == 1 && w[0].Equals("movie", StringComparison.OrdinalIgnoreCase))
-			result = PlayOpening();	//开场剧情 (CharacterAndBag)
+			result = PlayOpening();	//开场剧情
 		else if (w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase))
 			result = ActAs(w[1], w[2].ToLowerInvariant(), line.Substring(line.IndexOf(w[2]) + w[2].Length).Trim());
 		else

@@ -272,7 +272,7 @@ public partial class SrvGate
 				{
 					offlineAt[role.Id] = (uint)(SrvWorld.NowMs() / 1000);
 					if (listsSent)
-						SendRelationUpdate();	//名单里有本角色的在线角色: 已下线 (QuestsAndSocial)
+						SendRelationUpdate();	//名单里有本角色的在线角色: 已下线
 					TellAround();	//看得见他的玩家不再看见他 (RGNDELSHAPE)
 				}
 			Program.Log("gate", "client closed");
@@ -297,7 +297,7 @@ public partial class SrvGate
 			HandleTimer(param, body);
 		else if (cmd == CMD.MSG_C2LOGIC && keyed && role != null)
 			HandleLogic(param, body);
-		else if (cmd == 85 && param == 3 && keyed && role != null)	//stUserRechargeVerify (RechargeAndRewards)
+		else if (cmd == 85 && param == 3 && keyed && role != null)	//stUserRechargeVerify
 			RechargeVerify(MySerializer.Deserialize<stUserRechargeVerify>(body));
 		else if (cmd == CMD.CMD_FEEDBACK && keyed && role != null)
 			Feedback(body);
@@ -550,7 +550,7 @@ public partial class SrvGate
 	{
 		bool first = role == null;
 		role = r;
-		OutOfRooms();	//登录进的是房间外的世界 (WorldAndCombat)
+		OutOfRooms();	//登录进的是房间外的世界
 		Program.Log("gate", "role " + r.Id + " '" + r.Name + "' enters map " + r.MapId);
 		if (r.Hp == 0)	//C15: 倒下时退出的角色如死亡框倒数完回城复活: 出生点, 满血满蓝
 		{

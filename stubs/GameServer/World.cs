@@ -171,7 +171,7 @@ public static class SrvWorld
 		return (z >= 0 ? s.Substring(0, z) : s).Trim();
 	}
 
-	/// <summary>服务器时钟拨动的毫秒数 (GM 的 //tradewar 把时钟拨到商会战的开放时间, TradeUnion; 测试的在线时长, RechargeAndRewards)</summary>
+	/// <summary>服务器时钟拨动的毫秒数 (GM 的 //tradewar 把时钟拨到商会战的开放时间; 测试的在线时长)</summary>
 	public static long ClockShiftMs;
 
 	public static long NowMs()

@@ -43,7 +43,7 @@ public partial class SrvGate
 				{
 					case (byte)stMessageGameServerToClient.MSGC2S_RUNSCRIPT:
 						{
-							//GM 的 "as 角色 ...": 服务器代为行动的角色 (QuestsAndSocial) 站到这位 GM 的世界里
+							//GM 的 "as 角色 ...": 服务器代为行动的角色站到这位 GM 的世界里
 							string[] w = SrvWorld.Text(MySerializer.Deserialize<MSGC2S_RUNSCRIPT>(body).szContent).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 							SrvAccount owner;
 							SrvRole r = w.Length >= 3 && w[0].Equals("as", StringComparison.OrdinalIgnoreCase) ? FindRoleIn(ticket.Zone.zoneid, w[1], out owner) : null;
@@ -240,7 +240,7 @@ public partial class SrvGate
 			SendAround();	//走进了别的格
 			TellAround();
 		}
-		Transmit(x, z);	//CharacterAndBag: 走到传送点换图
+		Transmit(x, z);	//走到传送点换图
 		return r;
 	}
 
@@ -331,7 +331,7 @@ public partial class SrvGate
 		if (!skillBars.TryGetValue(role.Id, out bar))
 		{
 			skillBars[role.Id] = bar = new uint[5];
-			GrantSkills();	//EquipmentAndSkills: 先让客户端知道已掌握的技能
+			GrantSkills();	//先让客户端知道已掌握的技能
 			foreach (int id in SkillsAndGear.Skills.Keys)
 				if (bar[0] == 0 || id < bar[0])
 					bar[0] = (uint)id;
@@ -419,7 +419,7 @@ public partial class SrvGate
 			return false;
 		if (!hps.TryGetValue(s.Id, out hp))
 			hp = s.MaxHp;
-		int leader = LeaderCamp(s);	//世界之树的首领: 血量是本区一份, 只有敌方阵营能打 (ArenaDuelAndTreeWar)
+		int leader = LeaderCamp(s);	//世界之树的首领: 血量是本区一份, 只有敌方阵营能打
 		if (leader != 0 && leader == role.Country)
 			return true;
 		if (leader != 0)	//一方首领倒下, 当天的胜负已分: 另一方首领不再挨打
@@ -434,7 +434,7 @@ public partial class SrvGate
 		Program.Log("gate", role.Name + " hits " + s.Name + " with skill " + m.nSkillID + " for " + hurt + ", hp " + hp + "/" + s.MaxHp);
 
 		Strike(m.nSkillID, (int)BaseObject.OBJECT_TYPE.NTYPE_MONSTER, s.Id, hp, hurt);
-		PetFights();	//出战的宠物随战 (PetsDaimonsAndSettings)
+		PetFights();	//出战的宠物随战
 		if (hp > 0)
 			StrikeBack(s);
 		else
