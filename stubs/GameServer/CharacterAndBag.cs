@@ -154,7 +154,7 @@ public partial class SrvGate
 		}
 		if (m.nExpandType == 2 && cost > role.Gem)
 		{
-			Notify(160605);	//元宝不足
+			Notify(NOT_ENOUGH_GEM);	//元宝不足
 			return;
 		}
 		if (m.nExpandType == 2)
@@ -551,7 +551,7 @@ public partial class SrvGate
 					int n = (int)Math.Min(m.unAmount, 999u);
 					if (MallPrice(d) * n > role.Gem)
 					{
-						Notify(160605);	//元宝不足
+						Notify(NOT_ENOUGH_GEM);	//元宝不足
 						break;
 					}
 					int got = n - BagGive(Bag, d, n, true);
@@ -716,11 +716,11 @@ public partial class SrvGate
 		conn.Send(m);
 	}
 
-	const uint DEPOT_CONTAINER = 9;
+	const uint DEPOT_CONTAINER = 9;	//仓库的容器号
 	const int NOT_ENOUGH_MONEY = 100960;	//语言表: 金钱不足
 	const int LEVEL_TOO_LOW = 100121;	//语言表: 等级不足
 	const int NOT_ENOUGH_CONTRIBUTION = 160990;	//语言表: 商会贡献不足
-	const int BAG_FULL = 110240;	//语言表: 背包已满	//仓库的容器号
+	const int BAG_FULL = 110240;	//语言表: 背包已满
 
 	/// <summary>放入仓库: 先叠同类, 余下占空格; 返回放不下的数量</summary>
 	int DepotStore(SrvBag b, SrvGoodsDef def, int amount)
@@ -939,7 +939,7 @@ public partial class SrvGate
 			return;
 		if (role.Gem < TRANSPORT_GEMS)
 		{
-			Notify(160605);	//元宝不足
+			Notify(NOT_ENOUGH_GEM);	//元宝不足
 			return;
 		}
 		role.Gem -= TRANSPORT_GEMS;

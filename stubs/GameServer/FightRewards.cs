@@ -135,7 +135,7 @@ public partial class SrvGate
 			GoodsTable.TryGetValue(run.Cards[pos][0], out def);
 			if (def != null && BagGive(Bag, def, run.Cards[pos][1], true) > 0)
 			{
-				Notify(110240);	//背包已满
+				Notify(BAG_FULL);	//背包已满
 				return true;
 			}
 			run.Picks--;

@@ -278,7 +278,7 @@ public partial class SrvGate
 		else if (s.Bought >= ARENA_DAY_BUYS)
 			Notify(120104);	//今日不能再买
 		else if (role.Gem < ARENA_BUY_GEM)
-			Notify(160605);
+			Notify(NOT_ENOUGH_GEM);
 		else
 		{
 			role.Gem -= ARENA_BUY_GEM;
@@ -404,7 +404,7 @@ public partial class SrvGate
 		}
 		if (role.Gem < STRENGTH_BUY_GEM)
 		{
-			Notify(160605);
+			Notify(NOT_ENOUGH_GEM);
 			return;
 		}
 		role.Gem -= STRENGTH_BUY_GEM;
@@ -682,7 +682,7 @@ public partial class SrvGate
 				gold = SrvRoom.Int(e, "value");
 		if (role.Gem < gem)
 		{
-			Notify(160605);
+			Notify(NOT_ENOUGH_GEM);
 			return;
 		}
 		role.Gem -= gem;
@@ -988,7 +988,7 @@ public partial class SrvGate
 					int gem = SrvRoom.Int(speed, "needGem");
 					if (role.Gem < gem)
 					{
-						Notify(160605);
+						Notify(NOT_ENOUGH_GEM);
 						return true;
 					}
 					role.Gem -= gem;
@@ -1072,7 +1072,7 @@ public partial class SrvGate
 	{
 		if (role.Gem < gem)
 		{
-			Notify(160605);
+			Notify(NOT_ENOUGH_GEM);
 			return false;
 		}
 		role.Gem -= gem;
@@ -1125,7 +1125,7 @@ public partial class SrvGate
 		{
 			if (role.Gem < gem)
 			{
-				Notify(160605);
+				Notify(NOT_ENOUGH_GEM);
 				return;
 			}
 			role.Gem -= gem;

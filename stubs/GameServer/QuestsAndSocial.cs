@@ -894,7 +894,7 @@ public partial class SrvGate
 			return;
 		if (role.Gem < RELATION_MOVE_GEMS)
 		{
-			Notify(160605);	//元宝不足
+			Notify(NOT_ENOUGH_GEM);	//元宝不足
 			return;
 		}
 		role.Gem -= RELATION_MOVE_GEMS;
@@ -1300,7 +1300,7 @@ public partial class SrvGate
 					int gems = 5 * QuestsAndFriends.BountyQuality[doing];
 					if (role.Gem < gems)
 					{
-						Notify(160605);	//元宝不足
+						Notify(NOT_ENOUGH_GEM);	//元宝不足
 						return true;
 					}
 					SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem -= gems);
@@ -1317,7 +1317,7 @@ public partial class SrvGate
 							free += GoodsAttr(m.Groups[1].Value, "gemOfferReward");
 					if (used >= free && role.Gem < BountyRefreshGems)
 					{
-						Notify(160605);
+						Notify(NOT_ENOUGH_GEM);
 						return true;
 					}
 					if (used >= free)

@@ -570,7 +570,7 @@ public partial class SrvGate
 								return;
 							if (role.Gem < SIGN_FILL_COST)
 							{
-								Notify(160605);	//元宝不足
+								Notify(NOT_ENOUGH_GEM);	//元宝不足
 								return;
 							}
 							if (s.SignCount >= ClockDate.Day - (s.SignedToday ? 0 : 1))

@@ -143,7 +143,7 @@ public partial class SrvGate
 		uint gem = TreasurePickGem[t.Opened.Count];
 		if (role.Gem < gem)
 		{
-			Notify(160605);
+			Notify(NOT_ENOUGH_GEM);
 			return;
 		}
 		if (gem > 0)
@@ -347,7 +347,7 @@ public partial class SrvGate
 			return;
 		if (role.Gem < gem)
 		{
-			Notify(160605);
+			Notify(NOT_ENOUGH_GEM);
 			return;
 		}
 		role.Gem -= gem;

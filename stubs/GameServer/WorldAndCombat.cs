@@ -677,7 +677,7 @@ public partial class SrvGate
 		{
 			if (role.Gem < RELIVE_GEM)
 			{
-				Notify(160605);
+				Notify(NOT_ENOUGH_GEM);
 				return true;
 			}
 			role.Gem -= RELIVE_GEM;
