@@ -91,18 +91,18 @@ public partial class SrvGate
 			{
 				SrvGoodsDef d = new SrvGoodsDef();
 				string a = m.Groups[1].Value;
-				d.Index = GoodsAttr(a, "Index");
+				d.Index = IntAttr(a, "Index");
 				d.Name = Regex.Match(a, "\\bOrigName=\"([^\"]*)\"").Groups[1].Value;
-				d.Type = GoodsAttr(a, "Type");
-				d.UseType = GoodsAttr(a, "UseType");
-				d.MaxNum = Math.Max(1, GoodsAttr(a, "MaxNum"));
-				d.Price = GoodsAttr(a, "price");
-				d.EquipType = GoodsAttr(a, "Equiptype");
-				d.LevelLimit = GoodsAttr(a, "Levellimit");
-				d.OccLimit = GoodsAttr(a, "Occlimit");
-				d.Quality = GoodsAttr(a, "Quality");
+				d.Type = IntAttr(a, "Type");
+				d.UseType = IntAttr(a, "UseType");
+				d.MaxNum = Math.Max(1, IntAttr(a, "MaxNum"));
+				d.Price = IntAttr(a, "price");
+				d.EquipType = IntAttr(a, "Equiptype");
+				d.LevelLimit = IntAttr(a, "Levellimit");
+				d.OccLimit = IntAttr(a, "Occlimit");
+				d.Quality = IntAttr(a, "Quality");
 				foreach (Match ad in Regex.Matches(m.Groups[3].Value, "<Addon\\b([^>]*)"))
-					d.Addons.Add(new int[] { GoodsAttr(ad.Groups[1].Value, "type"), GoodsAttr(ad.Groups[1].Value, "Value1"), GoodsAttr(ad.Groups[1].Value, "Value2") });
+					d.Addons.Add(new int[] { IntAttr(ad.Groups[1].Value, "type"), IntAttr(ad.Groups[1].Value, "Value1"), IntAttr(ad.Groups[1].Value, "Value2") });
 				goodsTable[d.Index] = d;
 			}
 			return goodsTable;
@@ -122,7 +122,7 @@ public partial class SrvGate
 		string file = DataFile("xml_other_packetdepot");
 		Match packet = Regex.Match(File.Exists(file) ? File.ReadAllText(file) : "", "<" + part + ">(.*?)</" + part + ">", RegexOptions.Singleline);
 		foreach (Match g in Regex.Matches(packet.Groups[1].Value, "<Grid\\b([^>]*)"))
-			list.Add(new int[] { GoodsAttr(g.Groups[1].Value, "gem"), GoodsAttr(g.Groups[1].Value, "time") });
+			list.Add(new int[] { IntAttr(g.Groups[1].Value, "gem"), IntAttr(g.Groups[1].Value, "time") });
 		return grids[part] = list;
 	}
 
@@ -177,12 +177,6 @@ public partial class SrvGate
 		if (!bags.TryGetValue(r.Id, out b))
 			b = new SrvBag();
 		return new SrvBlob().Int(b.Size).Int(b.UnlockPos == b.Size ? b.UnlockAt : 0).Int(0).ToArray();
-	}
-
-	static int GoodsAttr(string attrs, string name)
-	{
-		Match m = Regex.Match(attrs, "\\b" + name + "=\"(-?\\d+)\"");
-		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
 	}
 
 	static SrvGoodsDef GoodsByName(string name)
@@ -916,7 +910,7 @@ public partial class SrvGate
 		string file = DataFile("xml_other_titlelist");
 		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
 		int cur = role.Title;
-		if (cur >= list.Count || GoodsAttr(list[cur].Groups[1].Value, "Prestige") > role.Prestige || GoodsAttr(list[cur].Groups[1].Value, "totalExploit") > 0)
+		if (cur >= list.Count || IntAttr(list[cur].Groups[1].Value, "Prestige") > role.Prestige || IntAttr(list[cur].Groups[1].Value, "totalExploit") > 0)
 			return;
 		role.Title = cur + 1;
 		MSGS2C_TITLE_UPGRADE r = new MSGS2C_TITLE_UPGRADE();
@@ -968,8 +962,8 @@ public partial class SrvGate
 		string table = transmitTable ?? (transmitTable = File.ReadAllText(DataFile("xml_other_maptransmitinfo")));
 		foreach (Match item in TransmitItems(table, role.MapId))
 		{
-			float ex = GoodsAttr(item.Value, "posx"), ez = GoodsAttr(item.Value, "posz");
-			int next = GoodsAttr(item.Value, "nextid"), camp = GoodsAttr(item.Value, "camp"), from = role.MapId;
+			float ex = IntAttr(item.Value, "posx"), ez = IntAttr(item.Value, "posz");
+			int next = IntAttr(item.Value, "nextid"), camp = IntAttr(item.Value, "camp"), from = role.MapId;
 			if ((camp != 0 && camp != role.Country) || !InReach(role.X, role.Z, ex, ez) || InReach(fromX, fromZ, ex, ez))
 				continue;
 			int level = MapEnterLevel(next);
@@ -983,10 +977,10 @@ public partial class SrvGate
 			walk = null;
 			role.MapId = next;
 			foreach (Match back in TransmitItems(table, next))
-				if (GoodsAttr(back.Value, "nextid") == from)
+				if (IntAttr(back.Value, "nextid") == from)
 				{
-					role.X = GoodsAttr(back.Value, "posx");
-					role.Z = GoodsAttr(back.Value, "posz");
+					role.X = IntAttr(back.Value, "posx");
+					role.Z = IntAttr(back.Value, "posz");
 					role.X += Math.Sign(SrvMaps.Size(next) / 2 - role.X) * 2 * TRANSMIT_REACH;
 					role.Z += Math.Sign(SrvMaps.Size(next) / 2 - role.Z) * 2 * TRANSMIT_REACH;
 				}

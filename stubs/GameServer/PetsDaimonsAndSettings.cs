@@ -633,13 +633,13 @@ public partial class SrvGate
 		// 缺的材料要求用元宝时每个收 Gems; 经验到本级 TotalExp 升一级 (MSGS2C_WINGS_UPGRADE_STAR), 经验从 0 起
 		string list = File.ReadAllText(DataFile("xml_other_wingslist"));
 		string row = Regex.Match(list, "<wings\\b[^>]*\\bIndex=\"" + s.WingLv + "\"[^>]*").Value;
-		if (row == string.Empty || !Regex.IsMatch(list, "<wings\\b[^>]*\\bIndex=\"" + (s.WingLv + 1) + "\"") || role.Level < GoodsAttr(row, "LevelLimit"))
+		if (row == string.Empty || !Regex.IsMatch(list, "<wings\\b[^>]*\\bIndex=\"" + (s.WingLv + 1) + "\"") || role.Level < IntAttr(row, "LevelLimit"))
 			return true;
-		int total = GoodsAttr(row, "TotalExp"), step = Math.Max(1, GoodsAttr(row, "Exp"));
+		int total = IntAttr(row, "TotalExp"), step = Math.Max(1, IntAttr(row, "Exp"));
 		int times = type == 3 ? (total - (int)s.WingExp + step - 1) / step : 1;
 		bool gems = (type == 1 ? MySerializer.Deserialize<MSGC2S_UPGRADEWINGS>(body).useGems : MySerializer.Deserialize<MSGC2S_UPGRADEWINGSSTAR>(body).useGems) == 1;
-		int gold = GoodsAttr(row, "Gold") * times, stuff = GoodsAttr(row, "StuffCount") * times, stuffIndex = GoodsAttr(row, "StuffIndex");
-		int lack = Math.Max(0, stuff - BagCount(x => x.Def.Index == stuffIndex)), gemCost = lack * GoodsAttr(row, "Gems");
+		int gold = IntAttr(row, "Gold") * times, stuff = IntAttr(row, "StuffCount") * times, stuffIndex = IntAttr(row, "StuffIndex");
+		int lack = Math.Max(0, stuff - BagCount(x => x.Def.Index == stuffIndex)), gemCost = lack * IntAttr(row, "Gems");
 		if (role.Money < gold || (lack > 0 && (!gems || role.Gem < gemCost)))
 		{
 			Notify(role.Money < gold ? NOT_ENOUGH_MONEY : NOT_ENOUGH_GEM);

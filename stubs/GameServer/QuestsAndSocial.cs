@@ -353,7 +353,7 @@ public partial class SrvGate
 					o.nGroupID = q.Def.Group;
 					o.nQuestID = q.Def.Id;
 					conn.Send(o);
-					SendMoney();
+					SendGold();
 					if (q.Def.Exp > 0)
 						AddExp(q.Def.Exp);
 					SendEverQuestChange();
@@ -1148,16 +1148,6 @@ public partial class SrvGate
 
 	// ---------------- I5: GM console (chat "//command args") ----------------
 
-	void SendMoney()
-	{
-		MSGS2C_SCRIPT_CHANGE_PRO gold = new MSGS2C_SCRIPT_CHANGE_PRO();
-		gold.nTragType = (int)AroundRoleType.PLAYER;
-		gold.nTragetID = (int)role.Id;
-		gold.nProType = (int)NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GOLD;
-		gold.nProValue = role.Money;
-		conn.Send(gold);
-	}
-
 	/// <summary>由服务器代为行动的角色 (算作在线)</summary>
 	static readonly HashSet<uint> acted = new HashSet<uint>();
 
@@ -1313,8 +1303,8 @@ public partial class SrvGate
 				{
 					int used = Var("refresh_reward_quest_list_day"), free = 5;
 					foreach (System.Text.RegularExpressions.Match m in VipRows())
-						if (GoodsAttr(m.Groups[1].Value, "viplevel") == VipLevel())
-							free += GoodsAttr(m.Groups[1].Value, "gemOfferReward");
+						if (IntAttr(m.Groups[1].Value, "viplevel") == VipLevel())
+							free += IntAttr(m.Groups[1].Value, "gemOfferReward");
 					if (used >= free && role.Gem < BountyRefreshGems)
 					{
 						Notify(NOT_ENOUGH_GEM);
@@ -1338,7 +1328,7 @@ public partial class SrvGate
 					int[] extra = BountyExtra();
 					AddExp(extra[0]);
 					role.Money += extra[1];
-					SendMoney();
+					SendGold();
 					SetVar("reward_quest_shellout_extra_day", 1);
 					conn.Send(new MSGS2C_QUERYREWARDQUESTEXTRA());	//客户端读类型 7 为已领 (收起按钮)
 					Program.Log("gate", role.Name + " claims the bounty extra " + extra[0] + " exp, " + extra[1] + " gold");
@@ -1389,7 +1379,7 @@ public partial class SrvGate
 		QuestsAndFriends.Bounty[slot] = 2;
 		AddExp(100 * quality);
 		role.Money += 200 * quality;
-		SendMoney();
+		SendGold();
 		conn.Send(answer);
 		Program.Log("gate", role.Name + " completes bounty " + (slot + 1) + " for " + 100 * quality + " exp, " + 200 * quality + " gold");
 		SendBountyExtra();
@@ -1439,7 +1429,7 @@ public partial class SrvGate
 		if (w.Length == 2 && w[0].Equals("addmoney", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n))
 		{
 			role.Money = Math.Max(0, role.Money + n);
-			SendMoney();
+			SendGold();
 			result = "money " + role.Money;
 		}
 		else if (w.Length == 2 && w[0].Equals("addgem", StringComparison.OrdinalIgnoreCase) && int.TryParse(w[1], out n))

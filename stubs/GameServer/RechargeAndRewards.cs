@@ -65,8 +65,8 @@ public partial class SrvGate
 	{
 		int lv = 0;
 		foreach (Match m in VipRows())
-			if (role.Vip >= GoodsAttr(m.Groups[1].Value, "costmoney"))
-				lv = GoodsAttr(m.Groups[1].Value, "viplevel");
+			if (role.Vip >= IntAttr(m.Groups[1].Value, "costmoney"))
+				lv = IntAttr(m.Groups[1].Value, "viplevel");
 		return lv;
 	}
 
@@ -87,10 +87,10 @@ public partial class SrvGate
 		if (lv > VipLevel())
 			return;
 		foreach (Match m in VipRows())
-			if (GoodsAttr(m.Groups[1].Value, "viplevel") == lv && Var("EVIP_" + lv) == 1)
+			if (IntAttr(m.Groups[1].Value, "viplevel") == lv && Var("EVIP_" + lv) == 1)
 			{
 				SetVar("EVIP_" + lv, 0);
-				BagGive(Bag, GoodsTable[GoodsAttr(m.Groups[1].Value, "rewardGoodsID")], 1, true);
+				BagGive(Bag, GoodsTable[IntAttr(m.Groups[1].Value, "rewardGoodsID")], 1, true);
 			}
 	}
 
@@ -111,7 +111,7 @@ public partial class SrvGate
 		m.data = new RechargeRewaderInfo[GiftSkus.Length];
 		for (int i = 0; i < GiftSkus.Length; i++)
 		{
-			m.data[i].nRecharge = (uint)GoodsAttr(PayRow(GiftSkus[i]).Value, "costNum");
+			m.data[i].nRecharge = (uint)IntAttr(PayRow(GiftSkus[i]).Value, "costNum");
 			m.data[i].nRecCount = Rewards.GiftCount[i];
 			m.data[i].nLimitCount = 1;
 			m.data[i].goods = new RewardGoodsInfo[6];
@@ -138,11 +138,11 @@ public partial class SrvGate
 			s.GiftCount[tier]++;
 			BagGive(Bag, GoodsTable[MONTH_BONUS_GOODS], GiftPotions[tier], true);
 			MSGS2C_MISC_RECHARGEGIFT_UPDATE_KOR u = new MSGS2C_MISC_RECHARGEGIFT_UPDATE_KOR();
-			u.nRecharge = (uint)GoodsAttr(row.Value, "costNum");
+			u.nRecharge = (uint)IntAttr(row.Value, "costNum");
 			u.nRecCount = s.GiftCount[tier];
 			conn.Send(u);
 		}
-		int gems = GoodsAttr(row.Value, "goodsNum") + GoodsAttr(row.Value, "rewardNum");
+		int gems = IntAttr(row.Value, "goodsNum") + IntAttr(row.Value, "rewardNum");
 		if (Var("RechargeCount") > 0 && s.PaidMonth != ClockMonth)
 		{
 			gems += MONTH_BONUS_GEM;
@@ -152,7 +152,7 @@ public partial class SrvGate
 		role.Gem += gems;
 		SendProp(NotifyProChangeType.NOTIFY_PROP_CHANGE_TYPE_GEM, role.Gem);
 		SetVar("RechargeCount", Var("RechargeCount") + 1);
-		AddVip(GoodsAttr(row.Value, "goodsNum"));
+		AddVip(IntAttr(row.Value, "goodsNum"));
 		Program.Log("gate", role.Name + " recharged " + sku + ": +" + gems + " gems");
 	}
 
@@ -162,8 +162,8 @@ public partial class SrvGate
 		if (Var("RechargeCount") == 0 || Var("GetFirstRechargeReward") != 0)
 			return;
 		foreach (Match m in Regex.Matches(File.ReadAllText(DataFile("xml_other_firstrecharge")), "<(Reward|equip)\\b([^>]*)"))
-			if (m.Groups[1].Value == "Reward" || GoodsAttr(m.Groups[2].Value, "occupation") == role.Occupation)
-				BagGive(Bag, GoodsTable[GoodsAttr(m.Groups[2].Value, "Index")], GoodsAttr(m.Groups[2].Value, "Count"), true);
+			if (m.Groups[1].Value == "Reward" || IntAttr(m.Groups[2].Value, "occupation") == role.Occupation)
+				BagGive(Bag, GoodsTable[IntAttr(m.Groups[2].Value, "Index")], IntAttr(m.Groups[2].Value, "Count"), true);
 		SetVar("GetFirstRechargeReward", 1);
 	}
 
@@ -192,7 +192,7 @@ public partial class SrvGate
 		List<ChargeGoodsInfo> goods = new List<ChargeGoodsInfo>();
 		foreach (Match r in Regex.Matches(File.ReadAllText(DataFile("xml_other_firstrecharge")), "<Reward\\b([^>]*)"))
 			if (goods.Count < 3)
-				goods.Add(new ChargeGoodsInfo { nGoodsIndex = GoodsAttr(r.Groups[1].Value, "Index"), nGoodsNum = GoodsAttr(r.Groups[1].Value, "Count") });
+				goods.Add(new ChargeGoodsInfo { nGoodsIndex = IntAttr(r.Groups[1].Value, "Index"), nGoodsNum = IntAttr(r.Groups[1].Value, "Count") });
 		m.data = goods.ToArray();
 		m.num = m.data.Length;
 		conn.Send(m);
@@ -217,7 +217,7 @@ public partial class SrvGate
 		MatchCollection list = Regex.Matches(File.Exists(file) ? File.ReadAllText(file) : "", "<Title\\b([^>]*)");
 		if (Var("title_reward_count_day") != 0 || list.Count == 0)
 			return;
-		role.Money += GoodsAttr(list[Math.Max(role.Title, 1) - 1].Groups[1].Value, "RewardGold");
+		role.Money += IntAttr(list[Math.Max(role.Title, 1) - 1].Groups[1].Value, "RewardGold");
 		SendGold();
 		SetVar("title_reward_count_day", 1);	//今日已领: 记在脚本变量里, 进图时随之下发, 新的一天同其他当日次数归零 (PvpAndPve.cs NewDay)
 	}
@@ -313,7 +313,7 @@ public partial class SrvGate
 	{
 		List<int[]> rows = new List<int[]>();
 		foreach (Match m in Regex.Matches(File.ReadAllText(DataFile("xml_other_onlinereward")), "<Online\\b([^>]*)>\\s*<Reward\\b([^>]*)"))
-			rows.Add(new int[] { GoodsAttr(m.Groups[1].Value, "time"), GoodsAttr(m.Groups[2].Value, "Index"), GoodsAttr(m.Groups[2].Value, "Count") });
+			rows.Add(new int[] { IntAttr(m.Groups[1].Value, "time"), IntAttr(m.Groups[2].Value, "Index"), IntAttr(m.Groups[2].Value, "Count") });
 		return rows;
 	}
 	// 服务器时钟 (秒)
