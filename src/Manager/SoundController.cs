@@ -74,10 +74,10 @@ public class SoundController : MonoBehaviour
 
     public void CanclePause()
     {
-        for (int i = 0; i < m_sources.Count; i++)
+        for (int i = 0; i < m_paused.Count; i++)
         {
-            if (m_sources[i] != null && m_sources[i].clip != null && !m_sources[i].isPlaying && m_paused.Contains(m_sources[i]))
-                m_sources[i].Play();
+            if (m_paused[i] != null && !m_paused[i].isPlaying)
+                m_paused[i].Play();
         }
         m_paused.Clear();
     }

@@ -1946,7 +1946,7 @@ public class UIPackage : UIWindow
     {
         UnitySingleton<UIManager>.Instance.ShowDrugGoods.Clear();
         Init();
-        List<Goods> packGoods = new List<Goods>(UnitySingleton<PlayerManager>.Instance.GetMainPlayer().PackegGoods.ToArray());
+        List<Goods> packGoods = UnitySingleton<PlayerManager>.Instance.GetMainPlayer().PackegGoods;
         for (int i = 0; i < packGoods.Count; ++i)
         {
             GoodsData goods = UnitySingleton<GoodsManager>.Instance.GetGoods(packGoods[i].OrgName);
