@@ -120,6 +120,7 @@ namespace Com.Game.UI
             SprUpBg = transform.FindChild("Btn_Up/bg").GetComponent<UISlicedSprite>();
             SprEvolveBg = transform.FindChild("Btn_Evolve/bg").GetComponent<UISlicedSprite>();
             objBtnIn = transform.FindChild("Btn_InThe").gameObject;
+            objHelp = transform.FindChild("DescPanel").gameObject;
             upEfffect = uppet.transform.FindChild("effect").gameObject;
             evoleEffect = EvolveAfterfepet.transform.FindChild("effect").gameObject;
             matEffect = objEvoleMat.transform.FindChild("effect").gameObject;

@@ -415,6 +415,11 @@ public class JobsDETests : IDisposable
 		p.Run("click " + WorldMap + "/mapPanel/map1001");
 		Wait("map1001", () => PlayerSession.Label(WorldMap + "/minmap/DescLabel") == "Area: PK");
 		Assert.Equal("VIP teleports today: 0/0", PlayerSession.Label(WorldMap + "/minmap/Btn_VipTransmit/VipLable"));
+		// the VIP description opens and closes
+		p.Run("click " + WorldMap + "/minmap/Btn_VipDesc");
+		Assert.NotNull(GameHost.Find(WorldMap + "/minmap/DescPanel"));
+		p.Run("click " + WorldMap + "/minmap/Btn_Close");
+		Assert.Null(GameHost.Find(WorldMap + "/minmap/DescPanel"));
 		p.Run("click " + WorldMap + "/minmap/Btn_VipTransmit");
 		Wait("vip", () => p.Show("UIRoot").Contains("Only VIPs teleport for free"));
 		p.Run("click UIRoot/Camera/MessageTip(Clone)/btn_Cancel");

@@ -377,6 +377,11 @@ public class JobsPQRTests : IDisposable
 		// the server's preview: the level the food brings and its price
 		p.Until(() => PlayerSession.Label(Pets + "/UIPetUpgrade/UpInfo/UpGradeEffect/LablevelAdd") == "2/60");
 		Assert.Equal("100", PlayerSession.Label(Pets + "/UIPetUpgrade/UpCost/CostGold"));
+		// the help opens and closes
+		p.Run("click " + Pets + "/UIPetUpgrade/Btn_Help");
+		Assert.NotNull(GameHost.Find(Pets + "/UIPetUpgrade/DescPanel"));
+		p.Run("click " + Pets + "/UIPetUpgrade/Btn_CloseHelp");
+		Assert.Null(GameHost.Find(Pets + "/UIPetUpgrade/DescPanel"));
 		p.Run("click " + Pets + "/UIPetUpgrade/Btn_Up");
 		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
 		p.Until(() => me.pets.Count == 1 && me.pets[0].level == 2);

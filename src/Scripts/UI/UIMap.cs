@@ -695,6 +695,7 @@ public class UIMapTransmit : UIWindow
         VipLabel = base.transform.FindChild("Btn_VipTransmit/VipLable").GetComponent<UILabel>();
         MapNameLabel = this.transform.FindChild("MapNameLabel").GetComponent<UILabel>();
         DescLabel = this.transform.FindChild("DescLabel").GetComponent<UILabel>();
+        DescObj = this.transform.FindChild("DescPanel").gameObject;
     }
 
     public void ShowTransmit(int mapid)
