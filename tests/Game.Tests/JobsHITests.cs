@@ -610,6 +610,24 @@ public class JobsHITests : IDisposable
 		p.Until(() => !Active(team + "/ItemTeam1"));
 	}
 
+	// I14 from the quest tracker: the leader picks the member in its team tab and hands them the lead; they stay in
+	[Fact]
+	public void I14_QuestTrackerHandsTheLead()
+	{
+		uint accid, id;
+		string other = PlayerSession.OtherRole(out accid, out id);
+		p.EnterWorld();
+		Gm("as " + other + " join");
+		ClickOk(Bottom + "/btn_TeamRequest", other + " asks to join your team. Agree?");
+		string track = Ui + "/Anchor(Left)/UITaskAndTeam";
+		p.Run("click " + track + "/UIS/btn_Check/Btn_Team");
+		p.Until(() => Active(track + "/UIS/Panel/Grid_Team/TeamM_" + id));
+		p.Run("click " + track + "/UIS/Panel/Grid_Team/TeamM_" + id);
+		p.Host.Click(track + "/CheckObj/TeamLeaderBtn/Btn_  ChangeLeader");	// a name with spaces, which a typed command splits
+		p.Until(() => UnitySingleton<DataManager>.Instance.teamLeaderID == id);
+		Assert.True(Active(track + "/UIS/Panel/Grid_Team/TeamM_" + id));
+	}
+
 	// I3: another role's line in the chat: its name opens the menu; "friend" (after the confirm) adds them
 	[Fact]
 	public void I3_ChatNameMenuAddFriend()

@@ -982,7 +982,7 @@ public class UIQuestTrack : UIWindow
 		case "Btn_CancleSelect":
 			CloseSelect();
 			break;
-		case "Btn_  ChangeLeader":
+		case "Btn_  DeleteMenber":
 			if (UnitySingleton<DataManager>.Instance.teamLeaderID == UnitySingleton<PlayerManager>.Instance.GetMainUserID() && curSelectMemberID != 0)
 			{
 				MSGC2S_KICKFROMTEAM mSGC2S_KICKFROMTEAM = new MSGC2S_KICKFROMTEAM();
@@ -991,7 +991,7 @@ public class UIQuestTrack : UIWindow
 			}
 			CloseSelect();
 			break;
-		case "Btn_  DeleteMenber":
+		case "Btn_  ChangeLeader":
 			if (UnitySingleton<DataManager>.Instance.teamLeaderID == UnitySingleton<PlayerManager>.Instance.GetMainUserID() && curSelectMemberID != 0)
 			{
 				MSGC2S_CHANGELEADER mSGC2S_CHANGELEADER = new MSGC2S_CHANGELEADER();
