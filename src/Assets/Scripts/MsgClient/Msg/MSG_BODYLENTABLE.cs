@@ -7,6 +7,7 @@ public enum MSG_BODYLENTABLE : byte
     STC_RGNDELSHAPE = 5,
     STC_BP_OPEN_DEPOT = 12,	//背包包: 打开仓库
     STC_BP_REWARDPACKET_ADDGOOD = 13,	//背包包: 奖励包加物品
+    STC_BP_OPEN_REWARDPACKET = 14,	//背包包: 打开奖励包
     STC_ATKBREAK = 15,
     STC_DEATH = 16,
     STC_RELIVE = 17,

@@ -1099,7 +1099,7 @@ public class MSGS2C_OPEN_REWARDPACKET : MSGS2C_BACKPACK
     public byte[] data;
 
     private MSGS2C_OPEN_REWARDPACKET()
-        : base((byte)MSG_BODYLENTABLE.STC_BP_OPEN_DEPOT)
+        : base((byte)MSG_BODYLENTABLE.STC_BP_OPEN_REWARDPACKET)
     {
         num = 0;
     }
