@@ -766,7 +766,7 @@ public class TeamMemberInfo
     {
         byLevel = updateMsg.ucLevel;
         wHP = updateMsg.nHP;
-        wMaxHp = updateMsg.ucLevel;
+        wMaxHp = updateMsg.nMaxHP;
         MapResID = updateMsg.nMemberID;
     }
 

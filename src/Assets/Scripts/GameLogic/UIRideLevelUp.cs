@@ -602,9 +602,9 @@ public class UIRideLevelUp : UIRideWindow
 		}
 		if (OneKeyneedTStone > haveStone)
 		{
+			needTGem = (OneKeyneedTStone - haveStone) * wingInfo.Gems;
 			if (LocalSetting.GetOnlineSetting("K_RideOneKey") != 1)
 			{
-				needTGem = (OneKeyneedTStone - haveStone) * wingInfo.Gems;
 				string text = string.Empty;
 				if (UnitySingleton<PlayerManager>.Instance.GetMainPlayer().VipLevel > 0 && UnitySingleton<DataManager>.Instance.GetMyVipRabate() < 1f)
 				{

@@ -770,7 +770,6 @@ public class EquipAssetsManager : UnitySingleton<EquipAssetsManager>, IManager
 
         baseInfo = null;
         _www = null;
-        LoadingOver = true;
 
 
         //材质球和相关等信息
@@ -779,6 +778,7 @@ public class EquipAssetsManager : UnitySingleton<EquipAssetsManager>, IManager
             yield return StartCoroutine(AssetManager.Instance.Down(character_mats[i], AssetType.Material));
             mMaterials[character_mats[i]] = AssetManager.Instance.GetMaterial(character_mats[i]);
         }
+        LoadingOver = true;
 
     }
 

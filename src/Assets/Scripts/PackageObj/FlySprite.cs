@@ -32,8 +32,6 @@ public class FlySprite : MonoBehaviour
     }
     public void Init(Player p, Transform target, int id, int uplv)
     {
-        UnityEngine.Object.DontDestroyOnLoad(this);
-
         bInit = true;
         Id = id;
         Uplv = uplv;
@@ -41,6 +39,7 @@ public class FlySprite : MonoBehaviour
         player = p;
         tp = p.transform;
         transform.parent = null;
+        UnityEngine.Object.DontDestroyOnLoad(this);
         transform.rotation = Quaternion.identity;
         transform.position = target.position;
         gameObject.SetActive(true);

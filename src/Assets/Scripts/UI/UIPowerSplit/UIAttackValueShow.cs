@@ -74,6 +74,7 @@ public class UIAttackValueShow : UIWindow
         int value = 0;
         for (int i = 0; i < ItemList.Count; ++i)
         {
+            value = 0;
             switch (ItemList[i].GetCurType())
             {
                 case 1:/*（PROJECT_ID_EQUIP）*/

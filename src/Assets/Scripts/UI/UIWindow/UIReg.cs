@@ -24,6 +24,10 @@ public class UIReg : UIWindow
 
     public override void OnUIEvent(string name, EUIEvent envent)
     {
+        if (envent != EUIEvent.OnClick)
+        {
+            return;
+        }
         switch (name)
         {
             case "btn_CreatAccount":

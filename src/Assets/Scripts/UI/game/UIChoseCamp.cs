@@ -39,6 +39,10 @@ public class UIChoseCamp : UIWindow
     
     public override void OnUIEvent(string name, EUIEvent envent)
     {
+        if (envent != EUIEvent.OnClick)
+        {
+            return;
+        }
         switch (name)
         {
             case "Camp_01":
