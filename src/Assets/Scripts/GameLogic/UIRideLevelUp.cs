@@ -345,12 +345,12 @@ public class UIRideLevelUp : UIRideWindow
 		if (haveStone < OneKeyneedTStone)
 		{
 			labStoneOneKey.color = Color.red;
-			OneKeyneedTMoney = (OneKeyneedTStone - haveStone) * info.Gems;
+			needTGem = (OneKeyneedTStone - haveStone) * info.Gems;
 		}
 		else
 		{
 			labStoneOneKey.color = Color.green;
-			OneKeyneedTMoney = 0;
+			needTGem = 0;
 		}
 	}
 
@@ -602,9 +602,9 @@ public class UIRideLevelUp : UIRideWindow
 		}
 		if (OneKeyneedTStone > haveStone)
 		{
-			needTGem = (OneKeyneedTStone - haveStone) * wingInfo.Gems;
 			if (LocalSetting.GetOnlineSetting("K_RideOneKey") != 1)
 			{
+				needTGem = (OneKeyneedTStone - haveStone) * wingInfo.Gems;
 				string text = string.Empty;
 				if (UnitySingleton<PlayerManager>.Instance.GetMainPlayer().VipLevel > 0 && UnitySingleton<DataManager>.Instance.GetMyVipRabate() < 1f)
 				{
