@@ -652,7 +652,7 @@ public class MSGS2C_QUESTDETAIL_V2 : MSGS2C_NEWROLEQUEST
     [Member(3)] public byte[] data;
 
     public MSGS2C_QUESTDETAIL_V2()
-        : base((byte)NOVICEQUEST_MSGBODYLENTABLE.STC_QUESTDETAIL)
+        : base((byte)NOVICEQUEST_MSGBODYLENTABLE.STC_QUESTDETAIL_V2)
     {
         groupID = 0;
         questID = 0;
