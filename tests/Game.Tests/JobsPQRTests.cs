@@ -407,6 +407,13 @@ public class JobsPQRTests : IDisposable
 		p.Until(() => UnitySingleton<PlayerManager>.Instance.GetMainPlayer().m_WingLv == 2 && PlayerSession.Label(Wing + "/Lab_MyGold") == "800");
 		p.Until(() => PlayerSession.Label(Wing + "/Lab_Exp") == "0 / 200");
 		Assert.Equal("400", PlayerSession.Label(Wing + "/Lab_CostMoney_OneKey"));	// the next level's four steps
+		// with less gold than that, the window refuses the one key itself
+		Player me = UnitySingleton<PlayerManager>.Instance.GetMainPlayer();
+		p.Gm("addmoney -500", () => me.pMoney == 300);
+		p.Run("wait 2");
+		p.Run("click " + Wing + "/Btn_OneKeyLevelUp");
+		p.Until(() => p.Show(null).Contains("Not enough gold"));
+		Assert.Equal(2u, me.m_WingLv);
 	}
 
 	// P11: the illusion page puts on the wings' owned illusion, and the same button takes it off again
