@@ -717,7 +717,9 @@ public class JobsDETests : IDisposable
 		GameServerFixture.Command("clock 600");
 		p.EnterAgain();
 		GameServerFixture.Command("clock reset");
-		Wait("closed", () => MapId == 101 && GameHost.Find(Key) != null);
+		// back on map 101 once its load has ended (the load hides the windows: a GM line sent before it goes unseen)
+		Wait("closed", () => MapId == 101 && GameHost.Find(Key) != null
+			&& PlayerSession.Label(Ui + "/Anchor(TopRight)/MapUI/MapName/Label_MapName") == "Peach Garden Village");
 		Gm("give 41时空之匙 1", "given 1 41时空之匙");
 		p.Run("click " + Key);
 		Wait("ask 41", () => p.Show("UIRoot").Contains("Enter the Time-Space Rift with a Time-Space Key?"));
